@@ -1,0 +1,132 @@
+using System;
+
+namespace SydaVan.LL.SortMessages
+{
+    #region CygnusSortResult
+
+    /// <summary>
+    /// Negative values are failures inside the sort, 0 means finished, and positive values give the
+    /// reason the sort stopped.
+    /// </summary>
+    public enum CygnusSortResult
+    {
+        Undefined                  = -4,
+        ConversionError            = -3, 
+        Exception                  = -2,
+        AbandonSortation           = -1,
+        FinishedOk                 = 0,
+        InvalidServiceLevel        = 1,
+        InvalidMinimumSelection    = 2,
+        InvalidItemWeight          = 3,
+        InputFileDoesNotExist      = 4,
+        NoInputFiles               = 5,
+        InsufficientVolume         = 6,
+        InvalidMailsort            = 7,
+        BelowMinimumPostcodeLevel  = 8,
+        SuspectMailsort            = 9,
+        PenetrationTooLow          = 10,
+        NoSortKeysDefined          = 11,
+        InvalidSortKeyElement      = 12,
+        UserInterruption           = 13,
+        ExcessiveSortKey           = 14,
+        WalksortUnlicensed         = 15,
+        CBCLevelPreWarning         = 16,
+        RejectLevelBreached        = 17,
+        TrayCriteriaNotMet         = 18,
+        SeedsNotIncluded           = 19
+    }
+
+    #endregion
+
+    #region SwiftCmdResult
+    /// <summary>
+    /// Combines the sort results, mostly negated and shifted down, with the API codes from -100
+    /// onward. For example, CygnusSortResult.InvalidServiceLevel (1) becomes -5 here.
+    /// InvalidSortKeyElement is a positive 16, unlike its neighbours, so a check for "less than
+    /// zero" does not catch it.
+    /// </summary>
+    public enum SwiftCmdResult
+    {
+        OK = 0,
+        AbandonSortation = -1,
+        Exception = -2,
+        ConversionError = -3,
+        Undefined = -4,
+        InvalidServiceLevel = -5,
+        InvalidMinimumSelection = -6,
+        InvalidItemWeight = -7,
+        InputFileDoesNotExist = -8,
+        NoInputFiles = -9,
+        InsufficientVolume = -10,
+        InvalidMailsort = -11,
+        BelowMinimumPostcodeLevel = -12,
+        SuspectMailsort = -13,
+        PenetrationTooLow = -14,
+        NoSortKeysDefined = -15,
+        InvalidSortKeyElement = 16,
+        UserInterruption = -17,
+        ExcessiveSortKey = -18,
+        WalksortUnlicensed = -19,
+        CBCLevelPreWarning = -20,
+        RejectLevelBreached = -21,
+        TrayCriteriaNotMet = -22,
+        SeedsNotIncluded = -23,
+        UndefinedError = -100,
+        UserOptionsNotFound = -101,
+        ErrorInOptions = -102,
+        XMLparameterFileNotDefined = -103,
+        SystemSettingsNotFound = -104,
+        FixedWidthReadError = -105,
+        FieldCountConflictException = -106,
+        FlatFixedRecordSizeInvalidException = -107,
+        MultipleInputException = -108,
+        LogFileError = -109,
+        AutomationNotPermitted = -110,
+        SortNotPermitted = -111,
+        SortCancelledByUser = -112,
+        ServiceNotPermitted = -113,
+        DSAreferenceMissing = -114,
+        InvalidFileRootChar = -115,
+        InvalidClientChar = -116,
+        InvalidProjectChar = -117,
+        InvalidMailRefChar = -118,
+        MailRefMissing = -119,
+        ExpiredCollectionDate = -120,
+        InputsExceeded = -121,
+        NoAddressFields = -122,
+        NoPostcodeFields = -123,
+        NoTownFields = -124,
+        FieldNameError = -125,
+        ValidationError = -126,
+        FileDeleteError = -127,
+        RecordCountError = -128,
+        UpdatesRunning = -129,
+        InvalidAccountNumber = -130,
+        RoyalMailOnlyOption = -131,
+        OptionLengthExceeded = -132,
+        InvalidSetting = -133,
+        NullArgument = -134,
+        NullUserOptions = -135,
+        SettingNotPermitted = -136,
+        CollectionDateError = -137,
+        InputDirectoryDoesNotExist = -138,
+        UnicodeData = -139,
+        InvalidDirectoryChar = -140,
+        DirectoryNotFound = -141,
+        /// <summary>
+        /// -142 means AlreadyRunning in CommonAPIResult but a different thing here.
+        /// </summary>
+        MailmarkIniNotFound = -142,
+        NoMailmarkReturnPostcode = -143,
+        InvalidSCID = -144,
+        InvalidPostcode = -145,
+        MailmarkTruncation = -146,
+        MMbatchRefTooLong = -147,
+        MMbatchRefEmpty = -148,
+        InvalidWhistlPO = -149,
+        InvalidWhistlDummyID = -150,
+        ServiceObsolete = -151
+    }
+    #endregion
+
+}

@@ -1,0 +1,7 @@
+namespace wyDay.TF
+{
+    /// <summary>
+    /// Callback raised with the lease status.
+    /// </summary>
+    public delegate void LeaseCallbackHandler(object sender, StatusArgs e);
+}

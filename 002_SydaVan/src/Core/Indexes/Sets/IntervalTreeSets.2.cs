@@ -1,0 +1,131 @@
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Runtime.Serialization;
+using System.Text;
+using SydaVan.Core.Indexes.FullText;
+
+namespace SydaVan.Core.Indexes.Sets
+{
+    public partial class IntervalTreeSets : ICollection<Interval>, ICollection, ISerializable, IStructuredSet
+    {
+        public static IntervalTreeSets SymetricDifference(IntervalTreeSets list1, IntervalTreeSets list2, IntervalTreeSets union = null, IntervalTreeSets intersect = null)
+        {
+            // Clone a supplied union, because the removals below would otherwise change the
+            // caller's set.
+            if (union == null) union = Union(list1, list2);
+            else union = (IntervalTreeSets)union.Clone();
+
+            if (intersect == null) intersect = Intersect(list1, list2);
+
+            // Symmetric difference is the union minus the intersection. The intersection is only
+            // read here, so it is not cloned.
+            foreach (var i in intersect) { union.Remove(i); }
+            
+            return union;
+        }
+
+        public static IntervalTreeSets SymetricDifference(IntervalTreeSets list1, List<int> list2, IntervalTreeSets union = null, IntervalTreeSets intersect = null)
+        {
+            if (union == null) union = Union(list1, list2);
+            else union = (IntervalTreeSets)union.Clone();
+            if (intersect == null) intersect = Intersect(list1, list2);
+
+            foreach (var i in intersect) { union.Remove(i); }
+
+            return union;
+        }
+
+        public static IntervalTreeSets SymetricDifference(IntervalTreeSets list1, OrderedSet list2, IntervalTreeSets union = null, IntervalTreeSets intersect = null)
+        {
+            return SymetricDifference(list1, list2.AsList(), null, null);
+        }
+
+        public static IntervalTreeSets SymetricDifference(OrderedSet list1, IntervalTreeSets list2, IntervalTreeSets union = null, IntervalTreeSets intersect = null)
+        {
+            return SymetricDifference(list1.AsList(), list2, null, null);
+        }
+
+        public static IntervalTreeSets SymetricDifference(List<int> list1, IntervalTreeSets list2, IntervalTreeSets union = null, IntervalTreeSets intersect = null)
+        {
+            // Pass the tree set first, since Union and Intersect take the IntervalTreeSets before
+            // the list.
+            if (union == null) union = Union(list2, list1);
+            else union = (IntervalTreeSets)union.Clone();
+            if (intersect == null) intersect = Intersect(list2, list1);
+
+            foreach (var i in intersect) { union.Remove(i); }
+
+            return union;
+        }
+
+        public IntervalTreeSets(SerializationInfo info, StreamingContext context) : this()
+        {
+            // The key "ints" must match the one written in GetObjectData.
+            var ints = (Interval[])info.GetValue("ints", typeof(Interval[]));
+            AddAll(ints);
+        }
+
+        public void GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            // The array is sized by Count, so CopyTo fills it with every interval in enumeration
+            // order.
+            var ints = new Interval[Count];
+            CopyTo(ints, 0);
+            info.AddValue("ints", ints, typeof(Interval[]));
+        }
+
+        public IEnumerable<int> GetPoints()
+        {
+            foreach (var i in this)
+            {
+                // B is exclusive, so an interval with A=3 and B=6 yields 3, 4 and 5. When A >= B
+                // it yields nothing.
+                for (int j = i.A; j < i.B; j++)
+                {
+                    yield return j;
+                }
+            }
+        }
+
+        public IEnumerable<Interval> GetIntervals()
+        {
+            foreach (var i in this)
+            {
+                yield return i;
+            }
+        }
+
+        IEnumerator IEnumerable.GetEnumerator()
+        {
+            return GetEnumerator();
+        }
+
+        public IEnumerator<Interval> GetEnumerator()
+        {
+            return GetIntervalEnumerator();
+        }
+
+        public IEnumerator<Interval> GetIntervalEnumerator()
+        {
+            return new IntervalTreeEnumerator(this);
+        }
+
+        public override string ToString()
+        {
+            var es = new StringBuilder(2000);
+            foreach (var c in this)
+            {
+                es.Append(c.ToString());
+                // Stop once the text passes 1980 characters to keep the output short. The last
+                // interval appended may push it a little past that, which the 2000 capacity allows
+                // for.
+                if (es.Length > 1980) break;
+            }
+
+            return string.Format("{0}", es, Count);
+        }
+
+
+    }
+}

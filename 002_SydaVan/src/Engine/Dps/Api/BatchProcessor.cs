@@ -1,0 +1,1195 @@
+using System;
+using System.Collections.Generic;
+using System.Data.SQLite;
+using System.Diagnostics;
+using System.ComponentModel;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using System.Xml;
+
+using SydaVan.Core.Address.Burst;
+using SydaVan.Core.Address.Burst.Labels;
+using SydaVan.Core.Indexes.Odbc;
+using SydaVan.Core.Indexes.SQLLite;
+using SydaVan.Core.PAF.Batch;
+using SydaVan.Core.PAF.Batch.Stats;
+using SydaVan.Core.PAF.Resources;
+using SydaVan.Core.PAF.SimilarAddress;
+using SydaVan.Engine.Base;
+using SydaVan.Engine.Dps.Params;
+using SydaVan.Engine.Dps.PC;
+using SydaVan.IO;
+using SydaVan.IO.Options;
+using SydaVan.IO.Readers;
+using SydaVan.IO.Writers;
+using SydaVan.LL.CIP;
+using SydaVan.LL.DataIndexer;
+using SydaVan.LL.DataIndexer.SQLLite;
+using SydaVan.LL.Exceptions;
+using SydaVan.LL.FileAnalyserObjects;
+using SydaVan.LL.kbCsv;
+using SydaVan.LL.Logger;
+using SydaVan.LL.SQLite;
+using SydaVan.LL.Swift.Options.Dps.Inputs;
+using SydaVan.LL.Swift.Options.Inputs;
+using SydaVan.LL.Swift.Options.OutputOptions;
+using SydaVan.LL.TSBdataReader;
+using SydaVan.LL.Utilities;
+using SydaVan.LL.Utilities.LL;
+using SydaVan.LL.Zip;
+using SydaVan.LL.Zip.Unmanaged;
+using SydaVan.NorneNia.Batch;
+using SydaVan.NorneNia.License;
+using SydaVan.NorneNia.Params;
+using SydaVan.SwiftOptions;
+using System.Threading;
+
+namespace SydaVan.Engine.Dps.Api
+{
+    public partial class BatchProcessor : BaseAPI
+    {
+        private string _datFile;
+        private ILimeLmLicense _limeLmLicense;
+        private SydaVan.Core.PAF.Batch.BatchProcessor _batchProcessor;
+        private bool _abortProcessing;
+        private BatchResults _results;
+        private string _interimDB = "";
+        private List<int> _jobProgress = new List<int>();
+        private List<BatchResults> _batchResults = new List<BatchResults>();
+
+        private static string CipUploadUser = "<CIP_UPLOAD_USER>";
+        private static string CipUploadPassword = "<CIP_UPLOAD_PASSWORD>";
+
+        public BatchProcessor(string datFile)
+        {
+            _datFile = datFile;
+        }
+
+        /// <summary>
+        /// Predicts the first output path: one file named from the root in single-file mode, or
+        /// else the first input's name plus "_" and the root; returns null in per-file mode when
+        /// there are no inputs.
+        /// </summary>
+        public static string FirstOutput(UserOptions userOptions)
+        {
+            if (userOptions.OutputOptions.OutputFile.OutputSingleFile)
+            {
+                var extension = GetFileExtensionToMatchOutputFormat(userOptions.OutputOptions.OutputFile.OutputFileFormat, userOptions.OutputOptions.OutputFile.OutputFixedWidthSettings);
+
+                return Path.Combine(userOptions.OutputOptions.OutputFile.OutputDirectory, userOptions.OutputOptions.OutputFile.OutputFileRoot + extension);
+            }
+
+            else
+            {
+                if (userOptions.InputDataFiles.Count > 0)
+                {
+
+                    var outfn = GetFileExtensionToMatchOutputFormat(userOptions.OutputOptions.OutputFile.OutputFileFormat, userOptions.OutputOptions.OutputFile.OutputFixedWidthSettings);
+
+
+                    return Path.Combine(userOptions.OutputOptions.OutputFile.OutputDirectory, string.Concat(Path.GetFileNameWithoutExtension(userOptions.InputDataFiles[0].Location.FileName), "_", userOptions.OutputOptions.OutputFile.OutputFileRoot, outfn));
+                }
+            }
+
+            return null;
+        }
+
+        /// <summary>
+        /// The status index is -1 when the reader has no STATUSCODE column; the name must match
+        /// exactly, case included.
+        /// </summary>
+        protected override void IndexMatchStatus(SQLiteDataReader reader, out int statusIndex)
+        {
+
+            var dt = reader.GetSchemaTable();
+
+            var headers = new List<string>();
+
+            if (dt != null)
+            {
+                foreach (DataRow fieldRow in dt.Rows)
+                {
+                    headers.Add((string)fieldRow["ColumnName"]);
+                }
+            }
+
+            statusIndex = headers.IndexOf("STATUSCODE");
+        }
+
+        /// <summary>
+        /// A delete that fails with an IOException is only reported, so the caller must not assume
+        /// the file is gone.
+        /// </summary>
+        private void CheckAndDeleteFile(string filename, string filetype, string directory)
+        {
+            if (File.Exists(filename))
+            {
+                try
+                {
+                    File.Delete(filename);
+                }
+                catch (IOException)
+                {
+                    Update(string.Format("IOException deleting {0} file {1}\r\nIs {0} file open or do you have write premissions for {2}\r\n", Path.GetFileName(filename), filetype, directory));
+                }
+            }
+        }
+
+        /// <summary>
+        /// Returns true if any input file type parses as an ODBC data type, ignoring case; such
+        /// files need the ODBC licence option.
+        /// </summary>
+        private bool OperationWithEncryptedInputFile(List<SydaVan.LL.Swift.Options.Inputs.InputDataFile> inputDataFiles)
+        {
+
+            foreach (var idf in inputDataFiles)
+            {
+
+                ODBCDataType result;
+
+                if (Enum.TryParse(idf.Format.FileType, true, out result))
+                {
+
+                    return true;
+                }
+
+            }
+
+            return false;
+        }
+
+
+        private bool OperationWithEncryptedInputFile(List<SydaVan.LL.Swift.Options.Dps.Inputs.InputDataFile> inputDataFiles)
+        {
+
+            foreach (var idf in inputDataFiles)
+            {
+
+                ODBCDataType result;
+
+                if (Enum.TryParse(idf.Format.FileType, true, out result))
+                {
+
+                    return true;
+                }
+
+            }
+
+            return false;
+        }
+
+        public DpsExitCode Execute(DpsSystemSettings systemSettings, SydaVan.Engine.Dps.Params.UserOptions mailOptions, bool automation, ILimeLmLicense limeLmLicense)
+        {
+            _limeLmLicense = limeLmLicense;
+
+            string auditFile;
+
+            // A failure here is logged to the audit logger that was in place before this call,
+            // because the new one is not open yet.
+            try
+            {
+                auditFile = Path.Combine(mailOptions.OutputOptions.OutputFile.OutputDirectory, mailOptions.OutputOptions.OutputFile.OutputFileRoot + ".AUDIT.TXT");
+            }
+            catch
+            {
+                _audit.LogError(string.Format("Unable to build audit file path {0} {1}", mailOptions.OutputOptions.OutputFile.OutputDirectory, mailOptions.OutputOptions.OutputFile.OutputFileRoot + ".AUDIT.TXT"));
+                throw;
+            }
+
+            try
+            {
+
+                _audit = OperationLogger.NewLogger(auditFile);
+
+
+            }
+            catch
+            {
+                var message = "Unable to open audit file " + auditFile;
+                ShowMessage(new StatusMessage(message));
+                return DpsExitCode.LogFileError;
+            }
+
+
+            // Only Unlicensed stops the run here; every other licence status is logged and
+            // processing goes on.
+            var exitCode = CheckLicensing(systemSettings);
+
+            if (exitCode == DpsExitCode.Unlicensed)
+            {
+
+                ShowUnlicensedMessage("You do not appear to be licenced to run the DPS System", null);
+                return DpsExitCode.Unlicensed;
+            }
+
+            Update(string.Format("License status: {0}", exitCode));
+
+
+            // Automation and encrypted-input options are checked after the licence so that
+            // _limeLmLicense is in place.
+            if (automation && !_limeLmLicense.Options.Automation)
+            {
+                ShowUnlicensedMessage("This copy of the DPS Wizard is not configured for the Automation API", null);
+                return DpsExitCode.AutomationNotLicensed;
+            }
+
+            if (!_limeLmLicense.Options.Odbc && OperationWithEncryptedInputFile(mailOptions.InputDataFiles))
+            {
+                ShowUnlicensedMessage("This copy of the DPS Wizard is not configured to read Encrypted files", null);
+                return DpsExitCode.OdbcNotLicencesed;
+            }
+
+            try
+            {
+
+
+
+                FileStream loggerDisposeStream = null;
+
+
+
+                // Without the multiple-instances option, the shared log stream acts as a lock:
+                // this waits and polls every five seconds until it is free, and the user can
+                // cancel while waiting.
+                if (!_limeLmLicense.Options.MultipleInstances)
+                {
+
+
+                    while ((loggerDisposeStream = OperationLogger.NewLogStream()) == null)
+                    {
+                        var cancel = false;
+                        fireProgress("Starting", 0, 0, 0, "", _currentFileNum, -1, -1, ref cancel);
+
+                        if (cancel)
+                        {
+                            ShowMessage(new StatusMessage("Operation cancelled by the user (attempting to open log file)"));
+                            return DpsExitCode.CancelledByUser;
+
+                        }
+
+                        Thread.Sleep(5000);
+                    }
+
+                }
+
+
+
+                try
+                {
+                    var result = DoBatchExecute(systemSettings, mailOptions);
+
+                    // The audit summary is written from _results, which is set only in single-file
+                    // mode; in per-file mode it reads null and records that no records were
+                    // processed.
+                    WriteResultsToAudit();
+
+                    if (!systemSettings.LeaveTemporaryFilesOnCompletion)
+                    {
+
+                        DeleteInterimDatabase();
+                    }
+
+                    return result;
+
+                }
+                finally
+                {
+                    // The log stream is released after the batch and cleanup, so a waiting
+                    // instance starts only once this run is done.
+                    if (loggerDisposeStream != null)
+                    {
+                        loggerDisposeStream.Dispose();
+                    }
+                }
+
+
+            }
+            finally
+            {
+
+                // The audit log is closed on every path after it opens, including early licence
+                // returns inside the try.
+                _audit.Close();
+            }
+
+
+
+        }
+
+        /// <summary>
+        /// Failure to delete is reported rather than thrown, so cleanup never hides the run's exit
+        /// code.
+        /// </summary>
+        private void DeleteInterimDatabase()
+        {
+            if (File.Exists(_interimDB))
+            {
+                try
+                {
+                    File.Delete(_interimDB);
+                }
+                catch (Exception e)
+                {
+                    ShowUnlicensedMessage(string.Concat("IOException deleting Interim db file ", _interimDB, "\r\nIs temp database file open or do you have write premissions ?\r\n", e.Message), null);
+                }
+            }
+        }
+
+
+
+        private DpsExitCode EvalationMessage(DpsSystemSettings systemSettings)
+        {
+            Update("Evaluation API Attempted\r\nNext launched at 4/27/2016 3:40:42 PM\r\n");
+
+            var rp = new ReportParams();
+
+            rp.LicenceKey = _datFile;
+
+            return SwiftApiEvalationExpired.Process(rp, systemSettings, ref _limeLmLicense);
+        }
+
+
+        DpsExitCode DoBatchExecute(DpsSystemSettings systemSettings, UserOptions mailOptions)
+        {
+            SQLiteConnection connection = null;
+            SQLiteConnection mergeConnection = null;
+
+            try
+            {
+
+                // The path is reset first, so the cleanup in the catch block never deletes a file
+                // left over from an earlier call.
+                _interimDB = "";
+
+                // Empty input is rejected before any file is made or deleted.
+                if (mailOptions.InputDataFiles.Count < 1)
+                {
+                    ShowUnlicensedMessage(string.Format("No input files\r\nAttempted to read data from at least one input file"), null);
+                    return DpsExitCode.NoInput;
+                }
+
+                var outputFile = mailOptions.OutputOptions.OutputFile;
+                var project = mailOptions.OutputOptions.Project;
+
+                if ((Utils.HasForbiddenCharacter(outputFile.OutputFileRoot)))
+                {
+                    ShowUnlicensedMessage((string.Format("Input File Root {0} contains Windows invalid filename characters", outputFile.OutputFileRoot)), null);
+                    return DpsExitCode.InvalidCharacterInFileRoot;
+                }
+
+                if ((Utils.ContainsCharacterNotInKnownSetWords(project.ClientDescription)))
+                {
+                    ShowUnlicensedMessage((string.Format("Client Description '{0}' contains invalid characters", project.ClientDescription)), null);
+                    return DpsExitCode.InvalidCharacterInClientDescription;
+                }
+
+                if ((Utils.ContainsCharacterNotInKnownSetWords(project.OutputProjectId)))
+                {
+                    ShowUnlicensedMessage((string.Format("Project Id {0} contains invalid characters", project.OutputProjectId)), null);
+                    return DpsExitCode.InvalidChacterInProjectId;
+                }
+
+
+                if (!File.Exists(systemSettings.BurstDataBasePath))
+                {
+                    ShowUnlicensedMessage((string.Format("SydaVan Database not found {0}", systemSettings.BurstDataBasePath)), null);
+                    return DpsExitCode.BurstDatabaseNotFound;
+                }
+
+
+                var userCancelled = false;
+                _currentFileNum = 1;
+                _totalFiles = mailOptions.InputDataFiles.Count;
+
+
+                var cipFiles = new List<string>();
+
+
+                // The interim database is named from the output root, for example root "JOB" gives
+                // "JOBTMP.sqlite" in the output directory.
+                _interimDB = BuildPath(outputFile.OutputDirectory, outputFile.OutputFileRoot + "TMP.sqlite", "");
+                if (!CheckAndDeleteInterimDbFile(_interimDB))
+                {
+                    return DpsExitCode.InterimDbAlreadyExists;
+                }
+
+                var outputTablesToMerge = new List<string>();
+
+                if (!CheckAndDeleteOutputFiles(outputFile, mailOptions.InputDataFiles))
+                {
+                    return DpsExitCode.OutputAlreadyExists;
+                }
+
+
+
+                var combinedHeader = new HeaderRecord();
+
+
+
+                var map = new List<MapList>();
+
+
+                // Every input is checked before any loading starts, so a bad file stops the run
+                // before work is done; combinedHeader and map are filled across all files in this
+                // pass.
+                foreach (var inputDataFile in mailOptions.InputDataFiles)
+                {
+
+                    var userExitCode = TestOdbcInputCurrentFile(combinedHeader, map, true, inputDataFile);
+                    if (userExitCode != BaseExitCode.Success) return MakeDpsExitCode(userExitCode);
+
+                    fireProgress("Starting", 1, 0, 0, inputDataFile.Location.FileName, _currentFileNum, -1, _totalFiles, ref userCancelled);
+
+                    if (userCancelled)
+                    {
+                        Update("User Cancelled");
+
+                        return DpsExitCode.UserCancelled;
+                    }
+
+                    _currentFileNum++;
+
+                }
+
+                // The counter is reset because the check pass above moved it past the last file.
+                _currentFileNum = 1;
+
+
+                string machineDetails = "";
+                string databaseDetails = "";
+
+
+                BaseExitCode result = BaseExitCode.Success;
+
+                foreach (var inputFile in mailOptions.InputDataFiles)
+                {
+
+                    _currentInputFileName = inputFile.Location.FileName;
+                    Update(string.Format("Processing {0} file {1} of {2}\r\n", _currentInputFileName, _currentFileNum, _totalFiles));
+
+                    var tableName = "data" + _currentFileNum.ToString();
+                    var outputFilename = "data" + _currentFileNum.ToString();
+                    var resultsTable = string.Format("results{0}", _currentFileNum);
+
+                    // Table names are numbered from 1 in input order, for example data1 and data2,
+                    // and later steps find the tables by that number.
+                    if (LoadFileIntoSqlite(inputFile, _interimDB, tableName, combinedHeader, ref _currentInputQty)) { return DpsExitCode.UserCancelled; }
+
+
+                    var mappedFieldNames = MapList.MappedFieldNames(map);
+                    var mapping = MapList.MappingDescription(map);
+
+                    // An empty mapping skips matching and output for this file, but the file
+                    // number still goes up.
+                    if (mappedFieldNames.Count == 0)
+                    {
+
+                        Update("No Records found in file " + inputFile.Format.Description);
+
+                    }
+                    else
+                    {
+
+                        fireProgress("Starting", 3, 0, 0, _currentInputFileName, _currentFileNum, _currentInputQty, mailOptions.InputDataFiles.Count, ref userCancelled);
+
+
+                        var outputFields = checkForValidSortFields(outputFile.OutputFields);
+
+                        if (outputFields.Count == 0)
+                        {
+                            Update("There are no valid sort fields defined in the output file");
+
+                            // The abort flag is set because the run ends here with no valid sort
+                            // fields.
+                            _abortProcessing = true;
+
+                            return DpsExitCode.SystemFieldNotSpecified;
+                        }
+
+
+                        var lpMappingRootDir = systemSettings.DataDirectory + Path.DirectorySeparatorChar + "reports";
+                        var logFile = outputFile.OutputDirectory + Path.DirectorySeparatorChar + outputFilename + ".log";
+                        var reportFile = outputFile.OutputDirectory + Path.DirectorySeparatorChar + outputFilename + ".html";
+
+
+                        // A positive thread count in the user options replaces the system setting;
+                        // zero or less keeps it.
+                        if (mailOptions.Performance.Threads > 0)
+                        {
+                            systemSettings.Performance.Threads = mailOptions.Performance.Threads;
+                        }
+
+
+                        RunBatchProcessor(_interimDB, tableName, outputFilename + "_out", mappedFieldNames, mapping, outputFields, systemSettings.BurstDataBasePath, systemSettings.IndexDirectory, lpMappingRootDir, logFile, reportFile, systemSettings.AppUser, project, systemSettings);
+
+                        // The results table gets the file number twice, as in "results2_2" for the
+                        // second file, and the merge and the per-file writer both read it under
+                        // that name.
+                        resultsTable = resultsTable + string.Format("_{0}", _currentFileNum);
+
+                        // The batch processor run always clears this flag before returning, so
+                        // this branch does not fire after a cancel made during matching.
+                        if (_abortProcessing)
+                        {
+                            Update("Manual Edit\r\n");
+                            return DpsExitCode.UserCancelled;
+                        }
+
+                        // In single-file mode the results tables are only collected here and
+                        // written after every input is processed; otherwise each file is written
+                        // out at once.
+                        if (outputFile.OutputSingleFile)
+                        {
+                            outputTablesToMerge.Add(resultsTable);
+                        }
+                        else
+                        {
+                            var outdir = GetOutputFilename(outputFile, inputFile.Location.FileName);
+
+                            cipFiles.Add(outdir + ".CIP");
+
+                            var outputHeaders = OutputHeadersForFile(inputFile.Format.FieldNames, outputFile, 0);
+
+                            // The connection is passed by ref so the reader opens it, and the
+                            // finally block closes both the reader and the connection for each
+                            // file.
+                            using (var reader = OpenTableReader(_interimDB, resultsTable, ref connection))
+                            {
+                                try
+                                {
+                                    var rlength = new List<int>();
+
+                                    var outFileIdx = IndexOutputFields(reader, outputHeaders, 0);
+
+                                    if (outputFile.OutputFileFormat == OutputFileFormat.FixedWidth || outputFile.OutputFileFormat == OutputFileFormat.Dbf)
+                                    {
+                                        CalculateRecordLengths(_interimDB, resultsTable, outFileIdx, ref rlength);
+                                    }
+
+                                    var dbWriter = CreateOutputWriter(outdir, outputFile.OutputFileFormat, outputFile.OutputFixedWidthSettings, outputFile.OutputEncoding, outputHeaders, ref rlength);
+
+                                    // The CIP stream for this file is the last one added to
+                                    // cipFiles just above.
+                                    var cipWriter = new StreamWriter(cipFiles[cipFiles.Count - 1], false);
+
+                                    result = WriteOutput(reader, _interimDB, resultsTable, dbWriter, cipWriter, outputFile.OutputFileFormat, outputHeaders, mappedFieldNames, mapping, outputFile.OutputFixedWidthSettings, 0, outFileIdx, rlength);
+
+                                    CloseOutputWriter(dbWriter, outputFile);
+
+                                    cipWriter.Close();
+
+                                    if (result == BaseExitCode.Success)
+                                    {
+
+                                        Update("Spool Complete\n");
+
+                                        if (string.IsNullOrEmpty(machineDetails))
+                                        {
+                                            machineDetails = string.Format("{0} ({1}\\{2})", Environment.MachineName, Environment.UserName, Environment.UserDomainName);
+                                        }
+
+                                        if (string.IsNullOrEmpty(databaseDetails))
+                                        {
+                                            databaseDetails = SummaryReportManager.DatabaseDetails(systemSettings.IndexDirectory, systemSettings.BurstDataBasePath);
+                                        }
+
+                                        var xmlfile = Path.ChangeExtension(outdir, "xml");
+                                        XmlDocument xdoc = new XmlDocument();
+                                        var summaryReportHeaderDetails = new ReportHeaderDetails(project.ClientDescription, project.ProcessingCode, "", project.OutputProjectId);
+
+                                        // Per-file batch results are read by position, so the list
+                                        // must hold one entry per file in input order; a file with
+                                        // no mapped fields or a failed batch run adds no entry and
+                                        // moves the later positions.
+                                        SummaryReportManager.GenerateSummaryReportXml(xdoc, _batchResults[_currentFileNum - 1], machineDetails, databaseDetails, summaryReportHeaderDetails);
+
+                                        if (!string.IsNullOrEmpty(xmlfile))
+                                        {
+                                            SummaryReportManager.AppendSummaryReportXmlSummaryFiles(xdoc, xmlfile);
+                                        }
+
+                                        SummaryReportTransform.Instance.Transform(xmlfile, systemSettings.DataDirectory, "summary.xsl", Path.ChangeExtension(outdir, ".html"));
+
+                                    }
+                                }
+                                finally
+                                {
+                                    reader.Close();
+                                    reader.Dispose();
+                                    connection.Close();
+                                    connection.Dispose();
+                                }
+                            }
+                        }
+
+                    }
+
+
+                    _currentFileNum++;
+                }
+
+
+                // The merge runs only if the last file's write result is success; in single-file
+                // mode no per-file write runs, so result is still Success unless set elsewhere.
+                if (result == BaseExitCode.Success && outputFile.OutputSingleFile)
+                {
+                    var extension = GetFileExtensionToMatchOutputFormat(outputFile.OutputFileFormat, outputFile.OutputFixedWidthSettings);
+
+                    var rx = BuildPath(outputFile.OutputDirectory, outputFile.OutputFileRoot + extension, "");
+
+                    // In merge mode this is the only CIP file in the list, so cipFiles[0] below
+                    // points to it.
+                    cipFiles.Add(rx + ".CIP");
+
+                    // The merged output and its CIP file are checked the same way as the interim
+                    // database, so the run stops if either already exists and cannot be removed.
+                    if (!CheckAndDeleteInterimDbFile(rx))
+                    {
+                        return DpsExitCode.MergedOutputFileAlreadyExists;
+                    }
+
+                    if (!CheckAndDeleteInterimDbFile(rx + ".CIP"))
+                    {
+                        return DpsExitCode.MergedUnmatchedOutputFileAlreadyExists;
+                    }
+
+                    var streamIndex = 0;
+
+                    var mergeHeaders = OutputHeadersForMerge(outputFile, streamIndex);
+                    var mergeMappedFieldNames = MapList.MappedFieldNames(map);
+                    var mergeMapping = MapList.MappingDescription(map);
+                    var mergeRecordLengths = new List<int>();
+
+                    if (outputFile.OutputFileFormat == OutputFileFormat.FixedWidth || outputFile.OutputFileFormat == OutputFileFormat.Dbf)
+                    {
+                        CalculateMergedRecordLengths(_interimDB, outputTablesToMerge, mailOptions.InputDataFiles, mergeHeaders, streamIndex, ref mergeRecordLengths);
+                    }
+
+                    var mergeCipWriter = new StreamWriter(cipFiles[0], false);
+
+                    var mergedWriter = CreateOutputWriter(rx, outputFile.OutputFileFormat, outputFile.OutputFixedWidthSettings, outputFile.OutputEncoding, mergeHeaders, ref mergeRecordLengths);
+
+                    var tableIndex = 0;
+
+                    // Input files and results tables are matched by position, so this loop needs
+                    // one results table per input file, which holds only when every file had
+                    // mapped fields.
+                    foreach (var inputFile in mailOptions.InputDataFiles)
+                    {
+                        _currentInputFileName = inputFile.Location.FileName;
+
+                        using (var reader = OpenTableReader(_interimDB, outputTablesToMerge[tableIndex], ref mergeConnection))
+                        {
+                            try
+                            {
+                                var fieldIndexes = IndexOutputFields(reader, mergeHeaders, streamIndex);
+
+                                result = WriteOutput(reader, _interimDB, outputTablesToMerge[tableIndex], mergedWriter, mergeCipWriter, outputFile.OutputFileFormat, mergeHeaders, mergeMappedFieldNames, mergeMapping, outputFile.OutputFixedWidthSettings, streamIndex, fieldIndexes, mergeRecordLengths);
+                            }
+                            finally
+                            {
+                                reader.Close();
+                                reader.Dispose();
+                                mergeConnection.Close();
+                                mergeConnection.Dispose();
+                                // The connection is set to null and the pools are cleared after
+                                // each table, so the interim database file is not kept open and
+                                // can be deleted later.
+                                mergeConnection = null;
+                                SQLiteConnection.ClearAllPools();
+                            }
+                        }
+
+                        tableIndex++;
+                    }
+
+                    // The merged writer stays open across all tables so that every input goes into
+                    // one output file, and it is closed only after the last table.
+                    CloseOutputWriter(mergedWriter, outputFile);
+
+                    mergeCipWriter.Close();
+
+                    if (result == BaseExitCode.Success)
+                    {
+                        var xmlfile = Path.ChangeExtension(rx, "xml");
+
+                        XmlDocument xdoc = new XmlDocument();
+
+                        _results = BatchResults.Combine(_batchResults);
+
+                        var drhForSingleMergedFile = new ReportHeaderDetails(project.ClientDescription, project.ProcessingCode, "", project.OutputProjectId);
+
+                        drhForSingleMergedFile.UserName = systemSettings.AppUser.Name;
+                        drhForSingleMergedFile.CompanyName = systemSettings.AppUser.Company.Name;
+
+                        SummaryReportManager.GenerateSummaryReportXml(xdoc, _results, machineDetails, databaseDetails, drhForSingleMergedFile);
+
+                        SummaryReportManager.AppendSummaryReportXmlSummaryFiles(xdoc, xmlfile);
+
+                        SummaryReportTransform.Instance.Transform(xmlfile, systemSettings.DataDirectory, "reports", Path.ChangeExtension(rx, ".html"));
+                    }
+                }
+
+
+                // CIP records are written only on success; the CIP files are then deleted in every
+                // case, and a failed delete is ignored.
+                if (result == BaseExitCode.Success && systemSettings.Cip.Enabled)
+                {
+                    WriteCipRecords(systemSettings.CipDirectory, systemSettings.Cip.Id, cipFiles);
+                }
+
+
+                foreach (var fn in cipFiles)
+                {
+                    if (File.Exists(fn))
+                    {
+                        try
+                        {
+                            File.Delete(fn);
+                        }
+                        catch
+                        {
+
+                        }
+                    }
+                }
+
+
+                return MakeDpsExitCode(result);
+
+            }
+
+
+            catch (SQLiteWriterException outOfSpaceExc)
+            {
+
+                // Write failures in SQLite return their own exit code and leave the interim
+                // database in place; other errors go to the general handler below.
+                ShowUnlicensedMessage("Error Writing to SQLite database" + outOfSpaceExc.Message, null);
+
+                return DpsExitCode.ErrorWritingToSQLiteDatabase;
+
+            }
+            catch (Exception ex)
+            {
+                // The general handler deletes the interim database unless temporary files are kept
+                // on purpose.
+                if (File.Exists(_interimDB) && !systemSettings.LeaveTemporaryFilesOnCompletion)
+                {
+                    try
+                    {
+                        File.Delete(_interimDB);
+                    }
+                    catch (Exception ex2)
+                    {
+                        ShowUnlicensedMessage(string.Concat("IOException deleting Interim db file ", _interimDB, "\r\nIs temp database file open or do you have write premissions?\r\n", ex2.Message), null);
+                    }
+
+                }
+
+
+                ShowUnlicensedMessage("Error (unexpected!) - Looks like a program bug, so please tell SydaVan Support all about it... \r\n" + ex.Message, null);
+
+                Exception innerEx = ex;
+
+                // Each inner exception is reported in turn, from the outermost to the innermost.
+                while (innerEx.InnerException != null)
+                {
+                    innerEx = innerEx.InnerException;
+                    ShowUnlicensedMessage("Inner exception: " + innerEx.Message, null);
+                }
+
+
+                return DpsExitCode.UnexpectedErrorInBatchProcessor;
+
+
+
+            }
+
+
+
+
+        }
+
+
+        private void WriteCipRecords(string cipDirectory, Guid id, List<string> files)
+        {
+            for (var i = 0; i < files.Count; i++)
+            {
+                if (File.Exists(files[i]))
+                {
+                    Update(string.Format("Writing CIP records from {0}", Path.GetFileName(files[i])));
+
+                    WriteCipRecord(cipDirectory, id, files[i]);
+                }
+            }
+
+            // The size is checked after the records are written; the database is uploaded once it
+            // is larger than CIPUploader.FiveMegaBytes, and a failed upload only logs a warning so
+            // the run still succeeds.
+            if (CipDatabaseExceedsUploadSize(cipDirectory, id))
+            {
+                Update("CIP database exceeds upload size, uploading");
+
+                try
+                {
+                    UploadCipDatabase(cipDirectory, id.ToString());
+                }
+                catch
+                {
+                    LogWarning("CIP upload failed");
+                }
+            }
+        }
+
+        private void WriteCipRecord(string cipDirectory, Guid id, string file)
+        {
+            var writer = new CIPWriter();
+            var recordType = 9;
+
+            var cipDatabase = cipDirectory + Path.DirectorySeparatorChar + "cipdb_" + id.ToString();
+
+            var dbInfo = new DBInfo();
+
+            writer.Write(cipDatabase, file, recordType, Assembly.GetExecutingAssembly().GetName().Version.ToString(), Environment.MachineName, Environment.UserDomainName, Environment.UserName, Environment.OSVersion, dbInfo.Desc, dbInfo.VersionNumber, dbInfo.BuildDate, dbInfo.ExtraInfo);
+        }
+
+        private bool CipDatabaseExceedsUploadSize(string cipDirectory, Guid id)
+        {
+            return new FileInfo(cipDirectory + Path.DirectorySeparatorChar + "cipdb_" + id.ToString()).Length > CIPUploader.FiveMegaBytes;
+        }
+
+        public static void UploadCipDatabase(string cipDirectory, string id)
+        {
+            var cip = new CIPUploader();
+
+
+
+            // The local CIP database is deleted only when Send reports success, so failed uploads
+            // are kept and sent next time.
+            if (cip.Send(cipDirectory + Path.DirectorySeparatorChar, "cipdb_" + id, "<CIP_UPLOAD_KEY>", CipUploadUser, CipUploadPassword))
+            {
+
+                // delete only if uploaded
+                File.Delete(cipDirectory + Path.DirectorySeparatorChar + "cipdb_" + id);
+
+            }
+
+
+        }
+
+
+        /// <summary>
+        /// Keeps only output fields whose mapped name is a known target field, in the order given;
+        /// duplicates stay.
+        /// </summary>
+        private List<string> checkForValidSortFields(List<OutputField> headers)
+        {
+
+            var validHeaders = new List<string>();
+
+            foreach (var header in headers)
+            {
+                if (allTargetFieldNames().IndexOf(OdbcHeaderRecord(header)) != -1)
+                {
+                    validHeaders.Add(OdbcHeaderRecord(header));
+                }
+            }
+
+            return validHeaders;
+        }
+
+        private void ReportError(string message, Exception ex, long recordNumber)
+        {
+            lock (thisLock)
+            {
+                Update(string.Format("Error at record {0}: {1}", recordNumber, ex.Message));
+            }
+        }
+
+        public BatchResults Results
+        {
+            get
+            {
+                return _results;
+            }
+        }
+
+        /// <summary>
+        /// A "Jobs:" message on job 0 sizes the progress list to c slots; later calls store each
+        /// job's count and report the sum across all jobs.
+        /// </summary>
+        public void Update(string msg, int JobID, int c)
+        {
+            bool userCancelled = false;
+
+            if (JobID == 0 && msg.Contains("Jobs:"))
+            {
+                _jobProgress.Clear();
+
+                for (var i = 0; i < c; i++)
+                {
+                    _jobProgress.Add(0);
+                }
+
+                Update(string.Concat("Started ", c, " jobs"));
+            }
+
+            // Job ids must be below the count from the last "Jobs:" message, or the index is out
+            // of range.
+            if (JobID != -1 && c > 0)
+            {
+                _jobProgress[JobID] = c;
+
+                var progress = _jobProgress.Sum();
+
+                fireProgress("Matching", 3, progress, -1, _currentInputFileName, _currentFileNum, _currentInputQty, _totalFiles, ref userCancelled);
+
+                if (userCancelled)
+                {
+                    _batchProcessor.Cancel();
+                    _abortProcessing = true;
+                }
+            }
+
+            if (JobID != -1)
+            {
+                return;
+            }
+
+            if (msg.Contains("Complete"))
+            {
+                Update("Matching complete");
+            }
+        }
+
+        private bool RunBatchProcessor(string interimDb, string tableName, string outputTableName, List<string> mappedFieldNames, string mapping, List<string> outputFields, string databasePath, string workDirectory, string lpMappingDirectory, string logFile, string reportFile, AppUser appUser, Project project, DpsSystemSettings systemSettings)
+        {
+            _batchProcessor = new SydaVan.Core.PAF.Batch.BatchProcessor();
+
+            // A trailing backslash is added so the work directory joins other names as a folder.
+            if (!workDirectory.EndsWith("\\"))
+            {
+                workDirectory = workDirectory + "\\";
+            }
+
+            var workPath = Path.Combine(workDirectory, "work");
+
+            _batchProcessor.Initialise(databasePath, workDirectory, workPath, true, true);
+
+            Trace.WriteLine("Batch processor initialised");
+            Console.WriteLine("Batch processor initialised");
+
+            _batchProcessor.HeartBeat += new SydaVan.Core.PAF.Batch.BatchProcessor.HeartBeatHandler(Update);
+
+            try
+            {
+                var burstMethod = BurstType();
+
+                Update("Starting batch processor");
+
+                var settings = new SydaVan.Core.PAF.Batch.Settings(7, 6, 5, 3, 0, 4, false, false, false, false, false, false, 3, 1, 2, 3, 1, 4, 20, true, true, SydaVan.Core.PAF.Batch.Settings.MatchBuildings.Exact, 2000, false, false, false, true, false, false, true, false, false);
+
+                var threads = systemSettings.Performance.Threads;
+
+                // A thread count of zero or less uses every processor.
+                if (threads <= 0)
+                {
+                    threads = Environment.ProcessorCount;
+                }
+
+                _batchProcessor.Run(interimDb, tableName, outputTableName, null, -1, threads, systemSettings.Performance.BatchSize, settings, burstMethod, systemSettings.LeaveTemporaryFilesOnCompletion);
+
+                _batchProcessor.Close();
+
+                _batchResults.Add(_batchProcessor.Results);
+            }
+            catch (Exception ex)
+            {
+                ReportError("Batch processor error", ex, 0);
+            }
+
+            _abortProcessing = false;
+
+            return _abortProcessing;
+        }
+
+        SydaVan.Core.PAF.Batch.BurstMethod BurstType()
+        {
+            return SydaVan.Core.PAF.Batch.BurstMethod.Label;
+        }
+
+
+        protected override bool LoadFileIntoSqlite(SydaVan.LL.Swift.Options.Inputs.InputDataFile inputFile, string outputFilename, string outputTableName, HeaderRecord combinedHeader, ref int loaded)
+        {
+            var fieldNames = OutputFieldNamesForLoadFile(combinedHeader);
+
+            var idx = new LiteWriter();
+
+            idx.Open(outputFilename);
+
+            idx.AddIndex(combinedHeader);
+
+            idx.TableName = outputTableName;
+
+            var mapLogger = new SimpleDataTableMapCollection(null, idx.Columns, fieldNames);
+
+            var sb = new StringBuilder(300);
+
+            bool userCancelled = false;
+            bool endOfFile = false;
+
+            int recordCounter = 0;
+
+            var inputFullPath = BuildPath(inputFile.Location.Directory, inputFile.Location.FileName, "");
+
+            CysalinDataReader tsbreader;
+
+            try
+            {
+                tsbreader = CysalinDataReader.NewCysalinDataReader(inputFullPath, inputFile.Format);
+            }
+            catch (System.IO.FileNotFoundException fe)
+            {
+
+                ShowUnlicensedMessage(string.Format("File not found {0}", inputFullPath), fe);
+                // A loaded count of -1 marks a file that could not be opened, and returning true
+                // makes the caller stop as if cancelled.
+                loaded = -1;
+                return true;
+            }
+            catch (System.IO.DirectoryNotFoundException fe)
+            {
+
+                ShowUnlicensedMessage(string.Format("Directory not found {0} when scanning for file", inputFullPath), fe);
+                loaded = -1;
+                return true;
+            }
+            catch (IOException ioe)
+            {
+
+                ShowUnlicensedMessage(string.Format("IO Error {0} trying to read {1}", inputFullPath, ioe.Message), ioe);
+                loaded = -1;
+                return true;
+            }
+
+
+            var recordLayout = DataIndexer.CreateIndexesForRecordLayout(combinedHeader, tsbreader.FieldNames);
+
+            var record = tsbreader.FirstRecord();
+
+            endOfFile = record == null;
+
+            // With a header row, endOfFile is not re-tested after skipping it, so a file holding
+            // only a header enters the loop with a null record once before NextRecord ends it.
+            if (inputFile.Format.IncludesHeaderRow)
+            {
+                record = tsbreader.NextRecord();
+                Update("Input has header row, skipping first record");
+            }
+
+            while (!endOfFile)
+            {
+                try
+                {
+                    // Progress is raised every 2048 records, counting from zero, so the first
+                    // record also reports; for example 5000 records report at 0, 2048 and 4096.
+                    if (recordCounter % 2048 == 0)
+                    {
+                        fireProgress("Starting", 1, recordCounter, 0, _currentInputFileName, _currentFileNum, _currentInputQty, _totalFiles, ref userCancelled);
+
+                        if (userCancelled)
+                        {
+                            // Cancelling leaves the loop without throwing, so the reader is still
+                            // closed and InsertFinished still runs on the rows already inserted.
+                            break;
+                        }
+
+                    }
+
+
+                    if (combinedHeader.Fields.Count > 0)
+                    {
+                        if (FormatRecord(recordCounter, record, combinedHeader, recordLayout, sb))
+                        {
+                            var msg = string.Format("No Field Lengths Specified{0}", sb);
+
+                            idx.InsertPoint(msg, mapLogger, null, 0);
+                        }
+                        // The buffer is reused for every record, so it is cleared whether or not a
+                        // row was inserted; otherwise text from one record would carry into the
+                        // next.
+                        sb.Length = 0;
+
+                    }
+
+                    record = tsbreader.NextRecord();
+                    endOfFile = record == null;
+                    recordCounter = recordCounter + 1;
+                }
+                catch (Exception ex)
+                {
+                    ShowUnlicensedMessage(string.Format("Error:\nError loading source file {0}\n{1}", recordCounter, ex.Message), ex);
+                    // Any failure on a record stops the whole load, and the message carries the
+                    // zero-based record counter so the bad record can be found.
+                    throw new System.Exception(string.Concat("Stage A Error Record Number: ", recordCounter.ToString(), " - ", ex.Message), ex);
+                }
+            }
+
+
+            if (!userCancelled)
+            {
+                Update("Records loaded: " + recordCounter.ToString("N0"));
+            }
+
+
+            tsbreader.Close();
+
+            // The insert is finished after the reader closes and before loaded is set, so the
+            // table is complete when matching starts.
+            idx.InsertFinished(true);
+
+            if (!userCancelled)
+            {
+                fireProgress("Starting", 1, recordCounter, 0, _currentInputFileName, _currentFileNum, _currentInputQty, _totalFiles, ref userCancelled);
+            }
+
+            loaded = recordCounter;
+
+            // Returns true only when the user cancelled; the caller treats true as a cancel and
+            // stops the run.
+            return userCancelled;
+        }
+
+
+        private void WriteResultsToAudit()
+        {
+            _audit.WriteLine(new string('=', 30));
+            _audit.WriteLine("Batch Results");
+            _audit.WriteLine(new string('=', 30));
+
+            if (_results != null && _results.TotalRecords > 0)
+            {
+                var matched = decimal.Divide(_results.MatchedRecords, _results.TotalRecords);
+                var corrected = decimal.Divide(_results.CorrectedRecords, _results.TotalRecords);
+                var unmatched = decimal.Divide(_results.UnmatchedRecords, _results.TotalRecords);
+
+                _audit.WriteLine(string.Format("Total records: {0}", _results.TotalRecords.ToString("N0")));
+                _audit.WriteLine(string.Format("Matched: {0} ({1})", _results.MatchedRecords.ToString("N0"), matched.ToString("P2")));
+                _audit.WriteLine(string.Format("Corrected: {0} ({1})", _results.CorrectedRecords.ToString("N0"), corrected.ToString("P2")));
+                _audit.WriteLine(string.Format("Unmatched: {0} ({1})", _results.UnmatchedRecords.ToString("N0"), unmatched.ToString("P2")));
+            }
+            else
+            {
+                _audit.WriteLine("No records processed");
+            }
+
+            _audit.WriteLine(new string('=', 30));
+        }
+
+    }
+
+}

@@ -1,0 +1,79 @@
+using System;
+using System.IO;
+
+namespace SydaVan.LL.Logger
+{
+    /// <summary>
+    /// Writes timestamped lines to a text file; File.CreateText replaces any earlier log each time
+    /// a logger is constructed.
+    /// </summary>
+    public class OperationLogger
+    {
+        private TextWriter _logger = null;
+        private object _lockobj = new object();
+
+        public OperationLogger()
+        {
+            string dir = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
+            _logger = File.CreateText(Path.Combine(dir, "NorneNiaLog.txt"));
+        }
+
+        public OperationLogger(string logFileName)
+        {
+            _logger = File.CreateText(logFileName);
+        }
+
+        public void AppendWarning(string messageString)
+        {
+            _logger.WriteLine("WARNING " + DateTime.Now + ": " + messageString);
+        }
+
+        public void AppendMessage(string messageString)
+        {
+            // Serialises writes from several threads to the one writer.
+            lock (_lockobj)   // syncronize for multithreaded operation
+            {
+                if (messageString == "")
+                {
+                    _logger.WriteLine("MESSAGE: " + DateTime.Now + ": " + messageString);
+                    return;
+                }
+                _logger.WriteLine("MESSAGE " + DateTime.Now + ": " + messageString);
+            }
+        }
+
+        public void AppendStatus(string messageString)
+        {
+            // After Close the writer is null, so status lines are dropped instead of throwing.
+            if (_logger == null)
+                return;
+
+            if (messageString == "")
+            {
+                _logger.WriteLine("STATUS: " + DateTime.Now + ": " + messageString);
+                return;
+            }
+
+            _logger.WriteLine("STATUS " + DateTime.Now + ": " + messageString);
+        }
+
+        public void FlagError(string errorString, Exception error)
+        {            
+            _logger.WriteLine("ERROR " + DateTime.Now + ": " + error.ToString());      
+        }
+
+        public void FlagSuccess(string messageString)
+        {
+            _logger.WriteLine("TEST SUCCESS " + DateTime.Now + ": " + messageString);
+        }
+
+        /// <summary>
+        /// Flushes and releases the file; afterwards only AppendStatus tolerates further calls.
+        /// </summary>
+        public void Close()
+        {
+            _logger.Close();
+            _logger = null;
+        }
+    }
+}

@@ -1,0 +1,31 @@
+namespace SydaVan.NorneNia.License
+{
+    /// <summary>
+    /// Licence operations for activated and floating installs.
+    /// </summary>
+    public interface ILimeLmLicense
+    {
+        bool IsFloating { get; set; }
+        bool FailedToGetLease { get; set; }
+        bool IsActivated { get; }        
+        bool IsGenuine { get; }        
+        bool NotGenuine{get;}
+        bool InternetError { get; }
+        bool IsRevoked { get; }
+        Permissions Permissions { get; set; }
+        bool RetryVerification();        
+        void CleanUpFloat();
+        /// <summary>
+        /// GetLease and CheckFloat take a data directory path.
+        /// </summary>
+        void GetLease(string dataPath);
+        void DropLease();
+        void Deactivate();            
+        void CheckFloat(string datPath);
+        void CheckActivate();
+        /// <summary>
+        /// Returns the number of grace days left as an int.
+        /// </summary>
+        int GraceDaysLeft();
+    }
+}

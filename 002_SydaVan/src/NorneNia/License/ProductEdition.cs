@@ -1,0 +1,12 @@
+namespace SydaVan.NorneNia.License
+{
+	/// <summary>
+	/// Full is 0, so an unset edition reads as Full.
+	/// </summary>
+	public enum ProductEdition
+	{
+		Full = 0,
+		Evaluation,
+		Beta   
+	}
+}

@@ -1,0 +1,129 @@
+namespace SydaVan.Core.Burst.Name {
+    using SydaVan.Core.Burst.Resources;
+    using System.Collections.Generic;
+    using System.Text;
+
+    public partial class Burst {
+
+        private bool ContainsTitledWord(Sentence sentence) {
+            IEnumerator<Word> words = SentenceWordSource.sat(sentence);
+            try {
+                while (EnumeratorHelper.qni(words)) {
+                    Word word = WordCursor.sav(words);
+                    TitleItem title = TitleLookup.sax(word);
+                    if (title == null) {
+                        continue;
+                    }
+                    string information = InformationLookup.rpd(title.Information);
+                    if (information == null || StringLength.qoq(information) <= 0) {
+                        continue;
+                    }
+                    // Only information whose first character is '2' or '3' counts as a titled
+                    // word; empty or missing information is skipped.
+                    if (CharAccessor.qom(information, 0) == '2' || CharAccessor.qom(information, 0) == '3') {
+                        return true;
+                    }
+                }
+            } finally {
+                // The enumerator is disposed even when the loop returns early.
+                if (words != null) {
+                    EnumeratorDisposer.qnk(words);
+                }
+            }
+            return false;
+        }
+
+        private void ProcessSentence(Sentence sentence, string text) {
+            sentence.pattern = "";
+            SentenceFinalizer.saz(sentence);
+            SentenceReset.sbb(sentence);
+            SentenceMarker.sbd(sentence, null);
+            SentenceBuilder2.sbf(sentence);
+            SentenceInitializer.rvl(this, sentence, text);
+        }
+
+        private int CompareWords(Word first, Word second) {
+            int firstSpan = ElementSpanGetter.sbh(first);
+            // Words are ordered by span first and by word break only when the spans are equal.
+            int result = PointComparer.sbj(ref firstSpan, ElementSpanGetter.sbh(second));
+            if (result != 0) {
+                return result;
+            }
+            return global::StringComparer.sbn(WordBreakGetter.sbl(first), WordBreakGetter.sbl(second));
+        }
+
+        private int CompareAffixes(AffixItem first, AffixItem second) {
+            // Null sorts before any item, and two nulls compare equal.
+            if (first == null) {
+                return second == null ? 0 : -1;
+            }
+            if (second == null) {
+                return 1;
+            }
+            return global::StringComparer.sbn(AffixKeyReader.sbp(first), AffixKeyReader.sbp(second));
+        }
+
+        private int CompareTitles(Word first, Word second) {
+            TitleInformationItem firstInformation = null;
+            TitleInformationItem secondInformation = null;
+            if (TitleLookup.sax(first) != null && TitleLookup.sax(first).Information != null) {
+                firstInformation = TitleLookup.sax(first).Information;
+            }
+            if (TitleLookup.sax(second) != null && TitleLookup.sax(second).Information != null) {
+                secondInformation = TitleLookup.sax(second).Information;
+            }
+            // Words without title information sort first.
+            if (firstInformation == null) {
+                return secondInformation == null ? 0 : -1;
+            }
+            if (secondInformation == null) {
+                return 1;
+            }
+            return global::StringComparer.sbn(InformationLookup.rpd(firstInformation), InformationLookup.rpd(secondInformation));
+        }
+
+        private void AppendText(string text, ref StringBuilder builder) {
+            BufferAppender.ryv(ref builder, text);
+            CharAppender.qve(builder, ' ');
+        }
+
+        private void SetGender(char gender) {
+            // A space means no gender was given and leaves the recorded status untouched.
+            if (gender == ' ') {
+                return;
+            }
+            if (GenderAccessor.run(GenderStatuses, PersonIndex) == GenderStatus.Unknown) {
+                // The character is cast straight to the enum; a failure while writing it is
+                // swallowed, so the status stays Unknown.
+                try {
+                    GenderStatusWriter.sbr(GenderStatuses, PersonIndex, (GenderStatus)gender);
+                } catch {
+                }
+                return;
+            }
+            // The stored status is compared to the raw character, so a known status only holds if
+            // its enum value equals that character's code; any other gender marks the person as a
+            // contradiction.
+            if ((int)GenderAccessor.run(GenderStatuses, PersonIndex) != gender) {
+                GenderStatusWriter.sbr(GenderStatuses, PersonIndex, GenderStatus.Contradiction);
+            }
+        }
+
+        private void AddSocStat(SocStatItem item) {
+            // When no entry exists yet at PersonIndex, the item is appended instead of compared.
+            if (PersonIndex >= CountHelper.ruf(SocialStatusItems) && item != null) {
+                SocStatAdder.sbt(SocialStatusItems, item);
+                return;
+            }
+            if (item == null) {
+                return;
+            }
+            // The new item replaces the current entry only when the current text sorts after the
+            // new one, so the entry that sorts lowest is kept.
+            if (global::StringComparer.sbn(AffixTextReader.sbv(ItemAccessor.ruh(SocialStatusItems, PersonIndex)), AffixTextReader.sbv(item)) > 0) {
+                SocStatSorter.sbx(SocialStatusItems, PersonIndex);
+                SocStatAdder.sbt(SocialStatusItems, item);
+            }
+        }
+    }
+}

@@ -1,0 +1,218 @@
+				using SydaVan.Core.Burst.Base;
+using SydaVan.Core.Burst.Resources;
+using System.Collections.Generic;
+using System.Text;
+
+namespace SydaVan.Core.Burst.Name
+{
+    public partial class Burst
+    {
+        public string GetAffixes(Styling style, bool dropMilitaryConnections)
+        {
+            // AsSupplied skips the cache, dictionary matching and sorting, and returns the affix
+            // elements as built.
+            if (style.Casing == Styling.CasingType.AsSupplied)
+            {
+                return ElementBuilder.Build(this, AffixAccessor.Get(this));
+            }
+            // A cached result is reused when CanFormatName reports it is current for this style
+            // and PersonIndex; otherwise it is rebuilt and stored at the end.
+            if (CanFormatName.IsCurrent(ref this.AffixFormatter, style, this.PersonIndex))
+            {
+                return this.AffixFormatter.Text;
+            }
+
+            StringBuilder builder = new StringBuilder(20);
+            List<AffixItem> affixes = new List<AffixItem>();
+            foreach (Element element in AffixAccessor.Get(this))
+            {
+                // Elements already linked to a dictionary item are used as they are, with no text
+                // matching.
+                if (ElementItem.Get(element) != null)
+                {
+                    affixes.Add((AffixItem)ElementItem.Get(element));
+                    continue;
+                }
+                // The element text is cleaned before matching; the raw text is still used for a
+                // fallback item below.
+                string text = AddressTextNormaliser.Replace(CharFromInt.GetText(element), StringTable.Lookup(25372), "");
+                if (AffixMatcher.IsMatch(TitleCriteriaFactory.Create(), text))
+                {
+                    affixes.Add((AffixItem)DatabaseRuleLoader.Load(TitleCriteriaFactory.Create(), text).DBItem);
+                    continue;
+                }
+                // An affix with no dictionary match still gets an item built from its own text, so
+                // it is sorted and printed with the others.
+                string[] fields = new string[]
+                {
+                    StringTable.Lookup(25383),
+                    CharFromInt.GetText(element),
+                    CharFromInt.GetText(element),
+                    StringTable.Lookup(25377),
+                    StringTable.Lookup(25389),
+                    "",
+                    "",
+                    "",
+                    StringTable.Lookup(25391)
+                };
+                affixes.Add(AffixItemFactory.Create(fields));
+            }
+
+            // Sorting happens before military affixes are dropped, so the kept affixes stay in
+            // CompareAffixes order.
+            affixes.Sort(new System.Comparison<AffixItem>(this.CompareAffixes));
+            foreach (AffixItem affix in affixes)
+            {
+                if (style.DropMillitaryConnections && StringComparer2.Matches(AffixCategoryReader.GetCategory(affix), StringTable.Lookup(25799)))
+                {
+                    continue;
+                }
+                if (style.Casing == Styling.CasingType.CleansedNatural)
+                {
+                    builder.Append(ResourceTextSource.GetText(affix));
+                }
+                else
+                {
+                    builder.Append(StringNormalizer.Normalize(ResourceTextSource.GetText(affix)));
+                }
+                builder.Append(' ');
+            }
+            // Each affix is followed by a space, so only the last one is trimmed. With no affixes
+            // the result is an empty string, which is cached too.
+            if (builder.Length > 0 && builder[builder.Length - 1] == ' ')
+            {
+                builder.Remove(builder.Length - 1, 1);
+            }
+            this.AffixFormatter = new FormattedName(builder.ToString(), style, this.PersonIndex);
+            return this.AffixFormatter.Text;
+        }
+
+        public string GetGeneration(Styling style)
+        {
+            if (GenerationAccessor.Get(this) != null)
+            {
+                return DictionaryLookup.FormName(GenerationAccessor.Get(this), DictionaryType.Surname, style);
+            }
+            return null;
+        }
+
+        public string GetAndOthers(Styling style)
+        {
+            // A null entry means this person has no "and others" term.
+            if (this.AndOthers[this.PersonIndex] == null)
+            {
+                return null;
+            }
+            return DictionaryLookup.FormName(this.AndOthers[this.PersonIndex], DictionaryType.None, style);
+        }
+
+        public string GetSalutation(Styling style)
+        {
+            return this.GetSalutation(style, false);
+        }
+
+        public string GetSalutation(Styling style, bool ignoreGenderConflict)
+        {
+            // The joint form is used only when FirstPersonIndex is 2 and the style does not ask
+            // for Individual; every other case takes the single-person path.
+            bool individual = this.FirstPersonIndex != 2 || style.SalutationStyle == Styling.SalutationAndTalkStyleType.Individual;
+            if (individual)
+            {
+                TitleInformationItem title = null;
+                // titleItems may be shorter than the person count; a missing entry is treated like
+                // no title.
+                if (this.PersonIndex < this.titleItems.Count)
+                {
+                    title = this.titleItems[this.PersonIndex];
+                }
+                // With AsSupplied casing, or with no title, no individual salutation is produced
+                // and null is returned.
+                if (title != null && style.Casing != Styling.CasingType.AsSupplied)
+                {
+                    if (!CanFormatName.IsCurrent(ref this.SalutationFormatter, style, this.PersonIndex))
+                    {
+                        string text = ItemTypeReader.GetSalutation(title);
+                        this.SalutationFormatter = new FormattedName(GenderResolver.Apply(this, text, style, ignoreGenderConflict), style, this.PersonIndex);
+                    }
+                    return this.SalutationFormatter.Text;
+                }
+                return null;
+            }
+
+            // The joint greeting is rebuilt on every call and is not cached.
+            string joint = JointGreetingBuilder.Build(this, style, false);
+            return GenderResolver.Apply(this, joint, style, ignoreGenderConflict);
+        }
+
+        public string GetTalk(Styling style)
+        {
+            return this.GetTalk(style, false);
+        }
+
+        public string GetTalk(Styling style, bool ignoreGenderConflict)
+        {
+            bool individual = this.FirstPersonIndex != 2 || style.SalutationStyle == Styling.SalutationAndTalkStyleType.Individual;
+            if (individual)
+            {
+                TitleInformationItem title = null;
+                if (this.PersonIndex < this.titleItems.Count)
+                {
+                    title = this.titleItems[this.PersonIndex];
+                }
+                if (title != null && style.Casing != Styling.CasingType.AsSupplied)
+                {
+                    if (!CanFormatName.IsCurrent(ref this.TalkFormatter, style, this.PersonIndex))
+                    {
+                        string text = TitleTextReader2.GetTalk(title);
+                        this.TalkFormatter = new FormattedName(GenderResolver.Apply(this, text, style, ignoreGenderConflict), style, this.PersonIndex);
+                    }
+                    return this.TalkFormatter.Text;
+                }
+                return null;
+            }
+
+            // The true argument selects the informal greeting form; GetSalutation passes false.
+            string joint = JointGreetingBuilder.Build(this, style, true);
+            return GenderResolver.Apply(this, joint, style, ignoreGenderConflict);
+        }
+
+        /// <summary>
+        /// New lists replace any earlier ones before BurstClearer runs, so older references no
+        /// longer see later changes.
+        /// </summary>
+        private void CreateCollections()
+        {
+            this.ForenameElements = new List<List<Element>>();
+            this.GivenNameGroups = new List<List<Element>>();
+            this.SurnameGroups = new List<List<Element>>();
+            this.AffixElements = new List<List<Element>>();
+            this.SuffixGroups = new List<List<Element>>();
+            this.AndOthers = new List<Element>();
+            this.Titles2 = new List<Element>();
+            this.Ordinals = new List<Element>();
+            this.Nicknames = new List<Element>();
+            this.Alternates = new List<Element>();
+            this.GenderStatuses = new List<GenderStatus>();
+            this.MaritalStatuses = new List<MaritalStatus>();
+            BurstClearer.Clear(this);
+        }
+
+        /// <summary>
+        /// Adds one default slot for a person to each per-person list read by PersonIndex. Titles2,
+        /// Ordinals and Nicknames get no slot here.
+        /// </summary>
+        private void PopulateDefaults()
+        {
+            this.ForenameElements.Add(new List<Element>());
+            this.GivenNameGroups.Add(new List<Element>());
+            this.SurnameGroups.Add(new List<Element>());
+            this.AffixElements.Add(new List<Element>());
+            this.SuffixGroups.Add(new List<Element>());
+            // AndOthers and Alternates start as null, meaning nothing was found.
+            this.AndOthers.Add(null);
+            this.Alternates.Add(null);
+            this.GenderStatuses.Add(GenderStatus.Unknown);
+            this.MaritalStatuses.Add(MaritalStatus.Unknown);
+        }
+    }
+}

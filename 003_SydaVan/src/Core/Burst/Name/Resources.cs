@@ -1,0 +1,350 @@
+using System;
+using System.Linq;
+using SydaVan.Core.Burst.Resources;
+using System.Data.SQLite;
+
+namespace SydaVan.Core.Burst.Name
+{
+  /// <summary>
+  /// Shared, load-once reference data for name parsing. The getters return the same instances to
+  /// every caller, so changes made through them are seen by all users.
+  /// </summary>
+  public static class Resources
+  {
+
+    private static ResourceDictionary forenameDictionary;
+
+    private static ResourceDictionary affixDictionary;
+
+    private static ResourceDictionary missSpellDictionary;
+
+    private static ResourceDictionary noiseDictionary;
+
+    private static ResourceDictionary andDictionary;
+
+    private static ResourceDictionary prepositionDictionary;
+
+    private static ResourceDictionary contentiousDictionary;
+
+    private static ResourceDictionary territoryDictionary;
+
+    private static ResourceDictionary surnameDictionary;
+
+    private static ResourceDictionary nameBaseDictionary;
+
+    internal static ResourceDictionary socialStatusDictionary;
+
+    internal static ResourceDictionary stylingDictionary;
+
+    internal static ResourceDictionary salutRulesDictionary;
+
+    private static TitlesDictionary titleDictionary;
+
+    internal static TitleInformationItem titleInformation;
+
+    internal static TitleInformationItem alternateTitleInformation;
+
+    private static Set vowels;
+
+    private static Set punctuations;
+
+    private static Set removePunctuations;
+
+    private static Set smallRomanNumerals;
+
+    private static Set phoneticVowels;
+
+    private static Set split;
+
+    private static Set splitKeep;
+
+    private static Set splitAttached;
+
+    private static Set noSpaceWordBoundaries;
+
+
+    public static ResourceDictionary Forename
+    {
+      get
+      {
+        ResourceDictionary forename = forenameDictionary;
+        return forename;
+      }
+    }
+
+    public static ResourceDictionary Affix
+    {
+      get
+      {
+        ResourceDictionary affix = affixDictionary;
+        return affix;
+      }
+    }
+
+    public static ResourceDictionary MissSpell
+    {
+      get
+      {
+        ResourceDictionary missSpell = missSpellDictionary;
+        return missSpell;
+      }
+    }
+
+    public static ResourceDictionary Noise
+    {
+      get
+      {
+        ResourceDictionary noise = noiseDictionary;
+        return noise;
+      }
+    }
+    
+    public static ResourceDictionary And
+    {
+      get
+      {
+        ResourceDictionary and = andDictionary;
+        return and;
+      }
+    }
+
+    public static TitlesDictionary Title
+    {
+      get
+      {
+        TitlesDictionary title = titleDictionary;
+        return title;
+      }
+    }
+
+    public static ResourceDictionary Preposition
+    {
+      get
+      {
+        ResourceDictionary preposition = prepositionDictionary;
+        return preposition;
+      }
+    }
+
+    public static ResourceDictionary Contentious
+    {
+      get
+      {
+        ResourceDictionary contentious = contentiousDictionary;
+        return contentious;
+      }
+    }
+
+    /// <summary>
+    /// The property name is kept as it stands; renaming it would break callers.
+    /// </summary>
+    public static ResourceDictionary Terrirory
+    {
+      get
+      {
+        ResourceDictionary terrirory = territoryDictionary;
+        return terrirory;
+      }
+    }
+
+    public static ResourceDictionary Surname
+    {
+      get
+      {
+        ResourceDictionary surname = surnameDictionary;
+        return surname;
+      }
+    }
+
+    public static ResourceDictionary NameBase
+    {
+      get
+      {
+        ResourceDictionary nameBase = nameBaseDictionary;
+        return nameBase;
+      }
+    }
+
+    public static ResourceDictionary SalutRules
+    {
+      get
+      {
+        ResourceDictionary salutRules = salutRulesDictionary;
+        return salutRules;
+      }
+    }
+
+    public static Set Vowels
+    {
+      get
+      {
+        Set vowelSet = vowels;
+        return vowelSet;
+      }
+    }
+
+    public static Set PhoneticVowels
+    {
+      get
+      {
+        Set phoneticVowelSet = phoneticVowels;
+        return phoneticVowelSet;
+      }
+    }
+
+    public static Set Punctuations
+    {
+      get
+      {
+        Set punctuationSet = punctuations;
+        return punctuationSet;
+      }
+    }
+
+    public static Set RemovePunctuations
+    {
+      get
+      {
+        Set removePunctuationSet = removePunctuations;
+        return removePunctuationSet;
+      }
+    }
+
+    public static Set SmallRomanNumerals
+    {
+      get
+      {
+        Set smallRomanNumeralSet = smallRomanNumerals;
+        return smallRomanNumeralSet;
+      }
+    }
+
+    public static Set Split
+    {
+      get
+      {
+        Set splitSet = split;
+        return splitSet;
+      }
+    }
+
+    public static Set SplitKeep
+    {
+      get
+      {
+        Set splitKeepSet = splitKeep;
+        return splitKeepSet;
+      }
+    }
+
+    public static Set SplitAttached
+    {
+      get
+      {
+        Set splitAttachedSet = splitAttached;
+        return splitAttachedSet;
+      }
+    }
+
+    public static Set NoSpaceWordBoundaries
+    {
+      get
+      {
+        Set noSpaceWordBoundarySet = noSpaceWordBoundaries;
+        return noSpaceWordBoundarySet;
+      }
+    }
+
+
+    /// <summary>
+    /// Static constructor: the CLR runs it once, before first use of any member, so every getter
+    /// below returns data loaded here. If it throws, the type stays unusable for the rest of the
+    /// AppDomain and each later access rethrows a TypeInitializationException.
+    /// </summary>
+    static Resources()
+    {
+      Set forenameSet;
+      // Vowels and phonetic vowels are built from the same lookup, so they start out as two
+      // separate sets with the same content.
+      vowels = rv.rdw(StringTable.Lookup(24677));
+      phoneticVowels = rv.rdw(StringTable.Lookup(24677));
+      punctuations = rv.rdw(StringTable.Lookup(24767));
+      removePunctuations = rv.rdw(StringTable.Lookup(24823));
+      smallRomanNumerals = rv.rdw(StringTable.Lookup(24659));
+      split = rv.rdw(StringTable.Lookup(24682));
+      // This set is passed only to the forename loader below and is not kept in a field after
+      // construction.
+      forenameSet = rv.rdw(StringTable.Lookup(24657));
+      splitKeep = rv.rdw(StringTable.Lookup(24756));
+      splitAttached = rv.rdw(StringTable.Lookup(24666));
+      noSpaceWordBoundaries = rv.rdw(StringTable.Lookup(24693));
+      // Logged before the connection is created, so the entry is written even if opening the
+      // database fails.
+      ErrorLogger.sgk(StringTable.Lookup(24653));
+      SQLiteConnection sQLiteConnection = ConnectionFactory3.rsf(zd.rsd(), true);
+      try
+      {
+        try
+        {
+          // The password must be set before the connection is opened; a null password opens the
+          // file without one.
+          if (SydaVan.Core.Burst.Resources.DB.password != null)
+          {
+            ConnectionPasswordSetter.rsh(sQLiteConnection, SydaVan.Core.Burst.Resources.DB.password);
+          }
+          ConnectionOpener.rsj(sQLiteConnection);
+        }
+        catch (Exception inner)
+        {
+          // The open failure is rethrown with the database path in the message; the original
+          // exception is kept as the inner exception.
+          throw ExceptionWrapper.WrapException(MessageFormatter2.FormatMessage(StringTable.Lookup(24690), zd.rsd()), inner);
+        }
+        // Every dictionary is read over this one open connection, so all loads must stay inside
+        // this try block, ahead of the finally that releases it.
+        stylingDictionary = ResourceLoaderConnection.rox(sQLiteConnection, StringTable.Lookup(25026), DictionaryType.Styling);
+        socialStatusDictionary = ResourceLoaderConnection.rox(sQLiteConnection, StringTable.Lookup(24901), DictionaryType.SocStat);
+        // Forenames use a separate loader that also gets the forename set and the split-keep set,
+        // so the character sets above must be built first.
+        forenameDictionary = agi.sgm(sQLiteConnection, StringTable.Lookup(25020), DictionaryType.Forename, forenameSet, splitKeep);
+        affixDictionary = ResourceLoaderConnection.rox(sQLiteConnection, StringTable.Lookup(24973), DictionaryType.Affix);
+        missSpellDictionary = ResourceLoaderConnection.rox(sQLiteConnection, StringTable.Lookup(25034), DictionaryType.MissSpell);
+        noiseDictionary = ResourceLoaderConnection.rox(sQLiteConnection, StringTable.Lookup(25079), DictionaryType.Noise);
+        andDictionary = ResourceLoaderConnection.rox(sQLiteConnection, StringTable.Lookup(25013), DictionaryType.And);
+        prepositionDictionary = ResourceLoaderConnection.rox(sQLiteConnection, StringTable.Lookup(25083), DictionaryType.Preposition);
+        contentiousDictionary = ResourceLoaderConnection.rox(sQLiteConnection, StringTable.Lookup(24993), DictionaryType.Contentious);
+        // Titles are read from two lookups into a TitlesDictionary rather than through the generic
+        // loader.
+        titleDictionary = agj.sgo(sQLiteConnection, StringTable.Lookup(24971), StringTable.Lookup(24978));
+        territoryDictionary = ResourceLoaderConnection.rox(sQLiteConnection, StringTable.Lookup(24960), DictionaryType.Territory);
+        surnameDictionary = ResourceLoaderConnection.rox(sQLiteConnection, StringTable.Lookup(25043), DictionaryType.Surname);
+        nameBaseDictionary = ResourceLoaderConnection.rox(sQLiteConnection, StringTable.Lookup(25070), DictionaryType.NameBase);
+        salutRulesDictionary = ResourceLoaderConnection.rox(sQLiteConnection, StringTable.Lookup(25051), DictionaryType.SalutRules);
+      }
+      finally
+      {
+        // The connection is released whether or not any load throws; a failure part way leaves the
+        // later dictionaries null.
+        if (sQLiteConnection != null)
+        {
+          EnumeratorDisposer.qnk(sQLiteConnection);
+        }
+      }
+      // Runs after the connection is released, because it reads only from the title dictionary
+      // already in memory.
+      try
+      {
+        // The lookup result is cast to TitleItem; an entry that is missing or of another type ends
+        // up in the catch below.
+        titleInformation = ((TitleItem)DatabaseRuleLoader.rjk(titleDictionary, StringTable.Lookup(24909)).DBItem).Information;
+        alternateTitleInformation = ((TitleItem)DatabaseRuleLoader.rjk(titleDictionary, StringTable.Lookup(24918)).DBItem).Information;
+      }
+      catch (Exception innerException)
+      {
+        // Any failure to find either title entry is wrapped with its own message and stops type
+        // initialisation.
+        throw ExceptionWrapper.WrapException(StringTable.Lookup(24913), innerException);
+      }
+    }
+  }
+}

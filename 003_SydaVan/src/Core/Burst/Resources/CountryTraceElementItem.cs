@@ -1,0 +1,35 @@
+using System;
+
+namespace SydaVan.Core.Burst.Resources
+{
+    public class CountryTraceElementItem : DictionaryDBItem
+    {
+        public string Country
+        {
+            get
+            {
+                return Fields[1];
+            }
+        }
+
+        public string TraceElement
+        {
+            get
+            {
+                return Fields[2];
+            }
+        }
+        public CountryTraceElementItem(String[] fields)
+            : base(fields, 2, 3, DictionaryType.UKCoSign)
+        {
+            addressToken = '}';
+        }
+
+        public override string ToString()
+        {
+            // Needs at least four fields, since Fields[3] is printed before the country and the
+            // trace element.
+            return Fields[3] + ", " + Fields[1] + ", " + Fields[2];
+        }
+    }
+}

@@ -1,0 +1,22 @@
+using SydaVan.Core.Burst.Name.Word;
+
+namespace SydaVan.Core.Burst.Resources {
+    public class ForenameItem : DictionaryDBItem {
+        public char Gender {
+            // An empty gender field reads as a space, so Gender always returns a char even when
+            // the source row has no gender.
+            get { return ((Fields[2] != "") ? Fields[2][0] : ' '); }
+        }
+        public string Base {
+            get { return Fields[3]; }
+        }
+        public ForenameItem(string[] fields) : base(fields, 1, 4, DictionaryType.Forename) {
+            wordType = WordTypes.Forename;
+        }
+        public override string ToString() {
+            // Style, gender and base are joined with the same separator used by the other entry
+            // types.
+            return this.Style + "\x2C\x30" + this.Gender + "\x2C\x30" + this.Base;
+        }
+    }
+}

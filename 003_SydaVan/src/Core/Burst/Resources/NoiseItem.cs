@@ -1,0 +1,29 @@
+using WordTypes = SydaVan.Core.Burst.Name.Word.WordTypes;
+
+namespace SydaVan.Core.Burst.Resources
+{
+	public class NoiseItem : DictionaryDBItem
+	{
+		public NoiseItem(string[] fields) : base(fields, 1, 3, DictionaryType.Noise)
+		{
+			try
+			{
+				// The word type is the first character of field 2; an empty or missing field is
+				// reported as an invalid noise table rather than an index error.
+				this.wordType = (WordTypes)base.Fields[2][0];
+			}
+			catch
+			{
+				throw new NamesTableException("Noise DB is not valid");
+			}
+		}
+
+		public override string ToString()
+		{
+			string text = base.Fields[0];
+			string text2 = "-";
+			char password = this.Password;
+			return text + text2 + password.ToString();
+		}
+	}
+}

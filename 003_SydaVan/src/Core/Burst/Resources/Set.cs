@@ -1,0 +1,91 @@
+using System;
+
+namespace SydaVan.Core.Burst.Resources
+{
+  public class Set
+  {
+
+    public Set(string charSet)
+    {
+      chars = charSet.ToCharArray();
+      // Sorting is required because membership tests use binary search; the set's order is by char
+      // value, not input order.
+      Array.Sort(chars);
+    }
+
+    public char this[int index]
+    {
+      get
+      {
+        if (index < 0 || index > (chars.Length - 1))
+        {
+          throw new ArgumentOutOfRangeException(nameof(index), "index out of range");
+        }
+        else
+        {
+          return chars[index];
+        }
+      }
+    }
+
+    /// <summary>
+    /// Assumes chars stays sorted; a duplicate char still finds a match.
+    /// </summary>
+    public static bool operator &(Set lhs, char rhs)
+    {
+      int found = Array.BinarySearch(lhs.chars, rhs);
+      bool foundIn = found >= 0;
+      return foundIn;
+    }
+
+    public static bool operator &(char lhs, Set rhs)
+    {
+      bool foundIn = rhs & lhs;
+      return foundIn;
+    }
+
+    /// <summary>
+    /// Delegates to the Set-first overload, which is true if any char of the string is in the set;
+    /// an empty string gives false.
+    /// </summary>
+    public static bool operator &(string lhs, Set rhs)
+    {
+      bool foundIn = rhs & lhs;
+      return foundIn;
+    }
+
+    public static bool operator &(Set lhs, string rhs)
+    {
+      bool found = rhs.IndexOfAny(lhs.chars) > -1;
+      return found;
+    }
+
+    public char[] CharArray
+    {
+      get
+      {
+        // Returns the internal array itself, so a caller that reorders it breaks the binary
+        // search.
+        char[] result = chars;
+        return result;
+      }
+    }
+
+    public override string ToString()
+    {
+      var sb = new System.Text.StringBuilder(chars.GetLength(0));
+      char[] cc = chars;
+      for (int i = 0; i < cc.Length; i++)
+      {
+        char c = cc[i];
+        sb.Append(c);
+      }
+
+      string retStr = sb.ToString();
+
+      return retStr;
+    }
+
+    private char[] chars;
+  }
+}

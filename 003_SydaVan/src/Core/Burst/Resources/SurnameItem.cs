@@ -1,0 +1,39 @@
+using System;
+using System.Linq;
+using WordTypes = SydaVan.Core.Burst.Name.Word.WordTypes;
+
+namespace SydaVan.Core.Burst.Resources
+{
+    /// <summary>
+    /// Summary description for SurnameItem
+    /// </summary>
+    public class SurnameItem : DictionaryDBItem
+    {
+        public override string Tidied
+        {
+            get
+            {
+                return Fields[2];
+            }
+        }
+
+        /// <summary>
+        /// This passes the territory dictionary type even though the entry is a surname.
+        /// </summary>
+        public SurnameItem(String[] fields)
+            : base(fields, 1, 3, DictionaryType.Territory)
+        {
+            wordType = WordTypes.Surname;
+        }
+
+        public override String ToString()
+        {
+            // Output is the word and tidied form joined by one separator.
+            String output = string.Concat(Word,
+                StringTable.Lookup(27946),
+                Tidied);
+
+            return output;
+        }
+    }
+}

@@ -1,0 +1,17 @@
+namespace SydaVan.Core.Burst.Resources
+{
+    public class UKAndItem : DictionaryDBItem
+    {
+        public string Value => Fields[1];
+
+        public UKAndItem(string[] fields) : base(fields, 1, 2, DictionaryType.UKTown)
+        {
+            addressToken = 'M';
+            // The natural-cased form is computed once here, from the value column the base
+            // constructor has already stored.
+            ValueNaturalCased = NaturalCaser.ToNaturalCase(Value);
+        }
+
+        public override string ToString() => MessageFormatter2.FormatMessage(Value, StringTable.Lookup(28587));
+    }
+}

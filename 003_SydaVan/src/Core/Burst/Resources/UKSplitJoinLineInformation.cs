@@ -1,0 +1,53 @@
+using System;
+using SydaVan.SwiftSort;
+
+namespace SydaVan.Core.Burst.Resources
+{
+	public class UKSplitJoinLineInformation : CountrySpecificInfomationItem
+	{
+		private string	replaceValue;
+		/// <summary>
+		/// The value in the key column that is it's own replacement
+		/// </summary>
+		public string ReplaceValue
+		{
+			get
+			{
+				return replaceValue;
+			}
+		}
+    
+		public UKSplitJoinLineInformation(string[] fields, DictionaryType type) : base(fields,type)
+		{
+			bool splitFile;
+			// The type is checked first, so a wrong dictionary type fails before the length rule
+			// is applied.
+			if(type!= DictionaryType.UKSplitLinesDictionary&&
+				type!= DictionaryType.UKJoinLinesDictionary)
+			{
+				throw new Exception("Invalid dictionary type in 'UKSplitJoinLineInformation'");			
+			}
+			splitFile = type==DictionaryType.UKSplitLinesDictionary;
+			// Keys must be exactly two characters, because the join swap below reads one from each
+			// end.
+			if(ValueUpper.Length!=2)
+			{
+				throw new Exception(ExceptionStrings.TooShort);			
+			}
+			else
+			{
+				if(splitFile	==false)
+				{
+					// Join entries swap the two characters, for example "AB" gives "BA".
+					replaceValue  = GlobalFunctions.Right(ValueUpper,1)+GlobalFunctions.Left(ValueUpper,1);
+
+				}
+				else
+				{
+					// Split entries keep no replacement.
+					replaceValue="";
+				}
+			}		
+		}
+	}
+}

@@ -1,0 +1,83 @@
+using System;
+using System.Collections.Generic;
+using System.Text;
+using ProtoBuf;
+
+namespace SydaVan.Core.Indexes.Compression
+{
+    /// <summary>
+    /// Serialized by protobuf-net, where only the byte array is a contract member, so the encoded
+    /// bytes are the whole persisted state.
+    /// </summary>
+    [ProtoContract]
+    public class lstring : IDisposable, IEqualityComparer<lstring>
+    {
+        [ProtoMember(1)]
+        private byte[] data;
+        public lstring()
+        {
+
+        }
+        public lstring(string s)
+        {
+            // A null string is kept as null data, and ToString returns null for it rather than an
+            // empty string.
+            if (s == null)
+                data = null;
+            else
+                data = ByteCompressor.ufl(EncodingProvider.swi(), CompressionOptions.uuz(), StringEncoder.swk(EncodingProvider.swi(), s));
+        }
+
+        public override string ToString()
+        {
+            return data == null ? null : ByteDecoder.sww(BufferPoolProvider.uqz(), data);
+        }
+
+        public static implicit operator string(lstring l) => BuilderText.qsw(l);
+
+        public static implicit operator lstring(string s) => CompressedStringFactory.uvb(s);
+
+        public static object Convert(object o) => CompressedStringFactory.uvb(BuilderText.qsw(o));
+
+        /// <summary>
+        /// Dispose only drops the byte reference, and after it the value reads back as null.
+        /// </summary>
+        public void Dispose()
+        {
+            data = null;
+        }
+
+        #region IEqualityComparer<lstring>
+
+        /// <summary>
+        /// The instance's own state plays no part in these comparer methods.
+        /// </summary>
+        public bool Equals(lstring x, lstring y)
+        {
+            return CompressedStringComparer.uvd(x, y);
+        }
+
+        public int GetHashCode(lstring obj)
+        {
+            return CompressedStringHasher.uvf(obj);
+        }
+        #endregion
+    }
+    public class SixBits : Nibble
+    {
+        /// <summary>
+        /// Fixes the symbol width at six bits.
+        /// </summary>
+        public SixBits(int c)
+            : base(c, 6)
+        {
+        }
+    }
+    public class FourBits : Nibble
+    {
+        public FourBits(int c)
+            : base(c, 4)
+        {
+        }
+    }
+}

@@ -1,0 +1,290 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using SydaVan.Core.Burst.Address;
+using SydaVan.Core.Burst.Address.UK_Culture.UK;
+using SydaVan.Core.Debugging;
+using SydaVan.Core.Matching;
+using SydaVan.Core.PAF.Indexes.UPRN;
+
+
+namespace SydaVan.Core.PAF
+{
+	using SydaVan.Core.PAF.Indexes;
+    using SydaVan.Core.PAF.Indexes.SQLLite;
+    using SydaVan.Core.PAF.Indexes.UPRN.SQLlite;
+    using SydaVan.Core.PAF.Score;
+    using SydaVan.Core.StringExtensions;
+
+	public partial class BurstBase : IAddressScorable
+	{
+		#region Results filter
+
+		/// <summary>
+		/// Drops candidates with no matches, low percentage or too many mismatches, then thins
+		/// adjacent duplicates by confidence, distance and language. Removal indices are gathered
+		/// first so the loop never edits the list it walks.
+		/// </summary>
+		private void PruneWeakerAddresses(ref List<FullAddress> results)
+		{
+			if (results == null || results.Count == 0)
+				return;
+
+			// With no building number, building name, sub-building or thoroughfare in the input,
+			// there is nothing to tell candidates apart, so the list is left unfiltered.
+			if (m_buildingNumber.IsEmpty() && m_buildingNameWhole.IsEmpty() && m_subBuildingName.IsEmpty() && m_tFare.IsEmpty() && m_tFareDesc.IsEmpty())
+				return;
+
+			List<int> _removeList = new List<int>(results.Count);
+
+			// The parsed building is cached in the field and reused by later calls.
+			if (m_BuildingInput == null)
+				m_BuildingInput = BuildingInfo.Parse(m_buildingNumber, m_buildingNameWhole, m_subBuildingNameWhole, m_tFare, m_tFareDesc, m_outcode, m_incode, m_style, false);
+
+			FullAddress _previous = null;
+			for (int i = 0; i < results.Count; i++)
+			{
+				FullAddress _fa = results[i];
+
+				// A discardable candidate is kept when it is the only result, so this step never
+				// empties a single-result list for that reason alone.
+				if (_fa.Score.Matches == 0 || (results.Count > 1 && _fa.Discardable))
+					_removeList.Add(i);
+				else if (_fa.Score.Percentage < m_Perc)
+					_removeList.Add(i);
+				else if (_fa.Score.Mismatches > m_settings.MaxMismatches)
+					_removeList.Add(i);
+				else if (_previous != null)
+				{
+					// Only adjacent entries are compared, so duplicates are caught only when the
+					// list is ordered to keep them next to each other.
+					if (_fa.Score.Points == _previous.Score.Points && _fa.BuildingName == _previous.BuildingName && _fa.BuildingNumber == _previous.BuildingNumber)
+					{
+						if (_fa.Score.Confidence < _previous.Score.Confidence)
+							_removeList.Add(i);
+						else if (_fa.Score.Distance != _previous.Score.Distance)
+						{
+							// When points and building agree and confidence is not lower, the
+							// entry with the greater Distance is dropped. This can queue the
+							// previous index, which may already be queued.
+							if (_fa.Score.Distance < _previous.Score.Distance)
+								_removeList.Add(i - 1);
+							else if (_fa.Score.Distance > _previous.Score.Distance)
+								_removeList.Add(i);
+						}
+					}
+
+					if (StringComparer2.AreSame(_previous.MatchKey, _fa.MatchKey))
+					{
+						// Both candidates share a match key, so exactly one is dropped. This one
+						// drops the entry with the higher Language value; the line below drops the
+						// lower one, which is used when Welsh is preferred.
+						int _dropOther = _fa.Language > _previous.Language ? i : i - 1;
+						int _dropWelsh = _fa.Language < _previous.Language ? i : i - 1;
+						if (m_preferWelsh)
+							_removeList.Add(_dropWelsh);
+						else
+							_removeList.Add(_dropOther);
+					}
+				}
+
+				_previous = _fa;
+			}
+
+			_removeList.Sort();
+
+			int _lastRemoved = -1;
+			// Removal runs from the highest index down so earlier indices stay valid; after the
+			// sort, equal indices sit next to each other, so an index queued twice is removed only
+			// once.
+			for (int i = _removeList.Count - 1; i >= 0; i--)
+			{
+				if (_lastRemoved != _removeList[i])
+				{
+					results.RemoveAt(_removeList[i]);
+					_lastRemoved = _removeList[i];
+				}
+			}
+		}
+
+		private void FilterBuildingMatches(ref List<FullAddress> results)
+		{
+			if (results == null || results.Count == 0)
+				return;
+
+			MatchBuildings _matchBuilding = m_settings.MatchBuilding;
+			List<FullAddress> _kept = new List<FullAddress>(results.Count);
+
+			// Walks backwards and builds a new list, so the kept results come out in reverse
+			// order.
+			for (int i = results.Count - 1; i >= 0; i--)
+			{
+				FullAddress _fa = results[i];
+				FullAddress _next = i < results.Count - 1 ? results[i + 1] : null;
+
+				// In Exact mode, results that do not match the building are left out entirely.
+				if (_matchBuilding == MatchBuildings.Exact && !MatchesBuilding(_fa))
+					continue;
+
+				// When two adjacent results share the same Score instance and the later one
+				// matches the building, the two are swapped so the building match is the one kept
+				// at this position.
+				if (_next != null && ReferenceEquals(_fa.Score, _next.Score) && MatchesBuilding(_next))
+				{
+					results[i] = _next;
+					results[i + 1] = _fa;
+				}
+
+				_kept.Add(results[i]);
+			}
+
+			results = _kept;
+		}
+
+		#endregion
+
+		protected void GoBurst(Burst BurstAddress, int maxResults, Settings settings, NanoStopwatch sw = null, bool timeBreakDown = false, PAFEngine pengine = null)
+		{
+			GoBurst("", BurstAddress, maxResults, settings, sw, timeBreakDown, pengine);
+
+		}
+
+		/// <param name="BurstAddress">The guesstimate address</param>
+		/// <param name="maxResults">How many results are max, returned</param>
+		protected void GoBurst(string Organisation, Burst BurstAddress, int maxResults, Settings settings, NanoStopwatch sw = null, bool timeBreakDown = false, PAFEngine pengine = null)
+		{
+			if (m_style == null)
+			{
+				m_style = Styling.UKDefault(true);
+			}
+
+			// The copy keeps supplied casing for the original-text fields, such as the
+			// thoroughfare description and town, while m_style drives the matching values.
+			Styling _style = (Styling) m_style.Clone();
+			_style.Casing = Styling.CasingType.AsSupplied;
+			m_settings = settings;
+
+			if (pengine == null)
+				m_engine = SQLiteConnections.ConnAddress();
+			else
+				m_engine = pengine;
+
+			// Only UK addresses can be burst here; any other country type raises an error before
+			// any field is read.
+			if (BurstAddress.cU.GetType() != typeof(UKCountry))
+				throw new AddressTypeMismatchException("Address type mismatch " + BurstAddress.cU.GetType() + " not " + typeof(UKCountry) + ".", BurstAddress.cU.GetType(), BurstAddress);
+
+			m_burstAddress = (UKCountry)BurstAddress.cU;
+			// A '¬' in the rendered address marks a combination that cannot be burst, so the input
+			// is rejected.
+			if (m_burstAddress.ToString().Contains('¬'))
+				throw new BurstFormatException("Not a valid combination, suspected rubbish in BURST address.", BurstAddress);
+
+
+			m_matchableAddress = BurstAddress.GetSimpleMatchingAddress(false);
+			m_matchableAddress.Organisation.AddNN(Organisation.MakeMatchable());
+			if (!m_dropOrg)
+			{
+				if (Organisation == null || Organisation.IsEmpty())
+					m_organisation = m_burstAddress.Product(UKCountry.UKElement.Company, m_style).ToTitleCase();
+				else
+				{
+					CompanyInfo _co = CompanyInfo.ParseCompanyContactString(Organisation, null, m_style);
+					m_organisation = CompanyInfo.ToString(_co).ToTitleCase();
+				}
+			}
+			else
+				m_matchableAddress.Organisation.RemoveAll(x => { return true; });
+
+			#region Assemble Matcheable Address
+
+
+
+			string _buildingNumber = m_burstAddress.Product(UKCountry.UKElement.House, m_style, false);
+			RawBuildingNumber = m_burstAddress.Product(UKCountry.UKElement.House, m_style, false, -1, true);
+
+
+			m_buildingNameWhole = m_burstAddress.Product(UKCountry.UKElement.Building, m_style);
+			m_buildingName = m_burstAddress.Product(UKCountry.UKElement.Building, m_style, false);
+			m_buildingNameIdentifier = m_burstAddress.Product(UKCountry.UKSubElement.BuildingIdentifier, m_style);
+
+
+			m_buildingNumber = _buildingNumber;
+			m_buildingRange = m_burstAddress.Product(UKCountry.UKElement.HouseRange, m_style, false);
+
+			m_subBuildingName = m_burstAddress.Product(UKCountry.UKElement.Flat, m_style, false, 0);
+			m_subBuildingIdentifier = m_burstAddress.Product(UKCountry.UKSubElement.FlatIdentifier, m_style);
+			// With no flat given, the block is used as the sub-building.
+			if (m_subBuildingName.IsEmpty() && m_subBuildingIdentifier.IsEmpty())
+			{
+				m_subBuildingName = m_burstAddress.Product(UKCountry.UKElement.Block, m_style, false, 0);
+				m_subBuildingNameWhole = m_burstAddress.Product(UKCountry.UKElement.Block, m_style, true, 0);
+				m_subBuildingIdentifier = m_burstAddress.Product(UKCountry.UKSubElement.BlockIdentifier, m_style);
+			}
+			else
+				m_subBuildingNameWhole = m_burstAddress.Product(UKCountry.UKElement.Flat, m_style, true, 0);
+
+
+			m_Floor = m_burstAddress.Product(UKCountry.UKElement.Floor, m_style, false);
+
+			m_FloorIdentifier = m_burstAddress.Product(UKCountry.UKSubElement.FloorIdentifier, m_style);
+
+
+			m_Block = m_burstAddress.Product(UKCountry.UKElement.Block, m_style, false);
+			m_BlockIdentifier = m_burstAddress.Product(UKCountry.UKSubElement.BlockIdentifier, m_style);
+			// A house range stands in for the sub-building when none was found.
+			if (m_subBuildingName.IsEmpty())
+			{
+				string _buildingRange = m_burstAddress.Product(UKCountry.UKElement.HouseRange, m_style, false);
+				if (!_buildingRange.IsEmpty())
+					m_subBuildingName = _buildingRange;
+
+			}
+
+
+
+			m_tFare = m_burstAddress.Product(UKCountry.UKElement.TFare, m_style, false);
+			m_tFareDesc = m_burstAddress.Product(UKCountry.UKSubElement.TFareIdentifier, m_style);
+			m_tFareFull = m_burstAddress.Product(UKCountry.UKElement.TFare, m_style);
+			m_originalTFareDesc = m_burstAddress.Product(UKCountry.UKSubElement.TFareIdentifier, _style);
+
+			m_deptTFare = m_burstAddress.Product(UKCountry.UKElement.QualTFare, m_style, false);
+			m_deptTFareDesc = m_burstAddress.Product(UKCountry.UKSubElement.QualTFareIdentifier, m_style);
+			m_deptTFareFull = m_burstAddress.Product(UKCountry.UKElement.QualTFare, m_style);
+
+
+			m_indEstate = m_burstAddress.Product(UKCountry.UKElement.IndEstate, m_style, false);
+			m_indEstateDesc = m_burstAddress.Product(UKCountry.UKSubElement.IndEstateIdentifier, m_style);
+			m_indEstateFull = m_burstAddress.Product(UKCountry.UKElement.IndEstate, m_style);
+
+			m_dDLocality = m_burstAddress.Product(UKCountry.UKElement.DDLocality, m_style);
+			m_dLocality = m_burstAddress.Product(UKCountry.UKElement.DLocality, m_style);
+			m_town = m_burstAddress.Product(UKCountry.UKElement.Town, m_style, false);
+			m_originalTown = m_burstAddress.Product(UKCountry.UKElement.Town, _style, false);
+
+			m_outcode = m_burstAddress.Product(UKCountry.UKElement.ZIP_Part1, m_style, false);
+			m_incode = m_burstAddress.Product(UKCountry.UKElement.ZIP_Part2, m_style, false);
+
+			m_extras = m_burstAddress.Product(UKCountry.UKElement.Extras, m_style, false);
+			if (!m_extras.IsEmpty())
+				SetGeographies(cGeographies.Parse(m_extras, m_style));
+
+
+			m_poBox = m_burstAddress.Product(UKCountry.UKElement.POBox, m_style, false);
+
+			m_county = m_burstAddress.Product(UKCountry.UKElement.County, m_style, false);
+			#endregion
+
+			// With no PO box, building name, building number or sub-building, the extras text is
+			// tried as the building name so the lookup still has something at building level.
+			if ((m_poBox == null || m_poBox.IsEmpty()) && (m_buildingNameWhole == null || m_buildingNameWhole.IsEmpty()) && m_buildingNumber == null &&
+				(m_subBuildingName == null || m_subBuildingName.IsEmpty()))
+				m_buildingNameWhole = m_extras;
+
+			RaiPAFReturnedResults( sw != null, maxResults, sw, timeBreakDown);
+
+
+		}
+
+	}
+}

@@ -1,0 +1,20 @@
+using SydaVan.Core.Addresses;
+using SydaVan.Core.PAF.Resources;
+using _SydaVan = SydaVan.Core.Includes.SydaVan;
+using SydaVan.Winforms.Graphics;
+using SydaVan.Time;
+
+namespace SydaVan.Core.PAF
+{
+	public static class Extentions
+	{
+		/// <summary>
+		/// True only for 0 through limit minus one, so a limit of 5 accepts 0 to 4 and rejects
+		/// negatives.
+		/// </summary>
+		public static bool NotInLimit(this int val, int limit)
+		{
+			return val < limit && val >= 0;
+		}
+	}
+}

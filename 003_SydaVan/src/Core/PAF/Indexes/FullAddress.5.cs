@@ -1,0 +1,181 @@
+using System.Collections.Generic;
+using System.Linq;
+using SydaVan.Core.PAF.Score;
+using SydaVan.Core.PAF.SortComparers;
+using SydaVan.Core.Burst.Boundaries;
+using SydaVan.Core.Burst.Resources;
+using SydaVan.Core.Indexes.Compression;
+using System.Runtime.CompilerServices;
+using SydaVan.Core.PAF.Resources;
+
+namespace SydaVan.Core.PAF.Indexes
+{
+    public partial class FullAddress : IAddressScorable, IFullAddress
+    {
+        #region /* &&&----Held properties */
+
+        public partial class AliasInfo
+        {
+            public List<SydaVan.Core.Indexes.Compression.lstring> PostTownLOCAlias { get; private set; }
+            public List<SydaVan.Core.Indexes.Compression.lstring> PostTownPNRREQAlias { get; private set; }
+            public CountyInterval[] CountyAlias { get; private set; }
+            public TfareInterval[] ThroughfareAlias { get; private set; }
+
+            /// <summary>
+            /// The current county is the alias interval whose End is null; with no such interval
+            /// the result is null, and if CountyAlias itself is null this throws.
+            /// </summary>
+            public string FormerPostalCounty { get { var f = this.CountyAlias.FirstOrDefault(m => m.End == null); return f == null ? null : f.County; } }
+
+        }
+
+        #endregion
+
+        #region /* &&&----Derived library provided properties*/
+
+        /// <summary>
+        /// Built once on first read; PopulateFields replaces m_topFields, so calling it again
+        /// discards earlier fields.
+        /// </summary>
+        public List<IField> TopFields { get { if (this.m_topFields == null) PopulateFields(); return this.m_topFields; } }
+
+        internal void PopulateFields()
+        {
+            m_topFields = new List<IField>();
+            BuildingInfo tinf = this.BuildingInfo;
+
+            A(FieldCategory.Top, FieldType.POBox, this.POBox(), false, false);
+            A(FieldCategory.Top, FieldType.Organisation, Join(this.Organisation()), false, false);
+            A(FieldCategory.Top, FieldType.Department, Join(this.Department()), false, false);
+            A(FieldCategory.Top, FieldType.SubBuildingName, tinf.SubBuildingName(), false, false);
+            A(FieldCategory.Top, FieldType.SubBuildingIdent, tinf.SubBuildingIdent(), false, false);
+            A(FieldCategory.Top, FieldType.BuildingName, tinf.BuildingName(), false, false);
+            A(FieldCategory.Top, FieldType.BuildingIdent, tinf.BuildingIdent(), false, false);            
+            A(FieldCategory.Top, FieldType.BuildingNumber, tinf.BuildingNumber(), false, false);            
+            A(FieldCategory.Top, FieldType.BuildingRange, tinf.BuildingRange(), false, false);
+            A(FieldCategory.Top, FieldType.RangeIdent, tinf.RangeIdent(), false, false);
+            A(FieldCategory.Top, FieldType.FloorIdent, tinf.FloorIdent(), false, false);            
+            A(FieldCategory.Top, FieldType.UnitIdent, tinf.UnitIdent(), false, false);
+            A(FieldCategory.Top, FieldType.BlockIdent, tinf.BlockIdent(), false, false);
+            A(FieldCategory.Top, FieldType.TFare, tinf.TFare(), false, false);           
+            A(FieldCategory.Top, FieldType.TfareIdent, tinf.TfareIdent(), false, false);
+            A(FieldCategory.Top, FieldType.DepTFare, tinf.DepTFare(), false, false);
+            A(FieldCategory.Top, FieldType.DepTFareIdent, tinf.DepTFareIdent(), false, false);            
+
+            // A combined "street:building" value is added only when both parts are non-empty, as
+            // the same text under both the BuildingName and TFare types so either kind of match
+            // can hit it.
+            if (!string.IsNullOrEmpty(tinf.BuildingName()) && !string.IsNullOrEmpty(tinf.TFare()))
+            {
+                var t = tinf.TFare() + ":" + m_buildingInfo.BuildingName();
+                A(FieldCategory.Top, FieldType.BuildingName, t, false, true);
+                A(FieldCategory.Top, FieldType.TFare, t, false, true);
+            }
+
+            // Alias data is optional; without it only current names are indexed. Former
+            // thoroughfares are keyed by post town, for example "Leeds" and "Old Road" give the
+            // text "Leeds:Old Road" before Unspace.
+            if (m_alias != null) //apply new aliases req pafv9.
+            {
+                var ta = m_alias.ThroughfareAlias;
+
+                for (var i = 0; i < ta.Length; i++)
+                {
+                    var t = ta[i];
+                    this.A(FieldCategory.Top, FieldType.TFare, (t.PostTown + ":" + t.TfareOrPlotEquiv()).Unspace(), true, false);
+                }
+            }
+
+            // The building name is added a second time here, after any alias fields, so it is the
+            // last entry in the list.
+            A(FieldCategory.Top, FieldType.BuildingName, m_buildingInfo.BuildingName(), false, false);           
+        }
+
+        public List<IField> TownFields
+            {
+            get
+                {
+                var dict = ResourceDictionary.Instance;
+                if (m_townFields == null)
+                    {
+                    m_townFields = new List<IField>();
+                    A(FieldCategory.Town, FieldType.Town, this.PostTown().ToString(dict).Unspace(), false, false);
+                    A(FieldCategory.Town, FieldType.Town, this.DependentLocality().ToString(dict).Unspace(), false, false);
+                    A(FieldCategory.Town, FieldType.Town, this.Locality().ToString(dict).Unspace(), false, false);
+                    // Former town names from both alias lists are added with the alias flag set to
+                    // true, after the current post town, dependent locality and locality.
+                    if (m_alias != null)
+                        {
+                        foreach (var a in this.m_alias.PostTownLOCAlias)
+                            {
+                            A(FieldCategory.Town, FieldType.Town, a.Unspace(), true, false);
+                            }
+                        foreach (var a in this.m_alias.PostTownPNRREQAlias)
+                            {
+                            A(FieldCategory.Town, FieldType.Town, a.Unspace(), true, false);
+                            }
+                        }
+                    return m_townFields;
+                    }
+                else
+                    {
+                    // On every read after the first, each cached town field is passed to P with
+                    // false before the list is returned; the first read returns the fresh list
+                    // without that pass.
+                    foreach (var f in this.m_townFields)
+                        {
+                        P(f, false);
+                        }
+                    return  m_townFields;
+                    }
+                }
+            }
+
+        public List<IField> CountyFields
+            {
+            get
+                {
+                if (m_countyFields == null)
+                    {
+                    // Only alias counties are listed; with no alias data the list stays empty.
+                    // Each county is added under the Town category, not a county category.
+                    m_countyFields = new List<IField>();
+                    
+                    if (m_alias != null)
+                        {
+                        var interval = m_alias.CountyAlias;
+                        int i = 0;
+                        for (; i < interval.Length; i++)
+                            {
+                            var c = interval[i];
+                            this.A(FieldCategory.Town, FieldType.County, c.County.Unspace(), true, false);                            
+                            }
+                        }
+                    return m_countyFields;
+                    }
+                else 
+                    {
+                    // As with TownFields, cached county fields go through P with false on each
+                    // later read, but not on the read that builds them.
+                    foreach (var f in this.m_countyFields)
+                        {
+                        P(f, false);
+                        }
+                    return m_countyFields;                    
+                    }
+                }
+            }
+
+        public IField PostCodeField
+            {
+            get
+                {
+                // Not cached: each read creates a new field from the two postcode parts joined by
+                // one space.
+                return Create(FieldCategory.Postcode, FieldType.Postcode, this.Postcode() + " " + this.Postcode__lstr2(), false, false, 0);                
+                }
+            }
+
+        #endregion
+    }
+}

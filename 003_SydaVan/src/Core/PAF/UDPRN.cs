@@ -1,0 +1,32 @@
+using SydaVan.Core.Indexes.Files;
+using SydaVan.SwiftSort.SortMessages;
+using SydaVan.Core.Indexes;
+using SydaVan.Core.Global;
+using SydaVan.Core.PAF.Indexes;
+using SydaVan.Core.PAF.Indexes.File;
+using SydaVan.Core.Indexes.Sets.Base;
+
+namespace SydaVan.Core.PAF
+{
+	public static class UDPRN
+	{
+		/// <summary>
+		/// Turns an internal record id into its delivery-point number through the UDPRN index item.
+		/// </summary>
+		public static int GetUDPRN(int id)
+		{
+			UDPRNItem uPr = SingletonHolder432.Invoke(SingletonHolder431.Invoke(), id);
+			int num = uPr.ToUDPRN();
+			return num;
+		}
+
+		/// <summary>
+		/// Takes the number from a full address instead of an id.
+		/// </summary>
+		public static int GetUDPRN(FullAddress fa)
+		{
+			int num = SingletonHolder434.Invoke(FullAddressGenerator.GetUDPRN(fa));
+			return num;
+		}
+	}
+}
