@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using System.Xml.Serialization;
 using DevComponents.DotNetBar;
 using DevComponents.DotNetBar.Controls;
+using SydaVan.SwiftSort.Updates;
 
 namespace SydaVan.Winforms.Designer.UpdateControls
 {

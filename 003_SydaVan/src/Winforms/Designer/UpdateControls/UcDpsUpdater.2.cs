@@ -5,7 +5,7 @@ using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 using DevComponents.DotNetBar;
-using SwiftSort.Updates;
+using SydaVan.SwiftSort.Updates;
 using System.Linq;
 using System.IO;
 using System.Threading;

@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using System.Xml.Serialization;
 using SydaVan.Engine.Dps.Params;
 using SydaVan.LL.UpdateHelper;
+using SydaVan.SwiftSort.Updates;
 
 namespace SydaVan.Winforms.Designer.UpdateControls;
 

@@ -105,7 +105,7 @@ namespace SydaVan.Winforms.Designer.UpdateControls
         /// Runs once per finished downloader; its id is dropped from SelectedIds and the row is
         /// marked as failed, succeeded, or newly installed with its date recorded.
         /// </summary>
-        private void OnDownloadCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
+        private void OnLocalDownloadCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
         {
             try
             {
@@ -202,7 +202,7 @@ namespace SydaVan.Winforms.Designer.UpdateControls
         /// Updates one grid row as the downloader moves through its stages, or stops it if the row
         /// was cancelled.
         /// </summary>
-        private void OnDownloadProgressChanged(object sender, System.ComponentModel.ProgressChangedEventArgs e)
+        private void OnLocalDownloadProgressChanged(object sender, System.ComponentModel.ProgressChangedEventArgs e)
         {
             try
             {

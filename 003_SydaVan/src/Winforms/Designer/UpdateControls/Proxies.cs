@@ -1,0 +1,3 @@
+namespace SwiftSortCmd { }
+namespace SydaVan.SwiftSort.DocProcSys { }
+namespace SydaVan.SwiftSort.Commands.Processors { }

@@ -1,0 +1,6 @@
+namespace SydaVan.Winforms.Designer.UpdateControls
+{
+    public partial class UcDpsUpdater
+    {
+    }
+}
