@@ -1,4 +1,3 @@
-using SydaVan.LL.Context;
 using SydaVan.LL.Tasks;
 using System;
 using System.ComponentModel;

@@ -34,7 +34,7 @@ namespace SydaVan.LL.UpdateHelper
                     continue;
                 }
 
-                // Reading MainModule on another process can throw. MainMethod catches this and
+                // Reading MainModule on another process can throw. Parse catches this and
                 // exits with -1.
                 if (other.MainModule.FileName == current.MainModule.FileName)
                 {
@@ -45,7 +45,7 @@ namespace SydaVan.LL.UpdateHelper
             return null;
         }
 
-        public static RunStyle MainMethod(string[] args, out ProxyArgs proxy, out string logdir)
+        public static RunStyle Parse(string[] args, out ProxyArgs proxy, out string logdir)
         {
             RunStyle result;
             try

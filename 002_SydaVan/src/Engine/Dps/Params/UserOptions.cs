@@ -1,0 +1,69 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Xml.Serialization;
+using SydaVan.LL.Swift.Options.Dps.Inputs;
+using SydaVan.LL.Swift.Options.OutputOptions;
+
+namespace SydaVan.Engine.Dps.Params
+{
+    /// <summary>
+    /// Has no summary. It holds the run inputs, output and parameters, and is saved by the static
+    /// ToXmlFile.
+    /// </summary>
+    [Serializable]
+    public class UserOptions
+    {
+        public List<InputDataFile> Inputs
+        {
+            get { return _inputs; }
+            set { _inputs = value; }
+        }
+
+        public Output Output
+        {
+            get { return _output; }
+            set { _output = value; }
+        }
+
+        public ApplicationParams Params
+        {
+            get { return _params; }
+            set { _params = value; }
+        }
+
+        /// <summary>
+        /// Has the same overwrite and unclosed-writer behaviour as DpsSystemSettings.ToXmlFile.
+        /// Passing a null definition writes an element marked nil.
+        /// </summary>
+        public static void ToXmlFile(UserOptions theDefinition, string filePath)
+        {
+            var xml = new XmlSerializer(typeof(UserOptions));
+            var file = File.CreateText(filePath);
+            xml.Serialize(file, theDefinition);
+            file.Close();
+        }
+
+        /// <summary>
+        /// Find and load user options from XML file
+        /// </summary>
+        /// <param name="filename">file name</param>
+        /// <returns>UserOptions</returns>
+        public static UserOptions FromXmlFile(string filename)
+        {
+            var xml = new XmlSerializer(typeof(UserOptions));
+            var fs = new FileStream(filename, FileMode.Open, FileAccess.Read);
+            var ret = (UserOptions)xml.Deserialize(fs);
+            fs.Close();
+            return ret;
+        }
+
+        /// <summary>
+        /// Initialized non-null, so a deserialized object with no Inputs element gives an empty
+        /// list and not null.
+        /// </summary>
+        private List<InputDataFile> _inputs = new List<InputDataFile>();
+        private Output _output = new Output();
+        private ApplicationParams _params = new ApplicationParams();
+    }
+}
