@@ -1,13 +1,15 @@
 using System;
+using System.IO;
 
 /// <summary>
-/// Holds an id, a name and a timestamp; each can be set after construction.
+/// One entry of the download history: an id, a file name, its size and when it was fetched.
 /// </summary>
 internal class UpdateRecord
 {
-    private long id;
+    private Guid id;
     private string name;
     private DateTime timestamp;
+    private int size;
 
     public DateTime Timestamp
     {
@@ -15,7 +17,7 @@ internal class UpdateRecord
         set { timestamp = value; }
     }
 
-    public long Id
+    public Guid Id
     {
         get { return id; }
         set { id = value; }
@@ -27,10 +29,29 @@ internal class UpdateRecord
         set { name = value; }
     }
 
-    public UpdateRecord(long id, string name, DateTime timestamp)
+    public int Size
+    {
+        get { return size; }
+        set { size = value; }
+    }
+
+    /// <summary>
+    /// A line of the history file: id, file name and size.
+    /// </summary>
+    public UpdateRecord(Guid id, string name, int size)
     {
         this.id = id;
         this.name = name;
+        this.size = size;
+    }
+
+    /// <summary>
+    /// A file just installed into <paramref name="folder"/> from <paramref name="source"/>.
+    /// </summary>
+    public UpdateRecord(string folder, string source, DateTime timestamp)
+    {
+        this.id = Guid.NewGuid();
+        this.name = Path.Combine(folder, Path.GetFileName(source));
         this.timestamp = timestamp;
     }
 }

@@ -161,6 +161,11 @@ namespace SydaVan.Engine.Dps.Params
         }
 
         /// <summary>
+        /// Folder the PAF resource updates are installed into
+        /// </summary>
+        public string PathDatabase { get; set; }
+
+        /// <summary>
         /// Directory for Extensible Stylesheet Language Transformations
         /// </summary>
         [Description("Location of EXtensible Stylesheet Language Transformations used for genereating the report")]

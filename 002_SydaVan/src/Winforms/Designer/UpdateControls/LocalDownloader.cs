@@ -9,7 +9,7 @@ using System.Windows.Forms;
 namespace SydaVan.Winforms.Designer.UpdateControls
 {
     /// <summary>
-    /// Runs one local update job on a worker thread: .exe and .msi files are moved into the temp
+    /// Runs one local update job on a worker thread: .exe and .msi files are moved into the target
     /// folder, anything else is treated as a 7-Zip archive.
     /// </summary>
     public class LocalDownloader : BackgroundWorker
@@ -104,13 +104,13 @@ namespace SydaVan.Winforms.Designer.UpdateControls
         private void DownloadPatch()
         {
 
-            _action = DownloadAction.DownloadActionExtract;
+            _action = DownloadAction.DownloadActionUnzip;
             ReportProgress(0, "Extracting....");
 
             using (var extractor = new SevenZipExtractor(_downloadArgs.SourceFile))
             {
-                // DestTempFile is used as the folder that receives the archive's contents.
-                extractor.ExtractArchive(_downloadArgs.DestTempFile);
+                // DestFinalDir is the folder that receives the archive's contents.
+                extractor.ExtractArchive(_downloadArgs.DestFinalDir);
             }
 
             // The archive is deleted only after extraction succeeds; a failed extraction leaves it
@@ -142,7 +142,7 @@ namespace SydaVan.Winforms.Designer.UpdateControls
             ReportProgress(0, "Moving....");
 
             string downloadTargetTemp =
-                 Path.Combine(_downloadArgs.DestTempFile, Path.GetFileName(_downloadArgs.SourceFile));
+                 Path.Combine(_downloadArgs.DestFinalDir, Path.GetFileName(_downloadArgs.SourceFile));
 
             // File.Move fails if the target exists, so any earlier copy is removed first.
             if (File.Exists(downloadTargetTemp))

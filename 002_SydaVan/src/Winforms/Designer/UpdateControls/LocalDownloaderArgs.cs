@@ -21,7 +21,7 @@ namespace SydaVan.Winforms.Designer.UpdateControls
         public string DestFinalDir { get => _destFinalDir; set => _destFinalDir = value; }
         public string SourceFile { get => _sourceFile; set => _sourceFile = value; }
         /// <summary>
-        /// Despite its name, this is used as a directory: files are moved or extracted into it.
+        /// The downloader moves or extracts into DestFinalDir; this value is only kept.
         /// </summary>
         public string DestTempFile { get => _destTempFile; set => _destTempFile = value; }
         public int Size { get => _size; set => _size = value; }

@@ -198,7 +198,7 @@ namespace SydaVan.Winforms.Designer.UpdateControls
             colValue.Resizable = DataGridViewTriState.False;
 
             colFolder.HeaderText = "Folder";
-            colFolder.Image = Properties.Resources.Folder;
+            colFolder.Image = Properties.Resources.SecondaryImage;
             colFolder.Name = "Folder";
             colFolder.ReadOnly = true;
             colFolder.Resizable = DataGridViewTriState.False;

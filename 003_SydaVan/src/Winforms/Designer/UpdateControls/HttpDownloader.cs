@@ -74,14 +74,19 @@ namespace SydaVan.Winforms.Designer.UpdateControls
             }
         }
 
+        void OnWorkChange(int percentProgress, string message)
+        {
+            ReportProgress(percentProgress, message);
+        }
+
         protected override void OnDoWork(DoWorkEventArgs e)
         {
             downloadCompleted = false;
 
             HttpArgs = (HttpDownloaderArgs)e.Argument;
 
-            downloadUrl = HttpArgs.DownloadPath;
-            destinationFile = HttpArgs.TargetUpgradeFile;
+            downloadUrl = HttpArgs.SourceUri;
+            destinationFile = HttpArgs.DestTempFile;
 
             Action = DownloadAction.DownloadActionDownload;
 
@@ -127,8 +132,8 @@ namespace SydaVan.Winforms.Designer.UpdateControls
 
                 if ((bool)e.Result == true)
                 {
-                    if ((Path.GetExtension(HttpArgs.TargetUpgradeFile).ToLower() == msiExtension) ||
-                        (Path.GetExtension(HttpArgs.TargetUpgradeFile).ToLower() == exeExtension))
+                    if ((Path.GetExtension(HttpArgs.DestTempFile).ToLower() == msiExtension) ||
+                        (Path.GetExtension(HttpArgs.DestTempFile).ToLower() == exeExtension))
                     {
                         DownloadComplete();
                     }
@@ -153,9 +158,9 @@ namespace SydaVan.Winforms.Designer.UpdateControls
             WebProxy wp = null;
             if (proxySettings != null)
             {
-                if (!(String.IsNullOrEmpty(proxySettings.Proxy)))
+                if (!(String.IsNullOrEmpty(proxySettings.Server)))
                 {
-                    wp = new WebProxy(proxySettings.Proxy);
+                    wp = new WebProxy(proxySettings.Server);
                     wp.Credentials = CredentialCache.DefaultCredentials;
                 }
             }
@@ -168,15 +173,15 @@ namespace SydaVan.Winforms.Designer.UpdateControls
 
             OnWorkChange(0, downloadLatestMessage);
 
-            string destinationfile = Path.Combine(HttpArgs.WorkFile,
-                Path.GetFileName(HttpArgs.TargetUpgradeFile));
+            string destinationfile = Path.Combine(HttpArgs.DestFinalDir,
+                Path.GetFileName(HttpArgs.DestTempFile));
 
             if (File.Exists(destinationfile))
             {
                 File.Delete(destinationfile);
             }
 
-            File.Move(HttpArgs.TargetUpgradeFile, destinationfile);
+            File.Move(HttpArgs.DestTempFile, destinationfile);
         }
 
         void UnZipFiles()
@@ -184,12 +189,12 @@ namespace SydaVan.Winforms.Designer.UpdateControls
             Action = DownloadAction.DownloadActionMove;
             OnWorkChange(0, unZipFilesMessage);
 
-            using (SevenZip.SevenZipExtractor sextract = new SevenZip.SevenZipExtractor(HttpArgs.TargetUpgradeFile))
+            using (SevenZip.SevenZipExtractor sextract = new SevenZip.SevenZipExtractor(HttpArgs.DestTempFile))
             {
-                sextract.ExtractArchive(HttpArgs.WorkFile);
+                sextract.ExtractArchive(HttpArgs.DestFinalDir);
             }
 
-            File.Delete(HttpArgs.TargetUpgradeFile);
+            File.Delete(HttpArgs.DestTempFile);
 
         }
 

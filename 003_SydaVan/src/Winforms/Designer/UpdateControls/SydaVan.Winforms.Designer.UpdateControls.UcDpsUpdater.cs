@@ -27,7 +27,7 @@ namespace SydaVan.Winforms.Designer.UpdateControls
             int found = -1;
             for (int item = 0; item < updateItems.Count; item++)
             {
-                if (updateItems[item].FileName.Contains(fileName))
+                if (updateItems[item].Name.Contains(fileName))
                 {
                     found = item;
                     break;
@@ -102,7 +102,7 @@ namespace SydaVan.Winforms.Designer.UpdateControls
         /// Appends a line to the log file.
         /// </summary>
         /// <param name="message">The message to write.</param>
-        private void AppendToLog(string message)
+        private void WriteLog(string message)
         {
             // An empty path means logging is off, and nothing is written.
             if (logFilePath != "")
@@ -313,11 +313,11 @@ namespace SydaVan.Winforms.Designer.UpdateControls
             Updates updates = new Updates();
             try
             {
-                string sourcePath = SourcePath;
+                string sourcePath = GetSourceFolder();
                 if (ValidateSourcePath(sourcePath))
                 {
                     StreamReader reader = new StreamReader(Path.Combine(sourcePath, StringTable.Lookup(130182)));
-                    updates = (Updates)new XmlSerializer(typeof(Updates)).Deserialize(reader);
+                    updates.ReadXml(reader);
                     reader.Close();
                     return BuildUpdateTable(updates);
                 }
@@ -330,7 +330,7 @@ namespace SydaVan.Winforms.Designer.UpdateControls
                 // and the process exits with code -6.
                 if (autoDownload)
                 {
-                    AppendToLog(string.Format(StringTable.Lookup(130200), ex.Message));
+                    WriteLog(string.Format(StringTable.Lookup(130200), ex.Message));
                     Environment.Exit(-6);
                 }
                 else

@@ -70,18 +70,18 @@ namespace SydaVan.Winforms.Designer.UpdateControls
 
                 // The grid is initialised before the tables are read, and the tables are read only
                 // after settings has been loaded.
-                InitializeUpdateGrid();
+                LoadDownloaded();
 
                 // Get xml data source
                 DataTable dt;
                 bool bHasMandatoryUpdate = false;
                 if (updateSource == UpdateSource.Local)
                 {
-                    dt = GetLocalTable();
+                    dt = LoadUpdateTable();
                 }
                 else
                 {
-                    dt = GetWebTable();
+                    dt = FetchUpdateTable();
                 }
                 if (dt != null && dt.Rows.Count > 0)
                 {
@@ -91,7 +91,7 @@ namespace SydaVan.Winforms.Designer.UpdateControls
                         // Rows flagged with any other value never set the pending flag.
                         if (row[StringTable.Lookup(126106)].ToString().ToLower() == StringTable.Lookup(126123))
                         {
-                            if (!IsVersionInstalled(row[StringTable.Lookup(126133)].ToString()))
+                            if (!ContainsEntry(row[StringTable.Lookup(126133)].ToString()))
                             {
                                 bHasMandatoryUpdate = true;
                                 break;
@@ -101,7 +101,7 @@ namespace SydaVan.Winforms.Designer.UpdateControls
                 }
 
                 // Get module updates
-                this.GetAllModulesXmlTables();
+                this.ApplyRowStyles();
 
                 if (bHasMandatoryUpdate)
                 {
@@ -193,10 +193,10 @@ namespace SydaVan.Winforms.Designer.UpdateControls
             try
             {
                 HttpDownloader hDownloader = (HttpDownloader)sender;
-                DataGridViewRow row = FindRowByGuid(hDownloader.DataGuid, updateGrid);
+                DataGridViewRow row = FindRowByGuid(hDownloader.Id, updateGrid);
                 if (row == null)
                 {
-                    throw new Exception(string.Concat(MissingDownloaderFormat, hDownloader.DataGuid));
+                    throw new Exception(string.Concat(MissingDownloaderFormat, hDownloader.Id));
                 }
                 // The row Tag is the stop flag, which StartFileDownload sets to false before a
                 // copy starts. A row whose Tag is not a bool makes this cast throw, and that ends
@@ -208,30 +208,30 @@ namespace SydaVan.Winforms.Designer.UpdateControls
                     // Cancellation is requested from inside the progress callback, so a stop takes
                     // effect at the next progress report, not immediately.
                     hDownloader.CancelAsync();
-                    hDownloader.IsCancelled = true;
+                    hDownloader.Cancelled = true;
                     row.Cells[ColumnProgress].Value = StringTable.Lookup(126242);
                     return;
                 }
 
-                if (hDownloader.DownloadAction == SydaVan.Engine.Dps.DownloadAction.DownloadActionDownload)
+                if (hDownloader.Action == DownloadAction.DownloadActionDownload)
                 {
-                    row.Cells[ActionTextColumn].Value = SydaVan.SwiftSort.Updates.Helper.ReviseFilesize(hDownloader.FileSize);
+                    row.Cells[ActionTextColumn].Value = SydaVan.SwiftSort.Updates.Helper.ReviseFilesize(hDownloader.percent);
                     return;
                 }
 
-                if (hDownloader.DownloadAction == DownloadAction.DownloadActionUnzip)
+                if (hDownloader.Action == DownloadAction.DownloadActionUnzip)
                 {
                     row.Cells[ActionColumn].Value = Convert.ToString(e.UserState);
                     return;
                 }
 
-                if (hDownloader.DownloadAction == DownloadAction.DownloadActionMove)
+                if (hDownloader.Action == DownloadAction.DownloadActionMove)
                 {
                     row.Cells[ActionColumn].Value = moveActionText;
                     return;
                 }
 
-                if (hDownloader.DownloadAction == DownloadAction.DownloadActionAllDone)
+                if (hDownloader.Action == DownloadAction.DownloadActionAllDone)
                 {
                     row.Cells[ActionColumn].Value = allDoneActionText;
                     return;
@@ -252,9 +252,9 @@ namespace SydaVan.Winforms.Designer.UpdateControls
 
                 // Removing the id first means the buttons and sort mode are restored when the last
                 // selected transfer finishes, even if the row lookup below then fails.
-                if (SelectedIds.Contains(hDownloader.DataGuid))
+                if (SelectedIds.Contains(hDownloader.Id))
                 {
-                    SelectedIds.Remove(hDownloader.DataGuid);
+                    SelectedIds.Remove(hDownloader.Id);
                 }
 
                 if (SelectedIds.Count == 0)
@@ -263,13 +263,13 @@ namespace SydaVan.Winforms.Designer.UpdateControls
                     stopButton.Enabled = false;
                     browseButton.Enabled = true;
                     cancelButton.Enabled = true;
-                    SetColumnsSortMode(DataGridViewColumnSortMode.Automatic);
+                    ApplySortMode(DataGridViewColumnSortMode.Automatic);
                 }
 
-                var row = FindRowByGuid(hDownloader.DataGuid, updateGrid);
+                var row = FindRowByGuid(hDownloader.Id, updateGrid);
                 if (row == null)
                 {
-                    throw new Exception(string.Concat(MissingDownloaderFormat, hDownloader.DataGuid));
+                    throw new Exception(string.Concat(MissingDownloaderFormat, hDownloader.Id));
                 }
 
                 if (e.Error != null)
@@ -279,7 +279,7 @@ namespace SydaVan.Winforms.Designer.UpdateControls
                 else if (e.Cancelled)
                 {
                     row.Cells[ColumnSelected].Value = SuccessText;
-                    if (hDownloader.Used > 0)
+                    if (hDownloader.TotalBytesDownloaded > 0)
                     {
                         row.DefaultCellStyle.BackColor = ErrorRowColor;
                     }
@@ -294,7 +294,7 @@ namespace SydaVan.Winforms.Designer.UpdateControls
                     Exception resultError = e.Result as Exception;
                     row.Cells[ColumnSelected].Value = resultError.Message;
                     row.Cells[ColumnProgress].Value = StringTable.Lookup(126806);
-                    WriteLog(string.Format(StringTable.Lookup(126962), hDownloader.Args.SourceFile, resultError.Message));
+                    WriteLog(string.Format(StringTable.Lookup(126962), hDownloader.HttpArgs.SourceUri, resultError.Message));
                     if (autoDownload)
                     {
                         // When downloads run unattended, a failed copy ends the whole process with
@@ -313,11 +313,11 @@ namespace SydaVan.Winforms.Designer.UpdateControls
                     dtNow = dtNow.Date;
                     row.Cells[ColumnStatus].Value = dtNow.ToShortDateString();
 
-                    updateItems.Add(new UpdateRecord(hDownloader.Args.TargetFolder, hDownloader.Args.SourceFile, DateTime.Now));
+                    updateItems.Add(new UpdateRecord(hDownloader.HttpArgs.DestFinalDir, hDownloader.HttpArgs.SourceUri.ToString(), DateTime.Now));
                     row.DefaultCellStyle.BackColor = NewRowColor;
                     row.Cells[ColumnProgress].Value = StringTable.Lookup(126806);
-                    WriteLog(string.Concat(StringTable.Lookup(126836), hDownloader.Args.SourceFile));
-                    WriteLog(string.Concat(StringTable.Lookup(123010), hDownloader.Args.TargetFile));
+                    WriteLog(string.Concat(StringTable.Lookup(126836), hDownloader.HttpArgs.SourceUri));
+                    WriteLog(string.Concat(StringTable.Lookup(123010), hDownloader.HttpArgs.DestFinalDir));
 
                     // In auto mode a successful copy closes the hosting form. This cast assumes
                     // the control sits on a Form.
@@ -327,7 +327,7 @@ namespace SydaVan.Winforms.Designer.UpdateControls
                     }
                 }
 
-                this.GetAllModulesXmlTables();
+                this.ApplyRowStyles();
             }
             catch (Exception ex)
             {
@@ -359,7 +359,7 @@ namespace SydaVan.Winforms.Designer.UpdateControls
             // An empty target folder means this file type has no destination. The row is marked
             // and the copy is skipped, with a message box when interactive or a log line when
             // unattended.
-            string sTargetFolder = GetTargetFolder(downloadFileType);
+            string sTargetFolder = GetPathFor(downloadFileType);
 
             if (string.IsNullOrEmpty(sTargetFolder))
             {

@@ -80,7 +80,7 @@ namespace SydaVan.Winforms.Designer.UpdateControls
             // The file is fetched to downloadFolder plus the file name and handed the target path,
             // so downloadFolder must end with a separator.
             var downloadArgs = new HttpDownloaderArgs(new Uri(url), string.Concat(downloadFolder, fileName), path, size);
-            downloader.Proxy = proxyArgs;
+            downloader.ProxySettings = proxyArgs;
             downloader.RunWorkerCompleted += OnDownloadCompleted;
             downloader.ProgressChanged += OnDownloadProgressChanged;
             // Runs on a background worker; progress and completion come back through the two
@@ -118,8 +118,8 @@ namespace SydaVan.Winforms.Designer.UpdateControls
                     // throws; FormatRows sets every row to true first.
                     if ((bool)row.Cells[CheckColumn].Value)
                     {
-                        if (updateSource ==
-                            UpdateSource.Remote)
+                        if (updateSource !=
+                            UpdateSource.Local)
                         {
                             this.StartDownload(
                                 row,
@@ -127,7 +127,7 @@ namespace SydaVan.Winforms.Designer.UpdateControls
                         }
                         else
                         {
-                            this.StartLocalDownload(row, fileType);
+                            this.StartFileDownload(row, fileType);
                         }
                     }
                 }
@@ -169,7 +169,7 @@ namespace SydaVan.Winforms.Designer.UpdateControls
             foreach (DataGridViewRow row in rows)
             {
                 var size = long.Parse(row.Cells[sizeBytesColumn].Value.ToString());
-                row.Cells[pid].Value = FormatFileSize(size);
+                row.Cells[pid].Value = FormatByteSize(size);
                 row.Cells[CheckColumn].Value = true;
             }
         }

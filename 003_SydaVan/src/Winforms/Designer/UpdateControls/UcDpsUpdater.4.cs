@@ -36,7 +36,7 @@ public partial class UcDpsUpdater : UserControl
 			string location = Path.Combine(downloadFolder2, remoteFileName);
 			Stream stream = webClient.OpenRead(location);
 			StreamReader streamReader = new StreamReader(stream);
-			updates = (Updates)new XmlSerializer(typeof(Updates)).Deserialize(streamReader);
+			updates.ReadXml(streamReader);
 			streamReader.Close();
 			stream.Close();
 		}
@@ -149,9 +149,9 @@ public partial class UcDpsUpdater : UserControl
 	{
 		foreach (UpdateRecord current in updateItems)
 		{
-			if (Path.GetFileName(current.FileUrl) == fileName)
+			if (Path.GetFileName(current.Name) == fileName)
 			{
-				date = current.ReleaseDate;
+				date = current.Timestamp;
 				return true;
 			}
 		}
@@ -162,7 +162,7 @@ public partial class UcDpsUpdater : UserControl
 	{
 		foreach (UpdateRecord current in updateItems)
 		{
-			if (Path.GetFileName(current.FileUrl) == fileName)
+			if (Path.GetFileName(current.Name) == fileName)
 			{
 				return true;
 			}
@@ -192,7 +192,7 @@ public partial class UcDpsUpdater : UserControl
 		PrepareTable(ref table);
 		updateGrid.DataSource = table;
 		updateGrid.ClearSelection();
-		FormatColumns(updateGrid.Columns);
+		ConfigureColumns(updateGrid.Columns);
 		FormatRows(updateGrid.Rows);
 		foreach (DataGridViewRow dataGridViewRow in updateGrid.Rows)
 		{
@@ -223,7 +223,7 @@ public partial class UcDpsUpdater : UserControl
 			}
 		}
 		updateGrid.AutoResizeColumns(DataGridViewAutoSizeColumnsMode.AllCells);
-		RemoveIsProcessing();
+		ReportSelectedCount();
 	}
 
 	private void ApplyRowStyles()
@@ -255,7 +255,7 @@ public partial class UcDpsUpdater : UserControl
 		DataTable table = new DataTable();
 		if (updateSource == UpdateSource.Local)
 		{
-			table = LoadLocalUpdateTable();
+			table = LoadUpdateTable();
 		}
 		else
 		{
@@ -280,7 +280,7 @@ public partial class UcDpsUpdater : UserControl
 		{
 			Directory.CreateDirectory(downloadFolder);
 		}
-		EnableDisableToolButtons();
+		DownloadSelectedRows();
 		startButton.Enabled = false;
 	}
 }

@@ -42,9 +42,9 @@ public partial class UcDpsUpdater
                 // row takes the next branch and does not start a duplicate download.
                 updateGrid.Rows[e.RowIndex].Cells[ColumnProgress].Value = StringTable.Lookup(129746);
 
-                // Anexus sources use StartDownload and every other source uses StartFileDownload.
+                // Live sources use StartDownload and the local source uses StartFileDownload.
                 // Both are given the same row and file type.
-                if (updateSource == UpdateSource.Anexus)
+                if (updateSource != UpdateSource.Local)
                 {
                     StartDownload(updateGrid.Rows[e.RowIndex], downFT);
                 }
@@ -61,7 +61,7 @@ public partial class UcDpsUpdater
             }
             else if (title == StringTable.Lookup(129753))
             {
-                OpenRowItem(e.RowIndex);
+                RemoveUpdateForRow(e.RowIndex);
             }
 
             // A select column click never falls through to the action column check below.
@@ -80,7 +80,7 @@ public partial class UcDpsUpdater
     /// </summary>
     private void CheckAllRows(object sender, EventArgs e)
     {
-        IEnumerator datagridViewRowEnumerator = updateGrid.Rows.GetEnumerator();
+        IEnumerator datagridViewRowEnumerator = ((IEnumerable)updateGrid.Rows).GetEnumerator();
         try
         {
             while (datagridViewRowEnumerator.MoveNext())
@@ -158,9 +158,9 @@ public partial class UcDpsUpdater
         // they make.
         IsLoading = true;
 
-        PopulateGrid();
+        OnUpdateLoad(sender, e);
 
-        ApplySavedState();
+        LoadRowsFromTable();
 
         IsLoading = false;
     }
@@ -184,7 +184,7 @@ public partial class UcDpsUpdater
             }
 
             dataRow[ColumnFileName] = row.Cells[ColumnFileName].Value;
-            dataRow[ColumnDescription] = row.Cells[ColumnDescription].Value;
+            dataRow[pid] = row.Cells[pid].Value;
             dataRow[ActionColumn] = row.Cells[ActionColumn].Value;
 
             UpdateDataTable.Rows.Add(dataRow);
@@ -199,7 +199,7 @@ public partial class UcDpsUpdater
 
         UpdateDataTable.Columns.Add(ColumnFileName);
 
-        UpdateDataTable.Columns.Add(ColumnDescription);
+        UpdateDataTable.Columns.Add(pid);
 
         UpdateDataTable.Columns.Add(ActionColumn);
     }
@@ -226,7 +226,7 @@ public partial class UcDpsUpdater
                     row.Cells[CheckColumn].Value = false;
                 }
 
-                row.Cells[ColumnDescription].Value = Convert.ToString(dataRow[ColumnDescription]);
+                row.Cells[pid].Value = Convert.ToString(dataRow[pid]);
                 row.Cells[ActionColumn].Value = Convert.ToString(dataRow[ActionColumn]);
                 // The table built by BuildUpdateTable has no ActionTextColumn, ColumnProgress or
                 // ColumnStatus column, so these reads need those columns to exist in
@@ -241,8 +241,8 @@ public partial class UcDpsUpdater
     private void CloseDialog(object sender, EventArgs e)
     {
         // The grid state is saved before the parent form is closed.
-        PersistGridState();
-        CloseParentForm();
+        SaveRowsToTable();
+        ClearDownloadFolder();
     }
 
     private void ShowHelpTopic(object sender, EventArgs e)
@@ -271,10 +271,10 @@ public partial class UcDpsUpdater
 
             for (int i = 0; i < updateGrid.Rows.Count; i++)
             {
-                ApplyUpdate(i);
+                FormatRowCells(i);
             }
 
-            FinishUpdates();
+            Refresh();
 
             MessageBox.Show(StringTable.Lookup(130029), StringTable.Lookup(129923) + ProductTitle, MessageBoxButtons.OK, MessageBoxIcon.None);
         }

@@ -14,7 +14,7 @@ namespace SydaVan.Winforms.Designer.UpdateControls
         /// Builds the grid source from up to three tables; returns null and sets hasLoadFailed when
         /// the check table's first cell matches the failure marker.
         /// </summary>
-        private DataTable LoadUpdateTable(Updates updates)
+        private DataTable BuildUpdateTable(Updates updates)
         {
             DataTable check = ResourceLookup.aiwx(UpdateSourceResolver.akgh(updates), StringTable.Lookup(130527));
             // The check table's first row is read only when it has at least one row, so an empty
@@ -227,7 +227,7 @@ namespace SydaVan.Winforms.Designer.UpdateControls
                     // Actions not listed leave the row as it is.
                     switch (jha.akhb(downloader))
                     {
-                        case DownloadAction.DownloadActionListenCurrentDownload:
+                        case DownloadAction.DownloadActionDownload:
                             CellValueWriter.aghv(CellLookup.ajkx(RowCellAccessor.aghd(row), ActionTextColumn), (object)ixh.ajnp(jhb.akhd(downloader)));
                             break;
                         case DownloadAction.DownloadActionUnzip:
@@ -268,7 +268,7 @@ namespace SydaVan.Winforms.Designer.UpdateControls
             // finalizer.
             if (disposing && (components != null))
                 EnumeratorDisposer.qnk(components);
-            SingletonHolder566.xes(this, disposing);
+            base.Dispose(disposing);
         }
     }
 }

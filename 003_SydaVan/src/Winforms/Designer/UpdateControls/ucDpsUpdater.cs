@@ -243,18 +243,18 @@ namespace SydaVan.Winforms.Designer.UpdateControls
                 {
                     // RecordFormat must write the fields in the order LoadDownloaded splits them:
                     // Id, Path, then EXEVersion, separated by '|'.
-                    sw.WriteLine(string.Format(RecordFormat, record.Id, record.Path, record.EXEVersion));
+                    sw.WriteLine(string.Format(RecordFormat, record.Id, record.Name, record.Size));
                 }
             }
         }
 
-        private void refreshTimer_Tick(object sender, EventArgs e)
+        private void OnRefreshTimerTick(object sender, EventArgs e)
         {
             // The timer is switched off first so the refresh runs once per LoadSettings. Without
             // this, a slow refresh could be re-entered on the next tick.
             refreshTimer.Enabled = false;
 
-            RefreshUpdates(this, null);
+            OnUpdateLoad(this, null);
             // This restores the cursor that LoadSettings saved before it switched to the wait
             // cursor.
             this.Cursor = previousCursor;
@@ -292,11 +292,11 @@ namespace SydaVan.Winforms.Designer.UpdateControls
                 // the local one.
                 if (updateSource != SydaVan.Engine.Dps.Params.UpdateSource.Local)
                 {
-                    dataTable = GetLiveUpdateTable();
+                    dataTable = FetchUpdateTable();
                 }
                 else
                 {
-                    dataTable = GetLocalUpdateTable();
+                    dataTable = LoadUpdateTable();
                 }
 
                 if (dataTable != null && dataTable.Rows.Count > 0)
@@ -307,7 +307,7 @@ namespace SydaVan.Winforms.Designer.UpdateControls
                         // looked-up constant, ignoring case on the row side, are considered.
                         if (Convert.ToString(row[StringTable.Lookup(71145)]).ToUpper().Equals(StringTable.Lookup(71152)))
                         {
-                            if (!IsUpToDate(Convert.ToString(row[StringTable.Lookup(71154)])))
+                            if (!ContainsEntry(Convert.ToString(row[StringTable.Lookup(71154)])))
                             {
                                 names.Add(Convert.ToString(row[StringTable.Lookup(71154)]).Trim());
                                 // The loop stops at the first row that is not up to date, so one
@@ -320,10 +320,10 @@ namespace SydaVan.Winforms.Designer.UpdateControls
 
                 if (names.Count > 0)
                 {
-                    QueueUpdates(names);
-                    // StartUpdates is called directly, so queuing and starting happen in the same
+                    SelectRowsByName(names);
+                    // OnRefreshClick is called directly, so queuing and starting happen in the same
                     // pass.
-                    StartUpdates(this, new EventArgs());
+                    OnRefreshClick(this, new EventArgs());
                 }
                 else
                 {
@@ -380,12 +380,12 @@ namespace SydaVan.Winforms.Designer.UpdateControls
                     try
                     {
                         settings = DpsSystemSettings.Load(settingsFile);
-                        mainFolderName = settings.MainFolderName;
+                        mainFolderName = settings.XsltDirectory;
                         pafPath = settings.PathDatabase;
-                        downloadFolder = settings.DownloadFolder;
+                        downloadFolder = settings.DownloadTempDirectory;
 
-                        // UpdateMode 0 means Live. Any other value means Local.
-                        if (settings.UpdateMode == 0)
+                        // ResourceUpdates Live (0) means Live. Any other value means Local.
+                        if (settings.ResourceUpdates == 0)
                             updateSource = SydaVan.Engine.Dps.Params.UpdateSource.Live;
                         else
                             updateSource = SydaVan.Engine.Dps.Params.UpdateSource.Local;
@@ -397,9 +397,9 @@ namespace SydaVan.Winforms.Designer.UpdateControls
                     }
                 }
 
-                // ApplySettings runs before the null fallback, so it may still see a null
+                // LoadDownloaded runs before the null fallback, so it may still see a null
                 // downloadFolder.
-                ApplySettings();
+                LoadDownloaded();
                 if (downloadFolder == null) { downloadFolder = Path.GetTempPath(); }
                 if (System.IO.Directory.Exists(downloadFolder)) { }
                 else
@@ -449,7 +449,7 @@ namespace SydaVan.Winforms.Designer.UpdateControls
                         System.IO.FileInfo file = files[index];
                         try
                         {
-                            CheckDownloadedFile(file);
+                            file.Refresh();
 
                             foreach (System.Windows.Forms.DataGridViewRow row in this.updateGrid.Rows)
                             {

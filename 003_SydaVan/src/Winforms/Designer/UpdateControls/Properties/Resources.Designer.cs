@@ -47,11 +47,26 @@ namespace SydaVan.Winforms.Designer.UpdateControls.Properties
 			}
 		}
 
+		/// <summary>
+		/// No .resx ships with the parts, so a resource that cannot be found reads as no image.
+		/// </summary>
+		private static object GetObjectOrNull(string name)
+		{
+			try
+			{
+				return Manager.GetObject(name, resourceCulture);
+			}
+			catch (global::System.Resources.MissingManifestResourceException)
+			{
+				return null;
+			}
+		}
+
 		internal static System.Drawing.Bitmap PrimaryImage
 		{
 			get
 			{
-				object obj = Manager.GetObject(StringTable.Lookup(127781), resourceCulture);
+				object obj = GetObjectOrNull(StringTable.Lookup(127781));
 				return ((System.Drawing.Bitmap)(obj));
 			}
 		}
@@ -60,7 +75,7 @@ namespace SydaVan.Winforms.Designer.UpdateControls.Properties
 		{
 			get
 			{
-				object obj = Manager.GetObject(StringTable.Lookup(127792), resourceCulture);
+				object obj = GetObjectOrNull(StringTable.Lookup(127792));
 				return ((System.Drawing.Bitmap)(obj));
 			}
 		}
