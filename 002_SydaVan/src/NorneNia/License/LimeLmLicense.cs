@@ -5,7 +5,7 @@ using wyDay.TF;
 
 namespace SydaVan.NorneNia.License
 {
-    public class LimeLmLicense : ILimeLmLicense
+    public partial class LimeLmLicense : ILimeLmLicense
     {
         private readonly string _pid;
 

@@ -123,6 +123,28 @@ namespace SydaVan.NorneNia.License
             set { productEdition = value; }
         }
 
+        // Filled from the activation's features.
+        public string LicenseType { get; set; }
+        public int MaxRecords { get; set; }
+        public bool CanExport { get; set; }
+        public bool CanBatch { get; set; }
+        public bool CanUpdate { get; set; }
+
+        // Filled from a floating lease's features.
+        public string processors { get; set; }
+        public string users { get; set; }
+        public long seats { get; set; }
+        public bool bankall { get; set; }
+        public bool bankone { get; set; }
+        public bool bankk { get; set; }
+
+        // Set for third-party billing.
+        public bool LimitedPermissions { get; set; }
+        public string LimitingReason { get; set; }
+        public DateTime ActivationExpiry { get; set; }
+        public bool GraceBehaviour { get; set; }
+        public bool PreventOfflineActivation { get; set; }
+
     }
 
 

@@ -277,7 +277,7 @@ namespace SydaVan.NorneNia.License
         public void SetProxy(ProxySettings proxy)
         {
             if (proxy != null)
-                TurboActivate.hproxy = string.IsNullOrEmpty(proxy.Address) ? null : proxy.FullAddress;
+                TurboActivate.hproxy = string.IsNullOrEmpty(proxy.Server) ? null : proxy.LimeLm();
         }
     }
 }

@@ -1,0 +1,9 @@
+using wyDay.TF;
+
+namespace SydaVan.Security.Crypto
+{
+    public static class CysalinSetOffline
+    {
+        public static bool TurboFloatIsLeased(TurboFloat turboFloat) => turboFloat.HasLease();
+    }
+}
