@@ -8,7 +8,7 @@ namespace SydaVan.DpsUpdates
     /// <summary>
     /// Windows Forms form for the updater, built on the DotNetBar Office 2007 form style.
     /// </summary>
-    public class fmDpsUpdates : DevComponents.DotNetBar.Office2007Form
+    public partial class fmDpsUpdates : DevComponents.DotNetBar.Office2007Form
     {
         private string _text;
         /// <summary>
