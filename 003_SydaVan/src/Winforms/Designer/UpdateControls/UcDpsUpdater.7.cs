@@ -8,11 +8,6 @@ namespace SydaVan.Winforms.Designer.UpdateControls
     // Members the other pieces of this part call but none of them defines, written from their callers.
     public partial class UcDpsUpdater
     {
-        private static readonly string phi;
-        private static readonly string pid;
-        private static readonly string pin;
-        private static readonly string pio;
-
         private void SetProductText(string product)
         {
             Text = product;

@@ -188,7 +188,7 @@ namespace SydaVan.Winforms.Designer.UpdateControls
 		}
 		static UcDpsUpdater()
 		{
-			phi = StringTable.Lookup(127419);
+			RecordFormat = StringTable.Lookup(127419);
 			byteDescriptors = new string[]
 			{
 				StringTable.Lookup(127690),

@@ -81,7 +81,7 @@ namespace SydaVan.Winforms.Designer.UpdateControls
         private static readonly string ActionColumn;
         private static readonly string idColumn;
         private static readonly string sizeBytesColumn;
-        private static readonly string InstallKey;
+        private static readonly string pid;
         private static readonly string CheckColumn;
         private static readonly string ColumnFileName;
         private static readonly string FileTypeColumn;
@@ -92,8 +92,8 @@ namespace SydaVan.Winforms.Designer.UpdateControls
 
         private static readonly string TypeColumn;
         private static readonly string descriptionColumn;
-        private static readonly string FilesSuffix;
-        private static readonly string IndentFormat;
+        private static readonly string pin;
+        private static readonly string pio;
         private static readonly string orderColumn;
         private static readonly string ActionTextColumn;
         private static readonly string checkHeaderText;
