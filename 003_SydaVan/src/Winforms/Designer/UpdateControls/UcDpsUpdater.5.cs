@@ -240,7 +240,7 @@ public partial class UcDpsUpdater
 
     private void CloseDialog(object sender, EventArgs e)
     {
-        // The grid state is saved before the parent form is closed.
+        // The grid state is saved before the download folder is scanned.
         SaveRowsToTable();
         ClearDownloadFolder();
     }
