@@ -14,18 +14,24 @@ namespace SydaVan.DpsUpdates
     public partial class fmDpsUpdates
     {
         private readonly bool _autoCheck;
+        private readonly bool _autoDownload;
+        /// <summary>
+        /// Set once the control has taken the product and loaded its settings; the download
+        /// history is saved only then.
+        /// </summary>
+        private bool _productLoaded;
 
         public fmDpsUpdates(ProxyArgs proxy, bool autoCheck, bool autoDownload, string logDir)
         {
             InitializeComponent();
             _autoCheck = autoCheck;
+            _autoDownload = autoDownload;
             _updater.ProxySettings = proxy;
             _updater.UpdateFile = Settings.Default.UpdateFile;
             _updater.UpdateLocation = Settings.Default.UpdateLocation;
             _updater.AlreadyDownloadedColor = Settings.Default.AlreadyDownloaded;
             _updater.NotDownloaded = Settings.Default.NotDownloaded;
             _updater.PartDownloaded = Settings.Default.PartDownloaded;
-            _updater.ExeVersion = Application.ProductVersion;
             // A log folder that can't be made ends the silent run before anything is fetched.
             if (logDir != null && !_updater.SetLogfileName(logDir))
             {
@@ -44,6 +50,7 @@ namespace SydaVan.DpsUpdates
             AutoScaleMode = AutoScaleMode.Font;
             ClientSize = new Size(900, 500);
             Controls.Add(_updater);
+            Icon = Resources.Icon;
             Name = "fmDpsUpdates";
             StartPosition = FormStartPosition.CenterScreen;
             Load += OnLoad;
@@ -54,7 +61,16 @@ namespace SydaVan.DpsUpdates
         private void OnLoad(object sender, EventArgs e)
         {
             // Setting the product loads the system settings and starts the first listing.
-            _updater.Product = AppName;
+            try
+            {
+                _updater.Product = AppName;
+            }
+            catch (Exception) when (_autoCheck || _autoDownload)
+            {
+                // An unattended run ends with Failed rather than waiting on an error dialog.
+                Environment.Exit((int)ResourceUpdateResult.Failed);
+            }
+            _productLoaded = true;
             if (_autoCheck)
             {
                 // Ends the process with the result of the check.
@@ -64,6 +80,10 @@ namespace SydaVan.DpsUpdates
 
         private void OnFormClosing(object sender, FormClosingEventArgs e)
         {
+            if (!_productLoaded)
+            {
+                return;
+            }
             if (_updater.UpdateInProgress() && MessageBox.Show(this, "An update is still in progress. Close anyway?", AppName, MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
             {
                 e.Cancel = true;
