@@ -1,0 +1,34 @@
+namespace SydaVan.Core.Indexes.Sets
+{
+    /// <summary>
+    /// Two values held together (NanoStopwatch laps).
+    /// </summary>
+    public class Pair<T1, T2>
+    {
+        public T1 First;
+        public T2 Second;
+
+        public Pair(T1 first, T2 second)
+        {
+            First = first;
+            Second = second;
+        }
+    }
+
+    /// <summary>
+    /// Three values held together (the PAF settings' weight cache).
+    /// </summary>
+    public class Triple<T1, T2, T3>
+    {
+        public T1 First;
+        public T2 Second;
+        public T3 Third;
+
+        public Triple(T1 first, T2 second, T3 third)
+        {
+            First = first;
+            Second = second;
+            Third = third;
+        }
+    }
+}
