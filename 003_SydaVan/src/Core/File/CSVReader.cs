@@ -17,6 +17,29 @@ namespace SydaVan.Core.File
         {
             FileName = path;
         }
+
+        public CSVReader(string path, bool removeQualifier) : this(path)
+        {
+            RemoveQualifier = removeQualifier;
+        }
+
+        /// <summary>
+        /// The first line's fields, read as the header.
+        /// </summary>
+        public System.Collections.Generic.List<string> GetCsvHeader()
+        {
+            return new System.Collections.Generic.List<string>(ReadLine());
+        }
+
+        public string[] ReadNextRecord()
+        {
+            return ReadLine();
+        }
+
+        public string[] Next()
+        {
+            return ReadLine();
+        }
         public int GetRecordCount()
         {
             int r = 0;

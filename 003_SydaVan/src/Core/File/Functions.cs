@@ -1,4 +1,3 @@
-using csv;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -519,8 +519,48 @@ namespace SydaVan.Core.Burst.Base
         /// </summary>
         internal virtual Element CreateElement(DictionaryType dictionaryType)
         {
-            Element result = Element.Create(BaseValue, Value, BaseIndex, null);
+            Element result = Element.GetInstance(BaseValue, Value, BaseIndex, null);
             return result;
         }
+
+        #region Members the 003 sentence, name and address classes call on a word
+        /// <summary>
+        /// Match slots, indexed by dictionary type (types above Contentious shifted down by the
+        /// sentence's TypeOffset).
+        /// </summary>
+        internal DictionaryDBItemMatch[] DictionaryMatches
+        {
+            get { return matchItems ?? (matchItems = new DictionaryDBItemMatch[256]); }
+        }
+        internal DictionaryDBItemMatch[] Matches { get { return DictionaryMatches; } }
+        internal DictionaryDBItemMatch[] matches { get { return DictionaryMatches; } }
+        internal DictionaryDBItemMatch[] MatchSets { get { return DictionaryMatches; } }
+        internal DictionaryDBItemMatch[] DictionaryContents { get { return DictionaryMatches; } }
+        internal int extent;
+        internal bool marked { get { return isFlagged; } set { isFlagged = value; } }
+        internal Sentence sentence { get { return ownerSentence; } set { ownerSentence = value; } }
+        protected internal Sentence _Sentence { get { return ownerSentence; } }
+        protected internal Word _Next { get { return Next; } set { Next = value; } }
+        protected internal Word _Previous { get { return Previous; } set { Previous = value; } }
+        public string Text { get { return Value; } }
+        public string OriginalValue { get { return (object)original == null ? Value : original.Value; } }
+        public int Offset { get { return BaseIndex; } }
+        public Word NextSpace { get { return GetNextSkipingPunctuation(); } }
+        public Word NextSibling { get { return nextLink; } }
+        public Word PrevSibling { get { return previousLink; } }
+        public bool IsHazard { get { return DictionaryMatches[(int)DictionaryType.Hazards] != null; } }
+        public List<Word> Parts { get { return new List<Word> { this }; } }
+
+        /// <summary>
+        /// A replacement word takes over the matches and flags of the word it replaces.
+        /// </summary>
+        internal void CopyFlags(Word other)
+        {
+            matchItems = other.matchItems;
+            extent = other.extent;
+            isFlagged = other.isFlagged;
+            original = other;
+        }
+        #endregion
     }
 }

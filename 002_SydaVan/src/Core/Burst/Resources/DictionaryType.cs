@@ -26,6 +26,7 @@ namespace SydaVan.Core.Burst.Resources
         Territory = (int)DictionaryTypeBoundarys.Base + 8,
         Surname = (int)DictionaryTypeBoundarys.Base + 9,
         Contentious = (int)DictionaryTypeBoundarys.Base + 10,
+        Abbreviations = (int)DictionaryTypeBoundarys.Base + 11,
         //UK Dicitonaries
         Country = (int)DictionaryTypeBoundarys.UK + 2,
         CountrySpecificInformation = (int)DictionaryTypeBoundarys.UK + 3,
@@ -79,12 +80,18 @@ namespace SydaVan.Core.Burst.Resources
         /// UKRule is UK + 99 = 199, the last value before Internet = 200. A UK entry at UK + 100 or
         /// higher would clash with TLD.
         /// </summary>
+        UKOrganications = (int)DictionaryTypeBoundarys.UK + 50,
+        UKOrganicationsLowercase = (int)DictionaryTypeBoundarys.UK + 51,
         UKRule = (int)DictionaryTypeBoundarys.UK + 99,    
         //Internet Data
         TLD = (int)DictionaryTypeBoundarys.Internet,
         Domain = (int)DictionaryTypeBoundarys.Internet + 1,
         //Test
         Test = 1000,
+        //Kinds with no table of their own
+        Macro = 1001,
+        Undefined = 1002,
+        User = 1003,
     }
     /// <summary>
     /// Each boundary is defined from the one before it: Base = 1, UK = 100, Internet = 200.

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using SydaVan.Core.PAF.Indexes;
 using SydaVan.Core.Burst.Address.UK_Culture.UK;
-using SydaVan.Core.Burst.Address.France_Culture.France;
 
 namespace SydaVan.Core.Burst.Address
 {

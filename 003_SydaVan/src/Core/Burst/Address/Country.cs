@@ -177,6 +177,15 @@ namespace SydaVan.Core.Burst.Address
         /// <returns>Whether Credential Exists or Not</returns>
         public abstract bool HasCredentials(int Level, Paragraph Paragrapgh);
 
+        public bool MeetsCredentialLevel(int level, Paragraph paragraph) => HasCredentials(level, paragraph);
+
+        public string EnglishName => Name;
+
+        /// <summary>
+        /// The plain match of a country that has no rules of its own.
+        /// </summary>
+        protected void FindSimpleFrance_MAX(Paragraph address, string forcedRule, bool assumeClean) => FindDBMatches(address, forcedRule, assumeClean);
+
         /// <summary>
         /// Finds The Dictionary Matches For The Address
         /// </summary>

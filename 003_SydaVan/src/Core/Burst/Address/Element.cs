@@ -104,7 +104,7 @@ namespace SydaVan.Core.Burst.Address
         /// Gets the parsed value of the element.
         /// </summary>
         /// <returns></returns>
-        public override string GetValue(DictionaryType type, Styling style)
+        public override string GetValue(DictionaryType type, Base.Styling style)
         {
             string result = "";
 

@@ -45,6 +45,15 @@ namespace SydaVan.Core.Burst.Address
 		{
 			get => m_destinationCountry;
 		}
+
+		public CountrySelectionTier GetCountrySelectionReason() => m_countrySelectionReason;
+
+		/// <summary>
+		/// The address lines.
+		/// </summary>
+		public List<Sentence> GetCompletePartString() => Sentences.Cast<Sentence>().ToList();
+
+		internal void TransferAdditionalItemsToCountryElementBag() => RemoveNonAddressWords();
 		
 		private Base.Sentence.HazardStatuses m_hazardStatus = Base.Sentence.HazardStatuses.NotChecked;
 		public Base.Sentence.HazardStatuses HazardStatus
@@ -136,7 +145,7 @@ namespace SydaVan.Core.Burst.Address
 					// Trace items carry a country number, not a country. The number is normalised
 					// and looked up in the English country list.
 					if(c.DictionaryType == DictionaryType.UKCountryTraceElement || c.DictionaryType == DictionaryType.UKCountryTracePostcode)
-						return (CountryItem)Resources.countriesEnglish[StringNormalizer.Normalize(((CountryTraceElementItem)item).CountryNumber)];
+						return (CountryItem)Resources.Country[StringNormalizer.Normalize(((CountryTraceElementItem)item).CountryNumber)];
 					return (CountryItem)item;
 				}
 			}

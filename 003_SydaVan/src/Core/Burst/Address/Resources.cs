@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using SydaVan.Core.Burst.Resources;
 using Ude;
-using SydaVan.Core.PAF.Compiled;
 
 namespace SydaVan.Core.Burst.Address
 {
@@ -24,6 +23,10 @@ namespace SydaVan.Core.Burst.Address
 
         internal static Set PunctuationsSet;
         internal static Set AuxiliarySet;
+        internal static ResourceDictionary countriesEnglish => m_Country;
+        internal static ResourceDictionary countryDependencies => m_CountryDependency;
+        internal static ResourceDictionary countryTraceElements => m_CountryTraceElement;
+        internal static ResourceDictionary countryTracePostcodes => m_CountryTracePostcode;
 
         #region Resource Arrays
         public static ResourceDictionary Country

@@ -3,7 +3,6 @@ namespace SydaVan.Core.Burst.Address
     using SydaVan.Core.Burst.Resources;
     using SydaVan.Core.Indexes;
     using SydaVan.Core.PAF.Resources;
-    using SydaVan.Core.Resources;
     using System.Text;
 
     public class Sentence : SydaVan.Core.Burst.Base.Sentence
@@ -18,6 +17,21 @@ namespace SydaVan.Core.Burst.Address
         public Sentence(string Sentence, Set split, Set keep, Set attached) : base (Sentence, split, keep, attached)
         {
             WordLink.ter(this, 100);
+        }
+
+        internal int DictionaryOffset => TypeOffset;
+        internal new Word Last => (Word)LastWord;
+        internal int GetLineFormatting => TypeOffset;
+        internal string Extent => BaseValue;
+        internal int CheckForDataHazards(Set subSplit) => FindHazards(subSplit);
+
+        /// <summary>
+        /// Drops the hazard matches from every word of the line.
+        /// </summary>
+        internal void ClearDataHazards(Set subSplit)
+        {
+            foreach (Word word in this)
+                word.Matches[(int)DictionaryType.Hazards] = null;
         }
 
         /// <summary>
@@ -75,7 +89,7 @@ namespace SydaVan.Core.Burst.Address
             Word word = (Word)this.First();
             while (word != null)
             {
-                result.Append(word.Value(style));
+                result.Append(word.GetCasedText(style));
 
                 do
                 {
@@ -141,7 +155,7 @@ namespace SydaVan.Core.Burst.Address
             previous = null;
             while (cur != null)
             {
-                string text = cur.Value(style);
+                string text = cur.GetCasedText(style);
 
                 // Only the second of two equal neighbouring texts is removed, and only when it is
                 // longer than one character; previous is not updated, so a run of three equal

@@ -109,6 +109,22 @@ namespace SydaVan.Core.Burst.Address
         return;
       }
     }
+    public bool SuppressVersions { get; set; }
+    public bool SuppressCountry { get; set; }
+    public bool UseDictionaryCasing { get; set; } = true;
+    public bool NoSplitCJKCounty { get; set; }
+    public bool NoCC { get; set; }
+    public bool WelshLanguage { get; set; }
+    public bool CJK { get; set; }
+    public bool IsWelshLanguage() => WelshLanguage;
+    public bool IsCJK() => CJK;
+
+    /// <summary>
+    /// The upper- and lower-case stylings the formatter tells apart.
+    /// </summary>
+    public static readonly Styling Uppercase = new Styling { Casing = CasingType.CleansedUpper };
+    public static readonly Styling Lowercase = new Styling { Casing = CasingType.CleansedNatural };
+
     public object Clone()
     {
       // MemberwiseClone makes a shallow copy. Every field declared in this class is a bool, so the

@@ -23,6 +23,17 @@ namespace SydaVan.Core.Burst.Address {
         public System.Int32 m_RuleAllocatedActiveMatchSet;
         internal System.Collections.Generic.List<Word> ChildWords;
 
+        public Word() { }
+        public Word(string thisWord, Sentence sentence) : base(thisWord, sentence) { }
+        public Word(string thisWord, int baseIndex, Sentence sentence) : base(thisWord, baseIndex, sentence) { }
+        public Word(string thisWord, Word previousWord, int index, Sentence sentence) : base(thisWord, previousWord, index, sentence) { }
+
+        internal char Symbol => PatternTypeCode;
+        internal char Style => PatternTypeCode;
+        internal Sentence BaseTag => Sentence;
+        internal string Spacer(char removeDuplicates) => GetPostSeparator(removeDuplicates);
+        internal SydaVan.Core.Burst.Resources.DictionaryDBItemMatch GetMatch() => matches[ActiveMatchSet];
+
         #endregion
 
         #region Properties
@@ -459,7 +470,7 @@ namespace SydaVan.Core.Burst.Address {
 
             // Linking to the previous element keeps the produced elements chained in sentence
             // order; a null lastElement marks the first.
-            e.Previous = lastElement;
+            e.Prev = lastElement;
             return e;
         }
 

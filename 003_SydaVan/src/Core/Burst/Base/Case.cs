@@ -129,7 +129,7 @@ namespace SydaVan.Core.Burst.Base {
 			// lowers the whole text.
 			j = words.IndexOf('.');
 			test = j != -1;
-			if (test && NameCaseData.CompanyEndingsSet.Contains(words, j)) {
+			if (test && NameCaseData.CompanyEndingsSet.ContainsEntryAt(words, j)) {
 				Result = words.ToLower();
 			} else {
 				Result = CamelCase(words, 'C', startIndex);
@@ -152,16 +152,16 @@ namespace SydaVan.Core.Burst.Base {
 				// type-specific styling wins.
 				string key = caseType.ToString() + StringTable.Lookup(25226) + copyWord;
 				if (styles.Contains(key)) {
-					styling = (StylingItem)styles.Find(key).DBItem;
+					styling = (StylingItem)styles[key].DBItem;
 				}
 				key = StringTable.Lookup(25233) + copyWord;
 				if (styling == null && styles.Contains(key)) {
-					styling = (StylingItem)styles.Find(key).DBItem;
+					styling = (StylingItem)styles[key].DBItem;
 				}
 				if (styling != null) {
 					// Only the very first word of the whole phrase gets its styled value
 					// capitalised when the CaseCode is 'U'.
-					if (i + startIndex == 0 && styling.CaseCode == 'U') {
+					if (i + startIndex == 0 && styling.FirstLetterFlag == 'U') {
 						firstJob.Append(styling.Value[0].ToString().ToUpper());
 						if (styling.Value.Length > 1) {
 							firstJob.Append(styling.Value.Substring(1));
@@ -334,11 +334,11 @@ namespace SydaVan.Core.Burst.Base {
 			return newZip;
 		}
 
-		public static string GetStylizedWordProperty(this Word w, DictionaryType type, Styling style) {
+		public static string GetStylizedWordProperty(this Name.Word w, DictionaryType type, Styling style) {
 			string returnName;
 			switch (style.Casing) {
 				case Styling.CasingType.AsSupplied:
-					returnName = w.Name.AsSuppliedStyle(w, type);
+					returnName = w.Value;
 					break;
 				case Styling.CasingType.CleansedUpper:
 				case Styling.CasingType.CleansedNatural:

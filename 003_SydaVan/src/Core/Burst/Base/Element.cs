@@ -1,9 +1,6 @@
 using System;
 using System.Linq;
 using SydaVan.Core.Burst.Resources;
-using SydaVan.Core.Burst.Morlock;
-using SydaVan.Core.Burst.QA;
-using SydaVan.Core.Burst.Runtime;
 namespace SydaVan.Core.Burst.Base
 {
     /// <summary>
@@ -84,6 +81,31 @@ namespace SydaVan.Core.Burst.Base
             this.startPos = startPos;
             this.matchedResource = matchedResource;
         }
+
+        public static Element GetInstance(string baseValue, string naturalValue, int startPos, DictionaryDBItem matchedResource)
+        {
+            return new Element(baseValue, naturalValue, startPos, matchedResource);
+        }
+
+        /// <summary>
+        /// The element a word makes for the given dictionary type.
+        /// </summary>
+        public Element(Word word, DictionaryType type)
+        {
+            Element made = word.CreateElement(type);
+            vaulue = made.vaulue;
+            naturalValue = made.naturalValue;
+            startPos = made.startPos;
+            matchedResource = made.matchedResource;
+        }
+
+        public DictionaryDBItem Tag { get { return matchedResource; } }
+        public DictionaryDBItem Word { get { return matchedResource; } }
+        public string Crude { get { return vaulue; } }
+        public string Text { get { return vaulue; } }
+        public int Position { get { return startPos; } }
+        public int Length { get { return vaulue.Length; } }
+        public string Value { get { return vaulue; } }
         /// <summary>
         /// Allows the Element class to be printed, and displays the natural value of the element.
         /// </summary>
@@ -123,7 +145,7 @@ namespace SydaVan.Core.Burst.Base
                             // value from the matched resource, otherwise just use the element's own value
                             if (style.Casing == Styling.CasingType.CleansedNatural)
                             {
-                                return this.MatchedResource.Value_Natural;
+                                return this.MatchedResource.ValueNaturalCased;
                             }
                             else
                             {
@@ -131,7 +153,7 @@ namespace SydaVan.Core.Burst.Base
                                 // with a match CleansedUpper ignores both BaseValue and
                                 // NaturalValue; for example, a natural value of "Lane" gives
                                 // "LANE".
-                                return this.MatchedResource.Value_Natural.ToUpper();
+                                return this.MatchedResource.ValueNaturalCased.ToUpper();
                             }
                         }
                         else

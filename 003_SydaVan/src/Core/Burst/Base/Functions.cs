@@ -54,7 +54,7 @@ namespace SydaVan.Core.Burst.Base
                 DictionaryDBItem item = dict[key];
                 if (item != null)
                 {
-                    return item.Base.Name;
+                    return item.Tidied;
                 }
             }
             return key;
@@ -424,13 +424,13 @@ namespace SydaVan.Core.Burst.Base
             int retVal;
             int compareLen;
 
-            retVal = x.Base.Value.Length;
-            compareLen = y.Base.Value.Length;
+            retVal = x.Value.Length;
+            compareLen = y.Value.Length;
 
             retVal = compareLen.CompareTo(retVal);
             if (retVal == 0)
             {
-                retVal = string.Compare(y.Base.Value, x.Base.Value);
+                retVal = string.Compare(y.Value, x.Value);
             }
             return retVal;
         }
@@ -448,7 +448,7 @@ namespace SydaVan.Core.Burst.Base
             }
 
             UKNumericFormatItem item = (UKNumericFormatItem)thisWord.DBItem;
-            thisChar = ((UKNumeric)item.NumericType).char2;
+            thisChar = item.Token;
 
             return thisChar;
         }

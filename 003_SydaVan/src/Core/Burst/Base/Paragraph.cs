@@ -3,9 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Text;
 
-using SydaVan.Core.General;
-using SydaVan.Core.Burst.Functions;
-using SydaVan.Core.Burst.LinqExtensions;
 using SydaVan.Core.Burst.Resources;
 
 namespace SydaVan.Core.Burst.Base
@@ -77,7 +74,7 @@ public class Paragraph : IEnumerable<Sentence>
 					if (paraTypes != ParagraphType.Address)
 						s = new Sentence(word.Value,split, keep, attached);
 					else
-						s = new QsaAdr(word.Value, split, keep, attached);
+						s = new Address.Sentence(word.Value, split, keep, attached);
                 	this.AddSentence(s);
 				}
 			}
@@ -87,7 +84,7 @@ public class Paragraph : IEnumerable<Sentence>
 				if (paraTypes != ParagraphType.Address)
 					s = new Sentence(li, split, keep, attached);
 				else
-					s = new QsaAdr(li, split, keep, attached);
+					s = new Address.Sentence(li, split, keep, attached);
                 this.AddSentence(s);
 			}
 			i++;
@@ -163,6 +160,21 @@ public class Paragraph : IEnumerable<Sentence>
 	public List<Sentence> Sentences {
 		get {
 			return this.m_baseSentence;
+		}
+	}
+
+	public List<Sentence> Lines {
+		get {
+			return this.m_baseSentence;
+		}
+	}
+
+	/// <summary>
+	/// The index of the last line that holds text.
+	/// </summary>
+	public int LineCount {
+		get {
+			return this.m_lastPopulatedLine;
 		}
 	}
 

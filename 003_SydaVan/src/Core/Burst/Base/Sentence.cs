@@ -46,10 +46,34 @@ namespace SydaVan.Core.Burst.Base
         /// </summary>
         public Sentence() { }
 
+        public Sentence(string sentence, Resources.Set split, Resources.Set keep, Resources.Set attached)
+        {
+            Initialise(sentence, split, keep, attached);
+        }
+
+        public string Text { get { return sentenceValue; } }
+        public string Value { get { return sentenceValue; } }
+        internal Word InsertWord(int index, Word newWord) { return Insert(index, newWord); }
+        internal void RemoveWord(int index) { Remove(index); }
+        public string AsSupplied { get { return sentenceValue; } }
+        public int Count { get { return words.Count; } }
+        public Word Last { get { return LastWord; } }
+        public Word First() { return FirstWord; }
+
+        internal int GetMatch(Word thisWord, ResourceDictionary dictionary, ref DictionaryDBItem item, Set exclude, GetMatchPreProcess preProcess)
+        {
+            return GetMatchedLength(thisWord, dictionary, out item, exclude, preProcess, 0, true);
+        }
+
+        internal int GetMatch(Word thisWord, ResourceDictionary dictionary, ref DictionaryDBItem item, Set exclude, GetMatchPreProcess preProcess, int overide, bool flexMode)
+        {
+            return GetMatchedLength(thisWord, dictionary, out item, exclude, preProcess, overide, flexMode);
+        }
+
         protected void Initialise(string sentence, Resources.Set split, Resources.Set keep, Resources.Set attached)
         {
             //This analyses the string and extracts all the words.
-            List<Functions.WordMatch> allMatchedWords = Functions.GetAllWords(sentence, split, keep, attached);
+            List<Functions.WordMatch> allMatchedWords = Functions.StringSplit(sentence, split, keep, attached);
             Word thisWord = null;
             // Len is the word count at split time. BaseLength does not change when words are later
             // inserted or removed.
@@ -359,7 +383,7 @@ namespace SydaVan.Core.Burst.Base
             }
 
             // Clear is reached whether or not a paragraph was set.
-            paragraph.Clear();
+            paragraph.UpdateLastPopulatedIndex();
 
         }
         /// <summary>
@@ -434,7 +458,7 @@ namespace SydaVan.Core.Burst.Base
 
             // A missing word is looked up as an empty key. Characters in the exclude set are
             // stripped before lowercasing, so the lookup ignores case and those characters.
-            temp = preProcessDelegate(thisWord == null ? "" : (exclude == null ? thisWord.ToString().ToLower() : Functions.RemoveCharacters(thisWord.Value, exclude, null).ToLower()), Overide);
+            temp = preProcessDelegate(thisWord == null ? "" : (exclude == null ? thisWord.ToString().ToLower() : Functions.DropChars(thisWord.Value, exclude, null).ToLower()), Overide);
             // The first word must be a root key of the dictionary, or the answer is 0 and the out
             // item stays null.
             if (!ResourceDictionary.ContainsKey(temp))
@@ -460,7 +484,7 @@ namespace SydaVan.Core.Burst.Base
                 }
                 // In flex mode the walk follows NextSpace, otherwise the plain Next link.
                 thisWord = flexMode ? thisWord.NextSpace : thisWord.Next;
-                temp = preProcessDelegate(thisWord == null ? "" : (exclude == null ? thisWord.ToString().ToLower() : Functions.RemoveCharacters(thisWord.Value, exclude, null).ToLower()), Overide);
+                temp = preProcessDelegate(thisWord == null ? "" : (exclude == null ? thisWord.ToString().ToLower() : Functions.DropChars(thisWord.Value, exclude, null).ToLower()), Overide);
                 if (match.NextItems.ContainsKey(temp))
                     match = match.NextItems.Lookup(temp);
                 else
@@ -621,23 +645,23 @@ namespace SydaVan.Core.Burst.Base
                 Word thisWord = this[index];
                 if (ResourceDictionaries.MissSpellings.ContainsKey(thisWord.Value))
                 {
-                    MissSpellItem missSpelling = (MissSpellItem)ResourceDictionaries.MissSpellings.Lookup(thisWord.Value).DBItem;
+                    MissSpellItem missSpelling = (MissSpellItem)ResourceDictionaries.MissSpellings[thisWord.Value].DBItem;
                     // The correction is split with the same sets as the input, so one misspelling
                     // can expand into several words.
-                    Sentence correction = Functions.CreateSentence(missSpelling.Correction, ResourceSets.Split, ResourceSets.Keep, ResourceSets.Attached);
+                    Sentence correction = new Sentence(missSpelling.CorrectedValue, ResourceSets.Split, ResourceSets.Keep, ResourceSets.Attached);
                     int wordCount = 0;
                     foreach (Word correctedWord in correction)
                     {
                         if (wordCount == 0)
                         {
                             //The first word of the correction replaces the misspelt word
-                            Change(index, Functions.FormatWord(correctedWord.Value));
+                            Change(index, correctedWord.Value);
                         }
                         else
                         {
                             // Extra correction words are inserted straight after the first one and
                             // carry no copied flags.
-                            Insert(index + wordCount, Functions.FormatWord(correctedWord.Value));
+                            Insert(index + wordCount, correctedWord.Value);
                         }
                         wordCount++;
                     }

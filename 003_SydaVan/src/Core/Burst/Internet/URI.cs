@@ -108,7 +108,7 @@ namespace SydaVan.Core.Burst.Internet
             {
                 string result;
                 if (this.tldItem != null)
-                    result = this.tldItem.Status;
+                    result = this.tldItem.Description;
                 else
                     result = null;
                 return result;
@@ -121,7 +121,7 @@ namespace SydaVan.Core.Burst.Internet
             {
                 string result;
                 if (this.domainInfoItem != null)
-                    result = this.domainInfoItem.Information;
+                    result = this.domainInfoItem.Description;
                 else
                     result = null;
                 return result;

@@ -55,7 +55,7 @@ namespace SydaVan.Core.Burst.Name
 		public Burst(Sentence s, Styling style, string rule)
 			: this(style)
 		{
-			ApplySentence(s, rule);
+			ProcessSentence(s, rule);
 		}
 
 		public Burst(string person, Styling style)
@@ -69,7 +69,7 @@ namespace SydaVan.Core.Burst.Name
 			// Shallow copies of the shared token and flag sets are passed, so the sentence works
 			// on its own lists.
 			Sentence sentence = new Sentence(person, DelProportionalTokens.ShallowCopy(), Word.ShallowCopy(), EFlags.ShallowCopy());
-			ApplySentence(sentence, rule);
+			ProcessSentence(sentence, rule);
 		}
 
 		public Burst(string Title, string Forename, string Surname, string Affix, Styling style)
@@ -92,16 +92,16 @@ namespace SydaVan.Core.Burst.Name
 			if (withoutDictionary)
 			{
 				s.useDictionary = false;
-				ApplySentence(s, null);
+				ProcessSentence(s, null);
 				return;
 			}
-			ApplySentence(s, null);
+			ProcessSentence(s, null);
 			// A dictionary pass that leaves no rule set is rerun once without the dictionary, so
 			// every sentence ends up parsed.
 			if (s.rule == null)
 			{
 				s.useDictionary = false;
-				ApplySentence(s, null);
+				ProcessSentence(s, null);
 			}
 		}
 

@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using SydaVan.Core.Burst.Base;
-using SydaVan.Core.Burst.Elements;
 using SydaVan.Core.Burst.Resources;
-using SydaVan.Library.Text;
 
 namespace SydaVan.Core.Burst.Name
 {
@@ -88,7 +86,7 @@ namespace SydaVan.Core.Burst.Name
 			if (!string.IsNullOrEmpty(s)) return s;
 			// The cached currentName is rebuilt only when it holds no value for this style and
 			// person.
-			if (!currentName.IsValueAvailable(style, PersonIndex))
+			if (!currentName.MatchesStyling(style, PersonIndex))
 			{
 				if (style.Casing == Styling.CasingType.AsSupplied)
 				{

@@ -3,7 +3,6 @@ using System.Text;
 using System.Linq;
 using System.Collections.Generic;
 using SydaVan.Core.Burst.Base;
-using SydaVan.Core.Burst.Base.Definitions;
 using SydaVan.Core.Burst.Resources;
 
 namespace SydaVan.Core.Burst.Name
@@ -113,7 +112,7 @@ namespace SydaVan.Core.Burst.Name
         /// part is empty, the whole result becomes an empty string. Returns null for an empty
         /// pattern, or for a gender contradiction unless Force is set.
         /// </summary>
-        private string RenderPattern(string pattern, Burst.Styling patternStyling, bool Force)
+        private string RenderPattern(string pattern, Styling patternStyling, bool Force)
         {
             if (string.IsNullOrEmpty(pattern))
             {

@@ -1,9 +1,5 @@
-using SydaVan.Binding;
 using SydaVan.Core.Burst.Base;
 using SydaVan.Core.Burst.Resources;
-using SydaVan.LL.CallOut.CYSALIN;
-using SydaVan.SDK.Helpers;
-using SydaVan.NorneNia.Interfaces.Client.Objects;
 using System;
 using System.Collections.Generic;
 using System.Linq;

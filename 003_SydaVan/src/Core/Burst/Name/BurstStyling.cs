@@ -109,8 +109,8 @@ namespace SydaVan.Core.Burst.Name
             }
             else
             {
-                triggerExpressionStrings[0] = titleInformationArray[0].Base.String;
-                triggerExpressionStrings[1] = titleInformationArray[1].Base.String;
+                triggerExpressionStrings[0] = titleInformationArray[0].SalTitle;
+                triggerExpressionStrings[1] = titleInformationArray[1].SalTitle;
             }
 
 

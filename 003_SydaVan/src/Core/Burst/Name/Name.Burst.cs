@@ -29,7 +29,7 @@ namespace SydaVan.Core.Burst.Name
 
             string returnString;
 
-            ForenameItem item = (ForenameItem)Name[namePosition];
+            ForenameItem item = (ForenameItem)Name[namePosition].MatchedResource;
 
             // Falls back to the element's own text when the cast gives null or the forename is
             // empty.
@@ -137,11 +137,11 @@ namespace SydaVan.Core.Burst.Name
 
             // flagThree caches the result per style and holder. The text is rebuilt only when
             // CanFormatName reports the cache cannot be reused.
-            if (!CanFormatName(ref flagThree, style, PersonIndex))
+            if (!CanFormatName.IsCurrent(ref flagThree, style, PersonIndex))
             {
                 if (style.Casing == Styling.CasingType.AsSupplied)
                 {
-                    flagThree = new FormattedName(ElementBuilder(Name), style, PersonIndex);
+                    flagThree = new FormattedName(ExtractSegment(Name), style, PersonIndex);
                 }
                 else
                 {
@@ -193,7 +193,7 @@ namespace SydaVan.Core.Burst.Name
                 return s;
 
             // flagFour is the per-style, per-holder cache for the single forename.
-            if (!CanFormatName(ref flagFour, style, PersonIndex))
+            if (!CanFormatName.IsCurrent(ref flagFour, style, PersonIndex))
             {
                 if (Name.Count > 0)
                 {
@@ -245,7 +245,7 @@ namespace SydaVan.Core.Burst.Name
             if (!String.IsNullOrEmpty(s))
                 return s;
 
-            if (!CanFormatName(ref flagFive, style, PersonIndex))
+            if (!CanFormatName.IsCurrent(ref flagFive, style, PersonIndex))
             {
                 StringBuilder forenameInitials = new StringBuilder(20);
                 int count = 0;

@@ -64,7 +64,7 @@ namespace SydaVan.Core.Burst.Name
                     MissSpellItem d = (MissSpellItem)MissSpellings[word.Value].DBItem;
                     // The correction text is split with the same split, keep and attached sets, so
                     // a correction can become several words.
-                    Sentence s = new Sentence(d.MissSpell, SplitSet, KeepSet, AttachedSet);
+                    Sentence s = new Sentence(d.CorrectedValue, SplitSet, KeepSet, AttachedSet);
 
                     int placement = 0;
                     foreach (Word corrected in s) {
@@ -695,7 +695,7 @@ namespace SydaVan.Core.Burst.Name
                     ruleString.Append('r');
                 }
             } else {
-                ruleString.Append(match.BaseItem.PatternCharacter);
+                ruleString.Append(match.BaseItem.NameToken);
             }
 
             // REASSIGN PATTERN TYPE

@@ -15,6 +15,16 @@ namespace SydaVan.Core.Burst.Name {
 		}
 		public Styling(bool setDefaults) : base(setDefaults) {
 		}
+
+		internal ElementDictionary Dictionary => ElementDictionary.Instance;
+
+		/// <summary>
+		/// Gives an element's text in a style, from its dictionary match where it has one.
+		/// </summary>
+		internal class ElementDictionary {
+			internal static readonly ElementDictionary Instance = new ElementDictionary();
+			internal string Lookup(Element element, SydaVan.Core.Burst.Resources.DictionaryType type, Styling style) => element.GetValue(type, style);
+		}
 		/// <summary>
 		/// Shared defaults are applied first, so the three name-specific values set after them take
 		/// precedence.

@@ -38,6 +38,47 @@ namespace SydaVan.Core.Burst.Name
         /// </summary>
         public Word.WordTypes RuleAllocatedType;
 
+        public Word() { }
+        public Word(string thisWord, Sentence sentence) : base(thisWord, sentence) { }
+        public Word(string thisWord, int baseIndex, Sentence sentence) : base(thisWord, baseIndex, sentence) { }
+        public Word(string thisWord, Word previousWord, int index, Sentence sentence) : base(thisWord, previousWord, index, sentence) { }
+        public Word(string thisWord) : base(thisWord, (Sentence)null) { }
+
+        internal DictionaryDBItemMatch NoiseMatch => Matches[(int)DictionaryType.Noise];
+        internal DictionaryDBItemMatch AndMatch => Matches[(int)DictionaryType.And];
+        internal DictionaryDBItemMatch TitleMatch => Matches[(int)DictionaryType.Title];
+        internal DictionaryDBItemMatch AffixMatch => Matches[(int)DictionaryType.Affix];
+        internal DictionaryDBItemMatch PrepositionMatch => Matches[(int)DictionaryType.Preposition];
+        internal DictionaryDBItemMatch ForenameMatch => Matches[(int)DictionaryType.Forename];
+        internal DictionaryDBItemMatch TerritoryMatch => Matches[(int)DictionaryType.Territory];
+        internal DictionaryDBItemMatch SurnameMatch => Matches[(int)DictionaryType.Surname];
+        internal bool IsSmallPunctuation => IsPunctuation;
+        internal TitleItem TitleItem => Title;
+        internal ForenameItem ForenameItem => Forename;
+        internal AffixItem AffixItem => Affix;
+        internal Word NextWord => (Word)Next;
+        internal string Info => Hazard == null ? null : Hazard.Status.ToString();
+        internal int OffsetInSentence => Offset;
+        internal int LengthInSentence => Length;
+        internal bool IsAtomised => !IsBase;
+        internal int Position => Offset;
+        internal WordCulture Culture => WordCulture.Default;
+
+        /// <summary>
+        /// The split sets words are made with (Sentence's split, keep and attached sets).
+        /// </summary>
+        internal static Set ShallowCopy() => Resources.SplitKeep;
+
+        /// <summary>
+        /// How words are joined and characters converted when a name is put back together.
+        /// </summary>
+        internal class WordCulture
+        {
+            internal static readonly WordCulture Default = new WordCulture();
+            internal char StringWordSeparator = ' ';
+            internal string ConvertChar(string text) => text;
+        }
+
         public ForenameItem Forename
         {
             get
@@ -321,7 +362,7 @@ namespace SydaVan.Core.Burst.Name
         /// </summary>
         /// <param name="type">Dictionary Type</param>
         /// <returns>Data Object from Resource dictionary</returns>
-        internal override SydaVan.Core.Burst.Base.Element GetDictionaryElement(Resources.DictionaryType type)
+        internal override SydaVan.Core.Burst.Base.Element CreateElement(DictionaryType type)
         {
             int wordOffset = this.OffsetInSentence;
             int wordEnd = 0;
@@ -368,7 +409,7 @@ namespace SydaVan.Core.Burst.Name
 
             // Any surname-prefix type is looked up in slot 8 of matches, the slot the Preposition
             // property reads. Every other word is looked up in slot 10, the Surname slot.
-            if (type == Resources.DictionaryType.Surname)
+            if (type == DictionaryType.Surname)
             {
                 // If its a surname then we make use of the distinct surname and then surname prefix strings
                 if (this.RuleAllocatedType == WordTypes.DefinateSurnamePrefix ||
@@ -392,7 +433,7 @@ namespace SydaVan.Core.Burst.Name
                         ItemLoader.Load(matches[10]));
                 }
             }
-            else if (type != Resources.DictionaryType.None)
+            else if (type != DictionaryType.None)
             {
                 // The numeric value of DictionaryType is used directly as the index into matches,
                 // so that enum's values must line up with the slots the properties above read.

@@ -64,14 +64,19 @@ namespace SydaVan.Core.Burst.Resources
 
 		public SocStatItem SocialStatus;
 
+		public string MTitle => MaleTitle;
+		public string FTitle => FemaleTitle;
+
+		public static AffixItem CreateFromSQLTable(string[] fields) => new AffixItem(fields);
+
 		public AffixItem(string[] fields) : base(fields, 1, 9, DictionaryType.Affix)
 		{
 			this.wordType = WordTypes.Affix;
 			// SocialStatus is linked only when the social status dictionary knows this entry's hex
 			// form; otherwise it stays null, so callers must check it before use.
-			if (NameResources.socialStatusDictionary.IsWordAHNR(this.ToHex()))
+			if (NameResources.socialStatusDictionary.Contains(this.Value))
 			{
-				this.SocialStatus = (SocStatItem)NameResources.socialStatusDictionary.LookUpWord(this.ToHex()).DBItem;
+				this.SocialStatus = (SocStatItem)NameResources.socialStatusDictionary[this.Value].DBItem;
 			}
 		}
 

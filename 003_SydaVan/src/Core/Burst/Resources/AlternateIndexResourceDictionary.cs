@@ -34,7 +34,7 @@ namespace SydaVan.Core.Burst.Resources
                 for (int i = 0; i < synonyms.Length; i++)
                 {
                     String s = synonyms[i];
-                    Add(s, dbi);
+                    AddToHeirachy(s, dbi);
                 }
             }
             foreach (WordMatch wm2 in wm.NextItems)

@@ -4,6 +4,8 @@ namespace SydaVan.Core.Burst.Resources
 {
 	public class AndItem : DictionaryDBItem
 	{
+		public static AndItem CreateFromSQLTable(string[] fields) => new AndItem(fields);
+
 		public AndItem(string[] fields) : base(fields, 1, 3, DictionaryType.And)
 		{
 			try
@@ -22,7 +24,7 @@ namespace SydaVan.Core.Burst.Resources
 		{
 			string text = base.Fields[0];
 			string text2 = "-";
-			char password = this.Password;
+			char password = this.NameToken;
 			return text + text2 + password.ToString();
 		}
 	}

@@ -2,6 +2,8 @@ namespace SydaVan.Core.Burst.Resources
 {
     public class ContentiousItem : DictionaryDBItem
     {
+        public static ContentiousItem CreateFromSQLTable(string[] fields) => new ContentiousItem(fields);
+
         /// <summary>
         /// Fields arrive in phase, wordID, word, base, echo order; every contentious entry gets the
         /// same fixed word type.

@@ -1,6 +1,3 @@
-using SydaVan.Core.Device.Printers.Output;
-using SydaVan.Core.PAF.Enumerators;
-using SydaVan.SwiftIO.Resources;
 using System.Data.SQLite;
 
 namespace SydaVan.Core.Burst.Resources
@@ -20,7 +17,11 @@ namespace SydaVan.Core.Burst.Resources
         public string IsoAlpha3Code { get { return Fields[7]; } }
         public string IsoNumericCode { get { return Fields[8]; } }
         public string Format { get { return Fields[9]; } }
+        public string EnglishName { get { return Value; } }
+        public string CountryCode { get { return Code; } }
         #endregion
+
+        public static CountryItem CreateFromSQLTable(string[] fields) => new CountryItem(fields);
 
         /// <summary>
         /// The arguments 1 and 10 are passed to the base unchanged; Fields must reach index 9 for

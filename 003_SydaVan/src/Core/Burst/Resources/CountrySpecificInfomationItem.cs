@@ -33,6 +33,9 @@ namespace SydaVan.Core.Burst.Resources
 				return Fields[4];				
 			}
 		}
+		public bool SuppressVersion => Noise;
+		public string ZIPFormat => Styles;
+		public string AddressTokens => Styles;
 		public bool Noise
 		{
 			get
@@ -43,6 +46,8 @@ namespace SydaVan.Core.Burst.Resources
 			}
 		}
     
+        public static CountrySpecificInfomationItem CreateFromSQLTable(string[] fields, DictionaryType type) => new CountrySpecificInfomationItem(fields, type);
+
         /// <summary>
         /// The base always receives CountrySpecificInformation, while addressToken comes from the
         /// caller's type, so subclasses can carry their own token.
@@ -51,7 +56,7 @@ namespace SydaVan.Core.Burst.Resources
 		{
 			
 			addressToken = (char)type;
-			ValueNaturalCased = this.ValueUpper;
+			ValueNaturalCased = this.ValueUpperCased;
             IgnoreStyle = Fields[6].Equals("true");
 
 		}

@@ -19,6 +19,10 @@ namespace SydaVan.Core.Burst.Resources
                 return Fields[2];
             }
         }
+
+        public string CountryNumber => Country;
+        public static CountryTraceElementItem CreateFromSQLTable(string[] fields) => new CountryTraceElementItem(fields);
+
         public CountryTraceElementItem(String[] fields)
             : base(fields, 2, 3, DictionaryType.UKCoSign)
         {

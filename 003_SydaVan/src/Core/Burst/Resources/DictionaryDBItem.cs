@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.IO.Compression;
 using System.Linq;
-using SydaVan.Core.Burst.Name.Word;
+using static SydaVan.Core.Burst.Name.Word;
 using SydaVan.Core.Burst.Resources;
 using SydaVan.Core.PAF.Indexes;
 
@@ -140,6 +140,12 @@ namespace SydaVan.Core.Burst.Resources
 		DictionaryType _Type;
 		
 		internal DictionaryType DictionaryKind { get {return _Type;}  }
+
+		public DictionaryType TargetDictionaryType { get { return _Type; } }
+
+		public string ConvertToRequired { get { return ValueNaturalCased; } }
+
+		public string Key { get { return Value; } }
 		
 		int _KeyPosition;
 		

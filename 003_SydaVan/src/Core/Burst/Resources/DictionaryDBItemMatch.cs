@@ -4,6 +4,11 @@ namespace SydaVan.Core.Burst.Resources {
         private int size;
         public DictionaryDBItem BaseDBItem { get { return dbItem; } }
         public int MatchSize { get { return size; } }
+        public DictionaryDBItem Item { get { return dbItem; } }
+        public DictionaryDBItem DictionaryItem { get { return dbItem; } }
+        public DictionaryDBItem BaseItem { get { return dbItem; } }
+        public DictionaryDBItem SpecificInformation { get { return dbItem; } }
+        public int KeyLength { get { return size; } }
         public DictionaryDBItemMatch(DictionaryDBItem DBItem, int matchSize) {
             dbItem = DBItem;
             size = matchSize;

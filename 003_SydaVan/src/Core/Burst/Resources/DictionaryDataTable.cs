@@ -43,6 +43,8 @@ namespace SydaVan.Core.Burst.Resources {
 
         #region "Constructors"
 
+        public static TestItem CreateFromSQLTable(string[] fields) => new TestItem(fields);
+
         /// <summary>
         /// Passes 0 and 4 to the base with the field array; the four accessors above read indexes 0
         /// to 3, so a row with fewer than four fields would fail on access there.
@@ -78,6 +80,11 @@ namespace SydaVan.Core.Burst.Resources {
         public DictionaryDBItem DBItem;
 
         public ResourceDictionary NextItems;
+
+        public static implicit operator DictionaryDBItem(WordMatch match)
+        {
+            return match == null ? null : match.DBItem;
+        }
 
         internal WordMatch ChainedMatch;
 

@@ -12,8 +12,18 @@ namespace SydaVan.Core.Burst.Resources
         public string Description => Fields[2];
         public string Type => Fields[3];
 
+        public static TLDItem CreateFromSQLTable(string[] fields) => new TLDItem(fields);
+
         public TLDItem(string[] fields) : base(fields, 1, 4, DictionaryType.Domain)
         {
+        }
+
+        /// <summary>
+        /// The dictionary that TLD entries are looked up in.
+        /// </summary>
+        internal static class Item
+        {
+            internal static ResourceDictionary KeyProvider() => Resources.TLD;
         }
 
         public override string ToString()
@@ -30,8 +40,18 @@ namespace SydaVan.Core.Burst.Resources
         public string Domain => Fields[1];
         public string Description => Fields[2];
 
+        public static DomainInfoItem CreateFromSQLTable(string[] fields) => new DomainInfoItem(fields);
+
         public DomainInfoItem(string[] fields) : base(fields, 1, 3, DictionaryType.TLD)
         {
+        }
+
+        /// <summary>
+        /// The dictionary that domain entries are looked up in.
+        /// </summary>
+        internal static class Item
+        {
+            internal static ResourceDictionary KeyProvider() => Resources.Domains;
         }
 
         public override string ToString()
@@ -47,6 +67,8 @@ namespace SydaVan.Core.Burst.Resources
         /// </summary>
         public string Pattern => Fields[1];
         public string Type => Fields[2];
+
+        public static UKTownFinderItem CreateFromSQLTable(string[] fields) => new UKTownFinderItem(fields);
 
         public UKTownFinderItem(string[] fields) : base(fields, 1, 3, DictionaryType.Domain)
         {

@@ -1,4 +1,4 @@
-using SydaVan.Core.Burst.Name.Word;
+using static SydaVan.Core.Burst.Name.Word;
 
 namespace SydaVan.Core.Burst.Resources {
     public class ForenameItem : DictionaryDBItem {
@@ -10,13 +10,16 @@ namespace SydaVan.Core.Burst.Resources {
         public string Base {
             get { return Fields[3]; }
         }
+        public string Forename => Base;
+        public static ForenameItem CreateFromSQLTable(string[] fields) => new ForenameItem(fields);
+
         public ForenameItem(string[] fields) : base(fields, 1, 4, DictionaryType.Forename) {
             wordType = WordTypes.Forename;
         }
         public override string ToString() {
             // Style, gender and base are joined with the same separator used by the other entry
             // types.
-            return this.Style + "\x2C\x30" + this.Gender + "\x2C\x30" + this.Base;
+            return this.Fields[0] + "\x2C\x30" + this.Gender + "\x2C\x30" + this.Base;
         }
     }
 }

@@ -1,4 +1,4 @@
-using SydaVan.Core.Burst.Name.Word;
+using static SydaVan.Core.Burst.Name.Word;
 
 namespace SydaVan.Core.Burst.Resources
 {
@@ -11,6 +11,8 @@ namespace SydaVan.Core.Burst.Resources
             get { return Fields[2][0]; }
             set { Fields[2] = value.ToString(); }
         }
+
+        public static HazardItem CreateFromSQLTable(string[] fields) => new HazardItem(fields);
 
         public HazardItem(string[] fields)
             : base(fields, 1, 3, DictionaryType.Hazards)
@@ -28,7 +30,7 @@ namespace SydaVan.Core.Burst.Resources
 
         public override string ToString()
         {
-            return Name + StringTable.Lookup(28334) + Status.ToString();
+            return Value + StringTable.Lookup(28334) + Status.ToString();
         }
     }
 }

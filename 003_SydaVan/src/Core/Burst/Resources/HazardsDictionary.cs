@@ -1,6 +1,5 @@
 using System.Data.SQLite;
 
-using SydaVan.SwiftSort.Terms;
 
 namespace SydaVan.Core.Burst.Resources
 {
@@ -21,7 +20,7 @@ namespace SydaVan.Core.Burst.Resources
         {
             // The exceptions are read from the same file as the hazards, under the
             // "hazards_exceptions" name.
-            Exceptions = new ResourceDictionary(path, DictionaryType.Hazards, @"hazards_exceptions");
+            Exceptions = new ResourceDictionary(path, DictionaryType.Hazards, @"hazards_exceptions", 0);
         }
 
         /// <summary>

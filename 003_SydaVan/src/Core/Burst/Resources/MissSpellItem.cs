@@ -10,6 +10,8 @@ namespace SydaVan.Core.Burst.Resources
 			}
 		}
 
+		public static MissSpellItem CreateFromSQLTable(string[] fields) => new MissSpellItem(fields);
+
 		public MissSpellItem(string[] fields) : base(fields, 1, 3, DictionaryType.MissSpell)
 		{
 		}

@@ -7,6 +7,8 @@ namespace SydaVan.Core.Burst.Resources
         public string Example { get { return Fields[3]; } }
         public string TimeStamp { get { return Fields[4]; } }
 
+        public static NameBaseItem CreateFromSQLTable(string[] fields) => new NameBaseItem(fields);
+
         public NameBaseItem(string[] fields)
             : base(fields, 1, 5, DictionaryType.NameBase) { }
 

@@ -4,6 +4,8 @@ namespace SydaVan.Core.Burst.Resources
 {
 	public class NoiseItem : DictionaryDBItem
 	{
+		public static NoiseItem CreateFromSQLTable(string[] fields) => new NoiseItem(fields);
+
 		public NoiseItem(string[] fields) : base(fields, 1, 3, DictionaryType.Noise)
 		{
 			try
@@ -22,7 +24,7 @@ namespace SydaVan.Core.Burst.Resources
 		{
 			string text = base.Fields[0];
 			string text2 = "-";
-			char password = this.Password;
+			char password = this.NameToken;
 			return text + text2 + password.ToString();
 		}
 	}

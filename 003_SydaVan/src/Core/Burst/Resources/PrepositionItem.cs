@@ -9,6 +9,9 @@ namespace SydaVan.Core.Burst.Resources
     /// </summary>
     public class PrepositionItem : DictionaryDBItem
     {
+        public bool IsStandAlone => Hyphenated;
+        public bool HasTrailingSpace => Joined;
+
         /// <summary>
         /// The tidied form is read from the third field, so every preposition row must carry at
         /// least three fields.
@@ -55,6 +58,8 @@ namespace SydaVan.Core.Burst.Resources
             }
         }
 
+        public static PrepositionItem CreateFromSQLTable(string[] fields) => new PrepositionItem(fields);
+
         public PrepositionItem(String[] fields)
             : base(fields, 1, 7, DictionaryType.Preposition)
         {
@@ -69,7 +74,7 @@ namespace SydaVan.Core.Burst.Resources
             {
                 // The definite check depends on the current context, so the same row may classify
                 // differently under another context.
-                if (SurnamePrefixMatcher.IsDefinite(ContextProvider.GetCurrent(), Word))
+                if (SurnamePrefixMatcher.IsDefinite(ContextProvider.GetCurrent(), Value))
                 {
                     wordType = WordTypes.DefinateSurnamePrefix;
                 }
@@ -86,7 +91,7 @@ namespace SydaVan.Core.Burst.Resources
 
             // Fields are joined in a fixed order with the same separator: word, tidied form, then
             // the four flags.
-            output = string.Concat(Word,
+            output = string.Concat(Value,
                         StringTable.Lookup(28402),
                         Tidied,
                         StringTable.Lookup(28402),

@@ -4,17 +4,12 @@ using System.Collections.Generic;
 using System.Collections.Concurrent;
 
 
-using SydaVan.Core.Burst.FileSystem;
-using SydaVan.Core.Burst.Text;
 using SydaVan.Core.Burst.Base;
-using SydaVan.Core.Burst.Base.Functions;
+using static SydaVan.Core.Burst.Base.Functions;
 using SydaVan.Core.Burst.Resources;
-using SydaVan.Core.Burst.FileSystem.BinarySerializers;
 
 using SydaVan.Core.File;
 using System.Data.SQLite;
-using SydaVan.Core.Burst.Resources.FixedLengthDictionaries;
-using SydaVan.Core.Burst.Resources.Dictionaries.CountrySpecificEntries;
 using System.Data;
 
 namespace SydaVan.Core.Burst.Resources
@@ -51,6 +46,23 @@ namespace SydaVan.Core.Burst.Resources
 
         public ResourceDictionary()
         {
+        }
+
+        public ResourceDictionary(DictionaryType type)
+        {
+            DictionaryType = type;
+        }
+
+        public ResourceDictionary(string path, DictionaryType type, Set split, Set keep, string filter, int fieldNumberToFilter, bool caseSensitive)
+        {
+            DictionaryType = type;
+            AddToFromFile(path, split, keep, filter, fieldNumberToFilter, caseSensitive);
+        }
+
+        public ResourceDictionary(System.Data.SQLite.SQLiteConnection sqlConnection, string table, DictionaryType type, Set split, Set keep, string filter, string fieldNameToFilter, bool caseSensitive)
+        {
+            DictionaryType = type;
+            LoadArray(sqlConnection, table, split, keep, filter, fieldNameToFilter, caseSensitive);
         }
 
         public ResourceDictionary(string path, DictionaryType type) : this(path, type, null, 0) { }
@@ -129,7 +141,7 @@ namespace SydaVan.Core.Burst.Resources
                     break;
 
                 case DictionaryType.TitleInformation:
-                    ret = TitleItemInFo.CreateFromSQLTable(Fields);
+                    ret = TitleInformationItem.CreateFromSQLTable(Fields);
                     break;
 
                 case DictionaryType.Preposition:
@@ -165,7 +177,7 @@ namespace SydaVan.Core.Burst.Resources
                     break;
 
                 case DictionaryType.Country:
-                    ret = CountryTermItem.CreateFromSQLTable(Fields);
+                    ret = CountryItem.CreateFromSQLTable(Fields);
                     break;
 
                 case DictionaryType.UKAreaInfomation:
@@ -259,7 +271,7 @@ namespace SydaVan.Core.Burst.Resources
 
                 case DictionaryType.UKSplitLinesDictionary:
                 case DictionaryType.UKJoinLinesDictionary:
-                    ret = JoinSplitLinesItem.CreateFromSQLTable(Fields, DictionaryType);
+                    ret = UKSplitJoinLineInformation.CreateFromSQLTable(Fields, DictionaryType);
                     break;
 
                 case DictionaryType.UKPOBoxDictionary:
@@ -356,11 +368,11 @@ namespace SydaVan.Core.Burst.Resources
 
                 case DictionaryType.UKCountryTraceElement:
                 case DictionaryType.UKCountryTracePostcode:
-                    ret = UKCountryTraceElementItem.CreateFromSQLTable(Fields);
+                    ret = CountryTraceElementItem.CreateFromSQLTable(Fields);
                     break;
 
                 case DictionaryType.UKNumericFormats:
-                    ret = UKNumericFormatsItem.CreateFromSQLTable(Fields);
+                    ret = UKNumericFormatItem.CreateFromSQLTable(Fields);
                     break;
 
                 case DictionaryType.UKC4:
@@ -389,11 +401,11 @@ namespace SydaVan.Core.Burst.Resources
                     break;
 
                 case DictionaryType.UKRule:
-                    ret = RuleItem.CreateFromSQLTable(Fields);
+                    ret = UKRuleItem.CreateFromSQLTable(Fields);
                     break;
 
                 case DictionaryType.TLD:
-                    ret = TLD_DomainItem.CreateFromSQLTable(Fields);
+                    ret = TLDItem.CreateFromSQLTable(Fields);
                     break;
 
                 case DictionaryType.Test:
@@ -401,7 +413,7 @@ namespace SydaVan.Core.Burst.Resources
                     break;
 
                 case DictionaryType.Domain:
-                    ret = DomainItem.CreateFromSQLTable(Fields);
+                    ret = DomainInfoItem.CreateFromSQLTable(Fields);
                     break;
 
                 default:
@@ -448,7 +460,7 @@ namespace SydaVan.Core.Burst.Resources
                     {
                         DictionaryDBItem dbItem = CreateDBItem(Fields);
 
-                        AddToHeirachy(dbItem.Phrase, dbItem);
+                        AddToHeirachy(dbItem.Value, dbItem);
                     }
                 }
             }
@@ -521,11 +533,11 @@ namespace SydaVan.Core.Burst.Resources
             {
                 // GetPhraseKey is called before the key is stored, so owningSet is set even when
                 // the entry already exists and only its item is replaced.
-                dbItem.owningSet = GetPhraseKey(dbItem);
+                dbItem.owningSet = new DictionaryDBSet(dbItem);
 
                 if (DictionaryType == DictionaryType.Styling)
                 {
-                    char styleCode = ((StylingItem)dbItem).StyleCode;
+                    char styleCode = ((StylingItem)dbItem).IndicatorCode;
 
                     // Styling entries are stored under the style code plus a separator plus the
                     // key. The same phrase can then sit under several style codes without them
@@ -555,6 +567,29 @@ namespace SydaVan.Core.Burst.Resources
         public bool Contains(string key)
         {
             return key != null && Dictionary.Contains(CaseSensitive ? key : key.ToUpperInvariant());
+        }
+
+        public bool ContainsKey(string key) { return Contains(key); }
+        public WordMatch Lookup(string key) { return this[key]; }
+        public WordMatch Find(string key) { return this[key]; }
+        public static ResourceDictionary Load(System.Data.SQLite.SQLiteConnection sqlConnection, string table, DictionaryType type) { return new ResourceDictionary(sqlConnection, table, type); }
+        public void Prepare(int fieldNumberToSplitAndIndex) { AddAlternateIndex(fieldNumberToSplitAndIndex); }
+        public void Gather(int fieldNumberToSplitAndIndex) { AddAlternateIndex(fieldNumberToSplitAndIndex); }
+        public ResourceDictionary Get(int fieldNumberToSplitAndIndex) { return new AlternateIndexResourceDictionary(this, fieldNumberToSplitAndIndex); }
+
+        /// <summary>
+        /// The top-level entries in the order of their items' IDs.
+        /// </summary>
+        public List<WordMatch> Items
+        {
+            get
+            {
+                List<WordMatch> items = new List<WordMatch>();
+                foreach (WordMatch item in this)
+                    items.Add(item);
+                items.Sort((a, b) => (a.DBItem == null ? 0 : a.DBItem.ID).CompareTo(b.DBItem == null ? 0 : b.DBItem.ID));
+                return items;
+            }
         }
 
 
@@ -755,7 +790,7 @@ namespace SydaVan.Core.Burst.Resources
 
                             DictionaryDBItem dbItem = this.CreateDBItem(Fields);
 
-                            AddToHeirachy(dbItem.Phrase, dbItem);
+                            AddToHeirachy(dbItem.Value, dbItem);
 
                         }
                     }
@@ -782,7 +817,7 @@ namespace SydaVan.Core.Burst.Resources
             // This builds the Unwrapped fliptop hierachy
             // HOUSE 3 OF
 
-            List<SydaVan.Core.Burst.Base.Functions.WordMatch> rules = Key.WordsToMatches(SplitSet, KeepSet, null);
+            List<SydaVan.Core.Burst.Base.Functions.WordMatch> rules = StringSplit(Key, SplitSet, KeepSet, null);
 
             ResourceDictionary Rulez = dictonary;
 
@@ -814,7 +849,7 @@ namespace SydaVan.Core.Burst.Resources
                         // For a new last word, owningSet records how many words are in the chain,
                         // for example "3" for "HOUSE 3 OF". When an existing last word is reused,
                         // owningSet is not changed here.
-                        item.DBItem.owningSet = Convert.ToString(rules.Count);
+                        item.DBItem.owningSet = new DictionaryDBSet(rules.Count);
                         Rulez.Add(item.Value, item);
                     }
                 }

@@ -1,6 +1,5 @@
 using System;
 
-using SydaVan.SwiftSort.Terms;
 
 namespace SydaVan.Core.Burst.Resources
 {
@@ -34,6 +33,10 @@ namespace SydaVan.Core.Burst.Resources
         /// a condition that must be met in order for the rule to be applied
         /// </summary>
         public string Condition => Fields[4];
+        public int Index => Items;
+        public string Prefix => Pattern;
+        public string Suffix => Replace;
+        public string Rule => Condition;
         /// <summary>
         /// the number of items to be operated on in the rule
         /// </summary>
@@ -50,6 +53,8 @@ namespace SydaVan.Core.Burst.Resources
                 catch { return -1; }
             }
         }
+        public static SalutRulesItem CreateFromSQLTable(string[] fields) => new SalutRulesItem(fields);
+
         /// <summary>
         /// the constructor for this item from an array of fields
         /// </summary>

@@ -86,6 +86,25 @@ namespace SydaVan.Core.Burst.Resources
       return retStr;
     }
 
+    public static implicit operator char[](Set set)
+    {
+      return set.chars;
+    }
+    public bool Contains(char c)
+    {
+      return this & c;
+    }
+    public bool Contains(string s)
+    {
+      return this & s;
+    }
+    /// <summary>
+    /// A set of the characters that the Base64 text encodes (UTF-16).
+    /// </summary>
+    public static Set FromBase64String(string encoded)
+    {
+      return new Set(System.Text.Encoding.Unicode.GetString(Convert.FromBase64String(encoded)));
+    }
     private char[] chars;
   }
 }

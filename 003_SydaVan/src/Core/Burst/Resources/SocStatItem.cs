@@ -9,11 +9,14 @@ namespace SydaVan.Core.Burst.Resources {
         public string Description {
             get { return Fields[2]; }
         }
+        public string GetCode() => SocStatus;
+        public static SocStatItem CreateFromSQLTable(string[] fields) => new SocStatItem(fields);
+
         public SocStatItem(string[] fields) : base(fields, 1, 3, DictionaryType.SocStat) {
         }
         public override string ToString() {
             // Only Style and Description go into the text; SocStatus is left out.
-            return this.Style + "\x2C\x30" + this.Description;
+            return this.Fields[0] + "\x2C\x30" + this.Description;
         }
     }
 }

@@ -13,12 +13,14 @@ namespace SydaVan.Core.Burst.Resources {
         public char IndicatorCode {
             get { return ((Fields[4].Length > 0) ? Fields[4][0] : ' '); }
         }
+        public static StylingItem CreateFromSQLTable(string[] fields) => new StylingItem(fields);
+
         public StylingItem(string[] fields) : base(fields, 1, 5, DictionaryType.Styling) {
         }
         public override string ToString() {
             // Both flags are written as single characters, so an empty flag field shows as a space
             // in the joined text.
-            return this.Style + "\x2C\x30" + this.Tidied + "\x2C\x30" + this.FirstLetterFlag.ToString() + "\x2C\x30" + this.IndicatorCode.ToString();
+            return this.Fields[0] + "\x2C\x30" + this.Tidied + "\x2C\x30" + this.FirstLetterFlag.ToString() + "\x2C\x30" + this.IndicatorCode.ToString();
         }
     }
 }

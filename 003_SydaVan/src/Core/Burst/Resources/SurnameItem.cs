@@ -17,6 +17,8 @@ namespace SydaVan.Core.Burst.Resources
             }
         }
 
+        public static SurnameItem CreateFromSQLTable(string[] fields) => new SurnameItem(fields);
+
         /// <summary>
         /// This passes the territory dictionary type even though the entry is a surname.
         /// </summary>
@@ -29,7 +31,7 @@ namespace SydaVan.Core.Burst.Resources
         public override String ToString()
         {
             // Output is the word and tidied form joined by one separator.
-            String output = string.Concat(Word,
+            String output = string.Concat(Value,
                 StringTable.Lookup(27946),
                 Tidied);
 

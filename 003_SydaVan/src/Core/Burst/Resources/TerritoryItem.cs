@@ -9,6 +9,8 @@ namespace SydaVan.Core.Burst.Resources
     /// </summary>
     public class TerritoryItem : DictionaryDBItem
     {
+        public static TerritoryItem CreateFromSQLTable(string[] fields) => new TerritoryItem(fields);
+
         /// <summary>
         /// Territory rows carry only the word, so there is no tidied form to read here.
         /// </summary>
@@ -21,7 +23,7 @@ namespace SydaVan.Core.Burst.Resources
         public override String ToString()
         {
             // Only the word is printed.
-            String output = Word;
+            String output = Value;
 
             return output;
         }

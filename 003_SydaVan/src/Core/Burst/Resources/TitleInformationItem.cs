@@ -18,6 +18,8 @@ namespace SydaVan.Core.Burst.Resources {
       public string Title => Fields[1];
       public string SalTitle => Fields[7];
       public string Status => Fields[2];
+      public string TitleText => Title;
+      public bool NotFound => string.IsNullOrEmpty(Title);
       public string SalStyle {
          get {
             return salStyle;
@@ -30,10 +32,12 @@ namespace SydaVan.Core.Burst.Resources {
       }
       private string salStyle;
       private string talkStyle;
+      public static TitleInformationItem CreateFromSQLTable(string[] fields) => new TitleInformationItem(fields);
+
       public TitleInformationItem(string[] fields) : base(fields, 1, 10, DictionaryType.TitleInformation) {
          // SocialStatus stays null when the status key is absent from the social status
          // dictionary.
-         if (SydaVan.Core.Burst.Name.Resources.socialStatusDictionary.ContainsKey(Status)) {
+         if (SydaVan.Core.Burst.Name.Resources.socialStatusDictionary.Contains(Status)) {
             SocialStatus = (SocStatItem)SydaVan.Core.Burst.Name.Resources.socialStatusDictionary[Status].DBItem;
          }
          // Templates are filled with the salutation title only when it lacks the lookup-28414

@@ -18,6 +18,10 @@ namespace SydaVan.Core.Burst.Resources
         public string BaseNaturalCased => baseNaturalCased;
         private string baseUpperCased;
         public string BaseUpperCased => baseUpperCased;
+        public string TitleText => ValueNaturalCased;
+        public string UpperText => ValueUpperCased;
+
+        public static TitleItem CreateFromSQLTable(string[] fields) => new TitleItem(fields);
 
         public TitleItem(string[] fields) : //phase,wordID,name,base,echo)
             base(fields, 1, 5, DictionaryType.Title)

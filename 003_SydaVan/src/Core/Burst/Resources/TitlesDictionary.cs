@@ -2,8 +2,7 @@ using System;
 using System.IO;
 using System.Data.SQLite;
 
-using SydaVan.SwiftSort.Terms;
-using SydaVan.Core.Burst.Name.Word;
+using static SydaVan.Core.Burst.Name.Word;
 
 namespace SydaVan.Core.Burst.Resources
 {
@@ -26,7 +25,7 @@ namespace SydaVan.Core.Burst.Resources
             : base(titlesPath, DictionaryType.Title)
         {
             // Built before the loop because AssignTitleValues reads it for every title.
-            TitleInformationDictionary = new TitlesInformationDictionary(titlesInformationPath, DictionaryType.TitleInformation);
+            TitleInformationDictionary = new ResourceDictionary(titlesInformationPath, DictionaryType.TitleInformation);
             // Each top-level match is walked with its follow-on items, so every title gets a word
             // type.
             foreach (WordMatch tm in this)
@@ -45,7 +44,7 @@ namespace SydaVan.Core.Burst.Resources
             : base(conn1, titlesTable, DictionaryType.Title)
         {
             // Built before the loop because AssignTitleValues reads it for every title.
-            TitleInformationDictionary = new TitlesInformationDictionary(conn1, titlesInformationTable, DictionaryType.TitleInformation);
+            TitleInformationDictionary = new ResourceDictionary(conn1, titlesInformationTable, DictionaryType.TitleInformation);
             foreach (WordMatch tm in this)
             {
                 AssignTitleValues(tm, TitleInformationDictionary);
@@ -73,14 +72,14 @@ namespace SydaVan.Core.Burst.Resources
                 {
                     // When the identifier has no entry, Information is left as it was, so the
                     // title stays plain unless it is an echo.
-                    if (titlesInformation.CheckForKey(titleItem.Identifier))
+                    if (titlesInformation.Contains(titleItem.Base))
                     {
-                        titleItem.Information = (TitleInformationItem)titlesInformation.GetValue(titleItem.Identifier).DBItem;
+                        titleItem.Information = (TitleInformationItem)titlesInformation[titleItem.Base].DBItem;
                     }
                     // Plain title is the default, and the checks below may replace it.
                     titleItem.wordType = WordTypes.Title;
                     // An echo title is never looked at for peerage, even when it has information.
-                    if (titleItem.IsEcho == 'Y')
+                    if (titleItem.Echo == 'Y')
                     {
                         titleItem.wordType = WordTypes.EchoTitle;
                     }
@@ -88,11 +87,11 @@ namespace SydaVan.Core.Burst.Resources
                     {
                         // A null or empty Peerage leaves a plain title. Indexing the first
                         // character is safe only after this check.
-                        if (titleItem.Information.Peerage != null && titleItem.Information.Peerage != "")
+                        if (titleItem.Information.Status != null && titleItem.Information.Status != "")
                         {
                             // Only the first character counts, so "2X" is a peerage title and "4"
                             // stays plain.
-                            switch (titleItem.Information.Peerage[0])
+                            switch (titleItem.Information.Status[0])
                             {
                                 case '1':
                                 case '2':
@@ -103,7 +102,7 @@ namespace SydaVan.Core.Burst.Resources
 
                             // An honourable title becomes Undefined even when it was just marked
                             // as peerage. This is only reached when Peerage is non-empty.
-                            var degree = titleItem.Information.Honourable;
+                            var degree = titleItem.Information.TitNoise;
                             if (degree)
                             {
                                 titleItem.wordType = WordTypes.Undefined;

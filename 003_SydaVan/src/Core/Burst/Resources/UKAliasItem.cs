@@ -16,6 +16,8 @@ namespace SydaVan.Core.Burst.Resources
 
         public string Category => Fields[4];
 
+        public static UKAliasItem CreateFromSQLTable(string[] fields) => new UKAliasItem(fields);
+
         public UKAliasItem(string[] fields) : base(fields, 1, 5, DictionaryType.Domain)
         {
         }

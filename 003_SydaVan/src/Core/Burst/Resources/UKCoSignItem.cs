@@ -11,6 +11,8 @@ namespace SydaVan.Core.Burst.Resources
             }
         }
 
+        public static UKCoSignItem CreateFromSQLTable(string[] fields) => new UKCoSignItem(fields);
+
         public UKCoSignItem(String[] fields)
             : base(fields, 0, 2, DictionaryType.UKCoSign)
         {

@@ -6,6 +6,8 @@ namespace SydaVan.Core.Burst.Resources
         public override string Tidied { get { return Fields[2]; } }
         public string Styles { get { return Fields[3]; } }
 
+        public static UKCompanyKnownItem CreateFromSQLTable(string[] fields) => new UKCompanyKnownItem(fields);
+
         /// <summary>
         /// Company, tidied form and styles come from fields 1 to 3 of the row; the token is fixed
         /// at 'A' for every known company.

@@ -9,6 +9,8 @@ namespace SydaVan.Core.Burst.Resources
         /// </summary>
         public char Token { get { return Fields[2][0]; } }
 
+        public static UKNumericFormatItem CreateFromSQLTable(string[] fields) => new UKNumericFormatItem(fields);
+
         public UKNumericFormatItem(string[] fields) : base(fields, 1, 3, DictionaryType.UKNumericFormats)
         {
             // The address token is taken from the row, so it varies per entry.

@@ -8,6 +8,8 @@ namespace SydaVan.Core.Burst.Resources
         public string Pattern { get { return Fields[1]; } }
         public string Rule { get { return Fields[2]; } }
 
+        public static UKRuleItem CreateFromSQLTable(string[] fields) => new UKRuleItem(fields);
+
         public UKRuleItem(string[] fields) : base(fields, 1, 3, DictionaryType.UKRule) { }
 
         public override string ToString()

@@ -17,6 +17,8 @@ namespace SydaVan.Core.Burst.Resources
 			}
 		}
     
+		public static new UKSplitJoinLineInformation CreateFromSQLTable(string[] fields, DictionaryType type) => new UKSplitJoinLineInformation(fields, type);
+
 		public UKSplitJoinLineInformation(string[] fields, DictionaryType type) : base(fields,type)
 		{
 			bool splitFile;
@@ -30,7 +32,7 @@ namespace SydaVan.Core.Burst.Resources
 			splitFile = type==DictionaryType.UKSplitLinesDictionary;
 			// Keys must be exactly two characters, because the join swap below reads one from each
 			// end.
-			if(ValueUpper.Length!=2)
+			if(ValueUpperCased.Length!=2)
 			{
 				throw new Exception(ExceptionStrings.TooShort);			
 			}
@@ -39,7 +41,7 @@ namespace SydaVan.Core.Burst.Resources
 				if(splitFile	==false)
 				{
 					// Join entries swap the two characters, for example "AB" gives "BA".
-					replaceValue  = GlobalFunctions.Right(ValueUpper,1)+GlobalFunctions.Left(ValueUpper,1);
+					replaceValue  = GlobalFunctions.Right(ValueUpperCased,1)+GlobalFunctions.Left(ValueUpperCased,1);
 
 				}
 				else

@@ -18,6 +18,8 @@ namespace SydaVan.Core.Burst.Resources
 				return Fields[3];
 			}
 		}
+		public static UKTownItem CreateFromSQLTable(string[] fields) => new UKTownItem(fields);
+
 		public UKTownItem(string[] fields) : base(fields, 1, 4,DictionaryType.UKTown)
 		{
 			addressToken = (char)DictionaryType.UKTown;
@@ -27,7 +29,7 @@ namespace SydaVan.Core.Burst.Resources
 		}
 		public override string ToString()
 		{
-			return Value+","+Styles+","+Token+","+Rank;
+			return Value+","+Styles+","+Token;
 
 		}
 

@@ -33,7 +33,7 @@ namespace SydaVan.Core.Burst.Resources
         {
             // Each constructor builds its dictionary with cased set to true, so the entries keep
             // their casing.
-            ResourceDictionary resourceDictionary = ResourceDictionary.Create(path, type, cased: true);
+            ResourceDictionary resourceDictionary = new ResourceDictionary(path, type, true);
             maxkeylength = resourceDictionary.MaxKeyLength;
             minkeylength = resourceDictionary.MinKeyLength;
             foreach (WordMatch ma in resourceDictionary)
@@ -48,7 +48,7 @@ namespace SydaVan.Core.Burst.Resources
         }
         public ResourceList(SQLiteConnection sqlConnection, string table, DictionaryType type)
         {
-            ResourceDictionary resourceDictionary = ResourceDictionary.Create(sqlConnection, table, type, cased: true);
+            ResourceDictionary resourceDictionary = new ResourceDictionary(sqlConnection, table, type, true);
             maxkeylength = resourceDictionary.MaxKeyLength;
             minkeylength = resourceDictionary.MinKeyLength;
             foreach (WordMatch ma in resourceDictionary)
@@ -65,7 +65,7 @@ namespace SydaVan.Core.Burst.Resources
         {
             // The two null arguments are passed through unchanged, and the filter is applied to
             // the named field when the table is read.
-            ResourceDictionary resourceDictionary = ResourceDictionary.Create(sqlConnection, table, type, null, null, filter, fieldNameToFilter, cased: true);
+            ResourceDictionary resourceDictionary = new ResourceDictionary(sqlConnection, table, type, null, null, filter, fieldNameToFilter, true);
             maxkeylength = resourceDictionary.MaxKeyLength;
             minkeylength = resourceDictionary.MinKeyLength;
             foreach (WordMatch ma in resourceDictionary)
@@ -82,7 +82,7 @@ namespace SydaVan.Core.Burst.Resources
         {
             // For a file source the filter is matched against a field chosen by its number rather
             // than by name.
-            ResourceDictionary resourceDictionary = ResourceDictionary.Create(path, type, filter, fieldNumberToFilter, cased: true);
+            ResourceDictionary resourceDictionary = new ResourceDictionary(path, type, filter, fieldNumberToFilter, true);
             maxkeylength = resourceDictionary.MaxKeyLength;
             minkeylength = resourceDictionary.MinKeyLength;
             foreach (WordMatch ma in resourceDictionary)

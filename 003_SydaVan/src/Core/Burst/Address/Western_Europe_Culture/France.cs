@@ -5,27 +5,10 @@ using SydaVan.Core.Burst
 
 
 .Base;
-using SydaVan.RefinedFormat;
-using SydaVan.Core.Niche;
-using SydaVan.Core.Burst.Shelved;
-using SydaVan.Core.TwoFor.Observable;
-using SydaVan.Core.LowLevel;
-using SydaVan.Core.ASCII;
-using SydaVan.Core.Reverse;
-using SydaVan.Core.Reverse.Network;
-using SydaVan.Core.PAF.Outlooks.SerializeMail;
-using SydaVan.Core.PAF.Outlooks.SerializeMail.Streams;
 using SydaVan.Core.PAF.Resources;
-using SydaVan.Core.PAF.ProductionInfo;
-using SydaVan.Core.PAF.Storage;
 using System.Resources;
 using System.Windows.Forms;
-using SydaVan.Core.Specialized;
-using SydaVan.Core.Enums;
 using SydaVan.Core.Burst.Address;
-using SydaVan.Core.PAF.ProductionInfo.Enums;
-using SydaVan.Core.Burst.Enums;
-using SydaVan.Core.Packers.Binaries;
 using SydaVan.Core.Burst.Address.Western_Europe_Culture;
 
 namespace SydaVan.Core.Burst.Address.Western_Europe_Culture

@@ -1,8 +1,5 @@
-using SydaVan.Core.Burst.Address.Resources.UK_Culture.Exceptions;
-using SydaVan.Core.Burst.Address.Sort;
 using SydaVan.Core.Burst.Resources;
 using SydaVan.Core.Indexes.Compression;
-using SydaVan.SwiftSort.PAF;
 using System;
 using System.Linq;
 using System.Text;

@@ -9,7 +9,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
-using UKCountry;
+using static SydaVan.Core.Burst.Address.UK_Culture.UK.UKCountry;
 
 namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 {

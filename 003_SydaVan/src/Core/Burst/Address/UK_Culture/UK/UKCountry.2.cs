@@ -4,11 +4,8 @@ using System.Linq;
 using SydaVan.Core.Burst.Base;
 using System.Text.RegularExpressions;
 using System.Text;
-using SydaVan.Core.Burst.Models;
-using SydaVan.Core.Burst.Address.Country;
+using static SydaVan.Core.Burst.Address.Country;
 using SydaVan.Core.Burst.Resources;
-using SydaVan.Core.Burst.Helpers;
-using SydaVan.Core.Burst.Logic;
 
 namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 {
@@ -23,7 +20,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 		/// block and the bottom start line are worked out in that order, because each later step
 		/// starts from the line the earlier one found.
 		/// </summary>
-		public override void FindDBMatches(SydaVan.Core.Burst.Base.Paragraph address, string forcedRule, bool assumeClean = false)
+		public override void FindDBMatches(Paragraph address, string forcedRule, bool assumeClean = false)
 		{
 			 
 			m_baseAddress = address;

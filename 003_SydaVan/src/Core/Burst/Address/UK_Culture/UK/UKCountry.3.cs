@@ -1,17 +1,9 @@
 using System;
-using SydaVan.SwiftSort.ClassExtensions;
 using SydaVan.Core.Burst.Resources;
 using SydaVan.Core.Burst.Base;
-using SydaVan.SwiftSort.ClassExtensions_StringBuilder;
 using System.Collections.Generic;
-using Badkid.Types;
-using SydaVan.SwiftSort.Enumarable;
 using System.Text;
-using SydaVan.Core.Burst.Address.MathsMatcher;
-using SydaVan.Core.Burst.Address.Country;
-using SydaVan.Core.Burst.Address.MathsMatcher.Undiscarded;
-using miconstants = SydaVan.Core.Burst.Metrics.Constants;
-using SydaVan.Core.Utility;
+using static SydaVan.Core.Burst.Address.Country;
 
 namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 {

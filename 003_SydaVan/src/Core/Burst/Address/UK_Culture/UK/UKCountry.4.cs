@@ -3,16 +3,10 @@ using System;
 using System.Text;
 
 using System.Collections.Generic;
-using SydaVan.Common;
 using SydaVan.Core.Burst.Address.UK_Culture.UK;
-using SydaVan.Core.Burst.Address.Country;
-using SydaVan.Core.ContactEntryItem;
+using static SydaVan.Core.Burst.Address.Country;
 using SydaVan.Core.Burst.Resources;
-using SydaVan.Core.Burst.Database;
-using SydaVan.Core.Burst.Database.BurstDatabase;
 using static SydaVan.Core.Burst.Resources.DictionaryType;
-using SydaVan.Core.Burst.Database.BurstDatabase.DAO;
-using SydaVan.Common.RuleParser;
 using SydaVan.LL;
 #endregion
 

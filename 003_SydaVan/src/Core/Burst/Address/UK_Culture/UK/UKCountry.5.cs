@@ -5,9 +5,8 @@ using System.Text;
 using SydaVan.Core.Burst.Resources;
 using SydaVan.Core.Burst;
 using SydaVan.Core.Indexes;
-using SydaVan.Core.Burst.Address.Country;
+using static SydaVan.Core.Burst.Address.Country;
 using SydaVan.Core.Burst.Address;
-using SydaVan.Core.Burst.Address.UK_Culture.UK_ReformattedParaElements;
 
 namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 {
@@ -94,7 +93,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 			if (m_topRuleStatus != TopRuleStatuses.Quick)
 			{
 				// Splits run before joins, so a join pattern can act on text a split has produced.
-				if (style.HasFlag(Styling.SplitLines))
+				if (style.SplitLines)
 				{
 					foreach (UKSplitJoinLineInformation item in UKSplitJoinLineInformation.SplitItems)
 					{
@@ -102,7 +101,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 					}
 				}
 
-				if (style.HasFlag(Styling.JoinLines))
+				if (style.JoinLines)
 				{
 					foreach (UKSplitJoinLineInformation item in UKSplitJoinLineInformation.JoinItems)
 					{
@@ -157,7 +156,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 					case 'C':
 						// With NoSplitCJKCounty set the county element is dropped entirely, not
 						// joined to the line.
-						if (!style.HasFlag(Styling.NoSplitCJKCounty))
+						if (!style.NoSplitCJKCounty)
 						{
 							if (sb.Length > 0)
 							{
@@ -187,7 +186,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 
 					case 'V':
 						// With NoCC set the country code is left out of the output.
-						if (!style.HasFlag(Styling.NoCC))
+						if (!style.NoCC)
 						{
 							if (sb.Length > 0)
 							{

@@ -1,8 +1,6 @@
 using System;
 
 using SydaVan.Core.Burst.Address;
-using SydaVan.Core.Indexes.Responses;
-using SydaVan.Core.Burst.Address.Responses;
 
 namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 {

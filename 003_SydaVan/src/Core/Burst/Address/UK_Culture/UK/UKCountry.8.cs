@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using SydaVan.Core.Burst.Address;
-using SydaVan.Core.Burst.Address.Country;
+using static SydaVan.Core.Burst.Address.Country;
 using SydaVan.Core.Burst.Resources;
 using SydaVan.Core.PAF.Indexes;
 

@@ -4,8 +4,6 @@ using System.Linq;
 using System.Text;
 using SydaVan.Core.Burst.Resources;
 using SydaVan.LL;
-using SydaVan.LL.Serialize;
-using SydaVan.LL.Serialize.XML;
 
 namespace SydaVan.Core.Burst.Address.UK_Culture.UK {
     public partial class UKCountry : UK_Style, IUKAddressRefomattable {

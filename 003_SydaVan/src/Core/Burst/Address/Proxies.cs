@@ -1,0 +1,88 @@
+// Obfuscator helpers the Address folders call: each member forwards to the framework or to an
+// existing member, worked out from the call site and its parallel line in the 002 copy.
+using System;
+using System.Linq;
+using System.Text;
+using SydaVan.Core.Burst.Base;
+using SydaVan.Core.Burst.Resources;
+using SydaVan.Core.Burst.Address.UK_Culture.UK;
+
+namespace SydaVan.Core.Burst.Address
+{
+    internal static class BurstE
+    {
+        /// <summary>
+        /// Splits the text into address lines and words, marks the hazards and picks the country.
+        /// </summary>
+        public static Paragraph Process(string text, string lineSplit, Set split, Set keep, Set attached, Set secondarySplit, Country defaultCountry)
+        {
+            Paragraph paragraph = new Paragraph(text, lineSplit, secondarySplit, split, keep, attached, defaultCountry);
+            paragraph.CountHazardousSentences();
+            paragraph.ResolveCountrySelection();
+            return paragraph;
+        }
+
+        public static void PolishAddressElements(Country country, Paragraph paragraph, string forcedRule) => country.FindDBMatches(paragraph, forcedRule);
+
+        public static void PostProcessAddressLines(Burst burst, Paragraph paragraph) => burst.Address = paragraph;
+    }
+    internal static class FranceCountry { public static Country GetBaseCountry() => new Western_Europe_Culture.France(); }
+    internal static class CountryFactory
+    {
+        public static Country CreateUnitedKingdom() => UKCountry.GetBaseCountry();
+        public static Country CreateNorthenIreland() => UKCountry.GetBaseCountry();
+        public static Country CreateInternational() => new Default_Culture.Country();
+    }
+    internal static class KeyFile2 { public static string ConnectionString => DB.GetDatasource(); }
+    internal static class DbMatchFinder { public static void FindMatches(Country country, Paragraph address, string forcedRule) => country.FindDBMatches(address, forcedRule, false); }
+    internal static class RuleMatchFinder { public static void FindMatches(Country country, Paragraph address, string forcedRule, bool assumeClean) => country.FindDBMatches(address, forcedRule, assumeClean); }
+    internal static class CharSetRemover { public static string Remove(string text, Set set, string replace) => Base.Functions.DropChars(text, set, replace); }
+    internal static class WordLink { public static void ter(Base.Sentence sentence, int typeOffset) => sentence.TypeOffset = typeOffset; }
+    internal static class DictionaryOffsets { public static int tex(Base.Sentence sentence) => sentence.TypeOffset; }
+    internal static class WordAdjuster { public static void tez(Base.Sentence sentence) => sentence.RemoveDuplicateAdjecentWords(); }
+    internal static class WordRemover { public static void srq(Base.Word word) => word.Remove(); }
+    internal static class SentenceRole { public static void SetExtent(Base.Sentence sentence, Base.Word word, DictionaryType type, DictionaryDBItem item, int length) => sentence.ApplyDictionaryEntry(word, type, item, length); }
+    internal static class IBEXLib
+    {
+        internal class CBex
+        {
+            public static readonly CBex Instance = new CBex();
+
+            /// <summary>
+            /// Whether the text holds characters of the CJK ranges.
+            /// </summary>
+            public bool TruncatedSearchNSCText(string text) => text.Any(c => c >= '\u2E80');
+        }
+    }
+
+    internal static class AddressStringExtensions
+    {
+        public static string ConvertCase(this string text) => text.ToUpper();
+        public static string Capitalise(this string text, CountryItem country) => text.AddressCase();
+        public static string Title(this string text, CountryItem country) => text.AddressCase();
+        public static string TitleGeographic(this string text, CountryItem country) => text.AddressCase();
+        public static string TitleEntityName(this string text, CountryItem country) => text.CompanyCase();
+        public static string TitleCompany(this string text) => text.CompanyCase();
+        public static string TitleDepartment(this string text) => text.DeptCase();
+        public static string TitleJobTitle(this string text) => text.JobCase();
+        public static string FormatZIP(this string text, string zipFormat) => text.FormatUKZIP(zipFormat);
+        public static int End(this DictionaryDBItemMatch match, bool inCharacters) => match.BaseDBItem.Value.Length;
+    }
+}
+
+namespace SydaVan.Core.Burst.Address.Components
+{
+    /// <summary>
+    /// The element an address word makes, with the hazard it carries.
+    /// </summary>
+    public class Word : Element
+    {
+        public HazardItem Hazard { get; }
+
+        public Word(string baseValue, string naturalValue, int startPos, HazardItem hazard, char patternType, DictionaryDBItem matchedResource, int elementType)
+            : base(baseValue, naturalValue, startPos, patternType, patternType, matchedResource, elementType)
+        {
+            Hazard = hazard;
+        }
+    }
+}

@@ -1,0 +1,76 @@
+// Obfuscator helpers the Name folder calls: each member forwards to the framework or to an existing
+// member, worked out from the call site and its parallel line in the 002 copy.
+using System;
+using System.Collections.Generic;
+using System.Text;
+using SydaVan.Core.Burst.Base;
+using SydaVan.Core.Burst.Resources;
+
+namespace SydaVan.Core.Burst.Name
+{
+    internal static class SentenceWordSource { public static IEnumerator<Word> sat(Sentence sentence) => sentence.GetEnumerator(); }
+    internal static class EnumeratorHelper { public static bool qni(IEnumerator<Word> words) => words.MoveNext(); }
+    internal static class WordCursor { public static Word sav(IEnumerator<Word> words) => words.Current; }
+    internal static class TitleLookup { public static TitleItem sax(Word word) => word.Title; }
+    internal static class InformationLookup { public static string rpd(TitleInformationItem information) => information == null ? null : information.Status; }
+    internal static class StringLength { public static int qoq(string text) => text.Length; }
+    internal static class CharAccessor { public static char qom(string text, int index) => text[index]; }
+    internal static class SentenceFinalizer { public static int saz(Sentence sentence) => sentence.FindNoise(); }
+    internal static class SentenceReset { public static int sbb(Sentence sentence) => sentence.FindAnds(); }
+    internal static class SentenceMarker { public static int sbd(Sentence sentence, Set subSplit) => sentence.FindHazards(subSplit); }
+    internal static class SentenceBuilder2 { public static int sbf(Sentence sentence) => sentence.FindDBMatches(); }
+    internal static class SentenceInitializer { public static void rvl(Burst burst, Sentence sentence, string text) => burst.Initialise(sentence, text); }
+    internal static class ElementSpanGetter { public static int sbh(Word word) => word.extent; }
+    internal static class PointComparer { public static int sbj(ref int first, int second) => first.CompareTo(second); }
+    internal static class WordBreakGetter { public static string sbl(Word word) => word.Value; }
+    internal static class AffixKeyReader { public static string sbp(AffixItem item) => item.Value; }
+    internal static class BufferAppender { public static void ryv(ref StringBuilder builder, string text) => builder.Append(text); }
+    internal static class CharAppender { public static void qve(StringBuilder builder, char c) => builder.Append(c); }
+    internal static class GenderAccessor { public static Burst.GenderStatus run(List<Burst.GenderStatus> statuses, int index) => statuses[index]; }
+    internal static class GenderStatusWriter { public static void sbr(List<Burst.GenderStatus> statuses, int index, Burst.GenderStatus status) => statuses[index] = status; }
+    internal static class CountHelper { public static int ruf(List<SocStatItem> items) => items.Count; }
+    internal static class SocStatAdder { public static void sbt(List<SocStatItem> items, SocStatItem item) => items.Add(item); }
+    internal static class ItemAccessor { public static SocStatItem ruh(List<SocStatItem> items, int index) => items[index]; }
+    internal static class AffixTextReader { public static string sbv(SocStatItem item) => item.Value; }
+    internal static class SocStatSorter { public static void sbx(List<SocStatItem> items, int index) => items.RemoveAt(index); }
+    internal static class ElementBuilder { public static string Build(Burst burst, List<Element> elements) => burst.ExtractSegment(elements); }
+    internal static class AffixAccessor { public static List<Element> Get(Burst burst) => burst.Affixes; }
+    internal static class CanFormatName { public static bool IsCurrent(ref Burst.FormattedName name, Styling style, int personIndex) => name.MatchesStyling(style, personIndex); }
+    internal static class ElementItem { public static DictionaryDBItem Get(Element element) => element.MatchedResource; }
+    internal static class AddressTextNormaliser { public static string Replace(string text, string oldValue, string newValue) => text.Replace(oldValue, newValue); }
+    internal static class CharFromInt { public static string GetText(Element element) => element.BaseValue; }
+    internal static class TitleCriteriaFactory { public static ResourceDictionary Create() => Resources.Affix; }
+    internal static class AffixMatcher { public static bool IsMatch(ResourceDictionary dictionary, string text) => dictionary.ContainsItem(text); }
+    internal static class AffixItemFactory { public static AffixItem Create(string[] fields) => new AffixItem(fields); }
+    internal static class AffixCategoryReader { public static string GetCategory(AffixItem item) => item.Merit; }
+    internal static class ResourceTextSource { public static string GetText(AffixItem item) => item.Tidied; }
+    internal static class GenerationAccessor { public static Element Get(Burst burst) => burst.Generation; }
+    internal static class DictionaryLookup { public static string FormName(Element element, DictionaryType type, Styling style) => element.GetValue(type, style); }
+    internal static class ItemTypeReader { public static string GetSalutation(TitleInformationItem item) => item.SalStyle; }
+    internal static class TitleTextReader2 { public static string GetTalk(TitleInformationItem item) => item.TalkStyle; }
+    internal static class GenderResolver { public static string Apply(Burst burst, string pattern, Styling style, bool force) => burst.ApplyPattern(pattern, style, force); }
+    internal static class JointGreetingBuilder { public static string Build(Burst burst, Styling style, bool useTitleText) => burst.BuildJointSalutation(style, useTitleText); }
+    internal static class BurstClearer { public static void Clear(Burst burst) => burst.ResetState(); }
+    internal static class DefaultsApplier { public static void Apply(Base.Styling style) => style.SetDefaults(); }
+    internal static class SafeString { public static string SafeTrim(string text) => text == null ? "" : text.Trim(); }
+    internal static class DelProportionalTokens { public static Set ShallowCopy() => Resources.Split; }
+    internal static class EFlags { public static Set ShallowCopy() => Resources.SplitAttached; }
+    internal static class ArgumentErrors { public static Exception OutOfRange(string paramName, string message) => new ArgumentOutOfRangeException(paramName, message); }
+    internal static class rv { public static Set rdw(string chars) => new Set(chars); }
+    internal static class ErrorLogger { public static void sgk(string message) => System.Diagnostics.Trace.WriteLine(message); }
+    internal static class zd { public static string rsd() => SydaVan.Core.Burst.Resources.DB.GetDatasource(); }
+    internal static class ConnectionFactory3 { public static System.Data.SQLite.SQLiteConnection rsf(string connectionString, bool parseViaFramework) => new System.Data.SQLite.SQLiteConnection(connectionString, parseViaFramework); }
+    internal static class ConnectionPasswordSetter { public static void rsh(System.Data.SQLite.SQLiteConnection connection, string password) => connection.SetPassword(password); }
+    internal static class ConnectionOpener { public static void rsj(System.Data.SQLite.SQLiteConnection connection) => connection.Open(); }
+    internal static class ResourceLoaderConnection { public static ResourceDictionary rox(System.Data.SQLite.SQLiteConnection connection, string table, DictionaryType type) => new ResourceDictionary(connection, table, type); }
+    internal static class agi { public static ResourceDictionary sgm(System.Data.SQLite.SQLiteConnection connection, string table, DictionaryType type, Set split, Set keep) => new ResourceDictionary(connection, table, type, split, keep); }
+    internal static class agj { public static TitlesDictionary sgo(System.Data.SQLite.SQLiteConnection connection, string titlesTable, string titlesInformationTable) => new TitlesDictionary(connection, titlesTable, titlesInformationTable); }
+}
+
+/// <summary>
+/// Ordinal comparison of two texts (Name.Burst sorts words, affixes and titles with it).
+/// </summary>
+internal static class StringComparer
+{
+    public static int sbn(string first, string second) => string.CompareOrdinal(first, second);
+}

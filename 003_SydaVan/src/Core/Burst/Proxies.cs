@@ -1,0 +1,155 @@
+// Obfuscator helpers the Burst folders call: each member forwards to the framework or to an existing
+// member, worked out from the call site and its parallel line in the 002 copy.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using SydaVan.Core.Burst.Base;
+using SydaVan.Core.Burst.Resources;
+
+namespace SydaVan.Core.Burst
+{
+    internal static class StringArrayJoiner { public static string rjs(string[] parts) => string.Concat(parts); }
+    internal static class ItemLoader { public static DictionaryDBItem Load(DictionaryDBItemMatch match) => match; }
+    internal static class ItemNameProvider { public static string rma(DictionaryDBItem item) => item.Value; }
+    internal static class xu { public static string rpl(CountryItem item) => item.Styles; }
+    internal static class xv { public static string rpn(CountryItem item) => item.Code; }
+    internal static class CharCodeConverter { public static int rly(string text) => int.Parse(text); }
+    internal static class ExceptionFactory3 { public static Exception raw(string message) => new ArgumentException(message); }
+    internal static class vn { public static ResourceDictionary rky(DictionaryType type) => new ResourceDictionary(type); }
+    internal static class NameNormalizer
+    {
+        public static string rmc(string text) => text.NameCase();
+        public static string Normalize(string text) => text.NameCase();
+    }
+    internal static class WordNameResolver { public static string rme(string text) => text.CamelCase(); }
+    internal static class StringNormalizer
+    {
+        public static string qxo(string text) => text.ToUpper();
+        public static string ToUpper(string text) => text.ToUpper();
+        public static string Normalize(string text) => text.ToUpper();
+    }
+    internal static class BuilderText { public static string qsw(DictionaryDBItem item) => item.Value; }
+    internal static class StringComparer2
+    {
+        public static bool AreEqual(string a, string b) => string.Equals(a, b);
+        public static bool Matches(string a, string b) => string.Equals(a, b);
+    }
+    internal static class Str { public static bool Equals(string a, string b) => string.Equals(a, b); }
+    internal static class MessageFormatter2 { public static string FormatMessage(string text, string detail) => string.Concat(text, detail); }
+    internal static class NaturalCaser { public static string ToNaturalCase(string text) => text.CamelCase(); }
+    internal static class GlobalFunctions
+    {
+        public static string Right(string text, int length) => text.Substring(text.Length - length);
+        public static string Left(string text, int length) => text.Substring(0, length);
+    }
+    internal static class ExceptionStrings { public const string TooShort = "A split or join entry must have two characters."; }
+    internal static class StringMatchRuleItem
+    {
+        public static DictionaryDBItem CreateFromSQLTable(string[] fields, int keyPosition, int fieldsLength, DictionaryType type) => new DictionaryDBItem(fields, keyPosition, fieldsLength, type);
+    }
+    internal static class ContextProvider { public static ResourceDictionary GetCurrent() => Name.Resources.Contentious; }
+    internal static class SurnamePrefixMatcher { public static bool IsDefinite(ResourceDictionary dictionary, string word) => dictionary != null && dictionary.Contains(word); }
+
+    internal static class Character
+    {
+        /// <summary>
+        /// The printable ASCII characters the framework classes as punctuation.
+        /// </summary>
+        public static readonly Set Punctuation = new Set(new string(Enumerable.Range(32, 95).Select(i => (char)i).Where(char.IsPunctuation).ToArray()));
+    }
+    internal static class BavUtils
+    {
+        public static bool IsPunctuation(Base.Word word) => word.IsPunctuation;
+        public class BavException : Exception { public BavException(string message, Exception inner) : base(message, inner) { } }
+    }
+    internal static class ResourceDictionaries { public static ResourceDictionary MissSpellings => Resources.Resources.MissSpell; }
+    internal static class ResourceSets
+    {
+        public static Set Split => Name.Resources.Split;
+        public static Set Keep => Name.Resources.SplitKeep;
+        public static Set Attached => Name.Resources.SplitAttached;
+    }
+    internal static class BASE18n
+    {
+        internal static class Matching { internal static class English { internal static class Address { public static HazardsDictionary AddressResourceDictionary() => Resources.Resources.Hazard; } } }
+    }
+    internal static class Host
+    {
+        internal static class Application { internal static class English { internal static class Address { public static Set Exclusions() => Burst.Address.Resources.Punctuations; } } }
+    }
+    internal static class ListEngine { public static string BavToString(Base.Sentence sentence) => string.Join(" ", sentence.Select(w => w.Value)); }
+    internal static class Cnvrt { public static string ToString(string text) => text; }
+    internal static class Words
+    {
+        public static List<WordMatch> BaseWords(string text, Set split, Set keep, Set attached) => Functions.StringSplit(text, split, keep, attached).Select(w => new WordMatch(w.Value, DictionaryType.None)).ToList();
+    }
+    internal static class IBlckFrm { public const string Space = ", "; }
+    internal static class CharSet { public static Set Alpha() => Resources.Resources.Alphas; }
+    internal static class NumericSet { public static Set Digits() => Resources.Resources.Numerics; }
+    internal static class NumericEquivalentSet { public static Set Chars() => Resources.Resources.NumericsEquivalent; }
+    internal static class NumericRangeSet { public static Set Chars() => Resources.Resources.NumericsFlats; }
+    internal static class DictionaryResource { public static ResourceDictionary Locations => Address.UK_Culture.UK.Resources.UKNumericFormats; }
+    internal static class CharReader2 { public static char PatternOf(string text) => Functions.GetUKNumericPattern(text); }
+    internal static class NameCaseData
+    {
+        public static ResourceDictionary CompanyEndingsSet => Resources.Resources.TLD;
+        public static Set PunctuationSet => Name.Resources.Punctuations;
+    }
+
+    internal static class DatabaseRuleLoader
+    {
+        public static WordMatch rjk(ResourceDictionary dictionary, string key) => dictionary[key];
+        public static WordMatch Load(ResourceDictionary dictionary, string key) => dictionary[key];
+        public static WordMatch FindMatch(ResourceDictionary dictionary, string key) => dictionary[key];
+        public static bool ExactDictionaryItemExists(DictionaryType type, string key) => Dictionary(type).Contains(key);
+        public static WordMatch GetItem(DictionaryType type, string key) => Dictionary(type)[key];
+
+        private static ResourceDictionary Dictionary(DictionaryType type)
+        {
+            switch (type)
+            {
+                case DictionaryType.Title: return Name.Resources.Title;
+                case DictionaryType.Affix: return Name.Resources.Affix;
+                case DictionaryType.Forename: return Name.Resources.Forename;
+                case DictionaryType.Surname: return Name.Resources.Surname;
+                default: throw new ArgumentException(type.ToString());
+            }
+        }
+    }
+
+    internal static class ExceptionWrapper { public static Exception WrapException(string message, Exception inner) => new Exception(message, inner); }
+    internal static class EnumeratorDisposer { public static void qnk(IDisposable disposable) => disposable.Dispose(); }
+    internal static class StringBuilderExtensions
+    {
+        public static void TrimEnd(ref StringBuilder builder, char c) => Case.TrimRightChars(ref builder, c);
+        public static void TrimEnd(ref StringBuilder builder, string chars) => Case.TrimRightChars(ref builder, chars);
+
+        /// <summary>
+        /// Removes the given characters from both ends.
+        /// </summary>
+        public static void Trim(ref StringBuilder builder, string chars)
+        {
+            Case.TrimRightChars(ref builder, chars);
+            int start = 0;
+            while (start < builder.Length && chars.IndexOf(builder[start]) >= 0)
+                start++;
+            builder.Remove(0, start);
+        }
+
+        public static bool HasNoSpace(StringBuilder builder) => builder.ToString().IndexOf(' ') < 0;
+    }
+
+    internal static class StringExtensions
+    {
+        public static string NormalisedExpand(this string text) => text.Trim();
+        public static bool ContainsAny(this string text, Set set) => set & text;
+        public static bool IsExisting(this string text, Set set) => set & text;
+        public static string RemoveDuplicates(this string text, char character) => Functions.RemoveDuplicates(text, character);
+        public static string NormalizedNameCase(this string text) => text.NameCase();
+        public static string ResolvedWordCase(this string text) => text.CamelCase();
+        public static WordMatch Match(this ResourceDictionary dictionary, string key) => dictionary[key];
+        public static WordMatch Index(this List<WordMatch> items, int index) => items[index];
+        public static string ToNaturalCase(this string text) => text.CamelCase();
+    }
+}
