@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.Serialization;
 using System.Text;
-using SydaVan.Core.Indexes.FullText;
 
 namespace SydaVan.Core.Indexes.Sets
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using ProtoBuf;
-using SydaVan.Core.Serialization;
 
 
 namespace SydaVan.Core.Indexes.Sets {

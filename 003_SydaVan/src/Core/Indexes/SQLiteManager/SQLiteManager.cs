@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data.SQLite;
-using SydaVan.Core.SQLite;
 
 namespace SydaVan.Core.Indexes.SQLiteManager
 {

@@ -3,8 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using System.Runtime.CompilerServices;
-using SydaVan.Core.Indexes.Tuples;
-using SydaVan.Core.Indexes.SymbolicIndexes;
 
 namespace SydaVan.Core.Indexes.Sets
 {

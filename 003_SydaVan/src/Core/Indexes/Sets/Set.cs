@@ -1,11 +1,5 @@
 using System;
-using SydaVan.Core.Indexes.Sets.Offset;
-using SydaVan.LL.Sorters.IntelliSort.Runtime;
-using SydaVan.Core.Indexes.Sets.Working;
-using SydaVan.Core.Indexes.Data;
 using SydaVan.SwiftSort.Updates;
-using SydaVan.SwiftSort.Updates.Routines;
-using SydaVan.Core.Indexes.Sets.Versioning;
 
 namespace SydaVan.Core.Indexes.Sets {
     /// <summary>
