@@ -16,7 +16,7 @@ namespace SydaVan.Core.Indexes.Sets
     /// A set of integers held as ranges. Intersection, Union and SymmetricDifference return a new
     /// set.
     /// </summary>
-    public interface IStructuredSet
+    public interface IStructuredSet : IEnumerable<int>
     {
         StructuredSetType Type();
         IStructuredSet Intersection(IStructuredSet otherSet);

@@ -15,7 +15,7 @@ namespace SydaVan.Core.Indexes.Sets
             if (union == null) union = Union(list1, list2);
             else union = (IntervalTreeSets)union.Clone();
 
-            if (intersect == null) intersect = Intersect(list1, list2);
+            if (intersect == null) intersect = Intersection(list1, list2);
 
             // Symmetric difference is the union minus the intersection. The intersection is only
             // read here, so it is not cloned.
@@ -28,7 +28,7 @@ namespace SydaVan.Core.Indexes.Sets
         {
             if (union == null) union = Union(list1, list2);
             else union = (IntervalTreeSets)union.Clone();
-            if (intersect == null) intersect = Intersect(list1, list2);
+            if (intersect == null) intersect = Intersection(list1, list2);
 
             foreach (var i in intersect) { union.Remove(i); }
 
@@ -37,12 +37,12 @@ namespace SydaVan.Core.Indexes.Sets
 
         public static IntervalTreeSets SymetricDifference(IntervalTreeSets list1, OrderedSet list2, IntervalTreeSets union = null, IntervalTreeSets intersect = null)
         {
-            return SymetricDifference(list1, list2.AsList(), null, null);
+            return SymetricDifference(list1, list2.List, null, null);
         }
 
         public static IntervalTreeSets SymetricDifference(OrderedSet list1, IntervalTreeSets list2, IntervalTreeSets union = null, IntervalTreeSets intersect = null)
         {
-            return SymetricDifference(list1.AsList(), list2, null, null);
+            return SymetricDifference(list1.List, list2, null, null);
         }
 
         public static IntervalTreeSets SymetricDifference(List<int> list1, IntervalTreeSets list2, IntervalTreeSets union = null, IntervalTreeSets intersect = null)
@@ -51,7 +51,7 @@ namespace SydaVan.Core.Indexes.Sets
             // the list.
             if (union == null) union = Union(list2, list1);
             else union = (IntervalTreeSets)union.Clone();
-            if (intersect == null) intersect = Intersect(list2, list1);
+            if (intersect == null) intersect = Intersection(list2, list1);
 
             foreach (var i in intersect) { union.Remove(i); }
 
@@ -62,7 +62,7 @@ namespace SydaVan.Core.Indexes.Sets
         {
             // The key "ints" must match the one written in GetObjectData.
             var ints = (Interval[])info.GetValue("ints", typeof(Interval[]));
-            AddAll(ints);
+            AddRange(ints);
         }
 
         public void GetObjectData(SerializationInfo info, StreamingContext context)
@@ -78,9 +78,8 @@ namespace SydaVan.Core.Indexes.Sets
         {
             foreach (var i in this)
             {
-                // B is exclusive, so an interval with A=3 and B=6 yields 3, 4 and 5. When A >= B
-                // it yields nothing.
-                for (int j = i.A; j < i.B; j++)
+                // Both ends are included, so an interval from 3 to 6 yields 3, 4, 5 and 6.
+                for (int j = i.Start; j <= i.End; j++)
                 {
                     yield return j;
                 }
@@ -98,6 +97,11 @@ namespace SydaVan.Core.Indexes.Sets
         IEnumerator IEnumerable.GetEnumerator()
         {
             return GetEnumerator();
+        }
+
+        IEnumerator<int> IEnumerable<int>.GetEnumerator()
+        {
+            return GetPoints().GetEnumerator();
         }
 
         public IEnumerator<Interval> GetEnumerator()

@@ -19,7 +19,7 @@ namespace SydaVan.Core.Indexes.Sets
             ArrayInserter inserter = new ArrayInserter();
             inserter.Target = array;
             // Copying starts at arrayIndex and is bounded by the array's length.
-            CopyTo(arrayIndex, inserter.Target.Length, inserter.InsertAt);
+            ForEachInRange(arrayIndex, inserter.Target.Length, inserter.InsertAt);
         }
 
         public int Count
@@ -35,14 +35,14 @@ namespace SydaVan.Core.Indexes.Sets
             if (array == null) throw new ArgumentNullException(nameof(array));
             ArrayWriter writer = new ArrayWriter();
             writer.Items = (array);
-            CopyTo(arrayIndex, writer.Items.Length, writer.SetAt);
+            ForEachInRange(arrayIndex, writer.Items.Length, writer.SetAt);
         }
 
         public bool Contains(Interval item)
         {
             if (item == null) throw new ArgumentNullException(nameof(item));
 
-            IEnumerable<IntervalNode> result = FindNodes(item);
+            IEnumerable<IntervalNode> result = WhereOverlapping(item);
             return result.Any();
         }
 
@@ -68,7 +68,7 @@ namespace SydaVan.Core.Indexes.Sets
         {
             if (item == null) throw new ArgumentNullException(nameof(item));
 
-            var newNode = new IntervalNode(item, item.Lower, item.Upper);
+            var newNode = new IntervalNode(item, item.Start, item.End);
 
             if (root == null)
             {
@@ -86,10 +86,10 @@ namespace SydaVan.Core.Indexes.Sets
             // sizes go to the left subtree.
             while (true)
             {
-                int compareResult = newNode.Size.CompareTo(parent.Size);
+                int compareResult = newNode.Start.CompareTo(parent.Start);
                 // A clash only counts when the sizes are equal and the node holds this very
                 // Interval instance. An equal but distinct Interval is still inserted.
-                bool exactOverlap = compareResult == 0 && ReferenceEquals(parent.Value, newNode.Value);
+                bool exactOverlap = compareResult == 0 && ReferenceEquals(parent.Data, newNode.Data);
 
                 if (!exactOverlap)
                 {
@@ -129,8 +129,8 @@ namespace SydaVan.Core.Indexes.Sets
             while (parent != null)
             {
                 parent.UpdateHeight();
-                parent.UpdateMaxUpper();
-                Rebalance(parent);
+                parent.UpdateMaxEndPoint();
+                RemoveNode(parent);
                 parent = parent.Parent;
             }
         }
@@ -152,10 +152,10 @@ namespace SydaVan.Core.Indexes.Sets
                 // The first merge folds item into the first overlap, and each later overlap is
                 // folded into that running result. For example, adding [3,6] over [1,4] and [5,8]
                 // gives [1,8].
-                interval = i == 0 ? o.Merge(item) : interval.Merge(o);
+                interval = i == 0 ? o.Union(item) : interval.Union(o);
                 // Each overlap is deleted before the merged interval is added, so the set ends up
                 // holding one interval where there were several.
-                Delete(o);
+                Remove(o);
             }
             Add(interval);
         }

@@ -37,7 +37,7 @@ namespace SydaVan.Core.Indexes.Sets
                 // Subtract is computed before the node is removed so the original interval is
                 // still whole. A null result means item covered the interval completely, so
                 // nothing is added back.
-                var remaining = interval.Subtract(item);
+                var remaining = interval.Difference(item);
                 this.Remove(interval);
 
                 if (remaining != null)
@@ -70,7 +70,7 @@ namespace SydaVan.Core.Indexes.Sets
                 return false;
             }
 
-            var nodes = this.OverlappingNodes(item).ToList();
+            var nodes = this.WhereOverlapping(item).ToList();
             if (nodes.Count == 0)
             {
                 return false;
@@ -83,26 +83,26 @@ namespace SydaVan.Core.Indexes.Sets
             }
             else
             {
-                nodeToRemove = nodes.SingleOrDefault(n => n.Interval.Equals(item)) ?? nodes[0];
+                nodeToRemove = nodes.SingleOrDefault(n => n.Data.Equals(item)) ?? nodes[0];
             }
 
             // Parent and side are read before any links change, because the relinking below
             // overwrites them.
-            var parent = nodeToRemove.parent;
-            var isLeftChild = nodeToRemove.isLeftChild;
+            var parent = nodeToRemove.Parent;
+            var isLeftChild = nodeToRemove.IsLeftChild;
 
-            if (nodeToRemove.left is null
-               && nodeToRemove.right is null)
+            if (nodeToRemove.Left is null
+               && nodeToRemove.Right is null)
             {
                 if (parent != null)
                 {
                     if (isLeftChild)
                     {
-                        parent.left = null;
+                        parent.Left = null;
                     }
                     else
                     {
-                        parent.right = null;
+                        parent.Right = null;
                     }
 
                     // Removing a child can lower the parent's max end, so the max values are
@@ -111,47 +111,47 @@ namespace SydaVan.Core.Indexes.Sets
                 }
                 else
                 {
-                    this.Root = null;
+                    this.InsertNode(null);
                 }
             }
-            else if (nodeToRemove.right is null)
+            else if (nodeToRemove.Right is null)
             {
                 if (parent != null)
                 {
                     if (isLeftChild)
                     {
-                        parent.left = nodeToRemove.left;
+                        parent.Left = nodeToRemove.Left;
                     }
                     else
                     {
-                        parent.right = nodeToRemove.left;
+                        parent.Right = nodeToRemove.Left;
                     }
 
                     this.UpdateMaxValue(parent);
                 }
                 else
                 {
-                    this.Root = nodeToRemove.left;
+                    this.InsertNode(nodeToRemove.Left);
                 }
             }
-            else if (nodeToRemove.left is null)
+            else if (nodeToRemove.Left is null)
             {
                 if (parent != null)
                 {
                     if (isLeftChild)
                     {
-                        parent.left = nodeToRemove.right;
+                        parent.Left = nodeToRemove.Right;
                     }
                     else
                     {
-                        parent.right = nodeToRemove.right;
+                        parent.Right = nodeToRemove.Right;
                     }
 
                     this.UpdateMaxValue(parent);
                 }
                 else
                 {
-                    this.Root = nodeToRemove.right;
+                    this.InsertNode(nodeToRemove.Right);
                 }
             }
             else
@@ -164,53 +164,53 @@ namespace SydaVan.Core.Indexes.Sets
                 // When the node leans left (balance > 0), its predecessor, the rightmost node of
                 // the left subtree, is used. Otherwise its successor, the leftmost node of the
                 // right subtree, is used. This takes from the taller side.
-                if (nodeToRemove.balance > 0)
+                if (nodeToRemove.Balance > 0)
                 {
-                    if (nodeToRemove.left.right is null)
+                    if (nodeToRemove.Left.Right is null)
                     {
-                        replacement = nodeToRemove.left;
-                        replacement.right = nodeToRemove.right;
+                        replacement = nodeToRemove.Left;
+                        replacement.Right = nodeToRemove.Right;
                         updateFrom = replacement;
                     }
                     else
                     {
-                        replacement = nodeToRemove.left.right;
-                        while (replacement.right != null)
+                        replacement = nodeToRemove.Left.Right;
+                        while (replacement.Right != null)
                         {
-                            replacement = replacement.right;
+                            replacement = replacement.Right;
                         }
 
-                        var replacementParent = replacement.parent;
+                        var replacementParent = replacement.Parent;
                         // The replacement has no right child here, so its left child takes its
                         // place under its old parent.
-                        replacementParent.right = replacement.left;
+                        replacementParent.Right = replacement.Left;
                         updateFrom = replacementParent;
-                        replacement.left = nodeToRemove.left;
-                        replacement.right = nodeToRemove.right;
+                        replacement.Left = nodeToRemove.Left;
+                        replacement.Right = nodeToRemove.Right;
                     }
                 }
                 else
                 {
-                    if (nodeToRemove.right.left is null)
+                    if (nodeToRemove.Right.Left is null)
                     {
-                        replacement = nodeToRemove.right;
-                        replacement.left = nodeToRemove.left;
+                        replacement = nodeToRemove.Right;
+                        replacement.Left = nodeToRemove.Left;
                         updateFrom = replacement;
                     }
                     else
                     {
-                        replacement = nodeToRemove.right.left;
-                        while (replacement.left != null)
+                        replacement = nodeToRemove.Right.Left;
+                        while (replacement.Left != null)
                         {
-                            replacement = replacement.left;
+                            replacement = replacement.Left;
                         }
 
-                        var replacementParent = replacement.parent;
+                        var replacementParent = replacement.Parent;
                         // Mirror of the left case: the successor's right child takes its place.
-                        replacementParent.left = replacement.right;
+                        replacementParent.Left = replacement.Right;
                         updateFrom = replacementParent;
-                        replacement.left = nodeToRemove.left;
-                        replacement.right = nodeToRemove.right;
+                        replacement.Left = nodeToRemove.Left;
+                        replacement.Right = nodeToRemove.Right;
                     }
                 }
 
@@ -218,16 +218,16 @@ namespace SydaVan.Core.Indexes.Sets
                 {
                     if (isLeftChild)
                     {
-                        parent.left = replacement;
+                        parent.Left = replacement;
                     }
                     else
                     {
-                        parent.right = replacement;
+                        parent.Right = replacement;
                     }
                 }
                 else
                 {
-                    this.Root = replacement;
+                    this.InsertNode(replacement);
                 }
 
                 // The recompute starts at the deepest node whose subtree changed, so every
@@ -236,11 +236,10 @@ namespace SydaVan.Core.Indexes.Sets
             }
 
             // Detaches the removed node from the tree.
-            nodeToRemove.parent = null;
+            nodeToRemove.Parent = null;
 
             var originalSize = this.Count;
-            this.Size = originalSize - 1;
-            this.TotalSpan = this.TotalSpan - item.Length;
+            this.Count = originalSize - 1;
             // Each removal bumps the revision, so the change can be detected.
             this.revision++;
 
@@ -251,6 +250,23 @@ namespace SydaVan.Core.Indexes.Sets
         /// Adds each interval one at a time in sequence order. A null element is handed to Add as
         /// it is.
         /// </summary>
+        /// <summary>
+        /// Refreshes the end points and heights from the given node up to the root.
+        /// </summary>
+        private void UpdateMaxValue(IntervalNode node)
+        {
+            for (; node != null; node = node.Parent)
+            {
+                node.UpdateMaxEndPoint();
+                node.UpdateHeight();
+            }
+        }
+
+        public object Clone()
+        {
+            return new IntervalTreeSets(this);
+        }
+
         public void AddRange(IEnumerable<Interval> intervals)
         {
             if (intervals is null)
@@ -273,9 +289,9 @@ namespace SydaVan.Core.Indexes.Sets
         public Interval[] FindAt(int point)
         {
             var results = new List<IntervalNode>();
-            this.CollectAt(this.root, point, results);
+            this.CollectNodesContainingPoint(this.root, point, results);
 
-            return results.Select(s => s.Interval).ToArray();
+            return results.Select(s => s.Data).ToArray();
         }
 
         public bool ContainsPoint(int point)
@@ -290,7 +306,7 @@ namespace SydaVan.Core.Indexes.Sets
                 throw new ArgumentNullException(nameof(item));
             }
 
-            return this.CollectOverlapping(this.root, item).Count > 0;
+            return this.FindOverlappingNodes(this.root, item).Count > 0;
         }
 
         /// <summary>
@@ -299,7 +315,7 @@ namespace SydaVan.Core.Indexes.Sets
         /// </summary>
         public Interval[] FindOverlapping(int start, int end)
         {
-            return this.CollectOverlapping(this.root, new Interval(start, end)).Select(s => s.Interval).ToArray();
+            return this.FindOverlappingNodes(this.root, new Interval(start, end)).Select(s => s.Data).ToArray();
         }
 
         public Interval[] FindOverlapping(Interval item)
@@ -309,7 +325,7 @@ namespace SydaVan.Core.Indexes.Sets
                 throw new ArgumentNullException(nameof(item));
             }
 
-            return this.CollectOverlapping(this.root, item).Select(s => s.Interval).ToArray();
+            return this.FindOverlappingNodes(this.root, item).Select(s => s.Data).ToArray();
         }
     }
 }

@@ -12,7 +12,7 @@ namespace SydaVan.Core.Indexes.Sets
         {
             // Two interval trees delegate to the other tree's overload; any other set is treated
             // as an OrderedSet.
-            return otherSet.StructuredSetType == StructuredSetType.IntervalTree ? (otherSet as IntervalTreeSets).Intersection(this) : Intersection(otherSet as OrderedSet);
+            return otherSet.Type() == StructuredSetType.IntervalTree ? Intersection(otherSet as IntervalTreeSets, this) : Intersection(this, otherSet as OrderedSet);
         }
         private void ForEachInRange(int start, int end, Action<int, Interval> action)
         {
@@ -37,7 +37,7 @@ namespace SydaVan.Core.Indexes.Sets
         private IEnumerable<IntervalNode> WhereOverlapping(Interval interval)
         {
             var result = from node in FindOverlappingNodes(root, interval)
-                         where Overlaps(node.Interval, interval)
+                         where Overlaps(node.Data, interval)
                          select node;
             return result;
         }
@@ -68,7 +68,7 @@ namespace SydaVan.Core.Indexes.Sets
                 return;
             }
             // No interval in this subtree reaches the point, so the whole subtree is skipped.
-            if (point.CompareTo(node.MaximumEnd) > 0)
+            if (point.CompareTo(node.MaxEndPoint) > 0)
             {
                 return;
             }
@@ -76,7 +76,7 @@ namespace SydaVan.Core.Indexes.Sets
             {
                 CollectNodesContainingPoint(node.Left, point, nodes);
             }
-            if (ContainsPoint2(node.Interval, point))
+            if (ContainsPoint2(node.Data, point))
             {
                 nodes.Add(node);
             }
@@ -109,7 +109,7 @@ namespace SydaVan.Core.Indexes.Sets
             }
             // MaximumEnd is the largest End in this subtree; if the query starts after it, nothing
             // below can overlap.
-            if (interval.Start.CompareTo(node.MaximumEnd) > 0)
+            if (interval.Start.CompareTo(node.MaxEndPoint) > 0)
             {
                 return;
             }
@@ -117,7 +117,7 @@ namespace SydaVan.Core.Indexes.Sets
             {
                 CollectNodesOverlapping(node.Left, interval, nodes);
             }
-            if (Overlaps(node.Interval, interval))
+            if (Overlaps(node.Data, interval))
             {
                 nodes.Add(node);
             }
@@ -137,17 +137,17 @@ namespace SydaVan.Core.Indexes.Sets
             // TreeHeight is read as a balance factor here: above 1 the node is left-heavy, below
             // -1 right-heavy. A child leaning the opposite way needs a first rotation to turn the
             // zig-zag into a straight line before the main rotation.
-            if (node.TreeHeight > 1)
+            if (node.Balance > 1)
             {
-                if (node.Left.TreeHeight < 0)
+                if (node.Left.Balance < 0)
                 {
                     RotateLeft(node.Left);
                 }
                 RotateRight(node);
             }
-            else if (node.TreeHeight < -1)
+            else if (node.Balance < -1)
             {
-                if (node.Right.TreeHeight > 0)
+                if (node.Right.Balance > 0)
                 {
                     RotateRight(node.Right);
                 }

@@ -27,10 +27,10 @@ namespace SydaVan.Core.Indexes.Sets
         {
             if (otherSet.Type() == StructuredSetType.IntervalTree)
             {
-                return SymmetricDifference(this, otherSet as IntervalTreeSets, null, null);
+                return SymetricDifference(this, otherSet as IntervalTreeSets, null, null);
             }
 
-            return SymmetricDifference(this, otherSet as OrderedSet, null, null);
+            return SymetricDifference(this, otherSet as OrderedSet, null, null);
         }
 
         public StructuredSetType Type()
@@ -189,6 +189,17 @@ namespace SydaVan.Core.Indexes.Sets
                 {
                     Height = 0;
                 }
+            }
+
+            /// <summary>
+            /// The largest end point of this node's interval and of both subtrees.
+            /// </summary>
+            public void UpdateMaxEndPoint()
+            {
+                int max = Data.End;
+                if (Left != null) max = LargerOf(max, Left.MaxEndPoint);
+                if (Right != null) max = LargerOf(max, Right.MaxEndPoint);
+                MaxEndPoint = max;
             }
 
             private static int LargerOf(int a, int b)

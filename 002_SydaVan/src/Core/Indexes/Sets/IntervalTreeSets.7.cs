@@ -15,7 +15,7 @@ namespace SydaVan.Core.Indexes.Sets
         private partial class IntervalNode
         {
 
-            public override string ToString() => $"{Interval} = {left} | {right}";
+            public override string ToString() => $"{Data} = {Left} | {Right}";
 
 
 
@@ -27,15 +27,15 @@ namespace SydaVan.Core.Indexes.Sets
             {
                 var num1 = 0L;
 
-                var num2 = right != null ? 1 : 0;
+                var num2 = Right != null ? 1 : 0;
 
                 if (num2 != 0)
-                    num1 = Math.Max(num1, right.Height);
+                    num1 = Math.Max(num1, Right.Height);
 
-                if (left != null)
-                    num1 = Math.Max(num1, left.Height);
+                if (Left != null)
+                    num1 = Math.Max(num1, Left.Height);
 
-                Height = num1 + 1L;
+                Height = (int)(num1 + 1L);
             }
         }
 
@@ -70,7 +70,7 @@ namespace SydaVan.Core.Indexes.Sets
                     if (current == root && !isFinished)
                         throw new InvalidOperationException("The enumerator is not set");
 
-                    return current.Interval;
+                    return current.Data;
                 }
             }
 
@@ -112,9 +112,9 @@ namespace SydaVan.Core.Indexes.Sets
 
                 // In-order successor: the leftmost node of the right subtree. For example, after 5
                 // with right child 8 whose left child is 7, the next interval is 7.
-                if (!skipRight && current.right != null)
+                if (!skipRight && current.Right != null)
                 {
-                    current = current.right;
+                    current = current.Right;
                     RebuildCurrent();
                     isFinished = true;
                     hasPending = false;
@@ -126,7 +126,7 @@ namespace SydaVan.Core.Indexes.Sets
                 while (true)
                 {
                     var wasLeftChild = current.IsLeftChild;
-                    current = current.parent;
+                    current = current.Parent;
 
                     if (wasLeftChild)
                     {
@@ -151,8 +151,8 @@ namespace SydaVan.Core.Indexes.Sets
                 if (node == null)
                     return null;
 
-                while (node.left != null)
-                    node = node.left;
+                while (node.Left != null)
+                    node = node.Left;
 
                 return node;
             }

@@ -30,7 +30,7 @@ namespace SydaVan.Core.Indexes.Sets
 		public IntervalTreeSets(IEnumerable<Interval> intervals)
 			: this()
 		{
-			Union(this, intervals);
+			AddRange(intervals);
 		}
 		#endregion
 
@@ -51,7 +51,7 @@ namespace SydaVan.Core.Indexes.Sets
                     throw new ApplicationException("Cannot design span of empty tree.");
 
 				// The root's MaxRight is the largest end point in the whole tree.
-				return root.MaxRight;
+				return root.MaxEndPoint;
 			}
 		}
 
@@ -83,7 +83,7 @@ namespace SydaVan.Core.Indexes.Sets
 			list1enumerator.MoveNext();
 			for (int i = 0; i < list1.Count; i++)
 			{
-				Interval[] list2Overlaps = list2.Query(list1enumerator.Current);
+				Interval[] list2Overlaps = list2.FindOverlapping(list1enumerator.Current);
 				foreach (Interval iv in list2Overlaps)
 				{
 					intersected.Add(iv.Intersection(list1enumerator.Current), true);
@@ -114,7 +114,7 @@ namespace SydaVan.Core.Indexes.Sets
 			for (int i = 0; i < list2.Count; i++)
 			{
 				Interval point = new Interval(list2enumerator.Current, list2enumerator.Current);
-				Interval[] list2Overlaps = itList1.Query(point);
+				Interval[] list2Overlaps = itList1.FindOverlapping(point);
 				foreach (Interval iv in list2Overlaps)
 				{
 					intersected.Add(iv.Intersection(point), true);
@@ -159,8 +159,8 @@ namespace SydaVan.Core.Indexes.Sets
                     continue;
                 }
 
-                int intervalMin1 = list1enumerator.Current.Minimum;
-                int intervalMin2 = list2enumerator.Current.Minimum;
+                int intervalMin1 = list1enumerator.Current.Start;
+                int intervalMin2 = list2enumerator.Current.Start;
                 // On equal minimums the list2 interval is taken first.
                 if (intervalMin1.CompareTo(intervalMin2) < 0)
                 {
@@ -208,7 +208,7 @@ namespace SydaVan.Core.Indexes.Sets
                     continue;
                 }
 
-                int intervalMin1 = list1enumerator.Current.Minimum;
+                int intervalMin1 = list1enumerator.Current.Start;
                 // On a tie between an interval minimum and a value, the point interval is taken
                 // first.
                 if (intervalMin1.CompareTo(list2.ElementAt(list2Index)) < 0)

@@ -22,7 +22,7 @@ namespace SydaVan.Core.Indexes.Sets {
         public static IStructuredSet Distil(IStructuredSet set1, IStructuredSet set2, ref IStructuredSet diff) {
             if (set1 == null) return set2;
             if (set2 == null) return set1;
-            IStructuredSet result = set1.Distil(set2);
+            IStructuredSet result = set1.Intersection(set2);
             diff = result.Count() > 0 ? set1.Difference(set2) : null;
             return result;
         }
@@ -30,7 +30,7 @@ namespace SydaVan.Core.Indexes.Sets {
 
         public static IStructuredSet Distil(IStructuredSet set1, IStructuredSet set2)
         {
-            return set1 == null ? set2 : set2 == null ? set1 : set1.Distil(set2);
+            return set1 == null ? set2 : set2 == null ? set1 : set1.Intersection(set2);
         }
 
 
@@ -46,7 +46,7 @@ namespace SydaVan.Core.Indexes.Sets {
             for (int i = 0; i < Sets.Length; i++)
             {
                 // This writes null back into the caller's array, so a passed-in array is changed.
-                if (treatEmptyAsNulls && Sets[i].IsNullorEmpty2()) Sets[i] = null;
+                if (treatEmptyAsNulls && Sets[i].IsNullorEmpty()) Sets[i] = null;
                 if (idx == 0)
                 {
                     if (Sets[i] != null)
@@ -58,10 +58,17 @@ namespace SydaVan.Core.Indexes.Sets {
                 {
                     // Null and empty sets are skipped, so they never narrow the result; all-null
                     // input returns null.
-                    if ((Sets[i] != null) && Sets[i].Count() > 0) set = set.Distil(Sets[i]);
+                    if ((Sets[i] != null) && Sets[i].Count() > 0) set = set.Intersection(Sets[i]);
                 }
             }
             return set;
+        }
+
+        /// <summary>
+        /// The values of set1 that are not in set2.
+        /// </summary>
+        public static IStructuredSet Difference(this IStructuredSet set1, IStructuredSet set2) {
+            return set1.SymmetricDifference(set1.Intersection(set2));
         }
 
         public static bool IsNullorEmpty(this IStructuredSet value) {
