@@ -16,6 +16,17 @@ namespace SydaVan.Core.Threading
             : this(0)
         { }
 
+        /// <summary>
+        /// maxConcurrency 0 queues without limit. The count starts at the one unit that WaitOne
+        /// gives up.
+        /// </summary>
+        public ThreadPoolWait(int maxConcurrency)
+        {
+            this.maxConcurrency = maxConcurrency;
+            this.workItemCount = 1;
+            this.completedEvent = new ManualResetEvent(false);
+        }
+
         public void QueueUserWorkItem( System.Threading.WaitCallback callback )
         {
             this.QueueUserWorkItem( callback, (object) null );

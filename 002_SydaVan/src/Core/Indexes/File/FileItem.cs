@@ -25,7 +25,7 @@ namespace SydaVan.Core.Indexes.File
             // A null parent leaves both bytes and ID unset, so ID stays 0 and bytes stays null.
             if (parent!=null)
             {
-                bytes = parent.ReadBytes(id);
+                bytes = parent.GetBytesAtID(id);
                 ID = id;
             }
         }

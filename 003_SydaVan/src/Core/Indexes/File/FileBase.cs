@@ -252,7 +252,7 @@ namespace SydaVan.Core.Indexes.File
             Buffer.BufferItem b = default(Buffer.BufferItem);
             try
             {
-                b = m_buff.GetBlock(k);
+                b = m_buff.Get(k);
                 return b;
             }
             catch (Exception ex)

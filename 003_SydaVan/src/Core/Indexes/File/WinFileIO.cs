@@ -59,3 +59,20 @@ namespace Win32FileIO
         }
     }
 }
+
+namespace Win32FileIO
+{
+    /// <summary>
+    /// Forwarders for the calls in FileBaseWIO, each to the WinFileIO member it stands for.
+    /// </summary>
+    internal static class PageBufferedWinFileIO
+    {
+        public static WinFileIO ReadForSort(byte[] buffer) => new WinFileIO(buffer);
+        public static void Size(WinFileIO io, string fileName) => io.OpenExisting(fileName);
+        public static void Seek(WinFileIO io, long position) => io.SetPosition(position);
+        public static int Read(WinFileIO io, int count, ref byte[] buffer) => io.ReadBytes(count, ref buffer);
+        public static int ReadPage(WinFileIO io, int count) => io.ReadBytes(count);
+        public static void Close(WinFileIO io) => io.Close();
+        public static bool DisposeOff(WinFileIO io) => io.Dispose();
+    }
+}
