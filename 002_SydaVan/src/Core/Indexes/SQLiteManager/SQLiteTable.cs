@@ -3,7 +3,6 @@ using System.Data;
 using System.Data.SQLite;
 using System.IO;
 using System.Linq;
-using SydaVan.Core.Indexes.SQLite;
 
 namespace SydaVan.Core.Indexes.SQLiteManager
 {

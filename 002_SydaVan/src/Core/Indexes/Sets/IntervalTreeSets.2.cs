@@ -19,7 +19,7 @@ namespace SydaVan.Core.Indexes.Sets
 
             // Symmetric difference is the union minus the intersection. The intersection is only
             // read here, so it is not cloned.
-            foreach (var i in intersect) { union.Remove(i); }
+            foreach (var i in intersect) { union.RemoveFromTree(i); }
             
             return union;
         }
@@ -30,7 +30,7 @@ namespace SydaVan.Core.Indexes.Sets
             else union = (IntervalTreeSets)union.Clone();
             if (intersect == null) intersect = Intersection(list1, list2);
 
-            foreach (var i in intersect) { union.Remove(i); }
+            foreach (var i in intersect) { union.RemoveFromTree(i); }
 
             return union;
         }
@@ -53,7 +53,7 @@ namespace SydaVan.Core.Indexes.Sets
             else union = (IntervalTreeSets)union.Clone();
             if (intersect == null) intersect = Intersection(list2, list1);
 
-            foreach (var i in intersect) { union.Remove(i); }
+            foreach (var i in intersect) { union.RemoveFromTree(i); }
 
             return union;
         }
