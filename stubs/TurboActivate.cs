@@ -14,6 +14,16 @@ namespace wyDay.TurboActivate
         public NotActivatedException() : base("The product is not activated.") { }
     }
 
+    public class PkeyMaxUsedException : TurboActivateException
+    {
+        public PkeyMaxUsedException() : base("The product key has no activations left.") { }
+    }
+
+    public class PkeyRevokedException : TurboActivateException
+    {
+        public PkeyRevokedException() : base("The product key has been revoked.") { }
+    }
+
     public class TurboActivate
     {
         public static string hproxy;
@@ -33,6 +43,8 @@ namespace wyDay.TurboActivate
         }
 
         public bool CheckAndSavePKey(string productKey, TA_Flags flags) => false;
+
+        public void Activate(string extraData) => throw new TurboActivateException("Activation refused: no activation service.");
 
         public void ActivateKey(string productKey) => throw new TurboActivateException("Activation refused: no activation service.");
 

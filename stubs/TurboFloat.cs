@@ -31,7 +31,25 @@ namespace wyDay.TF
 
     public class TurboFloat
     {
+        private string serverHost;
+        private ushort serverPort;
+
         public TurboFloat(string versionGuid, string datPath) { }
+
+        /// <summary>Keeps the lease server's address (a local setting; no server is contacted).</summary>
+        public void SetServer(string host, ushort port, TF_Flags flags)
+        {
+            serverHost = host;
+            serverPort = port;
+        }
+
+        public void GetServer(out string host, out ushort port)
+        {
+            if (serverHost == null)
+                throw new TurboFloatException("No lease server is set.");
+            host = serverHost;
+            port = serverPort;
+        }
 
         public event LeaseCallbackHandler ExtraDataReceivedLeaseOffline;
 

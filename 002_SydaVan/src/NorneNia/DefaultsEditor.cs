@@ -1,9 +1,7 @@
 using System.Text;
 using SydaVan.Engine.Dps;
 using SydaVan.Engine.Dps.Params;
-using SydaVan.Engine.Ndp;
 using System.Windows.Forms;
-using SydaVan.Apps;
 
 
 namespace SydaVan.NorneNia

@@ -12,8 +12,6 @@ using DevComponents.DotNetBar;
 using DevComponents.DotNetBar.Controls;
 using SydaVan.LL;
 using SydaVan.Engine.Dps.Params;
-using SydaVan.StyleManager;
-using SydaVan.StyleManager.Controls;
 using wyDay.TF;
 
 namespace SydaVan.NorneNia.License
@@ -229,7 +227,7 @@ namespace SydaVan.NorneNia.License
 		{
 			if (this._cysalinLicence == null)
 			{
-				this._cysalinLicence = TA.CreateLicence(true, this._proxySetting);
+				this._cysalinLicence = LicenseData.CreateLicense(true, this._proxySetting);
 			}
 		}
 		private void GetLicenseType(TurboFloat turboFloat)
@@ -289,7 +287,7 @@ namespace SydaVan.NorneNia.License
 			}
 			try
 			{
-				this._cysalinLicence = TA.CreateLicence(true, this._proxySetting);
+				this._cysalinLicence = LicenseData.CreateLicense(true, this._proxySetting);
 				this.txtActivationStatus.Text = "This server has been successfully activated";
 				this._cysalinLicence.RequestLease(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "licence.dat"));
 				if (this._cysalinLicence.Permissions != null)
@@ -353,8 +351,8 @@ namespace SydaVan.NorneNia.License
 			activateForm.IsMachinePermanent = isMachinePermanent;
 			activateForm.SimpleModeInit();
 			isMachinePermanent = activateForm.IsMachinePermanent;
-			this._cysalinLicence = activateForm.Licence;
-			this._status = activateForm.Status;
+			this._cysalinLicence = activateForm.LimeLmLicense;
+			this._status = activateForm.ActivateLicenseStatus;
 			this._licenceTypeChanged(this, LicenceType.Activate);
 			this.Close();
 		}

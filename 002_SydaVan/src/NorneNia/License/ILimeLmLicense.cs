@@ -27,5 +27,13 @@ namespace SydaVan.NorneNia.License
         /// Returns the number of grace days left as an int.
         /// </summary>
         int GraceDaysLeft();
+        bool IsTrial { get; }
+        int TrialDaysRemaining { get; }
+        bool NeedsReactivation { get; }
+        bool RequiresActivation { get; }
+        void Refresh();
+        void RequestLease(string datPath);
+        void UpdateActivation(cysalinLicenseActivate activation);
+        RevokeInfo GetRevokeInfo();
     }
 }

@@ -145,6 +145,11 @@ namespace SydaVan.NorneNia.License
         public bool GraceBehaviour { get; set; }
         public bool PreventOfflineActivation { get; set; }
 
+        // Read by the licence dialogs and the main window.
+        public bool IsDisabled => NotGenuineOrRevoked;
+        public string Description => LicenseType;
+        public bool IsFloat => processors != null;
+
     }
 
 

@@ -153,6 +153,14 @@ namespace SydaVan.NorneNia.License
             turboActivate.ActivateKey(productKey);
         }
 
+        /// <summary>
+        /// Contacts the server to activate the product key saved before.
+        /// </summary>
+        public void Activate(string extraData)
+        {
+            turboActivate.Activate(extraData);
+        }
+
         public void ActivationRequestToFile(string filename, string extraData)
         {
             turboActivate.ActivationRequestToFile(filename, extraData);

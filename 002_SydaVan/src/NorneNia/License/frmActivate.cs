@@ -383,6 +383,23 @@ namespace SydaVan.NorneNia.License
 
         public bool ActivatedOffline { get => boolActivatedOffline; set { boolActivatedOffline = value; UpdateScreen();  } }
 
+        public bool IsMachinePermanent { get; set; }
+
+        /// <summary>
+        /// The activation the dialog ended with, for the caller's licence.
+        /// </summary>
+        public cysalinLicenseActivate ActivationData => (activatedLicense as LimeLmLicense)?.Activation;
+
+        public static frmActivate CreateFormSimple(ILimeLmLicense cysalinLmLicense, ProxySettings proxySetting, LicenceTypeCallback licenceTypeCallback)
+        {
+            return new frmActivate(cysalinLmLicense, proxySetting, licenceTypeCallback);
+        }
+
+        public void SimpleModeInit()
+        {
+            ShowDialog();
+        }
+
 		/// <summary>
 		/// Any exception during setup is swallowed, leaving the labels cleared and the button in
 		/// Activate mode.
@@ -403,9 +420,9 @@ namespace SydaVan.NorneNia.License
                 // with a freshly loaded instance.
                 EnsureLicenseLoaded();
 
-                if (activatedLicense.IsActivated())
+                if (activatedLicense.IsActivated)
                 {
-                    if (activatedLicense.IsActivated())
+                    if (activatedLicense.IsActivated)
                     {
                         bActivate.Text = STR_Deactivate;
                         localLicenseStatus = LicenseStatus.Activated;
@@ -479,7 +496,7 @@ namespace SydaVan.NorneNia.License
 				{
                     // With no activation object, a new license is created and replaces the current
                     // one, so later reads see the new instance.
-                    if (CYSALINLicense.LicenseActivate == null)
+                    if (CYSALINLicense.Activation == null)
                     {
                         CYSALINLicense = LicenseData.CreateLicense(false, cysalinProxySettings);
                         activatedLicense = CYSALINLicense;
@@ -487,10 +504,10 @@ namespace SydaVan.NorneNia.License
 
                     // Activate is only attempted when the key is accepted and stored; a rejected
                     // key falls through to the IsActivated check and reports failure.
-                    if (CYSALINLicense.LicenseActivate.CheckAndSavePKey(txtPKey.Text))
-                        CYSALINLicense.LicenseActivate.Activate(LicenseData.GetActivateOptions());
+                    if (CYSALINLicense.Activation.CheckAndSavePKey(txtPKey.Text))
+                        CYSALINLicense.Activation.Activate(LicenseData.GetActivateOptions());
 
-                    if (activatedLicense.IsActivated())
+                    if (activatedLicense.IsActivated)
                     {
                         UpdateActivation(isOffline);
                     }
@@ -500,7 +517,7 @@ namespace SydaVan.NorneNia.License
                         // reported as failed.
                         activatedLicense.Refresh();
 
-                        if (activatedLicense.IsActivated())
+                        if (activatedLicense.IsActivated)
                         {
                             UpdateActivation(isOffline);
                         }
@@ -550,7 +567,7 @@ namespace SydaVan.NorneNia.License
             {
                 UpdateScreen();
 
-                if (activatedLicense.Permissions.IsExpired)
+                if (activatedLicense.Permissions.LicenceExpired)
                 {
                     MessageBox.Show(message + " completed, but the license has expired.", AppName, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     // Expired or disabled licenses are still shown as activated, but the status is
@@ -583,26 +600,26 @@ namespace SydaVan.NorneNia.License
 
             labelX1.Visible = true;
             // The cast truncates any fractional day remaining.
-            daysRemaining = (int)activatedLicense.Permissions.DaysRemaining;
+            daysRemaining = (int)activatedLicense.Permissions.DaysLeft;
             date = DateTime.Now;
 
-            if (date.Date <= activatedLicense.Permissions.ExpiryDate.Date)
+            if (date.Date <= activatedLicense.Permissions.Expires.Date)
             {
-                labelX1.Text = String.Format("Valid until {0} ({1} days left)", activatedLicense.Permissions.ExpiryDate.ToString("dd/MM/yyyy"), daysRemaining);
+                labelX1.Text = String.Format("Valid until {0} ({1} days left)", activatedLicense.Permissions.Expires.ToString("dd/MM/yyyy"), daysRemaining);
             }
-            else if (DateTime.Now.Date > activatedLicense.Permissions.ExpiryDate.AddDays(7d).Date)
+            else if (DateTime.Now.Date > activatedLicense.Permissions.Expires.AddDays(7d).Date)
             {
-                labelX1.Text = "Expired on " + activatedLicense.Permissions.ExpiryDate.ToString("dd/MM/yyyy");
+                labelX1.Text = "Expired on " + activatedLicense.Permissions.Expires.ToString("dd/MM/yyyy");
             }
             else
             {
-                date = activatedLicense.Permissions.ExpiryDate;
+                date = activatedLicense.Permissions.Expires;
                 // For example, expiry on the 10th and today the 12th gives 17th minus 12th, which
                 // is 5 days of grace. The comparison uses Date so the time of day does not shorten
                 // the count.
                 graceLeft = date.AddDays(7d) - DateTime.Now.Date;
                 labelX1.ForeColor = System.Drawing.Color.Red;
-                labelX1.Text = String.Format("Expired on {0}, {1} days of grace left", activatedLicense.Permissions.ExpiryDate.ToString("dd/MM/yyyy"), graceLeft.Days);
+                labelX1.Text = String.Format("Expired on {0}, {1} days of grace left", activatedLicense.Permissions.Expires.ToString("dd/MM/yyyy"), graceLeft.Days);
             }
 
             // A disabled license overrides any expiry text.
@@ -671,7 +688,7 @@ namespace SydaVan.NorneNia.License
 
                 // Runs last, so it overrides the online/offline enabling above: the check button
                 // is usable only while activated.
-                buttonX3.Enabled = activatedLicense.IsActivated();
+                buttonX3.Enabled = activatedLicense.IsActivated;
             }
             catch (Exception ex)
             {
@@ -749,7 +766,7 @@ namespace SydaVan.NorneNia.License
             {
                 LimeLmLicense license = activatedLicense as LimeLmLicense;
                 if (license == null) return;
-                if (license.LicenseActivate != null) return;
+                if (license.Activation != null) return;
             }
 
             activatedLicense = LicenseData.ActivateWithProxy(false, boolActivatedOffline, cysalinProxySettings, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TurboActivate.dat"));
@@ -766,7 +783,7 @@ namespace SydaVan.NorneNia.License
                 // the check reflects the stored state.
                 activatedLicense = LicenseData.ActivateWithProxy(false, boolActivatedOffline, cysalinProxySettings, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TurboActivate.dat"));
                 activatedLicense.Refresh();
-                isActivated = activatedLicense.IsActivated();
+                isActivated = activatedLicense.IsActivated;
 
                 // Trials return early after an optional notice, without updating the screen or
                 // changing the status.
@@ -788,8 +805,8 @@ namespace SydaVan.NorneNia.License
                     message = "The license is not activated.";
                 else if (activatedLicense.Permissions == null)
                     message = AppName + " has no license permissions.";
-                else if (activatedLicense.Permissions.IsExpired)
-                    message = String.Format("The license expired on {0:dd/MM/yyyy}.", activatedLicense.Permissions.ExpiryDate);
+                else if (activatedLicense.Permissions.LicenceExpired)
+                    message = String.Format("The license expired on {0:dd/MM/yyyy}.", activatedLicense.Permissions.Expires);
                 else if (activatedLicense.NeedsReactivation)
                     message = "The license needs to be re-verified.";
                 else if (activatedLicense.IsTrial && activatedLicense.TrialDaysRemaining < 1)
@@ -828,7 +845,7 @@ namespace SydaVan.NorneNia.License
         {
             // This sends the user to offline deactivation only when the license is activated and
             // the button is not showing the request caption. Otherwise a request file is saved.
-            if (activatedLicense != null && activatedLicense.IsActivated() && buttonX7.Text != STR_SaveRequestFile)
+            if (activatedLicense != null && activatedLicense.IsActivated && buttonX7.Text != STR_SaveRequestFile)
             {
                 if (MessageBox.Show("Are you sure you want to deactivate this PC offline?", AppName, MessageBoxButtons.OKCancel, MessageBoxIcon.Exclamation) == DialogResult.Cancel)
                     return;
@@ -860,8 +877,8 @@ namespace SydaVan.NorneNia.License
                 string strFileName = SaveRequestFileDialog.FileName;
 
                 EnsureLicenseLoaded();
-                if ((activatedLicense as LimeLmLicense).LicenseActivate.CheckAndSavePKey(txtPKey.Text))
-                    (activatedLicense as LimeLmLicense).LicenseActivate.ActivationRequestToFile(strFileName, LicenseData.GetActivateOptions());
+                if ((activatedLicense as LimeLmLicense).Activation.CheckAndSavePKey(txtPKey.Text))
+                    (activatedLicense as LimeLmLicense).Activation.ActivationRequestToFile(strFileName, LicenseData.GetActivateOptions());
                 else
                     MessageBox.Show("Invalid Product Key", AppName, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
@@ -884,7 +901,7 @@ namespace SydaVan.NorneNia.License
             {
                 string strFileName = SaveRequestFileDialog.FileName;
 
-                (activatedLicense as LimeLmLicense).LicenseActivate.DeactivationRequestToFile(strFileName);
+                (activatedLicense as LimeLmLicense).Activation.DeactivationRequestToFile(strFileName);
                 // After the deactivation file is written, the license is reloaded as online, and
                 // the captions are reset for a new activation.
                 activatedLicense = LicenseData.ActivateWithProxy(false, false, cysalinProxySettings, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TurboActivate.dat"));
@@ -919,7 +936,7 @@ namespace SydaVan.NorneNia.License
                 string message = "";
 
                 EnsureLicenseLoaded();
-                (activatedLicense as LimeLmLicense).LicenseActivate.ActivateFromFile(strFileName);
+                (activatedLicense as LimeLmLicense).Activation.ActivateFromFile(strFileName);
                 // Set before the checks so that UpdateScreen shows the offline wording and
                 // disables the online check button.
                 boolActivatedOffline = true;
@@ -929,8 +946,8 @@ namespace SydaVan.NorneNia.License
                     message = "The license has been revoked.";
                 else if (activatedLicense.Permissions == null)
                     message = AppName + " has no license permissions.";
-                else if (activatedLicense.Permissions.IsExpired)
-                    message = String.Format("The license expired on {0:dd/MM/yyyy}.", activatedLicense.Permissions.ExpiryDate);
+                else if (activatedLicense.Permissions.LicenceExpired)
+                    message = String.Format("The license expired on {0:dd/MM/yyyy}.", activatedLicense.Permissions.Expires);
                 else if (!activatedLicense.IsGenuine)
                     message = "The license is not genuine.";
 

@@ -1,4 +1,3 @@
-using SydaVan.LimeLM;
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
@@ -76,7 +75,7 @@ namespace SydaVan.NorneNia.License
 			this.limeLmLicense = cysalinLicense;
 			this.labelGenericQuery.Text = queryMessage;
 			// Activate stays the default choice unless the stored settings already say Float.
-			if (this.systemSettings.LicenceType == SydaVan.Engine.Dps.Params.LicenceType.Float)
+			if (this.systemSettings.LmLicenceType == SydaVan.Engine.Dps.Params.LicenceType.Float)
 			{
 				this.radioButtonActivate.Checked = false;
 				this.radioButtonFloat.Checked = true;
@@ -133,21 +132,21 @@ namespace SydaVan.NorneNia.License
 			{
 				// The server window may replace the licence and its status, so both are read back
 				// after it closes.
-				FrmConfigServer configServer = new FrmConfigServer(this.limeLmLicense, this.systemSettings.DecryptVersion, this.licenceTypeCallback);
+				FrmConfigServer configServer = new FrmConfigServer(this.limeLmLicense, this.systemSettings.Proxy, this.licenceTypeCallback);
 				configServer.ShowDialog();
-				this.limeLmLicense = configServer.NewCysalinLicense;
-				this.licenseStatus = configServer.NewStatus;
+				this.limeLmLicense = configServer.LimeLmLicense;
+				this.licenseStatus = configServer.FloatLicenseStatus;
 			}
 			else
 			{
-				frmActivate activate = new frmActivate(this.limeLmLicense, this.systemSettings.DecryptVersion, this.licenceTypeCallback);
-				activate.Offline = this.systemSettings.ActivatedOffline;
+				frmActivate activate = new frmActivate(this.limeLmLicense, this.systemSettings.Proxy, this.licenceTypeCallback);
+				activate.ActivatedOffline = this.systemSettings.ActivatedOffline;
 				activate.ShowDialog();
-				this.limeLmLicense = activate.NewCysalinLicense;
+				this.limeLmLicense = activate.LimeLmLicense;
 				// Activation data is applied even when the activation window was cancelled, so
 				// NewCysalinLicense must not be null here or this call throws.
 				this.limeLmLicense.UpdateActivation(activate.ActivationData);
-				LicenseStatus newStatus = activate.NewStatus;
+				LicenseStatus newStatus = activate.ActivateLicenseStatus;
 				// An Undefined status from the activation window keeps the status already held, so
 				// a closed window does not overwrite it.
 				if (newStatus != LicenseStatus.Undefined)
@@ -156,9 +155,9 @@ namespace SydaVan.NorneNia.License
 				}
 				// The offline flag chosen in the activation window is written back to the
 				// settings, which ActivatedOffline then reports to the caller.
-				if (this.systemSettings.ActivatedOffline != activate.Offline)
+				if (this.systemSettings.ActivatedOffline != activate.ActivatedOffline)
 				{
-					this.systemSettings.ActivatedOffline = activate.Offline;
+					this.systemSettings.ActivatedOffline = activate.ActivatedOffline;
 				}
 			}
 			// Checks run in order: revoked, then missing revoke info, then expired, then a warning
@@ -207,14 +206,14 @@ namespace SydaVan.NorneNia.License
 			bool activateChecked = this.radioButtonActivate.Checked;
 			if (activateChecked)
 			{
-				this.systemSettings.LicenceType = SydaVan.Engine.Dps.Params.LicenceType.Activate;
+				this.systemSettings.LmLicenceType = SydaVan.Engine.Dps.Params.LicenceType.Activate;
 			}
 			else
 			{
 				bool floatChecked = this.radioButtonFloat.Checked;
 				if (floatChecked)
 				{
-					this.systemSettings.LicenceType = SydaVan.Engine.Dps.Params.LicenceType.Float;
+					this.systemSettings.LmLicenceType = SydaVan.Engine.Dps.Params.LicenceType.Float;
 				}
 			}
 		}

@@ -1,7 +1,6 @@
 using SydaVan.IO.Options;
 using SydaVan.LL.Swift.Options.Dps.Inputs;
 using SydaVan.LL.Swift.Options.OutputOptions;
-using SydaVan.LL.Swift.Options.OutputOptions.Json;
 using SydaVan.UI.Dialogs;
 using SydaVan.Winforms.Designer.OutputControls;
 using System.Collections.Generic;

@@ -1,6 +1,5 @@
 using DevComponents.DotNetBar;
 using SydaVan.IO.Options;
-using SydaVan.IO.Options.Area;
 using System;
 using System.Data.SqlTypes;
 using System.Text;

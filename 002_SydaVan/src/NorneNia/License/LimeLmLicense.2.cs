@@ -1,0 +1,56 @@
+using SydaVan.LL.Proxy;
+
+namespace SydaVan.NorneNia.License
+{
+    /// <summary>
+    /// The members the licence dialogs and the main window call. They all read the permissions, so a licence that
+    /// is neither activated nor leased (no permissions) is no trial, has no revoke information and needs activation.
+    /// </summary>
+    public partial class LimeLmLicense
+    {
+        public LimeLmLicense()
+        {
+        }
+
+        public LimeLmLicense(bool isFloating, bool activatedOffline, ProxySettings proxySettings)
+        {
+            _isFloatingActivation = isFloating;
+            _skipVerification = activatedOffline;
+            _proxySettings = proxySettings;
+        }
+
+        public bool IsTrial => Permissions?.LicenseType == "Trial";
+
+        public int TrialDaysRemaining => IsTrial ? (int)Permissions.DaysLeft : 0;
+
+        public bool NeedsReactivation => NotGenuine;
+
+        public bool RequiresActivation => !IsActivated;
+
+        public void Refresh()
+        {
+            if (!_isFloatingActivation)
+            {
+                CheckActivate();
+                _license.Reverify();
+            }
+        }
+
+        public void RequestLease(string datPath)
+        {
+            GetLease(datPath);
+        }
+
+        public void UpdateActivation(cysalinLicenseActivate activation)
+        {
+            if (activation != null)
+                _license = activation;
+        }
+
+        public RevokeInfo GetRevokeInfo()
+        {
+            Permissions permissions = Permissions;
+            return permissions == null ? null : new RevokeInfo(permissions);
+        }
+    }
+}
