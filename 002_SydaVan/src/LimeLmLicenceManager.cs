@@ -3,7 +3,7 @@ using SydaVan.LL.SortMessages;
 using System.Threading;
 using SydaVan.NorneNia.License;
 using SydaVan.Engine.Dps.Params;
-using Ibex.Desktop.Library;
+using SydaVan.LL.Exceptions;
 using NLog;
 using Engine = SydaVan.Engine;
 
@@ -44,7 +44,7 @@ internal class LimeLmLicenceManager
         // released; this needs Initialise to have set dpsParams first.
         CreateLicence();
         var license = Licence;
-        license?.ReleaseLease();
+        license?.DropLease();
     }
 
     private Engine.Dps.Api.DpsExitCode GetDpsLicence()
@@ -53,7 +53,7 @@ internal class LimeLmLicenceManager
         {
             CreateLicence();
 
-            if (Licence.IsFloating())
+            if (Licence.IsFloating)
             {
                 logger.Debug("Floating licence.");
                 try
@@ -61,8 +61,8 @@ internal class LimeLmLicenceManager
                     var tempLicense = Licence;
                     var tempString = LicenceKey;
                     // For a floating licence, LicenceKey is used as the lease path.
-                    tempLicense.SetFloatingLeasePath(tempString);
-                    _permissions = Licence.Permissions();
+                    tempLicense.GetLease(tempString);
+                    _permissions = Licence.Permissions;
 
                     if (_permissions.IsEmpty())
                     {
@@ -73,16 +73,16 @@ internal class LimeLmLicenceManager
                 }
                 catch (Exception exception)
                 {
-                    logger.Error(exception, "Error occurred while trying to obtain licence: " + Strings.GetFullMessage(exception));
-                    LogMessage("Unable to acquire Paf licence:(" + Strings.GetFullMessage(exception));
+                    logger.Error(exception, "Error occurred while trying to obtain licence: " + Helper.TotalExceptionMessage(exception));
+                    LogMessage("Unable to acquire Paf licence:(" + Helper.TotalExceptionMessage(exception));
                     return Engine.Dps.Api.DpsExitCode.NoLease;
                 }
             }
-            else if (Licence.Licensed())
+            else if (Licence.IsActivated)
             {
                 logger.Debug("Licensed");
 
-                _permissions = Licence.Permissions();
+                _permissions = Licence.Permissions;
                 if (_permissions.IsEmpty())
                 {
                     logger.Error("Unable to read Lime lm licence");
@@ -92,14 +92,14 @@ internal class LimeLmLicenceManager
 
                 // Permissions() is called a second time here, after IsEmpty has already been
                 // called on the first result.
-                if (Licence.Permissions() == null)
+                if (Licence.Permissions == null)
                 {
                     logger.Error("Null permission object");
                     LogMessage("Null permission object - Error2");
                     return Engine.Dps.Api.DpsExitCode.Unlicensed;
                 }
 
-                if (!Licence.Genuine())
+                if (!Licence.IsGenuine)
                 {
                     logger.Error("The licence is not Genuine");
                     LogMessage("Licensing Error - The license is not Genuine - Contact Brivitix Support.");
@@ -119,7 +119,7 @@ internal class LimeLmLicenceManager
 
                 // A non-local licence that is neither floating nor licensed, with stored
                 // permissions that are not empty, falls through to Success.
-                if (dpsParams.LicenseType == Engine.Dps.Params.LicenceType.Local)
+                if (dpsParams.LmLicenceType == Engine.Dps.Params.LicenceType.Activate)
                 {
                     logger.Error("No valid local licence is available.");
                     LogMessage("Licensing Error - No valid licence is available.");
@@ -129,8 +129,8 @@ internal class LimeLmLicenceManager
         }
         catch (Exception exception)
         {
-            logger.Error(exception, "Failed to process licence was returned:" + Strings.GetFullMessage(exception));
-            LogMessage("Failed to process licence was returned: " + Strings.GetFullMessage(exception));
+            logger.Error(exception, "Failed to process licence was returned:" + Helper.TotalExceptionMessage(exception));
+            LogMessage("Failed to process licence was returned: " + Helper.TotalExceptionMessage(exception));
             return Engine.Dps.Api.DpsExitCode.Unlicensed;
         }
 
@@ -193,8 +193,8 @@ internal class LimeLmLicenceManager
         if (Licence != null)
             return;
 
-        bool useFloating = dpsParams.LicenseType == Engine.Dps.Params.LicenceType.Float;
-        Licence = new LimeLmLicense(useFloating, dpsParams.LeaseManager, dpsParams.LeasePort, LicenceKey);
+        bool useFloating = dpsParams.LmLicenceType == Engine.Dps.Params.LicenceType.Float;
+        Licence = new LimeLmLicense { IsFloating = useFloating };
     }
 
 }

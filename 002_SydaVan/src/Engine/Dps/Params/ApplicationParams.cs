@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using SydaVan.Engine.Dps.Settings;
 
 namespace SydaVan.Engine.Dps.Params
 {       
