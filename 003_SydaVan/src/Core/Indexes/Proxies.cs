@@ -26,3 +26,31 @@ namespace SydaVan.Core.Indexes
         public static void ufb(ISplash splash) => splash.Update();
     }
 }
+
+namespace SydaVan.Core.Indexes.SQLLite
+{
+    using SydaVan.Core.Indexes.Compression;
+
+    // Forwarders for the packed values of IndexBase: text packed into 6-bit (values) or
+    // 4-bit (id lists) codes by CompressedString.
+
+    internal static class ByteArrayExtractor
+    {
+        public static byte[] Extract(string text, int bits) => new CompressedString(text, bits).CompressedValues;
+    }
+
+    internal static class ByteArrayConverter
+    {
+        public static byte[] Convert(byte[] bytes) => bytes;
+    }
+
+    internal static class ByteArrayUnpacker
+    {
+        public static CompressedString Unpack(byte[] bytes, int bits) => new CompressedString(bytes, bits);
+    }
+
+    internal static class UnpackedTextConverter
+    {
+        public static string Convert(CompressedString packed) => packed.String;
+    }
+}

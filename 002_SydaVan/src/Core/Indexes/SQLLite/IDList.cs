@@ -48,6 +48,14 @@ namespace SydaVan.Core.Indexes.SQLLite
             }
         }
 
+        /// <summary>
+        /// The ids of the text that ToString writes ("1-3,7").
+        /// </summary>
+        public static int[] Parse(string ids)
+        {
+            return System.Linq.Enumerable.ToArray(SydaVan.Core.Indexes.Sets.RangeBasedString.GetRanges(ids));
+        }
+
         public override string ToString()
         {
             StringBuilder stringBuilder = new StringBuilder();

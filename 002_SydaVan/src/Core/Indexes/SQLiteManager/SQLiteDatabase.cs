@@ -35,17 +35,17 @@ namespace SydaVan.Core.Indexes.SQLiteManager
 
         public SQLiteTables SQLiteTables
         {
-            get { return sqliteMaster.ManageSQLiteTables(); }
+            get { return sqliteMaster.SQLiteTables; }
         }
 
         public SQLiteTables SQLiteViews
         {
-            get { return sqliteMaster.ManageSQLiteViews(); }
+            get { return sqliteMaster.SQLiteViews; }
         }
 
         public SQLiteIndexes SQLiteIndexes
         {
-            get { return sqliteMaster.ManageSQLiteIndexes(); }
+            get { return sqliteMaster.SQLiteIndexes; }
         }
 
         /// <summary>Constructor</summary>

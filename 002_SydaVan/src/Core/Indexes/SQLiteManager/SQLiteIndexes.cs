@@ -24,16 +24,16 @@ namespace SydaVan.Core.Indexes.SQLiteManager
         {
             SQLiteIndex _index ;
        
-            using      (SQLiteCommand  cmd = new SQLiteCommand(IndexBase.SQL_SELECT_IDX, m_master.Database.Connection))
+            using      (SQLiteCommand  cmd = new SQLiteCommand(IndexBase.SQL_SELECT_IDX, m_master.Database.SQLiteConnection))
             {
                 using  (SQLiteDataReader Reader = cmd.ExecuteReader())
                 {
                     while (Reader.Read() == true)
                     {
                         _index = new SQLiteIndex(m_master,
-                            Reader.Val("type"), 
-                            Reader.Val("name"), 
-                            Reader.Val("sql")) ;
+                            Convert.ToString(Reader["name"]),
+                            Convert.ToString(Reader["tbl_name"]),
+                            Convert.ToString(Reader["sql"])) ;
 
                         // Add throws on a repeated name, so a duplicate row aborts construction.
                         this.Add(_index.Name, _index) ;

@@ -14,7 +14,7 @@ namespace SydaVan.Core.Indexes.SQLiteManager
         {
             // The flag is cleared first so it ends true only when some column has pk equal to 1.
             table.primaryKeyPresent = false;
-            using (var command = new SQLiteCommand("PRAGMA table_info('" + tbl_name?.Replace("'", "''") + "')", master.Connection))
+            using (var command = new SQLiteCommand("PRAGMA table_info('" + tbl_name?.Replace("'", "''") + "')", master.Database.SQLiteConnection))
             {
                 using (var reader = command.ExecuteReader())
                 {
@@ -133,7 +133,7 @@ namespace SydaVan.Core.Indexes.SQLiteManager
         {
             SQLiteTable table = default;
 
-            using (var command = new SQLiteCommand("select * from sqlite_master where type = @type", m_master.Connection))
+            using (var command = new SQLiteCommand("select * from sqlite_master where type = @type", m_master.Database.SQLiteConnection))
             {
                 // A null type becomes an empty string, so the query then returns no rows.
                 command.Parameters.AddWithValue("@type", type ?? string.Empty);

@@ -16,9 +16,9 @@ namespace SydaVan.Core.Indexes.SQLiteManager
         public SQLiteMaster(SQLiteDatabase DB)
         {
             m_sqlite_database = DB ;
-            m_sqlite_tables   = new SQLiteTables(this, "Tables") ;
+            m_sqlite_tables   = new SQLiteTables(this, "table") ;
             // Views share the table collection type, told apart only by this kind string.
-            m_sqlite_views    = new SQLiteTables(this, "View") ;
+            m_sqlite_views    = new SQLiteTables(this, "view") ;
             // Created last because each collection reads m_master.Database, which is assigned
             // first.
             m_sqlite_indexes  = new SQLiteIndexes(this) ;

@@ -173,7 +173,7 @@ namespace SydaVan.Core.Indexes.SQLiteManager
         public void ToCSV(string path)
         {
             DataTable page = this.GetDataTable(0); int pageIndex = 0;
-            for (; (pageIndex <= this.CSVSize()); pageIndex++)
+            for (; (pageIndex <= this.Pages); pageIndex++)
             {
 
                 page = this.GetDataTable(pageIndex);

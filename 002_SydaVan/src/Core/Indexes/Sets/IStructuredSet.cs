@@ -35,6 +35,10 @@ namespace SydaVan.Core.Indexes.Sets
         void Lock();
         void UnLock();
         int RangeCount { get; }
+        /// <summary>
+        /// The number of values in the set.
+        /// </summary>
+        int Count { get; }
         string ToString();
     }
 }

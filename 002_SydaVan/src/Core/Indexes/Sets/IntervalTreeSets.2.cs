@@ -99,6 +99,8 @@ namespace SydaVan.Core.Indexes.Sets
             return GetEnumerator();
         }
 
+        int IStructuredSet.Count => GetPoints().Count();
+
         IEnumerator<int> IEnumerable<int>.GetEnumerator()
         {
             return GetPoints().GetEnumerator();

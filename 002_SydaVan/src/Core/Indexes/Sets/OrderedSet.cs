@@ -20,6 +20,9 @@ namespace SydaVan.Core.Indexes.Sets {
         /// Creates a new ordered set
         /// </summary>
         /// <param name="arr">Elements to add to the array</param>
+        public OrderedSet() : this(new int[0]) {
+        }
+
         public OrderedSet(int[] arr) {
             // The array is copied as given and never sorted here. Contains, Add and the equality
             // operators all rely on the list being sorted and duplicate-free, so callers must pass

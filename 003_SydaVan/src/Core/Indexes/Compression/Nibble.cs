@@ -69,5 +69,18 @@ namespace SydaVan.Core.Indexes.Compression
             else
                 return false;
         }
+
+        /// <summary>
+        /// The text packed into codes of the given width (CompressedString).
+        /// </summary>
+        public static byte[] Compress(string text, int bits)
+        {
+            return new CompressedString(text, bits).CompressedValues;
+        }
+
+        public static string Decompress(byte[] packed, int bits)
+        {
+            return new CompressedString(packed, bits).String;
+        }
     }
 }

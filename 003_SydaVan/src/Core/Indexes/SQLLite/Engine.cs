@@ -2,6 +2,7 @@ using NLog;
 using SevenZip;
 using SydaVan.Core.Indexes.Compression;
 using SydaVan.Core.Indexes.SQLiteManager;
+using SQLiteIndex = SydaVan.Core.Indexes.SQLiteManager.SQLiteIndex;
 using SydaVan.Core.Threading;
 using System;
 using System.Collections.Generic;
@@ -126,6 +127,12 @@ namespace SydaVan.Core.Indexes.SQLLite
         /// <param name="db">The path and filename of the database</param>
         public Engine(string db)
             : this(db, null) { }
+
+        public Engine(string db, string pwd)
+        {
+            databaseFile = db;
+            password = pwd;
+        }
         #endregion
 
         #region Open/Close
@@ -210,7 +217,7 @@ namespace SydaVan.Core.Indexes.SQLLite
 
             WaitCallback wcb = delegate(object o)
             {
-                finishTask.Run();
+                finishTask.Open();
             };
             // The copy runs on a worker thread, and this method returns at once. Completion is
             // reported only through MovetoMemoryDBFinished.
@@ -238,7 +245,7 @@ namespace SydaVan.Core.Indexes.SQLLite
                 {
                     // Each index refreshes its stored path after the swap, so it follows the
                     // in-memory connection.
-                    index.UpdateIOptionsPath();
+                    index.ResetCommands();
                 }
             }
         }
@@ -269,7 +276,7 @@ namespace SydaVan.Core.Indexes.SQLLite
             attachCmd.ExecuteNonQuery();
 
             #region Get all tables;
-            foreach (SQLiteTable table in current.Tables)
+            foreach (SQLiteTable table in current.SQLiteTables)
             {
                 // Tables whose name contains "_content_data" are never copied, even when they are
                 // listed in tables.
@@ -293,7 +300,7 @@ namespace SydaVan.Core.Indexes.SQLLite
             #endregion
 
             #region Get all Indexes;
-            foreach (SQLiteIndex ind in current.Indexes)
+            foreach (SQLiteIndex ind in current.SQLiteIndexes)
             {
                 // A null indexes array selects every index. Otherwise the name must match an entry
                 // exactly.
@@ -315,7 +322,7 @@ namespace SydaVan.Core.Indexes.SQLLite
 
             #region Get all Views;
             // Views are not filtered: every view in the source is recreated.
-            foreach (SQLiteTable view in current.Views)
+            foreach (SQLiteTable view in current.SQLiteViews)
             {
                 SQLiteCommand createViewCmd = new SQLiteCommand(view.SQL, memConn);
 

@@ -56,6 +56,8 @@ namespace SydaVan.Core.Indexes.SQLLite {
 
 		public event RecordNotificationHandler recordNotificationHandler;
 
+		/// <summary>The indexes of a database with their SQL, as SQLiteIndexes reads them.</summary>
+		public const string SQL_SELECT_IDX = "SELECT name, tbl_name, sql FROM sqlite_master WHERE type = 'index' AND sql IS NOT NULL";
 		protected Dictionary<string, CommandAndSet> m_Commands = new Dictionary<string, CommandAndSet>();
 
 		protected Engine m_engine;
@@ -64,7 +66,7 @@ namespace SydaVan.Core.Indexes.SQLLite {
 
 		protected object thisLock = new object();
 
-		public SQLiteConnection Connection { get { return m_engine != null ? m_engine.WriteConnection : null; } }
+		public SQLiteConnection Connection { get { return m_engine != null ? m_engine.Connection : null; } }
 
 
 		internal void ResetCommands() {
@@ -72,7 +74,7 @@ namespace SydaVan.Core.Indexes.SQLLite {
 			// they can run after that connection has been replaced.
 			lock (m_engine.lockObject) {
 				foreach (var cs in m_Commands.Values)
-					cs.Command.Connection = m_engine.WriteConnection;
+					cs.Command.Connection = m_engine.Connection;
 			}
 		}
 
@@ -98,7 +100,7 @@ namespace SydaVan.Core.Indexes.SQLLite {
 			// The loader runs on its own thread, but Join blocks the caller until loading is done,
 			// so the dictionary is full when this method returns. A duplicate key makes
 			// Dictionary.Add throw on that thread.
-			SetLoader loader = new SetLoader(m_dictSets, new SQLiteCommand(SQLCommand, m_engine.WriteConnection), false);
+			SetLoader loader = new SetLoader(m_dictSets, new SQLiteCommand(SQLCommand, m_engine.Connection), false);
 			Thread loadThread = new Thread(new ThreadStart(loader.Load));
 			loadThread.Start();
 			loadThread.Join();
@@ -108,16 +110,16 @@ namespace SydaVan.Core.Indexes.SQLLite {
 			// Loading is queued to the thread pool and not awaited, so m_dictIDS may still be
 			// filling while MemoryGet reads it.
 			m_dictIDS = new Dictionary<string, string>();
-			SetLoader loader = new SetLoader(m_dictIDS, new SQLiteCommand(SQLCommand, m_engine.WriteConnection), false);
+			SetLoader loader = new SetLoader(m_dictIDS, new SQLiteCommand(SQLCommand, m_engine.Connection), false);
 			WaitCallback threadedWork = delegate(object state) {
 				loader.Load();
 			};
-			ThreadPoolWait tpwait = SydaVan.Core.Threading.ThreadPoolWait.CreateWaiter();
-			tpwait.QueueWork(threadedWork);
+			ThreadPoolWait tpwait = new SydaVan.Core.Threading.ThreadPoolWait();
+			tpwait.QueueUserWorkItem(threadedWork);
 		}
 
 		public CommandAndSet AddCommand(string ID, string Command, int paramCount, StructuredSetType setType = StructuredSetType.Ordered) {
-			SQLiteCommand cmd = new SQLiteCommand(Command, m_engine.WriteConnection);
+			SQLiteCommand cmd = new SQLiteCommand(Command, m_engine.Connection);
 			int count = 0;
 
 			while (count < paramCount) {
@@ -185,7 +187,7 @@ namespace SydaVan.Core.Indexes.SQLLite {
 			string prevKey = "";
 			List<int> Connectors = new List<int>();
 
-			SQLiteConnection wCon = m_engine.WriteConnection;
+			SQLiteConnection wCon = m_engine.Connection;
 			SQLiteTransaction su = wCon.BeginTransaction();
 			SQLiteCommand create = new SQLiteCommand(createSQL, wCon);
 			SQLiteCommand insert = new SQLiteCommand(insertSQL, wCon);
@@ -299,7 +301,7 @@ namespace SydaVan.Core.Indexes.SQLLite {
 			sql = sql + StringTable.Lookup(29226) + tableName;
 			sql = sql + StringTable.Lookup(29212) + indexName;
 			sql = sql + StringTable.Lookup(29216) + GetColumns(out vals, false, Columns);
-			SQLiteCommand cmd = new SQLiteCommand(sql, m_engine.WriteConnection);
+			SQLiteCommand cmd = new SQLiteCommand(sql, m_engine.Connection);
 			cmd.ExecuteNonQuery();
 
 			if (recordNotificationHandler != null)
@@ -370,19 +372,19 @@ namespace SydaVan.Core.Indexes.SQLLite {
 					if (cmdandSet.SetType == StructuredSetType.Ordered)
 						ret = new OrderedSet();
 					else
-						ret = new IntervalTree();
+						ret = new IntervalTreeSets();
 
-					ret.BeginLoad();
+					ret.Lock();
 
 					while (rs.Read()
 						&& (m_maxResults < 0 || ret.Count < m_maxResults)) {
 						if (!m_useCompression && !m_useObfuscation)
-							ret.Add(rs[0].ToString());
+							ret.AddRanges(rs[0].ToString());
 						else
-							ret.Add(UnpackedTextConverter.Convert(ByteArrayUnpacker.Unpack((byte[])rs[0], 4)));
+							ret.AddRanges(UnpackedTextConverter.Convert(ByteArrayUnpacker.Unpack((byte[])rs[0], 4)));
 					}
 
-					ret.EndLoad();
+					ret.UnLock();
 				}
 
 				rs.Close();
@@ -418,19 +420,19 @@ namespace SydaVan.Core.Indexes.SQLLite {
 					if (cmdandSet.SetType == StructuredSetType.Ordered)
 						ret = new OrderedSet();
 					else
-						ret = new IntervalTree();
+						ret = new IntervalTreeSets();
 
-					ret.BeginLoad();
+					ret.Lock();
 
 					while (rs.Read()
 						&& (m_maxResults < 0 || ret.Count < m_maxResults)) {
 						if (!m_useCompression && !m_useObfuscation)
-							ret.Add(rs[0].ToString());
+							ret.AddRanges(rs[0].ToString());
 						else
-							ret.Add(UnpackedTextConverter.Convert(ByteArrayUnpacker.Unpack((byte[])rs[0], 4)));
+							ret.AddRanges(UnpackedTextConverter.Convert(ByteArrayUnpacker.Unpack((byte[])rs[0], 4)));
 					}
 
-					ret.EndLoad();
+					ret.UnLock();
 				}
 
 				rs.Close();

@@ -40,8 +40,8 @@ namespace SydaVan.Core.Indexes.SQLLite
             SQLInsert += StringTable.Lookup(29477) + indexName;
             // parameterList is filled through ref while the column lists are built. It is used
             // only for the insert's value list.
-            string columnList = GetColumnList(ref parameterList, false, Columns);
-            SQLColumns += StringTable.Lookup(29450) + GetColumnList(ref parameterList, true, Columns);
+            string columnList = GetColumns(out parameterList, false, Columns);
+            SQLColumns += StringTable.Lookup(29450) + GetColumns(out parameterList, true, Columns);
             SQLColumns += StringTable.Lookup(29481) + columnList;
             SQLInsert += StringTable.Lookup(29450) + columnList;
             SQLInsert += StringTable.Lookup(29468) + parameterList;
@@ -76,8 +76,8 @@ namespace SydaVan.Core.Indexes.SQLLite
             string SQLCreate = StringTable.Lookup(29721);
             SQLCreate += StringTable.Lookup(30197) + tableName;
             SQLCreate += StringTable.Lookup(30180) + indexName;
-            SQLCreate += StringTable.Lookup(30165) + GetColumnList(ref parameterList, false, Columns);
-            SQLiteCommand command = new SQLiteCommand(SQLCreate, m_engine.ActiveConnection);
+            SQLCreate += StringTable.Lookup(30165) + GetColumns(out parameterList, false, Columns);
+            SQLiteCommand command = new SQLiteCommand(SQLCreate, m_engine.Connection);
             command.ExecuteNonQuery();
             if (recordNotificationHandler != null)
                 recordNotificationHandler(indexName, -1);
@@ -99,7 +99,7 @@ namespace SydaVan.Core.Indexes.SQLLite
             List<int> lastIds = new List<int>();
             List<string> lastVals = new List<string>();
             string idList = "";
-            SQLiteConnection activeConnection = m_engine.ActiveConnection;
+            SQLiteConnection activeConnection = m_engine.Connection;
             // A transaction is opened in both modes, so the per-row inserts of the ungrouped path
             // are also committed together at the end.
             SQLiteTransaction useTransaction = activeConnection.BeginTransaction();
@@ -133,7 +133,7 @@ namespace SydaVan.Core.Indexes.SQLLite
                 if (!useTransactions)
                 {
                     IDList hex = new IDList(new int[] { rindex });
-                    IndexBaseClassExtentions.RunSQLCommand(this, insertCommand, m_useObfuscation, hex, values);
+                    Insert(insertCommand, m_useObfuscation, hex, values);
                 }
                 else
                 {
@@ -279,8 +279,8 @@ namespace SydaVan.Core.Indexes.SQLLite
                 // When the query returns no rows, the result is null rather than an empty set.
                 if (reader.HasRows)
                 {
-                    resultSet = (cmdandSet.SetType == StructuredSetType.Ordered) ? new OrderedSet() : (IStructuredSet)(new NoOrderSet());
-                    resultSet.BeginUpdate();
+                    resultSet = (cmdandSet.SetType == StructuredSetType.Ordered) ? new OrderedSet() : (IStructuredSet)(new IntervalTreeSets());
+                    resultSet.Lock();
                     // A negative m_maxResults means no limit. Otherwise reading stops once the set
                     // holds that many entries.
                     while (reader.Read() && (m_maxResults < 0 || resultSet.Count < m_maxResults))
@@ -300,11 +300,11 @@ namespace SydaVan.Core.Indexes.SQLLite
                             if (retain)
                             {
                                 theColumn = theColumn.Split('.')[index];
-                                resultSet.Add(theColumn);
+                                resultSet.AddRanges(theColumn);
                             }
                         }
                     }
-                    resultSet.EndUpdate();
+                    resultSet.UnLock();
                 }
                 reader.Close();
             }
