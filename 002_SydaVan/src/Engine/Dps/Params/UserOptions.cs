@@ -59,6 +59,16 @@ namespace SydaVan.Engine.Dps.Params
         }
 
         /// <summary>
+        /// Keeps a value given by a command-line switch for this run; it is not saved.
+        /// </summary>
+        public void Set(Key key, int value)
+        {
+            _switchValues[key] = value;
+        }
+
+        private readonly Dictionary<Key, int> _switchValues = new Dictionary<Key, int>();
+
+        /// <summary>
         /// Initialized non-null, so a deserialized object with no Inputs element gives an empty
         /// list and not null.
         /// </summary>

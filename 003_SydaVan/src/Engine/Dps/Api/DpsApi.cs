@@ -3,18 +3,10 @@ using System.IO;
 using System.Linq;
 using SydaVan.Core.Helpers.Logging;
 using SydaVan.Engine.Base;
-using SydaVan.Engine.Dps.Database;
 using SydaVan.Engine.Dps.Params;
-using SydaVan.Engine.Dps.Records;
-using SydaVan.LL.Database;
 using SydaVan.LL.Exceptions;
 using SydaVan.LL.SortMessages;
-using SydaVan.NorneNia.Database;
-using SydaVan.NorneNia.IBEX;
 using SydaVan.NorneNia.License;
-using SydaVan.NorneNia.UserParams;
-using SydaVan.Winforms.Common.Updates;
-using SydaVan.Winforms.Framework;
 
 namespace SydaVan.Engine.Dps.Api
 {
@@ -225,14 +217,13 @@ namespace SydaVan.Engine.Dps.Api
             }
 
             (StringTable.Lookup(82101) + logFile).LogMessage();
-            dss = DpsSystemSettings.Fetch(logFile);
+            dss = DpsSystemSettings.FromXmlFile(logFile);
 
             if (_license == null)
             {
                 // Only a floating licence type enforces the slot limit.
-                bool limitEnforced = dss.BaseSettings.LicenceType == LicenceType.Float;
-                _license = new LimeLmLicense(limitEnforced, dss.BaseSettings.Name, dss.BaseSettings.AllocatedSlots,
-                    Path.Combine(IniLocation, @"data\LIM_ESE.DTA"));
+                bool limitEnforced = dss.LmLicenceType == LicenceType.Float;
+                _license = new LimeLmLicense { IsFloating = limitEnforced };
             }
 
             // Check for the existence of parameters at the start of the program.
@@ -254,7 +245,7 @@ namespace SydaVan.Engine.Dps.Api
             {
                 if (!File.Exists(definitionFile))
                 {
-                    string relocatedFile = Path.Combine(dss.BaseSettings.WorkingFolder, definitionFile);
+                    string relocatedFile = Path.Combine(dss.ProjectDefinitionsDirectory, definitionFile);
                     if (File.Exists(relocatedFile))
                     {
                         definitionFile = Path.Combine(relocatedFile);
@@ -272,7 +263,7 @@ namespace SydaVan.Engine.Dps.Api
                 return DpsExitCode.UserParameterFileMissing;
             }
 
-            var options = UserOptions.Fetch(definitionFile);
+            var options = UserOptions.FromXmlFile(definitionFile);
 
             // With only one parameter there are no switches to apply.
             if (count > 1 && !SetFieldUsageCmdLn(auditMessage, dss, options, parameters, count))
@@ -284,29 +275,29 @@ namespace SydaVan.Engine.Dps.Api
             }
 
             // Attach to controller event notifications.
-            var batchProcessor = BatchProcessor.CreateBatchProcessor(Path.Combine(IniLocation, @"data\LIM_ESE.DTA"));
+            var batchProcessor = new BatchProcessor(Path.Combine(IniLocation, @"data\LIM_ESE.DTA"));
 
             // Handlers are attached before the run so status and audit messages from the whole
             // batch reach the caller.
             batchProcessor.StatusChanged += statusChanged;
-            batchProcessor.AuditMessage += auditMessage;
+            batchProcessor.AuditMessageReceived += auditMessage;
 
             try
             {
                 auditMessage(null, new CYSALINMessageEventArgs(
                     "Started matching process"));
 
-                DpsExitCode result = batchProcessor.BatchProcessFiles(dss, options, true, _license);
+                DpsExitCode result = batchProcessor.Execute(dss, options, true, _license);
 
                 // The licence is released on success and in each handled failure path below, so a
                 // slot is not kept after the run.
-                _license?.ReleaseIfPresent();
+                _license?.DropLease();
 
                 return result;
             }
             catch (FieldCountConflictException fcce)
             {
-                _license?.ReleaseIfPresent();
+                _license?.DropLease();
 
                 auditMessage(null, new CYSALINMessageEventArgs(
                     fcce.Message + " While trying to start the matching process"));
@@ -314,7 +305,7 @@ namespace SydaVan.Engine.Dps.Api
             }
             catch (FlatFixedRecordSizeInvalidException)
             {
-                _license?.ReleaseIfPresent();
+                _license?.DropLease();
 
                 auditMessage(null, new CYSALINMessageEventArgs("Two or more input files had a different record length or were discarded. Expecting fixed record flat files. While trying to start the matching process"));
                 return DpsExitCode.FixedWidthRecordSizeConflict;
