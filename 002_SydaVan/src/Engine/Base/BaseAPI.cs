@@ -365,15 +365,15 @@ namespace SydaVan.Engine.Base
         {
             SignalMessage("CombineInput");
 
-            allMappings.Add(inputFile.Mappings);
+            allMappings.Add(inputFile.Mapping);
 
-            string inputPath = CombinePath(inputFile.FileData.FileLocation, inputFile.FileData.FileName,
+            string inputPath = CombinePath(inputFile.FileDetails.Path, inputFile.FileDetails.FileName,
                 "Using original import data");
 
             CysalinDataReader reader;
             if (verifyInputs)
             {
-                if (!VerifyInputFormat(inputPath, inputFile.InputDefinition))
+                if (!VerifyInputFormat(inputPath, inputFile.Definition))
                 {
                     return BaseExitCode.InputFormatInvalid;
                 }
@@ -382,7 +382,7 @@ namespace SydaVan.Engine.Base
             //Now open a reader on the now validated input ...
             try
             {
-                reader = new CysalinDataReader(inputPath, inputFile.InputDefinition);
+                reader = new CysalinDataReader(inputPath, inputFile.Definition);
             }
             catch (FileNotFoundException fnfEx)
             {
@@ -1278,7 +1278,7 @@ namespace SydaVan.Engine.Base
         {
             // The writer is cast using the format in the options, so it must be the same format
             // that was used with InitiateOutput.
-            switch (dataFileOptions.FormatType)
+            switch (dataFileOptions.Format)
             {
                 case OutputFileFormat.Delimited:
                 {
@@ -1308,7 +1308,7 @@ namespace SydaVan.Engine.Base
                 default:
                 {
                     throw new NotSupportedException(string.Format("Output Format '{0}' is not supported.",
-                        dataFileOptions.FormatType));
+                        dataFileOptions.Format));
                 }
             }
         }
@@ -1440,13 +1440,13 @@ namespace SydaVan.Engine.Base
 
             //Open the reader for the particular input file
 
-            string inputPath = CombinePath(inputFile.FileData.FileLocation,
-                inputFile.FileData.FileName, "Using original import data");
+            string inputPath = CombinePath(inputFile.FileDetails.Path,
+                inputFile.FileDetails.FileName, "Using original import data");
 
             CysalinDataReader reader;
             try
             {
-                reader = new CysalinDataReader(inputPath, inputFile.InputDefinition);
+                reader = new CysalinDataReader(inputPath, inputFile.Definition);
             }
             catch (FileNotFoundException fnfEx)
             {
@@ -1474,7 +1474,7 @@ namespace SydaVan.Engine.Base
             // The first record was already read, and endOfData was decided from it, before the
             // header is skipped. For a file holding only its header row, dataRecord is therefore
             // null while endOfData is still false.
-            if (inputFile.InputDefinition.FileHasHeader)
+            if (inputFile.Definition.header_rec)
             {
                 dataRecord = reader.GetNextRecord();
                 SignalMessage("Skipping header record");
@@ -1594,13 +1594,13 @@ namespace SydaVan.Engine.Base
 
             //Open the reader for the particular input file
 
-            string inputPath = CombinePath(inputFile.FileData.FileLocation,
-                inputFile.FileData.FileName, "Using original import data");
+            string inputPath = CombinePath(inputFile.FileDetails.Path,
+                inputFile.FileDetails.FileName, "Using original import data");
 
             CysalinDataReader reader;
             try
             {
-                reader = new CysalinDataReader(inputPath, inputFile.InputDefinition);
+                reader = new CysalinDataReader(inputPath, inputFile.Definition);
             }
             catch (FileNotFoundException fnfEx)
             {
@@ -1625,7 +1625,7 @@ namespace SydaVan.Engine.Base
             dataRecord = reader.GetFirstRecord();
             endOfData = dataRecord == null;
 
-            if (inputFile.InputDefinition.FileHasHeader)
+            if (inputFile.Definition.header_rec)
             {
                 dataRecord = reader.GetNextRecord();
                 SignalMessage("Skipping header record");
@@ -1694,9 +1694,9 @@ namespace SydaVan.Engine.Base
         /// </summary>
         protected string GetIndividualOutputFilename(DataFileOptions output, string filename)
         {
-            string ext = GetExtension(output.FormatType, output.FieldDelimiter);
-            return CombinePath(output.Path,
-                Path.GetFileNameWithoutExtension(filename) + "_" + output.Filename + ext,
+            string ext = GetExtension(output.Format, output.FieldDelimiter);
+            return CombinePath(output.Folder,
+                Path.GetFileNameWithoutExtension(filename) + "_" + output.FileRoot + ext,
                 "Sorted file output filename");
         }
 
@@ -1737,7 +1737,7 @@ namespace SydaVan.Engine.Base
                 retVal.Add(item.FieldName);
             }
 
-            foreach (OutputField item in dataFileOptions.Fields)
+            foreach (OutputField item in dataFileOptions.OutputFields)
             {
                 if (item.FieldName != nullString)
                 {
@@ -1761,7 +1761,7 @@ namespace SydaVan.Engine.Base
         protected List<string> GetMergeOutputFields(DataFileOptions dataFileOptions, int addressLines)
         {
             List<string> retVal = new List<string>();
-            foreach (OutputField item in dataFileOptions.Fields)
+            foreach (OutputField item in dataFileOptions.OutputFields)
             {
                 if (item.FieldName != nullString)
                 {
@@ -1786,11 +1786,11 @@ namespace SydaVan.Engine.Base
         protected bool ValidateOutputs(DataFileOptions dataFileOptions,
             List<SydaVan.LL.Swift.Options.Inputs.InputDataFile> inputs)
         {
-            if (dataFileOptions.Combine)
+            if (dataFileOptions.MergeInputs)
             {
-                string fout = GetExtension(dataFileOptions.FormatType, dataFileOptions.FieldDelimiter);
+                string fout = GetExtension(dataFileOptions.Format, dataFileOptions.FieldDelimiter);
 
-                string outputFile = CombinePath(dataFileOptions.Path, dataFileOptions.Filename + fout,
+                string outputFile = CombinePath(dataFileOptions.Folder, dataFileOptions.FileRoot + fout,
                     "Using Repository Output data Path and Filename to create a combined output filename");
 
                 return FileNoLongerExists(outputFile);
@@ -1798,7 +1798,7 @@ namespace SydaVan.Engine.Base
 
             foreach (SydaVan.LL.Swift.Options.Inputs.InputDataFile df in inputs)
             {
-                string outputFile = GetIndividualOutputFilename(dataFileOptions, df.FileData.FileName);
+                string outputFile = GetIndividualOutputFilename(dataFileOptions, df.FileDetails.FileName);
 
                 if (!FileNoLongerExists(outputFile))
                 {
@@ -1816,11 +1816,11 @@ namespace SydaVan.Engine.Base
         protected bool ValidateOutputs(DataFileOptions dataFileOptions,
             List<SydaVan.LL.Swift.Options.Dps.Inputs.InputDataFile> inputs)
         {
-            if (dataFileOptions.Combine)
+            if (dataFileOptions.MergeInputs)
             {
-                string fout = GetExtension(dataFileOptions.FormatType, dataFileOptions.FieldDelimiter);
+                string fout = GetExtension(dataFileOptions.Format, dataFileOptions.FieldDelimiter);
 
-                string outputFile = CombinePath(dataFileOptions.Path, dataFileOptions.Filename + fout,
+                string outputFile = CombinePath(dataFileOptions.Folder, dataFileOptions.FileRoot + fout,
                     "Using Repository Output data Path and Filename to create a combined output filename");
 
                 return FileNoLongerExists(outputFile);
@@ -1828,7 +1828,7 @@ namespace SydaVan.Engine.Base
 
             foreach (SydaVan.LL.Swift.Options.Dps.Inputs.InputDataFile df in inputs)
             {
-                string outputFile = GetIndividualOutputFilename(dataFileOptions, df.FileData.FileName);
+                string outputFile = GetIndividualOutputFilename(dataFileOptions, df.FileDetails.FileName);
 
                 if (!FileNoLongerExists(outputFile))
                 {

@@ -75,22 +75,22 @@ namespace SydaVan.Engine.Dps.Api
         /// </summary>
         public static string FirstOutput(UserOptions userOptions)
         {
-            if (userOptions.OutputOptions.OutputFile.OutputSingleFile)
+            if (userOptions.Output.OutputOptions.MergeInputs)
             {
-                var extension = GetFileExtensionToMatchOutputFormat(userOptions.OutputOptions.OutputFile.OutputFileFormat, userOptions.OutputOptions.OutputFile.OutputFixedWidthSettings);
+                var extension = GetExtension(userOptions.Output.OutputOptions.Format, userOptions.Output.OutputOptions.FieldDelimiter);
 
-                return Path.Combine(userOptions.OutputOptions.OutputFile.OutputDirectory, userOptions.OutputOptions.OutputFile.OutputFileRoot + extension);
+                return Path.Combine(userOptions.Output.OutputOptions.Folder, userOptions.Output.OutputOptions.FileRoot + extension);
             }
 
             else
             {
-                if (userOptions.InputDataFiles.Count > 0)
+                if (userOptions.Inputs.Count > 0)
                 {
 
-                    var outfn = GetFileExtensionToMatchOutputFormat(userOptions.OutputOptions.OutputFile.OutputFileFormat, userOptions.OutputOptions.OutputFile.OutputFixedWidthSettings);
+                    var outfn = GetExtension(userOptions.Output.OutputOptions.Format, userOptions.Output.OutputOptions.FieldDelimiter);
 
 
-                    return Path.Combine(userOptions.OutputOptions.OutputFile.OutputDirectory, string.Concat(Path.GetFileNameWithoutExtension(userOptions.InputDataFiles[0].Location.FileName), "_", userOptions.OutputOptions.OutputFile.OutputFileRoot, outfn));
+                    return Path.Combine(userOptions.Output.OutputOptions.Folder, string.Concat(Path.GetFileNameWithoutExtension(userOptions.Inputs[0].FileDetails.FileName), "_", userOptions.Output.OutputOptions.FileRoot, outfn));
                 }
             }
 
@@ -150,7 +150,7 @@ namespace SydaVan.Engine.Dps.Api
 
                 ODBCDataType result;
 
-                if (Enum.TryParse(idf.Format.FileType, true, out result))
+                if (Enum.TryParse(idf.Definition.type, true, out result))
                 {
 
                     return true;
@@ -170,7 +170,7 @@ namespace SydaVan.Engine.Dps.Api
 
                 ODBCDataType result;
 
-                if (Enum.TryParse(idf.Format.FileType, true, out result))
+                if (Enum.TryParse(idf.Definition.type, true, out result))
                 {
 
                     return true;
@@ -191,11 +191,11 @@ namespace SydaVan.Engine.Dps.Api
             // because the new one is not open yet.
             try
             {
-                auditFile = Path.Combine(mailOptions.OutputOptions.OutputFile.OutputDirectory, mailOptions.OutputOptions.OutputFile.OutputFileRoot + ".AUDIT.TXT");
+                auditFile = Path.Combine(mailOptions.Output.OutputOptions.Folder, mailOptions.Output.OutputOptions.FileRoot + ".AUDIT.TXT");
             }
             catch
             {
-                _audit.LogError(string.Format("Unable to build audit file path {0} {1}", mailOptions.OutputOptions.OutputFile.OutputDirectory, mailOptions.OutputOptions.OutputFile.OutputFileRoot + ".AUDIT.TXT"));
+                _audit.LogError(string.Format("Unable to build audit file path {0} {1}", mailOptions.Output.OutputOptions.Folder, mailOptions.Output.OutputOptions.FileRoot + ".AUDIT.TXT"));
                 throw;
             }
 
@@ -209,20 +209,19 @@ namespace SydaVan.Engine.Dps.Api
             catch
             {
                 var message = "Unable to open audit file " + auditFile;
-                ShowMessage(new StatusMessage(message));
+                SignalMessage(message);
                 return DpsExitCode.LogFileError;
             }
 
 
-            // Only Unlicensed stops the run here; every other licence status is logged and
-            // processing goes on.
-            var exitCode = CheckLicensing(systemSettings);
+            // Any licence status but Success stops the run here.
+            var exitCode = new LimeLmLicenceManager { LicenceKey = _datFile }.Initialise(systemSettings, ref _limeLmLicense);
 
-            if (exitCode == DpsExitCode.Unlicensed)
+            if (exitCode != DpsExitCode.Success)
             {
 
                 ShowUnlicensedMessage("You do not appear to be licenced to run the DPS System", null);
-                return DpsExitCode.Unlicensed;
+                return exitCode;
             }
 
             Update(string.Format("License status: {0}", exitCode));
@@ -230,13 +229,13 @@ namespace SydaVan.Engine.Dps.Api
 
             // Automation and encrypted-input options are checked after the licence so that
             // _limeLmLicense is in place.
-            if (automation && !_limeLmLicense.Options.Automation)
+            if (automation && !_limeLmLicense.Permissions.Automation)
             {
                 ShowUnlicensedMessage("This copy of the DPS Wizard is not configured for the Automation API", null);
                 return DpsExitCode.AutomationNotLicensed;
             }
 
-            if (!_limeLmLicense.Options.Odbc && OperationWithEncryptedInputFile(mailOptions.InputDataFiles))
+            if (!_limeLmLicense.Permissions.ODBC && OperationWithEncryptedInputFile(mailOptions.Inputs))
             {
                 ShowUnlicensedMessage("This copy of the DPS Wizard is not configured to read Encrypted files", null);
                 return DpsExitCode.OdbcNotLicencesed;
@@ -254,18 +253,18 @@ namespace SydaVan.Engine.Dps.Api
                 // Without the multiple-instances option, the shared log stream acts as a lock:
                 // this waits and polls every five seconds until it is free, and the user can
                 // cancel while waiting.
-                if (!_limeLmLicense.Options.MultipleInstances)
+                if (!_limeLmLicense.Permissions.MultipleInvocations)
                 {
 
 
                     while ((loggerDisposeStream = OperationLogger.NewLogStream()) == null)
                     {
                         var cancel = false;
-                        fireProgress("Starting", 0, 0, 0, "", _currentFileNum, -1, -1, ref cancel);
+                        SignalStatus("Starting", 0, 0, 0, "", _currentFileNum, -1, -1, ref cancel);
 
                         if (cancel)
                         {
-                            ShowMessage(new StatusMessage("Operation cancelled by the user (attempting to open log file)"));
+                            SignalMessage("Operation cancelled by the user (attempting to open log file)");
                             return DpsExitCode.CancelledByUser;
 
                         }
@@ -286,7 +285,7 @@ namespace SydaVan.Engine.Dps.Api
                     // processed.
                     WriteResultsToAudit();
 
-                    if (!systemSettings.LeaveTemporaryFilesOnCompletion)
+                    if (!systemSettings.KeepTempFiles)
                     {
 
                         DeleteInterimDatabase();
@@ -365,44 +364,44 @@ namespace SydaVan.Engine.Dps.Api
                 _interimDB = "";
 
                 // Empty input is rejected before any file is made or deleted.
-                if (mailOptions.InputDataFiles.Count < 1)
+                if (mailOptions.Inputs.Count < 1)
                 {
                     ShowUnlicensedMessage(string.Format("No input files\r\nAttempted to read data from at least one input file"), null);
                     return DpsExitCode.NoInput;
                 }
 
-                var outputFile = mailOptions.OutputOptions.OutputFile;
-                var project = mailOptions.OutputOptions.Project;
+                var outputFile = mailOptions.Output.OutputOptions;
+                var project = mailOptions.Output.Project;
 
-                if ((Utils.HasForbiddenCharacter(outputFile.OutputFileRoot)))
+                if ((Utils.HasForbiddenCharacter(outputFile.FileRoot)))
                 {
-                    ShowUnlicensedMessage((string.Format("Input File Root {0} contains Windows invalid filename characters", outputFile.OutputFileRoot)), null);
+                    ShowUnlicensedMessage((string.Format("Input File Root {0} contains Windows invalid filename characters", outputFile.FileRoot)), null);
                     return DpsExitCode.InvalidCharacterInFileRoot;
                 }
 
-                if ((Utils.ContainsCharacterNotInKnownSetWords(project.ClientDescription)))
+                if ((Utils.ContainsCharacterNotInKnownSetWords(project.Client)))
                 {
-                    ShowUnlicensedMessage((string.Format("Client Description '{0}' contains invalid characters", project.ClientDescription)), null);
+                    ShowUnlicensedMessage((string.Format("Client Description '{0}' contains invalid characters", project.Client)), null);
                     return DpsExitCode.InvalidCharacterInClientDescription;
                 }
 
-                if ((Utils.ContainsCharacterNotInKnownSetWords(project.OutputProjectId)))
+                if ((Utils.ContainsCharacterNotInKnownSetWords(project.Id)))
                 {
-                    ShowUnlicensedMessage((string.Format("Project Id {0} contains invalid characters", project.OutputProjectId)), null);
+                    ShowUnlicensedMessage((string.Format("Project Id {0} contains invalid characters", project.Id)), null);
                     return DpsExitCode.InvalidChacterInProjectId;
                 }
 
 
-                if (!File.Exists(systemSettings.BurstDataBasePath))
+                if (!File.Exists(systemSettings.BurstDatabase))
                 {
-                    ShowUnlicensedMessage((string.Format("SydaVan Database not found {0}", systemSettings.BurstDataBasePath)), null);
+                    ShowUnlicensedMessage((string.Format("SydaVan Database not found {0}", systemSettings.BurstDatabase)), null);
                     return DpsExitCode.BurstDatabaseNotFound;
                 }
 
 
                 var userCancelled = false;
                 _currentFileNum = 1;
-                _totalFiles = mailOptions.InputDataFiles.Count;
+                _totalFiles = mailOptions.Inputs.Count;
 
 
                 var cipFiles = new List<string>();
@@ -410,15 +409,15 @@ namespace SydaVan.Engine.Dps.Api
 
                 // The interim database is named from the output root, for example root "JOB" gives
                 // "JOBTMP.sqlite" in the output directory.
-                _interimDB = BuildPath(outputFile.OutputDirectory, outputFile.OutputFileRoot + "TMP.sqlite", "");
-                if (!CheckAndDeleteInterimDbFile(_interimDB))
+                _interimDB = CombinePath(outputFile.Folder, outputFile.FileRoot + "TMP.sqlite", "");
+                if (!FileNoLongerExists(_interimDB))
                 {
                     return DpsExitCode.InterimDbAlreadyExists;
                 }
 
                 var outputTablesToMerge = new List<string>();
 
-                if (!CheckAndDeleteOutputFiles(outputFile, mailOptions.InputDataFiles))
+                if (!ValidateOutputs(outputFile, mailOptions.Inputs))
                 {
                     return DpsExitCode.OutputAlreadyExists;
                 }
@@ -435,13 +434,13 @@ namespace SydaVan.Engine.Dps.Api
                 // Every input is checked before any loading starts, so a bad file stops the run
                 // before work is done; combinedHeader and map are filled across all files in this
                 // pass.
-                foreach (var inputDataFile in mailOptions.InputDataFiles)
+                foreach (var inputDataFile in mailOptions.Inputs)
                 {
 
-                    var userExitCode = TestOdbcInputCurrentFile(combinedHeader, map, true, inputDataFile);
-                    if (userExitCode != BaseExitCode.Success) return MakeDpsExitCode(userExitCode);
+                    var userExitCode = CombineInput(combinedHeader, map, true, inputDataFile);
+                    if (userExitCode != BaseExitCode.Success) return BaseExitConverter.DpsCodeFromBase(userExitCode);
 
-                    fireProgress("Starting", 1, 0, 0, inputDataFile.Location.FileName, _currentFileNum, -1, _totalFiles, ref userCancelled);
+                    SignalStatus("Starting", 1, 0, 0, inputDataFile.FileDetails.FileName, _currentFileNum, -1, _totalFiles, ref userCancelled);
 
                     if (userCancelled)
                     {
@@ -464,10 +463,10 @@ namespace SydaVan.Engine.Dps.Api
 
                 BaseExitCode result = BaseExitCode.Success;
 
-                foreach (var inputFile in mailOptions.InputDataFiles)
+                foreach (var inputFile in mailOptions.Inputs)
                 {
 
-                    _currentInputFileName = inputFile.Location.FileName;
+                    _currentInputFileName = inputFile.FileDetails.FileName;
                     Update(string.Format("Processing {0} file {1} of {2}\r\n", _currentInputFileName, _currentFileNum, _totalFiles));
 
                     var tableName = "data" + _currentFileNum.ToString();
@@ -487,13 +486,13 @@ namespace SydaVan.Engine.Dps.Api
                     if (mappedFieldNames.Count == 0)
                     {
 
-                        Update("No Records found in file " + inputFile.Format.Description);
+                        Update("No Records found in file " + inputFile.Definition.Name);
 
                     }
                     else
                     {
 
-                        fireProgress("Starting", 3, 0, 0, _currentInputFileName, _currentFileNum, _currentInputQty, mailOptions.InputDataFiles.Count, ref userCancelled);
+                        SignalStatus("Starting", 3, 0, 0, _currentInputFileName, _currentFileNum, _currentInputQty, mailOptions.Inputs.Count, ref userCancelled);
 
 
                         var outputFields = checkForValidSortFields(outputFile.OutputFields);
@@ -510,20 +509,20 @@ namespace SydaVan.Engine.Dps.Api
                         }
 
 
-                        var lpMappingRootDir = systemSettings.DataDirectory + Path.DirectorySeparatorChar + "reports";
-                        var logFile = outputFile.OutputDirectory + Path.DirectorySeparatorChar + outputFilename + ".log";
-                        var reportFile = outputFile.OutputDirectory + Path.DirectorySeparatorChar + outputFilename + ".html";
+                        var lpMappingRootDir = systemSettings.XsltDirectory + Path.DirectorySeparatorChar + "reports";
+                        var logFile = outputFile.Folder + Path.DirectorySeparatorChar + outputFilename + ".log";
+                        var reportFile = outputFile.Folder + Path.DirectorySeparatorChar + outputFilename + ".html";
 
 
                         // A positive thread count in the user options replaces the system setting;
                         // zero or less keeps it.
-                        if (mailOptions.Performance.Threads > 0)
+                        if (mailOptions.Params.Threads > 0)
                         {
-                            systemSettings.Performance.Threads = mailOptions.Performance.Threads;
+                            systemSettings.ThreadBehaviour.Number = mailOptions.Params.Threads;
                         }
 
 
-                        RunBatchProcessor(_interimDB, tableName, outputFilename + "_out", mappedFieldNames, mapping, outputFields, systemSettings.BurstDataBasePath, systemSettings.IndexDirectory, lpMappingRootDir, logFile, reportFile, systemSettings.AppUser, project, systemSettings);
+                        RunBatchProcessor(_interimDB, tableName, outputFilename + "_out", mappedFieldNames, mapping, outputFields, systemSettings.BurstDatabase, systemSettings.PathDatabase, lpMappingRootDir, logFile, reportFile, systemSettings.User, project, systemSettings);
 
                         // The results table gets the file number twice, as in "results2_2" for the
                         // second file, and the merge and the per-file writer both read it under
@@ -541,43 +540,43 @@ namespace SydaVan.Engine.Dps.Api
                         // In single-file mode the results tables are only collected here and
                         // written after every input is processed; otherwise each file is written
                         // out at once.
-                        if (outputFile.OutputSingleFile)
+                        if (outputFile.MergeInputs)
                         {
                             outputTablesToMerge.Add(resultsTable);
                         }
                         else
                         {
-                            var outdir = GetOutputFilename(outputFile, inputFile.Location.FileName);
+                            var outdir = GetIndividualOutputFilename(outputFile, inputFile.FileDetails.FileName);
 
                             cipFiles.Add(outdir + ".CIP");
 
-                            var outputHeaders = OutputHeadersForFile(inputFile.Format.FieldNames, outputFile, 0);
+                            var outputHeaders = GetIndividualOutputFields(inputFile.Definition.fields, outputFile, 0);
 
                             // The connection is passed by ref so the reader opens it, and the
                             // finally block closes both the reader and the connection for each
                             // file.
-                            using (var reader = OpenTableReader(_interimDB, resultsTable, ref connection))
+                            using (var reader = OpenSqliteReader(_interimDB, "SELECT * FROM " + resultsTable, out connection))
                             {
                                 try
                                 {
                                     var rlength = new List<int>();
 
-                                    var outFileIdx = IndexOutputFields(reader, outputHeaders, 0);
+                                    var outFileIdx = GetFieldIndexes(reader, outputHeaders, 0);
 
-                                    if (outputFile.OutputFileFormat == OutputFileFormat.FixedWidth || outputFile.OutputFileFormat == OutputFileFormat.Dbf)
+                                    if (outputFile.Format == OutputFileFormat.FixedWidth || outputFile.Format == OutputFileFormat.Dbf)
                                     {
                                         CalculateRecordLengths(_interimDB, resultsTable, outFileIdx, ref rlength);
                                     }
 
-                                    var dbWriter = CreateOutputWriter(outdir, outputFile.OutputFileFormat, outputFile.OutputFixedWidthSettings, outputFile.OutputEncoding, outputHeaders, ref rlength);
+                                    var dbWriter = InitiateOutput(outdir, outputFile.Format, outputFile.FieldDelimiter, outputFile.IncludeFieldHeaderRow, outputHeaders, ref rlength);
 
                                     // The CIP stream for this file is the last one added to
                                     // cipFiles just above.
                                     var cipWriter = new StreamWriter(cipFiles[cipFiles.Count - 1], false);
 
-                                    result = WriteOutput(reader, _interimDB, resultsTable, dbWriter, cipWriter, outputFile.OutputFileFormat, outputHeaders, mappedFieldNames, mapping, outputFile.OutputFixedWidthSettings, 0, outFileIdx, rlength);
+                                    result = WriteOutput(reader, _interimDB, resultsTable, dbWriter, cipWriter, outputFile.Format, outputHeaders, mappedFieldNames, mapping, outputFile.FieldDelimiter, 0, outFileIdx, rlength);
 
-                                    CloseOutputWriter(dbWriter, outputFile);
+                                    CloseOutput(dbWriter, outputFile);
 
                                     cipWriter.Close();
 
@@ -593,25 +592,25 @@ namespace SydaVan.Engine.Dps.Api
 
                                         if (string.IsNullOrEmpty(databaseDetails))
                                         {
-                                            databaseDetails = SummaryReportManager.DatabaseDetails(systemSettings.IndexDirectory, systemSettings.BurstDataBasePath);
+                                            databaseDetails = Paf.PAFVersion(systemSettings.PathDatabase, systemSettings.BurstDatabase);
                                         }
 
                                         var xmlfile = Path.ChangeExtension(outdir, "xml");
                                         XmlDocument xdoc = new XmlDocument();
-                                        var summaryReportHeaderDetails = new ReportHeaderDetails(project.ClientDescription, project.ProcessingCode, "", project.OutputProjectId);
+                                        var summaryReportHeaderDetails = new ReportHeaderDetails(project.Client, project.Description, "", project.Id);
 
                                         // Per-file batch results are read by position, so the list
                                         // must hold one entry per file in input order; a file with
                                         // no mapped fields or a failed batch run adds no entry and
                                         // moves the later positions.
-                                        SummaryReportManager.GenerateSummaryReportXml(xdoc, _batchResults[_currentFileNum - 1], machineDetails, databaseDetails, summaryReportHeaderDetails);
+                                        Paf.CommitBatchResultsToXmlDocument(xdoc, _batchResults[_currentFileNum - 1], machineDetails, databaseDetails, summaryReportHeaderDetails);
 
                                         if (!string.IsNullOrEmpty(xmlfile))
                                         {
-                                            SummaryReportManager.AppendSummaryReportXmlSummaryFiles(xdoc, xmlfile);
+                                            xdoc.Save(xmlfile);
                                         }
 
-                                        SummaryReportTransform.Instance.Transform(xmlfile, systemSettings.DataDirectory, "summary.xsl", Path.ChangeExtension(outdir, ".html"));
+                                        new PdfGenerator().GeneratePdfReport(xmlfile, systemSettings.XsltDirectory, "summary.xsl", Path.ChangeExtension(outdir, ".pdf"));
 
                                     }
                                 }
@@ -634,11 +633,11 @@ namespace SydaVan.Engine.Dps.Api
 
                 // The merge runs only if the last file's write result is success; in single-file
                 // mode no per-file write runs, so result is still Success unless set elsewhere.
-                if (result == BaseExitCode.Success && outputFile.OutputSingleFile)
+                if (result == BaseExitCode.Success && outputFile.MergeInputs)
                 {
-                    var extension = GetFileExtensionToMatchOutputFormat(outputFile.OutputFileFormat, outputFile.OutputFixedWidthSettings);
+                    var extension = GetExtension(outputFile.Format, outputFile.FieldDelimiter);
 
-                    var rx = BuildPath(outputFile.OutputDirectory, outputFile.OutputFileRoot + extension, "");
+                    var rx = CombinePath(outputFile.Folder, outputFile.FileRoot + extension, "");
 
                     // In merge mode this is the only CIP file in the list, so cipFiles[0] below
                     // points to it.
@@ -646,48 +645,48 @@ namespace SydaVan.Engine.Dps.Api
 
                     // The merged output and its CIP file are checked the same way as the interim
                     // database, so the run stops if either already exists and cannot be removed.
-                    if (!CheckAndDeleteInterimDbFile(rx))
+                    if (!FileNoLongerExists(rx))
                     {
                         return DpsExitCode.MergedOutputFileAlreadyExists;
                     }
 
-                    if (!CheckAndDeleteInterimDbFile(rx + ".CIP"))
+                    if (!FileNoLongerExists(rx + ".CIP"))
                     {
                         return DpsExitCode.MergedUnmatchedOutputFileAlreadyExists;
                     }
 
                     var streamIndex = 0;
 
-                    var mergeHeaders = OutputHeadersForMerge(outputFile, streamIndex);
+                    var mergeHeaders = GetMergeOutputFields(outputFile, streamIndex);
                     var mergeMappedFieldNames = MapList.MappedFieldNames(map);
                     var mergeMapping = MapList.MappingDescription(map);
                     var mergeRecordLengths = new List<int>();
 
-                    if (outputFile.OutputFileFormat == OutputFileFormat.FixedWidth || outputFile.OutputFileFormat == OutputFileFormat.Dbf)
+                    if (outputFile.Format == OutputFileFormat.FixedWidth || outputFile.Format == OutputFileFormat.Dbf)
                     {
-                        CalculateMergedRecordLengths(_interimDB, outputTablesToMerge, mailOptions.InputDataFiles, mergeHeaders, streamIndex, ref mergeRecordLengths);
+                        CalculateMergedRecordLengths(_interimDB, outputTablesToMerge, mailOptions.Inputs, mergeHeaders, streamIndex, ref mergeRecordLengths);
                     }
 
                     var mergeCipWriter = new StreamWriter(cipFiles[0], false);
 
-                    var mergedWriter = CreateOutputWriter(rx, outputFile.OutputFileFormat, outputFile.OutputFixedWidthSettings, outputFile.OutputEncoding, mergeHeaders, ref mergeRecordLengths);
+                    var mergedWriter = InitiateOutput(rx, outputFile.Format, outputFile.FieldDelimiter, outputFile.IncludeFieldHeaderRow, mergeHeaders, ref mergeRecordLengths);
 
                     var tableIndex = 0;
 
                     // Input files and results tables are matched by position, so this loop needs
                     // one results table per input file, which holds only when every file had
                     // mapped fields.
-                    foreach (var inputFile in mailOptions.InputDataFiles)
+                    foreach (var inputFile in mailOptions.Inputs)
                     {
-                        _currentInputFileName = inputFile.Location.FileName;
+                        _currentInputFileName = inputFile.FileDetails.FileName;
 
-                        using (var reader = OpenTableReader(_interimDB, outputTablesToMerge[tableIndex], ref mergeConnection))
+                        using (var reader = OpenSqliteReader(_interimDB, "SELECT * FROM " + outputTablesToMerge[tableIndex], out mergeConnection))
                         {
                             try
                             {
-                                var fieldIndexes = IndexOutputFields(reader, mergeHeaders, streamIndex);
+                                var fieldIndexes = GetFieldIndexes(reader, mergeHeaders, streamIndex);
 
-                                result = WriteOutput(reader, _interimDB, outputTablesToMerge[tableIndex], mergedWriter, mergeCipWriter, outputFile.OutputFileFormat, mergeHeaders, mergeMappedFieldNames, mergeMapping, outputFile.OutputFixedWidthSettings, streamIndex, fieldIndexes, mergeRecordLengths);
+                                result = WriteOutput(reader, _interimDB, outputTablesToMerge[tableIndex], mergedWriter, mergeCipWriter, outputFile.Format, mergeHeaders, mergeMappedFieldNames, mergeMapping, outputFile.FieldDelimiter, streamIndex, fieldIndexes, mergeRecordLengths);
                             }
                             finally
                             {
@@ -708,7 +707,7 @@ namespace SydaVan.Engine.Dps.Api
 
                     // The merged writer stays open across all tables so that every input goes into
                     // one output file, and it is closed only after the last table.
-                    CloseOutputWriter(mergedWriter, outputFile);
+                    CloseOutput(mergedWriter, outputFile);
 
                     mergeCipWriter.Close();
 
@@ -718,27 +717,26 @@ namespace SydaVan.Engine.Dps.Api
 
                         XmlDocument xdoc = new XmlDocument();
 
-                        _results = BatchResults.Combine(_batchResults);
+                        _results = Paf.MergeBatchResults(_batchResults);
 
-                        var drhForSingleMergedFile = new ReportHeaderDetails(project.ClientDescription, project.ProcessingCode, "", project.OutputProjectId);
+                        var drhForSingleMergedFile = new ReportHeaderDetails(project.Client, project.Description, "", project.Id);
 
-                        drhForSingleMergedFile.UserName = systemSettings.AppUser.Name;
-                        drhForSingleMergedFile.CompanyName = systemSettings.AppUser.Company.Name;
+                        drhForSingleMergedFile.User = systemSettings.User.Name;
 
-                        SummaryReportManager.GenerateSummaryReportXml(xdoc, _results, machineDetails, databaseDetails, drhForSingleMergedFile);
+                        Paf.CommitBatchResultsToXmlDocument(xdoc, _results, machineDetails, databaseDetails, drhForSingleMergedFile);
 
-                        SummaryReportManager.AppendSummaryReportXmlSummaryFiles(xdoc, xmlfile);
+                        xdoc.Save(xmlfile);
 
-                        SummaryReportTransform.Instance.Transform(xmlfile, systemSettings.DataDirectory, "reports", Path.ChangeExtension(rx, ".html"));
+                        new PdfGenerator().GeneratePdfReport(xmlfile, systemSettings.XsltDirectory, "summary.xsl", Path.ChangeExtension(rx, ".pdf"));
                     }
                 }
 
 
                 // CIP records are written only on success; the CIP files are then deleted in every
                 // case, and a failed delete is ignored.
-                if (result == BaseExitCode.Success && systemSettings.Cip.Enabled)
+                if (result == BaseExitCode.Success && systemSettings.ContinuousImprovementProgram.Active)
                 {
-                    WriteCipRecords(systemSettings.CipDirectory, systemSettings.Cip.Id, cipFiles);
+                    WriteCipRecords(systemSettings.CIPDirectory, systemSettings.ContinuousImprovementProgram.Id, cipFiles);
                 }
 
 
@@ -758,7 +756,7 @@ namespace SydaVan.Engine.Dps.Api
                 }
 
 
-                return MakeDpsExitCode(result);
+                return BaseExitConverter.DpsCodeFromBase(result);
 
             }
 
@@ -777,7 +775,7 @@ namespace SydaVan.Engine.Dps.Api
             {
                 // The general handler deletes the interim database unless temporary files are kept
                 // on purpose.
-                if (File.Exists(_interimDB) && !systemSettings.LeaveTemporaryFilesOnCompletion)
+                if (File.Exists(_interimDB) && !systemSettings.KeepTempFiles)
                 {
                     try
                     {
@@ -840,7 +838,7 @@ namespace SydaVan.Engine.Dps.Api
                 }
                 catch
                 {
-                    LogWarning("CIP upload failed");
+                    SignalWarning("CIP upload failed");
                 }
             }
         }
@@ -910,6 +908,10 @@ namespace SydaVan.Engine.Dps.Api
             }
         }
 
+        private void Update(string message) => SignalMessage(message);
+
+        private void ShowUnlicensedMessage(string message, Exception ex) => SignalError(message, ex);
+
         public BatchResults Results
         {
             get
@@ -946,7 +948,7 @@ namespace SydaVan.Engine.Dps.Api
 
                 var progress = _jobProgress.Sum();
 
-                fireProgress("Matching", 3, progress, -1, _currentInputFileName, _currentFileNum, _currentInputQty, _totalFiles, ref userCancelled);
+                SignalStatus("Matching", 3, progress, -1, _currentInputFileName, _currentFileNum, _currentInputQty, _totalFiles, ref userCancelled);
 
                 if (userCancelled)
                 {
@@ -993,7 +995,7 @@ namespace SydaVan.Engine.Dps.Api
 
                 var settings = new SydaVan.Core.PAF.Batch.Settings(7, 6, 5, 3, 0, 4, false, false, false, false, false, false, 3, 1, 2, 3, 1, 4, 20, true, true, SydaVan.Core.PAF.Batch.Settings.MatchBuildings.Exact, 2000, false, false, false, true, false, false, true, false, false);
 
-                var threads = systemSettings.Performance.Threads;
+                var threads = systemSettings.ThreadBehaviour.Number;
 
                 // A thread count of zero or less uses every processor.
                 if (threads <= 0)
@@ -1001,7 +1003,7 @@ namespace SydaVan.Engine.Dps.Api
                     threads = Environment.ProcessorCount;
                 }
 
-                _batchProcessor.Run(interimDb, tableName, outputTableName, null, -1, threads, systemSettings.Performance.BatchSize, settings, burstMethod, systemSettings.LeaveTemporaryFilesOnCompletion);
+                _batchProcessor.Run(interimDb, tableName, outputTableName, null, -1, threads, systemSettings.Performance.BatchSize, settings, burstMethod, systemSettings.KeepTempFiles);
 
                 _batchProcessor.Close();
 
@@ -1044,13 +1046,13 @@ namespace SydaVan.Engine.Dps.Api
 
             int recordCounter = 0;
 
-            var inputFullPath = BuildPath(inputFile.Location.Directory, inputFile.Location.FileName, "");
+            var inputFullPath = CombinePath(inputFile.FileDetails.Path, inputFile.FileDetails.FileName, "");
 
             CysalinDataReader tsbreader;
 
             try
             {
-                tsbreader = CysalinDataReader.NewCysalinDataReader(inputFullPath, inputFile.Format);
+                tsbreader = CysalinDataReader.NewCysalinDataReader(inputFullPath, inputFile.Definition);
             }
             catch (System.IO.FileNotFoundException fe)
             {
@@ -1085,7 +1087,7 @@ namespace SydaVan.Engine.Dps.Api
 
             // With a header row, endOfFile is not re-tested after skipping it, so a file holding
             // only a header enters the loop with a null record once before NextRecord ends it.
-            if (inputFile.Format.IncludesHeaderRow)
+            if (inputFile.Definition.header_rec)
             {
                 record = tsbreader.NextRecord();
                 Update("Input has header row, skipping first record");
@@ -1099,7 +1101,7 @@ namespace SydaVan.Engine.Dps.Api
                     // record also reports; for example 5000 records report at 0, 2048 and 4096.
                     if (recordCounter % 2048 == 0)
                     {
-                        fireProgress("Starting", 1, recordCounter, 0, _currentInputFileName, _currentFileNum, _currentInputQty, _totalFiles, ref userCancelled);
+                        SignalStatus("Starting", 1, recordCounter, 0, _currentInputFileName, _currentFileNum, _currentInputQty, _totalFiles, ref userCancelled);
 
                         if (userCancelled)
                         {
@@ -1154,7 +1156,7 @@ namespace SydaVan.Engine.Dps.Api
 
             if (!userCancelled)
             {
-                fireProgress("Starting", 1, recordCounter, 0, _currentInputFileName, _currentFileNum, _currentInputQty, _totalFiles, ref userCancelled);
+                SignalStatus("Starting", 1, recordCounter, 0, _currentInputFileName, _currentFileNum, _currentInputQty, _totalFiles, ref userCancelled);
             }
 
             loaded = recordCounter;
