@@ -30,10 +30,10 @@ namespace SydaVan.IO.Columns
             int numFields = ( elements.Length - 2 ) / 3;
 
             // One byte is added to the stated length, so a length of 100 gives recordLen 101.
-            structureHeader.recordLen = ( UInt16 )( Convert.ToInt32( elements[ 0 ] ) + 1 );
+            structureHeader.recordLen = ( short )( Convert.ToInt32( elements[ 0 ] ) + 1 );
             // One 32-byte descriptor per field plus one more, plus a single byte; for 2 fields
             // this gives 1 + 3*32 = 97.
-            structureHeader.headerLen = ( UInt16 )( 1 + ( numFields + 1 ) * 32 );
+            structureHeader.headerLen = ( short )( 1 + ( numFields + 1 ) * 32 );
          }
          catch ( Exception err )
          {
@@ -66,7 +66,7 @@ namespace SydaVan.IO.Columns
                // Names are stored trimmed and upper-cased so IndexOfField can match them without
                // regard to case.
                structureFields[ i ].fieldName = elements[ element ].Trim().ToUpper();
-               structureFields[ i ].fieldLen = Convert.ToInt32( elements[ element + 2 ] );
+               structureFields[ i ].fieldLen = Convert.ToInt16( elements[ element + 2 ] );
                structureFields[ i ].fieldType = 'C';
                structureFields[ i ].address = Convert.ToInt32( elements[ element + 1 ] );
                structureFields[ i ].char_C = 'C';
@@ -128,69 +128,69 @@ namespace SydaVan.IO.Columns
          foreach ( FileColumn col in dataColumns )
          {
             columnMap = new SimpleDataTableMap();
-            columnMap.dataColumn = col.Ordinal;
-            columnMap.dataColumnName = col.Name;
+            columnMap.DataTableFieldIndex = col.Ordinal;
+            columnMap.DataTableFieldName = col.ColumnName;
 
             if ( transferList != null )
             {
                string fieldName = null;
-               Transfer t = transferList.FindByDestFieldName( col.Name );
+               Transfer t = transferList.FindByDestFieldName( col.ColumnName );
                if ( t == null )
                {
-                  fieldName = col.Name;
+                  fieldName = col.ColumnName;
 
-                  columnMap.dbfColumnIndex = SimpleStructure.IndexOfField( structureFields, fieldName );
-                  if ( columnMap.dbfColumnIndex != -1 )
+                  columnMap.SimpleTableFieldIndex = SimpleStructure.IndexOfField( structureFields, fieldName );
+                  if ( columnMap.SimpleTableFieldIndex != -1 )
                   {
                      // When the data column is narrower than the field, only MaxLength bytes are
                      // transferred. The rest of the field is marked for truncation: for a field at
                      // 10 of length 30 and MaxLength 20, start 30, length 10.
-                     if ( col.MaxLength < structureFields[ columnMap.dbfColumnIndex ].fieldLen )
+                     if ( col.Len < structureFields[ columnMap.SimpleTableFieldIndex ].fieldLen )
                      {
-                        columnMap.dbfColumnLen = col.MaxLength;
-                        columnMap.dbfTruncateStart = structureFields[ columnMap.dbfColumnIndex ].address + col.MaxLength;
-                        columnMap.dbfTruncateLen = structureFields[ columnMap.dbfColumnIndex ].fieldLen - col.MaxLength;
+                        columnMap.SimpleTableFieldLength = col.Len;
+                        columnMap.TruncationOffset = structureFields[ columnMap.SimpleTableFieldIndex ].address + col.Len;
+                        columnMap.TruncationLength = structureFields[ columnMap.SimpleTableFieldIndex ].fieldLen - col.Len;
                      }
                      else
                      {
-                        columnMap.dbfColumnLen = structureFields[ columnMap.dbfColumnIndex ].fieldLen;
-                        columnMap.dbfTruncateStart = NotTruncated;
+                        columnMap.SimpleTableFieldLength = structureFields[ columnMap.SimpleTableFieldIndex ].fieldLen;
+                        columnMap.TruncationOffset = NotTruncated;
                      }
-                     columnMap.dbfTransferStart = structureFields[ columnMap.dbfColumnIndex ].address;
+                     columnMap.SimpleTableFieldOffset = structureFields[ columnMap.SimpleTableFieldIndex ].address;
                   }
                }
                else
                {
                   // Transferred fields are never truncated; the source field's position and length
                   // decide what is copied.
-                  columnMap.dbfTruncateStart = NotTruncated;
+                  columnMap.TruncationOffset = NotTruncated;
 
                   //Lookup source column
                   Source src = t.Source;
                   fieldName = src.Field;
 
-                  columnMap.dbfColumnIndex = SimpleStructure.IndexOfField( structureFields, fieldName );
-                  if ( columnMap.dbfColumnIndex != -1 )
+                  columnMap.SimpleTableFieldIndex = SimpleStructure.IndexOfField( structureFields, fieldName );
+                  if ( columnMap.SimpleTableFieldIndex != -1 )
                   {
                      // The offset moves the start inside the source field, so address 50 and
                      // Offset 4 start at 54.
-                     columnMap.dbfTransferStart = structureFields[ columnMap.dbfColumnIndex ].address + src.Offset;
+                     columnMap.SimpleTableFieldOffset = structureFields[ columnMap.SimpleTableFieldIndex ].address + src.Offset;
 
                      if ( src is SourceWithLen )
                      {
-                        columnMap.dbfColumnLen = ( ( SourceWithLen )src ).Len;
+                        columnMap.SimpleTableFieldLength = ( ( SourceWithLen )src ).Len;
                      }
                      else if ( !( src is SourceWithToken ) )
                      {
-                        columnMap.dbfColumnLen = structureFields[ columnMap.dbfColumnIndex ].fieldLen;
+                        columnMap.SimpleTableFieldLength = structureFields[ columnMap.SimpleTableFieldIndex ].fieldLen;
                      }
                      else
                      {
                         // Token sources take the whole field length and are marked so the field is
                         // split on the token character.
-                        columnMap.dbfColumnLen = structureFields[ columnMap.dbfColumnIndex ].fieldLen;
-                        columnMap.dbfToken = ( ( SourceWithToken )src ).Token;
-                        columnMap.dbfMultiTokenField = true;
+                        columnMap.SimpleTableFieldLength = structureFields[ columnMap.SimpleTableFieldIndex ].fieldLen;
+                        columnMap.SimpleTableFieldLengthToken = ( ( SourceWithToken )src ).Token;
+                        columnMap.UseToken = true;
                      }
                   }
                }
@@ -200,26 +200,26 @@ namespace SydaVan.IO.Columns
                string fieldName = null;
                // Without a transfer list, the hash and location columns are matched against
                // "CYGNUS_"-prefixed fields.
-               if ( SimpleStructure.CygnusHashField( columnMap.dataColumnName ) )
-                  fieldName = "CYGNUS_" + columnMap.dataColumnName;
+               if ( SimpleStructure.CygnusHashField( columnMap.DataTableFieldName ) )
+                  fieldName = "CYGNUS_" + columnMap.DataTableFieldName;
                else
-                  fieldName = columnMap.dataColumnName;
+                  fieldName = columnMap.DataTableFieldName;
 
-               columnMap.dbfColumnIndex = SimpleStructure.IndexOfField( structureFields, fieldName );
-               if ( columnMap.dbfColumnIndex != -1 )
+               columnMap.SimpleTableFieldIndex = SimpleStructure.IndexOfField( structureFields, fieldName );
+               if ( columnMap.SimpleTableFieldIndex != -1 )
                {
                   // Without a transfer list, a column narrower than its field is rejected and the
                   // whole mapping fails.
-                  if ( col.MaxLength < structureFields[ columnMap.dbfColumnIndex ].fieldLen )
+                  if ( col.Len < structureFields[ columnMap.SimpleTableFieldIndex ].fieldLen )
                   {
-                     columnMap.dbfColumnLen = col.MaxLength;
-                     columnMap.dbfTransferStart = structureFields[ columnMap.dbfColumnIndex ].address;
+                     columnMap.SimpleTableFieldLength = col.Len;
+                     columnMap.SimpleTableFieldOffset = structureFields[ columnMap.SimpleTableFieldIndex ].address;
                      throw new Exception( "Column length mis-match" );
                   }
 
-                  columnMap.dbfColumnLen = structureFields[ columnMap.dbfColumnIndex ].fieldLen;
-                  columnMap.dbfTransferStart = structureFields[ columnMap.dbfColumnIndex ].address;
-                  columnMap.dbfTruncateStart = NotTruncated;
+                  columnMap.SimpleTableFieldLength = structureFields[ columnMap.SimpleTableFieldIndex ].fieldLen;
+                  columnMap.SimpleTableFieldOffset = structureFields[ columnMap.SimpleTableFieldIndex ].address;
+                  columnMap.TruncationOffset = NotTruncated;
                }
             }
 

@@ -78,18 +78,18 @@ namespace SydaVan.IO.Writers
                             // A non-null alias wins when useAlias is set. A name starting with a
                             // digit gets a prefix, so "3" becomes "Column3". Every name must be
                             // non-empty, because the code reads its first character.
-                            if (useAlias && columns[i].Alias != null)
+                            if (useAlias && columns[i].ClientName != null)
                             {
-                                sb.Append(columns[i].Alias);
+                                sb.Append(columns[i].ClientName);
                             }
-                            else if (Char.IsDigit(columns[i].Name, 0))
+                            else if (Char.IsDigit(columns[i].ColumnName, 0))
                             {
                                 sb.Append("Column");
-                                sb.Append(columns[i].Name);
+                                sb.Append(columns[i].ColumnName);
                             }
                             else
                             {
-                                sb.Append(columns[i].Name);
+                                sb.Append(columns[i].ColumnName);
                             }
 
                             sb.Append(textQualifier);
@@ -122,13 +122,13 @@ namespace SydaVan.IO.Writers
 
                 // When Start is -1 the field has no value, but its qualifiers are still written.
                 // For example, "" keeps the column count intact.
-                if (map.Start != -1)
+                if (map.SimpleTableFieldIndex != -1)
                 {
-                    fieldValue = buffer.Substring(map.Offset, map.Length);
+                    fieldValue = buffer.Substring(map.SimpleTableFieldOffset, map.SimpleTableFieldLength);
 
-                    if (map.Length == 0)
+                    if (map.SimpleTableFieldLength == 0)
                     {
-                        int index = fieldValue.IndexOf(map.Delimiter);
+                        int index = fieldValue.IndexOf(map.SimpleTableFieldLengthToken);
                         if (index == -1)
                         {
                             fieldValue = "";
@@ -142,7 +142,7 @@ namespace SydaVan.IO.Writers
                     {
                         // Map returns the running truncation count, which is passed back to the
                         // caller.
-                        truncations = map.Map(buffer, audit, truncations, fieldValue);
+                        truncations = WriteMappedField(buffer, map, audit, truncations, map.DataTableFieldName);
                     }
 
                     // Only trailing whitespace is removed. Leading spaces are kept.
@@ -159,13 +159,13 @@ namespace SydaVan.IO.Writers
                     sb.Append(delimiter);
                     sb.Append(textQualifier);
 
-                    if (map.Start != -1)
+                    if (map.SimpleTableFieldIndex != -1)
                     {
-                        fieldValue = buffer.Substring(map.Offset, map.Length);
+                        fieldValue = buffer.Substring(map.SimpleTableFieldOffset, map.SimpleTableFieldLength);
 
-                        if (map.IsEmpty)
+                        if (map.UseToken)
                         {
-                            int index = fieldValue.IndexOf(map.Delimiter);
+                            int index = fieldValue.IndexOf(map.SimpleTableFieldLengthToken);
                             if (index == -1)
                             {
                                 fieldValue = "";
@@ -177,7 +177,7 @@ namespace SydaVan.IO.Writers
                         }
                         else
                         {
-                            truncations = map.Map(buffer, audit, truncations, fieldValue);
+                            truncations = WriteMappedField(buffer, map, audit, truncations, map.DataTableFieldName);
                         }
 
                         sb.Append(fieldValue.TrimEnd());

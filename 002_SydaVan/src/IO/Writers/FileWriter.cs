@@ -71,9 +71,9 @@ namespace SydaVan.IO.Writers
             // the stream open.
             if (Filename == String.Empty)
             {
-                throw new Exception(kbVar.bNameEmptyRecord);
+                throw new Exception("The output file name is empty");
             }
-            this.writer = CrossPlatform.FileHandling.OpenWriteStream(Filename, false, this.encoding);
+            this.writer = new System.IO.StreamWriter(Filename, false, this.encoding);
             this.isOpen = true;
         }
 
@@ -83,7 +83,7 @@ namespace SydaVan.IO.Writers
         /// </summary>
         public virtual void Close(Boolean WriteIniFile)
         {
-            FileHandling.CloseWriteStream(this.writer);
+            this.writer.Close();
             // Close must only be called after Open, since it uses the stream that Open creates.
             this.writer.Dispose();
             this.isOpen = false;
@@ -104,7 +104,7 @@ namespace SydaVan.IO.Writers
                 FileColumn lastColumn = columns[columns.Count - 1];
                 // Columns are packed end to end, so each new column starts where the previous one
                 // ends; e.g. a last column at offset 10 with width 5 puts the next at offset 15.
-                offset = lastColumn.Width + lastColumn.Offset;
+                offset = lastColumn.Len + lastColumn.Offset;
             }
             // The column's ordinal is its position in the list, taken before the add, so the first
             // column is 0.
@@ -117,7 +117,7 @@ namespace SydaVan.IO.Writers
             if (columns.Count > 0)
             {
                 FileColumn lastColumn = columns[columns.Count - 1];
-                offset = lastColumn.Width + lastColumn.Offset;
+                offset = lastColumn.Len + lastColumn.Offset;
             }
             columns.Add(new FileColumn(name, type, len, columns.Count, offset));
         }
@@ -126,7 +126,7 @@ namespace SydaVan.IO.Writers
         {
             foreach (OutputField f in list)
             {
-                this.AddField(f.FieldName, typeof(string), f.Width);
+                this.AddField(f.FieldName, typeof(string), f.Len);
             }
         }
 
@@ -152,7 +152,7 @@ namespace SydaVan.IO.Writers
         {
             foreach (OutputField o in outputInfo.OutputFields)
             {
-                this.AddField(o.FieldName, typeof(String), o.Width);
+                this.AddField(o.FieldName, typeof(String), o.Len);
             }
 
             // Every added column is matched against every output field by name, so if two fields
@@ -161,18 +161,10 @@ namespace SydaVan.IO.Writers
             {
                 foreach (OutputField o in outputInfo.OutputFields)
                 {
-                    if (column.Name == o.FieldName)
+                    if (column.ColumnName == o.FieldName)
                     {
-                        // A null default keeps whatever default the column already had, while key
-                        // type, input column and formula are always overwritten.
-                        if (o.DefaultValue != null)
-                        {
-                            column.DefaultValue = o.DefaultValue;
-                        }
-
-                        column.KeyType = o.KeyType;
-                        column.InputColumn = o.InputColumn;
-                        column.ConversionFormula = o.ConversionFormula;
+                        column.SourceName = o.SourceField;
+                        column.ClientName = o.ClientAddressFieldName;
                     }
                 }
             }
@@ -180,9 +172,9 @@ namespace SydaVan.IO.Writers
 
         public void AddFields(HeaderRecord headerRec)
         {
-            for (int i = 0; i < headerRec.FieldCount; i++)
+            for (int i = 0; i < headerRec.Fields.Count; i++)
             {
-                this.AddField(headerRec.FieldNames[i], typeof(string), headerRec.FieldWidths[i]);
+                this.AddField(headerRec.Fields[i], typeof(string), headerRec.FieldLengths[i]);
             }
         }
 
@@ -192,10 +184,10 @@ namespace SydaVan.IO.Writers
         /// </summary>
         internal static int WriteMappedField(string value, SimpleDataTableMap map, OperationLogger audit, int truncations, string fieldName)
         {
-            int structureType = map.StructureType;
+            int structureType = map.TruncationOffset;
             if (structureType != SimpleStructure.NotTruncated)
             {
-                string simpleMapOutput = Truncator.GetSimpleMapOutput(value, map.StructureType, map.Width);
+                string simpleMapOutput = value.Substring(map.TruncationOffset, map.TruncationLength);
                 // Only truncation output with non-blank text is logged and counted.
                 if (simpleMapOutput.Trim() != string.Empty)
                 {
@@ -212,17 +204,17 @@ namespace SydaVan.IO.Writers
 
         public static FileWriter GetWriter(string fileName, DataFileOptions outputInfo, Encoding encoding)
         {
-            OutputFileFormat recordFormat = outputInfo.RecordFormat;
+            OutputFileFormat recordFormat = outputInfo.Format;
             switch (recordFormat)
             {
                 case OutputFileFormat.Delimited:
                 {
                     var writer = new DelimWriter(fileName, encoding)
                     {
-                        Delimiter = outputInfo.Delimiter,
-                        TextQualifier = outputInfo.TextQualifier,
-                        Header = outputInfo.Header,
-                        UseAlias = outputInfo.UseAlias
+                        RecordTerminator = outputInfo.FieldDelimiter,
+                        IncludeDelimiter = outputInfo.EncloseField,
+                        Appending = outputInfo.IncludeFieldHeaderRow,
+                        UseAlias = outputInfo.UseClientAddressFieldnames
                     };
                     writer.AddFields(outputInfo);
                     return writer;
@@ -231,8 +223,8 @@ namespace SydaVan.IO.Writers
                 {
                     var writer2 = new FixedWriter(fileName, encoding)
                     {
-                        Header = outputInfo.Header,
-                        UseAlias = outputInfo.UseAlias
+                        Appending = outputInfo.IncludeFieldHeaderRow,
+                        UseAlias = outputInfo.UseClientAddressFieldnames
                     };
                     writer2.AddFields(outputInfo);
                     return writer2;
@@ -248,7 +240,7 @@ namespace SydaVan.IO.Writers
                     // character-typed ('C') set of fields with the same names and widths.
                     foreach (OutputField outputField in outputInfo.OutputFields)
                     {
-                        writer3.AddField(outputField.FieldName, 'C', outputField.Width);
+                        writer3.AppendField(outputField.FieldName, 'C', outputField.Len);
                     }
 
                     return writer3;
@@ -257,7 +249,7 @@ namespace SydaVan.IO.Writers
                 {
                     var writer4 = new XmlWriter(encoding)
                     {
-                        UseAlias = outputInfo.UseAlias,
+                        UseAlias = outputInfo.UseClientAddressFieldnames,
                         Filename = fileName
                     };
                     writer4.AddFields(outputInfo);
@@ -266,7 +258,7 @@ namespace SydaVan.IO.Writers
                 case OutputFileFormat.Sqlite:
                 {
                     var writer5 = new LiteWriter();
-                    writer5.UseAlias = outputInfo.UseAlias;
+                    writer5.UseAlias = outputInfo.UseClientAddressFieldnames;
                     writer5.Filename = fileName;
                     writer5.AddFields(outputInfo);
                     return writer5;
@@ -275,7 +267,7 @@ namespace SydaVan.IO.Writers
 
             // Any record format without a case above ends here, so adding a new format needs a
             // matching case.
-            throw new Exception("Unsupported output type" + outputInfo.RecordFormat);
+            throw new Exception("Unsupported output type" + outputInfo.Format);
         }
 
         internal string ResolveColumnName(string name)
@@ -284,19 +276,19 @@ namespace SydaVan.IO.Writers
             foreach (FileColumn col in this.columns)
             {
                 // Names are compared without regard to case.
-                if (col.Name.ToUpper() == oldName.ToUpper())
+                if (col.ColumnName.ToUpper() == oldName.ToUpper())
                 {
                     // RenameAs is used only when aliasing is on and an alias is set; otherwise the
                     // column's default name is returned.
                     if (useAlias)
                     {
-                        if (col.RenameAs != null)
+                        if (col.ClientName != null)
                         {
-                            return col.RenameAs;
+                            return col.ClientName;
                         }
                     }
 
-                    return col.DefaultName;
+                    return col.ColumnName;
                 }
             }
 

@@ -22,7 +22,7 @@ public class FixedWriter : FileWriter
 
     private string TrimToDelimiter(SimpleDataTableMap maps, string buffer, int idx)
     {
-        int num = buffer.IndexOf(maps.Delimiter);
+        int num = buffer.IndexOf(maps.SimpleTableFieldLengthToken);
         if (num != -1)
         {
             buffer = buffer.Substring(0, num);
@@ -36,12 +36,12 @@ public class FixedWriter : FileWriter
 
     private int WriteField(string linebuffer, OperationLogger audit, int truncations, SimpleDataTableMap maps)
     {
-        if (maps.Index == -1)
+        if (maps.SimpleTableFieldIndex == -1)
         {
-            int width = maps.Value.Length;
+            int width = maps.DataTableFieldName.Length;
             if (appending)
             {
-                width = FormatValue(maps.Value).Length;
+                width = ResolveColumnName(maps.DataTableFieldName).Length;
             }
             // A map with no source index becomes a column holding "¬" padded to the width of its
             // header text.
@@ -49,20 +49,20 @@ public class FixedWriter : FileWriter
             return truncations;
         }
         // Throws if the map's StartIndex and Length run past the end of the record.
-        string value = linebuffer.Substring(maps.StartIndex, maps.Length);
-        if (maps.Length != 0)
+        string value = linebuffer.Substring(maps.SimpleTableFieldOffset, maps.SimpleTableFieldLength);
+        if (maps.SimpleTableFieldLength != 0)
         {
-            truncations = CheckTruncation(linebuffer, maps, audit, truncations, value);
+            truncations = WriteMappedField(linebuffer, maps, audit, truncations, maps.DataTableFieldName);
             if (appending)
             {
-                string text = FormatValue(maps.Value);
-                if (maps.Length < text.Length)
+                string text = ResolveColumnName(maps.DataTableFieldName);
+                if (maps.SimpleTableFieldLength < text.Length)
                 {
                     value = PadValue(value, text.Length);
                 }
             }
         }
-        else if (string.Equals(maps.Value.ToUpper(), "ORGANISATION_NAME"))
+        else if (string.Equals(maps.DataTableFieldName.ToUpper(), "ORGANISATION_NAME"))
         {
             // A zero-length ORGANISATION_NAME map always takes a fixed 15-character column holding
             // "¬".
@@ -72,11 +72,11 @@ public class FixedWriter : FileWriter
         {
             // A zero-length map takes the text before the delimiter, padded to the width of the
             // first column, and is blank when no delimiter is found.
-            value = TrimToDelimiter(maps, value, columns[0].Length);
+            value = TrimToDelimiter(maps, value, columns[0].Len);
             if (appending)
             {
-                string text2 = FormatValue(maps.Value);
-                if (text2.Length > maps.Value.Length)
+                string text2 = ResolveColumnName(maps.DataTableFieldName);
+                if (text2.Length > maps.DataTableFieldName.Length)
                 {
                     value = PadValue(value, text2.Length);
                 }
@@ -126,25 +126,25 @@ public class FixedWriter : FileWriter
         }
         // Each header column is as wide as its map length, or wider when the formatted name is
         // longer than that length.
-        string value = FormatValue(headerMaps[0].Value);
-        if (value.Length > headerMaps[0].Length)
+        string value = ResolveColumnName(headerMaps[0].DataTableFieldName);
+        if (value.Length > headerMaps[0].SimpleTableFieldLength)
         {
             lineBuilder.Append(PadValue(value, value.Length));
         }
         else
         {
-            lineBuilder.Append(PadValue(value, headerMaps[0].Length));
+            lineBuilder.Append(PadValue(value, headerMaps[0].SimpleTableFieldLength));
         }
         for (int i = 1; i < headerMaps.Count; i++)
         {
-            value = FormatValue(headerMaps[i].Value);
-            if (value.Length > headerMaps[i].Length)
+            value = ResolveColumnName(headerMaps[i].DataTableFieldName);
+            if (value.Length > headerMaps[i].SimpleTableFieldLength)
             {
                 lineBuilder.Append(PadValue(value, value.Length));
             }
             else
             {
-                lineBuilder.Append(PadValue(value, headerMaps[i].Length));
+                lineBuilder.Append(PadValue(value, headerMaps[i].SimpleTableFieldLength));
             }
         }
         writer.WriteLine(lineBuilder.ToString());

@@ -32,7 +32,7 @@ public class LiteWriter : FileWriter
     public void Open(string tableName)
     {
         sqliteWriter = new SQLiteWriter(FileName);
-        sqliteWriter.CreateTable(tableName);
+        sqliteWriter.TableName = tableName;
     }
 
     /// <summary>
@@ -44,26 +44,26 @@ public class LiteWriter : FileWriter
         // description, then the alias, then the default name.
         foreach (FileColumn column in Columns)
         {
-            if (useAlias && column.Name != null)
+            if (useAlias && column.ClientName != null)
             {
-                sqliteWriter.AddColumn(column.Name);
+                sqliteWriter.AppendField(column.ClientName);
             }
-            else if (!string.IsNullOrEmpty(column.Description))
+            else if (!string.IsNullOrEmpty(column.OutputName))
             {
-                sqliteWriter.AddColumn(column.Description);
+                sqliteWriter.AppendField(column.OutputName);
             }
-            else if (!string.IsNullOrEmpty(column.Alias))
+            else if (!string.IsNullOrEmpty(column.SourceName))
             {
-                sqliteWriter.AddColumn(column.Alias);
+                sqliteWriter.AppendField(column.SourceName);
             }
             else
             {
-                sqliteWriter.AddColumn(column.DefaultName);
+                sqliteWriter.AppendField(column.ColumnName);
             }
         }
         // Both row callbacks are cleared so rows are written without any extra per-row handling.
-        sqliteWriter.OnWriteNewRow = null;
-        sqliteWriter.WriteNewLine = null;
+        sqliteWriter.FinaliseStructure(null);
+        sqliteWriter.StartWriting(null);
     }
 
     /// <summary>
@@ -89,16 +89,16 @@ public class LiteWriter : FileWriter
             SimpleDataTableMap simpleDataTableMap = maps[i];
             // Maps with no source index give no value here, unlike the fixed-width writer which
             // writes a placeholder.
-            if (simpleDataTableMap.Index == -1)
+            if (simpleDataTableMap.SimpleTableFieldIndex == -1)
             {
                 continue;
             }
-            string text = buffer.Substring(simpleDataTableMap.StartIndex, simpleDataTableMap.Length);
+            string text = buffer.Substring(simpleDataTableMap.SimpleTableFieldOffset, simpleDataTableMap.SimpleTableFieldLength);
             // Delimited fields keep only the text before the delimiter and are never checked for
             // truncation. A field with no delimiter is stored as an empty string.
-            if (simpleDataTableMap.IsDelimited)
+            if (simpleDataTableMap.UseToken)
             {
-                int num = text.IndexOf(simpleDataTableMap.Delimiter);
+                int num = text.IndexOf(simpleDataTableMap.SimpleTableFieldLengthToken);
                 if (num == -1)
                 {
                     text = "";
@@ -110,11 +110,11 @@ public class LiteWriter : FileWriter
             }
             else
             {
-                truncations = CheckTruncation(buffer, simpleDataTableMap, audit, truncations, text);
+                truncations = WriteMappedField(buffer, simpleDataTableMap, audit, truncations, simpleDataTableMap.DataTableFieldName);
             }
             list.Add(text);
         }
-        sqliteWriter.WriteRow(list);
+        sqliteWriter.Write(list);
         return truncations;
     }
 
@@ -124,7 +124,7 @@ public class LiteWriter : FileWriter
     public override void Close(bool WriteIniFile)
     {
         // The pending rows are finalised before disconnecting, and WriteIniFile is not used.
-        sqliteWriter.Finalise(null);
-        sqliteWriter.Disconnect();
+        sqliteWriter.EndWriting(null);
+        sqliteWriter.Close();
     }
 }

@@ -32,7 +32,7 @@ namespace SydaVan.IO.Writers
                 this.ApplyColumnAliases();
             }
 
-            this.writer = new XmlTextWriter(this.Stream, this.encoding);
+            this.writer = new XmlTextWriter(this.FileName, this.encoding);
             this.writer.Formatting = Formatting.Indented;
             this.writer.WriteStartDocument();
             // The root element is opened here and closed only in Close, so Close must follow Open
@@ -52,9 +52,9 @@ namespace SydaVan.IO.Writers
             for (int i = 0; i < this.columns.Count; i++)
             {
                 // A column with a null or empty alias keeps its original name.
-                if (!string.IsNullOrEmpty(this.columns[i].Alias))
+                if (!string.IsNullOrEmpty(this.columns[i].ClientName))
                 {
-                    this.columns[i].Name = this.columns[i].Alias;
+                    this.columns[i].ColumnName = this.columns[i].ClientName;
                 }
             }
         }
@@ -77,26 +77,26 @@ namespace SydaVan.IO.Writers
 
                 // An Output of -1 still emits an empty element, so every record keeps the same set
                 // of child elements.
-                if (map.Output == -1)
+                if (map.SimpleTableFieldIndex == -1)
                 {
-                    this.writer.WriteElementString(this.columns[idx].Name, "");
+                    this.writer.WriteElementString(this.columns[idx].ColumnName, "");
                     continue;
                 }
 
                 // Throws if UOffset plus ULength runs past the end of the buffer.
-                this.data = buffer.Substring(map.UOffset, map.ULength);
+                this.data = buffer.Substring(map.SimpleTableFieldOffset, map.SimpleTableFieldLength);
 
                 // Only fixed padding is checked for truncation, and the running count comes back
                 // through the return value.
-                if (!map.DynamicPadding)
+                if (!map.UseToken)
                 {
-                    truncations = audit.TruncationCheck(buffer, maps[idx], audit, truncations, this.data);
+                    truncations = WriteMappedField(buffer, maps[idx], audit, truncations, map.DataTableFieldName);
                 }
                 else
                 {
                     // Data runs up to the first occurrence of the padding string, so a field
                     // containing the pad text is cut there.
-                    dataLength = this.data.IndexOf(map.PaddingString);
+                    dataLength = this.data.IndexOf(map.SimpleTableFieldLengthToken);
 
                     if (dataLength != -1)
                     {
@@ -110,7 +110,7 @@ namespace SydaVan.IO.Writers
                     }
                 }
 
-                this.writer.WriteElementString(this.columns[idx].Name, this.data.Trim());
+                this.writer.WriteElementString(this.columns[idx].ColumnName, this.data.Trim());
             }
 
             this.writer.WriteEndElement();

@@ -70,6 +70,16 @@ namespace SydaVan.LL.Logger
         /// <summary>
         /// Flushes and releases the file; afterwards only AppendStatus tolerates further calls.
         /// </summary>
+        public void ToLog(string messageString)
+        {
+            AppendMessage(messageString);
+        }
+
+        public void LogException(string messageString)
+        {
+            AppendWarning(messageString);
+        }
+
         public void Close()
         {
             _logger.Close();

@@ -77,7 +77,7 @@ namespace SydaVan.LL.SQLite
             List<int> recordOutputMapping = new List<int>();
             foreach (string s in fields)
             {
-                recordOutputMapping.Add(headerRecord.GetIndex(s));
+                recordOutputMapping.Add(headerRecord.InefficientCISearchFor(s));
             }
             return recordOutputMapping;
         }
@@ -327,7 +327,7 @@ namespace SydaVan.LL.SQLite
             {
                 _audit.ToLog("Starting");
                 _audit.ToLog("Creating mapping");
-                List<int> mapping = CreateMapping(r.Header);
+                List<int> mapping = CreateMapping(r.HeaderRecord);
                 _audit.ToLog("Ready to read lines");
 
                 foreach (SQLiteParameter param in insertParameters)
@@ -355,12 +355,12 @@ namespace SydaVan.LL.SQLite
                         // 1024, and index is 1.
                         OnImportedRecord(this, new ProgressEventArgs(index));
                         bool finished = false;
-                        DataRecord record = r.ReadFirstLine();
+                        DataRecord record = r.First();
                         // When the file has a header, the first line read is the header, so it is
                         // skipped.
-                        if (fileDefinition.HasHeader)
+                        if (fileDefinition.header_rec)
                         {
-                            record = r.ReadLine();
+                            record = r.ReadDataRecord();
                         }
 
                         while (!finished)
@@ -395,7 +395,7 @@ namespace SydaVan.LL.SQLite
                             }
 
 
-                            record = r.ReadLine();
+                            record = r.ReadDataRecord();
                             finished = record == null;
                             if (finished)
                             {
@@ -418,7 +418,7 @@ namespace SydaVan.LL.SQLite
             }
             finally
             {
-                r.Dispose();
+                r.CloseReader();
             }
         }
 

@@ -1,5 +1,3 @@
-using SydaVan.Core.JeansDataStructures;
-using SydaVan.LL.Enums;
 using SydaVan.LL.FileAnalyserObjects;
 using SydaVan.LL.kbCsv;
 using SydaVan.LL.Swift.Fixed;
@@ -53,33 +51,33 @@ namespace SydaVan.LL.TextFileReader
 
         private void getSeperator()
         {
-            if (myFileDefinition.FileType == FileEnums.Format.CSVDelimited.ToString())
+            if (myFileDefinition.format == FileEnums.Format.CSVDelimited.ToString())
                 mySeperator = ',';
             else
             {
-                if (myFileDefinition.FileType == FileEnums.Format.PipeDelimited.ToString())
+                if (myFileDefinition.format == FileEnums.Format.PipeDelimited.ToString())
                     mySeperator = '|';
                 else
                 {
-                    if (myFileDefinition.FileType == FileEnums.Format.TabDelimited.ToString())
+                    if (myFileDefinition.format == FileEnums.Format.TabDelimited.ToString())
                         mySeperator = (char)9;
                     else
                     {
-                        if (myFileDefinition.FileType == FileEnums.Format.Delimited.ToString())
+                        if (myFileDefinition.format == FileEnums.Format.Delimited.ToString())
                         {
                             // The first character is read before the length check, so an empty
                             // separator fails here with an index error rather than the message
                             // below, and a longer one is rejected only after it has been stored.
-                            mySeperator = myFileDefinition.Seperator[0];
+                            mySeperator = myFileDefinition.seperator[0];
 
-                            if (myFileDefinition.Seperator.Length != 1)
-                                throw new Exception("Input file is specified as seperated, but the seperator symbol '" + myFileDefinition.Seperator);
+                            if (myFileDefinition.seperator.Length != 1)
+                                throw new Exception("Input file is specified as seperated, but the seperator symbol '" + myFileDefinition.seperator);
                         }
                         else
-                            if (myFileDefinition.FileType == FileEnums.Format.SQL.ToString())
+                            if (myFileDefinition.format == FileEnums.Format.SQL.ToString())
                             mySeperator = '!';
                         else
-                            throw new Exception("Cannot find seperator for unknown file type '" + myFileDefinition.FileType);
+                            throw new Exception("Cannot find seperator for unknown file type '" + myFileDefinition.format);
                         
                         
                     }
@@ -101,23 +99,21 @@ namespace SydaVan.LL.TextFileReader
             switch (myFormat)
             {
                 case KBFileFormat.Fxd:
-                    myReader = KBCsvReader.GetFormatedReader(myFileName,myFileDefinition.FixedDataWidth,KBFileFormat.Fxd);
+                    myReader = new CsvReader(new System.IO.StreamReader(myFileName, myFileDefinition.Encoding ?? System.Text.Encoding.Default), KBFileFormat.Fxd);
                     break;
                 case KBFileFormat.Xsv:
-                    myReader = KBCsvReader.GetFormatedReader(myFileName, myFileDefinition.FixedDataWidth, KBFileFormat.Xsv);
-                    myReader.Seperator = this.Seperator;
-                    myReader.HeaderRecord = myFileDefinition.DemandFirstRecordAsColumnHeadings;
+                    myReader = new CsvReader(new System.IO.StreamReader(myFileName, myFileDefinition.Encoding ?? System.Text.Encoding.Default), KBFileFormat.Xsv);
+                    myReader.FieldDelimiter = this.Seperator;
 
-                    if (myFileDefinition.DemandFirstRecordAsColumnHeadings)
-                        myReader.FirstRowIsHeadings = myFileDefinition.HeadingSeperator[0];
+                    if (myFileDefinition.qualified)
+                        myReader.QualifierCharacter = myFileDefinition.qualifier[0];
                     break;
             }
 
             // Set after the switch for every format, overriding whatever the definition asked for.
             // A format other than Fxd or Xsv leaves myReader unset, so this line then fails.
-            myReader.DemandFirstRecordAsColumnHeadings = true;
-            myReader.ProcessUnicode = true;
-            myReader.Header = myHeaderRecord;
+            myReader.Qualified = true;
+            myReader.HeadersRecord = myHeaderRecord;
             return myHeaderRecord;
         }
 
@@ -142,9 +138,9 @@ namespace SydaVan.LL.TextFileReader
 
             myHeaderRecord = new HeaderRecord();
 
-            foreach (FileDefinitionField f in fileDefinition.FileFields)
+            foreach (FileDefinitionField f in fileDefinition.fields)
             {
-                myHeaderRecord.Fields.Add(f.FieldName);
+                myHeaderRecord.Fields.Add(f.name);
                 myHeaderRecord.FieldLengths.Add(f.Length);
             }
 
@@ -153,7 +149,7 @@ namespace SydaVan.LL.TextFileReader
             // Only the plain Delimited type takes the delimited path; CSVDelimited, PipeDelimited,
             // TabDelimited and SQL all fall to fixed width here, so their separators are never
             // worked out in this constructor.
-            if (myFileDefinition.FileType != FileEnums.Format.Delimited.ToString())
+            if (myFileDefinition.format != FileEnums.Format.Delimited.ToString())
             {
                 myFormat = KBFileFormat.Fxd;
                 // Marks that the definition's own field lengths are final; GetMaxFieldLengths then
@@ -169,7 +165,7 @@ namespace SydaVan.LL.TextFileReader
 
             }
 
-            myHeaderDefined = fileDefinition.HasHeaderDefined; ;
+            myHeaderDefined = fileDefinition.header_rec; ;
         
         }
 
@@ -279,7 +275,7 @@ namespace SydaVan.LL.TextFileReader
             }
 
             OpenReader();
-            myReader.ProcessUnicode = false;
+            myReader.Qualified = false;
 
             data = ReadDataRecord();
 
@@ -392,7 +388,7 @@ namespace SydaVan.LL.TextFileReader
             bool nHeaderDefinedRec = myHeaderDefined;
 
             OpenReader();
-            myReader.ProcessUnicode = false;
+            myReader.Qualified = false;
 
             n = ReadDataRecord();
 

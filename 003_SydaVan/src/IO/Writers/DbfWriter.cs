@@ -85,6 +85,10 @@ namespace SydaVan.IO.Writers
 			// The year is stored as an offset from 1980 in a single byte.
 			dbfHeader.updateYear = (byte) (now.Year - 1980);
 			dbfHeader.version = 3;
+			// The bases that AppendField adds to: the record's deletion flag byte, and the header
+			// block with its terminating byte.
+			dbfHeader.recordLen = 1;
+			dbfHeader.headerLen = 33;
 		}
 
 		public override void Open()
@@ -147,6 +151,7 @@ namespace SydaVan.IO.Writers
 			}
 
 			this.dataRecord.Length = 0;
+			this.dataRecord.Append(' ');
 
 			byte[] output;
 			int index;
@@ -156,18 +161,18 @@ namespace SydaVan.IO.Writers
 				map = maps[i];
 
 				// Maps with StringLength -1 are left out of the record entirely.
-				if (map.StringLength == -1)
+				if (map.SimpleTableFieldIndex == -1)
 				{
 					continue;
 				}
 
-				value = dataRecord.Substring(map.Start, map.Length);
+				value = dataRecord.Substring(map.SimpleTableFieldOffset, map.SimpleTableFieldLength);
 
-				if (map.Enabled)
+				if (map.UseToken)
 				{
 					// If the locator is missing the value becomes empty and is then fully
 					// blank-padded. Otherwise it is cut just before the locator.
-					if ((index = value.IndexOf(map.StringLocator)) == -1)
+					if ((index = value.IndexOf(map.SimpleTableFieldLengthToken)) == -1)
 					{
 						value = "";
 					} 
@@ -179,7 +184,7 @@ namespace SydaVan.IO.Writers
 
 				// fileColumns is indexed by the same i as maps, so both must line up entry for
 				// entry, including skipped maps.
-				value = GetFoxProExpandedString(value, Convert.ToInt32(this.fileColumns[i]));
+				value = GetFoxProExpandedString(value, Convert.ToInt32(this.columns[i].Len));
 
 				this.dataRecord.Append(value);
 			}
@@ -318,8 +323,8 @@ namespace SydaVan.IO.Writers
 		{
 			try
 			{
-				this.dbfHeader = SydaVan.IO.Columns.DbfHeader.FromSimpleStructureHead(structure);
-				this.fields = SydaVan.IO.Columns.DbfField.FromSimpleStructureBody(structure);
+				this.dbfHeader = SydaVan.IO.Columns.SimpleStructure.DbfHeaderFromSimpleStructure(structure);
+				this.fields = SydaVan.IO.Columns.SimpleStructure.DbfFieldArrayFromSimpleStructure(structure);
 			}
 			catch (Exception e)
 			{
@@ -479,9 +484,9 @@ namespace SydaVan.IO.Writers
 
 			SydaVan.IO.Columns.OffsetMap map = new SydaVan.IO.Columns.OffsetMap();
 
-			map.Length = this.fields[index].fieldLen;
+			map.Len = this.fields[index].fieldLen;
 			// Start is the field's 1-based address, counted past the record's flag byte.
-			map.Start = this.fields[index].address;
+			map.Offset = this.fields[index].address;
 
 			return map;
 		}

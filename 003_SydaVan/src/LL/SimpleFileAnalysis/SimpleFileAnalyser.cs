@@ -521,6 +521,11 @@ namespace SydaVan.LL.SimpleFileAnalysis
             }
         }
 
+        public void CloseInput()
+        {
+            m_reader.Close();
+        }
+
         public void CheckForUnicodeData()
         {
             if (m_checkForUnicode == false)

@@ -58,17 +58,18 @@ namespace SydaVan.LL.SimpleFileAnalysis
             try
             {
                 float lowestConfidence;
-                string filepathandname = Utils.GetPathAndFilename(m_sInputFilePath, m_sInputFile);
+                string filepathandname = System.IO.Path.Combine(m_sInputFilePath, m_sInputFile);
 
                 // lowestConfidence comes back from the encoding check and is passed on in the
                 // result.
-                Encoding fileEncoding = ReadTextFile.GetFileEncoding(filepathandname, out lowestConfidence);
+                Encoding fileEncoding = CharacterSetAnalysis.ExamineTheFile(filepathandname, out lowestConfidence);
 
                 SimpleFileAnalyser fa = new SimpleFileAnalyser(filepathandname, fileEncoding);
                //
                // Reads the header and the data, optionally checking for unicode
                //
-                fa.Analyse(m_bCheckForUnicode);
+                fa.CheckForUnicode = m_bCheckForUnicode;
+                fa.Analyse();
                //
                // Always call these
                //
@@ -76,11 +77,10 @@ namespace SydaVan.LL.SimpleFileAnalysis
 
                 // Reached only on success; on any caught error dataHeader stays the empty
                 // HeaderRecord created above.
-                dataHeader = fa.DataHeader;
-                s = new SomeStruct(ID, fa.Result, fa.GetRecordDelimiter(),
-                        fa.NumberColumns, fa.MaxRecordLength, fa.RecordTerminationLengthDistribution,
-                        fa.NumberRecords, fa.MaxEmbeddedRecordDelimiterCount, fa.SpaceInRecordCount,
-                        fileEncoding, lowestConfidence);
+                dataHeader = fa.HeaderRecordData;
+                s = new SomeStruct(ID, fa.MaximumFieldLenghts, fa.FileFormat,
+                        fa.TotalRecords, fa.FieldSeperator, fa.Qualified, fa.Qualifier,
+                        fa.RecordLength, fa.HeaderRecord, fileEncoding, lowestConfidence);
             }
             catch (System.IO.IOException e)
             {

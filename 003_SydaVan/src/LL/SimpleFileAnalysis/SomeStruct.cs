@@ -2,20 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using SydaVan.LL.kbCsv;
-using SydaVan.LL.IBConversions;
-using SydaVan.LL.ExtensionMethods.MergedClasses;
 using SydaVan.LL.SortMessages;
-using SydaVan.Core.DataReaders;
-using SydaVan.Core.ExportTypes;
 using System.Data.SqlClient;
 using System.Data.SQLite;
-using SydaVan.LL.ExtensionMethods.MergedInterfaces;
 using SydaVan.Core.Indexes;
-using SydaVan.Core.SortingCollections;
-using SydaVan.LL.ExportTypes;
-using SydaVan.Core.Sorting.MergedInterfaces;
-using SydaVan.Core.Serialization.Data.SwiftSortLite.Bag_Data_Values.Abstract;
-using SydaVan.Core.PAF.Processing.Interfaces.ExtensionMethods;
 
 namespace SydaVan.LL.SimpleFileAnalysis
 {

@@ -25,6 +25,9 @@ namespace SydaVan.LL.kbCsv {
     /// </summary>
     public IList<int> Lengths { get { return _lengths; } }
 
+    /// <summary>The callers' name for <see cref="Lengths" />.</summary>
+    public IList<int> FieldLengths { get { return _lengths; } }
+
     /// <summary>Called to instantiate a new instance of the <see cref="HeaderRecord" /> class.</summary>
     public HeaderRecord() {
     }
@@ -172,7 +175,7 @@ namespace SydaVan.LL.kbCsv {
 
     internal static HeaderRecord ReadHeader(ITextfileParser parser) {
       HeaderRecord header = null;
-      string[] columns = parser.ReadFields();
+      string[] columns = parser.ParseHeaderRecord();
 
       // A null field array yields a null header, which callers must check.
       if (columns != null) {

@@ -38,6 +38,13 @@ namespace SydaVan.LL.kbCsv {
       }
     }
 
+    /// <summary>The callers' name for <see cref="Values" />.</summary>
+    public IList<string> Fields {
+      get {
+        return _values;
+      }
+    }
+
     /// <summary>Called to instantiate a new instance of the <see cref="RecordBase" /> class.</summary>
     protected RecordBase() {
     }
