@@ -50,6 +50,8 @@ namespace SydaVan.Core.PAF
 		public int MaxTowns { get; set; }
 		public int MaxPhrases { get; set; }
 		public MatchBuildings MatchBuildingMethod { get; set; }
+		public bool IncludeUDPRN { get; set; }
+		public bool IncludePostZone { get; set; }
 
 		/// <summary>
 		/// Builds the cache at the end from the lookup weights and ignore flags given here, so
@@ -86,6 +88,26 @@ namespace SydaVan.Core.PAF
 			// Clears any cache so PopWeight rebuilds it from the values just set.
 			this.weightCache = null;
 			this.PopWeight();
+			}
+
+		/// <summary>
+		/// The batch settings' form: every value in the order the batch settings hand them on.
+		/// </summary>
+		public Settings(byte postcodeWeight, byte tfareWeight, byte townWeight, byte organisationWeight, byte phraseWeight, byte buildinNumberWeight,
+			bool postcodeDisregard, bool tfareDisregard, bool townDisregard, bool organisationDisregard, bool phraseDisregard, bool buildinNumberDisregard,
+			byte outcodeScoreWeight, byte incodeScoreWeight, byte tfareScoreWeight, byte townScoreWeight, byte organisationScoreWeight, byte buildingScoreNumberWeight,
+			int weightScoreThreshold, bool adjustPostcode, bool retryOutBoundOnly, MatchBuildings matchBuilding, int timeoutInMilliSeconds,
+			bool adjustPartialMatches, bool addBackCounties, bool retainHouseNames, bool addCompanies, bool overwriteCompanies, bool removeCompanies,
+			bool matchFlatsOnlyOnMR, bool matchFlatsRegardless, bool includeUDPRN, bool includePostZone, int maxPostcodes, int maxTFares, int maxTowns, int maxPhrases)
+			: this(postcodeWeight, tfareWeight, townWeight, organisationWeight, phraseWeight, buildinNumberWeight,
+				postcodeDisregard, tfareDisregard, townDisregard, organisationDisregard, phraseDisregard, buildinNumberDisregard,
+				outcodeScoreWeight, incodeScoreWeight, tfareScoreWeight, townScoreWeight, organisationScoreWeight, buildingScoreNumberWeight,
+				weightScoreThreshold, adjustPostcode, retryOutBoundOnly, matchBuilding, adjustPartialMatches, addBackCounties, retainHouseNames,
+				addCompanies, overwriteCompanies, removeCompanies, matchFlatsOnlyOnMR, matchFlatsRegardless, timeoutInMilliSeconds)
+			{
+			this.IncludeUDPRN = includeUDPRN;
+			this.IncludePostZone = includePostZone;
+			this.MaxPostcodes = maxPostcodes; this.MaxTFares = maxTFares; this.MaxTowns = maxTowns; this.MaxPhrases = maxPhrases;
 			}
 
 		/// <summary>

@@ -16,7 +16,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
 
         #region Public Constructors
 
-        public County(Engine engine, IPAFSettings settings, bool obfuscate = false) : base()
+        public County(SydaVan.Core.Indexes.SQLLite.Engine engine, IPAFSettings settings, bool obfuscate = false) : base()
         {
             m_useCompression = false;
             m_useObfuscation = obfuscate;

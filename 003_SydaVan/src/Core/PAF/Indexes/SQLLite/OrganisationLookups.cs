@@ -1,8 +1,6 @@
 using System;
 using System.Data.SQLite;
 using SydaVan.Core.Indexes.SQLLite;
-using SydaVan.Core.ResourceLib.Diagnostics;
-using SydaVan.Core.ResourceLib.Compression;
 
 namespace SydaVan.Core.PAF.Indexes.SQLLite
 {

@@ -2,7 +2,6 @@ using System;
 using System.Data.SQLite;
 
 using SydaVan.Core.Indexes.SQLLite;
-using SydaVan.Core.Indexes.Splitters;
 using SydaVan.Core.Indexes.Compression;
 using SydaVan.Core.Indexes.Sets;
 
@@ -18,7 +17,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
 		private IndexBase.CommandAndSet PrecodeAndInCodePOBoxCommand, PrecodePOBoxCommand;
 		private IndexBase.CommandAndSet TownAndPOBoxCommand, TradingPrecodePOBoxCommand;
 
-		public POBox(Engine engine, IPAFSettings settings, bool obfuscate = false)
+		public POBox(SydaVan.Core.Indexes.SQLLite.Engine engine, IPAFSettings settings, bool obfuscate = false)
 			: base()
 		{
 			m_engine = engine;

@@ -1,5 +1,4 @@
 using SydaVan.Core.Indexes;
-using SydaVan.Core.Indexes.Serializers;
 using SydaVan.Core.Indexes.Sets;
 using SydaVan.Core.Indexes.SQLLite;
 using System;
@@ -9,7 +8,6 @@ using System.Collections.Generic;
 
 
 using SydaVan.Core.PAF.Indexes;
-using SydaVan.Core.PAF.Indexes.UDEs;
 using SydaVan.Core.PAF;
 using SydaVan.Core.PAF.Resources;
 
@@ -25,7 +23,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
         /// A null engine returns at once, leaving the instance without an engine, settings or
         /// commands.
         /// </summary>
-        public PostcodeMain(Engine engine, IPAFSettings settings, bool obfuscate = false)
+        public PostcodeMain(SydaVan.Core.Indexes.SQLLite.Engine engine, IPAFSettings settings, bool obfuscate = false)
         {
             if (engine == null)
                 return;

@@ -15,7 +15,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
         private IndexBase.CommandAndSet m_outCodeCommand;
 
         #region PostcodeO
-        public PostcodeO(Engine engine, IPAFSettings settings, bool obfuscate = false)
+        public PostcodeO(SydaVan.Core.Indexes.SQLLite.Engine engine, IPAFSettings settings, bool obfuscate = false)
         {
             // With no engine the object stays unconfigured and every field keeps its default.
             if (engine == null) return;

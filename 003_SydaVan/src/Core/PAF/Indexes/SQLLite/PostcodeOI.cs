@@ -16,7 +16,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
         private IndexBase.CommandAndSet m_containsCommand;
 
         #region PostcodeOI
-        public PostcodeOI(Engine engine, IPAFSettings settings, bool obfuscate = false)
+        public PostcodeOI(SydaVan.Core.Indexes.SQLLite.Engine engine, IPAFSettings settings, bool obfuscate = false)
         {
             if (engine == null) return;
 

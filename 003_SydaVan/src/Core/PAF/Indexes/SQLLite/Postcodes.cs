@@ -1,4 +1,3 @@
-using SydaVan.Core.Indexes.Collections;
 using SydaVan.Core.Indexes;
 using SydaVan.Core.Indexes.Sets;
 

@@ -35,7 +35,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
         /// Only flags are stored here. The queries are built by ChangeSettings, and the info text
         /// is set only when the current database is valid and ready.
         /// </summary>
-        public TFares(Engine engine,IPAFSettings settings,bool obfuscate = false,bool incAlias = false)
+        public TFares(SydaVan.Core.Indexes.SQLLite.Engine engine,IPAFSettings settings,bool obfuscate = false,bool incAlias = false)
         {
             m_engine = engine;
             m_useCompression = false;

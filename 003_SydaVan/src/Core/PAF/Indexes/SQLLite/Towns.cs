@@ -9,7 +9,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
 {
     public sealed class Towns : IndexBase, IPAFIndex
     {
-        public Towns(Engine engine, IPAFSettings settings, bool obfuscate = false)
+        public Towns(SydaVan.Core.Indexes.SQLLite.Engine engine, IPAFSettings settings, bool obfuscate = false)
         {
             m_engine = engine;
             m_useCompression = false;
