@@ -3,6 +3,12 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Data.SQLite;
+using System.Xml.Linq;
+using SydaVan.IO.Columns;
+using SydaVan.IO.Options;
+using SydaVan.IO.Writers;
+using SydaVan.LL.Logger;
 using SydaVan.LL.kbCsv;
 using SydaVan.LL.SimpleFileAnalysis;
 using Xunit;
@@ -68,6 +74,59 @@ namespace SydaVan.Tests
             // wrapper passes those on without raising its events.
             Assert.Throws<ArgumentException>(() => Analyse("greek.csv", "Name,Town\nΑθηνά,Πάτρα\n", Encoding.UTF8));
             Assert.Throws<NullReferenceException>(() => Analyse("empty.csv", "", new UTF8Encoding(false)));
+        }
+    
+
+        /// <summary>
+        /// Writes two records with the writer FileWriter.GetWriter picks for a format, the maps built from the
+        /// record layout (a flag byte, then NAME 1-10 and TOWN 11-16) as SimpleStructure builds them.
+        /// </summary>
+        string Write(OutputFileFormat format, string name)
+        {
+            var options = new DataFileOptions { Format = format, FieldDelimiter = ",", IncludeFieldHeaderRow = true };
+            options.OutputFields = new List<OutputField> { new OutputField("NAME", 10, "Name"), new OutputField("TOWN", 6, "Town") };
+            string path = Path.Combine(root, name);
+            var log = new OperationLogger(path + ".log");
+            FileWriter writer = FileWriter.GetWriter(path, options, Encoding.GetEncoding(1252));
+            writer.Open();
+            var maps = SimpleStructure.MapFileColumnListFromSimpleStructure(null, writer.Columns, "16,2,NAME,1,10,TOWN,11,6");
+            foreach (string record in new[] { " SMITH     LEEDS ", " BROWN     YORK  " })
+                writer.Write(record, maps, log, 0);
+            writer.Close(false);
+            log.Close();
+            return path;
+        }
+
+        [Fact]
+        public void RecordsAreWrittenByEachWriterAndReadBack()
+        {
+            // Values are enclosed in quotes: the options' default.
+            Assert.Equal(new[] { "\"NAME\",\"TOWN\"", "\"SMITH\",\"LEEDS\"", "\"BROWN\",\"YORK\"" }, File.ReadAllLines(Write(OutputFileFormat.Delimited, "out.csv")));
+            Assert.Equal(new[] { "NAME      TOWN  ", "SMITH     LEEDS ", "BROWN     YORK  " }, File.ReadAllLines(Write(OutputFileFormat.FixedWidth, "out.txt")));
+
+            byte[] dbf = File.ReadAllBytes(Write(OutputFileFormat.Dbf, "out.dbf"));
+            int records = BitConverter.ToInt32(dbf, 4), headerLength = BitConverter.ToInt16(dbf, 8), recordLength = BitConverter.ToInt16(dbf, 10);
+            Assert.Equal(new[] { 2, 97, 17 }, new[] { records, headerLength, recordLength });
+            Assert.Equal("TOWN", Encoding.ASCII.GetString(dbf, 64, 11).TrimEnd('\0'));
+            Assert.Equal(new byte[] { (byte)'C', 6 }, new[] { dbf[64 + 11], dbf[64 + 16] });
+            Assert.Equal(13, dbf[96]);
+            Assert.Equal(" BROWN     YORK  ", Encoding.ASCII.GetString(dbf, headerLength + recordLength, recordLength));
+
+            using (var cn = new SQLiteConnection("Data Source=" + Write(OutputFileFormat.Sqlite, "out.sqlite")))
+            using (var cmd = new SQLiteCommand("select NAME, TOWN from output", cn))
+            {
+                cn.Open();
+                var read = new List<string>();
+                using (var reader = cmd.ExecuteReader())
+                    while (reader.Read())
+                        read.Add(reader.GetString(0).Trim() + "/" + reader.GetString(1).Trim());
+                Assert.Equal(new[] { "SMITH/LEEDS", "BROWN/YORK" }, read);
+            }
+
+            // The XML element names of the root and the records are hidden strings (placeholders here).
+            var xml = XDocument.Load(Write(OutputFileFormat.Xml, "out.xml"));
+            Assert.Equal("s99330", xml.Root.Name.LocalName);
+            Assert.Equal(new[] { "SMITH/LEEDS", "BROWN/YORK" }, xml.Root.Elements("s100030").Select(e => e.Element("NAME").Value + "/" + e.Element("TOWN").Value));
         }
     }
 }
