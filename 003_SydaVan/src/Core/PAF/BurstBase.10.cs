@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Serialization;
-using SydaVan.Core.Newtonsoft.Json;
 using SydaVan.Core.PAF.Resources;
 using SydaVan.Core.PAF.Score;
 

@@ -4,7 +4,6 @@ using SydaVan.Core.Indexes.Sets;
 using SydaVan.Core.Matching;
 using SydaVan.Core.PAF.Indexes;
 using SydaVan.Core.PAF.Resources;
-using SydaVan.Core.PAF.Helpers;
 using SydaVan.Core.PAF.Score;
 using _Fields = SydaVan.Core.Addresses.Fields;
 using FieldType = SydaVan.Core.PAF.Score.FieldType;

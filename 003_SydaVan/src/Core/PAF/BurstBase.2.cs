@@ -1,12 +1,10 @@
 using System;
 using System.Linq;
 using SydaVan.Core.PAF.Resources;
-using SydaVan.Core.PAF.Serialisation;
 
 namespace SydaVan.Core.PAF
 {
     using SydaVan.Core.Address;
-    using SydaVan.Core.PAF.Factories;
     using SydaVan.Core.PAF.Score;
     using System;
 

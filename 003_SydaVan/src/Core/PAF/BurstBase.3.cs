@@ -1,10 +1,8 @@
 #define __GPC_SWIFTSORT_APPLICATION__
 
 using SydaVan.LL;
-using SydaVan.Core.PAF.Map;
 using SydaVan.Core.PAF.Resources;
 using SydaVan.Core.PAF.Score;
-using SydaVan.Core.PAF.Anon;
 using SydaVan.Core.Indexes.Compression;
 using SydaVan.SwiftSort.Updates.Updates;
 using System;

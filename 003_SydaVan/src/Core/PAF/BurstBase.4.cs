@@ -10,9 +10,7 @@ using SydaVan.Core.Matching.MatchRules;
 using SydaVan.Core.PAF.Indexes;
 using SydaVan.Core.PAF.Indexes.SQLLite;
 using SydaVan.Core.PAF.Resources;
-using SydaVan.Core.PAF.Resources.Models;
 using SydaVan.Core.PAF.Score;
-using SydaVan.Structures;
 using System;
 using System.Collections.Generic;
 namespace SydaVan.Core.PAF

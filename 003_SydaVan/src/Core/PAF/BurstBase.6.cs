@@ -1,13 +1,10 @@
 using SydaVan.Core.Burst.Address;
-using SydaVan.Core.Burst.Penman;
 using SydaVan.Core.Indexes;
 using SydaVan.Core.Indexes.Sets;
-using SydaVan.Core.Language;
 using SydaVan.Core.Matching;
 using SydaVan.Core.Matching.MatchRules;
 using SydaVan.Core.PAF.Indexes;
 using SydaVan.Core.PAF.Score;
-using SydaVan.Core.Utility;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -5,14 +5,12 @@ using SydaVan.Core.Burst.Address;
 using SydaVan.Core.Burst.Address.UK_Culture.UK;
 using SydaVan.Core.Debugging;
 using SydaVan.Core.Matching;
-using SydaVan.Core.PAF.Indexes.UPRN;
 
 
 namespace SydaVan.Core.PAF
 {
 	using SydaVan.Core.PAF.Indexes;
     using SydaVan.Core.PAF.Indexes.SQLLite;
-    using SydaVan.Core.PAF.Indexes.UPRN.SQLlite;
     using SydaVan.Core.PAF.Score;
     using SydaVan.Core.StringExtensions;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using SydaVan.Core.PAF.Indexes;
 using SydaVan.Core.PAF.Score;
-using SydaVan.Core.Text;
 
 namespace SydaVan.Core.PAF
 {

@@ -1,13 +1,10 @@
 using SydaVan.Core.Burst.Address;
 using SydaVan.Core.Burst.Address.UK_Culture.UK;
-using SydaVan.Core.Data;
 using SydaVan.Core.Indexes.Sets;
 using SydaVan.Core.Matching;
 using SydaVan.Core.PAF.Indexes;
 using SydaVan.Core.PAF.Indexes.SQLLite;
 using SydaVan.Core.PAF.Score;
-using SydaVan.Core.RuntimeMessages;
-using SydaVan.Core.Utils;
 using System.Collections.Generic;
 
 namespace SydaVan.Core.PAF

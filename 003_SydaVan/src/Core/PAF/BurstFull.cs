@@ -1,13 +1,10 @@
 using SydaVan.Core.Burst.Address;
 using SydaVan.Core.Burst.Address.Country;
 using SydaVan.Core;
-using SydaVan.Core.Burst.Address.Parameters.Properties;
 using System;
 using SydaVan.Core.PAF.Indexes;
 using SydaVan.Core.PAF.Indexes.SQLLite;
 using SydaVan.Core.Debugging;
-using SydaVan.Core.PAF.Collections;
-using SydaVan.Core.Burst.Address.Parameters;
 
 namespace SydaVan.Core.PAF
 {

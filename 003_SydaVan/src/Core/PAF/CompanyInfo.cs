@@ -5,7 +5,6 @@ using System.Text;
 using SydaVan.Core;
 using SydaVan.Core.Burst.Address;
 using SydaVan.Core.Burst.Address.UK_Culture.UK;
-using SydaVan.Core.Extensions;
 using SydaVan.Core.PAF; 
 
 /// <summary>

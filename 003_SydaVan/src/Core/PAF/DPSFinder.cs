@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using SydaVan.Core.Burst.Address;
-using SydaVan.Core.Burst.Address.UK_Extras;
 using SydaVan.Core.PAF.Indexes;
 using SydaVan.Core.Burst.Address.Country;
 using SydaVan.Core.PAF.Indexes.SQLLite;

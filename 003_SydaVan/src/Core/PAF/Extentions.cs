@@ -1,8 +1,4 @@
-using SydaVan.Core.Addresses;
 using SydaVan.Core.PAF.Resources;
-using _SydaVan = SydaVan.Core.Includes.SydaVan;
-using SydaVan.Winforms.Graphics;
-using SydaVan.Time;
 
 namespace SydaVan.Core.PAF
 {

@@ -1,6 +1,5 @@
 using SydaVan.Core.Address.Burst.Formatter;
 using SydaVan.Core.Extentions;
-using SydaVan.Core.Helpers;
 using System;
 using System.Data.SQLite;
 using System.Linq;

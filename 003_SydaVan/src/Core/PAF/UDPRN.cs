@@ -1,10 +1,6 @@
-using SydaVan.Core.Indexes.Files;
-using SydaVan.SwiftSort.SortMessages;
 using SydaVan.Core.Indexes;
-using SydaVan.Core.Global;
 using SydaVan.Core.PAF.Indexes;
 using SydaVan.Core.PAF.Indexes.File;
-using SydaVan.Core.Indexes.Sets.Base;
 
 namespace SydaVan.Core.PAF
 {

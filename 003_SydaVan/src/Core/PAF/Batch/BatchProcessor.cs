@@ -9,16 +9,8 @@ using System.Runtime.InteropServices;
 using System.Threading;
 using SydaVan.Core.Burst.Address;
 using SydaVan.Core.File;
-using SydaVan.Core.File.Functions;
-using SydaVan.Core.File.Types;
-using SydaVan.Core.General.Functions;
 using SydaVan.Core.Indexes;
-using SydaVan.Core.Indexes.Base;
-using SydaVan.Core.Indexes.Types;
-using SydaVan.Core.Math.Functions;
 using SydaVan.Core.Matching;
-using SydaVan.Core.Matching.Types;
-using SydaVan.Core.PAF.Batch.Functions;
 using SydaVan.Core.PAF.Resources;
 namespace SydaVan.Core.PAF.Batch;
 

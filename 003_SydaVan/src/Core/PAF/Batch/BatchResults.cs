@@ -1,6 +1,4 @@
 using System;
-using SydaVan.Core.DPS;
-using SydaVan.Core.DPS.BurstDPS;
 using SydaVan.Core.PAF.Indexes;
 using SydaVan.Core.PAF.Score;
 

@@ -1,8 +1,5 @@
 using System;
 using System.Threading;
-using SydaVan.Core.Resources;
-using SydaVan.Winforms.DevComponents;
-using SydaVan.Core.Indexes.Processing;
 using SydaVan.Core.Indexes;
 using NLog;
 

@@ -8,12 +8,9 @@ using System.Data.SQLite;
 using System.Threading;
 
 using SydaVan;
-using SydaVan.Core.Indexes.Phonetics;
 using SydaVan.Core.Burst.Address;
 using SydaVan.Core.Burst.Address.UK_Culture;
 using SydaVan.Core.Burst.Address.UK_Culture.UK;
-using SydaVan.Core.Burst.Classes;
-using SydaVan.Core.Connections;
 using SydaVan.Core.Threading;
 
 namespace SydaVan.Core.PAF.Import

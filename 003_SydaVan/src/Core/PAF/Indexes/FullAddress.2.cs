@@ -1,10 +1,6 @@
 using NLog;
-using SydaVan.Core.Indexes.Addresses;
-using SydaVan.Core.LocalityLookup;
 using SydaVan.Core.PAF.Score;
-using SydaVan.LL.AddressLine;
 using SydaVan.LL.SortMessages;
-using SydaVan.LL.Sorter;
 using System;
 using System.Collections.Generic;
 

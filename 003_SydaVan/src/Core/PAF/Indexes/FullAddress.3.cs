@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using SydaVan.Core.Burst;
-using SydaVan.Core.FixSet.String;
 using SydaVan.Core.Burst.Address;
 using SydaVan.Core.PAF.Resources;
 using SydaVan.Core.PAF.Score;

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using SydaVan.Core.PAF.Score;
-using SydaVan.Core.PAF.SortComparers;
-using SydaVan.Core.Burst.Boundaries;
 using SydaVan.Core.Burst.Resources;
 using SydaVan.Core.Indexes.Compression;
 using System.Runtime.CompilerServices;

@@ -5,7 +5,6 @@ using System.Diagnostics;
 using System.Linq;
 using System.Threading;
 using SydaVan.Core.Indexes.Compression;
-using SydaVan.Core.PAF.Cache;
 using SydaVan.Core.PAF.Resources;
 using SydaVan.Core.PAF.Score;
 

@@ -1,13 +1,9 @@
 using SydaVan.Core.Address;
 using SydaVan.Core.Address.Burst.Formatter;
-using SydaVan.Core.BuildingSearch;
 using SydaVan.Core.Burst.Address;
 using SydaVan.Core.Burst.Base;
-using SydaVan.Core.Errors;
 using SydaVan.Core.FormattedName;
-using SydaVan.Core.GeoLocation;
 using SydaVan.Core.Indexes.Compression;
-using SydaVan.Core.NAG;
 using System;
 using System.Diagnostics;
 using System.Linq;

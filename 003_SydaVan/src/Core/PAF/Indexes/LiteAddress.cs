@@ -9,7 +9,6 @@ namespace SydaVan.Core.PAF.Indexes {
     using System;
     using System.Collections.Generic;
     using System.Diagnostics;
-    using File.PAFX;
 
     #endregion
 

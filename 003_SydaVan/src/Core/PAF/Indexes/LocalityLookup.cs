@@ -1,7 +1,6 @@
 using ProtoBuf;
 using SydaVan.Core.Indexes;
 using SydaVan.Core.PAF.Resources;
-using SydaVan.SwiftSort.Utilities;
 using System;
 using System.Collections.Generic;
 using System.Data.SQLite;

@@ -6,7 +6,6 @@ using System.Data;
 using SydaVan.Core.PAF.Resources;
 using System.IO.MemoryMappedFiles;
 using SydaVan.Core.PAF.Import;
-using SydaVan.Core.Streaming;
 using SydaVan.Core.Indexes.File;
 using SydaVan.Core.Indexes.Sets;
 using Buffer = SydaVan.Core.Indexes.File.Buffer;

@@ -6,9 +6,7 @@ using System.Security.Cryptography;
 using ProtoBuf;
 using SydaVan.Core.Extentions;
 using SydaVan.Core.Indexes;
-using SydaVan.Core.MiscSupport;
 using SydaVan.Core.PAF.Indexes;
-using SydaVan.Core.Utility;
 
 namespace SydaVan.Core.PAF.Resources
 {

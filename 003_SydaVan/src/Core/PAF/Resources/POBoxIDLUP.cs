@@ -2,10 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data.SQLite;
 using System.IO;
-using SydaVan.Core.Indexes.Interfaces;
-using SydaVan.Core.Indexes.PAF;
-using SydaVan.IndexLibrary;
-using SydaVan.IndexLibrary.PAF;
 
 namespace SydaVan.Core.PAF.Resources
 {

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using SydaVan.Common;
 using SydaVan.Core.PAF.Indexes;
-using SydaVan.Core.PAF.Entities;
 
 namespace SydaVan.Core.PAF.Score
 {
