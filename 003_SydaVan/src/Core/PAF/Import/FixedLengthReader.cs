@@ -22,11 +22,11 @@ namespace SydaVan.Core.PAF.Import
             : base(path, encoding)
         {
             MapName = map;
-            if (!File.Exists(path))
+            if (!System.IO.File.Exists(path))
             {
                 throw new FileNotFoundException("[" + path + "] is not a path");
             }
-            if (!File.Exists(map))
+            if (!System.IO.File.Exists(map))
             {
                 throw new FileNotFoundException("[" + map + "] is not a path");
             }
@@ -35,11 +35,11 @@ namespace SydaVan.Core.PAF.Import
             m_footerFields = LoadXml("//map[@shape='FormattedText']/FooterFields/field");
             if (m_headerFields.Count > 0)
             {
-                m_headerIDValue = m_headerFields[0].IDValue;
+                m_headerIDValue = m_headerFields[0].ID;
             }
             if (m_footerFields.Count > 0)
             {
-                m_footerIDValue = m_footerFields[0].IDValue;
+                m_footerIDValue = m_footerFields[0].ID;
             }
         }
 
@@ -77,11 +77,11 @@ namespace SydaVan.Core.PAF.Import
             foreach (Field f in activeFields)
             {
                 Field field = new Field();
-                field.UserName = f.UserName;
+                field.Name = f.Name;
                 // Substring throws ArgumentOutOfRangeException when StartPosition plus FieldLength
                 // exceeds the line length, so every line must be at least as long as the widest
                 // field in the active layout.
-                field.Value = line.Substring(f.StartPosition, f.FieldLength).Trim();
+                field.Value = line.Substring(f.Start, f.Length).Trim();
                 values.Add(field);
             }
             return values;
@@ -109,14 +109,14 @@ namespace SydaVan.Core.PAF.Import
             foreach (XmlNode f in fieldList)
             {
                 Field field = new Field();
-                field.UserName = f.Attributes["UserName"].Value;
-                field.StartPosition = Int32.Parse(f.Attributes["StartPosition"].Value);
+                field.Name = f.Attributes["UserName"].Value;
+                field.Start = Int32.Parse(f.Attributes["StartPosition"].Value);
                 // FieldLength is read from the EndPosition attribute and used as a length, not an
                 // end index: StartPosition 10 with EndPosition 5 reads characters 10 to 14.
-                field.FieldLength = Int32.Parse(f.Attributes["EndPosition"].Value);
+                field.Length = Int32.Parse(f.Attributes["EndPosition"].Value);
                 if (f.Attributes["IDValue"] != null)
                 {
-                    field.IDValue = f.Attributes["IDValue"].Value;
+                    field.ID = f.Attributes["IDValue"].Value;
                 }
                 fields.Add(field);
             }

@@ -25,11 +25,11 @@ namespace SydaVan.Core.PAF.Import
 
         public MultiFixedLengthReader(string path, string map, int numberOfTypes, Encoding encoding) : base (path, encoding)
 		{
-			if(File.Exists(path) ==false)
+			if(System.IO.File.Exists(path) ==false)
 			{
 				throw new ArgumentException ("The path provided '" + path + "' doesn't exist. No file has been found to export.");
 			}
-			if(File.Exists(map) ==false)
+			if(System.IO.File.Exists(map) ==false)
 			{
 				throw new ArgumentException ("The map path provided '" + map + "' doesn't exist. No file has been found to export.");
 			}
@@ -48,13 +48,13 @@ namespace SydaVan.Core.PAF.Import
             m_headerFields = getRecordType(1000);
             if(m_headerFields.Count > 0)
 			{
-                m_headerIDValue = m_headerFields[0].StartValue;
+                m_headerIDValue = m_headerFields[0].ID;
 			}
 
             m_footerFields = getRecordType(10000);
             if(m_footerFields.Count > 0)
 			{
-                m_footerIDValue = m_footerFields[0].StartValue;
+                m_footerIDValue = m_footerFields[0].ID;
 			}
 		}
 
@@ -94,7 +94,7 @@ namespace SydaVan.Core.PAF.Import
                     // Substring's second argument is a length, so EndPos is the field's length,
                     // not an end column: StartPos 4 with EndPos 6 reads columns 4 to 9. A line
                     // shorter than StartPos plus EndPos throws.
-                    emptyReaderMap.Value = strLine.Substring(readerMap.StartPos, readerMap.EndPos).Trim();						
+                    emptyReaderMap.Value = strLine.Substring(readerMap.Start, readerMap.Length).Trim();						
 						
 					emptyReaderMap.Name			= readerMap.Name;
 						
@@ -133,12 +133,12 @@ namespace SydaVan.Core.PAF.Import
                 Field readerMap = new Field();
 
                 readerMap.Name = xmlNode.SelectSingleNode("@Name").InnerText;
-                readerMap.StartPos = Convert.ToInt32(xmlNode.SelectSingleNode("@StartPos").InnerText);
-                readerMap.EndPos = Convert.ToInt32(xmlNode.SelectSingleNode("@EndPos").InnerText);
+                readerMap.Start = Convert.ToInt32(xmlNode.SelectSingleNode("@StartPos").InnerText);
+                readerMap.Length = Convert.ToInt32(xmlNode.SelectSingleNode("@EndPos").InnerText);
 
                 if (writeField == true)
                 {
-                    readerMap.StartValue = Convert.ToString(xmlNode.SelectSingleNode("@StartValue").InnerText);
+                    readerMap.ID = Convert.ToString(xmlNode.SelectSingleNode("@StartValue").InnerText);
                 }
 
                 returnList.Add(readerMap);

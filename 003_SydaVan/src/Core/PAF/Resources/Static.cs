@@ -7,7 +7,7 @@ using SydaVan.Core.Indexes;
 using SydaVan.Core.Indexes.Compression;
 using SydaVan.Core.Indexes.Sets;
 using SydaVan.Core.Indexes.SQLLite;
-using SydaVan.Core.Matching.MatchRules;
+using static SydaVan.Core.Matching.MatchRules;
 using SydaVan.Core.PAF.Indexes;
 using SydaVan.Core.PAF.Indexes.File;
 using SydaVan.Core.PAF.Indexes.SQLLite;

@@ -36,9 +36,9 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
         /// </summary>
         public void ChangeSettings(IPAFSettings settings)
         {
-            _main.Load(settings);
-            _oi.Load(settings);
-            _o.Load(settings);
+            _main.ChangeSettings(settings);
+            _oi.ChangeSettings(settings);
+            _o.ChangeSettings(settings);
         }
 
         /// <summary>
@@ -48,9 +48,9 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
         {
             // A null or empty outward code returns null rather than an empty set, so callers must
             // check for null.
-            if (!OutCode.IsNullEmpty())
+            if (!string.IsNullOrEmpty(OutCode))
             {
-                return _o.GetValues(OutCode);
+                return _o.Get(OutCode);
             }
 
             return null;
@@ -63,9 +63,9 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
         {
             // An empty or null inward code falls back to the outward-code lookup, so "AB1" with ""
             // gives the same set as Get("AB1").
-            if (!InCode.IsNullEmpty())
+            if (!string.IsNullOrEmpty(InCode))
             {
-                return _oi.GetValues(OutCode, InCode);
+                return _oi.Get(OutCode, InCode);
             }
             else
             {
@@ -81,7 +81,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
             // Existence is checked only against the outward-plus-inward table, never the main
             // table.
             bool b = false;
-            b = _oi.RecordContains(OutCode, InCode);
+            b = _oi.Contains(OutCode, InCode);
             return b;
         }
 
@@ -92,7 +92,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
         {
             // The building value comes first here, unlike the other overloads, and the final
             // argument is always false.
-            return _main.GetValues(Building, OutCode, InCode, false);
+            return _main.GetB(Building, OutCode, InCode, false);
         }
 
         /// <summary>
@@ -125,7 +125,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
         /// </summary>
         public IStructuredSet Get(string OutCode, string Incode, string BuildingNumber, string BuildingName, string SubBuildingName)
         {
-            return _main.GetValues(OutCode, Incode, BuildingNumber, BuildingName, SubBuildingName);
+            return _main.Get(OutCode, Incode, BuildingNumber, BuildingName, SubBuildingName);
         }
         
         /// <summary>
@@ -140,9 +140,9 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
                                     bool incAlias = false,
                                     string filter = null)
         {
-            _main.CreatePAFIndex(sourceSQLFile, SQLPassword, CompactDB, eventHandler, lite, incAlias, filter);
-            _o.CreatePAFIndex(sourceSQLFile, SQLPassword, CompactDB, eventHandler, lite, incAlias, filter);
-            _oi.CreatePAFIndex(sourceSQLFile, SQLPassword, CompactDB, eventHandler, lite, incAlias, filter);
+            _main.Create(sourceSQLFile, SQLPassword, CompactDB, eventHandler, lite, incAlias, filter);
+            _o.Create(sourceSQLFile, SQLPassword, CompactDB, eventHandler, lite, incAlias, filter);
+            _oi.Create(sourceSQLFile, SQLPassword, CompactDB, eventHandler, lite, incAlias, filter);
         }
     }
 }
