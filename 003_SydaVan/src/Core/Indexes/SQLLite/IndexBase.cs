@@ -307,6 +307,36 @@ namespace SydaVan.Core.Indexes.SQLLite {
 			if (recordNotificationHandler != null)
 				recordNotificationHandler(indexName, -1);
 		}
+		#region Members the PAF indexes call by other names
+		protected CommandAndSet CreateCommand(string ID, string Command, int paramCount, StructuredSetType setType = StructuredSetType.Ordered) { return AddCommand(ID, Command, paramCount, setType); }
+		protected static CommandAndSet CreateCommandAndSet(IndexBase index, string ID, string Command, int paramCount, StructuredSetType setType) { return index.AddCommand(ID, Command, paramCount, setType); }
+		protected IStructuredSet GetSet(CommandAndSet cmdandSet, object[] p) { return Get(cmdandSet, p); }
+		protected IStructuredSet GetCreate(int lastParamCount, CommandAndSet cmdandSet, object[] p) { return Get(lastParamCount, cmdandSet, p); }
+		protected IStructuredSet ExecuteStructuredSetCommand(CommandAndSet cmdandSet, params string[] p) { return Get(cmdandSet, p); }
+		protected IStructuredSet ExecuteStructuredSetCommand(CommandAndSet cmdandSet, params object[] p) { return Get(cmdandSet, p); }
+		protected IStructuredSet SqlCommand(CommandAndSet cmdandSet, params string[] p) { return Get(cmdandSet, p); }
+		protected IStructuredSet runSearch(CommandAndSet cmdandSet, params string[] p) { return Get(cmdandSet, p); }
+		protected IStructuredSet GetRaw(CommandAndSet cmdandSet, params string[] p) { return Get(cmdandSet, p); }
+		protected IStructuredSet GetFromCache(string key) { return MemoryGet(key); }
+		protected IStructuredSet GetCached(string key) { return MemoryGet(key); }
+		protected IStructuredSet getCached(string key) { return MemoryGet(key); }
+		protected SQLiteConnection GetConnection() { return Connection; }
+		protected static void ExecuteNonQuery(SQLiteConnection connection, string sql) { using (var cmd = new SQLiteCommand(sql, connection)) cmd.ExecuteNonQuery(); }
+		protected void RegisterHandler(RecordNotificationHandler handler) { recordNotificationHandler += handler; }
+		protected void SetNotificationHandler(RecordNotificationHandler handler) { recordNotificationHandler += handler; }
+		protected void RegisterNotificationHandler(RecordNotificationHandler handler) { recordNotificationHandler += handler; }
+		protected static void SQLFiltering(IndexBase index, RecordNotificationHandler handler) { index.recordNotificationHandler += handler; }
+		protected void ProcessRecords(DbDataReader reader, string indexName, params string[] Columns) { CreateIndexData(reader, indexName, Columns); }
+		protected void LoadRecords(DbDataReader reader, string indexName, params string[] Columns) { CreateIndexData(reader, indexName, Columns); }
+		protected void LoadFromReader(DbDataReader reader, string indexName, params string[] Columns) { CreateIndexData(reader, indexName, Columns); }
+		protected void BuildIndex(DbDataReader reader, string indexName, params string[] Columns) { CreateIndexData(reader, indexName, Columns); }
+		protected void BuildIndex(string tableName, string indexName, params string[] Columns) { CreateIndex(tableName, indexName, Columns); }
+		protected static void IgnoreBelow(IndexBase index, DbDataReader reader, string indexName, params string[] Columns) { index.CreateIndexData(reader, indexName, Columns); }
+		protected void LoadIndex(string SQLCommand) { PreLoadSetsIntoMemory(SQLCommand); }
+		protected void Load(string SQLCommand) { PreLoadSetsIntoMemory(SQLCommand); }
+		protected void SetResultLimit(int limit) { MaxResults = limit; }
+		#endregion
+
 		#region IndexSet logic
 		public IStructuredSet Get(string Command, params string[] p) {
 			CommandAndSet cs = m_Commands[Command];
