@@ -1,5 +1,8 @@
+using System;
 using System.IO;
 using System.Linq;
+using System.Text;
+using SydaVan.Core.PAF.Import;
 using SydaVan.Core.Indexes.Compression;
 using SydaVan.Core.Indexes.Sets;
 using Xunit;
@@ -41,6 +44,29 @@ namespace SydaVan.Tests
             ProtoBuf.Serializer.Serialize(ms, town);
             ms.Position = 0;
             Assert.Equal("LONDON", (string)ProtoBuf.Serializer.Deserialize<lstring>(ms));
+        }
+        [Fact]
+        public void ImportReadsTheFixedLengthSampleThroughTheFieldMap()
+        {
+            // The import's reader, as SQLiteManager opens it: the sample file, the shipped field
+            // map and code page 1252. Header and trailer lines take their own layouts.
+            string dir = AppDomain.CurrentDomain.BaseDirectory;
+            var rows = new System.Collections.Generic.List<System.Collections.Generic.List<Field>>();
+            using (var reader = new FixedLengthReader(Path.Combine(dir, "data", "paf-sample.txt"), Path.Combine(dir, "PafFieldMap.xml"), Encoding.GetEncoding(1252)))
+                for (var line = reader.ReadLine(); line != null; line = reader.ReadLine())
+                    rows.Add(line);
+
+            Assert.Equal(5, rows.Count);
+            Assert.Equal("Header", rows[0].Single().Name);
+            Assert.Equal("Trailer", rows[4].Single().Name);
+            var downing = rows[1].ToDictionary(f => f.Name, f => f.Value);
+            Assert.Equal("SW1A1AA", downing["Postcode"]);
+            Assert.Equal("DOWNING STREET", downing["Thoroughfare"]);
+            Assert.Equal("10", downing["BuildingNumber"]);
+            Assert.Equal("1A", downing["DPS"]);
+            var manor = rows[2].ToDictionary(f => f.Name, f => f.Value);
+            Assert.Equal("FLAT 2", manor["SubBuildingName"]);
+            Assert.Null(manor["BuildingNumber"]);
         }
     }
 }

@@ -278,6 +278,17 @@ namespace SydaVan.Core.Matching
                 set { this.type = value; }
             }
 
+            /// <summary>
+            /// A rule as the rule text gives it: a leading '*' or 's' names its type, the rest is
+            /// the pattern.
+            /// </summary>
+            public Rule(string rule)
+            {
+                bool typed = rule.Length > 0 && (rule[0] == (char)RuleType.Normal || rule[0] == (char)RuleType.Solo);
+                this.type = typed ? (RuleType)rule[0] : RuleType.Normal;
+                this.ruleLine = new RuleLine(typed ? rule.Substring(1) : rule);
+            }
+
             public MatchRules.RuleLine RuleLine
             {
                 get { return this.ruleLine; }
