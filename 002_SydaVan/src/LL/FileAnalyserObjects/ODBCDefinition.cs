@@ -3,7 +3,7 @@ using System.Collections;
 using System.ComponentModel;
 using System.ComponentModel.Design.Serialization;
 using System.Xml.Serialization;
-using SydaVan.LL.Swift.Fixed.FileEnums;
+using static SydaVan.LL.Swift.Fixed.FileEnums;
 
 namespace SydaVan.LL.FileAnalyserObjects
 {

@@ -31,6 +31,11 @@ namespace SydaVan.LL.SimpleODBCAnalysis
 
         private string unicodeRejectsFilename;
 
+        public SimpleOdbcAnalyser(ODBCDefinition odbcDefinition)
+        {
+            this.odbcDefinition = odbcDefinition;
+        }
+
         public List<string> UnicodeExamples
         {
             get
@@ -160,13 +165,13 @@ namespace SydaVan.LL.SimpleODBCAnalysis
         }
 
         /// <summary>
-        /// Only Delimited, Binary, FixedWidth and Excel sources are examined; any other type leaves
-        /// every result untouched without an error.
+        /// Only the sources ODBCreader reads (SQL Server, SQLite, XML and MySQL) are examined; any
+        /// other type leaves every result untouched without an error.
         /// </summary>
         public void Analyse()
         {
-            ODBCDataType dataType = odbcDefinition.DataType;
-            if (dataType == ODBCDataType.Delimited || dataType == ODBCDataType.Binary || dataType == ODBCDataType.FixedWidth || dataType == ODBCDataType.Excel)
+            ODBCDataType dataType = odbcDefinition.DataSourceType;
+            if (dataType == ODBCDataType.SQL || dataType == ODBCDataType.SQLite || dataType == ODBCDataType.Xml || dataType == ODBCDataType.MySQL)
             {
                 HeaderRecord hearderRecord = new HeaderRecord();
                 ODBCreader oDBCreader = new ODBCreader(odbcDefinition, hearderRecord);
@@ -175,28 +180,28 @@ namespace SydaVan.LL.SimpleODBCAnalysis
                 // only when the check is off.
                 if (checkForUnicode)
                 {
-                    oDBCreader.CheckForUnicode();
+                    oDBCreader.CheckForUnicodeData();
                 }
                 else if (!string.IsNullOrEmpty(unicodeRejectsFilename))
                 {
-                    unicodeRecNums = oDBCreader.UnicodeRejectRecNums(unicodeRejectsFilename);
-                    unicodeExamples = oDBCreader.UnicodeExamples();
+                    unicodeRecNums = oDBCreader.RejectUnicodeData(unicodeRejectsFilename);
+                    unicodeExamples = oDBCreader.UnicodeExamples;
                 }
                 SendStatusChangedEvent("Checking for Unicode", 10, 0, ref cancelled);
                 if (cancelled)
                 {
-                    oDBCreader.Close();
+                    oDBCreader.CloseReader();
                     // The reader is closed before throwing so the source is released on cancel.
                     throw new Exception("Cancelled by User");
                 }
                 // Fills records through the ref argument while returning one longest length per
                 // field.
-                fieldLengths = oDBCreader.MaximumLength(ref records);
-                fieldNames = oDBCreader.FieldNames();
+                fieldLengths = oDBCreader.GetMaxFieldLengths(out records);
+                fieldNames = oDBCreader.GetFieldNames();
                 // More than 655 fields is refused before any length check.
                 if (fieldLengths.Count > 655)
                 {
-                    throw new SimpleFileAnalysisException(string.Format("Too many fields: {0}", fieldLengths.Count));
+                    throw new SydaVan.LL.Exceptions.TooManyFieldsException(string.Format("Too many fields: {0}", fieldLengths.Count));
                 }
                 // The first field longer than the output format allows stops the analysis;
                 // fieldNames is indexed in step with fieldLengths, so both lists must have the
@@ -205,7 +210,7 @@ namespace SydaVan.LL.SimpleODBCAnalysis
                 {
                     if (fieldLengths[num] > DbfWriter.MAX_FIELD_LENGTH)
                     {
-                        throw new SimpleFileAnalysisException(string.Format("Field: '{0}' has length {1}. Length of character fields cannot exceed {2}", fieldNames[num], fieldLengths[num], DbfWriter.MAX_FIELD_LENGTH));
+                        throw new SydaVan.LL.Exceptions.MaximumFieldLengthExceededException(string.Format("Field: '{0}' has length {1}. Length of character fields cannot exceed {2}", fieldNames[num], fieldLengths[num], DbfWriter.MAX_FIELD_LENGTH));
                     }
                 }
             }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using SydaVan.LL.kbCsv;
-using SydaVan.LL.odbcReader;
 using SydaVan.LL.FileAnalyserObjects;
 using System.Data.Odbc;
 using SydaVan.LL.TextFileReader;
@@ -32,7 +31,7 @@ namespace SydaVan.LL.TSBdataReader
                 {
                     // Setting this before construction has finished is impossible, so tfr is never
                     // null here when rType is Text.
-                    tfr.ReadUnicode = useUnicode;
+                    tfr.ProcessUnicode = useUnicode;
                 }
             }
         }
@@ -58,7 +57,7 @@ namespace SydaVan.LL.TSBdataReader
         public CysalinDataReader(string filePath, FileDefinitionInput fileDefinition)
         {
            // File type to use?
-            switch (fileDefinition.FileType)
+            switch (Enum.TryParse(fileDefinition.format, true, out FileEnums.Format format) ? format : FileEnums.Format.NotDefined)
             {
                 // All database and XML formats share the ODBC path; any other format falls to the
                 // text reader.
@@ -77,22 +76,22 @@ namespace SydaVan.LL.TSBdataReader
                     hr = new HeaderRecord();
                     // One entry is added per field in GetFileFields order, so FixedFieldLengths
                     // and IncludedFields stay index-aligned with the field list.
-                    foreach (FileDefinitionField fdf in fileDefinition.GetFileFields())
+                    foreach (FileDefinitionField fdf in fileDefinition.fields)
                     {
-                        hr.FixedFieldLengths.Add(fdf.FieldLength);
-                        hr.IncludedFields.Add(fdf.FieldPriority);
+                        hr.FieldLengths.Add(fdf.Length);
+                        hr.Fields.Add(fdf.name);
                     }
                     break;
                 default:
                     rType = ReaderEnums.ReaderType.Text;
                     // construct fixed or variable text reader
-                    if (fileDefinition.FileType == FileEnums.Format.Text)
+                    if (fileDefinition.format == FileEnums.Format.Text.ToString())
                     {
-                        tfr = TextReader.Open(filePath, fileDefinition);
+                        tfr = new TextReader(filePath, fileDefinition);
                     }
                     else // source is into flat file from file parser
                     {
-                        tfr = TextReader.Open(filePath, fileDefinition);
+                        tfr = new TextReader(filePath, fileDefinition);
                     }
                     // For text sources the header comes from the opened file rather than from the
                     // field definition.
@@ -136,7 +135,7 @@ namespace SydaVan.LL.TSBdataReader
         {
             // This placeholder is always overwritten by the reader call, so a null from the reader
             // is what reaches the caller.
-            DataRecord retVal= DataRecord.New(hr);
+            DataRecord retVal= new DataRecord(hr);
 
             switch (rType)
             {
@@ -158,7 +157,7 @@ namespace SydaVan.LL.TSBdataReader
         /// <returns></returns>
         public DataRecord Last()
         {
-            DataRecord retVal = DataRecord.New(hr);
+            DataRecord retVal = new DataRecord(hr);
 
             switch (rType)
             {
@@ -181,7 +180,7 @@ namespace SydaVan.LL.TSBdataReader
         /// <returns></returns>
         public DataRecord ReadDataRecord()
         {
-            DataRecord retVal = DataRecord.New(hr);
+            DataRecord retVal = new DataRecord(hr);
 
             switch (rType)
             {
@@ -205,7 +204,7 @@ namespace SydaVan.LL.TSBdataReader
         /// <returns></returns>
         public DataRecord ReadRecordNumber(long recordNumber)
         {
-            DataRecord retVal = DataRecord.New(hr);
+            DataRecord retVal = new DataRecord(hr);
 
             switch (rType)
             {
@@ -230,7 +229,7 @@ namespace SydaVan.LL.TSBdataReader
         {
             // The default table is always replaced; the caller gets whatever the underlying reader
             // builds for numrows.
-            DataTable retVal = PafStructures.getpafTable();
+            DataTable retVal = new DataTable();
 
             switch (rType)
             {
@@ -313,21 +312,20 @@ namespace SydaVan.LL.TSBdataReader
         private ODBCDefinition ConstructOdbcDefs (FileDefinitionInput a)
         {
             ODBCDefinition retDef = new ODBCDefinition();
-            retDef.AllFields = a.AllFields;
-            // The enum member is matched by name, ignoring case, so each database FileType must
+            retDef.XmlTables = a.XmlTables;
+            // The enum member is matched by name, ignoring case, so each database format must
             // have an ODBCDataType member of the same name; if one is missing, Enum.Parse throws
             // ArgumentException and construction fails.
-            retDef.DataType = (ODBCDataType)Enum.Parse(typeof(ODBCDataType), a.FileType.ToString(), true);
-            retDef.FilePath = a.FilePath;
+            retDef.DataSourceType = (ODBCDataType)Enum.Parse(typeof(ODBCDataType), a.format, true);
+            retDef.Filepath = a.filepath;
             // A plain cast copies the underlying integer, so the two extraction enums must keep
             // matching numeric values.
-            retDef.ExtractionType = (ODBCExtractionType)a.ExtractionMethod;
-            // The table name is the format name itself, for example SQLite for an SQLite source.
-            retDef.TableName = a.FileType.ToString();
-            retDef.RowPassThrough = a.RowPassThrough;
-            retDef.UseMaintainrowNumber = a.UseMaintainrowNumber;
-            retDef.MaintainrowNumber = a.MaintainrowNumber;
-            retDef.NullStringHandling = a.NullStringHandling;
+            retDef.ExtractType = (ODBCExtractionType)a.odbcExtractionType;
+            retDef.ExtractionCriteria = a.table;
+            retDef.Username = a.username;
+            retDef.Password = a.password;
+            retDef.ConnectionString = a.odbcConnectionString ?? "";
+            retDef.Parameters = a.Parameters;
             return retDef;
         }
 	}

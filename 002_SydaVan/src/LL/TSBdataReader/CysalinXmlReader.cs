@@ -63,22 +63,22 @@ namespace SydaVan.LL.TSBdataReader
             _headerBits = new List<string>();
             _tableNames = new List<string>();
 
-            foreach (XmlTableDefinition definition in _absDefinition.Tables)
+            foreach (XmlTableDefinition definition in _absDefinition.XmlTables)
 
             {
-                _tableNames.Add(definition.TableName_);
+                _tableNames.Add(definition.TableName);
 
-                if (definition.KeyAll_)
+                if (definition.Include)
 
                 {
-                    _keyCols.Add(definition.TableName_);
+                    _keyCols.Add(definition.TableName);
 
                 }
 
                 else
 
                 {
-                    _headerBits.Add(definition.TableName_);
+                    _headerBits.Add(definition.TableName);
                 }
             }
         }
@@ -108,7 +108,7 @@ namespace SydaVan.LL.TSBdataReader
             bool gotTable = true;
             List<string> results = new List<string>();
 
-            XmlTextReader xtr = new XmlTextReader(_absDefinition.FileFullName);
+            XmlTextReader xtr = new XmlTextReader(_absDefinition.Filepath);
 
             // Entity and DTD references are parsed but the null resolver stops any outside
             // resource from being fetched.
@@ -247,7 +247,7 @@ namespace SydaVan.LL.TSBdataReader
                 foreach (XmlDataField field in _xmlfields)
 
                 {
-                    row[field.ColumnName] = field.Value;
+                    row[field.Name] = field.Value;
                 }
 
                 results.Rows.Add(row);
@@ -325,7 +325,7 @@ namespace SydaVan.LL.TSBdataReader
                                     foreach (XmlDataField field in _xmlfields)
 
                                     {
-                                        if (!field.ColumnName.Equals(attField))
+                                        if (!field.Name.Equals(attField))
 
                                         {
                                             continue;
@@ -369,7 +369,7 @@ namespace SydaVan.LL.TSBdataReader
                         foreach (XmlDataField field in _xmlfields)
 
                         {
-                            if (!field.ColumnName.Equals(test))
+                            if (!field.Name.Equals(test))
 
                             {
                                 continue;
@@ -397,7 +397,7 @@ namespace SydaVan.LL.TSBdataReader
                         foreach (XmlDataField field in _xmlfields)
 
                         {
-                            if (!field.ColumnName.Equals(test))
+                            if (!field.Name.Equals(test))
 
                             {
                                 continue;
@@ -462,7 +462,7 @@ namespace SydaVan.LL.TSBdataReader
         void OpenFile()
 
         {
-            xtr = new XmlTextReader(_absDefinition.FileFullName);
+            xtr = new XmlTextReader(_absDefinition.Filepath);
             _currentRecord = 0;
             _fileoOpen = false;
             xtr.DtdProcessing = DtdProcessing.Parse;
@@ -670,7 +670,7 @@ namespace SydaVan.LL.TSBdataReader
                 settings.XmlResolver = null;
                 settings.DtdProcessing = DtdProcessing.Parse;
 
-                reader = XmlReader.Create(_absDefinition.FileFullName, settings);
+                reader = XmlReader.Create(_absDefinition.Filepath, settings);
 
                 XmlSchemaInference inference = new XmlSchemaInference();
 
@@ -703,7 +703,7 @@ namespace SydaVan.LL.TSBdataReader
 
             catch (Exception expError)
             {
-                throw new Exception($"Error in CYSALINDataReader.XmlTableList, {_absDefinition.FileFullName} Unknown Error {expError.Message}");
+                throw new Exception($"Error in CYSALINDataReader.XmlTableList, {_absDefinition.Filepath} Unknown Error {expError.Message}");
             }
 
             return tableList;

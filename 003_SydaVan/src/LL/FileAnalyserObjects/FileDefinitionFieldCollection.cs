@@ -12,7 +12,6 @@ using System.Collections.Generic;
 using SydaVan.LL;
 using SydaVan.LL.FileAnalyserObjects;
 using SydaVan.Core;
-using SydaVan.Entities.Extensions;
 
 #endregion
 
@@ -45,7 +44,7 @@ namespace SydaVan.LL.FileAnalyserObjects {
       // are never found. A null fieldName throws here.
       string lfieldName = fieldName.ToLower();
       for (int i = 0; i < this.Count; i++) {
-        if (lfieldName == this[i].Name.ToLower())
+        if (lfieldName == this[i].name.ToLower())
           return i;
       }
 
@@ -74,7 +73,7 @@ namespace SydaVan.LL.FileAnalyserObjects {
         int length = field.Length;
         // Names pad to 30 characters but are not cut, so a longer name shifts the columns that
         // follow it.
-        sb.Append(field.Name.PadRight(30, ' '));
+        sb.Append(field.name.PadRight(30, ' '));
         sb.Append(" ");
         sb.Append(start.ToString().PadLeft(6, '0'));
         sb.Append(" ");
@@ -134,11 +133,11 @@ namespace SydaVan.LL.FileAnalyserObjects {
 
       FileDefinitionField firstField = this.List[0] as FileDefinitionField;
       // The result has no trailing newline; one field gives "Name|Length" alone.
-      string result = $"{firstField.Name}|{firstField.Length}";
+      string result = $"{firstField.name}|{firstField.Length}";
 
       for(int i = 1; i < this.Count; i++) {
         FileDefinitionField field = this.List[i] as FileDefinitionField;
-        result = $"{result}\n{field.Name}|{field.Length}";
+        result = $"{result}\n{field.name}|{field.Length}";
       }
       return result;
     }

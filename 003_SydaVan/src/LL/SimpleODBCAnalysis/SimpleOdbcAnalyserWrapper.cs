@@ -42,12 +42,12 @@ namespace SydaVan.LL.SimpleODBCAnalysis
                 var defaultEncoding = CsvReader.defaultEncoding;
                 float logoFont = 1;
                 var soda = new SimpleOdbcAnalyser(_odbcDefinition);
-                soda.DetectUnicode = CheckForUnicode;
-                // Connect must come before Parse, SomeRecords, fldSepCount and QuotedFields are
-                // read, as the argument list reads them in order after connecting.
-                soda.Connect();
+                soda.CheckForUnicode = CheckForUnicode;
+                // Analyse must come before the lengths, format, record count and record length are
+                // read, as the argument list reads them in order after analysing.
+                soda.Analyse();
                 var hr = new HeaderRecord();
-                structure = new SomeStruct(ID, soda.Parse(), soda.SomeRecords, soda.fldSepCount, ' ', false, ' ', soda.QuotedFields, hr, defaultEncoding, logoFont);
+                structure = new SomeStruct(ID, soda.MaximumFieldLengths, soda.FileFormat, soda.TotalRecords, ' ', false, ' ', soda.RecordLength, hr, defaultEncoding, logoFont);
             }
             catch (MaximumFieldLengthExceededException m)
             {

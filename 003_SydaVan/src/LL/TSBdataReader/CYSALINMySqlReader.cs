@@ -1,9 +1,7 @@
 using MySql.Data.MySqlClient;
 using SydaVan.LL.FileAnalyserObjects;
 using SydaVan.LL.kbCsv;
-using SydaVan.LL.Str;
 using SydaVan.LL.SortMessages;
-using SydaVan.LL.WinForms;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -57,7 +55,7 @@ namespace SydaVan.LL.TSBdataReader
         private DataTable GetFromTable(string sql)
         {
             DataTable table = new DataTable();
-            using (conn = new MySqlConnection(OpenOdbcConnect.OpenMySQLConnect(m_odbcDefinition)))
+            using (conn = new MySqlConnection(m_odbcDefinition.ConnectionString))
             {
                 try
                 {
@@ -79,7 +77,7 @@ namespace SydaVan.LL.TSBdataReader
         private DataTable GetForTest()
         {
             DataTable table = new DataTable();
-            conn = new MySqlConnection(OpenOdbcConnect.OpenMySQLConnect(m_odbcDefinition));
+            conn = new MySqlConnection(m_odbcDefinition.ConnectionString);
             try
             {
                 MySqlCommand cmd = GetSqlDataAdapter();
@@ -99,16 +97,16 @@ namespace SydaVan.LL.TSBdataReader
             String tableFrom = String.Empty;
             DataTable table = new DataTable();
 
-            switch (m_odbcDefinition.ExtractionMethod)
+            switch (m_odbcDefinition.ExtractType)
             {
                 case ODBCExtractionType.Table:
                 case ODBCExtractionType.View:
-                    tableFrom = "select * from " + m_odbcDefinition.Extractionname;
+                    tableFrom = "select * from " + m_odbcDefinition.ExtractionCriteria;
                     table = GetDataTable(tableFrom, numrows);
                     break;
 
                 case ODBCExtractionType.SqlStatment:
-                    table = GetDataTable(m_odbcDefinition.Extractionname, numrows);
+                    table = GetDataTable(m_odbcDefinition.ExtractionCriteria, numrows);
                     break;
 
                 case ODBCExtractionType.StoredProc:
@@ -121,7 +119,7 @@ namespace SydaVan.LL.TSBdataReader
             // result.
             if (table.Columns.Count == 0 && table.Rows.Count == 0)
             {
-                switch (m_odbcDefinition.ExtractionMethod)
+                switch (m_odbcDefinition.ExtractType)
                 {
                     case ODBCExtractionType.Table:
                     case ODBCExtractionType.View:
@@ -147,7 +145,7 @@ namespace SydaVan.LL.TSBdataReader
 
             try
             {
-                conn = new MySqlConnection(OpenOdbcConnect.OpenMySQLConnect(m_odbcDefinition));
+                conn = new MySqlConnection(m_odbcDefinition.ConnectionString);
                 MySqlCommand cmd = GetSqlDataAdapter();
                 conn.Open();
                 odbcReader = cmd.ExecuteReader();
@@ -172,7 +170,7 @@ namespace SydaVan.LL.TSBdataReader
             }
             catch (Exception ex)
             {
-                throw new Exception(String.Format("Error getting odbc stored proc data {0}: {1}", m_odbcDefinition.Extractionname, ex.Message));
+                throw new Exception(String.Format("Error getting odbc stored proc data {0}: {1}", m_odbcDefinition.ExtractionCriteria, ex.Message));
             }
             finally
             {
@@ -186,7 +184,7 @@ namespace SydaVan.LL.TSBdataReader
             Int64 totalRecords = 0;
             try
             {
-                conn = new MySqlConnection(OpenOdbcConnect.OpenMySQLConnect(m_odbcDefinition));
+                conn = new MySqlConnection(m_odbcDefinition.ConnectionString);
                 conn.Open();
                 MySqlCommand cmd = new MySqlCommand(query, conn);
                 totalRecords = Convert.ToInt64(cmd.ExecuteScalar());
@@ -208,7 +206,7 @@ namespace SydaVan.LL.TSBdataReader
             MySqlDataReader odbcReader = null;
             try
             {
-                conn = new MySqlConnection(OpenOdbcConnect.OpenMySQLConnect(m_odbcDefinition));
+                conn = new MySqlConnection(m_odbcDefinition.ConnectionString);
                 MySqlCommand cmd = new MySqlCommand(sqlQuery, conn);
                 conn.Open();
                 odbcReader = cmd.ExecuteReader();
@@ -227,13 +225,13 @@ namespace SydaVan.LL.TSBdataReader
 
             try
             {
-                conn = new MySqlConnection(OpenOdbcConnect.OpenMySQLConnect(m_odbcDefinition));
+                conn = new MySqlConnection(m_odbcDefinition.ConnectionString);
 
-                switch (m_odbcDefinition.ExtractionMethod)
+                switch (m_odbcDefinition.ExtractType)
                 {
                     case ODBCExtractionType.Table:
                     case ODBCExtractionType.View:
-                        string objectName = m_odbcDefinition.Extractionname;
+                        string objectName = m_odbcDefinition.ExtractionCriteria;
                         // Both tokens are stripped from the object name before it is appended to
                         // the query prefix.
                         objectName = objectName.Replace("NAME_TOKEN_1", "");
@@ -242,7 +240,7 @@ namespace SydaVan.LL.TSBdataReader
                         break;
 
                     case ODBCExtractionType.SqlStatment:
-                        cmd = new MySqlCommand(m_odbcDefinition.Extractionname, conn);
+                        cmd = new MySqlCommand(m_odbcDefinition.ExtractionCriteria, conn);
                         break;
 
                     case ODBCExtractionType.StoredProc:
@@ -266,15 +264,15 @@ namespace SydaVan.LL.TSBdataReader
 
         private MySqlCommand GetSqlDataAdapter()
         {
-            MySqlCommand cmd = new MySqlCommand(m_odbcDefinition.Extractionname, conn);
+            MySqlCommand cmd = new MySqlCommand(m_odbcDefinition.ExtractionCriteria, conn);
             cmd.CommandType = CommandType.StoredProcedure;
             // Each parameter definition becomes one named parameter, in the order the definition
-            // lists them. ReplaceText supplies the name and PassParameter the value.
-            foreach (ParameterDefinition paramDefn in m_odbcDefinition.ParameterDefinitions())
+            // lists them, by name and value.
+            foreach (ParameterDefinition paramDefn in m_odbcDefinition.Parameters)
             {
                 MySqlParameter spar = new MySqlParameter();
-                spar.ParameterName = paramDefn.ReplaceText;
-                spar.Value = paramDefn.PassParameter;
+                spar.ParameterName = paramDefn.ParameterName;
+                spar.Value = paramDefn.ParameterValue;
                 cmd.Parameters.Add(spar);
             }
 
@@ -432,18 +430,18 @@ namespace SydaVan.LL.TSBdataReader
             Int64 totalRecords = 0;
             string sqlQuery = "";
 
-            switch (m_odbcDefinition.ExtractionMethod)
+            switch (m_odbcDefinition.ExtractType)
             {
                 case ODBCExtractionType.Table:  // verify the Extractionname is valid
                 case ODBCExtractionType.View:
-                    sqlQuery = "select count(*) from " + m_odbcDefinition.Extractionname;
+                    sqlQuery = "select count(*) from " + m_odbcDefinition.ExtractionCriteria;
                     totalRecords = GetQueryTotalRecords(sqlQuery);
                     break;
 
                 case ODBCExtractionType.SqlStatment:
                     // The opening parenthesis is not closed here. The count query is passed on
                     // exactly as built.
-                    sqlQuery = "select count(*) from (" + m_odbcDefinition.Extractionname;
+                    sqlQuery = "select count(*) from (" + m_odbcDefinition.ExtractionCriteria;
                     totalRecords = GetQueryTotalRecords(sqlQuery);
                     break;
 
@@ -487,7 +485,7 @@ namespace SydaVan.LL.TSBdataReader
         {
             List<string> fieldNames = new List<string>();
 
-            switch (m_odbcDefinition.ExtractionMethod)
+            switch (m_odbcDefinition.ExtractType)
             {
                 case ODBCExtractionType.Table:
                 case ODBCExtractionType.View:
@@ -512,10 +510,10 @@ namespace SydaVan.LL.TSBdataReader
             {
                 // "CALL " and the token are stripped so that only the object name follows SHOW
                 // COLUMNS FROM.
-                string proc = m_odbcDefinition.Extractionname.Replace("CALL ", @"");
+                string proc = m_odbcDefinition.ExtractionCriteria.Replace("CALL ", @"");
                 proc = proc.Replace("NAME_TOKEN_3", @"");
 
-                conn = new MySqlConnection(OpenOdbcConnect.OpenMySQLConnect(m_odbcDefinition));
+                conn = new MySqlConnection(m_odbcDefinition.ConnectionString);
                 MySqlCommand cmd = conn.CreateCommand();
                 cmd.CommandText = "SHOW COLUMNS FROM " + proc;
                 conn.Open();
@@ -584,7 +582,7 @@ namespace SydaVan.LL.TSBdataReader
             {
                 // open connection and command if not already open
                 if (conn == null)
-                    conn = new MySqlConnection(OpenOdbcConnect.OpenMySQLConnect(m_odbcDefinition));
+                    conn = new MySqlConnection(m_odbcDefinition.ConnectionString);
 
                 // check reader created
                 if (conn.State == ConnectionState.Closed)
@@ -627,7 +625,7 @@ namespace SydaVan.LL.TSBdataReader
                 for (int zzz = 0; zzz < fields.Count; zzz++)
                 {
                     if (ContainsUnicodeCharacter(fields[zzz]))
-                        throw new SwiftSortConfigurationException(
+                        throw new SydaVan.LL.Exceptions.UnicodeDataException(
                                     "Unicode detected in odbc source data: " + m_SqlDataReader.GetName(zzz));
                 }
             }
@@ -710,12 +708,12 @@ namespace SydaVan.LL.TSBdataReader
         {
             string value;
             bool output = true;
-            ODBCExtractionType type = m_odbcDefinition.ExtractionMethod;
+            ODBCExtractionType type = m_odbcDefinition.ExtractType;
 
             if (type == ODBCExtractionType.SqlStatment)
                 errormsg = "SqlStatementSelect field not a valid Sql Select statement";
             else
-                errormsg = "Source object not recognised: " + m_odbcDefinition.Extractionname;
+                errormsg = "Source object not recognised: " + m_odbcDefinition.ExtractionCriteria;
 
             m_SqlDataReader = GetDataReader();
             string message = " : Data Type not supported in ";
@@ -804,7 +802,7 @@ namespace SydaVan.LL.TSBdataReader
         {
             List<String> objectNames = new List<String>();
 
-            conn = new MySqlConnection(OpenOdbcConnect.OpenMySQLConnect(m_odbcDefinition));
+            conn = new MySqlConnection(m_odbcDefinition.ConnectionString);
             MySqlCommand cmd = conn.CreateCommand();
 
             // get the driver to run the command sequence
@@ -816,13 +814,13 @@ namespace SydaVan.LL.TSBdataReader
 
                 case ODBCExtractionType.View:
                     cmd.CommandText = "select table_name from information_schema.views where table_schema = @schema";
-                    // Port is passed as the schema filter for views and functions.
-                    cmd.Parameters.AddWithValue("@schema", m_odbcDefinition.Port);
+                    // The database name is passed as the schema filter for views and functions.
+                    cmd.Parameters.AddWithValue("@schema", m_odbcDefinition.DatabaseName);
                     break;
 
                 case ODBCExtractionType.StoredProc:
                     cmd.CommandText = "SHOW FUNCTION STATUS WHERE Db = @schema";
-                    cmd.Parameters.AddWithValue("@schema", m_odbcDefinition.Port);
+                    cmd.Parameters.AddWithValue("@schema", m_odbcDefinition.DatabaseName);
                     break;
             }
 
@@ -846,7 +844,7 @@ namespace SydaVan.LL.TSBdataReader
         {
             // get all parameters in a stored proc
             List<MySqlParameter> parameters;
-            conn = new MySqlConnection(OpenOdbcConnect.OpenMySQLConnect(m_odbcDefinition));
+            conn = new MySqlConnection(m_odbcDefinition.ConnectionString);
             String parameterSQL;
             MySqlParameter parameter;
             MySqlDbType dbType;
@@ -857,7 +855,7 @@ namespace SydaVan.LL.TSBdataReader
             MySqlCommand cmd = conn.CreateCommand();
             cmd.CommandText = " SELECT * FROM information_schema.PARAMETERS "
                               + "WHERE SPECIFIC_NAME = @specificName";
-            cmd.Parameters.AddWithValue("@specificName", m_odbcDefinition.Extractionname);
+            cmd.Parameters.AddWithValue("@specificName", m_odbcDefinition.ExtractionCriteria);
             parameters = new List<MySqlParameter>();
             MySqlDataReader reader = cmd.ExecuteReader();
 
@@ -914,7 +912,7 @@ namespace SydaVan.LL.TSBdataReader
         /// </summary>
         public void TestConnection()
         {
-            conn = new MySqlConnection(OpenOdbcConnect.OpenMySQLConnect(m_odbcDefinition));
+            conn = new MySqlConnection(m_odbcDefinition.ConnectionString);
             MySqlCommand cmd = conn.CreateCommand();
             cmd.CommandText = "TEST_QUERY";
             conn.Open();

@@ -72,28 +72,28 @@ namespace SydaVan.LL.TSBdataReader
             {
             // Each call builds a new reader that is not cached, so previews do not move the
             // position seen by Current or ReadDataRecord.
-            switch(ODBCSource.ConnectionType())
+            switch(ODBCSource.DataSourceType)
                 {
                 case ODBCDataType.SQL:
                     // The unicode flag must be set before GetAsDataTable, since it is a property
                     // of the new reader.
                     SqlReader sqlreader = new SqlReader(ODBCSource, hdr);
-                    sqlreader.checkUnicode = DoCheckForUnicode;
+                    sqlreader.CheckForUnicode = DoCheckForUnicode;
                     return sqlreader.GetAsDataTable(numrows);
 
                 case ODBCDataType.SQLite:
                     TSBSQLiteReader sqlitereader = new TSBSQLiteReader(ODBCSource, hdr);
-                    sqlitereader.checkUnicode = DoCheckForUnicode;
+                    sqlitereader.CheckForUnicode = DoCheckForUnicode;
                     return sqlitereader.GetAsDataTable(numrows);
 
                 case ODBCDataType.Xml:
                     CysalinXmlReader Xmlreader = new CysalinXmlReader(ODBCSource, hdr);
-                    Xmlreader.checkUnicode = DoCheckForUnicode;
+                    Xmlreader.CheckForUnicode = DoCheckForUnicode;
                     return Xmlreader.GetAsDataTable(numrows);
 
                 case ODBCDataType.MySQL:
                     CYSALINMySqlReader MySQLreader = new CYSALINMySqlReader(ODBCSource, hdr);
-                    MySQLreader.checkUnicode = DoCheckForUnicode;
+                    MySQLreader.CheckForUnicode = DoCheckForUnicode;
                     return MySQLreader.GetAsDataTable(numrows);
 
                 // Null for a connection type outside the four handled; callers must check before
@@ -114,23 +114,23 @@ namespace SydaVan.LL.TSBdataReader
             {
             // Each call builds a new uncached reader and, per the summary, reads every record, so
             // avoid calling this repeatedly on large sources.
-            switch (ODBCSource.ConnectionType())
+            switch (ODBCSource.DataSourceType)
                 {
                 case ODBCDataType.SQL:
                     SqlReader sqlreader = new SqlReader(ODBCSource, hdr);
-                    return sqlreader.MaxFieldLengths(out totalrecords);
+                    return sqlreader.GetMaxFieldLengths(out totalrecords);
 
                 case ODBCDataType.SQLite:
                     TSBSQLiteReader sqlitereader = new TSBSQLiteReader(ODBCSource, hdr);
-                    return sqlitereader.MaxFieldLengths(out totalrecords);
+                    return sqlitereader.GetMaxFieldLengths(out totalrecords);
 
                 case ODBCDataType.Xml:
                     CysalinXmlReader Xmlreader = new CysalinXmlReader(ODBCSource, hdr);
-                    return Xmlreader.MaxFieldLengths(out totalrecords);
+                    return Xmlreader.GetMaxFieldLengths(out totalrecords);
 
                 case ODBCDataType.MySQL:
                     CYSALINMySqlReader MySQLreader = new CYSALINMySqlReader(ODBCSource, hdr);
-                    return MySQLreader.MaxFieldLengths(out totalrecords);
+                    return MySQLreader.GetMaxFieldLengths(out totalrecords);
 
                 // totalrecords must be assigned on every path as an out parameter, hence zero here
                 // with a null list.
@@ -150,15 +150,15 @@ namespace SydaVan.LL.TSBdataReader
             {
             // Only SQL and MySQL sources have their column types checked; SQLite and any other
             // type always pass, and errormsg is left unchanged for them.
-            switch (ODBCSource.ConnectionType())
+            switch (ODBCSource.DataSourceType)
                 {
                 case ODBCDataType.SQL:
                     // Uses AdoNetReader and MySqlReader, not the SqlReader or CYSALINMySqlReader
                     // types used elsewhere, and none is cached.
-                    return (new AdoNetReader(ODBCSource)).CheckTableDataTypes(ref errormsg);
+                    return (new SqlReader(ODBCSource)).CheckSQLDataTypes(ref errormsg);
 
                 case ODBCDataType.MySQL:
-                    return (new MySqlReader(ODBCSource)).CheckTableDataTypes(ref errormsg);
+                    return (new CYSALINMySqlReader(ODBCSource)).CheckSQLDataTypes(ref errormsg);
 
                 case ODBCDataType.SQLite:
                     return true;
@@ -180,23 +180,23 @@ namespace SydaVan.LL.TSBdataReader
             {
             // Zero for an unhandled connection type, which cannot be told apart from an empty
             // source.
-            switch (ODBCSource.ConnectionType())
+            switch (ODBCSource.DataSourceType)
                 {
                 case ODBCDataType.SQL:
                     SqlReader sqlreader = new SqlReader(ODBCSource, hdr);
-                    return sqlreader.TotalRecords();
+                    return sqlreader.GetTotalRecords();
 
                 case ODBCDataType.SQLite:
                     TSBSQLiteReader sqlitereader = new TSBSQLiteReader(ODBCSource, hdr);
-                    return sqlitereader.TotalRecords();
+                    return sqlitereader.GetTotalRecords();
 
                 case ODBCDataType.Xml:
                     CysalinXmlReader Xmlreader = new CysalinXmlReader(ODBCSource, hdr);
-                    return Xmlreader.TotalRecords();
+                    return Xmlreader.GetTotalRecords();
 
                 case ODBCDataType.MySQL:
                     CYSALINMySqlReader MySQLreader = new CYSALINMySqlReader(ODBCSource, hdr);
-                    return MySQLreader.TotalRecords();
+                    return MySQLreader.GetTotalRecords();
 
                 default:
                     return 0;
@@ -211,23 +211,23 @@ namespace SydaVan.LL.TSBdataReader
         public List<string> GetFieldNames()
             {
             // Null for an unhandled connection type.
-            switch (ODBCSource.ConnectionType())
+            switch (ODBCSource.DataSourceType)
                 {
                 case ODBCDataType.SQL:
                     SqlReader sqlreader = new SqlReader(ODBCSource, hdr);
-                    return sqlreader.FieldNames();
+                    return sqlreader.GetFieldNames();
 
                 case ODBCDataType.SQLite:
                     TSBSQLiteReader sqlitereader = new TSBSQLiteReader(ODBCSource, hdr);
-                    return sqlitereader.FieldNames();
+                    return sqlitereader.GetFieldNames();
 
                 case ODBCDataType.Xml:
                     CysalinXmlReader Xmlreader = new CysalinXmlReader(ODBCSource, hdr);
-                    return Xmlreader.FieldNames();
+                    return Xmlreader.GetFieldNames();
 
                 case ODBCDataType.MySQL:
                     CYSALINMySqlReader MySQLreader = new CYSALINMySqlReader(ODBCSource, hdr);
-                    return MySQLreader.FieldNames();
+                    return MySQLreader.GetFieldNames();
 
                 default:
                     return null;
@@ -246,30 +246,30 @@ namespace SydaVan.LL.TSBdataReader
             // Reads the position only from the cached reader, so it reflects records stepped
             // through by First, Last or the Read methods; it returns 0 before any of these or for
             // an unhandled type.
-            switch (ODBCSource.ConnectionType())
+            switch (ODBCSource.DataSourceType)
                 {
                 case ODBCDataType.SQL:
                     if (SQLreader != null)
                         {
-                        return SQLreader.Current();
+                        return SQLreader.Current;
                         }
                     break;
                 case ODBCDataType.SQLite:
                     if (SQLiteReader != null)
                         {
-                        return SQLiteReader.Current();
+                        return SQLiteReader.Current;
                         }
                     break;
                 case ODBCDataType.Xml:
                     if (XMLreader != null)
                         {
-                        return XMLreader.Current();
+                        return XMLreader.Current;
                         }
                     break;
                 case ODBCDataType.MySQL:
                     if (MySQLreader != null)
                         {
-                        return MySQLreader.Current();
+                        return MySQLreader.Current;
                         }
                     break;
                 }
@@ -283,7 +283,7 @@ namespace SydaVan.LL.TSBdataReader
         /// <returns></returns>
         public DataRecord First()
             {
-            switch (ODBCSource.ConnectionType())
+            switch (ODBCSource.DataSourceType)
                 {
                 case ODBCDataType.SQL:
                     // First() always replaces the cached reader for this type, so a later
@@ -317,7 +317,7 @@ namespace SydaVan.LL.TSBdataReader
         /// <returns></returns>
         public DataRecord Last()
             {
-            switch (ODBCSource.ConnectionType())
+            switch (ODBCSource.DataSourceType)
                 {
                 case ODBCDataType.SQL:
                     // Last() also replaces the cached reader, so later ReadDataRecord and Current
@@ -353,7 +353,7 @@ namespace SydaVan.LL.TSBdataReader
             // a prior call that cached one (First, Last, ReadDataRecord, ReadRecordNumber, a
             // unicode check or CheckDataSource). GetAsDataTable, GetMaxFieldLengths,
             // GetTotalRecords and GetFieldNames use local readers that are never cached here.
-            switch (ODBCSource.ConnectionType())
+            switch (ODBCSource.DataSourceType)
                 {
                 case ODBCDataType.SQL:
                     SQLreader.CloseReader();
@@ -381,7 +381,7 @@ namespace SydaVan.LL.TSBdataReader
             // The first call for SQL or SQLite builds a reader and returns First(); later calls
             // step on with ReadDataRecord(). Xml and MySQL call ReadDataRecord() even on the first
             // call.
-            switch (ODBCSource.ConnectionType())
+            switch (ODBCSource.DataSourceType)
                 {
                 case ODBCDataType.SQL:
                     // A null reader means no First, Last, ReadRecordNumber, unicode or
@@ -434,7 +434,7 @@ namespace SydaVan.LL.TSBdataReader
             {
             // Reuses the cached reader when one exists, so the seek starts from whatever state
             // earlier First, Last or ReadDataRecord calls left it in.
-            switch (ODBCSource.ConnectionType())
+            switch (ODBCSource.DataSourceType)
                 {
                 case ODBCDataType.SQL:
                     if (SQLreader == null)
@@ -481,7 +481,7 @@ namespace SydaVan.LL.TSBdataReader
             // Stays empty for a connection type outside the four handled, so callers get an empty
             // list, not null, when nothing was checked.
             List<int> result = new List<int>();
-            switch (ODBCSource.ConnectionType())
+            switch (ODBCSource.DataSourceType)
                 {
                 case ODBCDataType.SQL:
                     if (SQLreader == null)
@@ -490,28 +490,28 @@ namespace SydaVan.LL.TSBdataReader
                         }
                     // The out argument replaces the Unicodeexamples list, so a list obtained
                     // earlier from UnicodeExamples is no longer the one this reader holds.
-                    result = SQLreader.RejectUnicodeData(rejectsFileName, out Unicodeexamples);
+                    result = SQLreader.RejectUnicodeData(rejectsFileName, ref Unicodeexamples);
                     break;
                 case ODBCDataType.MySQL:
                     if (MySQLreader == null)
                         {
                         MySQLreader = new CYSALINMySqlReader(ODBCSource, hdr);
                         }
-                    result = MySQLreader.RejectUnicodeData(rejectsFileName, out Unicodeexamples);
+                    result = MySQLreader.RejectUnicodeData(rejectsFileName, ref Unicodeexamples);
                     break;
                 case ODBCDataType.Xml:
                     if (XMLreader == null)
                         {
                         XMLreader = new CysalinXmlReader(ODBCSource, hdr);
                         }
-                    result = XMLreader.RejectUnicodeData(rejectsFileName, out Unicodeexamples);
+                    result = XMLreader.RejectUnicodeData(rejectsFileName, ref Unicodeexamples);
                     break;
                 case ODBCDataType.SQLite:
                     if (SQLiteReader == null)
                         {
                         SQLiteReader = new TSBSQLiteReader(ODBCSource, hdr);
                         }
-                    result = SQLiteReader.RejectUnicodeData(rejectsFileName, out Unicodeexamples);
+                    result = SQLiteReader.RejectUnicodeData(rejectsFileName, ref Unicodeexamples);
                     break;
                 }
             return result;
@@ -526,7 +526,7 @@ namespace SydaVan.LL.TSBdataReader
             // When the switch is off this returns without building or caching any reader.
             if (DoCheckForUnicode)
                 {
-                switch (ODBCSource.ConnectionType())
+                switch (ODBCSource.DataSourceType)
                     {
                     case ODBCDataType.SQL:
                         if (SQLreader == null)
@@ -571,23 +571,23 @@ namespace SydaVan.LL.TSBdataReader
             // Builds readers with the one-argument constructors, with no header record, and caches
             // them, so later First, Last or Read calls on this instance replace or reuse these
             // header-less readers.
-            switch (ODBCSource.ConnectionType())
+            switch (ODBCSource.DataSourceType)
                 {
                 case ODBCDataType.SQL:
                     SQLreader = new SqlReader(ODBCSource);
-                    SQLreader.TestDataSource();
+                    SQLreader.GetFieldNames();
                     break;
                 case ODBCDataType.MySQL:
                     MySQLreader = new CYSALINMySqlReader(ODBCSource);
-                    MySQLreader.TestDataSource();
+                    MySQLreader.TestConnection();
                     break;
                 case ODBCDataType.Xml:
                     XMLreader = new CysalinXmlReader(ODBCSource);
-                    XMLreader.TestDataSource();
+                    XMLreader.GetFieldNames();
                     break;
                 case ODBCDataType.SQLite:
                     SQLiteReader = new TSBSQLiteReader(ODBCSource);
-                    SQLiteReader.TestDataSource();
+                    SQLiteReader.GetFieldNames();
                     break;
                 }
 

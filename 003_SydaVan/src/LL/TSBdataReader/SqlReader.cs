@@ -96,20 +96,20 @@ namespace SydaVan.LL.TSBdataReader
 
             // When the preview comes back with neither rows nor columns, this extraction type is
             // read again below by a path that fills the full result.
-            extractionType = _odbcDefinition.GetExtractionType();
+            extractionType = _odbcDefinition.ExtractType;
             query = "";
             switch (extractionType)
             {
                 case ODBCExtractionType.Table:
-                    query = "SELECT * FROM " + _odbcDefinition.GetSQL();
+                    query = "SELECT * FROM " + _odbcDefinition.ExtractionCriteria;
                     destTable = GetDataTable(query, numrows);
                     break;
                 case ODBCExtractionType.View:
-                    query = "SELECT * FROM " + _odbcDefinition.GetSQL();
+                    query = "SELECT * FROM " + _odbcDefinition.ExtractionCriteria;
                     destTable = GetDataTable(query, numrows);
                     break;
                 case ODBCExtractionType.SqlStatment:
-                    query = _odbcDefinition.GetSQL();
+                    query = _odbcDefinition.ExtractionCriteria;
                     destTable = GetDataTable(query, numrows);
                     break;
                 case ODBCExtractionType.StoredProc:
@@ -124,7 +124,7 @@ namespace SydaVan.LL.TSBdataReader
             // headers.
             if (destTable.Rows.Count == 0 && destTable.Columns.Count == 0)
             {
-                extractionType = _odbcDefinition.GetExtractionType();
+                extractionType = _odbcDefinition.ExtractType;
                 switch (extractionType)
                 {
                     case ODBCExtractionType.Table:
@@ -243,7 +243,7 @@ namespace SydaVan.LL.TSBdataReader
             }
             catch (Exception ex)
             {
-                throw new ArgumentException(string.Format("Get DataTable for {0} - {1}", _odbcDefinition.GetSQL(), ex.Message));
+                throw new ArgumentException(string.Format("Get DataTable for {0} - {1}", _odbcDefinition.ExtractionCriteria, ex.Message));
             }
             finally
             {
@@ -284,7 +284,7 @@ namespace SydaVan.LL.TSBdataReader
                 for (int rowIndex = 0; rowIndex < numrows && (record = ReadDataRecord()) != null; rowIndex++)
                 {
                     DataRow drData = dt.NewRow();
-                    for (int fieldIndex = 0; fieldIndex < record.FieldCount; fieldIndex++)
+                    for (int fieldIndex = 0; fieldIndex < record.Fields.Count; fieldIndex++)
                     {
                         drData[fieldIndex] = record[fieldIndex];
                     }
@@ -393,7 +393,7 @@ namespace SydaVan.LL.TSBdataReader
         public long GetTotalRecords()
         {
             string query = "";
-            ODBCExtractionType extractionType = _odbcDefinition.GetExtractionType();
+            ODBCExtractionType extractionType = _odbcDefinition.ExtractType;
             long totalRecords = 0;
             switch (extractionType)
             {
@@ -401,11 +401,11 @@ namespace SydaVan.LL.TSBdataReader
                 case ODBCExtractionType.View:
                     // COUNT(*) returns an int, which GetRecordCount relies on when it unboxes the
                     // scalar.
-                    query = "SELECT COUNT(*) FROM " + _odbcDefinition.GetSQL();
+                    query = "SELECT COUNT(*) FROM " + _odbcDefinition.ExtractionCriteria;
                     totalRecords = GetRecordCount(query);
                     break;
                 case ODBCExtractionType.SqlStatment:
-                    query = "SELECT COUNT(*) FROM " + _odbcDefinition.GetSQL();
+                    query = "SELECT COUNT(*) FROM " + _odbcDefinition.ExtractionCriteria;
                     totalRecords = GetRecordCount(query);
                     break;
                 case ODBCExtractionType.StoredProc:
@@ -480,7 +480,7 @@ namespace SydaVan.LL.TSBdataReader
         {
             List<string> headers = new List<string>();
 
-            ODBCExtractionType extractionType = _odbcDefinition.GetExtractionType();
+            ODBCExtractionType extractionType = _odbcDefinition.ExtractType;
 
             // Tables and views are read from the catalog. Other sources run the extraction for a
             // single row and take the column names from the resulting table.
@@ -513,7 +513,7 @@ namespace SydaVan.LL.TSBdataReader
                 // ORDER BY column_id returns the names in the table's own column order. An unknown
                 // name gives OBJECT_ID NULL, so the list is empty.
                 SqlDataReader dr = GetDataReader("SELECT name FROM sys.columns WHERE object_id = OBJECT_ID(N'" +
-                                                 _odbcDefinition.GetSQL().Replace("'", "''") + "') ORDER BY column_id");
+                                                 _odbcDefinition.ExtractionCriteria.Replace("'", "''") + "') ORDER BY column_id");
                 while (dr.Read())
                 {
                     headers.Add(dr.GetValue(0).ToString());
@@ -569,15 +569,15 @@ namespace SydaVan.LL.TSBdataReader
                 // The connection is assigned before the switch because GetCommand binds the
                 // stored-procedure command to _cn.
                 _cn = new SqlConnection(_odbcDefinition.ConnectionString);
-                ODBCExtractionType extractionType = _odbcDefinition.GetExtractionType();
+                ODBCExtractionType extractionType = _odbcDefinition.ExtractType;
                 switch (extractionType)
                 {
                     case ODBCExtractionType.Table:
                     case ODBCExtractionType.View:
-                        cmd = new SqlCommand("SELECT * FROM " + _odbcDefinition.GetSQL(), _cn);
+                        cmd = new SqlCommand("SELECT * FROM " + _odbcDefinition.ExtractionCriteria, _cn);
                         break;
                     case ODBCExtractionType.SqlStatment:
-                        cmd = new SqlCommand(_odbcDefinition.GetSQL(), _cn);
+                        cmd = new SqlCommand(_odbcDefinition.ExtractionCriteria, _cn);
                         break;
                     case ODBCExtractionType.StoredProc:
                         cmd = GetCommand();
@@ -617,7 +617,7 @@ namespace SydaVan.LL.TSBdataReader
         {
             // With no rows, this header-only record is what gets returned. Otherwise the record
             // built from the final row is returned, and _Current ends equal to the row count.
-            DataRecord dr = DataRecordFactory.GetDataRecord(_headerRecord);
+            DataRecord dr = new DataRecord(_headerRecord);
             try
             {
                 _Current = 0;
@@ -626,7 +626,7 @@ namespace SydaVan.LL.TSBdataReader
                 {
                     List<string> data = 
                         GetFieldDataForCurrentRecord();
-                    dr = DataRecordFactory.GetDataRecord(_headerRecord, data);
+                    dr = new DataRecord(_headerRecord, data);
                     _Current++;
                 }
                 CloseConnection();
@@ -645,7 +645,7 @@ namespace SydaVan.LL.TSBdataReader
         /// <returns>DataStructRecord</returns>
         public DataRecord ReadDataRecord()
         {
-            DataRecord dr = DataRecordFactory.GetDataRecord(_headerRecord);
+            DataRecord dr = new DataRecord(_headerRecord);
             try
             {
                 // The reader is reopened whenever there is no open connection, so reading after a
@@ -660,7 +660,7 @@ namespace SydaVan.LL.TSBdataReader
                     data = 
                         GetFieldDataForCurrentRecord();
                     _Current++;
-                    dr = DataRecordFactory.GetDataRecord(_headerRecord, data);
+                    dr = new DataRecord(_headerRecord, data);
                 } else {
                     // Null marks the end of the data. Callers loop until they receive it.
                     return null;
@@ -681,7 +681,7 @@ namespace SydaVan.LL.TSBdataReader
         /// <returns>A Data Record</returns>
         public DataRecord ReadRecordNumber(long recordNumber)
         {
-            DataRecord dr = DataRecordFactory.GetDataRecord(_headerRecord);
+            DataRecord dr = new DataRecord(_headerRecord);
             try
             {
                 // Records are numbered from 1. The reader is reopened and advanced recordNumber
@@ -696,7 +696,7 @@ namespace SydaVan.LL.TSBdataReader
                 // With recordNumber 0, or a number past the last row, no current row exists.
                 // Reading its values then fails and is rethrown as an ArgumentException.
                 List<string> data = GetFieldDataForCurrentRecord();
-                dr = DataRecordFactory.GetDataRecord(_headerRecord, data);
+                dr = new DataRecord(_headerRecord, data);
                 _Current = recordNumber;
             }
             catch (Exception ex)
@@ -835,14 +835,14 @@ namespace SydaVan.LL.TSBdataReader
                 lineCount++;
                 // Every column is tested, so a row with Unicode in several columns adds its number
                 // to rejects and writes its line to the file once per such column.
-                for (int colIndex = 0; colIndex < dr.FieldCount; colIndex++)
+                for (int colIndex = 0; colIndex < dr.Fields.Count; colIndex++)
                 {
                     if (
                         ContainsUnicodeCharacter(dr[colIndex])
                         )
                     {
                         List<string> quotedFields = new List<string>();
-                        for (int fieldIndex = 0; fieldIndex < dr.FieldCount; fieldIndex++)
+                        for (int fieldIndex = 0; fieldIndex < dr.Fields.Count; fieldIndex++)
                         {
                             // Embedded double quotes are doubled and each field is wrapped in
                             // quotes, giving a CSV line.
@@ -885,14 +885,14 @@ namespace SydaVan.LL.TSBdataReader
         {
             bool bvalid = true;
 
-            ODBCExtractionType extractionType = _odbcDefinition.GetExtractionType();
+            ODBCExtractionType extractionType = _odbcDefinition.ExtractType;
             if (extractionType == ODBCExtractionType.SqlStatment)
             {
                 errormsg = "The following fields have an unsupported datatype:";
             }
             else
             {
-                errormsg = "The following fields have an unsupported datatype in " + _odbcDefinition.GetSQL();
+                errormsg = "The following fields have an unsupported datatype in " + _odbcDefinition.ExtractionCriteria;
             }
 
             _dataReader = GetDataReader();
@@ -1006,15 +1006,15 @@ namespace SydaVan.LL.TSBdataReader
 
             // The procedure name comes from GetSQL, and _cn must be set first because the command
             // is bound to it here.
-            SqlCommand cmd = new SqlCommand(_odbcDefinition.GetSQL(), _cn);
+            SqlCommand cmd = new SqlCommand(_odbcDefinition.ExtractionCriteria, _cn);
             cmd.CommandType = CommandType.StoredProcedure;
             foreach (ParameterDefinition parameterDefinition in _odbcDefinition.Parameters)
             {
                 param = new SqlParameter();
                 // Parameters are added in definition order, by name and value only, so SqlClient
                 // infers their types from the values.
-                param.ParameterName = parameterDefinition.Name;
-                param.Value = parameterDefinition.Value;
+                param.ParameterName = parameterDefinition.ParameterName;
+                param.Value = parameterDefinition.ParameterValue;
                 cmd.Parameters.Add(param);
             }
             return cmd;

@@ -43,19 +43,19 @@ namespace SydaVan.LL.TSBdataReader
 
             String query = "";
             DataTable dataTable = new DataTable();
-            ODBCExtractionType extractionMethod = odbcDefinition.ODBCExtractionType();
-            if (extractionMethod == ODBCExtractionType.TableName || extractionMethod == ODBCExtractionType.ViewName)
+            ODBCExtractionType extractionMethod = odbcDefinition.ExtractType;
+            if (extractionMethod == ODBCExtractionType.Table || extractionMethod == ODBCExtractionType.View)
             {
                 // The name is put in brackets with any closing bracket doubled, so names with
                 // spaces or brackets still parse. At most numrows rows are returned.
-                query = string.Format("SELECT * FROM [{0}] limit {1}", EscapeName(odbcDefinition.Query()), numrows);
+                query = string.Format("SELECT * FROM [{0}] limit {1}", EscapeName(odbcDefinition.ExtractionCriteria), numrows);
                 dataTable = GetDataTable(query);
             }
             else if (extractionMethod == ODBCExtractionType.SqlStatment)
             {
                 // The statement is wrapped as a subquery so the row limit applies whatever the
                 // statement ends with.
-                query = string.Format("SELECT * FROM ({0}) limit {1}", odbcDefinition.Query(), numrows);
+                query = string.Format("SELECT * FROM ({0}) limit {1}", odbcDefinition.ExtractionCriteria, numrows);
                 dataTable = GetDataTable(query);
             }
             // A source with no rows gives a table with no columns, so the column schema is read
@@ -81,10 +81,10 @@ namespace SydaVan.LL.TSBdataReader
 
             // For a SQL statement the schema comes from the statement itself, not the wrapped
             // query with its limit.
-            if (odbcDefinition.ODBCExtractionType() == ODBCExtractionType.SqlStatment)
-                query = odbcDefinition.Query();
+            if (odbcDefinition.ExtractType == ODBCExtractionType.SqlStatment)
+                query = odbcDefinition.ExtractionCriteria;
 
-            connection = new SQLiteConnection(odbcDefinition.GetConnectionString());
+            connection = new SQLiteConnection(odbcDefinition.ConnectionString);
             try
             {
                 connection.Open();
@@ -125,13 +125,13 @@ namespace SydaVan.LL.TSBdataReader
             try
             {
                 String query = "";
-                ODBCExtractionType extractionMethod = odbcDefinition.ODBCExtractionType();
-                if (extractionMethod == ODBCExtractionType.TableName || extractionMethod == ODBCExtractionType.ViewName)
-                    query = string.Format("SELECT * FROM [{0}]", EscapeName(odbcDefinition.Query()));
+                ODBCExtractionType extractionMethod = odbcDefinition.ExtractType;
+                if (extractionMethod == ODBCExtractionType.Table || extractionMethod == ODBCExtractionType.View)
+                    query = string.Format("SELECT * FROM [{0}]", EscapeName(odbcDefinition.ExtractionCriteria));
                 else if (extractionMethod == ODBCExtractionType.SqlStatment)
-                    query = odbcDefinition.Query();
+                    query = odbcDefinition.ExtractionCriteria;
 
-                connection = new SQLiteConnection(odbcDefinition.GetConnectionString());
+                connection = new SQLiteConnection(odbcDefinition.ConnectionString);
                 command = new SQLiteCommand(query, connection);
                 connection.Open();
                 reader = command.ExecuteReader();
@@ -169,7 +169,7 @@ namespace SydaVan.LL.TSBdataReader
                 {
                     DataRow rownew = dataTable.NewRow();
 
-                    for (int i = 0; i < datarecord.Count; i++)
+                    for (int i = 0; i < datarecord.Fields.Count; i++)
                     {
 
                         rownew[i] = datarecord[i];
@@ -274,7 +274,7 @@ namespace SydaVan.LL.TSBdataReader
         }
         public DataRecord Last()
         {
-            DataRecord record = headerRecord.Clean();
+            DataRecord record = new DataRecord(headerRecord);
             try
             {
                 Current = 0;
@@ -282,7 +282,7 @@ namespace SydaVan.LL.TSBdataReader
                 while (dataReader.Read())
                 {
                     List<string> fields = GetFields();
-                    record = headerRecord.Clone(fields);
+                    record = new DataRecord(headerRecord, fields);
                     // When the loop ends, Current holds the number of records read. An empty
                     // source returns the cleaned header record.
                     Current++;
@@ -303,7 +303,7 @@ namespace SydaVan.LL.TSBdataReader
         public DataRecord ReadDataRecord()
         {
             bool eoj = true;
-            DataRecord tsbret = headerRecord.Clean();
+            DataRecord tsbret = new DataRecord(headerRecord);
             try
             {
                 // Once the end of the data has closed the connection, the next call opens a new
@@ -316,7 +316,7 @@ namespace SydaVan.LL.TSBdataReader
                 if (dataReader.Read())
                 {
                     fields = GetFields();
-                    tsbret = headerRecord.Clone(fields);
+                    tsbret = new DataRecord(headerRecord, fields);
                     Current++;
                     eoj = false;
                 }
@@ -349,7 +349,7 @@ namespace SydaVan.LL.TSBdataReader
         public DataRecord ReadRecordNumber(long recordNumber)
         {
             int i = 0;
-            DataRecord record = headerRecord.Clean();
+            DataRecord record = new DataRecord(headerRecord);
 
             try
             {
@@ -362,7 +362,7 @@ namespace SydaVan.LL.TSBdataReader
 
                 List<string> fields = GetFields();
                 this.Current = recordNumber;
-                record = headerRecord.Clone(fields);
+                record = new DataRecord(headerRecord, fields);
             }
             catch (Exception ex)
             {
@@ -415,7 +415,7 @@ namespace SydaVan.LL.TSBdataReader
 
             while (tsbrec != null)
             {
-                for (int i = 0; i < tsbrec.Count; i++)
+                for (int i = 0; i < tsbrec.Fields.Count; i++)
                 {
                     if (ContainsUnicodeCharacter(tsbrec[i]))
                     {
@@ -444,12 +444,12 @@ namespace SydaVan.LL.TSBdataReader
                 i++;
                 // Each offending field in a record writes the record and adds its number again. A
                 // record with two such fields appears twice.
-                for (int j = 0; j < tsbrec.Count; j++)
+                for (int j = 0; j < tsbrec.Fields.Count; j++)
                 {
                     if (!ContainsUnicodeCharacter(tsbrec[j]))
                         continue;
                     List<string> fields = new List<string>();
-                    foreach (string field in tsbrec)
+                    foreach (string field in tsbrec.Fields)
                     {
                         // Each field is quoted with its inner quotes doubled, as in CSV. The
                         // quoted fields are then joined with no separator.
@@ -487,7 +487,7 @@ namespace SydaVan.LL.TSBdataReader
                 // sqlite_master lists every table in the database, including internal ones such as
                 // sqlite_sequence.
                 String sql = @"SELECT name FROM sqlite_master WHERE type = 'table'";
-                this.connection = new SQLiteConnection(odbcDefinition.GetConnectionString());
+                this.connection = new SQLiteConnection(odbcDefinition.ConnectionString);
                 var command = new SQLiteCommand(sql, connection);
                 connection.Open();
                 var reader = command.ExecuteReader();
@@ -508,7 +508,7 @@ namespace SydaVan.LL.TSBdataReader
             try
             {
                 String sql = @"SELECT name FROM sqlite_master WHERE type = 'view'";
-                this.connection = new SQLiteConnection(odbcDefinition.GetConnectionString());
+                this.connection = new SQLiteConnection(odbcDefinition.ConnectionString);
 
                 var command = new SQLiteCommand(sql, connection);
                 connection.Open();

@@ -12,6 +12,9 @@ namespace SydaVan.LL.kbCsv {
   /// </summary>
   public class CsvReader {
 
+    /// <summary>The encoding a text source is read in when none is named.</summary>
+    public static Encoding defaultEncoding = Encoding.Default;
+
     private TextReader _reader;
     private readonly KBFileFormat _format;
     private long _current;
