@@ -8,6 +8,8 @@ using System.Xml.Linq;
 using SydaVan.IO.Columns;
 using SydaVan.IO.Options;
 using SydaVan.IO.Writers;
+using SydaVan.LL.Inifiles;
+using SydaVan.LL.Lockfile;
 using SydaVan.LL.Logger;
 using SydaVan.LL.kbCsv;
 using SydaVan.LL.SimpleFileAnalysis;
@@ -127,6 +129,38 @@ namespace SydaVan.Tests
             var xml = XDocument.Load(Write(OutputFileFormat.Xml, "out.xml"));
             Assert.Equal("s99330", xml.Root.Name.LocalName);
             Assert.Equal(new[] { "SMITH/LEEDS", "BROWN/YORK" }, xml.Root.Elements("s100030").Select(e => e.Element("NAME").Value + "/" + e.Element("TOWN").Value));
+        }
+    
+
+        [Fact]
+        public void IniValuesAreWrittenAndReadThroughTheKernel32StandIn()
+        {
+            string ini = Path.Combine(root, "dps.ini");
+            Assert.Equal(1, Ini.WriteValue(ini, "Settings", "DeleteTempFiles", "1"));
+            Ini.WriteValue(ini, "Database", "Singleton", "0");
+            Ini.WriteValue(ini, "settings", "Folder", "/tmp/a");
+            Ini.WriteValue(ini, "Settings", "folder", "/tmp/b");
+            Assert.Equal("/tmp/b", Ini.ReadValue(ini, "SETTINGS", "Folder"));
+            Assert.True(Ini.ReadBoolValue(ini, "Settings", "DeleteTempFiles"));
+            Assert.False(Ini.ReadBoolValue(ini, "Database", "Singleton", true));
+            Assert.True(Ini.ReadBoolValue(ini, "Database", "Missing", true));
+            Assert.Equal("", Ini.ReadValue(Path.Combine(root, "none.ini"), "Settings", "Folder"));
+            MailmarkIni.DeleteSCID(ini, "Settings", "DeleteTempFiles");
+            Assert.Equal(new[] { "[Settings]", "folder=/tmp/b", "[Database]", "Singleton=0" }, File.ReadAllLines(ini));
+        }
+
+        [Fact]
+        public void LockIsTakenAndRefusedASecondTime()
+        {
+            string lockFile = Locking.HelpLockFile();
+            Directory.CreateDirectory(Path.GetDirectoryName(lockFile));
+            File.Delete(lockFile);
+            using (FileStream held = Locking.CreateHelpLock())
+            {
+                Assert.NotNull(held);
+                Assert.Null(Locking.CreateHelpLock());
+            }
+            File.Delete(lockFile);
         }
     }
 }
