@@ -17,7 +17,7 @@ namespace SydaVan.Core.Threading
         { }
 
         /// <summary>
-        /// maxConcurrency 0 leaves the queue unlimited. The count starts at the one unit WaitOne
+        /// maxConcurrency 0 queues without limit. The count starts at the one unit that WaitOne
         /// gives up.
         /// </summary>
         public ThreadPoolWait(int maxConcurrency)

@@ -16,7 +16,7 @@ namespace SydaVan.Core.Indexes.Sets
     /// A set of integers held as ranges. Intersection, Union and SymmetricDifference return a new
     /// set.
     /// </summary>
-    public interface IStructuredSet
+    public interface IStructuredSet : IEnumerable<int>
     {
         StructuredSetType Type();
         IStructuredSet Intersection(IStructuredSet otherSet);
@@ -35,6 +35,10 @@ namespace SydaVan.Core.Indexes.Sets
         void Lock();
         void UnLock();
         int RangeCount { get; }
+        /// <summary>
+        /// The number of values in the set.
+        /// </summary>
+        int Count { get; }
         string ToString();
     }
 }
