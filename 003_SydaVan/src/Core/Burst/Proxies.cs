@@ -15,7 +15,11 @@ namespace SydaVan.Core.Burst
     internal static class xu { public static string rpl(CountryItem item) => item.Styles; }
     internal static class xv { public static string rpn(CountryItem item) => item.Code; }
     internal static class CharCodeConverter { public static int rly(string text) => int.Parse(text); }
-    internal static class ExceptionFactory3 { public static Exception raw(string message) => new ArgumentException(message); }
+    internal static class ExceptionFactory3
+    {
+        public static Exception raw(string message) => new ArgumentException(message);
+        public static Exception Create(string message) => new ArgumentException(message);
+    }
     internal static class vn { public static ResourceDictionary rky(DictionaryType type) => new ResourceDictionary(type); }
     internal static class NameNormalizer
     {
@@ -29,7 +33,11 @@ namespace SydaVan.Core.Burst
         public static string ToUpper(string text) => text.ToUpper();
         public static string Normalize(string text) => text.ToUpper();
     }
-    internal static class BuilderText { public static string qsw(DictionaryDBItem item) => item.Value; }
+    internal static class BuilderText
+    {
+        public static string qsw(DictionaryDBItem item) => item.Value;
+        public static string Clean(string text) => text == null ? null : text.Trim();
+    }
     internal static class StringComparer2
     {
         public static bool AreEqual(string a, string b) => string.Equals(a, b);
@@ -119,7 +127,11 @@ namespace SydaVan.Core.Burst
     }
 
     internal static class ExceptionWrapper { public static Exception WrapException(string message, Exception inner) => new Exception(message, inner); }
-    internal static class EnumeratorDisposer { public static void qnk(IDisposable disposable) => disposable.Dispose(); }
+    internal static class EnumeratorDisposer
+    {
+        public static void qnk(IDisposable disposable) => disposable.Dispose();
+        public static void Dispose(IDisposable disposable) => disposable.Dispose();
+    }
     internal static class StringBuilderExtensions
     {
         public static void TrimEnd(ref StringBuilder builder, char c) => Case.TrimRightChars(ref builder, c);

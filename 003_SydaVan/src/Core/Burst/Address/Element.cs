@@ -7,7 +7,7 @@ namespace SydaVan.Core.Burst.Address
     /// <summary>
     /// One parsed piece of an address. Pieces form a doubly linked list through Prev and Next.
     /// </summary>
-    public class Element : SydaVan.Core.Burst.Base.Element
+    public partial class Element : SydaVan.Core.Burst.Base.Element
     {
 
         // Private variables

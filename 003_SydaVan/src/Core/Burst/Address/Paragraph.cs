@@ -6,7 +6,7 @@ using SydaVan.Core.Burst.Resources;
 
 namespace SydaVan.Core.Burst.Address
 {
-	public class Paragraph : Base.Paragraph
+	public partial class Paragraph : Base.Paragraph
 	{
 		public enum CountrySelectionTier
 		{

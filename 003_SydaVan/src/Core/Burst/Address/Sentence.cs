@@ -5,7 +5,7 @@ namespace SydaVan.Core.Burst.Address
     using SydaVan.Core.PAF.Resources;
     using System.Text;
 
-    public class Sentence : SydaVan.Core.Burst.Base.Sentence
+    public partial class Sentence : SydaVan.Core.Burst.Base.Sentence
     {
         /// <summary>
         /// The delegate used to define a dictionary lookup match.

@@ -7,7 +7,7 @@ namespace SydaVan.Core.Burst.Address {
     /// <summary>
     /// WordBase : Objectify class for the processing of words
     /// </summary>
-    public class Word : Base.Word {
+    public partial class Word : Base.Word {
         #region Enums
 
         public enum WordTypes : int {

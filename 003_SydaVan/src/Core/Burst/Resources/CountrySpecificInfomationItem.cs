@@ -35,6 +35,7 @@ namespace SydaVan.Core.Burst.Resources
 		}
 		public bool SuppressVersion => Noise;
 		public string ZIPFormat => Styles;
+		public string ItemValue => Styles;
 		public string AddressTokens => Styles;
 		public bool Noise
 		{

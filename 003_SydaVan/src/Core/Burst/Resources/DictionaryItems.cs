@@ -67,6 +67,8 @@ namespace SydaVan.Core.Burst.Resources
         /// </summary>
         public string Pattern => Fields[1];
         public string Type => Fields[2];
+        public string Position => Type;
+        public string RoadIndicator => Type;
 
         public static UKTownFinderItem CreateFromSQLTable(string[] fields) => new UKTownFinderItem(fields);
 

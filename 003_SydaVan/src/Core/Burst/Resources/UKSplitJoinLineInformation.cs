@@ -16,6 +16,14 @@ namespace SydaVan.Core.Burst.Resources
 				return replaceValue;
 			}
 		}
+
+		public string SearchText => Value;
+		public string ReplaceText => ReplaceValue;
+		public string SplitToken => Value;
+		public string JoinToken => ReplaceValue;
+
+		public static System.Collections.Generic.IEnumerable<UKSplitJoinLineInformation> SplitItems => System.Linq.Enumerable.Cast<UKSplitJoinLineInformation>(Address.UK_Culture.UK.Resources.UKSplitLines);
+		public static System.Collections.Generic.IEnumerable<UKSplitJoinLineInformation> JoinItems => System.Linq.Enumerable.Cast<UKSplitJoinLineInformation>(Address.UK_Culture.UK.Resources.UKJoinLines);
     
 		public static new UKSplitJoinLineInformation CreateFromSQLTable(string[] fields, DictionaryType type) => new UKSplitJoinLineInformation(fields, type);
 

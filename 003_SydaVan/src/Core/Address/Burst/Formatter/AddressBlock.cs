@@ -15,6 +15,13 @@ namespace SydaVan.Core.Address.Burst.Formatter
 
         public List<AddressLine> Block = new List<AddressLine>();
 
+        public int Count() { return Lines; }
+        public void Add(AddressChunk chunk) { AddLine(chunk); }
+        public void Append(AddressChunk chunk) { AppendLine(chunk); }
+        public int GetSize() { return GetMaxLineLength(); }
+        public bool ContainsChunk(AddressChunk.ChunkType type) { return RemoveChunksOfType(type); }
+        public bool RunSubstitution(int maxLines, int maxLineLength, bool leavePostCodeUntillLast) { return MergeShortestTwoAdjecenetLines(maxLines, maxLineLength, leavePostCodeUntillLast); }
+
         public void AddLine(AddressChunk chunk)
         {
             if (chunk != null)
@@ -57,9 +64,9 @@ namespace SydaVan.Core.Address.Burst.Formatter
             int maxLength = -1;
             foreach(AddressLine l in Block)
             {
-                if(l.Length()> maxLength)
+                if(l.Length> maxLength)
                 {
-                    maxLength = l.Length();
+                    maxLength = l.Length;
                 }
             }
             return maxLength;
@@ -114,13 +121,13 @@ namespace SydaVan.Core.Address.Burst.Formatter
                 {
                     AddressLine less = Block[i + 1];
                     AddressLine more = Block[i];
-                    if (leavePostCodeUntillLast && (less.IsPostCode() || more.IsPostCode()))
+                    if (leavePostCodeUntillLast && (less.ContainsPostcode || more.ContainsPostcode))
                     {
                         continue;
                     }
                     // Counts 2 extra characters per merge, e.g. lines of 10 and 12 give 24, which
                     // must not exceed MaxLineLength.
-                    int total = more.Length() + less.Length() + 2;
+                    int total = more.Length + less.Length + 2;
                     if ((total < shortestLen) && (total <= MaxLineLength))
                     {
                         shortestLen = total;

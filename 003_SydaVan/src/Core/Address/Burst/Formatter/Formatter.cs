@@ -471,20 +471,20 @@ namespace SydaVan.Core.Address.Burst.Formatter
             // styling, town case and casing options. DropOrg, the Allow drop flags, Lines and
             // LineLength are not copied.
             ACSettings s = settings;
-            AddressChunk org = string.IsNullOrEmpty(UKRefomatableAddressInputDictionary.Organisation) ? null : UKRefomatableAddressInputDictionary.Organisation.GetChunk(AddressChunk.ChunkType.Org, s);
+            AddressChunk org = string.IsNullOrEmpty(UKRefomatableAddressInputDictionary.Company) ? null : UKRefomatableAddressInputDictionary.Company.GetChunk(AddressChunk.ChunkType.Org, s);
             AddressChunk dept = string.IsNullOrEmpty(UKRefomatableAddressInputDictionary.Department) ? null : UKRefomatableAddressInputDictionary.Department.GetChunk(AddressChunk.ChunkType.Dept, s);
-            AddressChunk poBox = string.IsNullOrEmpty(UKRefomatableAddressInputDictionary.PoBox) ? null : ("PO Box " + UKRefomatableAddressInputDictionary.PoBox).GetChunk(AddressChunk.ChunkType.POBox, s);
-            AddressChunk subBuildingName = string.IsNullOrEmpty(UKRefomatableAddressInputDictionary.SubBuildingName) ? null : UKRefomatableAddressInputDictionary.SubBuildingName.GetChunk(AddressChunk.ChunkType.SubBuildingName, s);
-            AddressChunk buildingName = string.IsNullOrEmpty(UKRefomatableAddressInputDictionary.BuildingName) ? null : UKRefomatableAddressInputDictionary.BuildingName.GetChunk(AddressChunk.ChunkType.BuildingName, s);
+            AddressChunk poBox = string.IsNullOrEmpty(UKRefomatableAddressInputDictionary.POBox) ? null : ("PO Box " + UKRefomatableAddressInputDictionary.POBox).GetChunk(AddressChunk.ChunkType.POBox, s);
+            AddressChunk subBuildingName = string.IsNullOrEmpty(UKRefomatableAddressInputDictionary.Flat) ? null : UKRefomatableAddressInputDictionary.Flat.GetChunk(AddressChunk.ChunkType.SubBuildingName, s);
+            AddressChunk buildingName = string.IsNullOrEmpty(UKRefomatableAddressInputDictionary.Building) ? null : UKRefomatableAddressInputDictionary.Building.GetChunk(AddressChunk.ChunkType.BuildingName, s);
             AddressChunk buildingNumber = string.IsNullOrEmpty(UKRefomatableAddressInputDictionary.BuildingNumber) ? null : UKRefomatableAddressInputDictionary.BuildingNumber.GetChunk(AddressChunk.ChunkType.BuildingNumber, s);
-            AddressChunk buildingNumberSuffix = string.IsNullOrEmpty(UKRefomatableAddressInputDictionary.BuildingNumberSuffix) ? null : UKRefomatableAddressInputDictionary.BuildingNumberSuffix.GetChunk(AddressChunk.ChunkType.BuildingNumber, s);
-            AddressChunk delDept = string.IsNullOrEmpty(UKRefomatableAddressInputDictionary.DeliveryDepartment) ? null : UKRefomatableAddressInputDictionary.DeliveryDepartment.GetChunk(AddressChunk.ChunkType.DeptTfare, s);
-            AddressChunk delBase = string.IsNullOrEmpty(UKRefomatableAddressInputDictionary.Delivery) ? null : UKRefomatableAddressInputDictionary.Delivery.GetChunk(AddressChunk.ChunkType.TFare, s);
-            AddressChunk dependRegional = string.IsNullOrEmpty(UKRefomatableAddressInputDictionary.DependentRegion) ? null : UKRefomatableAddressInputDictionary.DependentRegion.GetChunk(AddressChunk.ChunkType.DDLocality, s);
-            AddressChunk doubleDependRegional = string.IsNullOrEmpty(UKRefomatableAddressInputDictionary.DoubleDependentRegion) ? null : UKRefomatableAddressInputDictionary.DoubleDependentRegion.GetChunk(AddressChunk.ChunkType.DLocality, s);
-            AddressChunk locality = string.IsNullOrEmpty(UKRefomatableAddressInputDictionary.Locality) ? null : UKRefomatableAddressInputDictionary.Locality.GetChunk(AddressChunk.ChunkType.County, s);
+            AddressChunk buildingNumberSuffix = string.IsNullOrEmpty(UKRefomatableAddressInputDictionary.HouseRange) ? null : UKRefomatableAddressInputDictionary.HouseRange.GetChunk(AddressChunk.ChunkType.BuildingNumber, s);
+            AddressChunk delDept = string.IsNullOrEmpty(UKRefomatableAddressInputDictionary.DependantThroughfareWhole) ? null : UKRefomatableAddressInputDictionary.DependantThroughfareWhole.GetChunk(AddressChunk.ChunkType.DeptTfare, s);
+            AddressChunk delBase = string.IsNullOrEmpty(UKRefomatableAddressInputDictionary.ThroughfareWhole) ? null : UKRefomatableAddressInputDictionary.ThroughfareWhole.GetChunk(AddressChunk.ChunkType.TFare, s);
+            AddressChunk dependRegional = string.IsNullOrEmpty(UKRefomatableAddressInputDictionary.DependantLocality) ? null : UKRefomatableAddressInputDictionary.DependantLocality.GetChunk(AddressChunk.ChunkType.DDLocality, s);
+            AddressChunk doubleDependRegional = string.IsNullOrEmpty(UKRefomatableAddressInputDictionary.DoubleDependantLocality) ? null : UKRefomatableAddressInputDictionary.DoubleDependantLocality.GetChunk(AddressChunk.ChunkType.DLocality, s);
+            AddressChunk locality = string.IsNullOrEmpty(UKRefomatableAddressInputDictionary.County) ? null : UKRefomatableAddressInputDictionary.County.GetChunk(AddressChunk.ChunkType.County, s);
             AddressChunk postTown = string.IsNullOrEmpty(UKRefomatableAddressInputDictionary.PostTown) ? null : UKRefomatableAddressInputDictionary.PostTown.GetChunk(AddressChunk.ChunkType.Towm, s);
-            AddressChunk postcode = string.IsNullOrEmpty(UKRefomatableAddressInputDictionary.Postcode) ? null : string.Join("", new string[] { UKRefomatableAddressInputDictionary.Postcode, UKRefomatableAddressInputDictionary.PostcodeComputed }).GetChunk(AddressChunk.ChunkType.PostCode, s);
+            AddressChunk postcode = string.IsNullOrEmpty(UKRefomatableAddressInputDictionary.Outcode) ? null : string.Join("", new string[] { UKRefomatableAddressInputDictionary.Outcode, UKRefomatableAddressInputDictionary.Incode }).GetChunk(AddressChunk.ChunkType.PostCode, s);
             AddressChunk extras = string.IsNullOrEmpty(UKRefomatableAddressInputDictionary.Extras) ? null : UKRefomatableAddressInputDictionary.Extras.GetChunk(AddressChunk.ChunkType.Extras, s);
             AddressChunk country = string.IsNullOrEmpty(UKRefomatableAddressInputDictionary.Country) ? null : UKRefomatableAddressInputDictionary.Country.GetChunk(AddressChunk.ChunkType.Country, s);
             // A sub-building with no building name or number is promoted to building name.
@@ -520,7 +520,7 @@ namespace SydaVan.Core.Address.Burst.Formatter
 
             // The returned option, 2 to 7, picks which building parts wait as deltas to prefix the
             // thoroughfare; any other value adds no building parts.
-            int options = UKRefomatableAddressInputDictionary.CheckDeltaExclusions(buildingName, subBuildingName, buildingNumber);
+            int options = UKRefomatableAddressInputDictionary.GetPremiseElemetRule(buildingName, subBuildingName, buildingNumber);
 
             AddressBlock line1 = new AddressBlock();
 
@@ -552,7 +552,7 @@ namespace SydaVan.Core.Address.Burst.Formatter
                 case 4:
                     // Both branches of this case are identical, so DeliveryFirst has no effect for
                     // option 4.
-                    if (UKRefomatableAddressInputDictionary.DeliveryFirst)
+                    if (UKRefomatableAddressInputDictionary.ConcatIndicator)
                     {
                         line1.Add(buildingName);
                         doubleDelta = buildingNumber;
@@ -564,7 +564,7 @@ namespace SydaVan.Core.Address.Burst.Formatter
                     }
                     break;
                 case 5:
-                    if (UKRefomatableAddressInputDictionary.DeliveryFirst)
+                    if (UKRefomatableAddressInputDictionary.ConcatIndicator)
                     {
                         doubleDelta = buildingNumber;
                         singleDelta = subBuildingName;

@@ -8,6 +8,9 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 {
     public static class Functions
     {
+        internal static string DoNothing(string text, int length) => Base.Functions.DoNothing(text, length);
+        internal static string FilterNumericPatterns(string text, int length) => Base.Functions.FilterNumericPatterns(text, length);
+
         /// <summary>
         /// Shared instance used only by GetUKAddressStringPattern. Callers of the other methods
         /// pass their own country.

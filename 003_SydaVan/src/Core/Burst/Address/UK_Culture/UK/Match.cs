@@ -28,7 +28,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 		/// Also takes the word by ref, so the new pattern code lands in the caller's variable.
 		/// </summary>
 		public static void SetPattern(ref Word thisWord, char pattern) {
-	    	thisWord.PatternTypeCode = pattern;
+	    	((Address.Word)thisWord).PatternTypeCode = pattern;
 		}
 		public static int Area(Word thisWord) {
 			return PunctuationTokenExtractor.Extract( WordTextAccessor.Get(thisWord), thisWord, AreaTokens.GetPairs(), Resources.PunctuationsSet );

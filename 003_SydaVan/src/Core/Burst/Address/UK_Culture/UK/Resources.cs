@@ -159,6 +159,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
     public static Set[] PostCodeAlpha => _PostCodeAlpha;
     public static Set PostCodeNumeric => _PostCodeNumeric;
     public static Set BFPONumeric => _BFPONumeric;
+    internal static Set PunctuationsSet => Address.Resources.PunctuationsSet;
     #endregion
     /// <summary>
     /// Opens the reference database, fills every resource field in a fixed order, closes the

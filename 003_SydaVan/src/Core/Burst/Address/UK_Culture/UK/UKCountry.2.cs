@@ -51,7 +51,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 			if (doHazards)
 			{
 				string lastChar = "";
-				foreach (Sentence s in address.Sentences())
+				foreach (Sentence s in address.Sentences)
 				{
 					// A line whose text repeats the line before it gets its first word tagged '"'.
 					if (lastChar != null && s.Text == lastChar)
@@ -78,7 +78,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 			numberLines = 0;
 			tarrEnd = -1;
 			haveFoundLocations = false;
-			int paraLength = address.Sentences().Count();
+			int paraLength = address.Sentences.Count();
 			j1 = 0;
 
 			if (!(string.IsNullOrWhiteSpace(forcedRule)))
@@ -87,7 +87,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 				m_topRule = forcedRule;
 				m_topPattern = "";
 				 
-				foreach (Sentence sentence in address.Sentences())
+				foreach (Sentence sentence in address.Sentences)
 				{
 					Word part = sentence.FirstWord as Word;
 					while (part != null)
@@ -163,7 +163,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 			{
 				StringBuilder roleFinds = new StringBuilder(20);
 				 
-				foreach (Sentence s in address.Sentences())
+				foreach (Sentence s in address.Sentences)
 				{
 					Word part = s.FirstWord as Word;
 					bool haveLast = false;
@@ -273,7 +273,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 
 					}
 
-					if (roleCount >= address.Sentences().Count() - 2)
+					if (roleCount >= address.Sentences.Count() - 2)
 					{
 						break;
 					}
@@ -861,7 +861,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 								else if (w.IsUKCity() > 0)
 								{
 								}
-								else if (w.IsHazard() > 0)
+								else if (w.IsHazard)
 								{
 								}
 								else if (IsFindInDictionary(this, p, w, NAMEINFOMATION.Instance) > 0)

@@ -37,7 +37,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
                 return m_topPattern;
             }
 
-            if (m_topPattern.Length() == 0)
+            if (m_topPattern.Length == 0)
             {
                 var pattern = new StringBuilder(50);
 
@@ -85,7 +85,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
                         if (!matched)
                         {
                             //an unknown token is marked once
-                            if (pattern.Length() == 0 || pattern[pattern.Length() - 1] != '?')
+                            if (pattern.Length == 0 || pattern[pattern.Length - 1] != '?')
                             {
                                 pattern.Append('?');
                             }
@@ -106,9 +106,9 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 
                 // Removes only the final separator. An empty row still leaves a '/' inside the
                 // pattern.
-                if (pattern.Length() > 0 && pattern[pattern.Length() - 1] == '/')
+                if (pattern.Length > 0 && pattern[pattern.Length - 1] == '/')
                 {
-                    pattern.Remove(pattern.Length() - 1, 1);
+                    pattern.Remove(pattern.Length - 1, 1);
                 }
 
                 m_topPattern = pattern.ToString();
@@ -130,12 +130,12 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
             }
             else
             {
-                if (m_topPattern.Length() == 0)
+                if (m_topPattern.Length == 0)
                 {
                     m_topPattern = GetTopPattern(address);
                 }
 
-                if (m_bottomPattern.Length() == 0)
+                if (m_bottomPattern.Length == 0)
                 {
                     m_bottomPattern = GetBottomPattern(address);
                 }
@@ -145,7 +145,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 
             m_topRuleStatus = TopRuleStatuses.NotFound;
 
-            if (m_topPattern.Length() > 0 && m_addressCulture.UKRules().ContainsKey(m_topPattern))
+            if (m_topPattern.Length > 0 && m_addressCulture.UKRules().ContainsKey(m_topPattern))
             {
                 m_topRule = UKRuleFromDBItem(((UKRuleItem)m_addressCulture.UKRules()[m_topPattern].DBItem));
 
@@ -156,7 +156,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 
             #region Try and Guess Rule 
 
-            if (m_topRule == null || m_topRule.Length() == 0)
+            if (m_topRule == null || m_topRule.Length == 0)
             {
                 int specificDepth = 0;
 
@@ -170,7 +170,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
                 // again, which keeps both buffers the same length and lines up their positions.
                 var template = new StringBuilder(GuessType.ToString());
 
-                for (int i = 0; i < GuessType.Length() - 1; i++)  //mark any symbols generic
+                for (int i = 0; i < GuessType.Length - 1; i++)  //mark any symbols generic
                 {
                     if (GuessType[i] != '/')
                     {
@@ -178,7 +178,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
                     }
                 }
 
-                specificDepth = GuessType.Length();
+                specificDepth = GuessType.Length;
 
                 string template_s = template.ToString();
 
@@ -187,19 +187,19 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
                     int loca = template_s.IndexOf(UKRuleMaster(item));
                     if (loca != -1)
                     {
-                        GuessType.Remove(loca, UKRuleMaster(item).Length());
+                        GuessType.Remove(loca, UKRuleMaster(item).Length);
 
                         GuessType.Insert(loca, UKRuleFromDBItem(item));
 
-                        template.Remove(loca, UKRuleMaster(item).Length());
+                        template.Remove(loca, UKRuleMaster(item).Length);
 
-                        template.Insert(loca, new string(' ', UKRuleMaster(item).Length()));
+                        template.Insert(loca, new string(' ', UKRuleMaster(item).Length));
 
                         template_s = template.ToString();
 
                         // specificDepth counts positions not yet covered. Once guesses cover the
                         // whole length, the search stops early.
-                        specificDepth = specificDepth - UKRuleMaster(item).Length();
+                        specificDepth = specificDepth - UKRuleMaster(item).Length;
 
                         m_topRuleStatus = TopRuleStatuses.Partial;
 
@@ -215,11 +215,11 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 
                 // Only the first of each repeated numeric code stays specific. Later copies become
                 // generic: "N/N/" becomes "N/X/".
-                for (int i = 0; i < GuessType.Length() - 1; i++)
+                for (int i = 0; i < GuessType.Length - 1; i++)
                 {
                     if (GuessType[i].IsIn(NumericMods))
                     {
-                        for (int j = i + 1; j < GuessType.Length() - 1; j++)
+                        for (int j = i + 1; j < GuessType.Length - 1; j++)
                         {
                             if (GuessType[i] == GuessType[j])
                             {
@@ -236,7 +236,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 
             #region Find Bottom Master Rule
 
-            if (m_bottomPattern.Length() > 0)
+            if (m_bottomPattern.Length > 0)
             {
                 // Bottom rules are stored under the same table as top rules, with a fixed prefix,
                 // so bottom patterns cannot collide with top ones.
@@ -251,7 +251,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 
                     // Scans backward, so removing a '/' at i does not shift the positions still to
                     // be read. GuessType and m_bottomPattern stay aligned for every index below i.
-                    for (int i = m_bottomPattern.Length() - 1; i >= 0; i--)
+                    for (int i = m_bottomPattern.Length - 1; i >= 0; i--)
                     {
                         switch (m_bottomPattern[i])
                         {
@@ -261,7 +261,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
                                 // mark beside it. When the code follows the '*', the two swap
                                 // order: "*M" becomes "M>". When the code comes before it, as in
                                 // "M*", the result is "M>".
-                                if (i < m_bottomPattern.Length() - 1 && (m_bottomPattern[i + 1] == 'M' || m_bottomPattern[i + 1] == 'm' || m_bottomPattern[i + 1] == 'W' || m_bottomPattern[i + 1] == 'w' || m_bottomPattern[i + 1] == 'S' || m_bottomPattern[i + 1] == 's' || m_bottomPattern[i + 1] == 'V' || m_bottomPattern[i + 1] == 'v' || m_bottomPattern[i + 1] == 'C' || m_bottomPattern[i + 1] == 'b'))
+                                if (i < m_bottomPattern.Length - 1 && (m_bottomPattern[i + 1] == 'M' || m_bottomPattern[i + 1] == 'm' || m_bottomPattern[i + 1] == 'W' || m_bottomPattern[i + 1] == 'w' || m_bottomPattern[i + 1] == 'S' || m_bottomPattern[i + 1] == 's' || m_bottomPattern[i + 1] == 'V' || m_bottomPattern[i + 1] == 'v' || m_bottomPattern[i + 1] == 'C' || m_bottomPattern[i + 1] == 'b'))
                                 {
                                     GuessType[i] = m_bottomPattern[i + 1];
 
@@ -322,7 +322,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 
                     // Only the leading run of 'x' becomes 'X'. Any 'x' after the first other code
                     // stays lowercase: "xxCx" becomes "XXCx".
-                    for (int i = 0; i < GuessType.Length(); i++)
+                    for (int i = 0; i < GuessType.Length; i++)
                     {
                         if (GuessType[i] == 'x')
                         {
@@ -399,7 +399,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
             // Walks the words of the first sentence in step with the characters of cut. cut must
             // not be longer than that word chain, or holder becomes null part way through the
             // loop.
-            Word holder = address.Sentences[0].FirstWord;
+            Word holder = (Word)address.Sentences[0].FirstWord;
 
             bool joined = false;
 

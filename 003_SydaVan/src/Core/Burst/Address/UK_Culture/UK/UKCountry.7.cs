@@ -38,7 +38,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
         /// </summary>
         public int GetPremiseElemetRule(AddressChunk BN, AddressChunk SBN, AddressChunk BNum)
         {
-            int res = GetPremiseElemetRule(BN == null ? null : BN.Core, SBN == null ? null : SBN.Core, BNum == null ? null : BNum.Core);
+            int res = GetPremiseElemetRule(BN == null ? null : BN.Value, SBN == null ? null : SBN.Value, BNum == null ? null : BNum.Value);
             return res;
         }
         /// <summary>

@@ -221,7 +221,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
                     while (sentence != null)
                     {
                         DictionaryDBItem found = null;
-                        foreach (Word word in sentence.words())
+                        foreach (Word word in sentence)
                         {
                             // A returned position above zero counts as a match; zero or less means
                             // this word did not match.
@@ -239,7 +239,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
                     Sentence sen1 = Paragrapgh.Last();
                     while (sen1 != null)
                     {
-                        foreach (Word word in sen1.words())
+                        foreach (Word word in sen1)
                         {
                             // Level 2 asks CheckCredential about each word instead of running the
                             // dictionary lookup that level 1 uses.
@@ -265,11 +265,11 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 
                         // A Number match is tried before a Numeric match. The same item variable
                         // is passed by ref to both lookups.
-                        nPos = DictionaryLookup2.Match(Sentence, Sentence.FirstWord(), Lookup.Number, ref item);
+                        nPos = DictionaryLookup2.Match(Sentence, Sentence.FirstWord, Lookup.Number, ref item);
                         if (nPos > 0)
                             return true;
 
-                        nPos = DictionaryLookup2.Match(Sentence, Sentence.FirstWord(), Lookup.Numeric, ref item);
+                        nPos = DictionaryLookup2.Match(Sentence, Sentence.FirstWord, Lookup.Numeric, ref item);
                         if (nPos > 0)
                             return true;
 
@@ -281,11 +281,11 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
                             // below will throw.
                             Sentence = Paragrapgh.sentenceAt(Paragrapgh.declaresWords() - 1);
 
-                            nPos = DictionaryLookup2.Match(Sentence, Sentence.FirstWord(), Lookup.Number, ref item);
+                            nPos = DictionaryLookup2.Match(Sentence, Sentence.FirstWord, Lookup.Number, ref item);
                             if (nPos > 0)
                                 return true;
 
-                            nPos = DictionaryLookup2.Match(Sentence, Sentence.FirstWord(), Lookup.Numeric, ref item);
+                            nPos = DictionaryLookup2.Match(Sentence, Sentence.FirstWord, Lookup.Numeric, ref item);
                             if (nPos > 0)
                                 return true;
                         }
