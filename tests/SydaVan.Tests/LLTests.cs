@@ -8,6 +8,10 @@ using System.Xml.Linq;
 using SydaVan.IO.Columns;
 using SydaVan.IO.Options;
 using SydaVan.IO.Writers;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using SydaVan.LL.CIP;
 using SydaVan.LL.Inifiles;
 using SydaVan.LL.Lockfile;
 using SydaVan.LL.Logger;
@@ -161,6 +165,59 @@ namespace SydaVan.Tests
                 Assert.Null(Locking.CreateHelpLock());
             }
             File.Delete(lockFile);
+        }
+    
+
+        [Fact]
+        public void CipCaptureOverFiveMegabytesIsUploadedAndRemoved()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            var server = new HttpListener();
+            server.Prefixes.Add($"http://127.0.0.1:{port}/");
+            server.Start();
+            var received = new List<string>();
+            var serving = new Thread(() =>
+            {
+                while (true)
+                {
+                    HttpListenerContext context;
+                    try { context = server.GetContext(); } catch (HttpListenerException) { return; } catch (ObjectDisposedException) { return; }
+                    using (var body = new MemoryStream())
+                    {
+                        context.Request.InputStream.CopyTo(body);
+                        lock (received) received.Add(context.Request.HttpMethod + " " + context.Request.Url.AbsolutePath + " " + body.Length);
+                    }
+                    context.Response.StatusCode = 200;
+                    context.Response.Close();
+                }
+            }) { IsBackground = true };
+            serving.Start();
+            try
+            {
+                var id = Guid.NewGuid();
+                string capture = Path.Combine(root, "Index" + id);
+                File.WriteAllBytes(capture, new byte[CIPUploader.FiveMegaBytes + 1]);
+                var messages = new List<string>();
+                new CIPUtils().PerformCustomerImprovementProgram(messages.Add, messages.Add, "user", "pwd", $"http://127.0.0.1:{port}/cip/",
+                    root, id, "Index", new List<string>(), new string[9]);
+                // The upload goes to the folder with the prefix and a new GUID; a second, empty PUT checks it.
+                lock (received)
+                {
+                    Assert.Equal(2, received.Count);
+                    Assert.StartsWith("PUT /cip/Index", received[0]);
+                    Assert.EndsWith(" " + (CIPUploader.FiveMegaBytes + 1), received[0]);
+                    Assert.EndsWith(" 0", received[1]);
+                }
+                Assert.False(File.Exists(capture));
+                Assert.Equal(new[] { "Uploading" }, messages);
+            }
+            finally
+            {
+                server.Close();
+            }
         }
     }
 }

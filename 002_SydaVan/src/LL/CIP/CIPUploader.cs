@@ -134,7 +134,8 @@ namespace SydaVan.LL.CIP
                 request.Credentials = new NetworkCredential(user, password);
                 request.UseDefaultCredentials = true;
                 request.Method = "PUT";
-
+                // An empty body is sent with its length, as .NET does by itself (Mono leaves the header out).
+                request.ContentLength = 0;
                 HttpWebResponse response = request.GetResponse() as HttpWebResponse;
 
                 bool ok = (response.StatusCode == HttpStatusCode.OK);

@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using SydaVan.LL.SQLite;
 using SydaVan.LL.Utilities;
-using SydaVan.LL.Ibex;
 using SydaVan.Core.PAF;
 using SydaVan.Core.Indexes.SQLLite;
 
@@ -64,7 +63,7 @@ namespace SydaVan.LL.CIP
             }
             else if (filePrefix.Equals("Index"))
             {
-                cipWriter.AddDataToCIPModeOnly(filename, unMatchedFile, resourceInfo[0],
+                cipWriter.WriteNamePipeFile(filename, unMatchedFile, resourceInfo[0],
                                                  resourceInfo[1],
                                                  resourceInfo[2],
                                                  resourceInfo[3],
@@ -99,15 +98,9 @@ namespace SydaVan.LL.CIP
             var uploader = new CIPUploader();
             // Only the "File" prefix has its store turned into a value file before upload; "Index"
             // stores are sent as they are.
-            var flatToSqlite = filePrefix.Equals("File");
-            if (flatToSqlite)
-            {
-                var sqliteWriter = new SQLiteWriter("");
-                sqliteWriter.CreateValueFile(string.Concat(cipDirectory, Path.DirectorySeparatorChar, filePrefix, id));
-            }
 
             // if the upload fails we hold on to the file for subsequent upload attempts
-            if (!uploader.UploadFilesInDirectory(string.Concat(cipDirectory, Path.DirectorySeparatorChar), string.Concat(filePrefix, id), url, filePrefix, username, pwd))
+            if (!uploader.UploadIt(string.Concat(cipDirectory, Path.DirectorySeparatorChar), string.Concat(filePrefix, id), url, filePrefix, username, pwd))
                 return;
 
             // delete the uploaded file now. 

@@ -507,7 +507,7 @@ namespace SydaVan.LL.SQLite
             SQLiteCommand cmd;
             SQLiteCommand cmd2;
             SQLiteCommand cmd3;
-            sortedConnection = new SQLiteConnection(string.Format("Data Source={0};Version=3;Password={1};", inputFilename, CIPWriter.Password));
+            sortedConnection = new SQLiteConnection(string.Format("Data Source={0};Version=3;", inputFilename));
             sortedConnection.Open();
             cmd = sortedConnection.CreateCommand();
             cmd.CommandText = string.Format("create table sortedTable ({0});", fieldCreationList);

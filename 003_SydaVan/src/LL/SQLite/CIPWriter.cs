@@ -48,7 +48,7 @@ namespace SydaVan.LL.SQLite
 			string createColumns = "", insertColumns = "", insertValues = "";
 			int columnCount;
 
-			dbcLUPS = new SQLiteConnection($"data source={Vintage}; Password={Password}");
+			dbcLUPS = new SQLiteConnection($"data source={Vintage}");
 			dbcLUPS.Open();
 
 			columnCount = keyNum;
@@ -104,7 +104,7 @@ namespace SydaVan.LL.SQLite
 			int paramCount;
 			string createColumns, insertColumns, insertValues;
 
-			dbcLUPS = new SQLiteConnection($"data source={dbName}; Password={Password}");
+			dbcLUPS = new SQLiteConnection($"data source={dbName}");
 			dbcLUPS.Open();
 
 			// Eight parameters: three version stamps at indexes 0 to 2 and five data fields at 3
@@ -242,6 +242,44 @@ namespace SydaVan.LL.SQLite
 		/// Needs lstParams and dbcLUPS from an Open method. On a fresh instance the foreach throws
 		/// a NullReferenceException.
 		/// </summary>
+        /// <summary>
+        /// Writes each line of a pipe-separated file into the capture table of keyNum columns: the
+        /// assembly, burst and PAF versions first, then the line's fields.
+        /// </summary>
+        public void AddCIPDataToDb(string dbName, string inputName, int keyNum, string assemblyVersion,
+                                   string burstDesc, string burstVersion, string burstBuildDate, string burstExtra,
+                                   string pafDesc, string pafVersion, string pafBuildDate, string pafExtra)
+        {
+            WriteToTable(keyNum, dbName);
+            InitiateWriting();
+            try
+            {
+                using (SQLiteTransaction tran = dbcLUPS.BeginTransaction())
+                using (SQLiteCommand insertCmd = dbcLUPS.CreateCommand())
+                {
+                    insertCmd.CommandText = updateLine;
+                    insertCmd.Parameters.AddRange(lstParams.ToArray());
+                    foreach (string line in File.ReadLines(inputName))
+                    {
+                        string[] fields = line.Split('|');
+                        foreach (var lstParam in lstParams)
+                            lstParam.Value = "";
+                        lstParams[0].Value = assemblyVersion;
+                        lstParams[1].Value = burstVersion;
+                        lstParams[2].Value = pafVersion;
+                        for (int i = 0; i < fields.Length && i + KeyCount - 1 < lstParams.Count; i++)
+                            lstParams[i + KeyCount - 1].Value = NameSeparatorSeparator(fields[i]);
+                        insertCmd.ExecuteNonQuery();
+                    }
+                    tran.Commit();
+                }
+            }
+            finally
+            {
+                CloseConnection();
+            }
+        }
+
 		public void InitiateWriting( )
 		{
 
