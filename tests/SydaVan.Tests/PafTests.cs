@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Data.SQLite;
 using SydaVan.Core.PAF.Import;
 using SydaVan.Core.Indexes.Compression;
 using SydaVan.Core.Indexes.Sets;
@@ -9,6 +10,8 @@ using Xunit;
 
 namespace SydaVan.Tests
 {
+    using Engine = SydaVan.Core.Indexes.SQLLite.Engine;
+
     /// <summary>
     /// The PAF side of Core: the sets and compressed strings the indexes rest on, import, lookup,
     /// DPS, matching and scoring, and the Core batch.
@@ -67,6 +70,45 @@ namespace SydaVan.Tests
             var manor = rows[2].ToDictionary(f => f.Name, f => f.Value);
             Assert.Equal("FLAT 2", manor["SubBuildingName"]);
             Assert.Null(manor["BuildingNumber"]);
+        }
+        [Fact]
+        public void IndexDatabaseKeepsItsVersionInfoAndMovesToMemory()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "sydavan-paf-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            try
+            {
+                // An index database is created with its description row and read back when opened.
+                string indexDb = Path.Combine(dir, "index.sqlite");
+                var created = new Engine(indexDb);
+                created.Open(true, "PAF sample", "2024-05-01", "notice", "extra", "1.0");
+                created.Close();
+                var opened = new Engine(indexDb);
+                opened.Open();
+                Assert.Equal("PAF sample", opened.Desc);
+                Assert.Equal("2024-05-01", opened.BuildDate);
+                Assert.Equal("1.0", opened.VersionNumber);
+                opened.Close();
+
+                // A PAF database copied into memory keeps its tables, rows and indexes.
+                string pafDb = Path.Combine(dir, "paf.sqlite");
+                using (var c = new SQLiteConnection("Data Source=" + pafDb))
+                {
+                    c.Open();
+                    new SQLiteCommand("CREATE TABLE Streets (Id INTEGER, Name TEXT); CREATE INDEX StreetNames ON Streets (Name);" +
+                        "INSERT INTO Streets VALUES (1, 'DOWNING STREET'); INSERT INTO Streets VALUES (2, 'HIGH STREET');", c).ExecuteNonQuery();
+                }
+                using (var memory = Engine.MoveDBToMemory(pafDb))
+                {
+                    Assert.Equal(2L, new SQLiteCommand("SELECT COUNT(*) FROM Streets", memory).ExecuteScalar());
+                    Assert.Equal(1L, new SQLiteCommand("SELECT COUNT(*) FROM sqlite_master WHERE type = 'index' AND name = 'StreetNames'", memory).ExecuteScalar());
+                }
+            }
+            finally
+            {
+                SQLiteConnection.ClearAllPools();
+                try { Directory.Delete(dir, true); } catch (IOException) { }
+            }
         }
     }
 }

@@ -290,6 +290,8 @@ namespace SydaVan.Core.Indexes.SQLLite
                 if (!found)
                     continue;
 
+                // The table is made in memory from its own CREATE statement before its rows are copied.
+                new SQLiteCommand(table.SQL, memConn).ExecuteNonQuery();
                 SQLiteCommand copyTableCmd = new SQLiteCommand(String.Format("INSERT INTO {0} SELECT * FROM source.{0}", table.Name), memConn);
 
                 wait.QueueUserWorkItem(delegate(object b) { copyTableCmd.ExecuteNonQuery(); });
@@ -340,9 +342,9 @@ namespace SydaVan.Core.Indexes.SQLLite
         {
             // "if not exists" lets this run on a database that already has the table. Each call
             // then appends another row.
-            var sql = @"create table if not exists VersionInfo (versioninfo nvarchar(1024),
-                                                            extrainfo nvarchar(1024),
-                                                            buildDate nvarchar(128) NOT NULL, Notice nvarchar(2048));";
+            var sql = @"create table if not exists VersionInfo (Desc nvarchar(1024),
+                                                            BuildDate nvarchar(128) NOT NULL, Note nvarchar(2048),
+                                                            ExtraInfo nvarchar(1024), VersionNumber nvarchar(128));";
             string infostring = @"INSERT INTO `VersionInfo` VALUES (@Desc, @BuildDate, @Note, @ExtraInfo, @VersionNumber);";
 
             SQLiteCommand cmd = new SQLiteCommand(sql, Connection);
