@@ -1,11 +1,17 @@
+using System;
 using System.IO;
 using System.Linq;
+using System.Text;
+using System.Data.SQLite;
+using SydaVan.Core.PAF.Import;
 using SydaVan.Core.Indexes.Compression;
 using SydaVan.Core.Indexes.Sets;
 using Xunit;
 
 namespace SydaVan.Tests
 {
+    using Engine = SydaVan.Core.Indexes.SQLLite.Engine;
+
     /// <summary>
     /// The PAF side of Core: the sets and compressed strings the indexes rest on, import, lookup,
     /// DPS, matching and scoring, and the Core batch.
@@ -41,6 +47,68 @@ namespace SydaVan.Tests
             ProtoBuf.Serializer.Serialize(ms, town);
             ms.Position = 0;
             Assert.Equal("LONDON", (string)ProtoBuf.Serializer.Deserialize<lstring>(ms));
+        }
+        [Fact]
+        public void ImportReadsTheFixedLengthSampleThroughTheFieldMap()
+        {
+            // The import's reader, as SQLiteManager opens it: the sample file, the shipped field
+            // map and code page 1252. Header and trailer lines take their own layouts.
+            string dir = AppDomain.CurrentDomain.BaseDirectory;
+            var rows = new System.Collections.Generic.List<System.Collections.Generic.List<Field>>();
+            using (var reader = new FixedLengthReader(Path.Combine(dir, "data", "paf-sample.txt"), Path.Combine(dir, "PafFieldMap.xml"), Encoding.GetEncoding(1252)))
+                for (var line = reader.ReadLine(); line != null; line = reader.ReadLine())
+                    rows.Add(line);
+
+            Assert.Equal(5, rows.Count);
+            Assert.Equal("Header", rows[0].Single().Name);
+            Assert.Equal("Trailer", rows[4].Single().Name);
+            var downing = rows[1].ToDictionary(f => f.Name, f => f.Value);
+            Assert.Equal("SW1A1AA", downing["Postcode"]);
+            Assert.Equal("DOWNING STREET", downing["Thoroughfare"]);
+            Assert.Equal("10", downing["BuildingNumber"]);
+            Assert.Equal("1A", downing["DPS"]);
+            var manor = rows[2].ToDictionary(f => f.Name, f => f.Value);
+            Assert.Equal("FLAT 2", manor["SubBuildingName"]);
+            Assert.Null(manor["BuildingNumber"]);
+        }
+        [Fact]
+        public void IndexDatabaseKeepsItsVersionInfoAndMovesToMemory()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "sydavan-paf-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            try
+            {
+                // An index database is created with its description row and read back when opened.
+                string indexDb = Path.Combine(dir, "index.sqlite");
+                var created = new Engine(indexDb);
+                created.Open(true, "PAF sample", "2024-05-01", "notice", "extra", "1.0");
+                created.Close();
+                var opened = new Engine(indexDb);
+                opened.Open();
+                Assert.Equal("PAF sample", opened.Desc);
+                Assert.Equal("2024-05-01", opened.BuildDate);
+                Assert.Equal("1.0", opened.VersionNumber);
+                opened.Close();
+
+                // A PAF database copied into memory keeps its tables, rows and indexes.
+                string pafDb = Path.Combine(dir, "paf.sqlite");
+                using (var c = new SQLiteConnection("Data Source=" + pafDb))
+                {
+                    c.Open();
+                    new SQLiteCommand("CREATE TABLE Streets (Id INTEGER, Name TEXT); CREATE INDEX StreetNames ON Streets (Name);" +
+                        "INSERT INTO Streets VALUES (1, 'DOWNING STREET'); INSERT INTO Streets VALUES (2, 'HIGH STREET');", c).ExecuteNonQuery();
+                }
+                using (var memory = Engine.MoveDBToMemory(pafDb))
+                {
+                    Assert.Equal(2L, new SQLiteCommand("SELECT COUNT(*) FROM Streets", memory).ExecuteScalar());
+                    Assert.Equal(1L, new SQLiteCommand("SELECT COUNT(*) FROM sqlite_master WHERE type = 'index' AND name = 'StreetNames'", memory).ExecuteScalar());
+                }
+            }
+            finally
+            {
+                SQLiteConnection.ClearAllPools();
+                try { Directory.Delete(dir, true); } catch (IOException) { }
+            }
         }
     }
 }
