@@ -84,7 +84,7 @@ namespace SydaVan.Core.Burst
     }
     internal static class Host
     {
-        internal static class Application { internal static class English { internal static class Address { public static Set Exclusions() => Burst.Address.Resources.Punctuations; } } }
+        internal static class Application { internal static class English { internal static class Address { public static Set Exclusions() => Character.Punctuation; } } }
     }
     internal static class ListEngine { public static string BavToString(Base.Sentence sentence) => string.Join(" ", sentence.Select(w => w.Value)); }
     internal static class Cnvrt { public static string ToString(string text) => text; }
@@ -109,7 +109,16 @@ namespace SydaVan.Core.Burst
     {
         public static WordMatch rjk(ResourceDictionary dictionary, string key) => dictionary[key];
         public static WordMatch Load(ResourceDictionary dictionary, string key) => dictionary[key];
-        public static WordMatch FindMatch(ResourceDictionary dictionary, string key) => dictionary[key];
+
+        /// <summary>
+        /// A dotted name (".com", "example.co.uk") looked up label by label, as the dictionary
+        /// stores entries split on their dots.
+        /// </summary>
+        public static WordMatch FindMatch(ResourceDictionary dictionary, string key)
+        {
+            DictionaryDBItem item = dictionary.GetItem(key.Replace('.', ' '));
+            return item == null ? null : new WordMatch(key, item, dictionary.DictionaryType);
+        }
         public static bool ExactDictionaryItemExists(DictionaryType type, string key) => Dictionary(type).Contains(key);
         public static WordMatch GetItem(DictionaryType type, string key) => Dictionary(type)[key];
 

@@ -165,9 +165,9 @@ namespace SydaVan.Core.Burst.Name
                         // A bracketed title has the form "Default [AFFIX=Alternative]". For
                         // example, "Mr [QC=Sir]" gives "Sir" when an affix reads QC, and "Mr"
                         // otherwise.
-                        if (fmt.ToString().Contains("["))
+                        if (fmt.SalTitle.Contains("["))
                         {
-                            string[] array9 = fmt.ToString().Split('[');
+                            string[] array9 = fmt.SalTitle.Split('[');
                             if (array9.Length != 2)
                             {
                                 throw new Exception("Corrupt title specification in title '" + fmt.ToString() + "'");
@@ -208,7 +208,7 @@ namespace SydaVan.Core.Burst.Name
                             break;
                         }
 
-                        sb.Replace(code3, (patternStyling.Casing == Burst.Cases.Uppercase) ? fmt.ToString().ToUpper() : fmt.ToString());
+                        sb.Replace(code3, (patternStyling.Casing == Burst.Cases.Uppercase) ? fmt.SalTitle.ToUpper() : fmt.SalTitle);
                         break;
                     case 'F':
                         {

@@ -39,9 +39,12 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
             get { return Value.Length; }
         }
 
+        /// <summary>
+        /// A chunk that is one whole token (no space), such as "12" or "A".
+        /// </summary>
         public bool Valid()
         {
-            return !string.IsNullOrEmpty(Value);
+            return !string.IsNullOrEmpty(Value) && Value.IndexOf(' ') < 0;
         }
 
         public override string ToString()

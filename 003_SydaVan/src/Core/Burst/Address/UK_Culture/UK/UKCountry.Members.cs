@@ -17,7 +17,20 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
             CountryStock
         }
 
-        public static UKCountry GetBaseCountry() => new UKCountry();
+        private static bool resourcesSetUp;
+
+        /// <summary>
+        /// A new UK country; the first one reads the UK dictionaries (Resources.SetupResources).
+        /// </summary>
+        public static UKCountry GetBaseCountry()
+        {
+            if (!resourcesSetUp)
+            {
+                Resources.SetupResources();
+                resourcesSetUp = true;
+            }
+            return new UKCountry();
+        }
 
         public Paragraph Address => m_baseAddress;
         public TopRuleStatuses MailingProductTopRuleStatus => m_topRuleStatus;
