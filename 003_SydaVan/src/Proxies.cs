@@ -11,3 +11,10 @@ internal static class ConnectionCreator
     public static SQLiteConnection Create(string path, string[] tables, string[] indexes) =>
         SydaVan.Core.Indexes.SQLLite.Engine.MoveDBToMemory(path, tables, indexes);
 }
+
+internal static class SingletonHolder494
+{
+    public static SydaVan.Core.Address.Burst.Formatter.Formatter.Settings wze(bool splitLines, bool joinLines, bool dropOrg, bool dropDepartment,
+        bool dropExtras, bool allowCountryDrop, bool allowCountyDrop, bool allowLocailtyDrop) =>
+        new SydaVan.Core.Address.Burst.Formatter.Formatter.Settings(splitLines, joinLines, dropOrg, dropDepartment, dropExtras, allowCountryDrop, allowCountyDrop, allowLocailtyDrop);
+}
