@@ -1,9 +1,8 @@
-using Fuzzy;
+using static SydaVan.Core.Matching.Fuzzy;
 using SydaVan.Core.Burst.Address;
-using SydaVan.Core.Burst.Address.Sentence;
+using static SydaVan.Core.Burst.Address.Sentence;
 using SydaVan.Core.Burst.Address.UK_Culture;
 using SydaVan.Core.Matching.Score;
-using SydaVan.Sentence;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
