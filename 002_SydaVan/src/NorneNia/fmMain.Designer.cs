@@ -27,7 +27,7 @@ namespace SydaVan.NorneNia {
             this.topGroupPanel = new DevComponents.DotNetBar.Controls.GroupPanel();
             this.logTextBox = new DevComponents.DotNetBar.Controls.TextBoxX();
             this.rightGroupPanel = new DevComponents.DotNetBar.Controls.GroupPanel();
-            this.summaryControl = new DevComponents.DotNetBar.Controls.ReflectionImage();
+            this.summaryControl = new SydaVan.Winforms.Designer.GenerateControls.ucSummary();
             this.buttonGroupPanel = new DevComponents.DotNetBar.Controls.GroupPanel();
             this.runButton = new DevComponents.DotNetBar.ButtonX();
             this.cancelButton = new DevComponents.DotNetBar.ButtonX();
@@ -45,11 +45,11 @@ namespace SydaVan.NorneNia {
             this.loadButton = new DevComponents.DotNetBar.ButtonX();
             this.optionsTab = new DevComponents.DotNetBar.SuperTabItem();
             this.summaryTabPanel = new DevComponents.DotNetBar.SuperTabControlPanel();
-            this.outputControl = new SydaVan.Winforms.Designer.DpsImportControls.ucOutputDps();
+            this.outputControl = new SydaVan.Winforms.Designer.DPSOutputControls.OutputTabDPS();
             this.reportTab = new DevComponents.DotNetBar.SuperTabItem();
             this.optionsTabPanel = new DevComponents.DotNetBar.SuperTabControlPanel();
             this.statusTextBox = new DevComponents.DotNetBar.Controls.TextBoxX();
-            this.optionsControl = new SydaVan.Winforms.Designer.DpsImportControls.ucOptionsDps();
+            this.optionsControl = new SydaVan.Winforms.Designer.DPSOutputControls.ucDPSOptions();
             this.optionsTab2 = new DevComponents.DotNetBar.SuperTabItem();
             this.mainBar = new DevComponents.DotNetBar.Bar();
             this.totalLabel = new DevComponents.DotNetBar.LabelX();
@@ -1046,5 +1046,19 @@ namespace SydaVan.NorneNia {
             this.ResumeLayout(false);
 
         }
+
+        private System.Windows.Forms.ToolStripMenuItem mmiHome;
+        private System.Windows.Forms.ToolStripMenuItem mmiHomeVisitWebsite;
+        private System.Windows.Forms.ToolStripMenuItem mmiHomeDonateOrSubscribe;
+        private System.Windows.Forms.ToolStripSeparator toolStripSeparator7;
+        private System.Windows.Forms.ToolStripMenuItem mmiHomeDisclaimerAndWarranty;
+        private System.Windows.Forms.ToolStripSeparator toolStripSeparator9;
+        private System.Windows.Forms.ToolStripMenuItem mmiAbout;
+        private System.Windows.Forms.ToolStripMenuItem mmiAboutGetSupport;
+        private System.Windows.Forms.ToolStripMenuItem mmiAboutReportBug;
+        private System.Windows.Forms.ToolStripMenuItem mmiAboutCheckForUpdates;
+        private System.Windows.Forms.ToolStripSeparator toolStripSeparator10;
+        private System.Windows.Forms.ToolStripMenuItem mmiAboutManagePreferences;
+        private System.Windows.Forms.ToolStripMenuItem mmiDonate;
     }
 }
