@@ -1,0 +1,132 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Data.SQLite;
+using System.Xml.Linq;
+using SydaVan.IO.Columns;
+using SydaVan.IO.Options;
+using SydaVan.IO.Writers;
+using SydaVan.LL.Logger;
+using SydaVan.LL.kbCsv;
+using SydaVan.LL.SimpleFileAnalysis;
+using Xunit;
+
+namespace SydaVan.Tests
+{
+    /// <summary>
+    /// Input analysis (SimpleFileAnalyserWrapper, as the import controls start it) on files the tests make.
+    /// </summary>
+    public class LLTests : IDisposable
+    {
+        readonly string root = Path.Combine(Path.GetTempPath(), "ll-" + Guid.NewGuid().ToString("N"));
+
+        public LLTests()
+        {
+            Directory.CreateDirectory(root);
+        }
+
+        public void Dispose()
+        {
+            try { Directory.Delete(root, true); } catch (IOException) { }
+        }
+
+        SomeStruct Analyse(string name, string text, Encoding encoding)
+        {
+            File.WriteAllText(Path.Combine(root, name), text, encoding);
+            var wrapper = new SimpleFileAnalyserWrapper(Guid.NewGuid(), root, name);
+            SomeStruct result = default(SomeStruct);
+            wrapper.FinishedProcSort += (s, h) => result = s;
+            wrapper.Go();
+            return result;
+        }
+
+        [Fact]
+        public void DelimitedFileIsAnalysed()
+        {
+            var s = Analyse("people.csv",
+                "Name,Town,Postcode\n\"Smith, J\",Leeds,LS1 1AA\nBrown,\"York\",YO1 7HH\nA Long Name Here,Hull,HU1 1AA\n",
+                new UTF8Encoding(false));
+            Assert.Equal(FileAnalysisResult.AnalysedOK, s.AnalysisResult);
+            Assert.Equal(KBFileFormat.Xsv, s.Format);
+            Assert.Equal(',', s.CsvFieldSeperator);
+            Assert.Equal(4, s.Records);
+            // Qualified values are measured without their qualifiers.
+            Assert.Equal(new[] { 16, 5, 8 }, s.MaxLengths.ToArray());
+            Assert.NotNull(s.EncodingGuessed);
+        }
+
+        [Fact]
+        public void FixedWidthFileIsAnalysed()
+        {
+            var s = Analyse("fixed.txt", "SMITH     LEEDS LS1 1AA\nBROWN     YORK  YO1 7HH\n", Encoding.ASCII);
+            Assert.Equal(KBFileFormat.Fxd, s.Format);
+            Assert.Equal(23, s.RecordLength);
+            Assert.Equal(2, s.Records);
+            Assert.Equal(new[] { 23 }, s.MaxLengths.ToArray());
+        }
+
+        [Fact]
+        public void UnicodeAndEmptyFilesAreRefused()
+        {
+            // The analyser rejects a line with a character above 255 and an empty input by throwing, and the
+            // wrapper passes those on without raising its events.
+            Assert.Throws<ArgumentException>(() => Analyse("greek.csv", "Name,Town\nΑθηνά,Πάτρα\n", Encoding.UTF8));
+            Assert.Throws<NullReferenceException>(() => Analyse("empty.csv", "", new UTF8Encoding(false)));
+        }
+    
+
+        /// <summary>
+        /// Writes two records with the writer FileWriter.GetWriter picks for a format, the maps built from the
+        /// record layout (a flag byte, then NAME 1-10 and TOWN 11-16) as SimpleStructure builds them.
+        /// </summary>
+        string Write(OutputFileFormat format, string name)
+        {
+            var options = new DataFileOptions { Format = format, FieldDelimiter = ",", IncludeFieldHeaderRow = true };
+            options.OutputFields = new List<OutputField> { new OutputField("NAME", 10, "Name"), new OutputField("TOWN", 6, "Town") };
+            string path = Path.Combine(root, name);
+            var log = new OperationLogger(path + ".log");
+            FileWriter writer = FileWriter.GetWriter(path, options, Encoding.GetEncoding(1252));
+            writer.Open();
+            var maps = SimpleStructure.MapFileColumnListFromSimpleStructure(null, writer.Columns, "16,2,NAME,1,10,TOWN,11,6");
+            foreach (string record in new[] { " SMITH     LEEDS ", " BROWN     YORK  " })
+                writer.Write(record, maps, log, 0);
+            writer.Close(false);
+            log.Close();
+            return path;
+        }
+
+        [Fact]
+        public void RecordsAreWrittenByEachWriterAndReadBack()
+        {
+            // Values are enclosed in quotes: the options' default.
+            Assert.Equal(new[] { "\"NAME\",\"TOWN\"", "\"SMITH\",\"LEEDS\"", "\"BROWN\",\"YORK\"" }, File.ReadAllLines(Write(OutputFileFormat.Delimited, "out.csv")));
+            Assert.Equal(new[] { "NAME      TOWN  ", "SMITH     LEEDS ", "BROWN     YORK  " }, File.ReadAllLines(Write(OutputFileFormat.FixedWidth, "out.txt")));
+
+            byte[] dbf = File.ReadAllBytes(Write(OutputFileFormat.Dbf, "out.dbf"));
+            int records = BitConverter.ToInt32(dbf, 4), headerLength = BitConverter.ToInt16(dbf, 8), recordLength = BitConverter.ToInt16(dbf, 10);
+            Assert.Equal(new[] { 2, 97, 17 }, new[] { records, headerLength, recordLength });
+            Assert.Equal("TOWN", Encoding.ASCII.GetString(dbf, 64, 11).TrimEnd('\0'));
+            Assert.Equal(new byte[] { (byte)'C', 6 }, new[] { dbf[64 + 11], dbf[64 + 16] });
+            Assert.Equal(13, dbf[96]);
+            Assert.Equal(" BROWN     YORK  ", Encoding.ASCII.GetString(dbf, headerLength + recordLength, recordLength));
+
+            using (var cn = new SQLiteConnection("Data Source=" + Write(OutputFileFormat.Sqlite, "out.sqlite")))
+            using (var cmd = new SQLiteCommand("select NAME, TOWN from output", cn))
+            {
+                cn.Open();
+                var read = new List<string>();
+                using (var reader = cmd.ExecuteReader())
+                    while (reader.Read())
+                        read.Add(reader.GetString(0).Trim() + "/" + reader.GetString(1).Trim());
+                Assert.Equal(new[] { "SMITH/LEEDS", "BROWN/YORK" }, read);
+            }
+
+            // The XML element names of the root and the records are hidden strings (placeholders here).
+            var xml = XDocument.Load(Write(OutputFileFormat.Xml, "out.xml"));
+            Assert.Equal("s99330", xml.Root.Name.LocalName);
+            Assert.Equal(new[] { "SMITH/LEEDS", "BROWN/YORK" }, xml.Root.Elements("s100030").Select(e => e.Element("NAME").Value + "/" + e.Element("TOWN").Value));
+        }
+    }
+}
