@@ -23,7 +23,7 @@ namespace SydaVan.Tests
         static void Click(object o, string handler) =>
             o.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(o, new object[] { o, EventArgs.Empty });
 
-        /// <summary>Runs the steps on an STA thread; forms other than the kept ones are closed as they open.</summary>
+        /// <summary>Runs the steps on an STA thread; forms it opens, other than the kept ones, are closed as they open.</summary>
         static List<string> OnUiThread(Action steps, params Form[] kept)
         {
             var closed = new List<string>();
@@ -33,7 +33,7 @@ namespace SydaVan.Tests
                 var timer = new System.Windows.Forms.Timer { Interval = 200 };
                 timer.Tick += (s, e) =>
                 {
-                    foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => !kept.Contains(f)).ToList())
+                    foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => !f.InvokeRequired && !kept.Contains(f)).ToList())
                     {
                         var text = form.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
                         closed.Add(form.GetType().Name + ": " + (text != null ? text.GetValue(form) : form.Text));
