@@ -1,5 +1,5 @@
 using SydaVan.Core.Matching;
-using SydaVan.Core.Matching.Fuzzy;
+using static SydaVan.Core.Matching.Fuzzy;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -374,8 +374,8 @@ internal class AddressMatcher
         {
             StaticHolder340.zop(sourceAddress);
             StaticHolder340.zop(targetAddress);
-            StaticHolder250.zhr(a, sourceAddress.matchIncode);
-            StaticHolder250.zhr(b, targetAddress.matchIncode);
+            StaticHolder250.zhr(a, sourceAddress.SearchValue);
+            StaticHolder250.zhr(b, targetAddress.SearchValue);
         }
         if (a.Count > sourceAddress.Throughfare.Count || b.Count > targetAddress.Throughfare.Count)
         {
@@ -480,6 +480,12 @@ internal class AddressMatcher
         }
         return retMT;
     }
+
+    public MatchType MatchFlat() => SydaVan.Core.Matching.Resources.ListMatch(sourceAddress.Flat, targetAddress.Flat);
+
+    public MatchType MatchBlock() => SydaVan.Core.Matching.Resources.ListMatch(sourceAddress.Block, targetAddress.Block);
+
+    public MatchType MatchHouse() => MatchStrings(sourceAddress.BuildingNumber, targetAddress.BuildingNumber);
 
     public MatchType MatchStrings(string a, string b)
     {

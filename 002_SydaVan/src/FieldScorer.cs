@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using SydaVan.Core;
-using SydaVan.Core.Burst.Address.Match;
-using SydaVan.Core.Burst.Block;
 using SydaVan.Core.Burst.Address;
-using SydaVan.Core.Burst.Address.Sentence;
+using static SydaVan.Core.Burst.Address.Sentence;
 using SydaVan.Core.Burst.Address.UK_Culture;
 using SydaVan.Core.Matching.Score;
 using SydaVan.Core.PAF.Indexes.SQLLite;

@@ -6,6 +6,7 @@ using System.Data.SQLite;
 using SydaVan.Core.PAF.Import;
 using SydaVan.Core.Indexes.Compression;
 using SydaVan.Core.Indexes.Sets;
+using SydaVan.Core.Matching;
 using Xunit;
 
 namespace SydaVan.Tests
@@ -109,6 +110,27 @@ namespace SydaVan.Tests
                 SQLiteConnection.ClearAllPools();
                 try { Directory.Delete(dir, true); } catch (IOException) { }
             }
+        }
+
+        [Fact]
+        public void MatchTellsTheSameAddressFromAnother()
+        {
+            // The rules come from the match database, whose connection text is hidden; the match
+            // is taken from there on, with a rule set made here: every element at most Dangerous.
+            var rules = (MatchRules)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(MatchRules));
+            var standard = new MatchRules.RuleSet(MatchRules.RuleSetType.Match, "Match - Standard", null);
+            standard.Rules = new System.Collections.Generic.List<MatchRules.Rule> { new MatchRules.Rule("*" + new string('\u0004', 15)) };
+            var match = new Match(rules);
+
+            var incoming = new MatchableAddress("SW1A", "1AA", "10", "ROSE COTTAGE", null, null, "ACME LTD", null);
+            var same = new MatchableAddress("SW1A", "1AA", "10", "ROSE COTTAGE", null, null, "ACME LTD", null);
+            var other = new MatchableAddress("SW1A", "1AA", "12", "ROSE COTTAGE", null, null, "ACME LTD", null);
+
+            Assert.True(match.SameAddress(incoming, same, standard));
+            Assert.Equal("ACCAAADDCCDDAAC", Fuzzy.MatchTypeToString(match.Pattern.TheRule));
+            Assert.False(match.SameAddress(incoming, other, standard));
+            Assert.Equal('F', Fuzzy.MatchTypeChar(match.Pattern[(int)MatchElements.House]));
+            Assert.Null(match.PassedRule);
         }
     }
 }

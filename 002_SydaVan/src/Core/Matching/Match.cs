@@ -4,7 +4,7 @@ using System.Diagnostics;
 using System.Linq;
 using System.Threading;
 using SydaVan.Core.Burst.Address;
-using SydaVan.Core.Burst.Address.Country;
+using static SydaVan.Core.Burst.Address.Country;
 using SydaVan.Core.Threading;
 
 namespace SydaVan.Core.Matching
@@ -114,7 +114,7 @@ namespace SydaVan.Core.Matching
 
             // Both parse jobs must finish before their ParsedAddress fields are read; without this
             // wait the comparison could see a null Burst.
-            ThreadPoolWait.Wait(threadPoolWait);
+            threadPoolWait.WaitOne();
             // return the result
             bool mm = MisMatchedAddress(job1.ParsedAddress, job2.ParsedAddress, ruleName);
             return mm;
@@ -131,12 +131,12 @@ namespace SydaVan.Core.Matching
             AddressMatcher matcher = new AddressMatcher(this, ad1, ad2);
             // The pair is reduced to a byte pattern, one entry per compared element, which is what
             // the rule lines are matched against.
-            byte[] p = matcher.ConvertMatchableAddressToRuleByteArray();
+            byte[] p = matcher.BuildResultBytes();
             Pattern = new MatchRules.RuleLine(p);
             MatchRules.RuleSet ruleSet = default(MatchRules.RuleSet);
             // The rule set that supplied the passing rule comes back through the ref argument,
             // which is why it is stored as the active set after the call.
-            MatchRules.Rule ruleSetRule = MatchRules.GetRuleSetRule(Pattern, ruleName, MatchRules.RuleSetType.Mismatch, ref ruleSet);
+            MatchRules.Rule ruleSetRule = MatchRules.PassRule(Pattern, ruleName, MatchRules.RuleSetType.Mismatch, out ruleSet);
             ActiveRuleSet = ruleSet;
             PassedRule = ruleSetRule;
 
@@ -193,7 +193,7 @@ namespace SydaVan.Core.Matching
             threadPoolWait.QueueUserWorkItem(new WaitCallback(job1.ParseAddress), null);
             threadPoolWait.QueueUserWorkItem(new WaitCallback(job2.ParseAddress), null);
 
-            ThreadPoolWait.Wait(threadPoolWait);
+            threadPoolWait.WaitOne();
             
             bool rr = SameAddress(job1.ParsedAddress, job2.ParsedAddress, positiveRules, ruleName);
             return rr;
@@ -208,14 +208,14 @@ namespace SydaVan.Core.Matching
         public bool SameAddress(MatchableAddress ad1, MatchableAddress ad2, MatchRules.RuleSet activeRuleSet)
         {
             AddressMatcher matcher = new AddressMatcher(this, ad1, ad2);
-            byte[] p = matcher.ConvertMatchableAddressToRuleByteArray();
+            byte[] p = matcher.BuildResultBytes();
             Pattern = new MatchRules.RuleLine(p);
-            MatchRules.Rule ruleSetRule = MatchRules.GetRuleSetRule(Pattern, activeRuleSet);
+            MatchRules.Rule ruleSetRule = MatchRules.PassRule(Pattern, activeRuleSet);
             PassedRule = ruleSetRule;
             // For a Match set the pair is the same when a rule passed; for a Mismatch set the
             // result is inverted, so the same pair is reported as the same only when no mismatch
             // rule fired.
-            bool rr = (activeRuleSet.RuleSetType == MatchRules.RuleSetType.Match) ? ruleSetRule != null : ruleSetRule == null;
+            bool rr = (activeRuleSet.Type == MatchRules.RuleSetType.Match) ? ruleSetRule != null : ruleSetRule == null;
 
             return rr;
         }

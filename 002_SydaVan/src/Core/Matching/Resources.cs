@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using SydaVan.Core.Burst.Address.Sentence;
+using static SydaVan.Core.Burst.Address.Sentence;
 using SydaVan.Core.Burst.Address.UK_Culture;
 using SydaVan.Core.Matching.Score;
 using SydaVan.Core.Indexes.SQLLite;
@@ -75,8 +75,8 @@ namespace SydaVan.Core.Matching
 			
 			// If Deserialize throws, the exception propagates and DefaultStyle keeps its earlier
 			// value, because it is assigned afterwards.
-			MatchRules = MatchRules.Deserialize (path);
-			DefaultStyle = Burst.Address.UK_Culture.UK.Styling (true);
+			MatchRules = new MatchRules (path);
+			DefaultStyle = new Burst.Address.Styling (true);
 			// The method never returns false and reports failure only by throwing.
 			ret = true;
 			
@@ -89,12 +89,12 @@ namespace SydaVan.Core.Matching
 		/// <returns>The match.</returns>
 		/// <param name="ad1">Ad1.</param>
 		/// <param name="ad2list">Ad2list.</param>
-		public static Fuzzy.MatchType ListMatch (Burst.Address.MatchableAddress.Field ad1, List<Burst.Address.MatchableAddress.Field> ad2list)
+		public static Fuzzy.MatchType ListMatch (MatchableAddress.Field ad1, List<MatchableAddress.Field> ad2list)
 		{
 			Fuzzy.MatchType ret;
 			// The single field is wrapped in a one-element list so the list rules apply, including
 			// Dangerous for an empty ad2list.
-			List<Burst.Address.MatchableAddress.Field> ll = new List<Burst.Address.MatchableAddress.Field> (1);
+			List<MatchableAddress.Field> ll = new List<MatchableAddress.Field> (1);
 			ll.Add (ad1);
 
 			ret = ListMatch (ll, ad2list);
@@ -107,7 +107,7 @@ namespace SydaVan.Core.Matching
 		/// <returns>The match.</returns>
 		/// <param name="ad1list">Ad1list.</param>
 		/// <param name="ad2list">Ad2list.</param>
-		public static Fuzzy.MatchType ListMatch (List<Burst.Address.MatchableAddress.Field> ad1list, List<Burst.Address.MatchableAddress.Field> ad2list)
+		public static Fuzzy.MatchType ListMatch (List<MatchableAddress.Field> ad1list, List<MatchableAddress.Field> ad2list)
 		{
 			// Either list empty gives Dangerous, not Fail, so a missing field is never taken as a
 			// mismatch.
@@ -128,13 +128,13 @@ namespace SydaVan.Core.Matching
 
 			var mr = Fuzzy.MatchType.Fail;
 
-			foreach (Burst.Address.MatchableAddress.Field ms in ad1list)
+			foreach (MatchableAddress.Field ms in ad1list)
 			{
 				string s1 = StaticHolder203.zeb (ms);
 				
 				Fuzzy.MatchType ltemp;
 				
-				foreach (Burst.Address.MatchableAddress.Field ma in ad2list)
+				foreach (MatchableAddress.Field ma in ad2list)
 				{
 					ltemp = Evaluate.AddressField (s1, StaticHolder203.zeb (ma), false);
 					// The enum is ordered best first, so a lower value is a better match. The best
@@ -212,7 +212,7 @@ namespace SydaVan.Core.Matching
 		/// </summary>
 		/// <param name="ad1list">Ad1list</param>
 		/// <param name="ad2list">Ad2list</param>
-		public static Fuzzy.MatchType CompoundListMatch (List<Burst.Address.MatchableAddress.Field> ad1list, List<Burst.Address.MatchableAddress.Field> ad2list, MatchDelegate matchDelegate, bool noInits = true)
+		public static Fuzzy.MatchType CompoundListMatch (List<MatchableAddress.Field> ad1list, List<MatchableAddress.Field> ad2list, MatchDelegate matchDelegate, bool noInits = true)
 		{
 			Fuzzy.MatchType ret = Fuzzy.MatchType.Blemished;
 			
@@ -232,11 +232,11 @@ namespace SydaVan.Core.Matching
 			Tuple<int, AliasScore.ScoreStatus> lowScore = new Tuple<int, AliasScore.ScoreStatus> (int.MaxValue, AliasScore.ScoreStatus.Alias);
 			string low1 = null, low2 = null;
 
-			foreach (Burst.Address.MatchableAddress.Field f1 in ad1list)
+			foreach (MatchableAddress.Field f1 in ad1list)
 			{
 				string s1 = StaticHolder203.zeb (f1);
 
-				foreach (Burst.Address.MatchableAddress.Field f2 in ad2list)
+				foreach (MatchableAddress.Field f2 in ad2list)
 				{
 					string s2 = StaticHolder203.zeb (f2);
 

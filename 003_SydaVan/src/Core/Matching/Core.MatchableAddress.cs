@@ -25,6 +25,7 @@ namespace SydaVan.Core.Matching
 
 			public string Value { get { return this._value; } set { this._value = value; } }
 			public bool Matched { get { return this._matched; } set { this._matched = value; } }
+			public bool Ignored { get; set; }
 
 			/// <summary>
 			/// A new field always starts unmatched; matching code sets Matched later.
@@ -96,8 +97,8 @@ namespace SydaVan.Core.Matching
 			Burst = burst;
 			// UK is only set for UK bursts. Allocate without FullAddress reads UK, so other
 			// countries need FullAddress or must not allocate.
-			if (Burst.Country.Country == SydaVan.Core.Burst.Address.Country.Countrys.UK)
-				UK = (UKCountry)Burst.Country;
+			if (Burst.CountryObject.CountryType == SydaVan.Core.Burst.Address.Country.Countrys.UK)
+				UK = (UKCountry)Burst.CountryObject;
 			if (!holdAllocation) Allocate(null);
 		}
 
@@ -141,53 +142,53 @@ namespace SydaVan.Core.Matching
 
 				if (FullAddress != null)
 				{
-					Organisation.Add(FullAddress.CleanOrganisation);
-					Organisation.Add(FullAddress.DetailList.Organisation);
-					Department = FullAddress.CleanDepartment();
-					Flat.Add(FullAddress.DetailList.Flat);
-					FlatWhole.Add(FullAddress.DetailList.FlatWhole);
-					Block.Add(FullAddress.DetailList.Block);
-					BuildingNumber = FullAddress.DetailList.BuildingNumber;
-					BuildingNumberRaw = FullAddress.DetailList.BuildingNumberRaw;
-					BuildingName = FullAddress.DetailList.BuildingName;
-					BuildingNameDesc = FullAddress.DetailList.BuildingNameDesc;
-					BuildingNameWhole = FullAddress.DetailList.BuildingNameWhole;
-					Throughfare.Add(FullAddress.DetailList.Throughfare);
-					ThroughfareDescriptor.Add(FullAddress.DetailList.ThroughfareDescriptor);
-					ThroughfareWhole.Add(FullAddress.DetailList.ThroughfareWhole);
+					Organisation.Add(FullAddress.OrganisationName);
+					Organisation.Add(FullAddress.iBuildingInfo.OrganisationWhole);
+					Department = FullAddress.DepartmentName;
+					Flat.Add(FullAddress.iBuildingInfo.SubBuildingName);
+					FlatWhole.Add(FullAddress.iBuildingInfo.SubBuildingNameWhole);
+					Block.Add(FullAddress.iBuildingInfo.Block);
+					BuildingNumber = FullAddress.iBuildingInfo.BuildingNumber;
+					BuildingNumberRaw = FullAddress.iBuildingInfo.BuildingNumberRaw;
+					BuildingName = FullAddress.iBuildingInfo.BuildingName;
+					BuildingNameDesc = FullAddress.iBuildingInfo.BuildingIdent;
+					BuildingNameWhole = FullAddress.iBuildingInfo.BuildingNameWhole;
+					Throughfare.Add(FullAddress.iBuildingInfo.Throughfare);
+					ThroughfareDescriptor.Add(FullAddress.iBuildingInfo.ThroughfareDescriptor);
+					ThroughfareWhole.Add(FullAddress.iBuildingInfo.ThroughfareWhole);
 					// In this branch the three thoroughfare lists are not index-aligned.
 					// ThroughfareWhole gets only two entries while the others get the cleaned
 					// ranges appended.
-					Throughfare.AddRange(FullAddress.CleanThroughfare);
-					ThroughfareDescriptor.AddRange(FullAddress.CleanThroughfareDescriptor);
-					ThroughfareWhole.Add(FullAddress.DetailList.DependantThroughfareWhole);
-					QThroughfare = FullAddress.DetailList.QThroughfare;
-					QThroughfareDescriptor = FullAddress.DetailList.QThroughfareDescriptor;
-					QThroughfareWhole = FullAddress.DetailList.QThroughfareWhole;
+					Throughfare.AddNN(FullAddress.ThroughfareAlias);
+					ThroughfareDescriptor.AddNN(FullAddress.ThroughfareDescriptorAlias);
+					ThroughfareWhole.Add(FullAddress.DependantThroughfareFull);
+					QThroughfare = FullAddress.iBuildingInfo.QualTfare;
+					QThroughfareDescriptor = FullAddress.iBuildingInfo.QualTfareIdent;
+					QThroughfareWhole = FullAddress.iBuildingInfo.QualTfareWhole;
 
 					// The two-part locality goes in first so ParseDependantLocalities tries it
 					// before the single locality.
-					bool hadTwoPart = !string.IsNullOrEmpty(FullAddress.CleanTwoPartDependantLocality);
-					if (hadTwoPart) DependantLocality.Add(FullAddress.CleanTwoPartDependantLocality);
-					DependantLocality.Add(FullAddress.CleanDependantLocality);
+					bool hadTwoPart = !string.IsNullOrEmpty(FullAddress.DoubleDependantLocality);
+					if (hadTwoPart) DependantLocality.Add(FullAddress.DoubleDependantLocality);
+					DependantLocality.Add(FullAddress.DependantLocality);
 
-					PostTown.Add(FullAddress.CleanPostTown);
-					PostTown.AddRange(FullAddress.CleanPostTownParts);
-					PostTown.AddRange(FullAddress.CleanPostTownAliases);
-					Outcode = FullAddress.OutCode;
-					Incode = FullAddress.InCode;
-					Extras = FullAddress.DetailList.Extras;
-					BottomExtras = FullAddress.DetailList.BottomExtras;
+					PostTown.Add(FullAddress.PostTown);
+					PostTown.AddNN(FullAddress.PostTownPNRREQAlias);
+					PostTown.AddNN(FullAddress.PostTownLOCAlias);
+					Outcode = FullAddress.Outcode;
+					Incode = FullAddress.Incode;
+					Extras = FullAddress.iBuildingInfo.Extras;
+					BottomExtras = FullAddress.iBuildingInfo.BottomExtras;
 				}
 				else
 				{
 					Organisation.Add(UK.CleanOrganisation());
-					Flat.Add(UK.CleanFlat);
+					Flat.Add(UK.CleanFlat());
 					FlatWhole.Add(UK.CleanFlatWhole());
 					Block.Add(UK.CleanBlock());
 					Department = UK.CleanDepartment();
 					BuildingNumber = UK.CleanBuildingNumber();
-					BuildingNumberRaw = UK.CleanElement(UKCountry.UKElement.House, UK.Elements, false, -1, true);
+					BuildingNumberRaw = UK.GetElementData(UKCountry.UKElement.House, new Styling(), false, -1, true);
 					BuildingName = UK.CleanBuildingName();
 					BuildingNameDesc = UK.CleanDescriptor();
 					BuildingNameWhole = UK.CleanBuildingNameWhole();

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Serialization;
 using SydaVan.Core.PAF.Resources;
 using SydaVan.Core.PAF.Score;
 

@@ -4,7 +4,6 @@ using SydaVan.LL;
 using SydaVan.Core.PAF.Resources;
 using SydaVan.Core.PAF.Score;
 using SydaVan.Core.Indexes.Compression;
-using SydaVan.SwiftSort.Updates.Updates;
 using System;
 using System.Linq;
 

@@ -1,12 +1,11 @@
 using SydaVan.Core.Burst.Address;
 using SydaVan.Core.Burst.Address.UK_Culture.UK;
-using SydaVan.Core.Burst.Address.UK_Culture.UK.Address;
 using SydaVan.Core.Debugging;
 using SydaVan.Core.Indexes;
-using SydaVan.Core.Indexes.Resources;
 using SydaVan.Core.Indexes.Sets;
 using SydaVan.Core.Matching;
-using SydaVan.Core.Matching.MatchRules;
+using static SydaVan.Core.Matching.MatchRules;
+using Match = SydaVan.Core.Matching.Match;
 using SydaVan.Core.PAF.Indexes;
 using SydaVan.Core.PAF.Indexes.SQLLite;
 using SydaVan.Core.PAF.Resources;

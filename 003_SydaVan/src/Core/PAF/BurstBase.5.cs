@@ -5,7 +5,7 @@ using SydaVan.Core.Indexes;
 using SydaVan.Core.PAF.Indexes;
 using SydaVan.Core.PAF.Indexes.SQLLite;
 using SydaVan.Core.PAF.Score;
-using SydaVan.Core.Matching.MatchRules;
+using static SydaVan.Core.Matching.MatchRules;
 using SydaVan.Core.Indexes.Sets;
 
 namespace SydaVan.Core.PAF

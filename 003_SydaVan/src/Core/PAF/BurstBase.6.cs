@@ -2,7 +2,7 @@ using SydaVan.Core.Burst.Address;
 using SydaVan.Core.Indexes;
 using SydaVan.Core.Indexes.Sets;
 using SydaVan.Core.Matching;
-using SydaVan.Core.Matching.MatchRules;
+using static SydaVan.Core.Matching.MatchRules;
 using SydaVan.Core.PAF.Indexes;
 using SydaVan.Core.PAF.Score;
 using System;

@@ -12,7 +12,7 @@ namespace SydaVan.Core.PAF
 	using SydaVan.Core.PAF.Indexes;
     using SydaVan.Core.PAF.Indexes.SQLLite;
     using SydaVan.Core.PAF.Score;
-    using SydaVan.Core.StringExtensions;
+    using Burst = SydaVan.Core.Burst.Address.Burst;
 
 	public partial class BurstBase : IAddressScorable
 	{

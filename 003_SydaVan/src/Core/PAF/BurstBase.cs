@@ -5,6 +5,7 @@ using SydaVan.Core.Matching;
 using SydaVan.Core.PAF.Indexes;
 using SydaVan.Core.PAF.Indexes.SQLLite;
 using SydaVan.Core.PAF.Score;
+using Match = SydaVan.Core.Matching.Match;
 using System.Collections.Generic;
 
 namespace SydaVan.Core.PAF
@@ -184,29 +185,6 @@ namespace SydaVan.Core.PAF
         private string buildingNameRaw;
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         private string debugTextB;
-
-        /// <summary>
-        /// Explicit values are set, so reordering members does not change stored or compared
-        /// numbers. None is 0 and is the default for an uninitialised field.
-        /// </summary>
-        public enum MatchState
-        {
-            Full = 1,
-            Partial = 2,
-            None = 0,
-        }
-
-        /// <summary>
-        /// Undefined, not None, is the "not yet computed" marker that IncomingPostcodeStatus relies
-        /// on. None (0) means no postcode was supplied.
-        /// </summary>
-        public enum IncomingPostcodeState
-        {
-            Full = 1,
-            None = 0,
-            OutboundOnly = 2,
-            Undefined = 3,
-        }
     }
 
 }

@@ -1,5 +1,5 @@
 using SydaVan.Core.Burst.Address;
-using SydaVan.Core.Burst.Address.Country;
+using static SydaVan.Core.Burst.Address.Country;
 using SydaVan.Core;
 using System;
 using SydaVan.Core.PAF.Indexes;

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Text;
 using SydaVan.Core.Burst.Address;
 using SydaVan.Core.PAF.Indexes;
-using SydaVan.Core.Burst.Address.Country;
+using static SydaVan.Core.Burst.Address.Country;
 using SydaVan.Core.PAF.Indexes.SQLLite;
 using SydaVan.Core.Burst.Address.UK_Culture.UK;
 

@@ -1,6 +1,7 @@
 using SydaVan.Core.Burst.Address;
 using System;
 using System.Text;
+using UK_Culture = SydaVan.Core.Burst.Address.UK_Culture;
 
 namespace SydaVan.Core.PAF
 {

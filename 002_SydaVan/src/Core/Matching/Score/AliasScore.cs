@@ -3,6 +3,7 @@ using System.Text;
 using SydaVan.Core.Burst.Address;
 using SydaVan.Core.Burst.Address.UK_Culture;
 using SydaVan.Core.Burst.Resources;
+using UK = SydaVan.Core.Burst.Address.UK_Culture.UK;
 
 namespace SydaVan.Core.Matching.Score
 {
@@ -40,8 +41,8 @@ namespace SydaVan.Core.Matching.Score
 			if (same)
 				return result;
 
-			sen1 = s1.ToSentence(Styling.Name);
-			sen2 = s2.ToSentence(Styling.Name);
+			sen1 = s1.ToSentence(Styling.Uppercase);
+			sen2 = s2.ToSentence(Styling.Uppercase);
 			a = AliasScorer(sen1, sen2, matchDelegate);
 
 			// An alias result replaces the exact one only when it gives a strictly smaller
@@ -112,8 +113,8 @@ namespace SydaVan.Core.Matching.Score
 		}
 
 		public static int AliasScorer(string s1, string s2, Sentence.MatchDelegate matchDelegate) {
-			Sentence sen1 = s1.ToSentence(Styling.Name);
-			Sentence sen2 = s2.ToSentence(Styling.Name);
+			Sentence sen1 = s1.ToSentence(Styling.Uppercase);
+			Sentence sen2 = s2.ToSentence(Styling.Uppercase);
 
 			return AliasScorer(sen1, sen2, matchDelegate);
 		}
@@ -146,8 +147,8 @@ namespace SydaVan.Core.Matching.Score
 		public static int InitScorer(string s1, string s2) {
 			Sentence sens1 = null, sens2 = null;
 
-			sens1 = s1.ToSentence(Styling.Name);
-			sens2 = s2.ToSentence(Styling.Name);
+			sens1 = s1.ToSentence(Styling.Uppercase);
+			sens2 = s2.ToSentence(Styling.Uppercase);
 
 			return InitScorer(sens1, sens2);
 		}
@@ -238,7 +239,7 @@ namespace SydaVan.Core.Matching.Score
 			Sentence sen1 = null;
 			string result = null;
 
-			sen1 = s1.ToSentence(Styling.Name);
+			sen1 = s1.ToSentence(Styling.Uppercase);
 
 			sen1.MatchStacks(new Sentence.MatchDelegate(UK.Match.Company), DictionaryType.UKCompanyInfomation, 'C');
 
@@ -261,7 +262,7 @@ namespace SydaVan.Core.Matching.Score
 				if (b)
 					add = true;
 				else
-					add = aa.CharVal == '?';
+					add = aa.PatternType == '?';
 
 				if (add)
 					sb.Append(aa.Value[0]);
@@ -276,7 +277,7 @@ namespace SydaVan.Core.Matching.Score
 			StringBuilder sb = new StringBuilder(20);
 
 			foreach (Word d in a) {
-				if (d.CharVal == '?')
+				if (d.PatternType == '?')
 					sb.Append(d.ToString().Replace(PayloadLoader.GetString(52437), "") + PayloadLoader.GetString(52439));
 			}
 

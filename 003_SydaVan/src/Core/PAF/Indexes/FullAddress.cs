@@ -2,7 +2,6 @@ using SydaVan.Core.Address;
 using SydaVan.Core.Address.Burst.Formatter;
 using SydaVan.Core.Burst.Address;
 using SydaVan.Core.Burst.Base;
-using SydaVan.Core.FormattedName;
 using SydaVan.Core.Indexes.Compression;
 using System;
 using System.Diagnostics;

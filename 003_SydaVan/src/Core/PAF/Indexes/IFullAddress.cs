@@ -31,5 +31,10 @@ namespace SydaVan.Core.PAF.Indexes
         string DeliveryPointSuffix { get; }
         string SmallUSerOrganisationIndicator { get; }
         int? NumberOfHouseholds { get; }
+        IBuildingInfo iBuildingInfo { get; }
+        System.Collections.Generic.IEnumerable<string> ThroughfareAlias { get; }
+        System.Collections.Generic.IEnumerable<string> ThroughfareDescriptorAlias { get; }
+        System.Collections.Generic.IEnumerable<string> PostTownLOCAlias { get; }
+        System.Collections.Generic.IEnumerable<string> PostTownPNRREQAlias { get; }
     }
 }
