@@ -70,6 +70,59 @@ namespace SydaVan.LL.Logger
         /// <summary>
         /// Flushes and releases the file; afterwards only AppendStatus tolerates further calls.
         /// </summary>
+        public static OperationLogger NewLogger(string logFileName)
+        {
+            return new OperationLogger(logFileName);
+        }
+
+        /// <summary>
+        /// The run's exclusive lock stream, or null while another run holds it.
+        /// </summary>
+        public static FileStream NewLogStream()
+        {
+            return SydaVan.LL.Lockfile.Locking.CreateDPSLock();
+        }
+
+        public static void CloseLogger(OperationLogger logger)
+        {
+            logger.Close();
+        }
+
+        public void Write(string messageString)
+        {
+            AppendMessage(messageString);
+        }
+
+        public void LogMessage(string messageString)
+        {
+            AppendMessage(messageString);
+        }
+
+        public void WriteMessage(string messageString)
+        {
+            AppendMessage(messageString);
+        }
+
+        public void WriteLine(string line)
+        {
+            _logger.WriteLine(line);
+        }
+
+        public void WriteWarning(string messageString)
+        {
+            AppendWarning(messageString);
+        }
+
+        public void LogError(string messageString)
+        {
+            _logger.WriteLine("ERROR " + DateTime.Now + ": " + messageString);
+        }
+
+        public void Error(string messageString)
+        {
+            LogError(messageString);
+        }
+
         public void ToLog(string messageString)
         {
             AppendMessage(messageString);

@@ -208,14 +208,4 @@ namespace SydaVan.LL.SQLite
             GC.WaitForPendingFinalizers();
         }
     }
-
-    public class ProgressEventArgs : EventArgs
-    {
-        public ProgressEventArgs(int processed)
-        {
-            this.processed = processed;
-        }
-
-        public int processed;
-    }
 }
