@@ -139,7 +139,7 @@ namespace SydaVan.LL.FileAnalyserObjects
                                 $"server={m_servername};database={m_databasename};Integrated Security=SSPI;Connection Timeout={m_timeout}";
                         else
                             m_connectionstring =
-                                $"server={m_servername};port=1433;database={m_databasename};uid={m_username};pwd={m_password};Connection Timeout={m_timeout}";
+                                $"server={m_servername};database={m_databasename};uid={m_username};pwd={m_password};Connection Timeout={m_timeout}";
 
                         break;
 
