@@ -50,6 +50,14 @@ internal partial class FieldScorer
 
 	internal bool IsScored { get; set; }
 
+	internal bool HasKeyField { get; set; }
+
+	internal FieldScorer(FieldCategory category)
+	{
+		this.category = category;
+		this.InitializeFieldLists();
+	}
+
 	internal void InitializeFieldLists()
 	{
 		this.referenceFields = new List<IField>();
@@ -104,22 +112,22 @@ internal partial class FieldScorer
 						bool isFirst = index++ == 0;
 						if (isFirst)
 						{
-							fields.Add(new FullAddressFieldData(category, type, part, false, false, 0));
+							fields.Add(new Field(category, type, part, false, false, 0));
 						}
 						else
 						{
-							fields.Add(new FullAddressFieldData(category, FieldType.SubBuildingName, part.TrimEnd(), false, false, 0));
+							fields.Add(new Field(category, FieldType.SubBuildingName, part.TrimEnd(), false, false, 0));
 						}
 					}
 				}
 				else
 				{
-					fields.Add(new FullAddressFieldData(category, type, value, flag, false, 0));
+					fields.Add(new Field(category, type, value, flag, false, 0));
 				}
 			}
 			else
 			{
-				fields.Add(new FullAddressFieldData(category, type, value, flag, false, 0));
+				fields.Add(new Field(category, type, value, flag, false, 0));
 			}
 		}
 		else
@@ -137,11 +145,11 @@ internal partial class FieldScorer
 			});
 			if (category == FieldCategory.Top)
 			{
-				fields.Add(new FullAddressFieldData(category, type, text, flag, false, 0));
+				fields.Add(new Field(category, type, text, flag, false, 0));
 			}
 			else if (category == FieldCategory.Town)
 			{
-				fields.Add(new FullAddressFieldData(category, type, text, flag, false, 0));
+				fields.Add(new Field(category, type, text, flag, false, 0));
 			}
 		}
 		// The return value is the number of fields added. For example, a '%' value that splits
@@ -189,7 +197,7 @@ internal partial class FieldScorer
 			// Scores arrive sorted ascending, so the first accepted score for a slot is its best.
 			// After that the slot, the incoming field and the reference field are each closed to
 			// later, weaker pairs.
-			bool flag3 = !array[index].Score.HasValue && !matrixScore.IncomingField.HasMatch && !matrixScore.RMField.HasMatch;
+			bool flag3 = !array[index].Score.HasValue && !matrixScore.IncomingField.Assigned && !matrixScore.RMField.Assigned;
 			if (flag3)
 			{
 				// An incoming organisation paired with an untyped reference field is kept even at
@@ -198,7 +206,7 @@ internal partial class FieldScorer
 				if (flag4)
 				{
 					array[index] = new FieldScore(matrixScore, matrixScore.Percentage);
-					matrixScore.IncomingField.HasMatch = true;
+					matrixScore.IncomingField.Assigned = true;
 					list.Add(matrixScore.IncomingField);
 				}
 			}
@@ -207,7 +215,7 @@ internal partial class FieldScorer
 		// slot.
 		foreach (Field field in list)
 		{
-			field.HasNoMatches = false;
+			field.Assigned = false;
 		}
 		return array;
 	}
@@ -227,20 +235,20 @@ internal partial class FieldScorer
 					case FieldType.Organisation:
 					case FieldType.Department:
 						flag = field2.Type != FieldType.None && field2.Type != FieldType.BuildingName;
-						aliasScore = AliasScore.Compare(field.ToString().Replace("\t", ""), field2.ToString().Replace("\t", ""), new MatchDelegate(UKMatch.OrgAlias), flag);
+						aliasScore = AliasScore.CompoundScorer(field.ToString().Replace("\t", ""), field2.ToString().Replace("\t", ""), new MatchDelegate(UKMatch.OrgAlias), flag);
 						break;
 					case FieldType.SubBuildingName:
-						aliasScore = AliasScore.Compare(field.ToString(), field2.ToString(), null);
+						aliasScore = AliasScore.CompoundScorer(field.ToString(), field2.ToString(), null);
 						break;
 					case FieldType.BuildingName:
-						flag = (field.Level == UKWordTypes.NumberWithEmbeddedHypen || field2.Level == UKWordTypes.NumberWithEmbeddedHypen);
+						flag = (field.NumericPattern == UKWordTypes.NumberWithEmbeddedHypen || field2.NumericPattern == UKWordTypes.NumberWithEmbeddedHypen);
 						if (flag)
 						{
-							aliasScore = AliasScore.Compare(field.ToString(), field2.ToString(), null);
+							aliasScore = AliasScore.CompoundScorer(field.ToString(), field2.ToString(), null);
 						}
 						else
 						{
-							aliasScore = AliasScore.Compare(field.ToString().Replace("\t", ""), field2.ToString().Replace("\t", ""), new MatchDelegate(UKMatch.BuildingAlias), true);
+							aliasScore = AliasScore.CompoundScorer(field.ToString().Replace("\t", ""), field2.ToString().Replace("\t", ""), new MatchDelegate(UKMatch.BuildingAlias), true);
 						}
 						break;
 					case FieldType.BuildingIdent:
@@ -345,7 +353,7 @@ internal partial class FieldScorer
 						// percent or more. A compound incoming field counts once per word.
 						if (fieldScore.Percent >= 50)
 						{
-							this.unmatchedFieldCount += fieldScore.INField.IsCompound ? fieldScore.INField.WordCount : 1;
+							this.unmatchedFieldCount += fieldScore.INField.Joined ? fieldScore.INField.JoinedCount : 1;
 						}
 						break;
 					}
@@ -362,7 +370,7 @@ internal partial class FieldScorer
 							this.subBuildingScore += fieldScore.Score.Value;
 							if (fieldScore.Percent >= 50)
 							{
-								this.unmatchedFieldCount += fieldScore.INField.IsCompound ? fieldScore.INField.WordCount : 1;
+								this.unmatchedFieldCount += fieldScore.INField.Joined ? fieldScore.INField.JoinedCount : 1;
 							}
 						}
 						break;
@@ -379,7 +387,7 @@ internal partial class FieldScorer
 						this.organisationPercent += fieldScore.Percent;
 						if (fieldScore.Percent >= 50)
 						{
-							this.unmatchedFieldCount += fieldScore.INField.IsCompound ? fieldScore.INField.WordCount : 1;
+							this.unmatchedFieldCount += fieldScore.INField.Joined ? fieldScore.INField.JoinedCount : 1;
 						}
 						break;
 					}
@@ -396,7 +404,7 @@ internal partial class FieldScorer
 						this.thoroughfareScore += fieldScore.Score.Value;
 						if (fieldScore.Percent >= 50)
 						{
-							this.unmatchedFieldCount += fieldScore.INField.IsCompound ? fieldScore.INField.WordCount : 1;
+							this.unmatchedFieldCount += fieldScore.INField.Joined ? fieldScore.INField.JoinedCount : 1;
 						}
 						break;
 					}
@@ -473,7 +481,7 @@ internal partial class FieldScorer
 		{
 			return 0;
 		}
-		int num = OrganisationLookups.LevenshteinDistance(first, second);
+		int num = LevenshteinDistance.Compute(first, second);
 		percent = this.ToPercent(num, second);
 		return num;
 	}
@@ -493,7 +501,7 @@ internal partial class FieldScorer
 		}
 		else
 		{
-			result = new int?(OrganisationLookups.LevenshteinDistance(first, second));
+			result = new int?(LevenshteinDistance.Compute(first, second));
 		}
 		return result;
 	}

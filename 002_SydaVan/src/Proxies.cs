@@ -37,3 +37,9 @@ internal static class StaticHolder332 { public static SydaVan.Core.Matching.Fuzz
 internal static class SingletonHolder459 { public static bool tkl(string s) => string.IsNullOrEmpty(s); }
 internal static class SingletonHolder2702 { public static bool svv(string a, string b) => string.Equals(a, b, System.StringComparison.OrdinalIgnoreCase); }
 internal static class SharedInstanceHolder015 { public static string xid(string s, char from, char to) => s.Replace(from, to); }
+
+// Helper that FieldScorer calls: a building name marked with '%' holds several elements.
+internal static class FieldScorerStrings
+{
+    public static string[] SplitElements(this string value, char[] separators, string[] exclude) => value.Split(new[] { '%' }, System.StringSplitOptions.RemoveEmptyEntries);
+}

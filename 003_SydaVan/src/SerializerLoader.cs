@@ -19,6 +19,14 @@ class SerializerLoader
     /// Each file loads on its own pool work item, and this returns only after all queued items
     /// finish, so the fields are set afterwards.
     /// </summary>
+    public SerializerLoader(string basePath, bool loadSortIndexes, bool extraOption, string sortIndexPath)
+    {
+        this.basePath = basePath;
+        this.loadSortIndexes = loadSortIndexes;
+        this.extraOption = extraOption;
+        this.sortIndexPath = sortIndexPath;
+    }
+
     public void LoadSerializers()
     {
         LoadContext context = new LoadContext();

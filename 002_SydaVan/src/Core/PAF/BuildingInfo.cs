@@ -22,7 +22,7 @@ namespace SydaVan.Core.PAF
 
         public string Rule
         {
-            get { return (Engine == null ? null : Engine.Rule); }
+            get { return (Engine == null ? null : Engine.CompleteRule); }
         }
 
         /// <summary>
@@ -61,7 +61,7 @@ namespace SydaVan.Core.PAF
                 if (_BuildingNumberPattern == UKCountry.UKWordTypes.Undefined)
                 {
                     if (!string.IsNullOrWhiteSpace(_BuildingNumber))
-                        _BuildingNumberPattern = UKCountry.GetWordType(this.BuildingNumber);
+                        _BuildingNumberPattern = (UKCountry.UKWordTypes)Score.StaticHolder407.ztt(this.BuildingNumber);
                 }
                 return _BuildingNumberPattern;
             }
@@ -184,6 +184,19 @@ namespace SydaVan.Core.PAF
         }
 
         public string Extras { get; set; }
+
+        // Numbers found inside the description of a building or sub-building, and the parts of a
+        // number that PAF keeps apart.
+        public string BuildingNumberSuffix { get; set; }
+        public string RangeIdent { get; set; }
+        public string UnitIdent { get; set; }
+        public string BuildingDescriptionNumericIdentifiers { get; set; } = string.Empty;
+        public string iBuildingNumber { get; set; }
+        public string iBuildingNumberRange { get; set; }
+        public string iBuildingNumberSuffix { get; set; }
+        public string iSubBuildingNumber { get; set; }
+        public string iSubBuildingNumberRange { get; set; }
+        public string iSubBuildingNumberSuffix { get; set; }
         public string BottomExtras { get; set; }
 
         public string OrganisationWhole { get; set; }
@@ -230,7 +243,7 @@ namespace SydaVan.Core.PAF
         /// <param name="style">Formatting styles.</param>
         public BuildingInfo(FullAddress addr,  Styling style)
             : this(
-            addr.BuildingNumber, addr.BuildingName, addr.SubPremise, addr.Tfare, addr.TfareFull, addr.Outcode, addr.Incode, style)
+            addr.BuildingNumber, addr.BuildingName, addr.SubBuildingName, addr.Throughfare, addr.ThroughfareFull, addr.Outcode, addr.Incode, style)
         { }
         #endregion Constructors
         /// <summary>
@@ -240,8 +253,8 @@ namespace SydaVan.Core.PAF
         /// </summary>
         public BuildingInfo(string buildingNumber, string buildingName, string subBuildingName, string Throughfare, string throughfareDescriptor, string outcode, string incode, Styling style, bool force = false, string forcedRule = null)
         {
-            string addressText = Paragraph.Compose(null, buildingNumber, buildingName, subBuildingName, Throughfare, throughfareDescriptor, null, null, null, null, null, null, true);
-            Paragraph addressMapping = new Paragraph(addressText, PayloadLoader.GetString(52289), new List<string>(), new List<string>(), new List<string>(), new List<string>(), Engine);
+            string addressText = BuildingNumbers.Compose(null, buildingNumber, buildingName, subBuildingName, Throughfare, throughfareDescriptor, null, null, null, null, null, null, true);
+            Paragraph addressMapping = new Paragraph(addressText, PayloadLoader.GetString(52289), SydaVan.Core.Burst.Address.Resources.SecondarySplit, SydaVan.Core.Burst.Address.Resources.Split, SydaVan.Core.Burst.Address.Resources.SplitKeep, SydaVan.Core.Burst.Address.Resources.SplitAttached, Engine);
             Style = style;
             Engine = new UKCountry();
             Engine.SetParagraph(addressMapping);
@@ -421,21 +434,21 @@ namespace SydaVan.Core.PAF
                 || thisBuildingPattern == UKCountry.UKWordTypes.NumberWithEmbeddedHypen
                 || otherBuildingPattern == UKCountry.UKWordTypes.HasNumbers
                 || otherBuildingPattern == UKCountry.UKWordTypes.NumberWithEmbeddedHypen)
-                retVal = UKCountry.ContainsNnumberRun(thisBuilding, otherBuilding, false);
+                retVal = BuildingNumbers.ContainsNumberRun(thisBuilding, otherBuilding, false);
             if (retVal == true)
                 return retVal;
 
             // With a range on either side the raw house text is compared instead. That text still
             // holds both ends of the range.
             if (!string.IsNullOrWhiteSpace(thisBuildingRange) || !string.IsNullOrWhiteSpace(otherBuildingRange))
-                retVal |= UKCountry.ContainsNnumberRun(this.BuildingNumberRaw, other.BuildingNumberRaw, true);
+                retVal |= BuildingNumbers.ContainsNumberRun(this.BuildingNumberRaw, other.BuildingNumberRaw, true);
             if (retVal == true)
                 return retVal;
 
             // The Number pattern guarantees digits only, so int.Parse is used. Other patterns go
             // through GetBuildingNumber, which can return null.
-            thisBuildingAsInt = thisBuildingPattern != UKCountry.UKWordTypes.Number ? UKCountry.GetBuildingNumber(thisBuilding) : int.Parse(thisBuilding);
-            otherBuildingAsInt = otherBuildingPattern != UKCountry.UKWordTypes.Number ? UKCountry.GetBuildingNumber(otherBuilding) : int.Parse(otherBuilding);
+            thisBuildingAsInt = thisBuildingPattern != UKCountry.UKWordTypes.Number ? BuildingNumbers.GetBuildingNumber(thisBuilding) : int.Parse(thisBuilding);
+            otherBuildingAsInt = otherBuildingPattern != UKCountry.UKWordTypes.Number ? BuildingNumbers.GetBuildingNumber(otherBuilding) : int.Parse(otherBuilding);
             // An unknown number on either side counts as possibly the same building. Only two
             // known, different numbers reject.
             retVal = thisBuildingAsInt == otherBuildingAsInt || !thisBuildingAsInt.HasValue || !otherBuildingAsInt.HasValue;
@@ -471,7 +484,7 @@ namespace SydaVan.Core.PAF
             if (!string.IsNullOrWhiteSpace(thisSubBuilding) && !string.IsNullOrWhiteSpace(otherSubBuilding))
             {
                 if (thisSubBuilding.IndexOfAny(RangeSeparators) > -1 || otherSubBuilding.IndexOfAny(RangeSeparators) > -1)
-                    sameRun = UKCountry.ContainsNnumberRun(thisSubBuilding, otherSubBuilding, false);
+                    sameRun = BuildingNumbers.ContainsNumberRun(thisSubBuilding, otherSubBuilding, false);
             }
             return !sameRun;
         }
@@ -555,7 +568,7 @@ namespace SydaVan.Core.PAF
         void SetAddress(string address, bool moveToFlat = false)
         {
             Engine = new UKCountry();
-            Paragraph addressMapping = new Paragraph(address, PayloadLoader.GetString(53213), new List<string>(), new List<string>(), new List<string>(), new List<string>(), Engine);
+            Paragraph addressMapping = new Paragraph(address, PayloadLoader.GetString(53213), SydaVan.Core.Burst.Address.Resources.SecondarySplit, SydaVan.Core.Burst.Address.Resources.Split, SydaVan.Core.Burst.Address.Resources.SplitKeep, SydaVan.Core.Burst.Address.Resources.SplitAttached, Engine);
             Engine.SetParagraph(addressMapping);
             Engine.Burst(addressMapping, false);
 
@@ -580,7 +593,7 @@ namespace SydaVan.Core.PAF
             // come out in each other's places. All three forms are swapped back before they are
             // used.
             if (string.Equals(Engine.Pattern, PayloadLoader.GetString(53214))
-                && string.Equals(Engine.Rule, PayloadLoader.GetString(53203)))
+                && string.Equals(Engine.CompleteRule, PayloadLoader.GetString(53203)))
             {
                 GenericExtentions.Swap<string>(ref buildingWhole, ref tfareWhole);
                 GenericExtentions.Swap<string>(ref building, ref tfare);
@@ -724,7 +737,7 @@ namespace SydaVan.Core.PAF
             text.Append(PayloadLoader.GetString(52882));
             if (Engine != null)
             {
-                text.Append(string.Format(PayloadLoader.GetString(52834), Engine.Rule));
+                text.Append(string.Format(PayloadLoader.GetString(52834), Engine.CompleteRule));
                 text.Append(PayloadLoader.GetString(52886));
                 text.Append(string.Format(PayloadLoader.GetString(52840), Engine.Pattern));
             }

@@ -63,7 +63,7 @@ namespace SydaVan.Core.PAF.Indexes
 		}
 
 		public ReturnAddress(FullAddress fa, BurstFull burstFull, Settings settings)
-			: base(fa, showCounty: true, showCountry: false)
+			: base(fa)
 		{
 			m_faOriginal = fa;
 			m_Score = StaticHolder485.zzt(fa);

@@ -7,7 +7,7 @@ using System.Diagnostics;
 using System.IO;
 
 using SydaVan.Core.Matching;
-using SydaVan.Core.Matching.MatchRules;
+using static SydaVan.Core.Matching.MatchRules;
 using SydaVan.Core.PAF.Indexes;
 using SydaVan.Core.PAF.Indexes.File;
 using SydaVan.Core.Indexes;
@@ -18,6 +18,8 @@ using SydaVan.Core.Indexes.Sets;
 
 namespace SydaVan.Core.PAF.Resources
 {
+    using UDPRN = SydaVan.Core.PAF.Indexes.File.UDPRN;
+
     /// <summary>
     /// This class holds the in-memory PAF indexes and lookup tables, plus the active match rule
     /// sets, for the whole process. LoadIndexes fills them and ClearLookups empties them.
@@ -199,7 +201,7 @@ namespace SydaVan.Core.PAF.Resources
 
                 UpdateSplash(PayloadLoader.GetString(64967));
 
-                task.Connection = new LookupSource(Tools.RomCollection.DatabasePath, Database.LiteMode, Database.IsSealed, sPath);
+                task.Connection = new SerializerLoader(Tools.RomCollection.DatabasePath, Database.LiteMode, Database.IsSealed, sPath);
                 // The lookup tables load on their own thread while the PAF file and the address
                 // and UDPRN indexes load here. Nothing may read task.Connection until the Join
                 // below.
@@ -329,11 +331,11 @@ namespace SydaVan.Core.PAF.Resources
             }
         }
 
-        private static void AssignLookups(LookupSource source)
+        private static void AssignLookups(SerializerLoader source)
         {
-            MemLUPSSerializer lookups = source.memSerializer;
-            MapLUPSSerializer maps = source.mapSerializer;
-            AliasMapsLUPSerializer alias = source.aliasSerializer;
+            MemLUPSSerializer lookups = source.MemSerializer;
+            MapLUPSSerializer maps = source.MapSerializer;
+            AliasMapsLUPSerializer alias = source.AliasSerializer;
 
             m_BuildingNameIDLUP = lookups.PrimarySizeLookup;
             // Of all the lookups, only the building name lookup is opened here.
@@ -539,11 +541,11 @@ namespace SydaVan.Core.PAF.Resources
         /// </summary>
         internal sealed class PafLoadTask
         {
-            public LookupSource Connection;
+            public SerializerLoader Connection;
 
             internal void Execute()
             {
-                Connection.Load();
+                Connection.LoadSerializers();
             }
         }
     }

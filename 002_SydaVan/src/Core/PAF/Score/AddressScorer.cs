@@ -232,7 +232,7 @@ namespace SydaVan.Core.PAF.Score
                     townChange = CompareComponents(IncomingAddress.m_originalTown, RMAddress.PostTown, true);
                     if (townChange != ChangeState.Major)
                     {
-                        var locChange = CompareComponents(IncomingAddress.DependentLocality, RMAddress.DependentLocality, true);
+                        var locChange = CompareComponents(IncomingAddress.DLocality, RMAddress.DependantLocality, true);
                         if (locChange == ChangeState.Major)
                         {
                             townChange = ChangeState.Minor;
@@ -243,7 +243,7 @@ namespace SydaVan.Core.PAF.Score
                         }
                         if (townChange != ChangeState.Major && townChange != ChangeState.Trivial)
                         {
-                            locChange = CompareComponents(IncomingAddress.m_dDLocality, RMAddress.DoubleDependentLocality, true);
+                            locChange = CompareComponents(IncomingAddress.m_dDLocality, RMAddress.DoubleDependantLocality, true);
                             if (locChange == ChangeState.Major)
                             {
                                 townChange = ChangeState.Minor;
@@ -271,12 +271,12 @@ namespace SydaVan.Core.PAF.Score
             {
                 if (tFareChange == ChangeState.Undefined)
                 {
-                    tFareChange = CompareComponents(IncomingAddress.Thoroughfare, RMAddress.Thoroughfare, true);
+                    tFareChange = CompareComponents(IncomingAddress.TFare, RMAddress.Throughfare, true);
                     if (tFareChange == ChangeState.UnChanged || tFareChange == ChangeState.Trivial)
                     {
                         return tFareChange;
                     }
-                    var change = CompareComponents(IncomingAddress.BuildingNumber, RMAddress.Thoroughfare, true);
+                    var change = CompareComponents(IncomingAddress.BuildingNumber, RMAddress.Throughfare, true);
                     if (change == ChangeState.UnChanged || change == ChangeState.Trivial)
                     {
                         tFareChange = change;
@@ -284,17 +284,17 @@ namespace SydaVan.Core.PAF.Score
                     }
                     if (!string.IsNullOrEmpty(IncomingAddress.m_deptTFareFull))
                     {
-                        change = CompareComponents(IncomingAddress.m_deptTFareFull, RMAddress.DependentThoroughfare, true);
+                        change = CompareComponents(IncomingAddress.m_deptTFareFull, RMAddress.DependantThroughfare, true);
                         if (change == ChangeState.UnChanged || change == ChangeState.Trivial)
                         {
                             tFareChange = change;
                             return tFareChange;
                         }
                     }
-                    tFareChange = CompareComponents(IncomingAddress.PostThoroughfare, RMAddress.DependentThoroughfare, true);
+                    tFareChange = CompareComponents(IncomingAddress.DeptTFare, RMAddress.DependantThroughfare, true);
                     if (tFareChange == ChangeState.UnChanged || tFareChange == ChangeState.Trivial)
                     {
-                        change = CompareComponents(IncomingAddress.m_originalTFareDesc, RMAddress.ThoroughfareDescriptor);
+                        change = CompareComponents(IncomingAddress.m_originalTFareDesc, RMAddress.ThroughfareDescriptor);
                         if (change == ChangeState.Major)
                         {
                             tFareChange = ChangeState.Minor;
@@ -311,7 +311,7 @@ namespace SydaVan.Core.PAF.Score
             {
                 if (poBoxChange == ChangeState.Undefined)
                 {
-                    poBoxChange = CompareComponents(IncomingAddress.POBox, RMAddress.POBox);
+                    poBoxChange = CompareComponents(IncomingAddress.POBox, RMAddress.POBoxNumber);
                 }
                 return poBoxChange;
             }
@@ -323,7 +323,7 @@ namespace SydaVan.Core.PAF.Score
             {
                 if (houseChange == ChangeState.Undefined)
                 {
-                    houseChange = CompareComponents(IncomingAddress.BuildingName, RMAddress.Building.BuildingName);
+                    houseChange = CompareComponents(IncomingAddress.BuildingName, RMAddress.BuildingInfo.BuildingName);
                 }
                 return houseChange;
             }
@@ -335,7 +335,7 @@ namespace SydaVan.Core.PAF.Score
             {
                 if (flatChange == ChangeState.Undefined)
                 {
-                    flatChange = CompareComponents(IncomingAddress.GetSubBuildingName(false), RMAddress.Building.SubBuildingName);
+                    flatChange = CompareComponents(IncomingAddress.SubBuildingName(false), RMAddress.BuildingInfo.SubBuildingName);
                 }
                 return flatChange;
             }
@@ -347,10 +347,10 @@ namespace SydaVan.Core.PAF.Score
             {
                 if (buildingChange == ChangeState.Undefined)
                 {
-                    buildingChange = CompareComponents(IncomingAddress.BuildingNumber, RMAddress.Building.BuildingNumber);
+                    buildingChange = CompareComponents(IncomingAddress.BuildingNumber, RMAddress.BuildingInfo.BuildingNumber);
                     // A missing building number on both sides still counts as Added when the
                     // reference record has premises.
-                    if (buildingChange == ChangeState.NotPresent && !string.IsNullOrEmpty(RMAddress.Premises))
+                    if (buildingChange == ChangeState.NotPresent && !string.IsNullOrEmpty(RMAddress.BuildingName))
                     {
                         buildingChange = ChangeState.Added;
                     }
@@ -365,7 +365,7 @@ namespace SydaVan.Core.PAF.Score
             {
                 if (organisationChange == ChangeState.Undefined)
                 {
-                    organisationChange = CompareComponents(IncomingAddress.Organisation, RMAddress.Organisation, true);
+                    organisationChange = CompareComponents(IncomingAddress.OrganisationName, RMAddress.OrganisationName, true);
                 }
                 return organisationChange;
             }
@@ -377,7 +377,7 @@ namespace SydaVan.Core.PAF.Score
             {
                 if (postcodeChange == PostcodeChangeState.Undefined)
                 {
-                    postcodeChange = TranslatePC(CompareComponents(IncomingAddress.Postcode, RMAddress.Postcode));
+                    postcodeChange = TranslatePC(CompareComponents(IncomingAddress.PostCode, RMAddress.PostCode));
                 }
                 return postcodeChange;
             }
@@ -467,7 +467,7 @@ namespace SydaVan.Core.PAF.Score
                 {
                     return buildingScore;
                 }
-                return buildingScore * settings.BuildingWeight;
+                return buildingScore * settings.BuildingScoreNumberWeight;
             }
         }
 
@@ -479,7 +479,7 @@ namespace SydaVan.Core.PAF.Score
                 {
                     return organisationScore;
                 }
-                return organisationScore * settings.OrganisationWeight;
+                return organisationScore * settings.OrganisationScoringWeight;
             }
         }
 
@@ -491,7 +491,7 @@ namespace SydaVan.Core.PAF.Score
                 {
                     return tFareScore;
                 }
-                return tFareScore * settings.TFareWeight;
+                return tFareScore * settings.TFareScoreWeight;
             }
         }
 
@@ -503,7 +503,7 @@ namespace SydaVan.Core.PAF.Score
                 {
                     return localityScore;
                 }
-                return localityScore * settings.LocalityWeight;
+                return localityScore * settings.TownScoreWeight;
             }
         }
 
@@ -515,7 +515,7 @@ namespace SydaVan.Core.PAF.Score
                 {
                     return outCodeScore;
                 }
-                return outCodeScore * settings.OutCodeWeight;
+                return outCodeScore * settings.OutcodeScoreWeight;
             }
         }
 
@@ -527,7 +527,7 @@ namespace SydaVan.Core.PAF.Score
                 {
                     return inCodeScore;
                 }
-                return inCodeScore * settings.InCodeWeight;
+                return inCodeScore * settings.IncodeScoreWeight;
             }
         }
 
@@ -630,7 +630,7 @@ namespace SydaVan.Core.PAF.Score
         /// </summary>
         private void CalculateScores(bool topOnly)
         {
-            RMAddress.CountTopFields();
+            RMAddress.PopulateFields();
             var top = CreateScorer(true);
             topScore = top.totalScore;
             buildingScore = top.subBuildingScore;
@@ -657,9 +657,9 @@ namespace SydaVan.Core.PAF.Score
             localityPerc = bottom.dependentLocalityPercent;
             // A null distance means one side of the code is empty, and it is stored as -1 so the
             // -1 checks elsewhere treat it as not applicable.
-            int? outCode = ScoreWeightCalculation(RMAddress.OutCode, IncomingAddress.OutCode);
+            int? outCode = ScoreWeightCalculation(RMAddress.Outcode, IncomingAddress.Outcode);
             outCodeScore = outCode ?? -1;
-            int? inCode = ScoreWeightCalculation(RMAddress.InCode, IncomingAddress.InCode);
+            int? inCode = ScoreWeightCalculation(RMAddress.Incode, IncomingAddress.Incode);
             inCodeScore = inCode ?? -1;
         }
 
@@ -715,8 +715,8 @@ namespace SydaVan.Core.PAF.Score
         /// </summary>
         private MatchOutcome GetMatchOutcome(bool enabled = true)
         {
-            var building = RMAddress.Building;
-            var company = RMAddress.Company;
+            var building = RMAddress.BuildingInfo;
+            var company = RMAddress.CompanyInfo;
             var incoming = IncomingAddress;
             if (!enabled)
             {
@@ -739,17 +739,17 @@ namespace SydaVan.Core.PAF.Score
                 return MatchOutcome.Unmatched;
             }
             buildingScore = 0;
-            if (!FieldsMatch(building.Thoroughfare, incoming.m_tFareFull, ref topFieldMatchCount))
+            if (!FieldsMatch(building.ThroughfareWhole, incoming.m_tFareFull, ref topFieldMatchCount))
             {
                 return MatchOutcome.Unmatched;
             }
             tFareScore = 0;
-            if (!FieldsMatch(building.DependentThoroughfare, incoming.m_deptTFareFull, ref topFieldMatchCount))
+            if (!FieldsMatch(building.QualTfareWhole, incoming.m_deptTFareFull, ref topFieldMatchCount))
             {
                 return MatchOutcome.Unmatched;
             }
             tFareScore = 0;
-            if (!FieldsMatch(company.Name, incoming.Organisation, ref topFieldMatchCount))
+            if (!FieldsMatch(company.OrganisationName, incoming.OrganisationName, ref topFieldMatchCount))
             {
                 return MatchOutcome.Unmatched;
             }
@@ -759,8 +759,8 @@ namespace SydaVan.Core.PAF.Score
             // scores, and any exact hit among them turns the result into Partial instead of
             // Matched.
             var subBuildingHits = 0;
-            ScoreSubBuilding(building.SubBuildingName, incoming.GetSubBuildingName(false), ref subBuildingHits);
-            if (!FieldsMatch(building.BuildingRange, incoming.m_buildingRange, ref topFieldMatchCount))
+            ScoreSubBuilding(building.SubBuildingName, incoming.SubBuildingName(false), ref subBuildingHits);
+            if (!FieldsMatch(building.BuildingNumberRange, incoming.m_buildingRange, ref topFieldMatchCount))
             {
                 return MatchOutcome.Unmatched;
             }
@@ -784,37 +784,37 @@ namespace SydaVan.Core.PAF.Score
             if (top)
             {
                 scorer = new FieldScorer(FieldCategory.Top);
-                scorer.AddFields(false, RMAddress.BuildingFields);
-                scorer.AddFields(false, RMAddress.SubBuildingFields);
-                scorer.AddFields(true, IncomingAddress.BuildingFields);
-                scorer.AddFields(true, IncomingAddress.SubBuildingFields);
-                scorer.Compare(55);
-                scorer.NextGroup();
-                scorer.AddFields(false, RMAddress.ThoroughfareFields);
-                scorer.AddFields(true, IncomingAddress.ThoroughfareFields);
-                scorer.Compare(55);
-                scorer.NextGroup();
-                scorer.AddFields(false, RMAddress.OrganisationFields);
-                scorer.AddFields(true, IncomingAddress.OrganisationFields);
-                scorer.Compare(55);
-                scorer.NextGroup();
-                scorer.AddField(false, FieldType.POBox, RMAddress.POBox, null, false, false);
-                scorer.AddField(true, FieldType.POBox, IncomingAddress.POBox, null, false, false);
-                scorer.Compare(55);
+                scorer.AppendFieldsTo(false, RMAddress.BnumFields);
+                scorer.AppendFieldsTo(false, RMAddress.SubBuildingFields);
+                scorer.AppendFieldsTo(true, IncomingAddress.BnumFields);
+                scorer.AppendFieldsTo(true, IncomingAddress.SubBuildingFields);
+                scorer.ScoreFields(55);
+                scorer.InitializeFieldLists();
+                scorer.AppendFieldsTo(false, RMAddress.TfareFields);
+                scorer.AppendFieldsTo(true, IncomingAddress.TfareFields);
+                scorer.ScoreFields(55);
+                scorer.InitializeFieldLists();
+                scorer.AppendFieldsTo(false, RMAddress.BnameOrgFields);
+                scorer.AppendFieldsTo(true, IncomingAddress.BnameOrgFields);
+                scorer.ScoreFields(55);
+                scorer.InitializeFieldLists();
+                scorer.AddFieldToList(false, FieldType.POBox, RMAddress.POBoxNumber, null, false, false);
+                scorer.AddFieldToList(true, FieldType.POBox, IncomingAddress.POBox, null, false, false);
+                scorer.ScoreFields(55);
                 return scorer;
             }
 
             // The bottom score is reset to -1 before the town scorer runs.
             bottomScore = -1;
             scorer = new FieldScorer(FieldCategory.Town);
-            scorer.AddFields(false, RMAddress.LocalityFields);
-            scorer.AddFields(true, IncomingAddress.LocalityFields);
-            scorer.Compare(55);
-            scorer.NextGroup();
-            scorer.AddFields(false, RMAddress.TownFields);
-            scorer.AddFields(true, IncomingAddress.TownFields);
-            scorer.Compare(55);
-            scorer.NextGroup();
+            scorer.AppendFieldsTo(false, RMAddress.CountyFields);
+            scorer.AppendFieldsTo(true, IncomingAddress.CountyFields);
+            scorer.ScoreFields(55);
+            scorer.InitializeFieldLists();
+            scorer.AppendFieldsTo(false, RMAddress.TownFields);
+            scorer.AppendFieldsTo(true, IncomingAddress.TownFields);
+            scorer.ScoreFields(55);
+            scorer.InitializeFieldLists();
             return scorer;
         }
 
@@ -907,7 +907,7 @@ namespace SydaVan.Core.PAF.Score
             {
                 return result;
             }
-            result = a.RMField.IsPrimary.CompareTo(b.RMField.IsPrimary);
+            result = a.RMField.Alias.CompareTo(b.RMField.Alias);
             if (result != 0)
             {
                 return result;
@@ -925,7 +925,7 @@ namespace SydaVan.Core.PAF.Score
             {
                 return 0;
             }
-            var num = Levenshtein.Distance(a, b);
+            var num = SydaVan.Core.Matching.Score.LevenshteinDistance.Compute(a, b);
             c = CalculatePercentage(num, b);
             return num;
         }
@@ -942,7 +942,7 @@ namespace SydaVan.Core.PAF.Score
             {
                 return result;
             }
-            var num = Levenshtein.Distance(a, b);
+            var num = SydaVan.Core.Matching.Score.LevenshteinDistance.Compute(a, b);
             return new int?(num);
         }
 

@@ -92,6 +92,11 @@ namespace SydaVan.Core.PAF.Score {
             JoinedCount = joinedCount;
         }
 
+        public int Length => this.Value == null ? 0 : this.Value.Length;
+        /// <summary>Set while the field holds a slot in a score matrix.</summary>
+        public bool Assigned { get; set; }
+        /// <summary>The fields that identify the premises: building number and name, sub-building, PO box.</summary>
+        public bool IsKeyField => Type == FieldType.BuildingNumber || Type == FieldType.BuildingName || Type == FieldType.SubBuildingName || Type == FieldType.POBox;
         public override string ToString() { return this.Value; }
     }
 }

@@ -43,6 +43,19 @@ namespace SydaVan.Core.PAF.Indexes
         protected string m_addr = null;
 
         protected AliasInfo m_alias = null;
+
+        /// <summary>
+        /// Reads an address record: its texts are resolved from the record's ids when first read.
+        /// </summary>
+        public FullAddress(IAddressItem item, bool incAlias = true, bool lite = false)
+        {
+            m_addressItem = item;
+            m_incAlias = incAlias;
+        }
+
+        public int UDPRN => PAF.UDPRN.GetUDPRN(this);
+
+        int GetPOBoxItem() => this.m_addressItem.POBoxNumberID;
         /// <summary>
         /// Copies another record's fields. The lists and referenced objects are shared with the
         /// source, not cloned, so a change to a list through one record shows in the other. The
@@ -75,8 +88,6 @@ namespace SydaVan.Core.PAF.Indexes
             OrganisationIndex = fa.OrganisationIndex;
             m_buildingInfo = fa.m_buildingInfo;
             m_companyInfo = fa.m_companyInfo;
-            this.AddressKey = fa.AddressKey;
-            this.OrganisationKey = fa.OrganisationKey;
         }
     
         public string PostCode

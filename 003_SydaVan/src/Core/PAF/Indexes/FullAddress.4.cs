@@ -27,13 +27,13 @@ namespace SydaVan.Core.PAF.Indexes
             if (value != null)
             {
                 // Numbers are stored as their string form, as neither alternative nor optional.
-                Holder467.ypi(this, category, type, value.ToString(), null, false, false);
+                AddCategorizedField(category, type, value.ToString(), null, false, false);
             }
         }
 
         private void AddField(FieldCategory category, FieldType type, string value, bool isAlternative = false, bool isOptional = false)
         {
-            Holder467.ypi(this, category, type, value, null, isAlternative, isOptional);
+            AddCategorizedField(category, type, value, null, isAlternative, isOptional);
         }
 
         private void AddCategorizedField(FieldCategory category, FieldType type, string value, string alternativeValue, bool isAlternative = false, bool isOptional = false)
@@ -96,9 +96,9 @@ namespace SydaVan.Core.PAF.Indexes
                 {
                     // Cached fields are reset rather than recreated, so any state left from
                     // scoring a previous candidate is cleared before reuse.
-                    foreach (IField field in m_subBuildingFields)
+                    foreach (IField @field in m_subBuildingFields)
                     {
-                        SingletonHolder419.wtj(field, false);
+                        SingletonHolder419.wtj(@field, false);
                     }
                 }
 
@@ -147,9 +147,9 @@ namespace SydaVan.Core.PAF.Indexes
                 }
                 else
                 {
-                    foreach (IField field in m_bnameOrgFields)
+                    foreach (IField @field in m_bnameOrgFields)
                     {
-                        SingletonHolder419.wtj(field, false);
+                        SingletonHolder419.wtj(@field, false);
                     }
                 }
 
@@ -194,9 +194,9 @@ namespace SydaVan.Core.PAF.Indexes
                 }
                 else
                 {
-                    foreach (IField field in m_bnumFields)
+                    foreach (IField @field in m_bnumFields)
                     {
-                        SingletonHolder419.wtj(field, false);
+                        SingletonHolder419.wtj(@field, false);
                     }
                 }
 
@@ -243,9 +243,9 @@ namespace SydaVan.Core.PAF.Indexes
                 }
                 else
                 {
-                    foreach (IField field in m_tfareFields)
+                    foreach (IField @field in m_tfareFields)
                     {
-                        SingletonHolder419.wtj(field, false);
+                        SingletonHolder419.wtj(@field, false);
                     }
                 }
 

@@ -42,32 +42,32 @@ namespace SydaVan.Core.PAF.Indexes
             m_topFields = new List<IField>();
             BuildingInfo tinf = this.BuildingInfo;
 
-            A(FieldCategory.Top, FieldType.POBox, this.POBox(), false, false);
-            A(FieldCategory.Top, FieldType.Organisation, Join(this.Organisation()), false, false);
-            A(FieldCategory.Top, FieldType.Department, Join(this.Department()), false, false);
-            A(FieldCategory.Top, FieldType.SubBuildingName, tinf.SubBuildingName(), false, false);
-            A(FieldCategory.Top, FieldType.SubBuildingIdent, tinf.SubBuildingIdent(), false, false);
-            A(FieldCategory.Top, FieldType.BuildingName, tinf.BuildingName(), false, false);
-            A(FieldCategory.Top, FieldType.BuildingIdent, tinf.BuildingIdent(), false, false);            
-            A(FieldCategory.Top, FieldType.BuildingNumber, tinf.BuildingNumber(), false, false);            
-            A(FieldCategory.Top, FieldType.BuildingRange, tinf.BuildingRange(), false, false);
-            A(FieldCategory.Top, FieldType.RangeIdent, tinf.RangeIdent(), false, false);
-            A(FieldCategory.Top, FieldType.FloorIdent, tinf.FloorIdent(), false, false);            
-            A(FieldCategory.Top, FieldType.UnitIdent, tinf.UnitIdent(), false, false);
-            A(FieldCategory.Top, FieldType.BlockIdent, tinf.BlockIdent(), false, false);
-            A(FieldCategory.Top, FieldType.TFare, tinf.TFare(), false, false);           
-            A(FieldCategory.Top, FieldType.TfareIdent, tinf.TfareIdent(), false, false);
-            A(FieldCategory.Top, FieldType.DepTFare, tinf.DepTFare(), false, false);
-            A(FieldCategory.Top, FieldType.DepTFareIdent, tinf.DepTFareIdent(), false, false);            
+            AddField(FieldCategory.Top, FieldType.POBox, this.POBoxNumber, false, false);
+            AddField(FieldCategory.Top, FieldType.Organisation, this.OrganisationName, false, false);
+            AddField(FieldCategory.Top, FieldType.Department, this.DepartmentName, false, false);
+            AddField(FieldCategory.Top, FieldType.SubBuildingName, tinf.SubBuildingName, false, false);
+            AddField(FieldCategory.Top, FieldType.SubBuildingIdent, tinf.SubBuildingIdent, false, false);
+            AddField(FieldCategory.Top, FieldType.BuildingName, tinf.BuildingName, false, false);
+            AddField(FieldCategory.Top, FieldType.BuildingIdent, tinf.BuildingIdent, false, false);            
+            AddField(FieldCategory.Top, FieldType.BuildingNumber, tinf.BuildingNumber, false, false);            
+            AddField(FieldCategory.Top, FieldType.BuildingRange, tinf.BuildingNumberRange, false, false);
+            AddField(FieldCategory.Top, FieldType.RangeIdent, tinf.RangeIdent, false, false);
+            AddField(FieldCategory.Top, FieldType.FloorIdent, tinf.FloorIdent, false, false);            
+            AddField(FieldCategory.Top, FieldType.UnitIdent, tinf.UnitIdent, false, false);
+            AddField(FieldCategory.Top, FieldType.BlockIdent, tinf.BlockIdent, false, false);
+            AddField(FieldCategory.Top, FieldType.TFare, tinf.Throughfare, false, false);           
+            AddField(FieldCategory.Top, FieldType.TfareIdent, tinf.ThroughfareDescriptor, false, false);
+            AddField(FieldCategory.Top, FieldType.DepTFare, tinf.QualTfare, false, false);
+            AddField(FieldCategory.Top, FieldType.DepTFareIdent, tinf.QualTfareIdent, false, false);            
 
             // A combined "street:building" value is added only when both parts are non-empty, as
             // the same text under both the BuildingName and TFare types so either kind of match
             // can hit it.
-            if (!string.IsNullOrEmpty(tinf.BuildingName()) && !string.IsNullOrEmpty(tinf.TFare()))
+            if (!string.IsNullOrEmpty(tinf.BuildingName) && !string.IsNullOrEmpty(tinf.Throughfare))
             {
-                var t = tinf.TFare() + ":" + m_buildingInfo.BuildingName();
-                A(FieldCategory.Top, FieldType.BuildingName, t, false, true);
-                A(FieldCategory.Top, FieldType.TFare, t, false, true);
+                var t = tinf.Throughfare + ":" + m_buildingInfo.BuildingName;
+                AddField(FieldCategory.Top, FieldType.BuildingName, t, false, true);
+                AddField(FieldCategory.Top, FieldType.TFare, t, false, true);
             }
 
             // Alias data is optional; without it only current names are indexed. Former
@@ -80,37 +80,36 @@ namespace SydaVan.Core.PAF.Indexes
                 for (var i = 0; i < ta.Length; i++)
                 {
                     var t = ta[i];
-                    this.A(FieldCategory.Top, FieldType.TFare, (t.PostTown + ":" + t.TfareOrPlotEquiv()).Unspace(), true, false);
+                    this.AddField(FieldCategory.Top, FieldType.TFare, (this.PostTown + ":" + t.Throughfare).Unspace(), true, false);
                 }
             }
 
             // The building name is added a second time here, after any alias fields, so it is the
             // last entry in the list.
-            A(FieldCategory.Top, FieldType.BuildingName, m_buildingInfo.BuildingName(), false, false);           
+            AddField(FieldCategory.Top, FieldType.BuildingName, m_buildingInfo.BuildingName, false, false);           
         }
 
         public List<IField> TownFields
             {
             get
                 {
-                var dict = ResourceDictionary.Instance;
                 if (m_townFields == null)
                     {
                     m_townFields = new List<IField>();
-                    A(FieldCategory.Town, FieldType.Town, this.PostTown().ToString(dict).Unspace(), false, false);
-                    A(FieldCategory.Town, FieldType.Town, this.DependentLocality().ToString(dict).Unspace(), false, false);
-                    A(FieldCategory.Town, FieldType.Town, this.Locality().ToString(dict).Unspace(), false, false);
+                    AddField(FieldCategory.Town, FieldType.Town, this.PostTown.Unspace(), false, false);
+                    AddField(FieldCategory.Town, FieldType.Town, this.DependantLocality.Unspace(), false, false);
+                    AddField(FieldCategory.Town, FieldType.Town, this.DoubleDependantLocality.Unspace(), false, false);
                     // Former town names from both alias lists are added with the alias flag set to
                     // true, after the current post town, dependent locality and locality.
                     if (m_alias != null)
                         {
                         foreach (var a in this.m_alias.PostTownLOCAlias)
                             {
-                            A(FieldCategory.Town, FieldType.Town, a.Unspace(), true, false);
+                            AddField(FieldCategory.Town, FieldType.Town, a.Unspace(), true, false);
                             }
                         foreach (var a in this.m_alias.PostTownPNRREQAlias)
                             {
-                            A(FieldCategory.Town, FieldType.Town, a.Unspace(), true, false);
+                            AddField(FieldCategory.Town, FieldType.Town, a.Unspace(), true, false);
                             }
                         }
                     return m_townFields;
@@ -122,7 +121,7 @@ namespace SydaVan.Core.PAF.Indexes
                     // without that pass.
                     foreach (var f in this.m_townFields)
                         {
-                        P(f, false);
+                        f.Matched = false;
                         }
                     return  m_townFields;
                     }
@@ -146,7 +145,7 @@ namespace SydaVan.Core.PAF.Indexes
                         for (; i < interval.Length; i++)
                             {
                             var c = interval[i];
-                            this.A(FieldCategory.Town, FieldType.County, c.County.Unspace(), true, false);                            
+                            this.AddField(FieldCategory.Town, FieldType.County, c.County.Unspace(), true, false);                            
                             }
                         }
                     return m_countyFields;
@@ -157,7 +156,7 @@ namespace SydaVan.Core.PAF.Indexes
                     // later read, but not on the read that builds them.
                     foreach (var f in this.m_countyFields)
                         {
-                        P(f, false);
+                        f.Matched = false;
                         }
                     return m_countyFields;                    
                     }
@@ -170,7 +169,7 @@ namespace SydaVan.Core.PAF.Indexes
                 {
                 // Not cached: each read creates a new field from the two postcode parts joined by
                 // one space.
-                return Create(FieldCategory.Postcode, FieldType.Postcode, this.Postcode() + " " + this.Postcode__lstr2(), false, false, 0);                
+                return new Field(FieldCategory.Postcode, FieldType.Postcode, this.Outcode + " " + this.Incode, false, false, 0);                
                 }
             }
 

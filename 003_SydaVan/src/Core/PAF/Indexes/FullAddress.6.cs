@@ -14,13 +14,16 @@ namespace SydaVan.Core.PAF.Indexes
 	{
 		public partial class AliasInfo
 		{
+			/// <summary>The post town's locality entry and that of its alias, as the PAF cache gave them.</summary>
+			public string POTOWNLOC, POTOWNALIASLOC;
+
 			public string AdministrativeCounty
 			{
 				get
 				{
 					// Yields the first county of the matching type, or null when none matches.
-					return this.County
-						.FirstOrDefault(a => a.Type == StringTable.Lookup(21444))?.Name;
+					return this.CountyAlias
+						.FirstOrDefault(a => a.Type == StringTable.Lookup(21444))?.County;
 				}
 			}
 
@@ -28,8 +31,8 @@ namespace SydaVan.Core.PAF.Indexes
 			{
 				get
 				{
-					return this.County
-						.FirstOrDefault(a => a.Type == StringTable.Lookup(21453))?.Name;
+					return this.CountyAlias
+						.FirstOrDefault(a => a.Type == StringTable.Lookup(21453))?.County;
 				}
 			}
 
@@ -72,14 +75,14 @@ namespace SydaVan.Core.PAF.Indexes
 					ai.PlaceKey
 				);
 
-				this.County = countyintervals.Select(x => (CountyInterval)x).ToArray();
+				this.CountyAlias = countyintervals.Select(x => (CountyInterval)x).ToArray();
 
 				var tfareintervals = PAFCache.Instance.Tfare.GetIntervals(
 					ai.PlaceKey,
 					ai.PlaceKey
 				);
 
-				this.Tfare = tfareintervals.Select(x => (TfareInterval)x).ToArray();
+				this.ThroughfareAlias = tfareintervals.Select(x => (TfareInterval)x).ToArray();
 			}
 
 			public override string ToString()
@@ -91,19 +94,19 @@ namespace SydaVan.Core.PAF.Indexes
 					StringTable.Lookup(21177),
 					(ListExtensions.Join(
 						StringTable.Lookup(21101),
-						this.Primary
+						this.PostTownLOCAlias
 							.Select<lstring, string>(a => a.ToString())
 					)
 					+ StringTable.Lookup(21101)
 					+ ListExtensions.Join(
 						StringTable.Lookup(21101),
-						this.Secondary
+						this.PostTownPNRREQAlias
 							.Select<lstring, string>(a => a.ToString())
 					)).Trim(new char[] { ',' }),
 					StringTable.Lookup(20997),
-					string.Join(StringTable.Lookup(21101), (this.County.Select((CountyInterval x) => x.Name + StringTable.Lookup(21473) + x.Type + StringTable.Lookup(21475)).ToArray())),
+					string.Join(StringTable.Lookup(21101), (this.CountyAlias.Select((CountyInterval x) => x.County + StringTable.Lookup(21473) + x.Type + StringTable.Lookup(21475)).ToArray())),
 					StringTable.Lookup(21000),
-					string.Join(StringTable.Lookup(21101), (this.Tfare.Select((TfareInterval x) => x.Name + StringTable.Lookup(21502) + x.Description).ToArray())),
+					string.Join(StringTable.Lookup(21101), (this.ThroughfareAlias.Select((TfareInterval x) => x.Throughfare + StringTable.Lookup(21502) + x.ThroughfareDescriptor).ToArray())),
 				};
 
 				return string.Concat(obj);
@@ -148,7 +151,7 @@ namespace SydaVan.Core.PAF.Indexes
 							return false;
 						}
 
-						this.Intervals = this.Address.Alias.Tfare;
+						this.Intervals = this.Address.Alias.ThroughfareAlias;
 						this.Position = 0;
 						break;
 
@@ -173,7 +176,7 @@ namespace SydaVan.Core.PAF.Indexes
 				}
 
 				this.CurrentInterval = this.Intervals[this.Position];
-				this.CurrentValue = this.CurrentInterval.Name;
+				this.CurrentValue = this.CurrentInterval.Throughfare;
 				this.State = 1;
 				return true;
 			}
@@ -266,7 +269,7 @@ namespace SydaVan.Core.PAF.Indexes
 							return false;
 						}
 
-						this.Intervals = this.Address.Alias.Tfare;
+						this.Intervals = this.Address.Alias.ThroughfareAlias;
 						this.Position = 0;
 						break;
 
@@ -289,7 +292,7 @@ namespace SydaVan.Core.PAF.Indexes
 				this.CurrentInterval = this.Intervals[this.Position];
 				// Unlike TfareNameEnumerator, this yields each street entry's Description rather
 				// than its Name.
-				this.CurrentValue = this.CurrentInterval.Description;
+				this.CurrentValue = this.CurrentInterval.ThroughfareDescriptor;
 				this.State = 1;
 				return true;
 			}

@@ -57,7 +57,7 @@ namespace SydaVan.Core.PAF.Indexes
                     SydaVan.Core.Address.Burst.Formatter.Formatter formatter = new SydaVan.Core.Address.Burst.Formatter.Formatter(this, FormatterSettingsHolder.FormatterSettings);
                     // The formatted address text is kept in m_addr as a side effect and is the
                     // input to the building parse.
-                    this.m_addr = formatter.ToString(true);
+                    this.m_addr = formatter.Reformatted(true);
                     // The styling is shared with CompanyInfo; whichever getter runs first creates
                     // it with CleansedUpper casing, and an already set style is kept as is.
                     bool flag2 = this.m_style == null;
@@ -66,7 +66,7 @@ namespace SydaVan.Core.PAF.Indexes
                         this.m_style = new SydaVan.Core.Burst.Address.Styling();
                         this.m_style.Casing = SydaVan.Core.Burst.Base.Styling.CasingType.CleansedUpper;
                     }
-                    this.m_buildingInfo = BuildingSearcher.Parse(this.m_addr, this.m_style);
+                    this.m_buildingInfo = new BuildingInfo(this, this.m_style);
                     // Only when the parse found no building name, number, description,
                     // sub-building name or organisation is a stray number moved into the main
                     // building number slot; otherwise the parsed layout is kept as it stands.
@@ -78,8 +78,8 @@ namespace SydaVan.Core.PAF.Indexes
                         this.m_buildingInfo.BuildingNumberSuffix,
                         this.OrganisationName,
                         this.m_buildingInfo.SubBuildingName,
-                        this.m_buildingInfo.BuildingDescription,
-                        this.m_buildingInfo.SubBuildingDescription
+                        this.m_buildingInfo.BuildingIdent,
+                        this.m_buildingInfo.SubBuildingIdent
                     }.All(string.IsNullOrEmpty);
                     if (flag3)
                     {
@@ -144,7 +144,7 @@ namespace SydaVan.Core.PAF.Indexes
                         this.m_style = new SydaVan.Core.Burst.Address.Styling();
                         this.m_style.Casing = SydaVan.Core.Burst.Base.Styling.CasingType.CleansedUpper;
                     }
-                    this.m_companyInfo = CompanyName.Parse(this.OrganisationName, this.OrganisationKey, this.m_style);
+                    this.m_companyInfo = new CompanyInfo(this, this.m_style);
                 }
                 CompanyInfo companyInfo = this.m_companyInfo;
                 return companyInfo;
@@ -199,7 +199,7 @@ namespace SydaVan.Core.PAF.Indexes
             {
                 int key = this.m_addressItem.iPostcodeKey;
                 string keyText = key.ToString(StringTable.Lookup(20873));
-                string organisationKey = this.PafOrganisationKey;
+                string organisationKey = this.OrganisationKey;
                 if (organisationKey == null)
                 {
                     organisationKey = "";
@@ -219,7 +219,7 @@ namespace SydaVan.Core.PAF.Indexes
                     // Looked up once per record; a miss stores a tuple of three nulls rather than
                     // null, so the lookup is not repeated and both organisation getters then
                     // return null.
-                    this.OrganisationIndex = FullAddress.Organisations.ContainsKey(this.AddressKey) ? FullAddress.Organisations[this.AddressKey] : new Tuple<string, string, string>(null, null, null);
+                    this.OrganisationIndex = Resources.Static.OrganisationLUP.Contains(this.AddressKey) ? Resources.Static.OrganisationLUP.Get(this.AddressKey) : new Tuple<string, string, string>(null, null, null);
                 }
                 // After the lookup above the index is never null unless the dictionary itself
                 // holds a null entry for this key.
@@ -246,7 +246,7 @@ namespace SydaVan.Core.PAF.Indexes
                 {
                     // Same lazy lookup as OrganisationKey; whichever getter runs first fills the
                     // shared index.
-                    this.OrganisationIndex = FullAddress.Organisations.ContainsKey(this.AddressKey) ? FullAddress.Organisations[this.AddressKey] : new Tuple<string, string, string>(null, null, null);
+                    this.OrganisationIndex = Resources.Static.OrganisationLUP.Contains(this.AddressKey) ? Resources.Static.OrganisationLUP.Get(this.AddressKey) : new Tuple<string, string, string>(null, null, null);
                 }
                 bool flag2 = this.OrganisationIndex == null;
                 string result;
@@ -270,7 +270,7 @@ namespace SydaVan.Core.PAF.Indexes
         {
             get
             {
-                return this.m_buildingInfo.SubBuilding != null;
+                return this.m_buildingInfo.SubBuildingInfoPresent;
             }
         }
 

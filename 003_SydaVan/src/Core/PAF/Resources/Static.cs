@@ -15,6 +15,8 @@ using SydaVan.Core.Threading;
 
 namespace SydaVan.Core.PAF.Resources
 {
+  using UDPRN = SydaVan.Core.PAF.Indexes.File.UDPRN;
+
   /// <summary>
   /// Process-wide holder for the shared address lookup tables. Every field is static, so a load or
   /// a clear replaces the tables for every caller at once.

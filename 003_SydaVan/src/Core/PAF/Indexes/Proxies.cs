@@ -1,0 +1,133 @@
+// Helpers that FullAddress and its pieces call and that no part holds: the texts behind an address
+// record's ids (through the PAF lookups that Resources.Static loads) and the obfuscator's forwarders.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using SydaVan.Core.Indexes.Compression;
+using SydaVan.Core.Indexes.Sets;
+using SydaVan.Core.PAF.Resources;
+using SydaVan.Core.PAF.Score;
+
+namespace SydaVan.Core.PAF.Indexes
+{
+    /// <summary>The texts of an address record: its ids resolved through the PAF lookups.</summary>
+    public class AddressStrings
+    {
+        public AddressStrings(string outcode, string incode) { Outcode = outcode; Incode = incode; }
+        public string Outcode { get; }
+        public string Incode { get; }
+        public string SubBuildingName(int id) => Static.SubBuildingNameIDLUP?.Get(id);
+        public string BuildingName(int id) => Static.BuildingNameIDLUP?.Get(id);
+        public string Number(ushort number) => number.ToString();
+        public string ThroughfareDescriptor(int id) => Static.TfareDescIDLUP?.Get(id);
+        public string DependantThroughfare(int id) => Static.TfareIDLUP?.Get(id);
+    }
+
+    /// <summary>The organisation record of an address: key, name and department.</summary>
+    internal static class PAFRecordOI
+    {
+        public static Tuple<string, string, string> ParseString(string key, string name, string department) => new Tuple<string, string, string>(key, name, department);
+        public static string DepartmentName(this Tuple<string, string, string> record) => record.Item3;
+        public static string FormatPOBoxNumber(POBoxIDLUP lookup, int id) => id == 0 || lookup == null ? null : lookup.Get(id);
+    }
+
+    internal static class Main
+    {
+        public static string SiftHelper(lstring text) => text == null ? null : text.ToString();
+    }
+
+    internal static class PAFUtilities
+    {
+        /// <summary>One field of the record's text form, followed by its separator.</summary>
+        public static string InnerLargeUDPRecordFormat(FullAddress address, string value) => string.IsNullOrEmpty(value) ? string.Empty : value.Trim() + ", ";
+    }
+
+    /// <summary>The PAF cache of town localities and of the county and street intervals that aliases read.</summary>
+    internal class PAFCache
+    {
+        public static PAFCache Instance { get; set; }
+        public SydaVan.Core.Indexes.MemorySingleIndex<int, string> TownLOC { get; } = new SydaVan.Core.Indexes.MemorySingleIndex<int, string>();
+        public SydaVan.Core.Indexes.MemorySingleIndex<string, string> TownPNRREQ { get; } = new SydaVan.Core.Indexes.MemorySingleIndex<string, string>();
+        public Intervals County { get; } = new Intervals();
+        public Intervals Tfare { get; } = new Intervals();
+        internal class Intervals : List<Interval>
+        {
+            public IEnumerable<Interval> GetIntervals(int from, int to) => this.Where(i => i.Start <= to && i.End >= from);
+        }
+    }
+
+    internal static class GeneralConstants
+    {
+        public const string NOT_FOUND = null;
+    }
+
+    internal static class ListExtensions
+    {
+        public static string Join(string separator, IEnumerable<string> values) => string.Join(separator, values);
+    }
+
+    internal static class TextExtensions
+    {
+        public static string Unspace(this string text) => text == null ? null : text.Replace(" ", string.Empty);
+        public static string Unspace(this lstring text) => text == null ? null : text.ToString().Replace(" ", string.Empty);
+    }
+
+    internal static class MessageFormatter2 { public static string FormatMessage(string text, string detail) => string.Concat(text, detail); }
+    internal static class ExceptionFactory3 { public static Exception raw(string message) => new Exception(message); }
+
+    // The field lists of FullAddress: each forwarder reads one part of the address or its building.
+    internal static class SingletonHolder409 { public static List<IField> wsp() => new List<IField>(); }
+    internal static class SingletonHolder419 { public static void wtj(IField field, bool matched) => field.Matched = matched; }
+    internal static class SingletonHolder233 { public static string wfb(BuildingInfo b) => b.SubBuildingName; }
+    internal static class SingletonHolder264 { public static string whl(BuildingInfo b) => b.SubBuildingIdent; }
+    internal static class Holder468 { public static string ypk(BuildingInfo b) => b.FloorIdent; }
+    internal static class Holder469 { public static string ypm(BuildingInfo b) => b.BlockIdent; }
+    internal static class Holder470 { public static string ypo(BuildingInfo b) => b.Extras; }
+    internal static class Holder465 { public static string ype(FullAddress a) => a.BuildingInfo.BuildingNumberRaw; }
+    internal static class SingletonHolder193 { public static char wbz(string text) => (char)StaticHolder407.ztt(text); }
+    internal static class SingletonHolder262 { public static string whh(BuildingInfo b) => b.BuildingName; }
+    internal static class SingletonHolder411
+    {
+        /// <summary>A building name as the indexes key it: upper case, punctuation dropped, single spaces.</summary>
+        public static string NormaliseBuilding(string name)
+        {
+            if (name == null) return null;
+            var sb = new StringBuilder(name.Length);
+            foreach (char c in name.ToUpperInvariant())
+                if (char.IsLetterOrDigit(c) || c == ' ') sb.Append(c);
+            return string.Join(" ", sb.ToString().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries));
+        }
+        public static string wst(string name) => NormaliseBuilding(name);
+    }
+    internal static class Holder471 { public static string ypq(BuildingInfo b) => b.BuildingNameWhole; }
+    internal static class Holder472 { public static string yps(BuildingInfo b) => b.BuildingIdent; }
+    internal static class SingletonHolder366 { public static string wph(string text) => text == null ? null : text.Trim(); }
+    internal static class SingletonHolder229 { public static string wet(BuildingInfo b) => b.BuildingNumber; }
+    internal static class SingletonHolder237 { public static string wfj(BuildingInfo b) => b.BuildingNumberRange; }
+    internal static class SingletonHolder374 { public static string wpx(BuildingInfo b) => b.Throughfare; }
+    internal static class SingletonHolder375 { public static string wpz(BuildingInfo b) => b.ThroughfareDescriptor; }
+    internal static class Holder473 { public static string ypu(BuildingInfo b) => b.IndEstate; }
+    internal static class Holder474 { public static string ypw(BuildingInfo b) => b.IndEstateIdent; }
+    internal static class Holder475 { public static FullAddress.AliasInfo ypy(FullAddress a) => a.Alias; }
+    internal static class Holder476 { public static TfareInterval[] yqa(FullAddress.AliasInfo alias) => alias.ThroughfareAlias; }
+    internal static class Holder477 { public static string yqc(TfareInterval interval) => interval.Throughfare; }
+    internal static class Holder478 { public static string yqe(TfareInterval interval) => interval.ThroughfareDescriptor; }
+    internal static class Holder508 { public static FullAddress.AliasInfo ysm(FullAddress a) => a.Alias; }
+    internal static class Holder485 { public static List<lstring> yqs(FullAddress.AliasInfo alias) => alias.PostTownLOCAlias; }
+    internal static class Holder489 { public static List<lstring> yra(FullAddress.AliasInfo alias) => alias.PostTownPNRREQAlias; }
+}
+
+namespace SydaVan.LL.Memory
+{
+    using SydaVan.Core.PAF.Resources;
+
+    /// <summary>The PAF lookups held in memory, as FullAddress reads them.</summary>
+    internal static class PAF
+    {
+        public static SydaVan.Core.PAF.Indexes.LocalityLookup GetLocalityLookup() => Static.LocalityLUP;
+        public static SydaVan.Core.Indexes.MemorySingleIndex<int, SydaVan.Core.Indexes.Compression.lstring> GetDependentLocalityLookup() => Static.DependantLocality;
+        public static SydaVan.Core.Indexes.MemorySingleIndex<int, SydaVan.Core.Indexes.Compression.lstring> GetPostTownLookup() => Static.PostTownIDLUP;
+        public static POBoxIDLUP GetPoBoxLookup() => Static.POBoxNumberIDLUP;
+    }
+}
