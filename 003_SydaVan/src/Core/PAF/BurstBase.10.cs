@@ -88,8 +88,8 @@ namespace SydaVan.Core.PAF
                         // not part of this group.
                         iArray.SetConcatGroup();
                     }
-                    m_orgFields.AddField(this, FieldCategory.Top, FieldType.Organisation, Organisation);
-                    m_orgFields.AddField(this, FieldCategory.Top, FieldType.Department, Department);
+                    m_orgFields.AddField(this, FieldCategory.Top, FieldType.Organisation, OrganisationName);
+                    m_orgFields.AddField(this, FieldCategory.Top, FieldType.Department, DepartmentName);
                     m_orgFields.AddField(this, FieldCategory.Top, FieldType.Extras, m_extras.RemovePostbox());
                 }
                 else
@@ -117,8 +117,8 @@ namespace SydaVan.Core.PAF
 
                     // Both entries use the BuildingNumber type, so the alphanumeric number and the
                     // numeric range start compete for the same reference field.
-                    m_bnumFields.AddField(this, FieldCategory.Top, FieldType.BuildingNumber, AlphaNumericBuildingNum);
-                    m_bnumFields.AddField(this, FieldCategory.Top, FieldType.BuildingNumber, NumBuildRangeStart);
+                    m_bnumFields.AddField(this, FieldCategory.Top, FieldType.BuildingNumber, BuildingNumberRaw);
+                    m_bnumFields.AddField(this, FieldCategory.Top, FieldType.BuildingNumber, m_buildingRange);
                 }
                 else
                 {
@@ -145,21 +145,21 @@ namespace SydaVan.Core.PAF
                     string headFields = null;
                     IField tf = null;
 
-                    // Department and organisation lose apostrophes and hyphens before being joined
+                    // DepartmentName and organisation lose apostrophes and hyphens before being joined
                     // on '#'. The joined head field is built only when both are non-empty, so a
                     // lone organisation or department never produces it.
-                    string department = Department.Replace(FieldSubs.AppostSet, null).Replace(FieldSubs.HypensSet, string.Empty);
-                    string organisation = Organisation.Replace(FieldSubs.AppostSet, null).Replace(FieldSubs.HypensSet, string.Empty);
+                    string department = DepartmentName.Replace(FieldSubs.AppostSet, null).Replace(FieldSubs.HypensSet, string.Empty);
+                    string organisation = OrganisationName.Replace(FieldSubs.AppostSet, null).Replace(FieldSubs.HypensSet, string.Empty);
                     if (!string.IsNullOrEmpty(organisation) && !string.IsNullOrEmpty(department))
                     {
                         headFields = string.Join("#", department, organisation);
                     }
 
-                    // Organisation is also tried as a thoroughfare here, with only hyphens
+                    // OrganisationName is also tried as a thoroughfare here, with only hyphens
                     // removed. It becomes the head of a concat group with building name and
                     // identifier.
                     tf = m_tfareFields.AddField(this, FieldCategory.Top, FieldType.TFare,
-                        Organisation.Replace(FieldSubs.HypensSet, string.Empty));
+                        OrganisationName.Replace(FieldSubs.HypensSet, string.Empty));
                     IField bname = m_tfareFields.AddField(
                         this, FieldCategory.Top, FieldType.TFare,
                         BuildingName.Replace(FieldSubs.HypensSet, string.Empty));
@@ -190,11 +190,11 @@ namespace SydaVan.Core.PAF
                         m_deptTFareDesc.Replace(FieldSubs.HypensSet, string.Empty));
                     m_tfareFields.AddField(this,
                         FieldCategory.Top, FieldType.TFare,
-                        TTR.Replace(FieldSubs.HypensSet, string.Empty));
+                        m_indEstate.Replace(FieldSubs.HypensSet, string.Empty));
 
                     m_tfareFields.AddField(this,
                         FieldCategory.Top, FieldType.TfareIdent,
-                        TTRName.Replace(FieldSubs.HypensSet, string.Empty));
+                        m_indEstateDesc.Replace(FieldSubs.HypensSet, string.Empty));
                     // headFields stays null unless both department and organisation were present.
                     // Its AddField call is last, so it never shifts the positions of the earlier
                     // fields.

@@ -29,6 +29,8 @@ namespace SydaVan.Core.PAF
         /// Unlike the other parts this one is writable, so callers can replace the raw building
         /// number after the record is built.
         /// </summary>
+        private string buildingNumberRaw;
+
         public string BuildingNumberRaw
         {
             get { return buildingNumberRaw; }
@@ -56,7 +58,7 @@ namespace SydaVan.Core.PAF
                 // stored name unchanged.
                 bool secondct = c == '%';
                 if (secondct)
-                    return SingletonHolder257.Strip(m_subBuildingName, FieldSubs.separators);
+                    return SingletonHolder257.Strip(m_subBuildingName, FieldSubs.separatorChars);
             }
 
             return m_subBuildingName;

@@ -87,7 +87,7 @@ namespace SydaVan.Core.PAF
         /// use winforms engine field
         /// </summary>
         public BurstBase(string Outcode, string Incode, string Building, int maxResults, Settings settings, NanoStopwatch sw = null, bool timeBreakDown = false)
-            : this(Outcode, Incode, Building, maxResults, settings, Styling.UsingComma, sw, timeBreakDown)
+            : this(Outcode, Incode, Building, maxResults, settings, new Styling(), sw, timeBreakDown)
         {
         }
 
@@ -103,7 +103,7 @@ namespace SydaVan.Core.PAF
         /// Use winforms engine field
         /// </summary>
         public BurstBase(string Outcode, string Incode, string Building, int maxResults, Settings settings, Styling style, bool PreferWelsh, NanoStopwatch sw = null, bool timeBreakDown = false)
-            : this(Outcode, Incode, null, Building, null, null, null, maxResults, settings, style, false, sw, timeBreakDown, false, null)
+            : this(null, Building, null, null, null, null, Outcode, Incode, maxResults, settings, style, sw, timeBreakDown)
         {
         }
 
@@ -116,7 +116,7 @@ namespace SydaVan.Core.PAF
             m_engine = PAFProvider.DBInit();
             // PostCodeHelper.PostCodeFare receives this instance before m_tFare, m_town and the
             // postcode fields below are assigned.
-            m_matchableAddress = MatchableAddress.GetMatchAbleAddress(Outcode, Incode, BuildingNumber, BuildingName, null, null, Organisation, PostCodeHelper.PostCodeFare(this));
+            m_matchableAddress = new MatchableAddress(Outcode, Incode, BuildingNumber, BuildingName, null, null, Organisation, PostCodeHelper.PostCodeFare(this));
             m_tFare = TFare;
             m_tFareDesc = TFareDesc;
             m_town = Town;
@@ -129,7 +129,7 @@ namespace SydaVan.Core.PAF
             // The sub-building name is seeded from the organisation value, not from a sub-building
             // input.
             m_subBuildingName = Organisation;
-            InitialStart(sw != null, maxResults, sw, timeBreakDown);
+            GetPAFAddressWeighted(sw != null, maxResults, sw, timeBreakDown);
         }
 
         /// <summary>
@@ -148,7 +148,7 @@ namespace SydaVan.Core.PAF
 
             try
             {
-                Set(Organisation, burstAddress, maxResults, settings, sw, timeBreakDown, m_engine);
+                GoBurst(Organisation, burstAddress, maxResults, settings, sw, timeBreakDown, m_engine);
             }
             catch (CountryException e)
             {
@@ -172,7 +172,7 @@ namespace SydaVan.Core.PAF
                 // Free text is always burst as a UK address.
                 Burst.Address.Burst burstAddress = address.Burst(Country.Countrys.UK, style);
 
-                Set(burstAddress, maxResults, settings, sw, timeBreakDown, null);
+                GoBurst(burstAddress, maxResults, settings, sw, timeBreakDown, null);
 
                 // m_lite is set only after Set succeeds. If a CountryException is thrown, the flag
                 // is left unset.
@@ -214,14 +214,14 @@ namespace SydaVan.Core.PAF
             if (results.Count == 1)
                 return true;
 
-            int first = results[0].Score.Total;
-            int second = results[1].Score.Total;
+            int first = results[0].Score.TotalScore;
+            int second = results[1].Score.TotalScore;
 
             // Ties, or a first total below 60% of the second, still count as valid when the first
             // result carries more weight or a smaller distance than the second. For example,
             // totals 50 and 100 give 50 < 60, so the tiebreak applies.
             if ((first == second || first < second * 0.6f)
-                && (results[0].Score.Weight > results[1].Score.Weight || results[0].Score.Distance < results[1].Score.Distance))
+                && (results[0].Score.WeightedTotal > results[1].Score.WeightedTotal || results[0].Score.TotalScore < results[1].Score.TotalScore))
                 return true;
 
             // Otherwise the first total must fall below perc percent of the second. With perc 50
@@ -238,7 +238,7 @@ namespace SydaVan.Core.PAF
 
         public bool ToLoose(List<FullAddress> results, int buildLimit = 50, int orgLimit = 0)
         {
-            if (IsInvalid)
+            if (countryFailed)
                 return false;
 
             if (results == null || results.Count < 1)
@@ -249,7 +249,7 @@ namespace SydaVan.Core.PAF
             if (results.Count != 1)
                 return false;
 
-            return AddressSBC.IsValidAddress(results[0], buildLimit, orgLimit);
+            return results[0].LooseMatch(buildLimit, orgLimit);
         }
 
         #endregion New Rules
@@ -291,21 +291,21 @@ namespace SydaVan.Core.PAF
             m_rejectedIDs = new OrderedSet();
 
             if (debug)
-                sw.GetMilliseconds(StringTable.Lookup(19867));
+                sw.Lap(StringTable.Lookup(19867));
 
             SingletonHolder280.IsValidDatabase(DB.CurrentSettings);
 
-            postcodeChecked = CheckForPostCode();
+            postcodeChecked = IsPostcode();
 
-            ruleSet = RuleSet.CreateDefault();
-            ruleSet_Decimal = RuleSet.CreateDecimal();
+            ruleSet = Static.ActivePositiveNOPCRuleSet;
+            ruleSet_Decimal = Static.ActivePositiveMergedRuleSet;
 
             // The postcode rule set replaces the default, and this must happen after
             // CheckForPostCode has set postcodeChecked.
             if (postcodeChecked)
-                ruleSet = RuleSet.CreatePostcode();
+                ruleSet = Static.ActivePositiveRuleSet;
 
-            MatchPAFAdd(ByteCode.All, tries, ref matches, ref hittedAddresses, ref limitedL, maxResults, ruleSet);
+            TryMatchAddresses(ByteCode.Maximum, tries, ref matches, ref hittedAddresses, ref limitedL, maxResults, ruleSet);
 
             // The looser passes run only when a postcode was found. Without a postcode, only the
             // single All pass is made.
@@ -316,12 +316,12 @@ namespace SydaVan.Core.PAF
                 // and hit map are passed by ref, so each pass builds on the state left by the
                 // previous one.
                 if (!IsResultValid(m_Perc, limitedL) || ToLoose(limitedL, 60, 60))
-                    MatchPAFAdd(ByteCode.Flat, tries, ref matches, ref hittedAddresses, ref limitedL, maxResults, ruleSet_Decimal);
+                    TryMatchAddresses(ByteCode.Medium, tries, ref matches, ref hittedAddresses, ref limitedL, maxResults, ruleSet_Decimal);
 
                 // The third pass uses the OrgKey code and is tested against the results left by
                 // the Flat pass, not the first pass.
                 if (!IsResultValid(m_Perc, limitedL) || ToLoose(limitedL, 60, 60))
-                    MatchPAFAdd(ByteCode.OrgKey, tries, ref matches, ref hittedAddresses, ref limitedL, maxResults, ruleSet);
+                    TryMatchAddresses(ByteCode.NearMaximum, tries, ref matches, ref hittedAddresses, ref limitedL, maxResults, ruleSet);
             }
 
             // The check is on hittedAddresses, not limitedL. When nothing was hit, an empty list

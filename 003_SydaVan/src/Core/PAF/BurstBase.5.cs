@@ -59,7 +59,7 @@ namespace SydaVan.Core.PAF
 
                 // Bit (weight - 1) of a selects the slot. For example, weight 3 gives 2^2 = 4, so
                 // the slot runs only when a has the 4 bit set, or when a is any.
-                if (a == ByteCode.any || ((int)PowerCalculator.uuv(2d, (int)ai - 1) & (int)a) > 0)
+                if (a == ByteCode.Maximum || ((int)PowerCalculator.uuv(2d, (int)ai - 1) & (int)a) > 0)
                 {
                     if (SingletonHolder290.wjl(ref m_settings, y))
                         break;
@@ -83,7 +83,7 @@ namespace SydaVan.Core.PAF
                         db = false;
                     }
 
-                    bool ad = SingletonHolder293.wjr(this, ref c, ref b[y].StructuredSet, ref e, ref f, o, y, db, i, l);
+                    bool ad = ResolveUniqueMatch(ref c, ref b[y].StructuredSet, ref e, ref f, o, y, db, i, l);
 
                     if (ad)
                         break;

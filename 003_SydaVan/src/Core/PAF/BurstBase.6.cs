@@ -34,11 +34,11 @@ namespace SydaVan.Core.PAF
      filter = null;
     }
 
-    results = SearchLow(false, ref results, found, filter, maxResults, null, false);
+    results = LoadAddressMap(false, ref results, found, filter, maxResults, null, false);
 
     candidates = (results == null ? null : results.GetList());
 
-    if (RuleSet.IsEnabled())
+    if (Static.UsePostiveRuleSet)
     {
      ApplyMatchRules(ref candidates, rules);
     }
@@ -47,7 +47,7 @@ namespace SydaVan.Core.PAF
      FilterByBuildingNumber(ref candidates);
     }
 
-    Assume1(ref candidates);
+    PruneWeakerAddresses(ref candidates);
 
     hasCandidates = candidates != null;
 
@@ -63,9 +63,9 @@ namespace SydaVan.Core.PAF
      }
     }
 
-    if (!RuleSet.IsEnabled())
+    if (!Static.UsePostiveRuleSet)
     {
-     RemoveDuplicateAddresses(ref candidates);
+     FilterBuildingMatches(ref candidates);
     }
     else
     {
@@ -76,7 +76,7 @@ namespace SydaVan.Core.PAF
       previousAddress = candidates[x - 1];
       currentAddress = candidates[x];
 
-      sameAddress = Equals(previousAddress.Udprn, currentAddress.Udprn);
+      sameAddress = Equals(previousAddress.UDPRN, currentAddress.UDPRN);
 
       if (sameAddress)
       {
@@ -97,7 +97,7 @@ namespace SydaVan.Core.PAF
     }
 
     // A best score total under 10 counts as resolved even when several candidates remain.
-    if (candidates != null && candidates.Count > 0 && candidates[0].Score.Total < 10)
+    if (candidates != null && candidates.Count > 0 && candidates[0].Score.TotalScore < 10)
     {
      return true;
     }
@@ -105,6 +105,18 @@ namespace SydaVan.Core.PAF
 
    // Otherwise the match is resolved only when exactly one candidate is left.
    return candidates != null && candidates.Count == 1;
+  }
+
+  /// <summary>A full postcode was given, so a candidate can be held to it.</summary>
+  private bool IsAPostcode(string outcode, string incode, string county, string town)
+  {
+   return !string.IsNullOrEmpty(outcode) && !string.IsNullOrEmpty(incode);
+  }
+
+  /// <summary>Only a county stands where the postcode district should, so the candidate cannot be confirmed.</summary>
+  private bool IsAPostcode(string outcode, string county)
+  {
+   return string.IsNullOrEmpty(outcode) && !string.IsNullOrEmpty(county);
   }
 
   private void FilterByBuildingNumber(ref List<FullAddress> addresses)
@@ -145,7 +157,7 @@ namespace SydaVan.Core.PAF
    // it.
    if (noBuildingInput)
    {
-    m_BuildingInput = Burst.Address.Common.BuildingInfoFromBits(m_buildingNumber, m_buildingNameWhole, m_subBuildingNameWhole, m_tFare, m_tFareDesc, m_outcode, m_incode, m_style);
+    m_BuildingInput = new BuildingInfo(m_buildingNumber, m_buildingNameWhole, m_subBuildingNameWhole, m_tFare, m_tFareDesc, m_outcode, m_incode, m_style);
    }
 
    for (int n = 0; n < addresses.Count; n++)
@@ -154,13 +166,13 @@ namespace SydaVan.Core.PAF
 
     bool exclude;
 
-    if (!postcodeChecked && !IsAPostcode(m_outcode, m_incode, address.PostalCounty, address.PostTown))
+    if (!postcodeChecked && !IsAPostcode(m_outcode, m_incode, address.Alias?.AdministrativeCounty, address.PostTown))
     {
      exclude = true;
     }
     else
     {
-     exclude = IsAPostcode(m_outcode, address.PostalCounty);
+     exclude = IsAPostcode(m_outcode, address.Alias?.AdministrativeCounty);
     }
 
     if (exclude)
@@ -169,7 +181,7 @@ namespace SydaVan.Core.PAF
     }
     else
     {
-     bool incodeMatched = MatchableAddress.Instance().IncodeMatch(address.IncodeMatch);
+     bool incodeMatched = m_matchableAddress.IncodeMatch(address.Incode);
 
      if (incodeMatched)
      {
@@ -177,9 +189,9 @@ namespace SydaVan.Core.PAF
      }
      else
      {
-      candidateBuilding = PAFStyle.GetBuildingInfo(address);
+      candidateBuilding = address.BuildingInfo;
 
-      mismatch = !m_BuildingInput.Matches(candidateBuilding);
+      mismatch = !m_BuildingInput.CompareBuildings(candidateBuilding);
 
       if (mismatch)
       {
@@ -266,13 +278,13 @@ namespace SydaVan.Core.PAF
 
     bool exclude;
 
-    if (!postcodeChecked && !IsAPostcode(m_outcode, m_incode, address.PostalCounty, address.PostTown))
+    if (!postcodeChecked && !IsAPostcode(m_outcode, m_incode, address.Alias?.AdministrativeCounty, address.PostTown))
     {
      exclude = true;
     }
     else
     {
-     exclude = IsAPostcode(m_outcode, address.PostalCounty);
+     exclude = IsAPostcode(m_outcode, address.Alias?.AdministrativeCounty);
     }
 
     if (exclude)
@@ -281,30 +293,30 @@ namespace SydaVan.Core.PAF
     }
     else if (!m_rejectedIDs.Contains(address.ID))
     {
-     candidate = MatchableAddress.FromFullAddress(address, false);
+     candidate = new MatchableAddress(address, false);
 
-     m_matchEngine.Reset();
+     m_matchEngine.ClearIgnoredColumns();
 
-     occupancy = address.MultipleOccupancy;
+     occupancy = address.NumberOfHouseholds ?? 0;
 
      // Match elements are restricted only for multiple occupancy above 1 or when MatchAllElements
      // is set. A null occupancy compares as false.
-     if (occupancy > 1 || m_settings.MatchAllElements)
+     if (occupancy > 1 || m_settings.MatchFlatsRegardless)
      {
-      if (m_settings.RestrictMatchElements)
+      if (m_settings.MatchFlatsOnlyOnMR)
       {
-       m_matchEngine.SetMatchElements(matchElementTypes);
+       m_matchEngine.SetIgnoredColumns(matchElementTypes);
       }
      }
 
-     matched = m_matchEngine.IsMatch(m_matchableAddress, candidate, rules);
+     matched = m_matchEngine.SameAddress(m_matchableAddress, candidate, rules);
 
-     addresses[l].MatchDescription = m_matchEngine.MatchLine.ToString();
+     addresses[l].MatchPattern = m_matchEngine.Pattern.ToString();
 
      FullAddress current = addresses[l];
      RuleLine? line;
      {
-      var rule = m_matchEngine.Rule;
+      var rule = m_matchEngine.PassedRule;
       if (rule == null)
       {
        line = null;
@@ -314,7 +326,7 @@ namespace SydaVan.Core.PAF
        line = rule.RuleLine;
       }
      }
-     current.RuleDescription = line.HasValue ? line.Value.ToString() : null;
+     current.MatchRule = line.HasValue ? line.Value.ToString() : null;
     }
 
     // An excluded address reaches here with matched false, so its index is added twice. The
@@ -328,7 +340,7 @@ namespace SydaVan.Core.PAF
    int lastRemoved = -1;
 
    // The BeginUpdate/EndUpdate pair wraps every change to m_rejectedIDs made here.
-   m_rejectedIDs.BeginUpdate();
+   m_rejectedIDs.Lock();
 
    for (int index = toRemove.Count - 1; index >= 0; index--)
    {
@@ -350,7 +362,7 @@ namespace SydaVan.Core.PAF
     }
    }
 
-   m_rejectedIDs.EndUpdate();
+   m_rejectedIDs.UnLock();
   }
  }
 }

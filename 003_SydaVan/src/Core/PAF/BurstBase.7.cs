@@ -37,7 +37,7 @@ namespace SydaVan.Core.PAF
 
 			// The parsed building is cached in the field and reused by later calls.
 			if (m_BuildingInput == null)
-				m_BuildingInput = BuildingInfo.Parse(m_buildingNumber, m_buildingNameWhole, m_subBuildingNameWhole, m_tFare, m_tFareDesc, m_outcode, m_incode, m_style, false);
+				m_BuildingInput = new BuildingInfo(m_buildingNumber, m_buildingNameWhole, m_subBuildingNameWhole, m_tFare, m_tFareDesc, m_outcode, m_incode, m_style, false);
 
 			FullAddress _previous = null;
 			for (int i = 0; i < results.Count; i++)
@@ -46,39 +46,39 @@ namespace SydaVan.Core.PAF
 
 				// A discardable candidate is kept when it is the only result, so this step never
 				// empties a single-result list for that reason alone.
-				if (_fa.Score.Matches == 0 || (results.Count > 1 && _fa.Discardable))
+				if (_fa.Score.FieldMatchCount == 0 || (results.Count > 1 && _fa.LooseMatch()))
 					_removeList.Add(i);
-				else if (_fa.Score.Percentage < m_Perc)
+				else if (_fa.Score.BuildingNamePerc < m_Perc)
 					_removeList.Add(i);
-				else if (_fa.Score.Mismatches > m_settings.MaxMismatches)
+				else if (_fa.Score.TopFieldMissFromRM > m_settings.WeightScoreThreshold)
 					_removeList.Add(i);
 				else if (_previous != null)
 				{
 					// Only adjacent entries are compared, so duplicates are caught only when the
 					// list is ordered to keep them next to each other.
-					if (_fa.Score.Points == _previous.Score.Points && _fa.BuildingName == _previous.BuildingName && _fa.BuildingNumber == _previous.BuildingNumber)
+					if (_fa.Score.WeightedTotal == _previous.Score.WeightedTotal && _fa.BuildingName == _previous.BuildingName && _fa.BuildingNumber == _previous.BuildingNumber)
 					{
-						if (_fa.Score.Confidence < _previous.Score.Confidence)
+						if (_fa.Score.FieldMatchCount < _previous.Score.FieldMatchCount)
 							_removeList.Add(i);
-						else if (_fa.Score.Distance != _previous.Score.Distance)
+						else if (_fa.Score.TotalScore != _previous.Score.TotalScore)
 						{
 							// When points and building agree and confidence is not lower, the
 							// entry with the greater Distance is dropped. This can queue the
 							// previous index, which may already be queued.
-							if (_fa.Score.Distance < _previous.Score.Distance)
+							if (_fa.Score.TotalScore < _previous.Score.TotalScore)
 								_removeList.Add(i - 1);
-							else if (_fa.Score.Distance > _previous.Score.Distance)
+							else if (_fa.Score.TotalScore > _previous.Score.TotalScore)
 								_removeList.Add(i);
 						}
 					}
 
-					if (StringComparer2.AreSame(_previous.MatchKey, _fa.MatchKey))
+					if (StringComparer2.AreSame(_previous.PAFKey, _fa.PAFKey))
 					{
 						// Both candidates share a match key, so exactly one is dropped. This one
 						// drops the entry with the higher Language value; the line below drops the
 						// lower one, which is used when Welsh is preferred.
-						int _dropOther = _fa.Language > _previous.Language ? i : i - 1;
-						int _dropWelsh = _fa.Language < _previous.Language ? i : i - 1;
+						int _dropOther = _fa.ID > _previous.ID ? i : i - 1;
+						int _dropWelsh = _fa.ID < _previous.ID ? i : i - 1;
 						if (m_preferWelsh)
 							_removeList.Add(_dropWelsh);
 						else
@@ -110,7 +110,7 @@ namespace SydaVan.Core.PAF
 			if (results == null || results.Count == 0)
 				return;
 
-			MatchBuildings _matchBuilding = m_settings.MatchBuilding;
+			MatchBuildings _matchBuilding = m_settings.MatchBuildingMethod;
 			List<FullAddress> _kept = new List<FullAddress>(results.Count);
 
 			// Walks backwards and builds a new list, so the kept results come out in reverse
@@ -121,13 +121,13 @@ namespace SydaVan.Core.PAF
 				FullAddress _next = i < results.Count - 1 ? results[i + 1] : null;
 
 				// In Exact mode, results that do not match the building are left out entirely.
-				if (_matchBuilding == MatchBuildings.Exact && !MatchesBuilding(_fa))
+				if (_matchBuilding == MatchBuildings.Exact && !MatchesAddress(_fa))
 					continue;
 
 				// When two adjacent results share the same Score instance and the later one
 				// matches the building, the two are swapped so the building match is the one kept
 				// at this position.
-				if (_next != null && ReferenceEquals(_fa.Score, _next.Score) && MatchesBuilding(_next))
+				if (_next != null && ReferenceEquals(_fa.Score, _next.Score) && MatchesAddress(_next))
 				{
 					results[i] = _next;
 					results[i + 1] = _fa;
@@ -141,6 +141,13 @@ namespace SydaVan.Core.PAF
 
 		#endregion
 
+		/// <summary>The geographic words left among the extras stand for the county when none was found.</summary>
+		private void SetGeographies(string extras)
+		{
+			if (string.IsNullOrEmpty(m_county))
+				m_county = extras;
+		}
+
 		protected void GoBurst(Burst BurstAddress, int maxResults, Settings settings, NanoStopwatch sw = null, bool timeBreakDown = false, PAFEngine pengine = null)
 		{
 			GoBurst("", BurstAddress, maxResults, settings, sw, timeBreakDown, pengine);
@@ -153,7 +160,7 @@ namespace SydaVan.Core.PAF
 		{
 			if (m_style == null)
 			{
-				m_style = Styling.UKDefault(true);
+				m_style = new Styling(true);
 			}
 
 			// The copy keeps supplied casing for the original-text fields, such as the
@@ -169,17 +176,17 @@ namespace SydaVan.Core.PAF
 
 			// Only UK addresses can be burst here; any other country type raises an error before
 			// any field is read.
-			if (BurstAddress.cU.GetType() != typeof(UKCountry))
-				throw new AddressTypeMismatchException("Address type mismatch " + BurstAddress.cU.GetType() + " not " + typeof(UKCountry) + ".", BurstAddress.cU.GetType(), BurstAddress);
+			if (BurstAddress.CountryObject.GetType() != typeof(UKCountry))
+				throw new AddressTypeMismatchException("Address type mismatch " + BurstAddress.CountryObject.GetType() + " not " + typeof(UKCountry) + ".", BurstAddress.CountryObject.GetType(), BurstAddress);
 
-			m_burstAddress = (UKCountry)BurstAddress.cU;
+			m_burstAddress = (UKCountry)BurstAddress.CountryObject;
 			// A '¬' in the rendered address marks a combination that cannot be burst, so the input
 			// is rejected.
 			if (m_burstAddress.ToString().Contains('¬'))
 				throw new BurstFormatException("Not a valid combination, suspected rubbish in BURST address.", BurstAddress);
 
 
-			m_matchableAddress = BurstAddress.GetSimpleMatchingAddress(false);
+			m_matchableAddress = new MatchableAddress(BurstAddress, false);
 			m_matchableAddress.Organisation.AddNN(Organisation.MakeMatchable());
 			if (!m_dropOrg)
 			{
@@ -187,8 +194,8 @@ namespace SydaVan.Core.PAF
 					m_organisation = m_burstAddress.Product(UKCountry.UKElement.Company, m_style).ToTitleCase();
 				else
 				{
-					CompanyInfo _co = CompanyInfo.ParseCompanyContactString(Organisation, null, m_style);
-					m_organisation = CompanyInfo.ToString(_co).ToTitleCase();
+					CompanyInfo _co = new CompanyInfo(Organisation, null, m_style);
+					m_organisation = _co.ToString().ToTitleCase();
 				}
 			}
 			else
@@ -199,7 +206,7 @@ namespace SydaVan.Core.PAF
 
 
 			string _buildingNumber = m_burstAddress.Product(UKCountry.UKElement.House, m_style, false);
-			RawBuildingNumber = m_burstAddress.Product(UKCountry.UKElement.House, m_style, false, -1, true);
+			BuildingNumberRaw = m_burstAddress.Product(UKCountry.UKElement.House, m_style, false, -1, true);
 
 
 			m_buildingNameWhole = m_burstAddress.Product(UKCountry.UKElement.Building, m_style);
@@ -265,7 +272,7 @@ namespace SydaVan.Core.PAF
 
 			m_extras = m_burstAddress.Product(UKCountry.UKElement.Extras, m_style, false);
 			if (!m_extras.IsEmpty())
-				SetGeographies(cGeographies.Parse(m_extras, m_style));
+				SetGeographies(m_extras);
 
 
 			m_poBox = m_burstAddress.Product(UKCountry.UKElement.POBox, m_style, false);
@@ -279,7 +286,7 @@ namespace SydaVan.Core.PAF
 				(m_subBuildingName == null || m_subBuildingName.IsEmpty()))
 				m_buildingNameWhole = m_extras;
 
-			RaiPAFReturnedResults( sw != null, maxResults, sw, timeBreakDown);
+			GetPAFAddressWeighted( sw != null, maxResults, sw, timeBreakDown);
 
 
 		}

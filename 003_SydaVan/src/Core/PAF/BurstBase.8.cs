@@ -21,12 +21,12 @@ namespace SydaVan.Core.PAF
         {
             // Existing values win; each field is filled only when it is blank, so calling this
             // repeatedly never overwrites earlier data.
-            AssignIfBlank(ref m_subBuildingName, info.SubBuildingName());
-            AssignIfBlank(ref m_subBuildingNameWhole, info.SubBuildingNameWhole());
-            AssignIfBlank(ref m_subBuildingIdentifier, info.SubBuildingIdentifier());
-            AssignIfBlank(ref m_tFare, info.TFare());
-            AssignIfBlank(ref m_tFareDesc, info.TFareDesc());
-            AssignIfBlank(ref m_buildingNameWhole, info.BuildingNameWhole());
+            AssignIfBlank(ref m_subBuildingName, info.SubBuildingName);
+            AssignIfBlank(ref m_subBuildingNameWhole, info.SubBuildingNameWhole);
+            AssignIfBlank(ref m_subBuildingIdentifier, info.SubBuildingIdent);
+            AssignIfBlank(ref m_tFare, info.Throughfare);
+            AssignIfBlank(ref m_tFareDesc, info.ThroughfareDescriptor);
+            AssignIfBlank(ref m_buildingNameWhole, info.BuildingNameWhole);
         }
 
         /// <summary>
@@ -51,9 +51,9 @@ namespace SydaVan.Core.PAF
         {
             // Names compare case-insensitively in the current culture, while the building number
             // uses StrMan.AreEqual.
-            bool s = string.Equals(m_subBuildingName, address.SubBuildingName(), StringComparison.CurrentCultureIgnoreCase)
-                && string.Equals(m_buildingNameWhole, address.BuildingNameWhole(), StringComparison.CurrentCultureIgnoreCase)
-                && StrMan.AreEqual(m_buildingNumber, address.BuildingNumber());
+            bool s = string.Equals(m_subBuildingName, address.SubBuildingName, StringComparison.CurrentCultureIgnoreCase)
+                && string.Equals(m_buildingNameWhole, address.BuildingInfo.BuildingNameWhole, StringComparison.CurrentCultureIgnoreCase)
+                && StrMan.AreEqual(m_buildingNumber, address.BuildingNumber);
             return s;
         }
 
@@ -98,7 +98,7 @@ namespace SydaVan.Core.PAF
                         add = AddressHelper.IndexToFull(iaddr, true, m_lite);
                         // With tracking off every address is kept; with it on, only those
                         // ShouldKeep accepts for this burst's filter key.
-                        if ((!Track) || (DataBase.ShouldKeep(ref m_settings, add.FilterKey(), FilterKey())))
+                        if ((!Track) || (DataBase.ShouldKeep(ref m_settings, add.PostCode, PostCode)))
                         {
                             filtered.Add(iaddr.Index(), add);
                         }
@@ -121,7 +121,7 @@ namespace SydaVan.Core.PAF
                 }
                 else if (burstIndexes != null)
                 {
-                    using (IEnumerator<int> counter = FullAddress.Count(burstIndexes).GetEnumerator())
+                    using (IEnumerator<int> counter = burstIndexes.GetPoints().GetEnumerator())
                     {
                         while (counter.MoveNext())
                         {
@@ -187,13 +187,13 @@ namespace SydaVan.Core.PAF
             {
                 for (int j = 0; j < fName.Length; j++)
                 {
-                    int? distance = Distance(paf[i], fName[j]);
+                    int? distance = FindMatchIndex(paf[i], fName[j]);
                     if (distance.HasValue && distance.Value < found)
                     {
                         found = distance.Value;
                         // Order is recomputed only when a strictly better distance is found, so on
                         // ties the first pair in paf-then-fName order is kept.
-                        order = MatchOrder(found, fName[j]);
+                        order = ComputePercentage(found, fName[j]);
                         if (distance.Value == 0)
                         {
                             return found;

@@ -147,7 +147,7 @@ namespace SydaVan.Core.PAF
                     // A field is skipped only when it repeats the type and, ignoring case, the
                     // normalised text of the last added field. An equal field appearing earlier in
                     // the list is still added again.
-                    if ((fieldType != p.Type) || (String.Compare(value, p.Normalized, true) != 0))
+                    if ((fieldType != p.Type) || (String.Compare(value, p.Value, true) != 0))
                     {
                         r = FieldBase.Create(category, fieldType, value, false, false, 0);
                     }

@@ -61,7 +61,7 @@ namespace SydaVan.Core.PAF
                 // A single result is always Full. With several results, the outcome depends on
                 // CalcBadRatio at the fixed 50 threshold in m_Perc, called with a null second
                 // argument.
-                if (v_noResults == 1 || CalcBadRatio(m_Perc, null) == true)
+                if (v_noResults == 1 || IsResultValid(m_Perc, null) == false)
                 {
                     return MatchState.Full;
                 }

@@ -5,8 +5,17 @@ using System.Text;
 using System.Text.RegularExpressions;
 using SydaVan.Core.Burst.Address;
 using SydaVan.Core.Burst.Address.UK_Culture.UK;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using SydaVan.Core.Indexes;
+using SydaVan.Core.Indexes.Sets;
+using SydaVan.Core.Matching;
 using SydaVan.Core.PAF;
 using SydaVan.Core.PAF.Indexes;
+using SydaVan.Core.PAF.Indexes.SQLLite;
+using SydaVan.Core.PAF.Resources;
+using SydaVan.Core.PAF.Score;
 
 namespace SydaVan.Core.Addresses
 {
@@ -37,6 +46,15 @@ namespace SydaVan.Core.PAF
     /// <summary>Building numbers and ranges as PAF writes them ("10", "10A", "10-14").</summary>
     internal static class BuildingNumbers
     {
+        internal struct Parts { public int Value, RangeFrom, RangeTo; }
+
+        public static Parts GetParts(string number, string range)
+        {
+            var m = Run.Match(range ?? number ?? "");
+            int value = GetBuildingNumber(number) ?? 0;
+            return m.Success ? new Parts { Value = value, RangeFrom = int.Parse(m.Groups[1].Value), RangeTo = int.Parse(m.Groups[2].Value) } : new Parts { Value = value, RangeFrom = value, RangeTo = value };
+        }
+
         static readonly Regex Run = new Regex(@"(\d+)\s*[-/]\s*(\d+)");
         static readonly Regex Number = new Regex(@"\d+");
 
@@ -95,6 +113,7 @@ namespace SydaVan.Core.PAF
     internal static class SingletonHolder086 { public static void aamx(UKCountry c, Paragraph p) => c.SetParagraph(p); }
     internal static class StaticHolder422 { public static void zux(UKCountry c, Paragraph p, bool assumeClean) => c.Burst(p, assumeClean); }
     internal static class StaticHolder257 { public static string zif(UKCountry c, UKCountry.UKElement e, Styling s, bool whole, int position, bool noSplit) => c.GetElementData(e, s, whole, position, noSplit); }
+    internal static class SingletonHolder257 { public static string Strip(string text, char[] separators) => text == null ? null : string.Concat(text.Where(c => Array.IndexOf(separators ?? new char[0], c) < 0 && c != '%')); }
 
     // ReturnAddress: what the incoming address adds back to the PAF one.
     internal static class CountyExtractor { public static string aeyc(ReturnAddress a) => a.County; }
@@ -106,4 +125,147 @@ namespace SydaVan.Core.PAF
     internal static class CountyFormatter { public static string aeyg(BurstBase b) => b.m_county; }
     internal static class StaticHolder256 { public static string zid(BurstBase b) => b.m_buildingNameWhole; }
     internal static class StaticHolder485 { public static SydaVan.Core.PAF.Score.IAddressScorer zzt(FullAddress a) => a.Score; }
+
+    // BurstBase and BurstFull: the incoming address's texts, its field lists, the PAF lookups and
+    // the indexes of the engine, under the names the burst classes call.
+    internal static class PAFStrings
+    {
+        public static bool IsEmpty(this string text) => string.IsNullOrEmpty(text);
+        public static string AtomicStringCopy(this string text) => string.Copy(text);
+        public static string AtomicSpaceLessTrimLowerCopy(this string text) => text.Replace(" ", string.Empty).Trim().ToLowerInvariant();
+        public static string MakeMatchable(this string text) => text == null ? null : text.Trim().ToUpperInvariant();
+        public static string ToTitleCase(this string text) => text == null ? null : CultureInfo.CurrentCulture.TextInfo.ToTitleCase(text.ToLower());
+        public static string StripPunct(this string text) => text == null ? null : string.Concat(text.Where(c => char.IsLetterOrDigit(c) || char.IsWhiteSpace(c)));
+        public static string RemovePostbox(this string text) => text == null ? null : Regex.Replace(text, @"\bP\.?\s*O\.?\s*BOX\s*\w+", string.Empty, RegexOptions.IgnoreCase).Trim();
+        /// <summary>The text with every character of the set replaced by the given text.</summary>
+        public static string Replace(this string text, SydaVan.Core.Burst.Resources.Set set, string with)
+        {
+            if (text == null || set == null) return text;
+            var sb = new StringBuilder(text.Length);
+            foreach (char c in text) { if (set.Contains(c)) sb.Append(with); else sb.Append(c); }
+            return sb.ToString();
+        }
+        public static SydaVan.Core.Burst.Address.Burst Burst(this string text, Country.Countrys country, Styling style) => new SydaVan.Core.Burst.Address.Burst(text, country, style);
+        public static string StackToString(this Exception e) => e.ToString();
+        public static bool IncodeMatch(this MatchableAddress address, string incode) => !string.IsNullOrEmpty(incode) && string.Equals(address.Incode, incode, StringComparison.OrdinalIgnoreCase);
+    }
+    internal static class CharSetRemover { public static string Replace(string text, SydaVan.Core.Burst.Resources.Set set, string with) => text.Replace(set, with); }
+    internal static class FieldValueReader
+    {
+        public static string qqa(string postcode) => postcode == null ? null : postcode.Trim().ToUpperInvariant();
+        public static string Read(string text) => qqa(text);
+    }
+    internal static class FieldValueSplitter { public static string[] suu(string text, char[] separators, string[] exclude) => (text ?? string.Empty).Split(separators ?? new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries); }
+    internal static class StringComparer2
+    {
+        public static bool rby(string a, string b) => string.Equals(a, b, StringComparison.OrdinalIgnoreCase);
+        public static bool AreSame(string a, string b) => string.Equals(a, b, StringComparison.OrdinalIgnoreCase);
+        public static bool AreEqual(string a, string b) => string.Equals(a, b, StringComparison.OrdinalIgnoreCase);
+    }
+    internal static class StrMan { public static bool AreEqual(string a, string b) => string.Equals(a ?? string.Empty, b ?? string.Empty, StringComparison.OrdinalIgnoreCase); }
+    internal static class NameEqualityChecker { public static bool Check(string town, string originalTown) => !string.IsNullOrEmpty(originalTown) && !string.Equals(town, originalTown, StringComparison.OrdinalIgnoreCase); }
+    internal static class CharReader2 { public static char syg(string text) => string.IsNullOrEmpty(text) ? '\0' : text[text.Length - 1]; }
+    internal static class StringJoiner { public static string Join(string separator, string[] parts) => string.Join(separator, parts.Where(p => !string.IsNullOrEmpty(p))); }
+    internal static class BuilderText { public static string qsw(string number) => number == null ? null : number.Trim(); }
+    internal static class StringExtensions
+    {
+        /// <summary>Orders two premises texts by their numbers first, then as text.</summary>
+        public static int CompareNumber(string a, string b)
+        {
+            int? x = BuildingNumbers.GetBuildingNumber(a), y = BuildingNumbers.GetBuildingNumber(b);
+            if (x.HasValue && y.HasValue && x.Value != y.Value) return x.Value.CompareTo(y.Value);
+            return string.Compare(a, b, StringComparison.OrdinalIgnoreCase);
+        }
+    }
+    internal static class PowerCalculator { public static double uuv(double x, int y) => Math.Pow(x, y); }
+    internal static class KeySetCounter
+    {
+        public static int uob(IStructuredSet set) => set == null ? 0 : set.Count;
+        public static int Count(IStructuredSet set) => uob(set);
+    }
+    internal static class btr { public static IStructuredSet vhl(IStructuredSet a, IStructuredSet b) => b == null ? a : a.Union(b); }
+    internal static class NanoStopwatchLogger { public static void Log(SydaVan.Core.Debugging.NanoStopwatch sw, string text) { if (sw != null) sw.Lap(text); } }
+
+    // The settings a burst reads slot by slot.
+    internal static class SingletonHolder288 { public static Weight wjh(ref Settings s, int ord) => s.GetWeightAtOrd(ord); }
+    internal static class SingletonHolder289 { public static bool wjj(ref Settings s, int ord) => s.GetDisregradableAtOrd(ord); }
+    internal static class SingletonHolder290 { public static bool wjl(ref Settings s, int ord) => s.StopAtOrg(ord); }
+    internal static class SingletonHolder296 { public static bool wjx(ref Settings s) => s.TownLUPWeight > 0; }
+    internal static class SingletonHolder259 { public static Settings whb() => new Settings(true); }
+    internal static class SingletonHolder294 { public static Settings wjt(Settings s) => s; }
+    internal static class SingletonHolder295 { public static bool wjv(Settings s, int ord) => s.GetDisregradableAtOrd(ord); }
+    internal static class SingletonHolder292 { public static IStructuredSet wjp(IStructuredSet a, IStructuredSet b, ref IStructuredSet difference) => Set.Distil(a, b, ref difference); }
+    internal static class SingletonHolder297 { public static bool wjz(string a, string b, StringComparison comparison) => string.Equals(a, b, comparison); }
+    internal static class SingletonHolder277 { public static BurstBase.AddressCandidate wil() => new BurstBase.AddressCandidate(); }
+    internal static class SingletonHolder429 { public static string Invoke(IStructuredSet set) => set == null ? string.Empty : set.ToString(); }
+    internal static class SingletonHolder280 { public static bool IsValidDatabase(DBSettings settings) => settings != null; }
+
+    // The engine's indexes and their lookups.
+    internal static class PAFProvider { public static PAFEngine DBInit() => Static.PAFEngine; }
+    internal static class SQLiteConnections { public static PAFEngine ConnAddress() => Static.PAFEngine; }
+    internal static class PostCodeHelper { public static string PostCodeFare(BurstBase b) => b.m_poBox; }
+    internal static class SingletonHolder298 { public static POBox wkb(PAFEngine e) => e.POBox; }
+    internal static class SingletonHolder299 { public static IStructuredSet wkd(POBox index, string outcode, string incode, string poBox) => index.GetPC(outcode, incode, poBox); }
+    internal static class SingletonHolder300 { public static IStructuredSet wkf(POBox index, string town, string poBox) => index.GetTown(town, poBox); }
+    internal static class SingletonHolder301 { public static Postcodes wkh(PAFEngine e) => e.PostCodes; }
+    internal static class SingletonHolder302 { public static IStructuredSet wkj(Postcodes index, string outcode, string incode, string number, string name, string subBuilding) => index.Get(outcode, incode, number, name, subBuilding); }
+    internal static class SingletonHolder303 { public static IStructuredSet wkl(Postcodes index, string outcode, string incode) => index.Get(outcode, incode); }
+    internal static class SingletonHolder305 { public static IStructuredSet wkp(Postcodes index, string outcode, string number, string name, string subBuilding) => index.GetO(outcode, number, name, subBuilding); }
+    internal static class SingletonHolder304 { public static bool wkn(ref Settings s) => s.RetryOutboundOnly; }
+    internal static class SingletonHolder306 { public static TFares wkr(PAFEngine e) => e.TFares; }
+    internal static class SingletonHolder307 { public static IStructuredSet wkt(TFares index, string tfare, string descriptor, string number, string name) => index.Get(tfare, descriptor, number, name); }
+    internal static class SingletonHolder308 { public static IStructuredSet wkv(TFares index, string tfare, string descriptor) => index.Get(tfare, descriptor); }
+    internal static class SingletonHolder309 { public static Towns wkx(PAFEngine e) => e.Towns; }
+    internal static class SingletonHolder310 { public static IStructuredSet wkz(Towns index, string town, string number, string name, string subBuilding, int maxResults) => index.Get(town, number, name, subBuilding, maxResults); }
+    internal static class SingletonHolder311 { public static Organisation wlb(PAFEngine e) => e.Organisations; }
+    internal static class SingletonHolder312 { public static IStructuredSet wld(Organisation index, string phrase) => index.Get(phrase); }
+
+    // The addresses a burst gathers: read from the address store and scored against the burst.
+    internal static class Factory { public static IAddress Instance() => Static.PAFAddress; }
+    internal static class StructSet { public static IAddressItem[] GetArray(IAddress store, IStructuredSet ids, string outcode, string incode) => store == null || ids == null ? new IAddressItem[0] : store.Get(ids, outcode, incode); }
+    internal static class AddressHelper
+    {
+        public static FullAddress IndexToFull(IAddressItem item, bool incAlias, bool lite) => new FullAddress(item, incAlias, lite);
+        public static void AddScore(LDictionary<int, FullAddress> addresses, int id)
+        {
+            if (addresses.ContainsKey(id) || Static.PAFAddress == null) return;
+            IAddressItem[] items = Static.PAFAddress.Get(new OrderedSet(new[] { id }));
+            if (items.Length > 0) addresses.Add(id, new FullAddress(items[0]));
+        }
+        public static IAddressScorer FillAndScore(FullAddress address, BurstBase burst) => new AddressScorer(address, burst, burst.Settings);
+    }
+    internal static class DataBase { public static bool ShouldKeep(ref Settings s, string addressKey, string burstKey) => string.Equals(addressKey, burstKey, StringComparison.OrdinalIgnoreCase); }
+
+    // The scored fields of a burst.
+    internal static class FieldBase { public static IField Create(FieldCategory category, FieldType type, string value, bool alias, bool joined, int joinedCount) => new Field(category, type, value, alias, joined, joinedCount); }
+    internal static class Pools
+    {
+        public static List<IField> ListOfIField => new List<IField>();
+        public static void ReturnT(IField field, bool matched) => field.Matched = matched;
+    }
+    internal static class FieldsHelper { public static IField AddField(BurstBase owner, List<IField> fields, FieldCategory category, FieldType type, string value) => fields.AddField(owner, category, type, value); }
+    internal static class FieldListExtensions
+    {
+        /// <summary>Adds a field for a non-empty value and returns it; an empty value adds nothing.</summary>
+        public static IField AddField(this List<IField> fields, BurstBase owner, FieldCategory category, FieldType type, string value)
+        {
+            if (string.IsNullOrEmpty(value)) return null;
+            IField field = new Field(category, type, value);
+            fields.Add(field);
+            return field;
+        }
+        public static void SetScorable(this IField field, bool scorable) => field.Joined = scorable;
+        public static void SetConcatPortability(this IField field, int count) => field.JoinedCount = count;
+        public static void SetConcatGroup(this IField[] fields) => Field.Link(fields);
+        public static void Reset(this IField field, bool matched) => field.Matched = matched;
+    }
+
+    internal class AddressTypeMismatchException : Exception
+    {
+        public AddressTypeMismatchException(string message, Type type, SydaVan.Core.Burst.Address.Burst burst) : base(message) { }
+    }
+    internal class BurstFormatException : Exception
+    {
+        public BurstFormatException(string message, SydaVan.Core.Burst.Address.Burst burst) : base(message) { }
+    }
 }

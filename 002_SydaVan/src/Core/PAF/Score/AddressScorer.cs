@@ -48,6 +48,19 @@ namespace SydaVan.Core.PAF.Score
 
         private BurstBase IncomingAddress { get; set; }
 
+        /// <summary>
+        /// Scores a PAF address against the incoming one; the totals stay unset (-1) until read.
+        /// </summary>
+        public AddressScorer(FullAddress rmAddress, BurstBase incomingAddress, Settings settings)
+        {
+            RMAddress = rmAddress;
+            IncomingAddress = incomingAddress;
+            this.settings = settings;
+            totalScore = -1;
+            weightedTotal = -1;
+            CalculateScores(false);
+        }
+
         public int BuildingScore
         {
             get

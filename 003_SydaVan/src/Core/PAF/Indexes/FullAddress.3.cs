@@ -56,6 +56,11 @@ namespace SydaVan.Core.PAF.Indexes
         public int UDPRN => PAF.UDPRN.GetUDPRN(this);
 
         int GetPOBoxItem() => this.m_addressItem.POBoxNumberID;
+
+        /// <summary>The building number and the ends of its range, as numbers.</summary>
+        internal BuildingNumbers.Parts Numbers => BuildingNumbers.GetParts(this.BuildingNumber, this.BuildingInfo.BuildingNumberRange);
+        internal string BuildingNumberSuffix => this.BuildingInfo.BuildingNumberSuffix;
+        internal int SubBuildingNumber => BuildingNumbers.GetBuildingNumber(this.SubBuildingName) ?? 0;
         /// <summary>
         /// Copies another record's fields. The lists and referenced objects are shared with the
         /// source, not cloned, so a change to a list through one record shows in the other. The
