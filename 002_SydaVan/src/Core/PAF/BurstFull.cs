@@ -1,11 +1,11 @@
 using System;
 using SydaVan.Core.Burst.Address;
-using SydaVan.Core.Burst.Address.Country;
+using static SydaVan.Core.Burst.Address.Country;
 using SydaVan.Core.Debugging;
 using SydaVan.Core.PAF.Indexes;
 using SydaVan.Core.PAF.Indexes.SQLLite;
-using SydaVan.Core.PAF.Searches;
 using AddressBurst = SydaVan.Core.Burst.Address.Burst;
+using AddressStyle = SydaVan.Core.Burst.Address.Styling;
 
 namespace SydaVan.Core.PAF
 {
@@ -23,7 +23,7 @@ namespace SydaVan.Core.PAF
             // Settings are stored before BuildIndex runs. They are also read later by
             // GetPAFedAddress when it builds the ReturnAddress.
             m_settings = settings;
-            m_engine = PAFEngine.AutomaticDetect();
+            m_engine = Resources.Static.PAFEngine;
             m_organisation = Organisation;
             m_departmentName = DepartmentName;
             m_subBuildingName = SubBuildingName;
@@ -36,18 +36,18 @@ namespace SydaVan.Core.PAF
             // arguments. The original sub-building text is kept as the whole form.
             if (reburstBuilding)
             {
-                m_BuildingInput = AddressBurst.BuildInput(BuildingNumber, BuildingName, SubBuildingName, TFare, TFareDesc,
+                m_BuildingInput = new BuildingInfo(BuildingNumber, BuildingName, SubBuildingName, TFare, TFareDesc,
                     Outcode, Incode, m_style);
                 m_subBuildingNameWhole = SubBuildingName;
                 m_subBuildingName = m_BuildingInput.SubBuildingName;
-                m_subBuildingIdentifier = m_BuildingInput.SubBuildingIdentifier;
+                m_subBuildingIdentifier = m_BuildingInput.SubBuildingIdent;
                 m_buildingNumber = m_BuildingInput.BuildingNumber;
                 m_buildingNameWhole = m_BuildingInput.BuildingName;
-                m_buildingNameIdentifier = m_BuildingInput.BuildingNameIdentifier;
+                m_buildingNameIdentifier = m_BuildingInput.BuildingIdent;
                 m_Floor = m_BuildingInput.Floor;
-                m_FloorIdentifier = m_BuildingInput.FloorIdentifier;
+                m_FloorIdentifier = m_BuildingInput.FloorIdent;
                 m_Block = m_BuildingInput.Block;
-                m_BlockIdentifier = m_BuildingInput.BlockIdentifier;
+                m_BlockIdentifier = m_BuildingInput.BlockIdent;
             }
 
             m_deptTFare = DeptTFare;
@@ -64,7 +64,7 @@ namespace SydaVan.Core.PAF
             m_poBox = POBox;
 
             // Timing is turned on only when a stopwatch is supplied.
-            BuildIndex(sw != null, maxResults, sw, timeBreakDown);
+            GetPAFAddressWeighted(sw != null, maxResults, sw, timeBreakDown);
         }
 
         public BurstFull(string Organisation, string DepartmentName, string SubBuildingName, string BuildingName,
@@ -75,7 +75,7 @@ namespace SydaVan.Core.PAF
             m_settings = settings;
             if (pengine == null)
             {
-                m_engine = PAFEngine.AutomaticDetect();
+                m_engine = Resources.Static.PAFEngine;
             }
             else
             {
@@ -108,13 +108,13 @@ namespace SydaVan.Core.PAF
             // not taken from the burst: they are set from the explicit arguments below.
             if (reburstBuilding)
             {
-                m_BuildingInput = AddressBurst.BuildInput(m_buildingNumber, BuildingName, m_subBuildingName, TFare.DefaultIfNullOrWhiteSpace(), TFareDesc.DefaultIfNullOrWhiteSpace(), Outcode.DefaultIfNullOrWhiteSpace(), Incode.DefaultIfNullOrWhiteSpace(), m_style);
+                m_BuildingInput = new BuildingInfo(m_buildingNumber, BuildingName, m_subBuildingName, TFare.DefaultIfNullOrWhiteSpace(), TFareDesc.DefaultIfNullOrWhiteSpace(), Outcode.DefaultIfNullOrWhiteSpace(), Incode.DefaultIfNullOrWhiteSpace(), m_style);
                 m_subBuildingName = m_BuildingInput.SubBuildingName;
                 m_buildingNumber = m_BuildingInput.BuildingNumber;
                 m_subBuildingNameWhole = SubBuildingName;
                 m_buildingNameWhole = m_BuildingInput.BuildingName;
-                m_buildingNameIdentifier = m_BuildingInput.BuildingNameIdentifier;
-                m_subBuildingIdentifier = m_BuildingInput.SubBuildingIdentifier;
+                m_buildingNameIdentifier = m_BuildingInput.BuildingIdent;
+                m_subBuildingIdentifier = m_BuildingInput.SubBuildingIdent;
             }
 
             m_Floor = Floor.DefaultIfNullOrWhiteSpace();
@@ -135,7 +135,7 @@ namespace SydaVan.Core.PAF
             m_poBox = POBox.DefaultIfNullOrWhiteSpace();
 
 
-            BuildIndex(sw != null, maxResults, sw, timeBreakDown);
+            GetPAFAddressWeighted(sw != null, maxResults, sw, timeBreakDown);
 
 
 
@@ -148,33 +148,38 @@ namespace SydaVan.Core.PAF
             m_style = new AddressStyle(true);
             // The free-text address is split into fields with UK rules before indexing. This
             // overload passes the company name explicitly rather than this instance.
-            AddressBurst burstAddress = AddressBurst.BurstBlockAddress(Address, Countrys.UK, m_style);
-            BuildIndex(Company, burstAddress, maxResults, settings, sw, timeBreakDown, pengine);
+            AddressBurst burstAddress = new AddressBurst(Address, Countrys.UK, m_style);
+            GoBurst(Company, burstAddress, maxResults, settings, sw, timeBreakDown, pengine);
             return;
         }
         public BurstFull(string Address, int maxResults, Settings settings, NanoStopwatch sw = null, bool timeBreakDown = false, PAFEngine pengine = null, bool debug = false)
         {
             this.m_debug = debug;
             m_style = new AddressStyle(true);
-            AddressBurst burstAddress = AddressBurst.BurstBlockAddress(Address, Countrys.UK, m_style);
-            BuildIndex(this, burstAddress, maxResults, settings, sw, timeBreakDown, pengine);
+            AddressBurst burstAddress = new AddressBurst(Address, Countrys.UK, m_style);
+            GoBurst(burstAddress, maxResults, settings, sw, timeBreakDown, pengine);
         }
 
         public BurstFull(AddressBurst BurstAddress, int maxResults, Settings settings, NanoStopwatch sw = null, bool timeBreakDown = false, PAFEngine pengine = null)
         {
             m_style = new AddressStyle(true);
-            BuildIndex(this, BurstAddress, maxResults, settings, sw, timeBreakDown, pengine);
+            GoBurst(BurstAddress, maxResults, settings, sw, timeBreakDown, pengine);
         }
+
+        /// <summary>The text of the last PAF address the match came near to.</summary>
+        public string LastKnown { get; private set; }
+
+        void LoadLastKnown(string lastKnown) { LastKnown = lastKnown; }
 
         public ReturnAddress GetPAFedAddress()
         {
             ReturnAddress decodedSinglePAF = null;
             // The index is first checked with the value 50. When that check passes, the first
             // DomesticSub entry becomes the result, and its last known record is loaded.
-            bool checkIndex = IndexIsEmpty(50);
+            bool checkIndex = IsResultValid(50);
             if (checkIndex)
             {
-                decodedSinglePAF = new ReturnAddress(DomesticSub()[0], this, m_settings);
+                decodedSinglePAF = new ReturnAddress(Results[0], this, m_settings);
                 LoadLastKnown(RetDADataFull.GetLastKnownFromAddress(decodedSinglePAF));
             }
             // With no direct result, the method only loads a last known record and still returns
@@ -182,13 +187,13 @@ namespace SydaVan.Core.PAF
             // entry has the same thoroughfare and organisation strings as this address.
             if (decodedSinglePAF == null)
             {
-                if (DomesticSub() != null && RetDADataFull.Count(DomesticSub()) > 0)
+                if (Results != null && RetDADataFull.Count(Results) > 0)
                 {
-                    LoadLastKnown(RetDADataFull.GetLastKnownFromAddress(DomesticSub()[0]));
+                    LoadLastKnown(RetDADataFull.GetLastKnownFromAddress(Results[0]));
                 }
-                else if (DomesticOwner() != null && RetDADataFull.Count(DomesticOwner()) > 0 && string.Compare(DomesticOwner()[0].GetReturnTPF(), this.GetReturnTPF()) == 0 && string.Compare(DomesticOwner()[0].GetReturnOPF(), this.GetReturnOPF()) == 0)
+                else if (Rejected != null && RetDADataFull.Count(Rejected) > 0 && string.Compare(Rejected[0].GetReturnTPF(), this.GetReturnTPF()) == 0 && string.Compare(Rejected[0].GetReturnOPF(), this.GetReturnOPF()) == 0)
                 {
-                    LoadLastKnown(RetDADataFull.GetLastKnownFromAddress(DomesticOwner()[0]));
+                    LoadLastKnown(RetDADataFull.GetLastKnownFromAddress(Rejected[0]));
                 }
             }
             return decodedSinglePAF;

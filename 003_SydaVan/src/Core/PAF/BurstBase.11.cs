@@ -112,7 +112,7 @@ namespace SydaVan.Core.PAF
 				// Outcode and incode are joined with a lookup separator, so for example parts
 				// "AB1" and "2CD" give one postcode value.
 				string[] parts = new string[] { this.m_outcode, this.m_incode };
-				IField result = Fields.AddField(FieldCategory.Postcode, FieldType.Postcode, FieldValueReader.Read(StringJoiner.Join(StringTable.Lookup(20231), parts)), false, false, 0);
+				IField result = _Fields.AddField(FieldCategory.Postcode, FieldType.Postcode, FieldValueReader.Read(StringJoiner.Join(StringTable.Lookup(20231), parts)), false, false, 0);
 				return result;
 			}
 		}

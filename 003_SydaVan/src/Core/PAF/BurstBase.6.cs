@@ -38,7 +38,7 @@ namespace SydaVan.Core.PAF
 
     candidates = (results == null ? null : results.GetList());
 
-    if (Static.UsePostiveRuleSet)
+    if (Resources.Static.UsePostiveRuleSet)
     {
      ApplyMatchRules(ref candidates, rules);
     }
@@ -63,7 +63,7 @@ namespace SydaVan.Core.PAF
      }
     }
 
-    if (!Static.UsePostiveRuleSet)
+    if (!Resources.Static.UsePostiveRuleSet)
     {
      FilterBuildingMatches(ref candidates);
     }

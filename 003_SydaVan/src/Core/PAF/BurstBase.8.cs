@@ -88,7 +88,7 @@ namespace SydaVan.Core.PAF
                     IAddressItem iaddr;
                     FullAddress add;
                     filtered = new LDictionary<int, FullAddress>(burst.Count());
-                    bool Track = (DB.Setting(ref m_settings, Key.TRACK_ADDRESS_FILTER));
+                    bool Track = (Resources.DB.Setting(ref m_settings, Resources.Key.TRACK_ADDRESS_FILTER));
                     IAddressItem[] burstIndexesArray = StructSet.GetArray(Factory.Instance(), burst, null, null);
                     // A limit of zero or less means no limit; otherwise at most limit items are
                     // read from the burst.
@@ -105,7 +105,7 @@ namespace SydaVan.Core.PAF
                         // The clock is checked only every 100 items and only when the burst is
                         // larger than m_Perc; on expiry m_timedOut is set and the map keeps only
                         // what was added so far.
-                        if ((dananasware != null) && (i % 100 == 0) && (dananasware.ElapsedMilliseconds > DB.TimeThreshold(ref m_settings)))
+                        if ((dananasware != null) && (i % 100 == 0) && (dananasware.ElapsedMilliseconds > Resources.DB.TimeThreshold(ref m_settings)))
                         {
                             dananasware.Reset();
                             m_timedOut = true;

@@ -71,7 +71,7 @@ namespace SydaVan.Core.PAF
             // OnetoRange.
             this.settings = new Settings(7, 6, 5, 3, 0, 4, false, false, false, false, false, false, 3, 1, 2, 3, 1, 4, 20, true, true, MatchBuildings.Exact, false, false, false, true, false, false, true, false, 2000);
 
-            this.settings.SetSettings(MatchBuildings.OnetoRange);
+            this.settings.MatchBuildingMethod = MatchBuildings.OnetoRange;
             this.style = new Styling(true);
 
             if (!string.IsNullOrEmpty(Organisation))
@@ -81,7 +81,7 @@ namespace SydaVan.Core.PAF
             burst = burstAddress;
             if (pengine == null)
             {
-                PAFIndices = PAFEngine.GetIndices();
+                PAFIndices = Resources.Static.PAFEngine;
             }
             else
             {
@@ -92,7 +92,7 @@ namespace SydaVan.Core.PAF
 
         public DPSFinder(string Organisation, int? BuildingNo, string BuildingName, string SubBuildingName, string Outcode, string Incode, Settings settings, Styling style, PAFEngine pengine = null)
         {
-            PAFIndices = pengine == null ? PAFEngine.GetIndices() : pengine;
+            PAFIndices = pengine == null ? Resources.Static.PAFEngine : pengine;
             // A null building number is passed on as null, not as an empty string.
             iBuildingNo = BuildingNo.HasValue ? BuildingNo.ToString() : null;
             iBuildingName = BuildingName;
@@ -118,7 +118,7 @@ namespace SydaVan.Core.PAF
             bFromBurst = false;
             this.settings = settings;
             this.style = style;
-            PAFIndices = pengine == null ? PAFEngine.GetIndices() : pengine;
+            PAFIndices = pengine == null ? Resources.Static.PAFEngine : pengine;
             bSetAddress();
         }
 
@@ -126,7 +126,7 @@ namespace SydaVan.Core.PAF
         {
             if (pengine == null)
             {
-                PAFIndices = PAFEngine.GetIndices();
+                PAFIndices = Resources.Static.PAFEngine;
             }
             else
             {
@@ -180,26 +180,26 @@ namespace SydaVan.Core.PAF
 
             // exactFullAddressMatch uses this to decide whether an unresolved multi-match retries
             // with the organisation default.
-            bFull = !string.IsNullOrEmpty(PAFBurst.IndicesAddress);
+            bFull = !string.IsNullOrEmpty(PAFBurst.OrganisationName);
 
             try
             {
                 dps = exactFullAddressMatch(false);
                 if ((MatchStatus == MatchState.BadInputData) || (MatchStatus == MatchState.NoMatch))
                 {
-                    List<FullAddress> listAF = PAFBurst.ListOfFullAddresses;
+                    List<FullAddress> listAF = PAFBurst.Results;
                     // If nothing matched but the burst still holds a full address with the same
                     // outcode and incode, that address is moved into the match list and its DPS is
                     // used. Because it is removed from FullAddress, a later run would look at the
                     // next entry.
-                    if ((listAF != null) && (listAF.Count() == 0) && (PAFBurst.FullAddress.Count > 0)
-                        && string.Compare(PAFBurst.FullAddress[0].Outcode, iOutcode) == 0
-                        && string.Compare(PAFBurst.FullAddress[0].Incode, iIncode) == 0)
+                    if ((listAF != null) && (listAF.Count() == 0) && (PAFBurst.Rejected.Count > 0)
+                        && string.Compare(PAFBurst.Rejected[0].Outcode, iOutcode) == 0
+                        && string.Compare(PAFBurst.Rejected[0].Incode, iIncode) == 0)
                     {
-                        FullAddress first = PAFBurst.FullAddress[0];
-                        PAFBurst.ListOfFullAddresses.Add(first);
-                        dps = PAFBurst.FullAddress[0].DPS;
-                        PAFBurst.FullAddress.RemoveAt(0);
+                        FullAddress first = PAFBurst.Rejected[0];
+                        PAFBurst.Results.Add(first);
+                        dps = PAFBurst.Rejected[0].DeliveryPointSuffix;
+                        PAFBurst.Rejected.RemoveAt(0);
                         MatchStatus = MatchState.BestOfRestFullPC;
                     }
                     else
@@ -227,7 +227,7 @@ namespace SydaVan.Core.PAF
                     // barcode string joins the postcode, the DPS and that digit.
                     char check = GetCheckDigit(PAFBurst.Outcode + PAFBurst.Incode + dps);
                     strchkdig = check.ToString();
-                    strcbc = PAFBurst.Postcode + dps + strchkdig;
+                    strcbc = PAFBurst.PostCode + dps + strchkdig;
                 }
             }
             catch (DPSFinderException)
@@ -341,7 +341,7 @@ namespace SydaVan.Core.PAF
             {
                 bOrganisationDefault();
             }
-            List<FullAddress> lfa = PAFBurst.ListOfFullAddresses;
+            List<FullAddress> lfa = PAFBurst.Results;
             if (lfa == null || lfa.Count == 0)
             {
                 if (!bUseSettings)
@@ -356,7 +356,7 @@ namespace SydaVan.Core.PAF
             {
                 // -1 and null are passed as they stand. On success the chosen address is expected
                 // at index 0 of ListOfFullAddresses.
-                bool bResolved = PAFBurst.FindBestMatch(-1, null);
+                bool bResolved = PAFBurst.IsResultValid(-1, null);
                 if (!bResolved)
                 {
                     if (!bUseSettings && bFull)
@@ -368,12 +368,12 @@ namespace SydaVan.Core.PAF
                     return null;
                 }
                 MatchStatus = MatchState.DirectMatch;
-                return PAFBurst.ListOfFullAddresses[0].DPS;
+                return PAFBurst.Results[0].DeliveryPointSuffix;
             }
             // A single match found only on the retry pass is reported as LooseUnique, not
             // DirectMatch.
             MatchStatus = bUseSettings ? MatchState.LooseUnique : MatchState.DirectMatch;
-            return PAFBurst.ListOfFullAddresses[0].DPS;
+            return PAFBurst.Results[0].DeliveryPointSuffix;
         }
 
         string getPostcodeDefaultDPS()
@@ -382,9 +382,9 @@ namespace SydaVan.Core.PAF
             {
                 return null;
             }
-            // This uses the shared PAFEngine.GetIndices() index, not the PAFIndices passed to the
+            // This uses the shared Resources.Static.PAFEngine index, not the PAFIndices passed to the
             // constructor.
-            bool bExists = PAFEngine.GetIndices().Postcodes.Exists(iOutcode, iIncode);
+            bool bExists = Resources.Static.PAFEngine.PostCodes.Contains(iOutcode, iIncode);
             if (bExists)
             {
                 return StringTable.Lookup(20405);
@@ -398,7 +398,7 @@ namespace SydaVan.Core.PAF
         /// </summary>
         bool bOrganisationDefault()
         {
-            if (string.IsNullOrEmpty(PAFBurst.IndicesAddress))
+            if (string.IsNullOrEmpty(PAFBurst.OrganisationName))
             {
                 return false;
             }
@@ -417,16 +417,16 @@ namespace SydaVan.Core.PAF
             if (bFromBurst && (PAFBurst == null || bRetry))
             {
                 PAFBurst = new BurstBase(OrganisationName, burst, 100, settings, style, null, false, bRetry, PAFIndices, _Debug);
-                if (burst.Country.CountryType == Countrys.UK)
+                if (burst.CountryObject.CountryType == Countrys.UK)
                 {
-                    UKCountry country = (UKCountry)burst.Country;
+                    UKCountry country = (UKCountry)burst.CountryObject;
                     iOutcode = country.Outcode;
                     iIncode = country.Incode;
                 }
             }
             else
             {
-                PAFBurst = new BurstBase(iOutcode, iIncode, iBuildingNo, iBuildingName, dprBuildingNameSubBuilding, OrganisationName, iPOBox, 100, settings, style, false, null, false, bRetry, PAFIndices);
+                PAFBurst = new BurstBase(OrganisationName, iBuildingName, iBuildingNo, null, null, null, iOutcode, iIncode, 100, settings, style, null, false);
             }
         }
     }

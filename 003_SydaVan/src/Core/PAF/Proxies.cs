@@ -19,9 +19,12 @@ using SydaVan.Core.PAF.Score;
 
 namespace SydaVan.Core.Addresses
 {
+    using SydaVan.Core.PAF.Score;
+
     internal static class Fields
     {
         public static string FormatName(BurstBase b, bool clean) { return b.SubBuildingName(clean); }
+        public static IField AddField(FieldCategory category, FieldType type, string value, bool alias, bool joined, int joinedCount) => new Field(category, type, value, alias, joined, joinedCount);
     }
 }
 
@@ -162,7 +165,16 @@ namespace SydaVan.Core.PAF
         public static bool AreSame(string a, string b) => string.Equals(a, b, StringComparison.OrdinalIgnoreCase);
         public static bool AreEqual(string a, string b) => string.Equals(a, b, StringComparison.OrdinalIgnoreCase);
     }
-    internal static class StrMan { public static bool AreEqual(string a, string b) => string.Equals(a ?? string.Empty, b ?? string.Empty, StringComparison.OrdinalIgnoreCase); }
+    internal static class StrMan
+    {
+        public static bool AreEqual(string a, string b) => string.Equals(a ?? string.Empty, b ?? string.Empty, StringComparison.OrdinalIgnoreCase);
+        public static bool IsEmpty(string text) => string.IsNullOrWhiteSpace(text);
+    }
+    // UDPRN: the unique delivery point reference of an address, read from the UDPRN file index.
+    internal static class SingletonHolder431 { public static SydaVan.Core.PAF.Indexes.File.UDPRN Invoke() => Static.UDPRN; }
+    internal static class SingletonHolder432 { public static SydaVan.Core.PAF.Indexes.File.UDPRNItem Invoke(SydaVan.Core.PAF.Indexes.File.UDPRN index, int id) => (SydaVan.Core.PAF.Indexes.File.UDPRNItem)index.Get(id); }
+    internal static class FullAddressGenerator { public static int GetUDPRN(FullAddress address) => address.ID; }
+    internal static class SingletonHolder434 { public static int Invoke(int id) => UDPRN.GetUDPRN(id); }
     internal static class NameEqualityChecker { public static bool Check(string town, string originalTown) => !string.IsNullOrEmpty(originalTown) && !string.Equals(town, originalTown, StringComparison.OrdinalIgnoreCase); }
     internal static class CharReader2 { public static char syg(string text) => string.IsNullOrEmpty(text) ? '\0' : text[text.Length - 1]; }
     internal static class StringJoiner { public static string Join(string separator, string[] parts) => string.Join(separator, parts.Where(p => !string.IsNullOrEmpty(p))); }
@@ -267,5 +279,32 @@ namespace SydaVan.Core.PAF
     internal class BurstFormatException : Exception
     {
         public BurstFormatException(string message, SydaVan.Core.Burst.Address.Burst burst) : base(message) { }
+    }
+
+    // BurstFull: the cleaned parameters of an incoming address, and what is kept of the best match.
+    internal static class ParameterStrings
+    {
+        public static string DefaultIfNullOrWhiteSpace(this string text) => string.IsNullOrWhiteSpace(text) ? null : text.Trim();
+        public static bool IsNullEmptyOrWhitespace(this string text) => string.IsNullOrWhiteSpace(text);
+        public static string CapitaliseEachWord(this string text) => text.ToTitleCase();
+        /// <summary>Roman numerals (a word of I, V, X, L only) in upper case, the rest as given.</summary>
+        public static string CapitaliseRomanNumeral(this string text) => text == null ? null : Regex.Replace(text, @"\b[IVXLivxl]+\b", m => m.Value.ToUpperInvariant());
+        public static string GetReturnTPF(this FullAddress address) => address.ThroughfareFull;
+        public static string GetReturnOPF(this FullAddress address) => address.OrganisationName;
+        public static string GetReturnTPF(this BurstBase burst) => burst.TFareFull;
+        public static string GetReturnOPF(this BurstBase burst) => burst.OrganisationName;
+    }
+    internal static class RetDADataFull
+    {
+        public static string GetLastKnownFromAddress(FullAddress address) => address == null ? null : address.ToString();
+        public static int Count(List<FullAddress> addresses) => addresses == null ? 0 : addresses.Count;
+    }
+
+    /// <summary>A UK postcode's outcode and incode are well formed.</summary>
+    internal static class Postcode
+    {
+        static readonly Regex Outcode = new Regex(@"^[A-Z]{1,2}[0-9][A-Z0-9]?$", RegexOptions.IgnoreCase);
+        static readonly Regex Incode = new Regex(@"^[0-9][A-Z]{2}$", RegexOptions.IgnoreCase);
+        public static bool IsValid(string outcode, string incode) => outcode != null && incode != null && Outcode.IsMatch(outcode.Trim()) && Incode.IsMatch(incode.Trim());
     }
 }

@@ -73,8 +73,19 @@ namespace SydaVan.Core.PAF.Resources
         }
     }
 
+    /// <summary>The switches a burst can be run with.</summary>
+    public enum Key
+    {
+        TRACK_ADDRESS_FILTER
+    }
+
     public static class DB
     {
+        /// <summary>The switches that are on: with TRACK_ADDRESS_FILTER a burst keeps only addresses in the incoming postcode.</summary>
+        internal static readonly HashSet<Key> Switches = new HashSet<Key>();
+        internal static bool Setting(ref Settings settings, Key key) => Switches.Contains(key);
+        internal static long TimeThreshold(ref Settings settings) => settings.TimeoutInMilliSeconds;
+
         private static string dbPath;
         private static string dbPassword;
 
