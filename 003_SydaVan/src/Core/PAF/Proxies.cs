@@ -307,4 +307,24 @@ namespace SydaVan.Core.PAF
         static readonly Regex Incode = new Regex(@"^[0-9][A-Z]{2}$", RegexOptions.IgnoreCase);
         public static bool IsValid(string outcode, string incode) => outcode != null && incode != null && Outcode.IsMatch(outcode.Trim()) && Incode.IsMatch(incode.Trim());
     }
+
+    internal static class MessageFormatter2 { public static string FormatMessage(string text, string detail) => string.Concat(text, detail); }
+    internal static class ExceptionFactory3
+    {
+        public static Exception raw(string message) => new Exception(message);
+        public static Exception Create(string message) => new Exception(message);
+    }
+    internal static class ExceptionWrapper { public static Exception WrapException(string message, Exception inner) => new Exception(message, inner); }
+    internal static class IOTools { public static string GetApplicationDirectory() => AppDomain.CurrentDomain.BaseDirectory; }
+
+    /// <summary>The folders the PAF and burst data are read from and worked in.</summary>
+    internal static class SBSSettings
+    {
+        public static string DataPath { get; set; }
+        public static string KeyPath { get; set; }
+        public static string WorkPath { get; set; }
+        public static void SBSv7(string burstFile) => SydaVan.Core.Burst.Resources.DB.SetPath(burstFile);
+    }
+    internal static class FileStore { public static bool IsLoaded => DB.IsLoaded; }
+    internal static class LUPSCache { public static void Clear() => Static.ClearLookups(); }
 }

@@ -11,8 +11,6 @@ using SydaVan.Core.PAF.Indexes.SQLLite;
 using SydaVan.Core.PAF.Score;
 using SydaVan.Core.PostZone.Indexes.SQLLite;
 using SydaVan.Core.Address.Burst.Formatter;
-using SydaVan.Core.ANAddress.Indexes.SQLLite;
-using SharedResources.ExtensionMethods;
 namespace SydaVan.Core.PAF.Batch
 {
     public partial class BurstBatchThreadSafe

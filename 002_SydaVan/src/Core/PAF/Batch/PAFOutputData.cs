@@ -1,7 +1,5 @@
 using ProtoBuf;
 using SydaVan.Core.Address.Burst.Formatter;
-using SydaVan.Core.Address.Burst.Parser;
-using SydaVan.Core.Common.ErrorReporting;
 using SydaVan.Core.PAF;
 using SydaVan.Core.PAF.Batch;
 using SydaVan.Core.PAF.Indexes;

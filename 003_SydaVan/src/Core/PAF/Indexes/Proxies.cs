@@ -73,8 +73,6 @@ namespace SydaVan.Core.PAF.Indexes
         public static string Unspace(this lstring text) => text == null ? null : text.ToString().Replace(" ", string.Empty);
     }
 
-    internal static class MessageFormatter2 { public static string FormatMessage(string text, string detail) => string.Concat(text, detail); }
-    internal static class ExceptionFactory3 { public static Exception raw(string message) => new Exception(message); }
 
     // The field lists of FullAddress: each forwarder reads one part of the address or its building.
     internal static class SingletonHolder409 { public static List<IField> wsp() => new List<IField>(); }

@@ -62,7 +62,7 @@ namespace SydaVan.Core.PAF.Resources
                 // never when the query returns no rows.
                 if (c++ % 50000 == 0)
                 {
-                    if (iSplash != null) iSplash.Increment();
+                    if (iSplash != null) iSplash.Update();
                 }
             }
 
@@ -100,9 +100,9 @@ namespace SydaVan.Core.PAF.Resources
 
         public static void SetDBSettings(DBSettings dbSettings, bool obfuscate = false, bool lite = false)
         {
-            SBSSettings.DataPath = dbSettings.DataPath;
-            SBSSettings.KeyPath = dbSettings.KeyPath;
-            if (!string.IsNullOrEmpty(dbSettings.WorkPath)) SBSSettings.WorkPath = dbSettings.WorkPath;
+            SBSSettings.DataPath = dbSettings.DBPath;
+            SBSSettings.KeyPath = dbSettings.MatchDBLocation;
+            if (!string.IsNullOrEmpty(dbSettings.BurstDBLocation)) SBSSettings.WorkPath = dbSettings.BurstDBLocation;
 
             DB.CurrentSettings = dbSettings;
             DB.IsLite = lite;
