@@ -547,6 +547,10 @@ namespace SydaVan.Core.PAF.Batch
 		}
 
 
+		/// <summary>Records whose burst threw, as counted by the batch worker.</summary>
+		public int TotalExceptions { get; set; }
+		public int ExceptionsTotal { get; set; }
+
 		public BatchResults() { }
 
 		public BatchResults(int id) : this()

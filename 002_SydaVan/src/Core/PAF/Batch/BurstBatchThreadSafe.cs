@@ -15,6 +15,9 @@ namespace SydaVan.Core.PAF.Batch
 {
     public partial class BurstBatchThreadSafe
     {
+        /// <summary>The PAF index database this worker opens its engine on.</summary>
+        public string IndexDBPath { get; set; }
+
         /// <summary>
         /// The lite insert writes only the delivery point fields. The table name goes in through
         /// string.Format, not as a parameter, because SQLite cannot bind identifiers.
@@ -117,7 +120,7 @@ namespace SydaVan.Core.PAF.Batch
             this.HeartBeat = heartBeat;
             this.OutputTable = outputTable;
             this.LiteEngineRequired = lite;
-            this._styling = Styling.DefaultStyling(true);
+            this._styling = new Styling(true);
             // Passing both lists as null selects per-field input. Otherwise field input stays off
             // and the free-text engine becomes a fallback. In the full path, the field-based
             // attempt still runs first, because that path tests UseFieldInput or
@@ -188,7 +191,7 @@ namespace SydaVan.Core.PAF.Batch
             this.HeartBeat = heartBeat;
             this.OutputTable = outputTable;
             this.LiteEngineRequired = lite;
-            this._styling = Styling.DefaultStyling(true);
+            this._styling = new Styling(true);
             // This constructor always uses per-field input, with no free-text fallback, because no
             // address list is supplied.
             this.UseFieldInput = true;
@@ -242,7 +245,7 @@ namespace SydaVan.Core.PAF.Batch
             this.HeartBeat = heartBeat;
             this.OutputTable = outputTable;
             this.LiteEngineRequired = lite;
-            this._styling = Styling.DefaultStyling(true);
+            this._styling = new Styling(true);
         }
 
         public void Go()
@@ -300,7 +303,7 @@ namespace SydaVan.Core.PAF.Batch
                                     this.ExtractName(this.reader, this.OutcodeInformation),
                                     this.ExtractName(this.reader, this.IncodeInformation),
                                     this.ExtractName(this.reader, this.POBoxInformation),
-                                    this.PAFSettings.EngineSettings,
+                                    (SydaVan.Core.PAF.Settings)this.PAFSettings,
                                     this._styling,
                                     this.PAFEngine);
                                 // In the lite path, an empty DPS from the field-based finder
@@ -308,14 +311,14 @@ namespace SydaVan.Core.PAF.Batch
                                 // is enabled.
                                 if (this.UseBackupEngineOnFailure && string.IsNullOrEmpty(finder.DPS))
                                 {
-                                    finder = new DPSFinder(AddressInput, Company, this.PAFSettings.EngineSettings, this._styling, this.PAFEngine, false);
+                                    finder = new DPSFinder(AddressInput, Company, (SydaVan.Core.PAF.Settings)this.PAFSettings, this._styling, this.PAFEngine, false);
                                 }
                             }
                             else
                             {
-                                finder = new DPSFinder(AddressInput, Company, this.PAFSettings.EngineSettings, this._styling, this.PAFEngine, false);
+                                finder = new DPSFinder(AddressInput, Company, (SydaVan.Core.PAF.Settings)this.PAFSettings, this._styling, this.PAFEngine, false);
                             }
-                            recordStatistics.UpdateRecordStatistics(finder);
+                            recordStatistics.RecordStats(finder);
                             this.SaveAddress((int)recordID, finder);
                         }
                         else
@@ -329,7 +332,7 @@ namespace SydaVan.Core.PAF.Batch
                                 if (this.UseFieldInput || this.UseBackupEngineOnFailure)
                                 {
                                     string buildingNumber = this.ExtractName(this.reader, this.BNumberInformation);
-                                    addressBursted = BurstBatch.ProcessRow(
+                                    addressBursted = new BurstFull(
                                         this.ExtractName(this.reader, this.NameInformation),
                                         this.ExtractName(this.reader, this.OrganisationInformation),
                                         this.ExtractName(this.reader, this.SBuildingInformation),
@@ -351,7 +354,7 @@ namespace SydaVan.Core.PAF.Batch
                                         this.ExtractName(this.reader, this.IncodeInformation),
                                         this.ExtractName(this.reader, this.POBoxInformation),
                                         10000,
-                                        this.PAFSettings.EngineSettings,
+                                        (SydaVan.Core.PAF.Settings)this.PAFSettings,
                                         null,
                                         false,
                                         true,
@@ -360,14 +363,14 @@ namespace SydaVan.Core.PAF.Batch
                                     // only when fallback is enabled and the first result is not
                                     // valid. Otherwise the field-based result stands even when it
                                     // found nothing.
-                                    if (this.UseBackupEngineOnFailure && !addressBursted.IsValid(-1, null))
+                                    if (this.UseBackupEngineOnFailure && !addressBursted.IsResultValid(-1, null))
                                     {
-                                        addressBursted = BurstBatch.ProcessAddress(Company, AddressInput, 10000, this.PAFSettings.EngineSettings, null, false, this.PAFEngine);
+                                        addressBursted = new BurstFull(Company, AddressInput, 10000, (SydaVan.Core.PAF.Settings)this.PAFSettings, null, false, this.PAFEngine);
                                     }
                                 }
                                 else
                                 {
-                                    addressBursted = BurstBatch.ProcessAddress(Company, AddressInput, 10000, this.PAFSettings.EngineSettings, null, false, this.PAFEngine);
+                                    addressBursted = new BurstFull(Company, AddressInput, 10000, (SydaVan.Core.PAF.Settings)this.PAFSettings, null, false, this.PAFEngine);
                                 }
                             }
                             catch (System.Exception exc)
@@ -382,7 +385,7 @@ namespace SydaVan.Core.PAF.Batch
                             // Every record, matched or not, produces one output row, so the output
                             // table keeps one row per import row. A null result after an exception
                             // is counted as None here.
-                            List<FullAddress> addresses = addressBursted == null ? null : addressBursted.Addresses;
+                            List<FullAddress> addresses = addressBursted == null ? null : addressBursted.Results;
                             if (addresses != null)
                             {
                                 postZoneItem = null;
@@ -397,7 +400,7 @@ namespace SydaVan.Core.PAF.Batch
                                         // unambiguous match, and only when the shared postcode
                                         // connection has been created. The lookup key is the
                                         // outcode and incode of that one match.
-                                        if (Core.PostZone.Indexes.SQLLite.Connection.PostZoneCodesConnection.Instance != null) postZoneItem = Core.PostZone.Indexes.SQLLite.Connection.PostZoneCodesConnection.Instance.SelectColumns(new string[] { addressBursted.Addresses[0].OutCode, addressBursted.Addresses[0].InCode });
+                                        if (Resources.Static.PostZone != null) postZoneItem = Resources.Static.PostZone.Get(new string[] { addressBursted.Results[0].Outcode, addressBursted.Results[0].Incode });
                                         break;
                                     default:
                                         Multi++;
@@ -412,21 +415,21 @@ namespace SydaVan.Core.PAF.Batch
                                 this.GoSaveData((int)recordID, addressBursted, (transformEnd - transformStart), matchType, null);
                             }
 
-                            recordStatistics.UpdateRecordStatistics(addressBursted);
+                            recordStatistics.RecordStats(addressBursted);
 
                             // At most 10 before-and-after samples are kept per run. Only records
                             // whose best match differs from the input are sampled, so unchanged
                             // matches never fill the list.
-                            if (recordSamples.Count < 10 && addressBursted != null && addressBursted.Addresses != null && addressBursted.Addresses.Count > 0)
+                            if (recordSamples.Count < 10 && addressBursted != null && addressBursted.Results != null && addressBursted.Results.Count > 0)
                             {
-                                ReturnAddress selectedAddress = Core.Burst.Address.AddressTransformation.BestSelectionFromBurstFull(addressBursted);
+                                ReturnAddress selectedAddress = addressBursted.GetPAFedAddress();
                                 if (selectedAddress != null)
                                 {
                                     // The scoring object is assumed to be an AddressScorer. Any
                                     // other scorer type would throw here and be caught by the
                                     // per-record handler.
-                                    AddressScorer dpsDetail = (AddressScorer)selectedAddress.MatchedScoring;
-                                    if (dpsDetail.ExactAddressMatch != Core.PAF.Score.ChangeState.UnChanged)
+                                    AddressScorer dpsDetail = (AddressScorer)selectedAddress.Score;
+                                    if (dpsDetail.AddressChanged != Core.PAF.Score.ChangeState.UnChanged)
                                     {
                                         recordSamples.Add(new beforeandafterdata(addressBursted, (int)recordID));
                                     }
@@ -436,7 +439,7 @@ namespace SydaVan.Core.PAF.Batch
                     }
                     catch (System.Exception exception)
                     {
-                        DebugLogger.WriteEvent(exception.ToString());
+                        System.Diagnostics.Trace.WriteLine(exception.ToString());
                         None++;
                     }
 
@@ -487,7 +490,7 @@ namespace SydaVan.Core.PAF.Batch
             }
             catch (System.Exception exception)
             {
-                DebugLogger.WriteEvent(exception.ToString());
+                System.Diagnostics.Trace.WriteLine(exception.ToString());
 
             }
 
@@ -538,13 +541,13 @@ namespace SydaVan.Core.PAF.Batch
             this.Finished = false;
             this.AbortRequested = false;
             this.PauseRequested = false;
-            this._styling = Styling.DefaultStyling(true);
-            this.DBPAF = this.PAFSettings.PafForceReLoad;
-            this.UseCaching = this.PAFSettings.PafUseCaching;
+            this._styling = new Styling(true);
+            this.DBPAF = this.PAFSettings.IncludeUDPRN;
+            this.UseCaching = this.PAFSettings.IncludePostZone;
 
-            SydaVan.Core.PAF.Settings X = this.PAFSettings.EngineSettings;
+            SydaVan.Core.PAF.Settings X = (SydaVan.Core.PAF.Settings)this.PAFSettings;
 
-            this.PAFEngine = PAFEngine.InitialisePAFEngine(selectedStyle, null, X, true, this.LiteEngineRequired, false, null, null, null, null, null);
+            this.PAFEngine = new PAFEngine(this.IndexDBPath, null, X, true, this.LiteEngineRequired, false, null, null, null, null, null);
             this.PAFEngine.Tag = this.JobID;
 
             // The table name is placed inside single quotes in the insert text, so any embedded
@@ -617,14 +620,14 @@ namespace SydaVan.Core.PAF.Batch
             {
                 string DPS = finder.DPS;
 
-                this.dbCommand.Parameters.AddWithValue("@State", finder.State.ToString());
-                this.dbCommand.Parameters.AddWithValue(PayloadLoader.GetString(32575), finder.UDPRN);
+                this.dbCommand.Parameters.AddWithValue("@State", finder.MatchStatus.ToString());
+                this.dbCommand.Parameters.AddWithValue(PayloadLoader.GetString(32575), finder.PAFBurst.Results.Count > 0 ? finder.PAFBurst.Results[0].UDPRN : 0);
 
-                bool Partial = finder.Partial;
+                bool Partial = finder.PAFBurst.MatchStatus == BurstBase.MatchState.Partial;
                 this.dbCommand.Parameters.AddWithValue("@Partial", Partial.ToString());
 
                 this.dbCommand.Parameters.AddWithValue(PayloadLoader.GetString(32510), null);
-                this.dbCommand.Parameters.AddWithValue(PayloadLoader.GetString(32498), finder.DefaultDPS);
+                this.dbCommand.Parameters.AddWithValue(PayloadLoader.GetString(32498), finder.OrganisationDefaultDPS);
                 this.dbCommand.Parameters.AddWithValue("@ID", key);
                 this.dbCommand.Parameters.AddWithValue(PayloadLoader.GetString(32475), DPS);
             }
@@ -651,7 +654,7 @@ namespace SydaVan.Core.PAF.Batch
         /// </summary>
         private void GoSaveData(int key, BurstBase record, long time, string exceptionString, PostZoneItem postZoneItem = null)
         {
-            if (record == null || record.Addresses == null || record.Addresses.Count == 0)
+            if (record == null || record.Results == null || record.Results.Count == 0)
             {
                 if (this.LiteEngineRequired)
                 {
@@ -672,13 +675,13 @@ namespace SydaVan.Core.PAF.Batch
                     // In lite mode the first address is taken as it stands, without
                     // BestSelectionFromBurstFull, so with several matches the saved row reflects
                     // list order.
-                    FullAddress fullAddress = record.Addresses[0];
+                    FullAddress fullAddress = record.Results[0];
                     this.dbCommand.Parameters.AddWithValue(PayloadLoader.GetString(24998), fullAddress.UDPRN);
-                    this.dbCommand.Parameters.AddWithValue(PayloadLoader.GetString(24976), fullAddress.DPS);
+                    this.dbCommand.Parameters.AddWithValue(PayloadLoader.GetString(24976), fullAddress.DeliveryPointSuffix);
                 }
                 else
                 {
-                    ReturnAddress returnAddress = Core.Burst.Address.AddressTransformation.BestSelectionFromBurstFull((BurstFull)record);
+                    ReturnAddress returnAddress = ((BurstFull)record).GetPAFedAddress();
                     GoSave(record, returnAddress, key, time, this.dbCommand, exceptionString, postZoneItem);
                 }
             }
@@ -762,13 +765,13 @@ namespace SydaVan.Core.PAF.Batch
                     // DPS are present. The checksum string is the outcode, incode and DPS followed
                     // by the calculated check character. For example, "AB1", "2CD" and "1A" give
                     // "AB121A" plus one character. The same character is stored alone in CBC.
-                    if (!string.IsNullOrEmpty(addressBursted.OutCode) && !string.IsNullOrEmpty(addressBursted.InCode))
+                    if (!string.IsNullOrEmpty(addressBursted.Outcode) && !string.IsNullOrEmpty(addressBursted.Incode))
                     {
-                        string PostCode = addressBursted.OutCode + addressBursted.InCode;
-                        DPS = addressBursted.DPS;
+                        string PostCode = addressBursted.Outcode + addressBursted.Incode;
+                        DPS = addressBursted.PAF_DeliveryPointSuffix;
                         if (!string.IsNullOrEmpty(DPS))
                         {
-                            checkCharacter = DPSChecksum.Calculate(PostCode + DPS);
+                            checkCharacter = DPSFinder.GetCheckDigit(PostCode + DPS);
                             dpsChecksum = PostCode + DPS + checkCharacter.ToString();
                         }
                     }
@@ -779,13 +782,13 @@ namespace SydaVan.Core.PAF.Batch
                     bool overseas = addressBursted.Overseas;
                     dbCommand.Parameters.AddWithValue("@Overseas", overseas.ToString());
                     dbCommand.Parameters.AddWithValue("@IncomingPostcodeStatus", addressBursted.IncomingPostcodeStatus.ToString());
-                    if (addressBursted.Failed)
+                    if ((addressBursted.MatchStatus == BurstBase.MatchState.Unmatched))
                     {
                         dbCommand.Parameters.AddWithValue("@MatchStatus", PayloadLoader.GetString(27005));
                     }
                     else
                     {
-                        dbCommand.Parameters.AddWithValue("@MatchStatus", addressBursted.MatchState.ToString());
+                        dbCommand.Parameters.AddWithValue("@MatchStatus", addressBursted.MatchStatus.ToString());
                     }
                     dbCommand.Parameters.AddWithValue("@AddressChanged", null);
                     dbCommand.Parameters.AddWithValue("@TFareChanged", null);
@@ -804,34 +807,34 @@ namespace SydaVan.Core.PAF.Batch
             {
                 dbCommand.Parameters.AddWithValue("@ImpRowID", key);
                 dbCommand.Parameters.AddWithValue("@ID", returnRecord.UDPRN);
-                dbCommand.Parameters.AddWithValue("@Org", returnRecord.FormattedOrganisation);
-                dbCommand.Parameters.AddWithValue("@Dept", returnRecord.FormattedOrganisation2);
+                dbCommand.Parameters.AddWithValue("@Org", returnRecord.OrganisationName);
+                dbCommand.Parameters.AddWithValue("@Dept", returnRecord.DepartmentName);
                 dbCommand.Parameters.AddWithValue(PayloadLoader.GetString(26690), returnRecord.DepartmentName);
-                dbCommand.Parameters.AddWithValue("@SubBuilding", returnRecord.Floor);
-                dbCommand.Parameters.AddWithValue("@BuildingName", returnRecord.Building);
+                dbCommand.Parameters.AddWithValue("@SubBuilding", returnRecord.SubBuildingName);
+                dbCommand.Parameters.AddWithValue("@BuildingName", returnRecord.BuildingName);
                 dbCommand.Parameters.AddWithValue("@BuildingNumber", returnRecord.BuildingNumber);
-                dbCommand.Parameters.AddWithValue("@DeptTFare", returnRecord.DependantThoroughfare);
-                dbCommand.Parameters.AddWithValue("@DeptTFareDesc", returnRecord.DependantThoroughfareDescriptor);
-                dbCommand.Parameters.AddWithValue("@TFare", returnRecord.Thoroughfare);
-                dbCommand.Parameters.AddWithValue("@TFareDesc", returnRecord.ThoroughfareDescriptor);
+                dbCommand.Parameters.AddWithValue("@DeptTFare", returnRecord.DependantThroughfare);
+                dbCommand.Parameters.AddWithValue("@DeptTFareDesc", returnRecord.DependantThroughfareDescriptor);
+                dbCommand.Parameters.AddWithValue("@TFare", returnRecord.Throughfare);
+                dbCommand.Parameters.AddWithValue("@TFareDesc", returnRecord.ThroughfareDescriptor);
                 dbCommand.Parameters.AddWithValue("@DDLocality", returnRecord.DoubleDependantLocality);
                 dbCommand.Parameters.AddWithValue("@DLocality", returnRecord.DependantLocality);
                 dbCommand.Parameters.AddWithValue("@Town", returnRecord.PostTown);
                 dbCommand.Parameters.AddWithValue(PayloadLoader.GetString(26674), returnRecord.County);
-                dbCommand.Parameters.AddWithValue("@Outcode", returnRecord.OutCode);
-                dbCommand.Parameters.AddWithValue("@Incode", returnRecord.InCode);
-                dbCommand.Parameters.AddWithValue("@POBox", returnRecord.POBox);
-                dbCommand.Parameters.AddWithValue("@Households", returnRecord.Households);
-                dbCommand.Parameters.AddWithValue("@DPS", returnRecord.DPS);
-                dbCommand.Parameters.AddWithValue("@ConcatType", returnRecord.ConcatType);
-                dbCommand.Parameters.AddWithValue("@SmallUser", returnRecord.SmallUser);
+                dbCommand.Parameters.AddWithValue("@Outcode", returnRecord.Outcode);
+                dbCommand.Parameters.AddWithValue("@Incode", returnRecord.Incode);
+                dbCommand.Parameters.AddWithValue("@POBox", returnRecord.POBoxNumber);
+                dbCommand.Parameters.AddWithValue("@Households", returnRecord.NumberOfHouseholds);
+                dbCommand.Parameters.AddWithValue("@DPS", returnRecord.DeliveryPointSuffix);
+                dbCommand.Parameters.AddWithValue("@ConcatType", returnRecord.ConcatenationType);
+                dbCommand.Parameters.AddWithValue("@SmallUser", returnRecord.SmallUSerOrganisationIndicator);
                 dbCommand.Parameters.AddWithValue("@PostCodeType", returnRecord.PostCodeType);
 
                 // A UDPRN is written only when PafForceReLoad was set at initialisation. It is
                 // looked up through the UDPRN index using the selected address's UDPRN.
                 if (this.DBPAF)
                 {
-                    UDPRNItem udprnItem = UDPRNIndex.Instance.Find(returnRecord.UDPRN);
+                    UDPRNItem udprnItem = (UDPRNItem)Resources.Static.UDPRN.Get(returnRecord.UDPRN);
                     dbCommand.Parameters.AddWithValue("@UDPRN", udprnItem.UDPRN);
                 }
                 else
@@ -839,57 +842,57 @@ namespace SydaVan.Core.PAF.Batch
                     dbCommand.Parameters.AddWithValue("@UDPRN", null);
                 }
 
-                dbCommand.Parameters.AddWithValue("@KeyStrokeScore", returnRecord.MatchedScoring.KeyStroke);
-                dbCommand.Parameters.AddWithValue("@WeightedScore", returnRecord.MatchedScoring.Weighted);
-                dbCommand.Parameters.AddWithValue("@OrgScore", returnRecord.MatchedScoring.Organisation);
-                dbCommand.Parameters.AddWithValue("@BuildingScore", returnRecord.MatchedScoring.Organisation);
-                dbCommand.Parameters.AddWithValue("@TFareScore", returnRecord.MatchedScoring.ThoroughFare);
-                dbCommand.Parameters.AddWithValue("@TownScore", returnRecord.MatchedScoring.Town);
-                dbCommand.Parameters.AddWithValue("@PostCodeScore", returnRecord.MatchedScoring.PostCode);
-                dbCommand.Parameters.AddWithValue("@topscore", returnRecord.MatchedScoring.TopScore);
-                dbCommand.Parameters.AddWithValue("@bottomscore", returnRecord.MatchedScoring.BottomScore);
+                dbCommand.Parameters.AddWithValue("@KeyStrokeScore", ((AddressScorer)returnRecord.Score).TotalScore);
+                dbCommand.Parameters.AddWithValue("@WeightedScore", ((AddressScorer)returnRecord.Score).WeightedTotal);
+                dbCommand.Parameters.AddWithValue("@OrgScore", ((AddressScorer)returnRecord.Score).OrganisationScore);
+                dbCommand.Parameters.AddWithValue("@BuildingScore", ((AddressScorer)returnRecord.Score).BuildingScore);
+                dbCommand.Parameters.AddWithValue("@TFareScore", ((AddressScorer)returnRecord.Score).TFareScore);
+                dbCommand.Parameters.AddWithValue("@TownScore", ((AddressScorer)returnRecord.Score).LocalityScore);
+                dbCommand.Parameters.AddWithValue("@PostCodeScore", ((AddressScorer)returnRecord.Score).PostCodeScore);
+                dbCommand.Parameters.AddWithValue("@topscore", ((AddressScorer)returnRecord.Score).TopScore);
+                dbCommand.Parameters.AddWithValue("@bottomscore", ((AddressScorer)returnRecord.Score).BottomScore);
                 dbCommand.Parameters.AddWithValue("@timems", time);
 
                 dbCommand.Parameters.AddWithValue("@DeducedCountry", addressBursted.DeducedCountry);
                 bool overseas = addressBursted.Overseas;
                 dbCommand.Parameters.AddWithValue("@Overseas", overseas.ToString());
                 dbCommand.Parameters.AddWithValue("@IncomingPostcodeStatus", addressBursted.IncomingPostcodeStatus.ToString());
-                if (addressBursted.Failed)
+                if ((addressBursted.MatchStatus == BurstBase.MatchState.Unmatched))
                 {
                     dbCommand.Parameters.AddWithValue("@MatchStatus", PayloadLoader.GetString(27005));
                 }
                 else
                 {
-                    dbCommand.Parameters.AddWithValue("@MatchStatus", addressBursted.MatchState.ToString());
+                    dbCommand.Parameters.AddWithValue("@MatchStatus", addressBursted.MatchStatus.ToString());
                 }
 
-                dbCommand.Parameters.AddWithValue("@TFareChanged", returnRecord.MatchedScoring.ThoroughFareChanged.ToString());
-                dbCommand.Parameters.AddWithValue("@AddressChanged", returnRecord.MatchedScoring.AddressChanged.ToString());
-                dbCommand.Parameters.AddWithValue("@TownChanged", returnRecord.MatchedScoring.TownChanged.ToString());
-                dbCommand.Parameters.AddWithValue("@PostcodeChanged", returnRecord.MatchedScoring.PostcodeChanged.ToString());
-                dbCommand.Parameters.AddWithValue("@HouseChanged", returnRecord.MatchedScoring.HouseChanged.ToString());
-                dbCommand.Parameters.AddWithValue("@FlatChanged", returnRecord.MatchedScoring.FlatChanged.ToString());
-                dbCommand.Parameters.AddWithValue("@BuildingChanged", returnRecord.MatchedScoring.BuildingChanged.ToString());
-                dbCommand.Parameters.AddWithValue("@OrganisationChanged", returnRecord.MatchedScoring.OrganisationChanged.ToString());
+                dbCommand.Parameters.AddWithValue("@TFareChanged", ((AddressScorer)returnRecord.Score).TFareChanged.ToString());
+                dbCommand.Parameters.AddWithValue("@AddressChanged", ((AddressScorer)returnRecord.Score).AddressChanged.ToString());
+                dbCommand.Parameters.AddWithValue("@TownChanged", ((AddressScorer)returnRecord.Score).LocalityScoreChanged.ToString());
+                dbCommand.Parameters.AddWithValue("@PostcodeChanged", ((AddressScorer)returnRecord.Score).PostcodeChanged.ToString());
+                dbCommand.Parameters.AddWithValue("@HouseChanged", ((AddressScorer)returnRecord.Score).HouseChanged.ToString());
+                dbCommand.Parameters.AddWithValue("@FlatChanged", ((AddressScorer)returnRecord.Score).FlatChanged.ToString());
+                dbCommand.Parameters.AddWithValue("@BuildingChanged", ((AddressScorer)returnRecord.Score).BuildingChanged.ToString());
+                dbCommand.Parameters.AddWithValue("@OrganisationChanged", ((AddressScorer)returnRecord.Score).OrganisationChanged.ToString());
 
                 // Unlike the no-selection branch, this calculates the checksum without testing for
                 // empty parts. A selected address is expected to carry both postcode halves and a
                 // DPS.
-                string dpsscore = returnRecord.DPS;
-                string dpscs = returnRecord.OutCode + returnRecord.InCode;
-                char chkInt = DPSChecksum.Calculate(dpscs + dpsscore);
+                string dpsscore = returnRecord.DeliveryPointSuffix;
+                string dpscs = returnRecord.Outcode + returnRecord.Incode;
+                char chkInt = DPSFinder.GetCheckDigit(dpscs + dpsscore);
                 dbCommand.Parameters.AddWithValue("@DPSCHECKSUM", dpscs + dpsscore + chkInt.ToString());
                 dbCommand.Parameters.AddWithValue("@CBC", chkInt);
 
                 // The alias flag comes from the concrete AddressScorer. The county names come from
                 // the selected address viewed as a FullAddress.
-                AddressScorer dpsDetail = (AddressScorer)returnRecord.MatchedScoring;
+                AddressScorer dpsDetail = (AddressScorer)returnRecord.Score;
                 FullAddress fullAddress = returnRecord;
                 bool aliasUsed = dpsDetail.AliasUsed;
                 dbCommand.Parameters.AddWithValue("@AliasUsed", aliasUsed.ToString());
-                dbCommand.Parameters.AddWithValue("@FormerPostalCounty", fullAddress.Counties.FormerPostalCounty);
-                dbCommand.Parameters.AddWithValue("@TraditionalCounty", fullAddress.Counties.TraditionalCounty);
-                dbCommand.Parameters.AddWithValue("@AdministrativeCounty", fullAddress.Counties.AdministrativeCounty);
+                dbCommand.Parameters.AddWithValue("@FormerPostalCounty", fullAddress.Alias?.FormerPostalCounty);
+                dbCommand.Parameters.AddWithValue("@TraditionalCounty", fullAddress.Alias?.TraditionalCounty);
+                dbCommand.Parameters.AddWithValue("@AdministrativeCounty", fullAddress.Alias?.AdministrativeCounty);
 
                 GoSavePostZone(dbCommand, postZoneItem);
             }
