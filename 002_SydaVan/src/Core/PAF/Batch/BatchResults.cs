@@ -569,10 +569,10 @@ namespace SydaVan.Core.PAF.Batch
 			Volume++;
 
 			// Elibility
-			BurstBase burstAddress = dps.BurstAddress;
+			BurstBase burstAddress = dps.PAFBurst;
 			// An IsEligible value of true is counted under Ineligible, and false under Eligible.
 			// Keep this mapping in step with the BurstFull overload, which uses the same one.
-			bool eli = burstAddress.IsEligible;
+			bool eli = burstAddress.IsPostcode();
 			if (eli)
 				Ineligible++;
 			else
@@ -581,7 +581,7 @@ namespace SydaVan.Core.PAF.Batch
 			// Matched?
 			try
 			{
-				string clif = dps.IHC;
+				string clif = dps.CBC;
 				// A null or empty IHC means no match. Returning here skips the partial and full
 				// checks.
 				if (string.IsNullOrEmpty(clif))
@@ -615,7 +615,7 @@ namespace SydaVan.Core.PAF.Batch
 			Volume++;
 
 			// Elibility
-			if (burstAddress == null || burstAddress.IsEligible)
+			if (burstAddress == null || burstAddress.IsPostcode())
 			{
 				// A null address counts as ineligible. Returning here before anything else is read
 				// keeps the later member accesses from seeing null.
@@ -625,7 +625,7 @@ namespace SydaVan.Core.PAF.Batch
 			Eligible++;
 
 			// Matched?
-			switch (burstAddress.MatchState)
+			switch (burstAddress.MatchStatus)
 			{
 				case BurstBase.MatchState.Full:
 					MatchFull++;
@@ -643,17 +643,17 @@ namespace SydaVan.Core.PAF.Batch
 			// Only the first return address's scorer is used for change statistics. Without one, r
 			// stays null and every postcode and element total is skipped, so the address can only
 			// be counted as unchanged.
-			if (burstAddress.ReturnAddresses != null && burstAddress.ReturnAddresses.Count != 0)
+			if (burstAddress.Results != null && burstAddress.Results.Count != 0)
 			{
 				// This cast throws InvalidCastException if the scorer is not an AddressScorer.
-				r = (SydaVan.Core.PAF.Score.AddressScorer)burstAddress.ReturnAddresses[0].Scorer;
-				if (r.ChangeState == SydaVan.Core.PAF.Score.ChangeState.Major)
+				r = (SydaVan.Core.PAF.Score.AddressScorer)burstAddress.Results[0].Score;
+				if (r.AddressChanged == SydaVan.Core.PAF.Score.ChangeState.Major)
 					m_AddressMajorChange++;
-				else if (r.ChangeState == SydaVan.Core.PAF.Score.ChangeState.Minor)
+				else if (r.AddressChanged == SydaVan.Core.PAF.Score.ChangeState.Minor)
 					m_AddressMinorChange++;
 			}
 
-			SydaVan.Core.PAF.Indexes.ReturnAddress returnAddress = burstAddress.ReturnAddress;
+			SydaVan.Core.PAF.Indexes.ReturnAddress returnAddress = burstAddress.GetPAFedAddress();
 			if (returnAddress != null)
 			{
 				if (returnAddress.HouseNameReInserted)
@@ -669,7 +669,7 @@ namespace SydaVan.Core.PAF.Batch
 			// Perfect postcode and the reinsertion flags above do not.
 			if (r != null)
 			{
-				switch (r.PostcodeState)
+				switch (r.PostcodeChanged)
 				{
 					case SydaVan.Core.PAF.Score.PostcodeChangeState.Added:
 						PostcodeAdded++;
@@ -692,17 +692,17 @@ namespace SydaVan.Core.PAF.Batch
 
 				// The |= operator still runs CountChange even once changed is true, so every
 				// element's totals are updated for each address.
-				changed |= CountChange(r.TfareState, ref m_ChangeTfareAdded, ref m_ChangeTfareMajor, ref m_ChangeTfareMinor);
-				changed |= CountChange(r.POBoxState, ref m_ChangePOBoxAdded, ref m_ChangePOBoxMajor, ref m_ChangePOBoxMinor);
-				changed |= CountChange(r.HouseState, ref m_ChangeHouseAdded, ref m_ChangeHouseMajor, ref m_ChangeHouseMinor);
+				changed |= CountChange(r.TFareChanged, ref m_ChangeTfareAdded, ref m_ChangeTfareMajor, ref m_ChangeTfareMinor);
+				changed |= CountChange(r.POBoxChanged, ref m_ChangePOBoxAdded, ref m_ChangePOBoxMajor, ref m_ChangePOBoxMinor);
+				changed |= CountChange(r.HouseChanged, ref m_ChangeHouseAdded, ref m_ChangeHouseMajor, ref m_ChangeHouseMinor);
 				// PremiseState feeds the Building counters.
-				changed |= CountChange(r.PremiseState, ref m_ChangeBuildingAdded, ref m_changeBuildingMajor, ref m_ChangeBuildingMinor);
-				changed |= CountChange(r.FlatState, ref m_ChangeFlatAdded, ref m_ChangeFlatMajor, ref m_ChangeFlatMinor);
-				changed |= CountChange(r.TownState, ref m_ChangeTownAdded, ref m_ChangeTownMajor, ref m_ChangeTownMinor);
+				changed |= CountChange(r.BuildingChanged, ref m_ChangeBuildingAdded, ref m_changeBuildingMajor, ref m_ChangeBuildingMinor);
+				changed |= CountChange(r.FlatChanged, ref m_ChangeFlatAdded, ref m_ChangeFlatMajor, ref m_ChangeFlatMinor);
+				changed |= CountChange(r.TownChanged, ref m_ChangeTownAdded, ref m_ChangeTownMajor, ref m_ChangeTownMinor);
 			}
 
 			// inbound postcodes
-			switch (burstAddress.IncomingPostcodeState)
+			switch (burstAddress.IncomingPostcodeStatus)
 			{
 				case BurstBase.IncomingPostcodeState.Full:
 					m_PostcodeInboundFull++;

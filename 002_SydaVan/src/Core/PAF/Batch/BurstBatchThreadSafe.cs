@@ -868,7 +868,7 @@ namespace SydaVan.Core.PAF.Batch
 
                 dbCommand.Parameters.AddWithValue("@TFareChanged", ((AddressScorer)returnRecord.Score).TFareChanged.ToString());
                 dbCommand.Parameters.AddWithValue("@AddressChanged", ((AddressScorer)returnRecord.Score).AddressChanged.ToString());
-                dbCommand.Parameters.AddWithValue("@TownChanged", ((AddressScorer)returnRecord.Score).LocalityScoreChanged.ToString());
+                dbCommand.Parameters.AddWithValue("@TownChanged", ((AddressScorer)returnRecord.Score).TownChanged.ToString());
                 dbCommand.Parameters.AddWithValue("@PostcodeChanged", ((AddressScorer)returnRecord.Score).PostcodeChanged.ToString());
                 dbCommand.Parameters.AddWithValue("@HouseChanged", ((AddressScorer)returnRecord.Score).HouseChanged.ToString());
                 dbCommand.Parameters.AddWithValue("@FlatChanged", ((AddressScorer)returnRecord.Score).FlatChanged.ToString());

@@ -134,7 +134,7 @@ namespace SydaVan.Core.PAF.Batch
         [ComVisible(true)]
         public void Finalise()
         {
-            SydaVan.Core.File.CSVReader.ReadMatchTables();
+            Shared.CloseDatabases();
         }
         public void AddHandler(HeartBeatHandler updateEvent)
         {
@@ -156,7 +156,7 @@ namespace SydaVan.Core.PAF.Batch
         {
             // set ip parameters
             if (threads < 1)
-                threads = ThreadManager.GetNumberOfThreads();
+                threads = Environment.ProcessorCount;
             _threads = threads;
             this.PAFsettings = PAFsettings;
             this._burstMethod = burstMethod;
@@ -174,7 +174,7 @@ namespace SydaVan.Core.PAF.Batch
         {
             // set ip parameters
             if (threads < 1)
-                threads = ThreadManager.GetNumberOfThreads();
+                threads = Environment.ProcessorCount;
             _threads = threads;
             this.PAFsettings = PAFsettings;
             this._burstMethod = burstMethod;
@@ -243,7 +243,7 @@ namespace SydaVan.Core.PAF.Batch
                     outputCommand.Dispose();
                     outputCommand = null;
                     RaiseEvent_HeartBeat(PayloadLoader.GetString(8962), 0, 0);
-                    written = SydaVan.Core.File.Functions.ExportToCSV(outputReader, _csvOutFileName, new SydaVan.Core.File.Functions.HeartBeatHandler(Update));
+                    written = SydaVan.Core.File.Functions.DataReaderToCSV(outputReader, _csvOutFileName, new SydaVan.Core.File.Functions.HeartBeatHandler(Update));
                     DebugOut(string.Format(PayloadLoader.GetString(8847), _csvOutFileName, written));
                     outputReader.Close();
                     outputReader.Dispose();
@@ -376,9 +376,9 @@ namespace SydaVan.Core.PAF.Batch
                 for (int n = Selectors.Count - 1; n >= 0; n--)
                 {
                     if (_burstMethod == BurstMethod.Label)
-                        orderBy = string.Concat(new string[] { orderBy, PayloadLoader.GetString(22418), Selectors[n].FieldName, PayloadLoader.GetString(22382), Selectors[n].FieldName, PayloadLoader.GetString(22391) });
+                        orderBy = string.Concat(new string[] { orderBy, PayloadLoader.GetString(22418), Selectors[n].Field, PayloadLoader.GetString(22382), Selectors[n].Field, PayloadLoader.GetString(22391) });
                     else
-                        orderBy = string.Concat(orderBy, Selectors[n].FieldName, PayloadLoader.GetString(22351));
+                        orderBy = string.Concat(orderBy, Selectors[n].Field, PayloadLoader.GetString(22351));
                 }
                 orderBy = orderBy.TrimEnd(',');
                 orderBy = orderBy.TrimEnd('|');
@@ -460,12 +460,12 @@ namespace SydaVan.Core.PAF.Batch
                 for (int j = 0; j < BurstBatchThreadSafeList.Count; j++)
                 {
                     BurstBatchThreadSafe tempBatchProcessor = BurstBatchThreadSafeList[j];
-                    if (tempBatchProcessor.Complete)
+                    if (tempBatchProcessor.Finished)
                     {
                         BurstBatchThreadSafeList.Remove(tempBatchProcessor);
-                        processed += tempBatchProcessor.ResultCount;
+                        processed += tempBatchProcessor.Count;
                     }
-                    RaiseEvent_HeartBeat(PayloadLoader.GetString(22932), tempBatchProcessor.JobID, tempBatchProcessor.ResultCount);
+                    RaiseEvent_HeartBeat(PayloadLoader.GetString(22932), tempBatchProcessor.JobID, tempBatchProcessor.Count);
                 }
                 Thread.Sleep(_waitSpareConnection);
                 while (_paused)
@@ -495,13 +495,13 @@ namespace SydaVan.Core.PAF.Batch
         public BatchRecordStatistics CreateDataStatisticsFile(string xmlRepData, string version, string jobClientName, string jobName, string contactName, string contactCompanyName, string contactTelephone, string contactFax, string contactWWW, string contactAddress)
         {
             BatchRecordStatistics statistics = new BatchRecordStatistics();
-            statistics.JobInformation = new JobInformation(jobClientName, jobName);
+            statistics.Job = new JobInfo(jobClientName, jobName);
             DateTime now = DateTime.Now;
-            statistics.ReportInformation = new ReportInformation(now.ToString(), version);
-            statistics.SettingsInformation = new SettingsInformation(PAFsettings.AdjustPostcode, PAFsettings.RetryOutBoundOnly, PAFsettings.MatchBuilding, true, false, PAFsettings.IncludeUDPRN, false, false, false, false, PAFsettings.WeightScoreThreshold, PAFsettings.MatchFlatsOnlyOnMR, PAFsettings.MatchFlatsRegardless);
-            statistics.ContactInformation = new ContactInformation(contactName, contactCompanyName, contactTelephone, contactFax, contactWWW, new ContactAddress(contactAddress));
-            statistics.Results = BatchResults;
-            statistics.BeforeAndAfterData = BeforeAfterDataList;
+            statistics.process = new process(now.ToString(), version);
+            statistics.criteria = new criteria(PAFsettings.AdjustPostcode, PAFsettings.AdjustPartialMatches, PAFsettings.AddBackCounties, true, false, PAFsettings.RetainHouseNames, false, false, false, false, PAFsettings.AddCompanies, PAFsettings.OverwriteCompanies, PAFsettings.RemoveCompanies);
+            statistics.contact = new contact(contactName, contactCompanyName, contactTelephone, contactFax, contactWWW, new address(contactAddress));
+            statistics.results = BatchResults;
+            statistics.beforeandafter = BeforeAfterDataList;
             return statistics;
         }
         [ComVisible(true)]
@@ -559,7 +559,7 @@ namespace SydaVan.Core.PAF.Batch
 
             createSql = string.Concat(PayloadLoader.GetString(24473), tableName, PayloadLoader.GetString(24427));
             foreach (FieldInfo field in Columns)
-                createSql = string.Concat(createSql, PayloadLoader.GetString(24438), field.FieldName, PayloadLoader.GetString(24389));
+                createSql = string.Concat(createSql, PayloadLoader.GetString(24438), field.Field, PayloadLoader.GetString(24389));
             createSql = createSql.TrimEnd(',');
             createSql = createSql + PayloadLoader.GetString(24403);
             ExecuteNonQuery(createSql, _inDB);
@@ -573,9 +573,9 @@ namespace SydaVan.Core.PAF.Batch
 
             row = 1;
             columnCount = 0;
-            while (!reader.EndOfData)
+            while (!reader.EndOfStream)
             {
-                values = reader.ReadFields();
+                values = reader.ReadNextRecord();
                 if (row == 1)
                 {
                     command.Parameters.Add(PayloadLoader.GetString(24251), DbType.Int32);
@@ -629,7 +629,7 @@ namespace SydaVan.Core.PAF.Batch
             bool found = false;
             Columns = new List<FieldInfo>();
             Selectors = new List<FieldInfo>();
-            string[] headers = reader.ReadFields();
+            string[] headers = reader.ReadNextRecord();
             foreach (string header in headers)
                 AddFieldName(header, ref index, ref found);
             Selectors.Sort(new Comparison<FieldInfo>(CompareFieldInfo));
@@ -664,7 +664,7 @@ namespace SydaVan.Core.PAF.Batch
                     {
                     }
                     if (order > -1)
-                        field.SortOrder = order;
+                        field.AddressOrder = order;
                     Selectors.Add(field);
                 }
                 else if (IsIDField(header))
@@ -677,7 +677,7 @@ namespace SydaVan.Core.PAF.Batch
         private bool AssignAddressField(FieldInfo field, ref bool found)
         {
             bool assigned = true;
-            string name = field.FieldName;
+            string name = field.Field;
             if (name == PayloadLoader.GetString(16894))
                 Address_Line1 = field;
             else if (name == PayloadLoader.GetString(16849))
@@ -703,7 +703,7 @@ namespace SydaVan.Core.PAF.Batch
             else if (name == PayloadLoader.GetString(16588))
             {
                 Address_Line12 = field;
-                field.SortOrder = 5;
+                field.AddressOrder = 5;
                 Selectors.Add(field);
             }
             else if (name == PayloadLoader.GetString(16601))
@@ -711,31 +711,31 @@ namespace SydaVan.Core.PAF.Batch
             else if (name == PayloadLoader.GetString(16598))
             {
                 Address_Line14 = field;
-                field.SortOrder = 6;
+                field.AddressOrder = 6;
                 Selectors.Add(field);
             }
             else if (name == PayloadLoader.GetString(16550))
             {
                 Address_Line15 = field;
-                field.SortOrder = 7;
+                field.AddressOrder = 7;
                 Selectors.Add(field);
             }
             else if (name == PayloadLoader.GetString(16567))
             {
                 Address_Line16 = field;
-                field.SortOrder = 8;
+                field.AddressOrder = 8;
                 Selectors.Add(field);
             }
             else if (name == PayloadLoader.GetString(16513))
             {
                 Address_Line17 = field;
-                field.SortOrder = 10;
+                field.AddressOrder = 10;
                 Selectors.Add(field);
             }
             else if (name == PayloadLoader.GetString(16540))
             {
                 Address_Line18 = field;
-                field.SortOrder = 9;
+                field.AddressOrder = 9;
                 Selectors.Add(field);
             }
             else if (name == PayloadLoader.GetString(16488))
@@ -766,11 +766,11 @@ namespace SydaVan.Core.PAF.Batch
             }
             if (y == null)
                 return 1;
-            int order = x.SortOrder;
-            int result = order.CompareTo(y.SortOrder);
+            int order = x.AddressOrder;
+            int result = order.CompareTo(y.AddressOrder);
             if (result != 0)
                 return result;
-            return string.Compare(x.FieldName, y.FieldName);
+            return string.Compare(x.Field, y.Field);
         }
         private void OnRecordStats(BatchResults results, List<beforeandafterdata> beforeAndAfter)
         {

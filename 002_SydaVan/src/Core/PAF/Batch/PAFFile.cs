@@ -42,32 +42,32 @@ namespace SydaVan.Core.PAF.Batch
         {
             // A zero score leaves every member null, fields included, so consumers of this record
             // must tolerate a null fields list and null URN.
-            if (addr.Score() != 0)
+            if (addr.Results.Count != 0)
             {
                 this.fields = new List<field>();
                 this.URN = id.ToString();
-                ReturnAddress a = addr.Lines();
-                AddressScorer s = (AddressScorer)a.paf;
+                ReturnAddress a = addr.GetPAFedAddress();
+                AddressScorer s = (AddressScorer)a.Score;
 
                 // If the state is none of Major, Minor or Added, category stays null and the
                 // record is still produced with its fields.
-                if (s.CheckState() == ChangeState.Major)
+                if (s.AddressChanged == ChangeState.Major)
                 {
                     this.category = "A";
                 }
-                else if (s.CheckState() == ChangeState.Minor)
+                else if (s.AddressChanged == ChangeState.Minor)
                 {
                     this.category = "B";
                 }
-                else if (s.CheckState() == ChangeState.Added)
+                else if (s.AddressChanged == ChangeState.Added)
                 {
                     this.category = "C";
                 }
 
-                Save(addr.Organisation(), a.Organisation);
-                Save(addr.Department(), a.Department);
-                Save(addr.BuildingNumber(), a.BuildingNumber);
-                Save(addr.BuildingName(false), a.BuildingName);
+                Save(addr.OrganisationName, a.OrganisationName);
+                Save(addr.DepartmentName, a.DepartmentName);
+                Save(addr.BuildingNumber, a.BuildingNumber);
+                Save(addr.BuildingName, a.BuildingName);
 
                 // PostCode is checked for null before trimming so that a missing postcode adds an
                 // empty part to the joined after value.
@@ -84,10 +84,10 @@ namespace SydaVan.Core.PAF.Batch
                 // The before and after sides are built differently: before joins street and
                 // locality only, while after puts the trimmed postcode in front of street and
                 // locality. With a postcode of "AB1 2CD", after reads "AB1 2CD High St Town".
-                Save(string.Join(" ", new string[] { addr.Street(), addr.Locality() }),
-                     string.Join(" ", new string[] { postCode, a.Street, a.Locality }));
-                Save(addr.County(), a.County);
-                Save(addr.PostTown(), a.PostTown);
+                Save(string.Join(" ", new string[] { addr.TFareFull, addr.DLocality }),
+                     string.Join(" ", new string[] { postCode, a.ThroughfareFull, a.DependantLocality }));
+                Save(addr.m_county, a.County);
+                Save(addr.Town, a.PostTown);
             }
         }
 
