@@ -107,11 +107,24 @@ namespace SydaVan.Core.PAF
     internal static class SelfHolder412 { public static SydaVan.Core.Burst.Resources.Set wus() => SydaVan.Core.Burst.Address.Resources.SecondarySplit; }
     internal static class SelfHolder413 { public static SydaVan.Core.Burst.Resources.Set wuu() => SydaVan.Core.Burst.Address.Resources.Split; }
     internal static class SelfHolder414 { public static SydaVan.Core.Burst.Resources.Set wuw() => SydaVan.Core.Burst.Address.Resources.SplitKeep; }
-    internal static class SelfHolder415 { public static SydaVan.Core.Burst.Resources.Set wuy() => SydaVan.Core.Burst.Address.Resources.SplitAttached; }
+    internal static class SelfHolder415
+    {
+        public static SydaVan.Core.Burst.Resources.Set wuy() => SydaVan.Core.Burst.Address.Resources.SplitAttached;
+        public static SydaVan.Core.PAF.Batch.Settings aadc(bool loadDefaults) => new SydaVan.Core.PAF.Batch.Settings(loadDefaults);
+    }
     internal static class SelfHolder416
     {
         public static Paragraph wva(string text, string lineSplit, SydaVan.Core.Burst.Resources.Set secondary, SydaVan.Core.Burst.Resources.Set split, SydaVan.Core.Burst.Resources.Set keep, SydaVan.Core.Burst.Resources.Set attached, UKCountry country)
             => new Paragraph(text, lineSplit, secondary, split, keep, attached, country);
+        public static SydaVan.Core.PAF.Batch.Settings aade(byte postcodeLUPWeight, byte tfareLUPWeight, byte townLUPWeight, byte organisationLUPWeight, byte phraseLUPWeight, byte buildingNumberLUPWeight,
+            bool postcodeDisregard, bool tfareDisregard, bool townDisregard, bool organisationDisregard, bool phraseDisregard, bool buildingNumberDisregard,
+            byte outcodeScoreWeight, byte incodeScoreWeight, byte tfareScoreWeight, byte townScoreWeight, byte organisationScoreWeight, byte buildingScoreNumberWeight,
+            int weightScoreThreshold, bool adjustPostcode, bool retryOutBoundOnly, SydaVan.Core.PAF.Batch.Settings.MatchBuildings matchBuilding, int timeoutInMilliSeconds,
+            bool adjustPartialMatches, bool addBackCounties, bool retainHouseNames, bool addCompanies, bool overwriteCompanies, bool removeCompanies, bool matchFlatsOnlyOnMR, bool matchFlatsRegardless, bool includeUDPRN)
+            => new SydaVan.Core.PAF.Batch.Settings(postcodeLUPWeight, tfareLUPWeight, townLUPWeight, organisationLUPWeight, phraseLUPWeight, buildingNumberLUPWeight, postcodeDisregard, tfareDisregard,
+                townDisregard, organisationDisregard, phraseDisregard, buildingNumberDisregard, outcodeScoreWeight, incodeScoreWeight, tfareScoreWeight, townScoreWeight, organisationScoreWeight,
+                buildingScoreNumberWeight, weightScoreThreshold, adjustPostcode, retryOutBoundOnly, matchBuilding, timeoutInMilliSeconds, adjustPartialMatches, addBackCounties, retainHouseNames,
+                addCompanies, overwriteCompanies, removeCompanies, matchFlatsOnlyOnMR, matchFlatsRegardless, includeUDPRN);
     }
     internal static class SingletonHolder086 { public static void aamx(UKCountry c, Paragraph p) => c.SetParagraph(p); }
     internal static class StaticHolder422 { public static void zux(UKCountry c, Paragraph p, bool assumeClean) => c.Burst(p, assumeClean); }
@@ -178,7 +191,11 @@ namespace SydaVan.Core.PAF
     internal static class NameEqualityChecker { public static bool Check(string town, string originalTown) => !string.IsNullOrEmpty(originalTown) && !string.Equals(town, originalTown, StringComparison.OrdinalIgnoreCase); }
     internal static class CharReader2 { public static char syg(string text) => string.IsNullOrEmpty(text) ? '\0' : text[text.Length - 1]; }
     internal static class StringJoiner { public static string Join(string separator, string[] parts) => string.Join(separator, parts.Where(p => !string.IsNullOrEmpty(p))); }
-    internal static class BuilderText { public static string qsw(string number) => number == null ? null : number.Trim(); }
+    internal static class BuilderText
+    {
+        public static string qsw(string number) => number == null ? null : number.Trim();
+        public static string qsw(object value) => value == null ? null : value.ToString();
+    }
     internal static class StringExtensions
     {
         /// <summary>Orders two premises texts by their numbers first, then as text.</summary>

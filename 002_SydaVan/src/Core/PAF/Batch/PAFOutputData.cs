@@ -24,6 +24,14 @@ namespace SydaVan.Core.PAF.Batch
 
         private FullAddress fullAddress;
 
+        /// <summary>The output of one burst: its chosen PAF address and the address it was made from.</summary>
+        public PAFOutputData(BurstFull burst)
+        {
+            this.burstAddress = burst;
+            this.returnAddress = burst == null ? null : burst.GetPAFedAddress();
+            this.fullAddress = burst != null && burst.Results != null && burst.Results.Count > 0 ? burst.Results[0] : null;
+        }
+
         /// <summary>
         /// Always 0, so the first output column is always "0".
         /// </summary>
@@ -58,7 +66,7 @@ namespace SydaVan.Core.PAF.Batch
                 string result;
                 if (concatenatedAddress != null)
                 {
-                    result = concatenatedAddress.GetOrg();
+                    result = concatenatedAddress.OrganisationName;
                 }
                 else
                 {
@@ -76,7 +84,7 @@ namespace SydaVan.Core.PAF.Batch
                 string result;
                 if (concatenatedAddress != null)
                 {
-                    result = concatenatedAddress.GetDept();
+                    result = concatenatedAddress.DepartmentName;
                 }
                 else
                 {
@@ -94,7 +102,7 @@ namespace SydaVan.Core.PAF.Batch
                 string result;
                 if (concatenatedAddress != null)
                 {
-                    result = concatenatedAddress.getSubBuildingName();
+                    result = concatenatedAddress.SubBuildingName;
                 }
                 else
                 {
@@ -112,7 +120,7 @@ namespace SydaVan.Core.PAF.Batch
                 string result;
                 if (concatenatedAddress != null)
                 {
-                    result = concatenatedAddress.getBuildingName();
+                    result = concatenatedAddress.BuildingName;
                 }
                 else
                 {
@@ -130,7 +138,7 @@ namespace SydaVan.Core.PAF.Batch
                 string result;
                 if (concatenatedAddress != null)
                 {
-                    result = concatenatedAddress.getBuildingNumber();
+                    result = concatenatedAddress.BuildingNumber;
                 }
                 else
                 {
@@ -160,7 +168,7 @@ namespace SydaVan.Core.PAF.Batch
                 string result;
                 if (concatenatedAddress != null)
                 {
-                    result = concatenatedAddress.getDependantThroughfare();
+                    result = concatenatedAddress.DependantThroughfare;
                 }
                 else
                 {
@@ -178,7 +186,7 @@ namespace SydaVan.Core.PAF.Batch
                 string result;
                 if (concatenatedAddress != null)
                 {
-                    result = concatenatedAddress.getDependantThroughfareDescripter();
+                    result = concatenatedAddress.DependantThroughfareDescriptor;
                 }
                 else
                 {
@@ -196,7 +204,7 @@ namespace SydaVan.Core.PAF.Batch
                 string result;
                 if (concatenatedAddress != null)
                 {
-                    result = concatenatedAddress.getThroughfare();
+                    result = concatenatedAddress.Throughfare;
                 }
                 else
                 {
@@ -214,7 +222,7 @@ namespace SydaVan.Core.PAF.Batch
                 string result;
                 if (concatenatedAddress != null)
                 {
-                    result = concatenatedAddress.getThroughfareDescripter();
+                    result = concatenatedAddress.ThroughfareDescriptor;
                 }
                 else
                 {
@@ -232,7 +240,7 @@ namespace SydaVan.Core.PAF.Batch
                 string result;
                 if (concatenatedAddress != null)
                 {
-                    result = concatenatedAddress.getDoubleDependantLocality();
+                    result = concatenatedAddress.DoubleDependantLocality;
                 }
                 else
                 {
@@ -250,7 +258,7 @@ namespace SydaVan.Core.PAF.Batch
                 string result;
                 if (concatenatedAddress != null)
                 {
-                    result = concatenatedAddress.getDependantLocality();
+                    result = concatenatedAddress.DependantLocality;
                 }
                 else
                 {
@@ -268,7 +276,7 @@ namespace SydaVan.Core.PAF.Batch
                 string result;
                 if (concatenatedAddress != null)
                 {
-                    result = concatenatedAddress.getPostTown();
+                    result = concatenatedAddress.PostTown;
                 }
                 else
                 {
@@ -299,7 +307,7 @@ namespace SydaVan.Core.PAF.Batch
                 string result;
                 if (concatenatedAddress != null)
                 {
-                    result = concatenatedAddress.getOutcode();
+                    result = concatenatedAddress.Outcode;
                 }
                 else
                 {
@@ -317,7 +325,7 @@ namespace SydaVan.Core.PAF.Batch
                 string result;
                 if (concatenatedAddress != null)
                 {
-                    result = concatenatedAddress.getIncode();
+                    result = concatenatedAddress.Incode;
                 }
                 else
                 {
@@ -335,7 +343,7 @@ namespace SydaVan.Core.PAF.Batch
                 string result;
                 if (concatenatedAddress != null)
                 {
-                    result = concatenatedAddress.getPOBoxNumber();
+                    result = concatenatedAddress.POBoxNumber;
                 }
                 else
                 {
@@ -357,7 +365,7 @@ namespace SydaVan.Core.PAF.Batch
                 int? num;
                 if (concatenatedAddress != null)
                 {
-                    num = concatenatedAddress.getNumberOfHouseholds();
+                    num = concatenatedAddress.NumberOfHouseholds;
                 }
                 else
                 {
@@ -379,7 +387,7 @@ namespace SydaVan.Core.PAF.Batch
                 string result;
                 if (concatenatedAddress != null)
                 {
-                    result = concatenatedAddress.getDeliveryPointSuffix();
+                    result = concatenatedAddress.DeliveryPointSuffix;
                 }
                 else
                 {
@@ -397,7 +405,7 @@ namespace SydaVan.Core.PAF.Batch
                 string result;
                 if (concatenatedAddress != null)
                 {
-                    result = concatenatedAddress.getConcatenationType();
+                    result = concatenatedAddress.ConcatenationType;
                 }
                 else
                 {
@@ -415,7 +423,7 @@ namespace SydaVan.Core.PAF.Batch
                 string result;
                 if (concatenatedAddress != null)
                 {
-                    result = concatenatedAddress.getSmallUserOrganisationIndicator();
+                    result = concatenatedAddress.SmallUSerOrganisationIndicator;
                 }
                 else
                 {
@@ -433,7 +441,7 @@ namespace SydaVan.Core.PAF.Batch
                 string result;
                 if (concatenatedAddress != null)
                 {
-                    result = concatenatedAddress.getPostCodeType();
+                    result = concatenatedAddress.PostCodeType;
                 }
                 else
                 {
@@ -465,14 +473,14 @@ namespace SydaVan.Core.PAF.Batch
                 int? num;
                 if (fullAddress != null)
                 {
-                    IAddressScorer addressScorer = fullAddress.GetScorer();
+                    IAddressScorer addressScorer = fullAddress.Score;
                     if (addressScorer == null)
                     {
                         num = default(int?);
                     }
                     else
                     {
-                        int num2 = addressScorer.getKeystrokeScore();
+                        int num2 = addressScorer.TotalScore;
                         num = new int?(num2);
                     }
                 }
@@ -495,14 +503,14 @@ namespace SydaVan.Core.PAF.Batch
                 int? num;
                 if (fullAddress != null)
                 {
-                    IAddressScorer addressScorer = fullAddress.GetScorer();
+                    IAddressScorer addressScorer = fullAddress.Score;
                     if (addressScorer == null)
                     {
                         num = default(int?);
                     }
                     else
                     {
-                        int weightedScore = addressScorer.getWeightedScore();
+                        int weightedScore = addressScorer.WeightedTotal;
                         num = new int?(weightedScore);
                     }
                 }
@@ -524,14 +532,14 @@ namespace SydaVan.Core.PAF.Batch
                 int? num;
                 if (fullAddress != null)
                 {
-                    IAddressScorer addressScorer = fullAddress.GetScorer();
+                    IAddressScorer addressScorer = fullAddress.Score;
                     if (addressScorer == null)
                     {
                         num = default(int?);
                     }
                     else
                     {
-                        int organisationScore = addressScorer.getOrganisationScore();
+                        int organisationScore = addressScorer.OrganisationScore;
                         num = new int?(organisationScore);
                     }
                 }
@@ -553,14 +561,14 @@ namespace SydaVan.Core.PAF.Batch
                 int? num;
                 if (fullAddress != null)
                 {
-                    IAddressScorer addressScorer = fullAddress.GetScorer();
+                    IAddressScorer addressScorer = fullAddress.Score;
                     if (addressScorer == null)
                     {
                         num = default(int?);
                     }
                     else
                     {
-                        int buildingScore = addressScorer.getBuildingScore();
+                        int buildingScore = addressScorer.BuildingScore;
                         num = new int?(buildingScore);
                     }
                 }
@@ -582,14 +590,14 @@ namespace SydaVan.Core.PAF.Batch
                 int? num;
                 if (fullAddress != null)
                 {
-                    IAddressScorer addressScorer = fullAddress.GetScorer();
+                    IAddressScorer addressScorer = fullAddress.Score;
                     if (addressScorer == null)
                     {
                         num = default(int?);
                     }
                     else
                     {
-                        int thoroughfareScore = addressScorer.getThoroughfareScore();
+                        int thoroughfareScore = addressScorer.TFareScore;
                         num = new int?(thoroughfareScore);
                     }
                 }
@@ -611,14 +619,14 @@ namespace SydaVan.Core.PAF.Batch
                 int? num;
                 if (fullAddress != null)
                 {
-                    IAddressScorer addressScorer = fullAddress.GetScorer();
+                    IAddressScorer addressScorer = fullAddress.Score;
                     if (addressScorer == null)
                     {
                         num = default(int?);
                     }
                     else
                     {
-                        int localityScore = addressScorer.getLocalityScore();
+                        int localityScore = addressScorer.LocalityScore;
                         num = new int?(localityScore);
                     }
                 }
@@ -640,14 +648,14 @@ namespace SydaVan.Core.PAF.Batch
                 int? num;
                 if (fullAddress != null)
                 {
-                    IAddressScorer addressScorer = fullAddress.GetScorer();
+                    IAddressScorer addressScorer = fullAddress.Score;
                     if (addressScorer == null)
                     {
                         num = default(int?);
                     }
                     else
                     {
-                        int postcodeScore = addressScorer.getPostcodeScore();
+                        int postcodeScore = addressScorer.PostCodeScore;
                         num = new int?(postcodeScore);
                     }
                 }
@@ -672,14 +680,14 @@ namespace SydaVan.Core.PAF.Batch
                 int? num;
                 if (fullAddress != null)
                 {
-                    IAddressScorer addressScorer = fullAddress.GetScorer();
+                    IAddressScorer addressScorer = fullAddress.Score;
                     if (addressScorer == null)
                     {
                         num = default(int?);
                     }
                     else
                     {
-                        int topscore = addressScorer.getTopscore();
+                        int topscore = addressScorer.TopScore;
                         num = new int?(topscore);
                     }
                 }
@@ -704,14 +712,14 @@ namespace SydaVan.Core.PAF.Batch
                 int? num;
                 if (fullAddress != null)
                 {
-                    IAddressScorer addressScorer = fullAddress.GetScorer();
+                    IAddressScorer addressScorer = fullAddress.Score;
                     if (addressScorer == null)
                     {
                         num = default(int?);
                     }
                     else
                     {
-                        int bottomscore = addressScorer.getBottomscore();
+                        int bottomscore = addressScorer.BottomScore;
                         num = new int?(bottomscore);
                     }
                 }
@@ -733,7 +741,7 @@ namespace SydaVan.Core.PAF.Batch
                 string result;
                 if (burstAddress != null)
                 {
-                    result = burstAddress.getDeducedCountry();
+                    result = burstAddress.DeducedCountry;
                 }
                 else
                 {
@@ -755,7 +763,7 @@ namespace SydaVan.Core.PAF.Batch
                 bool result;
                 if (burstAddress != null)
                 {
-                    result = burstAddress.isOverseas();
+                    result = burstAddress.Overseas;
                 }
                 else
                 {
@@ -777,7 +785,7 @@ namespace SydaVan.Core.PAF.Batch
                 string result;
                 if (burstAddress != null)
                 {
-                    BurstBase.IncomingPostcodeState incomingPostcodeState = burstAddress.getIncomingPostcodeState();
+                    BurstBase.IncomingPostcodeState incomingPostcodeState = burstAddress.IncomingPostcodeStatus;
                     result = incomingPostcodeState.ToString();
                 }
                 else
@@ -800,7 +808,7 @@ namespace SydaVan.Core.PAF.Batch
                 string result;
                 if (burstAddress != null)
                 {
-                    BurstBase.MatchState matchState = burstAddress.GetMatchState();
+                    BurstBase.MatchState matchState = burstAddress.MatchStatus;
                     // The output column holds the enum member name, so renaming a MatchState
                     // member changes the text that is written.
                     result = matchState.ToString();
@@ -826,7 +834,7 @@ namespace SydaVan.Core.PAF.Batch
                 string result;
                 if (returnAddress != null)
                 {
-                    IAddressScorer addressScorer = returnAddress.GetScorer();
+                    IAddressScorer addressScorer = returnAddress.Score;
                     if (addressScorer == null)
                     {
                         result = null;
@@ -834,7 +842,7 @@ namespace SydaVan.Core.PAF.Batch
                     else
                     {
                         // The ChangeState member name is written as text.
-                        ChangeState changeState = addressScorer.getAddressChanged();
+                        ChangeState changeState = addressScorer.AddressChanged;
                         result = changeState.ToString();
                     }
                 }
@@ -854,14 +862,14 @@ namespace SydaVan.Core.PAF.Batch
                 string result;
                 if (returnAddress != null)
                 {
-                    IAddressScorer addressScorer = returnAddress.GetScorer();
+                    IAddressScorer addressScorer = returnAddress.Score;
                     if (addressScorer == null)
                     {
                         result = null;
                     }
                     else
                     {
-                        ChangeState changeState = addressScorer.getThoroughfareChanged();
+                        ChangeState changeState = addressScorer.TFareChanged;
                         result = changeState.ToString();
                     }
                 }
@@ -881,14 +889,14 @@ namespace SydaVan.Core.PAF.Batch
                 string result;
                 if (returnAddress != null)
                 {
-                    IAddressScorer addressScorer = returnAddress.GetScorer();
+                    IAddressScorer addressScorer = returnAddress.Score;
                     if (addressScorer == null)
                     {
                         result = null;
                     }
                     else
                     {
-                        ChangeState changeState = addressScorer.getTownChanged();
+                        ChangeState changeState = addressScorer.TownChanged;
                         result = changeState.ToString();
                     }
                 }
@@ -908,7 +916,7 @@ namespace SydaVan.Core.PAF.Batch
                 string result;
                 if (returnAddress != null)
                 {
-                    IAddressScorer addressScorer = returnAddress.GetScorer();
+                    IAddressScorer addressScorer = returnAddress.Score;
                     if (addressScorer == null)
                     {
                         result = null;
@@ -917,7 +925,7 @@ namespace SydaVan.Core.PAF.Batch
                     {
                         // The postcode flag uses PostcodeChangeState rather than ChangeState, so
                         // its values come from a different enum.
-                        PostcodeChangeState postcodeChangeState = addressScorer.getPostcodeChanged();
+                        PostcodeChangeState postcodeChangeState = addressScorer.PostcodeChanged;
                         result = postcodeChangeState.ToString();
                     }
                 }
@@ -937,14 +945,14 @@ namespace SydaVan.Core.PAF.Batch
                 string result;
                 if (returnAddress != null)
                 {
-                    IAddressScorer addressScorer = returnAddress.GetScorer();
+                    IAddressScorer addressScorer = returnAddress.Score;
                     if (addressScorer == null)
                     {
                         result = null;
                     }
                     else
                     {
-                        ChangeState changeState = addressScorer.getHouseChanged();
+                        ChangeState changeState = addressScorer.HouseChanged;
                         result = changeState.ToString();
                     }
                 }
@@ -964,14 +972,14 @@ namespace SydaVan.Core.PAF.Batch
                 string result;
                 if (returnAddress != null)
                 {
-                    IAddressScorer addressScorer = returnAddress.GetScorer();
+                    IAddressScorer addressScorer = returnAddress.Score;
                     if (addressScorer == null)
                     {
                         result = null;
                     }
                     else
                     {
-                        ChangeState changeState = addressScorer.getFlatChanged();
+                        ChangeState changeState = addressScorer.FlatChanged;
                         result = changeState.ToString();
                     }
                 }
@@ -991,14 +999,14 @@ namespace SydaVan.Core.PAF.Batch
                 string result;
                 if (returnAddress != null)
                 {
-                    IAddressScorer addressScorer = returnAddress.GetScorer();
+                    IAddressScorer addressScorer = returnAddress.Score;
                     if (addressScorer == null)
                     {
                         result = null;
                     }
                     else
                     {
-                        ChangeState changeState = addressScorer.getBuildingChanged();
+                        ChangeState changeState = addressScorer.BuildingChanged;
                         result = changeState.ToString();
                     }
                 }
@@ -1018,14 +1026,14 @@ namespace SydaVan.Core.PAF.Batch
                 string result;
                 if (returnAddress != null)
                 {
-                    IAddressScorer addressScorer = returnAddress.GetScorer();
+                    IAddressScorer addressScorer = returnAddress.Score;
                     if (addressScorer == null)
                     {
                         result = null;
                     }
                     else
                     {
-                        ChangeState changeState = addressScorer.getOrganisationChanged();
+                        ChangeState changeState = addressScorer.OrganisationChanged;
                         result = changeState.ToString();
                     }
                 }
@@ -1068,23 +1076,23 @@ namespace SydaVan.Core.PAF.Batch
             ReturnAddress returnAddress = this.returnAddress;
             // The suffix is read directly from the field here. DeliveryPointSuffix is read again
             // at 1015 and 1020 through the property, which uses the same field.
-            string deliveryPointSuffix = (returnAddress != null) ? returnAddress.getDeliveryPointSuffix() : null;
+            string deliveryPointSuffix = (returnAddress != null) ? returnAddress.DeliveryPointSuffix : null;
             if (string.IsNullOrWhiteSpace(deliveryPointSuffix))
             {
                 return;
             }
             BurstFull burstAddress = this.burstAddress;
-            string matchedOutcode = (burstAddress != null) ? burstAddress.getMatchedOutcode() : null;
+            string matchedOutcode = (burstAddress != null) ? burstAddress.Outcode : null;
             // The outcode check runs first, and || short-circuits. Because matchedOutcode can only
             // be non-blank when burstAddress is non-null, the later direct this.burstAddress calls
             // cannot hit a null burstAddress.
-            if (string.IsNullOrWhiteSpace(matchedOutcode) || string.IsNullOrWhiteSpace(this.burstAddress.getMatchedIncode()))
+            if (string.IsNullOrWhiteSpace(matchedOutcode) || string.IsNullOrWhiteSpace(this.burstAddress.Incode))
             {
                 return;
             }
             // The barcode uses the burst outcode and incode joined with no space. For example,
             // "AB1" and "2CD" give "AB12CD".
-            string text = this.burstAddress.getOutcode() + this.burstAddress.getIncode();
+            string text = this.burstAddress.Outcode + this.burstAddress.Incode;
             bool flag = !string.IsNullOrWhiteSpace(this.DeliveryPointSuffix);
             if (!flag)
             {
@@ -1093,7 +1101,7 @@ namespace SydaVan.Core.PAF.Batch
             // The check character is computed over the postcode and suffix together. For example,
             // with "AB12CD" and suffix "1A", the input is "AB12CD1A" and CBC becomes "AB12CD1A"
             // plus the character. Changing what goes into the input changes the character.
-            char checkCharacter = DPSChecksum.GetCheckCharacter(text + this.DeliveryPointSuffix);
+            char checkCharacter = DPSFinder.GetCheckDigit(text + this.DeliveryPointSuffix);
             this.DPSCHECKSUM = checkCharacter.ToString();
             // CBC is the exact string that was checksummed, with the check character appended
             // last.
@@ -1122,7 +1130,7 @@ namespace SydaVan.Core.PAF.Batch
                 }
                 else
                 {
-                    IAddressScorer obj2 = fullAddress.GetScorer();
+                    IAddressScorer obj2 = fullAddress.Score;
                     obj = obj2;
                 }
                 // This casts to the concrete AddressScorer because indicatesAliasUsed is read from
@@ -1136,7 +1144,7 @@ namespace SydaVan.Core.PAF.Batch
                 }
                 else
                 {
-                    bool value = addressScorer.indicatesAliasUsed;
+                    bool value = addressScorer.AliasUsed;
                     result = value;
                 }
                 return result;
@@ -1155,10 +1163,10 @@ namespace SydaVan.Core.PAF.Batch
                 string result;
                 if (fullAddress != null)
                 {
-                    FullAddress.AliasInfo aliasInfo = fullAddress.GetActualAliasInfo();
+                    FullAddress.AliasInfo aliasInfo = fullAddress.Alias;
                     if (aliasInfo != null)
                     {
-                        result = aliasInfo.getFormerPostalCounty();
+                        result = aliasInfo.FormerPostalCounty;
                     }
                     else
                     {
@@ -1181,10 +1189,10 @@ namespace SydaVan.Core.PAF.Batch
                 string result;
                 if (fullAddress != null)
                 {
-                    FullAddress.AliasInfo aliasInfo = fullAddress.GetActualAliasInfo();
+                    FullAddress.AliasInfo aliasInfo = fullAddress.Alias;
                     if (aliasInfo != null)
                     {
-                        result = aliasInfo.getTraditionalCounty();
+                        result = aliasInfo.TraditionalCounty;
                     }
                     else
                     {
@@ -1207,10 +1215,10 @@ namespace SydaVan.Core.PAF.Batch
                 string result;
                 if (fullAddress != null)
                 {
-                    FullAddress.AliasInfo aliasInfo = fullAddress.GetActualAliasInfo();
+                    FullAddress.AliasInfo aliasInfo = fullAddress.Alias;
                     if (aliasInfo != null)
                     {
-                        result = aliasInfo.getAdministrativeCounty();
+                        result = aliasInfo.AdministrativeCounty;
                     }
                     else
                     {
