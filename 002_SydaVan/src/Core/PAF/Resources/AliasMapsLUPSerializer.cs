@@ -2,7 +2,6 @@ using ProtoBuf;
 using ProtoBuf.Meta;
 using SydaVan.Core.Indexes;
 using SydaVan.Core.Indexes.Compression;
-using SydaVan.Core.Indexes.Intervals;
 using SydaVan.Core.Indexes.Sets;
 using System;
 using System.Collections.Generic;

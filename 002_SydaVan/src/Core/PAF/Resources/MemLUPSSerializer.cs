@@ -9,7 +9,6 @@ using SydaVan.Core.Indexes;
 using SydaVan.Core.Indexes.Compression;
 using SydaVan.Core.Indexes.SQLLite;
 using SydaVan.Core.PAF.Indexes;
-using SydaVan.Core.PAF.Indexes.Compression;
 using SydaVan.Core.PAF.Indexes.SQLLite;
 
 namespace SydaVan.Core.PAF.Resources
