@@ -52,22 +52,22 @@ class SerializerLoader
             threadPoolWait.QueueUserWorkItem(new WaitCallback(LoadSortIndexFile));
         }
 
-        threadPoolWait.WaitForDone();
+        threadPoolWait.WaitOne();
     }
 
     private void LoadMapSerializer(object state)
     {
-        MapSerializer = MapLUPSSerializer.Read(basePath + "Map.lup");
+        MapSerializer = MapLUPSSerializer.DeSerialise(basePath + "Map.lup");
     }
 
     private void LoadAliasSerializer(object state)
     {
-        AliasSerializer = AliasMapsLUPSerializer.Read(basePath + "Alias.lup");
+        AliasSerializer = AliasMapsLUPSerializer.DeSerialise(basePath + "Alias.lup");
     }
 
     private void LoadSortIndexFile(object state)
     {
-        SortIndexes = MemLUPS.Load(sortIndexPath);
+        SortIndexes = MemLUPSSerializer.GetPCLookup(sortIndexPath);
     }
 
     internal sealed class LoadContext
@@ -77,7 +77,7 @@ class SerializerLoader
 
         internal void LoadMemSerializer(object state)
         {
-            Owner.MemSerializer = MemLUPSSerializer.Read(FilePath);
+            Owner.MemSerializer = MemLUPSSerializer.DeSerialise(FilePath);
         }
     }
 }

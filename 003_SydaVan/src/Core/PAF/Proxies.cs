@@ -344,4 +344,30 @@ namespace SydaVan.Core.PAF
     }
     internal static class FileStore { public static bool IsLoaded => DB.IsLoaded; }
     internal static class LUPSCache { public static void Clear() => Static.ClearLookups(); }
+
+    /// <summary>The splash window that loading reports to, when the program shows one.</summary>
+    internal static class SmallStatic { public static SydaVan.Core.PAF.Resources.ISplash1 Splash { get; set; } }
+
+    /// <summary>Where the PAF data files are: the folder the PAF database path names.</summary>
+    internal static class Tools
+    {
+        internal static class RomCollection
+        {
+            public static string DatabasePath
+            {
+                get
+                {
+                    string path = Database.GetPath();
+                    return string.IsNullOrEmpty(path) || System.IO.Directory.Exists(path) ? path : System.IO.Path.GetDirectoryName(path);
+                }
+            }
+        }
+    }
+
+    internal static class SQLHelpers
+    {
+        public static System.Data.SQLite.SQLiteConnection GetSQLiteConnection(string connectionString, bool parseViaFramework) => new System.Data.SQLite.SQLiteConnection(connectionString, parseViaFramework);
+        public static void OpenSQLiteConnection(System.Data.SQLite.SQLiteConnection connection) => connection.Open();
+        public static System.Data.SQLite.SQLiteCommand GetSQLiteCommand(string sql, System.Data.SQLite.SQLiteConnection connection) => new System.Data.SQLite.SQLiteCommand(sql, connection);
+    }
 }

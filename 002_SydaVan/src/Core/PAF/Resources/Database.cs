@@ -58,19 +58,19 @@ namespace SydaVan.Core.PAF.Resources
 
 		public static void SetBurstPath(string filename)
 		{
-			DatabaseOptions.Instance.Adp(filename);
+			SydaVan.Core.Burst.Resources.DB.SetPath(filename);
 		}
 
 		public static void SetDBSettings(DBSettings dbSettings, bool obfuscate = false, bool lite = false)
 		{
-			DatabaseOptions.Instance.Adf(new MySQLSettings(dbSettings));
+			SBSSettings.DataPath = dbSettings.DBPath;
 
             bool b;
 
 			// The password is handed on only when it has visible characters; Settings still keeps
 			// the original object either way.
-			if (b = !string.IsNullOrWhiteSpace(dbSettings.Password))
-				DatabaseOptions.Instance.Adh(dbSettings.Password);
+			if (b = !string.IsNullOrWhiteSpace(m_password))
+				SydaVan.Core.Burst.Resources.DB.DBPassword = m_password;
 
 			Settings = dbSettings;
 			LiteMode = lite;
@@ -82,8 +82,7 @@ namespace SydaVan.Core.PAF.Resources
 		/// </summary>
 		public static void ClearLUPS()
 		{
-			if (SydaVan.Core.Database.Instance.Ctn())
-				SydaVan.Core.Database.Instance.Ctn(null);
+			Static.ClearLookups();
 		}
 
 		public static bool Initialised { get { return IsReady; } }

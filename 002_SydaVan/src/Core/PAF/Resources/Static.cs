@@ -221,14 +221,14 @@ namespace SydaVan.Core.PAF.Resources
                 Address2 address = new Address2(65536, Database.LiteMode, System.IO.Path.Combine(Tools.RomCollection.DatabasePath, PayloadLoader.GetString(64931)), m_MemoryMapped, false, m_UseIncremental);
                 // Preloading is done before the index is published in the static field.
                 if (m_Preload)
-                    address.Preload();
+                    address.PreloadToCache();
                 PAFAddressIndex = address;
 
                 try
                 {
                     UDPRNIndex = new UDPRN(System.IO.Path.Combine(Tools.RomCollection.DatabasePath, PayloadLoader.GetString(64948)), m_MemoryMapped, false);
                     if (m_Preload)
-                        UDPRNIndex.Preload();
+                        UDPRNIndex.PreloadToCache();
                 }
                 catch (SydaVan.Core.Indexes.File.FileBase.FileBaseNotPresentException) { /* It's ok UDPRN is optional */ }
 
@@ -249,7 +249,6 @@ namespace SydaVan.Core.PAF.Resources
                 catch (Exception) { m_PostZone = null; }
 
                 // This depends on m_PAF, which LoadPAFFile assigned above.
-                OrganisationLookups.CreateIndexes(m_PAF, false);
 
                 // The edition check runs last, once every index is open. A mismatch throws
                 // FileLoadException, which the outer catch records.
@@ -270,8 +269,8 @@ namespace SydaVan.Core.PAF.Resources
 
         public static void SetMatchMethod()
         {
-            ActivePositiveRuleSet = RuleSet.Parse(SydaVan.Core.Matching.Resources.MatchRules, PositiveRuleSet, RuleSetType.Match);
-            ActivePositiveNOPCRuleSet = RuleSet.Parse(SydaVan.Core.Matching.Resources.MatchRules, PositiveRuleSetNOPC, RuleSetType.Match);
+            ActivePositiveRuleSet = SydaVan.Core.Matching.Resources.MatchRules.GetRuleSet(PositiveRuleSet, RuleSetType.Match);
+            ActivePositiveNOPCRuleSet = SydaVan.Core.Matching.Resources.MatchRules.GetRuleSet(PositiveRuleSetNOPC, RuleSetType.Match);
             Trace.WriteLine(string.Format(PayloadLoader.GetString(57428), ActivePositiveRuleSet, ActivePositiveNOPCRuleSet));
         }
 
@@ -311,23 +310,23 @@ namespace SydaVan.Core.PAF.Resources
             string sBasePath = null;
 
             PAFLoader loader = new PAFLoader(sSettingsPath, sBasePath, (IPAFSettings)null, Database.Obfuscated, Database.LiteMode);
-            loader.Load();
+            loader.Go();
             m_PAF = loader.m_PAF;
 
             // The non-short-circuit | evaluates both sides. Either one sends the load into memory,
             // and then none of the connection readers below are created.
-            if ((Database.Settings != null && Database.Settings.InMemory) | loadToMemory)
+            if ((Database.Settings != null && Database.Settings.PreLoadDB) | loadToMemory)
             {
-                m_PAF.AttachPAFToIndexes(null, null);
+                m_PAF.MoveToMemoryDB(null, null);
                 return;
             }
 
-            new ConnectionReader(PayloadLoader.GetString(57952), System.IO.Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath));
+            new DatabaseReader(PayloadLoader.GetString(57952), m_PAF.Connection);
 
             if (!lite)
             {
-                new ConnectionReader(PayloadLoader.GetString(57906), System.IO.Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath));
-                new ConnectionReader(PayloadLoader.GetString(57889), System.IO.Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath));
+                new DatabaseReader(PayloadLoader.GetString(57906), m_PAF.Connection);
+                new DatabaseReader(PayloadLoader.GetString(57889), m_PAF.Connection);
             }
         }
 
@@ -339,7 +338,7 @@ namespace SydaVan.Core.PAF.Resources
 
             m_BuildingNameIDLUP = lookups.PrimarySizeLookup;
             // Of all the lookups, only the building name lookup is opened here.
-            m_BuildingNameIDLUP.Open(1);
+            m_BuildingNameIDLUP.GetFirst(1);
             m_SubBuildingNameIDLUP = lookups.SecondarySizeLookup;
             m_PostTownIDLUP = lookups.SecondaryIntIndex;
             m_DependantLocalityLUP = lookups.PrimaryIntIndex;
@@ -347,7 +346,7 @@ namespace SydaVan.Core.PAF.Resources
             m_TfareDescIDLUP = lookups.QuaternarySizeLookup;
             mq_OutcodeIDLUP = lookups.LongIndex;
             mq_IncodeIDLUP = lookups.SecondaryLongIndex;
-            m_ValidPCLUP = source.keyIndex;
+            m_ValidPCLUP = source.SortIndexes;
             m_OrganisationLUP = lookups.OrganisationLookup;
             m_DPSLUP = lookups.ExtraSizeLookup;
             m_POBoxNumberIDLUP = lookups.POBoxLookup;
@@ -410,7 +409,7 @@ namespace SydaVan.Core.PAF.Resources
             {
                 // The state is read from key 1 of StateSet. Any failure is stored in the same way
                 // as a load failure.
-                string state = Database.StateSet.Get(1L).ToString();
+                string state = Database.GetDBInfo().ToString();
                 InitState = state;
             }
             catch (Exception ex)
@@ -425,8 +424,8 @@ namespace SydaVan.Core.PAF.Resources
             // the clearing of the fields.
             lock (SyncRoot)
             {
-                m_BuildingNameIDLUP.Close();
-                m_BuildingNameIDLUP.Close();
+                m_BuildingNameIDLUP?.Dispose();
+                m_BuildingNameIDLUP?.Dispose();
                 m_BuildingNameIDLUP = null;
                 m_OrganisationLUP = null;
             }

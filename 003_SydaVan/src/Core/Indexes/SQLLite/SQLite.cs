@@ -26,6 +26,9 @@ namespace SydaVan.Core.Indexes.SQLLite {
         /// Name is not compared: two records with equal Count and Edition are equal even under
         /// different names.
         /// </summary>
+        /// <summary>One record for two parts of one edition: the first's name and edition, both counts.</summary>
+        public static InfoRecord Combine(InfoRecord a, InfoRecord b) { return new InfoRecord(a.Name, a.Edition ?? b.Edition, a.Count + b.Count); }
+
         public bool Equals(InfoRecord obj) {
             return this.Count == obj.Count 
                 && this.Edition.Equals (obj.Edition);

@@ -34,7 +34,7 @@ namespace SydaVan.Core.PAF.Indexes
         {
             try
             {
-                SQLiteConnection m_sqlCon = Utils.LiteOpenConn("Data Source=" + DBFilename, true);
+                SQLiteConnection m_sqlCon = new SQLiteConnection("Data Source=" + DBFilename, true);
                 // The password is applied before Open, and only when one is given, so unprotected
                 // databases open as usual.
                 if (!string.IsNullOrEmpty(pwd))
@@ -74,7 +74,7 @@ namespace SydaVan.Core.PAF.Indexes
 
         public void Add(PAFLocalityItem item)
         {
-            Add(item.Key, item);
+            AddIndex(item.Key, item);
         }
 
         [ProtoContract]

@@ -6,5 +6,7 @@ namespace SydaVan.Core.PAF.Resources
     public interface ISplash1
     {
         void Update();
+        void Refresh();
+        void SetSplashText(string text);
     }
 }

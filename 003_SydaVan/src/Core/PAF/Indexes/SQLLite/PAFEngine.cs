@@ -14,6 +14,8 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite {
 			}
 		}
 		public bool Lite { get { return _lite; } }
+		/// <summary>The edition and record count of each part of the PAF these indexes were built from.</summary>
+		public System.Collections.Generic.Dictionary<string, InfoRecord> Info { get; } = new System.Collections.Generic.Dictionary<string, InfoRecord>();
 		Towns _towns;
 		TFares _tfares;
 		Organisation _organisations;
