@@ -43,10 +43,10 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
             string SearchQuery = "";
             // A SearchResults of zero or less leaves the query without a LIMIT clause and the
             // result limit unchanged, so results are uncapped.
-            if (settings.SearchResults > 0)
+            if (((Settings)settings).MaxTowns > 0)
             {
-                SearchQuery = "LIMIT " + settings.SearchResults;
-                SetResultLimit(settings.SearchResults);
+                SearchQuery = "LIMIT " + ((Settings)settings).MaxTowns;
+                SetResultLimit(((Settings)settings).MaxTowns);
             }
             // The command is rebuilt on every settings change so the LIMIT in its key always
             // matches the current SearchResults.
@@ -75,8 +75,8 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
             {
                 // The name is lower-cased and its punctuation normalised before lookup, so
                 // differently cased or punctuated spellings find the same records.
-                string cty = Resources.Punctuation.FixPunctuation(Town.ToLower());
-                return FindRecords(cty);
+                string cty = SingletonHolder411.NormaliseBuilding(Town).ToLower();
+                return GetRaw(cty);
             }
 
             return null;

@@ -12,6 +12,9 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
         /// <summary>
         /// Constructs an Organisation index
         /// </summary>
+        /// <summary>The title of the organisation database this index reads.</summary>
+        public string Title { get; set; }
+
         public Organisation() : base() { }
         /// <summary>
         /// Constructs an Organisation index
@@ -63,10 +66,10 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
 
             // The null-conditional chain makes null settings, null PAF, null Databases or an empty
             // list all take the else branch.
-            if (settings?.PAF?.Databases?.Count > 0)
+            if (settings != null && ((Settings)settings).MaxPhrases > 0)
             {
 
-                var number = settings.PAF.Databases.Count;
+                var number = ((Settings)settings).MaxPhrases;
 
                 query = String.Format("", number);
 
@@ -93,7 +96,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
         public Core.Indexes.Sets.IStructuredSet GetRaw(string Phrase)
         {
 
-            if (Phrase.IsNullOrWhiteSpace() == true)
+            if (string.IsNullOrWhiteSpace(Phrase) == true)
             {
 
                 return null;
@@ -123,7 +126,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
         public Core.Indexes.Sets.IStructuredSet Get(string Phrase)
         {
 
-            if (Phrase.IsNullOrWhiteSpace() == true)
+            if (string.IsNullOrWhiteSpace(Phrase) == true)
             {
 
                 return null;
@@ -132,7 +135,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
 
             // The phrase is upper-cased invariantly before Removal, so phrases differing only in
             // letter case share one cache entry.
-            var header = Removal(Phrase.ToUpperInvariant());
+            var header = SingletonHolder411.NormaliseBuilding(Phrase.ToUpperInvariant());
 
             return getCached(header);
 
@@ -151,7 +154,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
             System.Data.SQLite.SQLiteConnection SQLDB;
 
             // A null, empty or whitespace password counts as none, and SetPassword is skipped.
-            bool hasPassword = (SQLPassword.IsNullOrWhiteSpace() == false);
+            bool hasPassword = (string.IsNullOrWhiteSpace(SQLPassword) == false);
 
             SQLDB = new System.Data.SQLite.SQLiteConnection(String.Concat("Data Source =", sourceSQLFile, "; Read Only =True"), true);
 

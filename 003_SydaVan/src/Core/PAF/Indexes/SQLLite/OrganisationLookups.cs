@@ -37,7 +37,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
 
 				this.cmd = new SQLiteCommand("Pragma temp_store=MEMORY", this.cxn);
 
-				this._ImportInfo = ImportInfo.Get(cxn);
+				this._ImportInfo = new ImportInfo(cxn);
 			}
 			catch (Exception ex)
 			{

@@ -9,7 +9,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite {
 		public SydaVan.Core.Indexes.SQLLite.ImportInfo ImportInfo {
 			get {
 				// Loaded once from the index data on first use, then cached.
-				if (_importInfo == null)_importInfo = ImportInfoLoader.Load(GetIndexData());
+				if (_importInfo == null)_importInfo = new SydaVan.Core.Indexes.SQLLite.ImportInfo(Connection);
 				return _importInfo;
 			}
 		}
@@ -31,6 +31,9 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite {
 		public Organisation Organisations { get { return _organisations; } set { _organisations=value; } }
 		public POBox POBox { get { return _poBox; } set { _poBox=value; } }
 
+		/// <summary>The indexes that take new settings, by name.</summary>
+		protected System.Collections.Generic.Dictionary<string, IPAFIndex> m_indexes = new System.Collections.Generic.Dictionary<string, IPAFIndex>();
+
 		public PAFEngine(string db,IPAFSettings settings,bool obfuscate=false,bool lite=false):this(db,null,settings,obfuscate,lite) { }
 		SydaVan.Core.Indexes.SQLLite.ImportInfo _importInfo=null;
 		public PAFEngine(string db,string pwd, IPAFSettings settings,bool obfuscate=false, bool lite=false,bool create=false,string desc=null,string buildDate=null,string copyrite=null,string extraInfo=null,string version=null):base(db,pwd) {
@@ -38,14 +41,14 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite {
 			_obfuscate=obfuscate;
 			_password=pwd;
 			_lite=lite;
-			CreateIndexEngine(create,desc,buildDate,copyrite,extraInfo,version);
+			Open(create,desc,buildDate,copyrite,extraInfo,version);
 			_poBox=new POBox(this,settings,obfuscate);
 			_organisations=new Organisation(this,settings,obfuscate);
 			_postCodes=new Postcodes(this,settings,obfuscate);
 			if(!_lite) {
 				// A full build needs the file-system database for streets and localities. An empty
 				// name fails here, before any street or town index is made.
-				if(FilesystemDB=="") throw new Exception("Can not find Streets File (db) or Localities File (sdb) "+FilesystemDB+", "+AppName+".");
+				if(Path=="") throw new Exception("Can not find Streets File (db) or Localities File (sdb) "+Path+", "+GetType().Name+".");
 				_tfares=new TFares(this,settings,obfuscate,false);
 				_towns=new Towns(this,settings,obfuscate);
 				m_indexes.Add("db",_tfares);
@@ -59,7 +62,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite {
 			_settings=settings;
 			// Only indexes registered in m_indexes get the new settings. This constructor
 			// registers them only in the full build.
-			foreach(IPAFIndex ii in m_indexes.Values) ii.Settings=settings;
+			foreach(IPAFIndex ii in m_indexes.Values) ii.ChangeSettings(settings);
 		}
 
 		public void CreateIndex(string source,string sourceDBPwd,bool obfuscate,bool CompactDB,bool incAlias,IndexBase.RecordNotificationHandler Update,bool lite=false,string filter=null) {
@@ -69,24 +72,24 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite {
 			if(filter!=null) sDB=filter;
 
 			Postcodes pc=new Postcodes(this,_settings,obfuscate);
-			pc.CreateIndex(source,sourceDBPwd,CompactDB,Update,_lite,incAlias,sDB);
+			pc.CreatePostcode(source,sourceDBPwd,CompactDB,Update,_lite,incAlias,sDB);
 			POBox po=new POBox(this,_settings,obfuscate);
-			po.CreateIndex(source,sourceDBPwd,Update,sDB);
+			po.CreatePOBoxes(source,sourceDBPwd,Update,sDB);
 			Organisation o=new Organisation(this,_settings,obfuscate);
-			o.CreateIndex(source,sourceDBPwd,CompactDB,Update,_lite,sDB);
+			o.CreateOrg(source,sourceDBPwd,CompactDB,Update,_lite,sDB);
 			// Whether to stop here follows the lite argument, while the indexes above are built
 			// with the engine's own lite flag.
 			if(lite) return;
 
 			TFares tfares=new TFares(this,_settings,obfuscate,incAlias);
-			tfares.CreateIndex(source,sourceDBPwd,CompactDB,Update,sDB);
+			tfares.CreateTFare(source,sourceDBPwd,CompactDB,Update,sDB);
 			// With aliases the street index is filled from StreetAliases instead of Streets. Both
 			// are keyed by pcArea and pcDistrict.
-			if(incAlias) tfares.ImportIndex(source,sourceDBPwd,"SELECT * FROM StreetAliases "+sDB,"TF",Update,new string[]{"pcArea","pcDistrict"});
-			else tfares.ImportIndex(source,sourceDBPwd,"SELECT * FROM Streets "+sDB,"TF",Update,new string[]{"pcArea","pcDistrict"});
+			if(incAlias) tfares.CreateIndexData(source,sourceDBPwd,"SELECT * FROM StreetAliases "+sDB,"TF",Update,new string[]{"pcArea","pcDistrict"});
+			else tfares.CreateIndexData(source,sourceDBPwd,"SELECT * FROM Streets "+sDB,"TF",Update,new string[]{"pcArea","pcDistrict"});
 
 			Towns towns=new Towns(this,_settings,obfuscate);
-			towns.CreateIndex(source,sourceDBPwd,CompactDB,Update,sDB);
+			towns.CreateTown(source,sourceDBPwd,CompactDB,Update,sDB);
 			string select=@";
 INSERT INTO TS SELECT
 	Towns.pcarea as pcarea,
@@ -106,15 +109,15 @@ INSERT INTO TS SELECT
 			sql=string.Format(sql,null,sDB);
 			// Every street row whose townNumber matches a town adds a row under that town name,
 			// with the fixed town sort order as its street name.
-			towns.ImportIndex(source,sourceDBPwd,sql+sDB,"TS",Update,new string[]{"TownName"});
+			towns.CreateIndexData(source,sourceDBPwd,sql+sDB,"TS",Update,new string[]{"TownName"});
 			// The county index is only built when aliases are included.
 			if(!incAlias) return;
 
 			County county=new County(this,_settings,obfuscate);
-			county.CreateIndex(source,sourceDBPwd,CompactDB,Update,sDB);
+			county.CreateCounty(source,sourceDBPwd,CompactDB,Update,sDB);
 		}
 		public override string ToString() {
-			return $"{ImportInfo?.PostcodeDate??string.Empty}, {databaseFile}, {(ExtraInfo!=null ? ExtraInfo : string.Empty)}";
+			return $"{ImportInfo?.ToString()??string.Empty}, {databaseFile}, {(ExtraInfo!=null ? ExtraInfo : string.Empty)}";
 		}
 	}
 }
