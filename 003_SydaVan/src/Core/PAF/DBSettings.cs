@@ -58,6 +58,11 @@ public class DBSettings
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
     private int townsLimit;
 
+    /// <summary>The PAF database exists and so holds its index tables.</summary>
+    public bool HasTables => !string.IsNullOrEmpty(DBPath) && System.IO.File.Exists(DBPath);
+    /// <summary>The PAF edition the index tables carry as their suffix; 0 for none.</summary>
+    public int PAFVersion { get; set; }
+
     public string DBPath
     {
         get

@@ -5,5 +5,6 @@ namespace SydaVan.Core.PAF
     /// </summary>
     public interface IPAFSettings
     {
+        int PAFVersion { get; }
     }
 }

@@ -52,6 +52,7 @@ namespace SydaVan.Core.PAF
 		public MatchBuildings MatchBuildingMethod { get; set; }
 		public bool IncludeUDPRN { get; set; }
 		public bool IncludePostZone { get; set; }
+		public int PAFVersion { get; set; }
 
 		/// <summary>
 		/// Builds the cache at the end from the lookup weights and ignore flags given here, so

@@ -110,7 +110,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
 
 			// The handler is added on every call and never removed, so repeated calls raise
 			// notifications more than once per record.
-			base.RecordNotificationEvent += eventHandler;
+			base.recordNotificationHandler += eventHandler;
 
 			if (!m_useObfuscation)
 			{
