@@ -188,7 +188,11 @@ namespace SydaVan.Core.PAF
     internal static class SingletonHolder432 { public static SydaVan.Core.PAF.Indexes.File.UDPRNItem Invoke(SydaVan.Core.PAF.Indexes.File.UDPRN index, int id) => (SydaVan.Core.PAF.Indexes.File.UDPRNItem)index.Get(id); }
     internal static class FullAddressGenerator { public static int GetUDPRN(FullAddress address) => address.ID; }
     internal static class SingletonHolder434 { public static int Invoke(int id) => UDPRN.GetUDPRN(id); }
-    internal static class NameEqualityChecker { public static bool Check(string town, string originalTown) => !string.IsNullOrEmpty(originalTown) && !string.Equals(town, originalTown, StringComparison.OrdinalIgnoreCase); }
+    internal static class NameEqualityChecker
+    {
+        public static bool Check(string town, string originalTown) => !string.IsNullOrEmpty(originalTown) && !string.Equals(town, originalTown, StringComparison.OrdinalIgnoreCase);
+        public static bool Differ(string a, string b) => !string.Equals(a ?? string.Empty, b ?? string.Empty, StringComparison.OrdinalIgnoreCase);
+    }
     internal static class CharReader2 { public static char syg(string text) => string.IsNullOrEmpty(text) ? '\0' : text[text.Length - 1]; }
     internal static class StringJoiner { public static string Join(string separator, string[] parts) => string.Join(separator, parts.Where(p => !string.IsNullOrEmpty(p))); }
     internal static class BuilderText

@@ -335,6 +335,12 @@ namespace SydaVan.Core.Indexes.SQLLite {
 		protected void LoadIndex(string SQLCommand) { PreLoadSetsIntoMemory(SQLCommand); }
 		protected void Load(string SQLCommand) { PreLoadSetsIntoMemory(SQLCommand); }
 		protected void SetResultLimit(int limit) { MaxResults = limit; }
+		protected void LoadIndex(IndexBase index, string SQLCommand, ref Dictionary<string, IStructuredSet> sets) { index.PreLoadSetsIntoMemory(SQLCommand, ref sets); }
+		protected static void SetupObfuscation(IndexBase index, string key) { index.m_useObfuscation = index.m_useObfuscation && !string.IsNullOrEmpty(key); }
+		/// <summary>The width of the number ranges an index splits its sets into; 0 keeps whole numbers.</summary>
+		protected int m_subIntervalWidth;
+		protected void SetSubIntervalWidth(int width) { m_subIntervalWidth = width; }
+		internal IStructuredSet FindCached(string[] keys) { return MemoryGet(keys); }
 		#endregion
 
 		#region IndexSet logic

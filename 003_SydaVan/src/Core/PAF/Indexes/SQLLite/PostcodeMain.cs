@@ -34,7 +34,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
 
             ChangeSettings(new Settings(true));
 
-            bool compressionRequired = DB.CurrentSettings != null && DB.CurrentSettings.IsValidDatabase() && DB.CurrentSettings.CompressionRequired();
+            bool compressionRequired = DB.CurrentSettings != null && DB.CurrentSettings.HasTables && DB.CurrentSettings.CompactDB;
 
             if (!compressionRequired)
                 return;
@@ -46,10 +46,10 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
                 string cs = "";
                 // The dictionary suffix is added only for a positive dictionary count. A count of
                 // 0 leaves the connection string empty.
-                bool useDictionary = DB.CurrentSettings.CompressionDict() > 0;
+                bool useDictionary = DB.CurrentSettings.PAFVersion > 0;
 
                 if (useDictionary)
-                    cs += ";Dictionary=" + DB.CurrentSettings.CompressionDict();
+                    cs += ";Dictionary=" + DB.CurrentSettings.PAFVersion;
 
                 PAFEngineDictSets.PostcodeDictSets = new DictSets();
 

@@ -34,11 +34,89 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
     internal static class SqlParameterLocator { public static System.Data.SQLite.SQLiteParameter GetAt(System.Data.SQLite.SQLiteParameterCollection parameters, int index) => parameters[index]; }
     internal static class ParameterValueSetter { public static void SetValue(System.Data.SQLite.SQLiteParameter parameter, object value) => parameter.Value = value; }
     internal static class SqlScalarExecutor { public static object ExecuteScalar(System.Data.SQLite.SQLiteCommand command) => command.ExecuteScalar(); }
-    internal static class SelfHolder081 { public static int GetSortLevel(IPAFSettings settings) => settings == null ? 0 : settings.PAFVersion; }
+    internal static class SelfHolder081
+    {
+        public static int GetSortLevel(IPAFSettings settings) => settings == null ? 0 : settings.PAFVersion;
+        public static int GetLimitValue(IPAFSettings settings) => ((Settings)settings).MaxTFares;
+    }
     internal static class DbItemIndexer
     {
         public static string ToText(ref int value) => value.ToString();
         public static string Text(object value) => value == null ? null : value.ToString();
+        public static string Text(ref int value) => value.ToString();
+    }
+
+    internal static class SelfHolder111 { public static bool IsReady(DBSettings settings) => settings.HasTables; }
+    internal static class SelfHolder085 { public static int RecordCount(DBSettings settings) => settings.PAFVersion; }
+    internal static class SelfHolder041 { public static void SetInfo(IndexBase index, string info) => System.Diagnostics.Trace.WriteLine(info); }
+    internal static class SelfHolder112 { public static int GetLimit(IPAFSettings settings) => ((Settings)settings).MaxTFares; }
+    internal static class SelfHolder113 { public static IStructuredSet FindCached(IndexBase index, string[] keys) => index.FindCached(keys); }
+    internal static class SelfHolder046 { public static string ToKey(string text) => text == null ? null : text.Replace(" ", string.Empty); }
+    internal static class PostcodeFormatter { public static string Format(string text) => text == null ? null : text.Trim().ToUpperInvariant(); }
+    internal static class SelfHolder114 { public static IStructuredSet GetRaw(TFares index, string tfare) => index.GetRaw(tfare); }
+    internal static class SelfHolder115 { public static IStructuredSet GetRaw(TFares index, string tfare, string descriptor) => index.GetRaw(tfare, descriptor); }
+    internal static class SelfHolder116 { public static IStructuredSet Get(TFares index, string tfare, string descriptor, string number, string name, string subBuilding) => index.Get(tfare, descriptor, number, name, subBuilding); }
+    internal static class SelfHolder118 { public static IStructuredSet GetRaw(TFares index, string building, string tfare, string descriptor) => index.GetRaw(building, tfare, descriptor); }
+    internal static class SelfHolder119 { public static IStructuredSet Intersect(IStructuredSet a, IStructuredSet b) => a == null ? b : b == null ? a : a.Intersection(b); }
+    internal static class SelfHolder117 { public static string ItemAt(System.Collections.Generic.List<string> list, int index) => list[index]; }
+    internal static class StringLength { public static int Length(string text) => text.Length; }
+    internal static class ListFactory2 { public static System.Collections.Generic.List<string> Create() => new System.Collections.Generic.List<string>(); }
+    internal static class ListHelper { public static void Add(System.Collections.Generic.List<string> list, string value) { if (!string.IsNullOrEmpty(value)) list.Add(value); } }
+    internal static class StringListCounter { public static int Count(System.Collections.Generic.List<string> list) => list.Count; }
+    internal static class Holder537 { public static string NormaliseSubBuilding(string name) => SingletonHolder411.NormaliseBuilding(name); }
+    internal static class ConnectionFactory3 { public static System.Data.SQLite.SQLiteConnection Create(string connectionString, bool parseViaFramework) => new System.Data.SQLite.SQLiteConnection(connectionString, parseViaFramework); }
+    internal static class ConnectionPasswordSetter { public static void SetPassword(System.Data.SQLite.SQLiteConnection connection, string password) => connection.SetPassword(password); }
+    internal static class ConnectionOpener { public static void Open(System.Data.SQLite.SQLiteConnection connection) => connection.Open(); }
+    internal static class CommandFactory2 { public static System.Data.SQLite.SQLiteCommand Create(string sql, System.Data.SQLite.SQLiteConnection connection) => new System.Data.SQLite.SQLiteCommand(sql, connection); }
+    internal static class ReaderFactory { public static System.Data.SQLite.SQLiteDataReader Execute(System.Data.SQLite.SQLiteCommand command) => command.ExecuteReader(); }
+    internal static class HandlerRegistrar { public static void Register(IndexBase index, IndexBase.RecordNotificationHandler handler) => index.recordNotificationHandler += handler; }
+    internal static class WarningLogger { public static void Import(IndexBase index, System.Data.Common.DbDataReader reader, string indexName, string[] columns) => index.CreateIndexData(reader, indexName, columns); }
+    internal static class SelfHolder082 { public static void CreateIndex(IndexBase index, string table, string indexName, string[] columns) => index.CreateIndex(table, indexName, columns); }
+    internal static class StringFormatter { public static string Build(string a, string b, string c) => a + b + c; }
+    internal static class CountyDescriptionFormatter { public static string Compose(params string[] parts) => string.Concat(parts); }
+    internal static class AddressTextNormaliser { public static string Replace(string text, string from, string to) => text.Replace(from, to); }
+    internal static class Utils
+    {
+        public static bool IsNullOrWhiteSpace(string text) => string.IsNullOrWhiteSpace(text);
+        public static string TrimStart(string text) => text == null ? null : text.TrimStart();
+    }
+    internal static class TermParser { public static string SafeParsename(string name) => name == null ? null : name.Trim().ToUpperInvariant(); }
+    internal static class PAFIndexer
+    {
+        public static SydaVan.Core.Indexes.MemorySingleIndex<string, long> getPAFPostcodesOutCodeDict() => Static.OutcodeStringLUP;
+        public static SydaVan.Core.Indexes.MemorySingleIndex<string, long> getPAFPostcodesInCodeDict() => Static.IncodeStringLUP;
+    }
+    internal static class SetBuilder
+    {
+        public static bool IsNullOrEmpty(IStructuredSet set) => set == null || set.Count == 0;
+        public static IStructuredSet OR(bool skipNulls, params IStructuredSet[] sets)
+        {
+            IStructuredSet result = null;
+            foreach (IStructuredSet set in sets)
+                if (set != null) result = result == null ? set : result.Union(set);
+            return result;
+        }
+    }
+    internal static class StructuredSetManager { public static IStructuredSet And(IStructuredSet a, IStructuredSet b) => SelfHolder119.Intersect(a, b); }
+    /// <summary>The sets of an index kept in memory, by key.</summary>
+    public class DictSets : System.Collections.Generic.Dictionary<string, IStructuredSet> { }
+    internal class TokenRecord { }
+    internal static class StructuredSetBase<T>
+    {
+        /// <summary>A building or town text without punctuation and outer spaces.</summary>
+        public static string Clean(string text) => text == null ? null : System.Text.RegularExpressions.Regex.Replace(text, @"[^\w\s]", string.Empty).Trim();
+    }
+    internal static class StructuredSetExtensions
+    {
+        public static void Clear(this IStructuredSet set) => set.Lock();
+        public static void Finalise(this IStructuredSet set) => set.UnLock();
+        public static System.Collections.Generic.IEnumerator<int> GetEnumeratorI(this IStructuredSet set) => set.GetPoints().GetEnumerator();
+    }
+    internal static class PAFSettingsExtensions
+    {
+        public static int CompressionDict(this IPAFSettings settings) => settings == null ? 0 : settings.PAFVersion;
+        /// <summary>No setting holds a sub-interval width, so whole numbers are kept.</summary>
+        public static int SubIntervalWidth(this IPAFSettings settings) => 0;
     }
 }
 

@@ -58,7 +58,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
             IStructuredSet r = null;
             bool isIntNull = String.IsNullOrEmpty(Town);
             if (!isIntNull)
-                r = GetRaw(DB.GetTownSX(Regex.Replace(Town, @"\s+", " ")));
+                r = GetRaw(Resources.DB.GetTownSX(Regex.Replace(Town, @"\s+", " ")));
             else
                 r = null;
             return r;
@@ -69,7 +69,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
             // Both town and building text are collapsed to single spaces and passed through the
             // same normalizer, so they match keys stored the same way; a null Town or Building is
             // not guarded here, unlike the single-argument overload.
-            string t = DB.GetTownSX(Regex.Replace(Town, @"\s+", " ")), p = DB.GetTownSX(Regex.Replace(StructuredSetBase<TokenRecord>.Clean(Building), @"\s+", " "));
+            string t = Resources.DB.GetTownSX(Regex.Replace(Town, @"\s+", " ")), p = Resources.DB.GetTownSX(Regex.Replace(StructuredSetBase<TokenRecord>.Clean(Building), @"\s+", " "));
             r = GetRaw(p, t);
             return r;
         }
@@ -96,7 +96,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
             if (!isSubStreet)
                 SubBuildingName = null;
             // we do just do a full normalization.
-            var subvalue = DB.GetTownSX(Regex.Replace(Town, @"\s+", " "));
+            var subvalue = Resources.DB.GetTownSX(Regex.Replace(Town, @"\s+", " "));
             IStructuredSet building = null;
             if (BuildingNumber != null || BuildingName != null || SubBuildingName != null)
             {
@@ -104,9 +104,9 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
                 if (BuildingNumber != null)
                     theStreet = GetRaw(BuildingNumber, subvalue);
                 if (BuildingName != null)
-                    theName = GetRaw(DB.GetTownSX(Regex.Replace(StructuredSetBase<TokenRecord>.Clean(BuildingName), @"\s+", " ")), subvalue);
+                    theName = GetRaw(Resources.DB.GetTownSX(Regex.Replace(StructuredSetBase<TokenRecord>.Clean(BuildingName), @"\s+", " ")), subvalue);
                 if (SubBuildingName != null)
-                    theSubName = GetRaw(DB.GetTownSX(Regex.Replace(StructuredSetBase<TokenRecord>.Clean(SubBuildingName), @"\s+", " ")), subvalue);
+                    theSubName = GetRaw(Resources.DB.GetTownSX(Regex.Replace(StructuredSetBase<TokenRecord>.Clean(SubBuildingName), @"\s+", " ")), subvalue);
 
                 // An absent criterion is passed as null to And, so the result depends on how And
                 // treats a null operand; number and name are always combined.
