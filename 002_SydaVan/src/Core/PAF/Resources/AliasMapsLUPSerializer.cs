@@ -36,10 +36,10 @@ namespace SydaVan.Core.PAF.Resources
             eds.Key = Encoding.ASCII.GetBytes("CHANGEME");
             eds.IV = Encoding.ASCII.GetBytes("CHANGEME");
             ICryptoTransform cs = eds.CreateEncryptor();
-            Stream fs = File.Open(filename, FileMode.Create);
+            Stream fs = System.IO.File.Open(filename, FileMode.Create);
             CryptoStream cos = new CryptoStream(fs, cs, CryptoStreamMode.Write);
             GZipStream filestream = new GZipStream(cos, CompressionMode.Compress);
-            SydaVan.Core.Indexes.Sets.Interval[] oIntervals = m.County.ToArray();
+            SydaVan.Core.Indexes.Sets.Interval[] oIntervals = m.County.GetIntervals().ToArray();
             CountyInterval[] CountyGap = Array.ConvertAll(oIntervals, gb => (CountyInterval)gb);
             ProtoBuf.Serializer.SerializeWithLengthPrefix<CountyInterval[]>(filestream, CountyGap, ProtoBuf.PrefixStyle.Base128, 1);
 
@@ -50,7 +50,7 @@ namespace SydaVan.Core.PAF.Resources
             KeyValuePair<string, MemoryMultiIndex<string, lstring>.DictionaryItem>[] streetgaz = gf.ToArray();
             ProtoBuf.Serializer.SerializeWithLengthPrefix<KeyValuePair<string, MemoryMultiIndex<string, lstring>.DictionaryItem>[]>(filestream, streetgaz, ProtoBuf.PrefixStyle.Base128, 1);
 
-            oIntervals = m.Tfare.ToArray();
+            oIntervals = m.Tfare.GetIntervals().ToArray();
             TfareInterval[] TfareGap = Array.ConvertAll(oIntervals, gb => (TfareInterval)gb);
             
             ProtoBuf.Serializer.SerializeWithLengthPrefix<TfareInterval[]>(filestream, TfareGap, ProtoBuf.PrefixStyle.Base128, 1);
@@ -65,7 +65,7 @@ namespace SydaVan.Core.PAF.Resources
             eds.Key = Encoding.ASCII.GetBytes("CHANGEME");
             eds.IV = Encoding.ASCII.GetBytes("CHANGEME");
             ICryptoTransform cs = eds.CreateDecryptor();
-            Stream ost = File.Open(filename, FileMode.Open, FileAccess.Read, FileShare.Read);
+            Stream ost = System.IO.File.Open(filename, FileMode.Open, FileAccess.Read, FileShare.Read);
             CryptoStream cos = new CryptoStream(ost, cs, CryptoStreamMode.Read);
             GZipStream zos = new GZipStream(cos, CompressionMode.Decompress);
             AliasMapsLUPSerializer ams = new AliasMapsLUPSerializer();
@@ -87,11 +87,11 @@ namespace SydaVan.Core.PAF.Resources
             });
             t3 = new Thread(delegate ()
             {
-                ams.TownLOC = MemoryMultiIndex<int, lstring>.InitiateFromStream(t);
+                ams.TownLOC = MultiIndexLoader.InitiateFromStream<int, lstring>(t);
             });
             t4 = new Thread(delegate ()
             {
-                ams.TownPNRREQ = MemoryMultiIndex<string, lstring>.InitiateFromStream(u);
+                ams.TownPNRREQ = MultiIndexLoader.InitiateFromStream<string, lstring>(u);
             });
             t2 = new Thread(delegate ()
             {
@@ -148,7 +148,7 @@ namespace SydaVan.Core.PAF.Resources
 
         public static Interval GetTownInteval(SQLiteDataReader r)
         {
-            Interval r1 = new Interval((int)r[0], (int)r[1], r[2].ToString(), r[3].ToString());
+            Interval r1 = new TownInterval((int)r[0], (int)r[1], r[2].ToString(), r[3].ToString());
             return r1;
         }
 

@@ -84,7 +84,7 @@ namespace SydaVan.Core.PAF.Resources
                 des.IV = Encoding.ASCII.GetBytes("CHANGEME");
 
                 ICryptoTransform desDecrypt = des.CreateDecryptor();
-                Stream fStream = File.Open(filename, FileMode.Open, FileAccess.Read, FileShare.Read);
+                Stream fStream = System.IO.File.Open(filename, FileMode.Open, FileAccess.Read, FileShare.Read);
                 CryptoStream encStream = new CryptoStream(fStream, desDecrypt, CryptoStreamMode.Read);
                 GZipStream gs = new GZipStream(encStream, CompressionMode.Decompress);
 
@@ -260,8 +260,8 @@ namespace SydaVan.Core.PAF.Resources
 
             var address = m_addressMap[pos];
 
-            var PIN = OrganisationLookups.PostcodeInID.Get().GetFirst(address.IncodeID);
-            string PC = OrganisationLookups.PostcodeOutID.Get().GetFirst(address.OutcodeID);
+            var PIN = Static.IncodeIDLUP.GetFirst(address.IncodeID);
+            string PC = Static.OutcodeIDLUP.GetFirst(address.OutcodeID);
 
             return new Tuple<string, string>(PC, PIN);
         }
