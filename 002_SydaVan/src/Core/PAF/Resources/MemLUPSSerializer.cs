@@ -72,9 +72,9 @@ namespace SydaVan.Core.PAF.Resources
             mLUPSSerializer.PrimaryIntIndex = LoadInMemoryIndex.LoadLocalityIndex(RMDBFilename, pwd, "Locality", string.Empty, new string[1] { "[Rev]" });
             mLUPSSerializer.LongIndex = LoadInMemoryIndex.LoadIDLookup(MemDBFilename, pwd, "Postcode_index", "[Data]", new string[1] { "[Rev]" });
             mLUPSSerializer.SecondaryLongIndex = LoadInMemoryIndex.LoadIDLookup(MemDBFilename, pwd, "Department", "[Data]", new string[1] { "[Rev]" });
-            mLUPSSerializer.POBoxLookup = POBoxIDLUP.LoadOrganisationIDLookup(RMDBFilename, pwd);
-            mLUPSSerializer.OrganisationLookup = OrganisationIDLUP.LoadOrganisationIDLookup(RMDBFilename, pwd);
-            mLUPSSerializer.HouseholdCountLookup = NumberOfHouseholdsIDLUP.LoadNewOrganisationIDLookup(RMDBFilename, pwd);
+            mLUPSSerializer.POBoxLookup = new POBoxIDLUP(RMDBFilename, pwd);
+            mLUPSSerializer.OrganisationLookup = new OrganisationIDLUP(RMDBFilename, pwd);
+            mLUPSSerializer.HouseholdCountLookup = new NumberOfHouseholdsIDLUP(RMDBFilename, pwd);
             mLUPSSerializer.POBoxLookup.Compact();
             mLUPSSerializer.HouseholdCountLookup.Compact();
             mLUPSSerializer.OrganisationLookup.Compact();
@@ -96,8 +96,8 @@ namespace SydaVan.Core.PAF.Resources
                 mLUPSSerializer.DataVersion = SqLiteHelper.GetDataFromDatabase<string>(sQLiteConnection, "Select Data from LUPSInfo where Key='version'");
                 mLUPSSerializer.DataTimestamp = SqLiteHelper.GetDataFromDatabase<long>(sQLiteConnection, "Select Data from LUPSInfo where Key='StartDate'");
             }
-            mLUPSSerializer.LocalityIndex = LocalityLookup.GetLookups();
-            LocalityLookup.Set(mLUPSSerializer.LocalityIndex, RMDBFilename, pwd);
+            mLUPSSerializer.LocalityIndex = new LocalityLookup();
+            mLUPSSerializer.LocalityIndex.CreateIndex(RMDBFilename, pwd);
             DESCryptoServiceProvider dESCryptoServiceProvider = CryptoServiceProviderPool.GetInstance();
             dESCryptoServiceProvider.Key = Encoding.UTF8.GetBytes("11563451");
             dESCryptoServiceProvider.IV = Encoding.UTF8.GetBytes("11563451");

@@ -48,4 +48,51 @@ namespace SydaVan.Core.PAF.Resources
     }
     internal static class PNR { public static string GetTFare() => "SELECT StartID, EndID, Thoroughfare, Descriptor FROM RMDB.ThoroughfareAlias ORDER BY StartID"; }
     internal static class SQLLiteConnections { public static void Close(SQLiteConnection connection) => connection.Close(); }
+
+    // The in-memory lookups (MemLUPS) of the PAF, read from the import databases.
+    internal static class LoadSizeBasedLookups
+    {
+        public static SizeBasedLookup SerialiseBuildingsLookup(int elements, string dbPath, string password, string table, string dataFile) => new SizeBasedLookup(elements, dbPath, password, "SELECT * FROM " + table, "ID");
+    }
+    internal static class LoadInMemoryIndex
+    {
+        public static MemorySingleIndex<int, SydaVan.Core.Indexes.Compression.lstring> LoadLocalityIndex(string dbPath, string password, string table, string idField, string[] valueFields) => new MemorySingleIndex<int, SydaVan.Core.Indexes.Compression.lstring>(dbPath, password, table, idField, valueFields);
+        public static MemorySingleIndex<long, SydaVan.Core.Indexes.Compression.lstring> LoadIDLookup(string dbPath, string password, string table, string idField, string[] valueFields) => new MemorySingleIndex<long, SydaVan.Core.Indexes.Compression.lstring>(dbPath, password, table, idField, valueFields);
+        public static MemorySingleIndex<string, long> LoadPostcodeIndex(string dbPath, string password, string table, string idField, string[] valueFields) => new MemorySingleIndex<string, long>(dbPath, password, table, idField, valueFields);
+    }
+    internal static class LookupCompaction
+    {
+        // The lookups hold only what they read, so there is nothing further to release.
+        public static void Compact(this POBoxIDLUP lookup) { }
+        public static void Compact(this NumberOfHouseholdsIDLUP lookup) { }
+        public static void Compact(this OrganisationIDLUP lookup) { }
+        public static void Compact<K, V>(this MemorySingleIndex<K, V> lookup) => lookup.Commit();
+    }
+    internal static class SqLiteHelper
+    {
+        public static bool HasPasswordBeenProvided(string password) => !string.IsNullOrEmpty(password);
+        public static void SetPassword(SQLiteConnection connection, string password) => connection.SetPassword(password);
+        public static void OpenConnection(SQLiteConnection connection) => connection.Open();
+        public static SQLiteConnection GetConnection(string connectionString) => new SQLiteConnection(connectionString, true);
+        public static T GetDataFromDatabase<T>(SQLiteConnection connection, string sql)
+        {
+            using (var command = new SQLiteCommand(sql, connection))
+                return (T)System.Convert.ChangeType(command.ExecuteScalar(), typeof(T));
+        }
+        public static object GetValue(SQLiteDataReader reader, int index) => reader.GetValue(index);
+    }
+    internal static class CryptoServiceProviderPool { public static System.Security.Cryptography.DESCryptoServiceProvider GetInstance() => new System.Security.Cryptography.DESCryptoServiceProvider(); }
+    internal static class FileManager
+    {
+        public static Stream GetStream(string path, FileMode mode) => System.IO.File.Open(path, mode);
+        public static Stream GetStream(string path, FileMode mode, FileAccess access, FileShare share) => System.IO.File.Open(path, mode, access, share);
+    }
+}
+
+namespace SydaVan.Core.SqlLite
+{
+    internal static class ExceptionManager
+    {
+        public static System.Exception DataBaseCreationException(string message, System.Exception inner) => new System.Exception(message, inner);
+    }
 }
