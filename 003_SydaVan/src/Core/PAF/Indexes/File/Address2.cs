@@ -28,7 +28,7 @@ namespace SydaVan.Core.PAF.Indexes.File
             string filename = null,
             bool preloadAll = true,
             bool useWinFileHandling = true,
-            bool memMappedFile = false) : base(null, null, false, false)
+            bool memMappedFile = false) : base(null, null, null, false)
         {
             this.BufferSize = bufferSize;
             m_mapName = "Address2";
@@ -55,7 +55,7 @@ namespace SydaVan.Core.PAF.Indexes.File
             string password,
             Update updateMethod,
             bool compressed,
-            bool lite = false) : base(null, null, false, false)
+            bool lite = false) : base(null, null, null, false)
         {
             m_recordLength = 11;
             m_updateMethod = updateMethod;
@@ -91,7 +91,7 @@ namespace SydaVan.Core.PAF.Indexes.File
                 {
                     m_destPath = filename;
                 }
-                return Load(filename);
+                return Open(filename);
             }
             catch (Exception e)
             {
@@ -194,16 +194,16 @@ namespace SydaVan.Core.PAF.Indexes.File
             // below, not the range reads.
             if (keys.GetType() == typeof(IntervalTreeSets))
             {
-                foreach (var inter in ((IntervalTreeSets)keys).IntervalSet)
+                foreach (var inter in ((IntervalTreeSets)keys).GetIntervals())
                 {
                     // Reads the whole Low..High span in one call; record x of the span sits at
                     // byte offset x * m_activeRecordLength, e.g. the third record (x = 2) of
                     // 11-byte records starts at byte 22.
-                    var records = RecordsBuffer(inter.Low, inter.High);
+                    var records = GetBytesAtID(inter.Start, inter.End);
 
                     int x = 0;
 
-                    for (int i = 0; i < inter.Count; i++)
+                    for (int i = 0; i < inter.End - inter.Start + 1; i++)
                     {
                         var buffer = new byte[m_activeRecordLength];
 
@@ -212,9 +212,9 @@ namespace SydaVan.Core.PAF.Indexes.File
                         // The key is rebuilt from the interval start plus the position within it,
                         // so records must be read in order and Low must be the first key of the
                         // span.
-                        addressItems[j++] = AddressItem2.Create(buffer, inter.Low + x, lite);
+                        addressItems[j++] = AddressItem2.Create(buffer, inter.Start + x, lite);
 
-                        if (++x < inter.Count)
+                        if (++x < inter.End - inter.Start + 1)
                             continue;
                         else
                             break;

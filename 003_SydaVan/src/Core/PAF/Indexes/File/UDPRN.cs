@@ -21,7 +21,7 @@ namespace SydaVan.Core.PAF.Indexes.File
 		/// </summary>
 		///      
 		public UDPRN(string filename = null, bool preLoadAll = false, bool useWinFileHandling = true)
-			: base(null, null)
+			: base(null, null, null)
 		{
             bool useFilename = (!string.IsNullOrWhiteSpace(filename));
             
@@ -35,7 +35,7 @@ namespace SydaVan.Core.PAF.Indexes.File
 			m_useWinFileHandling = useWinFileHandling;
 
 			if (useFilename)
-				OpenFile(filename);
+				Open(filename);
 			else
 			   m_destPath = filename;
 
@@ -45,7 +45,7 @@ namespace SydaVan.Core.PAF.Indexes.File
 		/// </summary>
 		///      
 		public UDPRN(string SourceDB, string DestPath, string password, Update updateMethod, bool sql = false)
-			: base(null, null)
+			: base(null, null, null)
 		{
 
 			//Setup Record Lengths
@@ -70,7 +70,7 @@ namespace SydaVan.Core.PAF.Indexes.File
 		public override FileItem Get(int key)
 		{
 			FileItem item = null;
-			item = (FileItem)ReadLine(key);
+			item = new UDPRNItem(this, key);
 
 			return item;
 		}
@@ -89,7 +89,7 @@ namespace SydaVan.Core.PAF.Indexes.File
 			bool showMessage;
 
 			// Faster to write the IX header separately
-			m_stream = File.Open(destPath, FileMode.Create);
+			m_stream = System.IO.File.Open(destPath, FileMode.Create);
 			udprnItem = new BinaryWriter(m_stream);
 
 			// Open the database
@@ -106,8 +106,8 @@ namespace SydaVan.Core.PAF.Indexes.File
 			{
 				cmd.CommandTimeout = 999;
 
-				headerText = (string)Holder303.GetValue(dataBase, StringTable.Lookup(3563));
-				num = (long)Holder303.GetValue(dataBase, StringTable.Lookup(3116));
+				headerText = (string)SQLiteUtils.GetValue(dataBase, StringTable.Lookup(3563));
+				num = (long)SQLiteUtils.GetValue(dataBase, StringTable.Lookup(3116));
 				// Header layout is a 4-byte int parsed as base 10 followed by an 8-byte long, so
 				// records start at byte offset 12. Convert.ToInt32 throws if the stored text is
 				// not a decimal integer.
@@ -143,7 +143,7 @@ namespace SydaVan.Core.PAF.Indexes.File
 			m_stream.Close();
 			// The builder stream was closed just above, so callers get a fresh read-only handle on
 			// the finished index; the caller owns and must dispose it.
-			return File.Open(destPath, FileMode.Open, FileAccess.Read);
+			return System.IO.File.Open(destPath, FileMode.Open, FileAccess.Read);
 		}
 
 	}
@@ -202,7 +202,7 @@ namespace SydaVan.Core.PAF.Indexes.File
 		public override string ToString()
 		{
 			string sVarName;
-			sVarName = string.Concat(ActiveID, StringTable.Lookup(3516), UDPRN);
+			sVarName = string.Concat(ID, StringTable.Lookup(3516), UDPRN);
 			return sVarName;
 		}
 
