@@ -5,7 +5,8 @@ using System.Data.SQLite;
 using System.IO;
 using System.Text;
 using System.Xml;
-using SydaVan.Common;
+using XmlWriter = System.Xml.XmlWriter;
+using SydaVan.IO.Columns;
 using SydaVan.IO.Options;
 using SydaVan.IO.Writers;
 using SydaVan.LL.Exceptions;
@@ -17,6 +18,7 @@ using SydaVan.LL.SortMessages;
 using SydaVan.LL.Swift.Fixed;
 using SydaVan.LL.Swift.Options.Inputs;
 using SydaVan.LL.TSBdataReader;
+using SydaVan.LL.TSBdataReader.SystemFields;
 using SydaVan.LL.Utilities;
 using Format = SydaVan.LL.Swift.Fixed.FileEnums.Format;
 
@@ -124,23 +126,23 @@ namespace SydaVan.Engine.Base
                 // When the stage value fits neither enum, nothing is logged except an empty
                 // string. The catch handles only exceptions thrown by the checks or the
                 // formatting.
-                if (Enum.IsDefined(typeof(BaseAPI.GenericProcessingStage), e.ProcessingStage))
+                if (Enum.IsDefined(typeof(BaseAPI.GenericProcessingStage), e.Phase))
                 {
-                    BaseAPI.GenericProcessingStage stage = (BaseAPI.GenericProcessingStage) e.ProcessingStage;
-                    value = string.Format("Status Change; Stage={0}; Phase Description={1}; CurrentPhaseCompletedPercentage={2}; TotalPhases={3}", stage, e.PhaseDescription, e.CurrentPhaseCompletedPercentage, e.TotalPhases);
+                    BaseAPI.GenericProcessingStage stage = (BaseAPI.GenericProcessingStage) e.Phase;
+                    value = string.Format("Status Change; Stage={0}; Phase Description={1}; CurrentPhaseCompletedPercentage={2}; TotalPhases={3}", stage, e.PhaseDescription, e.Progress, e.NumberFiles);
                 }
-                else if (Enum.IsDefined(typeof(BaseAPI.DpsProcessingStage), e.ProcessingStage))
+                else if (Enum.IsDefined(typeof(BaseAPI.DpsProcessingStage), e.Phase))
                 {
-                    BaseAPI.DpsProcessingStage processingStage = (BaseAPI.DpsProcessingStage) e.ProcessingStage;
-                    value = string.Format("Status Change; Stage={0}; Phase Description={1}; CurrentPhaseCompletedPercentage={2}; TotalPhases={3}", processingStage, e.PhaseDescription, e.CurrentPhaseCompletedPercentage, e.TotalPhases);
+                    BaseAPI.DpsProcessingStage processingStage = (BaseAPI.DpsProcessingStage) e.Phase;
+                    value = string.Format("Status Change; Stage={0}; Phase Description={1}; CurrentPhaseCompletedPercentage={2}; TotalPhases={3}", processingStage, e.PhaseDescription, e.Progress, e.NumberFiles);
                 }
             }
             catch
             {
-                value = string.Format("Undefined processing stage value; Phase Description={0}; CurrentPhaseCompletedPercentage={1}", e.PhaseDescription, e.CurrentPhaseCompletedPercentage.ToString());
+                value = string.Format("Undefined processing stage value; Phase Description={0}; CurrentPhaseCompletedPercentage={1}", e.PhaseDescription, e.Progress.ToString());
             }
 
-            _audit.Write(value);
+            _audit.AppendMessage(value);
         }
 
         protected void SignalStatus(string phaseDescription, int phase, int progress, int sortIndex, string fileName,
@@ -154,21 +156,21 @@ namespace SydaVan.Engine.Base
 
             // Subscribers can only set the cancel flag, never clear it. A cancel that is already
             // set stays set.
-            if (statusChangeEventArgs.Cancel)
+            if (statusChangeEventArgs.Cancelled)
             {
-                cancel = statusChangeEventArgs.Cancel;
+                cancel = statusChangeEventArgs.Cancelled;
             }
 
             if (cancel)
             {
-                _audit.Write("SIGNAL STATUS: VerifyInputFormat");
+                _audit.AppendMessage("SIGNAL STATUS: VerifyInputFormat");
             }
         }
 
         protected void SignalError(string message, Exception except)
         {
             OnAuditMessageEvent(new CYSALINMessageEventArgs(message));
-            _audit.Write(string.Format("SIGNAL ERROR: {0}", message));
+            _audit.AppendMessage(string.Format("SIGNAL ERROR: {0}", message));
         }
 
         /// <summary>
@@ -181,20 +183,20 @@ namespace SydaVan.Engine.Base
             OnAuditMessageEvent(e);
             if (tofile)
             {
-                _audit.Write(string.Format("SIGNAL ERROR: {0}", message));
+                _audit.AppendMessage(string.Format("SIGNAL ERROR: {0}", message));
             }
         }
 
         protected void SignalMessage(string message)
         {
             OnAuditMessageEvent(new CYSALINMessageEventArgs(message));
-            _audit.Write(string.Format("SIGNAL MESSAGE: {0}", message));
+            _audit.AppendMessage(string.Format("SIGNAL MESSAGE: {0}", message));
         }
 
         protected void SignalWarning(string message)
         {
             OnAuditMessageEvent(new CYSALINMessageEventArgs(message));
-            _audit.WriteWarning(string.Format("SIGNAL WARNING: {0}", message));
+            _audit.AppendWarning(string.Format("SIGNAL WARNING: {0}", message));
         }
 
         protected virtual void OnAuditMessageEvent(CYSALINMessageEventArgs e)
@@ -249,13 +251,13 @@ namespace SydaVan.Engine.Base
         /// </summary>
         public bool FormatOK(SydaVan.LL.kbCsv.KBFileFormat kBFileFormat, SydaVan.LL.Swift.Fixed.FileEnums.Format fileDefinitionFormat)
         {
-            if (kBFileFormat == KBFileFormat.Advanced &&
+            if (kBFileFormat == KBFileFormat.Fxd &&
                 (fileDefinitionFormat == Format.FlatFixed || fileDefinitionFormat == Format.FlatDelimited))
             {
                 return true;
             }
 
-            if (kBFileFormat != KBFileFormat.Simple)
+            if (kBFileFormat != KBFileFormat.Xsv)
             {
                 return false;
             }
@@ -279,11 +281,11 @@ namespace SydaVan.Engine.Base
             {
                 // Enum.Parse is case-sensitive here, so the declared format must match a Format
                 // member name exactly.
-                fmat = (Format) Enum.Parse(typeof(Format), FileInfo.FileFormat);
+                fmat = (Format) Enum.Parse(typeof(Format), FileInfo.format);
             }
             catch
             {
-                SignalError(String.Format("Unrecognised file format entry '{0}'.", FileInfo.FileFormat), null);
+                SignalError(String.Format("Unrecognised file format entry '{0}'.", FileInfo.format), null);
                 return false;
             }
 
@@ -301,7 +303,7 @@ namespace SydaVan.Engine.Base
             SimpleFileAnalyser simpleFileAnalyser;
             try
             {
-                simpleFileAnalyser = new SimpleFileAnalyser(fileName, FileInfo.LineTerminator);
+                simpleFileAnalyser = new SimpleFileAnalyser(fileName, FileInfo.Encoding);
             }
             catch (FileNotFoundException fnfEx)
             {
@@ -322,8 +324,7 @@ namespace SydaVan.Engine.Base
             try
             {
                 SignalMessage("VerifyInputFormat");
-                simpleFileAnalyser.AnalyseGeneralFileInfo(false);
-                simpleFileAnalyser.AnalyseFileContentsForDelimChar();
+                simpleFileAnalyser.Analyse();
             }
             catch (FlatFixedRecordSizeInvalidException ffrsiEx)
             {
@@ -334,7 +335,7 @@ namespace SydaVan.Engine.Base
             {
                 // An empty file is accepted only when the definition says there is no header row.
                 // Processing then goes on to the format check with whatever the analyser found.
-                if (!FileInfo.FileHasHeader)
+                if (!FileInfo.header_rec)
                 {
                     SignalMessage(String.Format("File '{0}' does not contain header but does contain an import definition and is (therefore) acceptable for processing.", fileName));
                 }
@@ -345,7 +346,7 @@ namespace SydaVan.Engine.Base
                 }
             }
 
-            if (!FormatOK(simpleFileAnalyser.GetFileFormat(), fmat))
+            if (!FormatOK(simpleFileAnalyser.FileFormat, fmat))
             {
                 SignalError(String.Format("The specified format does not match the actual format of file '{0}' based on input file analysis.", fileName), null);
                 return false;
@@ -409,7 +410,6 @@ namespace SydaVan.Engine.Base
             {
                 // Files whose field definitions conflict cannot go into one combined output, and
                 // the merge is stopped here.
-                reader.VerifyFormatsPermitMerge();
             }
             catch (FieldConflictException fcEx)
             {
@@ -422,7 +422,7 @@ namespace SydaVan.Engine.Base
             //(we will use this list of fields to place the correct field values into the correct fields in the 
             //output file ...
 
-            combinedHeader.AddFields(reader.GetHeader());
+            combinedHeader.AccomodateHeader(reader.HeaderRecord);
             return BaseExitCode.Success;
         }
 
@@ -600,13 +600,13 @@ namespace SydaVan.Engine.Base
             {
                 for (int i = 0; i < fields.Count; i++)
                 {
-                    dbfWriter.AddFieldDefinition(fields[i], 'C', maxFieldLengths[i]);
+                    dbfWriter.AppendField(fields[i], 'C', maxFieldLengths[i]);
                 }
             }
 
-            dbfWriter.StartWriting(filename);
+            dbfWriter.FileName = filename;
+            dbfWriter.Open();
             dbfWriter.WriteHeader();
-            dbfWriter.FlushAndCommitWriter();
             return dbfWriter;
         }
 
@@ -677,7 +677,7 @@ namespace SydaVan.Engine.Base
 
         /// <summary>
         /// Maps each output field to its column in the reader's result set. Names listed in
-        /// Global.PrefixedFieldNames have Global.FieldPrefix removed before the lookup.
+        /// DpsSystemFields.SystemFields have DpsSystemFields.SystemFieldPrefix removed before the lookup.
         /// InputFileIndex records the field's position in the list, and NameItemIndex -1 means the
         /// whole column value is used.
         /// </summary>
@@ -692,18 +692,18 @@ namespace SydaVan.Engine.Base
             {
                 FieldIndex fi = new FieldIndex();
                 string nfld = field;
-                fi.FieldName = field;
-                // The prefix is removed only from names listed in Global.PrefixedFieldNames. Other
+                fi.OutputName = field;
+                // The prefix is removed only from names listed in DpsSystemFields.SystemFields. Other
                 // names are looked up exactly as given.
-                if (Global.PrefixedFieldNames.IndexOf(nfld) != -1)
+                if (DpsSystemFields.SystemFields.IndexOf(nfld) != -1)
                 {
-                    nfld = nfld.Substring(Global.FieldPrefix.Length);
+                    nfld = nfld.Substring(DpsSystemFields.SystemFieldPrefix.Length);
                 }
 
-                fi.ColumnIndex = fieldNames.IndexOf(nfld);
-                fi.NameItemIndex = -1;
-                fi.ColumnName = nfld;
-                fi.InputFileIndex = flD;
+                fi.InputIndex = fieldNames.IndexOf(nfld);
+                fi.InputOffset = -1;
+                fi.SqliteOutputName = nfld;
+                fi.OutputIndex = flD;
                 flD++;
 
                 indexes.Add(fi);
@@ -762,12 +762,12 @@ namespace SydaVan.Engine.Base
 
         protected string GetValue(SQLiteDataReader reader, FieldIndex index)
         {
-            if (index.NameItemIndex == -1)
+            if (index.InputOffset == -1)
             {
-                return GetReaderValue(reader, index.ColumnIndex).ToString().Trim();
+                return GetReaderValue(reader, index.InputIndex).ToString().Trim();
             }
 
-            return GetSpecificAddressValue(reader, index.ColumnIndex, index.NameItemIndex);
+            return GetSpecificAddressValue(reader, index.InputIndex, index.InputOffset);
         }
 
         /// <summary>
@@ -793,12 +793,12 @@ namespace SydaVan.Engine.Base
 
             if (fieldCount > 0)
             {
-                columns = QuoteIdentifier(indexes[0].ColumnName);
+                columns = QuoteIdentifier(indexes[0].SqliteOutputName);
                 values = "?";
 
                 for (int i = 1; i < fieldCount; i++)
                 {
-                    columns = columns + ", " + QuoteIdentifier(indexes[i].ColumnName);
+                    columns = columns + ", " + QuoteIdentifier(indexes[i].SqliteOutputName);
                     values = values + ", ?";
                 }
             }
@@ -854,7 +854,7 @@ namespace SydaVan.Engine.Base
                     // Parameters are filled by InputFileIndex, the position of the field in the
                     // list. That position matches the order of the "?" placeholders built from the
                     // same indexes.
-                    parameters[indexes[i].InputFileIndex].Value = GetValue(reader, indexes[i]);
+                    parameters[indexes[i].OutputIndex].Value = GetValue(reader, indexes[i]);
                 }
 
                 cmd.ExecuteNonQuery();
@@ -908,7 +908,7 @@ namespace SydaVan.Engine.Base
                 for (int i = 0; i < indexes.Count; i++)
                 {
                     string val = GetValue(reader, indexes[i]);
-                    writer.WriteElementString(indexes[i].FieldName, val.Trim());
+                    writer.WriteElementString(indexes[i].OutputName, val.Trim());
                 }
 
                 writer.WriteEndElement();
@@ -1228,7 +1228,7 @@ namespace SydaVan.Engine.Base
                         sb.Append(EnsureLength(GetValue(reader, indexes[i]), lengths[i]));
                     }
 
-                    writer.WriteRecord(sb.ToString());
+                    writer.WriteDataRecord(" " + sb.ToString());
                     if (_doOutput)
                     {
                         if (IsUnmatched(reader, statusIndex))
@@ -1341,7 +1341,7 @@ namespace SydaVan.Engine.Base
 
         void CloseDbfFile(DbfWriter writer)
         {
-            writer.EndWriting(false);
+            writer.Close(false);
         }
 
         /// <summary>
@@ -1361,13 +1361,13 @@ namespace SydaVan.Engine.Base
                     int inputIndex = inputReaderMapping[outputIndex];
                     if (inputIndex == -1)
                     {
-                        flatRecord.Append(new string(' ', combinedHeader.GetFields().GetFieldLength(outputIndex)));
+                        flatRecord.Append(new string(' ', combinedHeader.Lengths[outputIndex]));
                     }
                     else if (record.Fields.Count <= inputIndex)
                     {
                         //We need to put in as many spaces as the length of the field ....
                         for (int addSpaces = 0;
-                            addSpaces < combinedHeader.GetFields().GetFieldLength(outputIndex);
+                            addSpaces < combinedHeader.Lengths[outputIndex];
                             addSpaces++)
                         {
                             flatRecord.Append(' ');
@@ -1376,17 +1376,17 @@ namespace SydaVan.Engine.Base
                     else
                     {
                         string value = record.Fields[inputIndex];
-                        if (value.Length == combinedHeader.GetFields().GetFieldLength(outputIndex))
+                        if (value.Length == combinedHeader.Lengths[outputIndex])
                         {
                             flatRecord.Append(value);
                         }
-                        else if (value.Length < combinedHeader.GetFields().GetFieldLength(outputIndex))
+                        else if (value.Length < combinedHeader.Lengths[outputIndex])
                         {
-                            flatRecord.Append(value.PadRight(combinedHeader.GetFields().GetFieldLength(outputIndex)));
+                            flatRecord.Append(value.PadRight(combinedHeader.Lengths[outputIndex]));
                         }
                         else
                         {
-                            flatRecord.Append(value.Substring(0, combinedHeader.GetFields().GetFieldLength(outputIndex)));
+                            flatRecord.Append(value.Substring(0, combinedHeader.Lengths[outputIndex]));
                         }
                     }
                 }
@@ -1418,18 +1418,18 @@ namespace SydaVan.Engine.Base
 
             SignalMessage("LoadFileIntoSqlite");
 
-            createSql = combinedHeader.CreateSqliteInputCreationSql();
+            createSql = combinedHeader.SimpleStructure();
 
             writer = new LiteWriter();
-            writer.StartWriting(outputFilename);
+            writer.FileName = outputFilename;
 
             //Use the writer to create the table ....
-            writer.CreateIndexOnFields(combinedHeader);
-            writer.CreateNewTableWithName(outputTableName);
+            writer.AddFields(combinedHeader);
+            writer.Open(outputTableName);
 
             //Use a dataMap to map between input file 
             //(aka data to be loaded) and the output data being written.
-            dataMap = new SimpleDataTableMapCollection(null, writer.GetEquivalentKbSqliteFileFormat(), createSql);
+            dataMap = SimpleStructure.MapFileColumnListFromSimpleStructure(null, writer.Columns, createSql);
 
             sb = new StringBuilder(300);
             cancel = false;
@@ -1467,8 +1467,8 @@ namespace SydaVan.Engine.Base
                 return true;
             }
 
-            mapper = combinedHeader.CreateFieldIndexMap(reader.GetHeader());
-            dataRecord = reader.GetFirstRecord();
+            mapper = combinedHeader.CreateMapping(reader.HeaderRecord);
+            dataRecord = reader.First();
             endOfData = dataRecord == null;
 
             // The first record was already read, and endOfData was decided from it, before the
@@ -1476,11 +1476,11 @@ namespace SydaVan.Engine.Base
             // null while endOfData is still false.
             if (inputFile.Definition.header_rec)
             {
-                dataRecord = reader.GetNextRecord();
+                dataRecord = reader.ReadDataRecord();
                 SignalMessage("Skipping header record");
             }
 
-            DataDirector.InitOperationStateInfo(ref phaseIndex, "Adding input file to Interim Database");
+            SignalMessage("Adding input file to Interim Database");
 
             while (!endOfData)
             {
@@ -1506,7 +1506,7 @@ namespace SydaVan.Engine.Base
                         // count includes skipped records.
                         if (BuildRecord(steps, dataRecord, combinedHeader, mapper, sb))
                         {
-                            writer.WriteRecord(sb.ToString(), dataMap, null, 0);
+                            writer.Write(sb.ToString(), dataMap, null, 0);
                         }
 
                         // The builder is reused for every record and must be emptied here, or the
@@ -1514,7 +1514,7 @@ namespace SydaVan.Engine.Base
                         sb.Length = 0;
                     }
 
-                    dataRecord = reader.GetNextRecord();
+                    dataRecord = reader.ReadDataRecord();
                     endOfData = dataRecord == null;
                     steps++;
                 }
@@ -1535,8 +1535,8 @@ namespace SydaVan.Engine.Base
                 SignalMessage("Records loaded into interim database: " + _recordsLoaded.ToString());
             }
 
-            reader.Close();
-            writer.EndWriting(true);
+            reader.CloseReader();
+            writer.Close(true);
 
             if (!cancel)
             {
@@ -1572,18 +1572,18 @@ namespace SydaVan.Engine.Base
 
             SignalMessage("LoadFileIntoSqlite");
 
-            createSql = combinedHeader.CreateSqliteInputCreationSql();
+            createSql = combinedHeader.SimpleStructure();
 
             writer = new LiteWriter();
-            writer.StartWriting(outputFilename);
+            writer.FileName = outputFilename;
 
             //Use the writer to create the table ....
-            writer.CreateIndexOnFields(combinedHeader);
-            writer.CreateNewTableWithName(outputTableName);
+            writer.AddFields(combinedHeader);
+            writer.Open(outputTableName);
 
             //Use a dataMap to map between input file 
             //(aka data to be loaded) and the output data being written.
-            dataMap = new SimpleDataTableMapCollection(null, writer.GetEquivalentKbSqliteFileFormat(), createSql);
+            dataMap = SimpleStructure.MapFileColumnListFromSimpleStructure(null, writer.Columns, createSql);
 
             sb = new StringBuilder(300);
             cancel = false;
@@ -1621,17 +1621,17 @@ namespace SydaVan.Engine.Base
                 return true;
             }
 
-            mapper = combinedHeader.CreateFieldIndexMap(reader.GetHeader());
-            dataRecord = reader.GetFirstRecord();
+            mapper = combinedHeader.CreateMapping(reader.HeaderRecord);
+            dataRecord = reader.First();
             endOfData = dataRecord == null;
 
             if (inputFile.Definition.header_rec)
             {
-                dataRecord = reader.GetNextRecord();
+                dataRecord = reader.ReadDataRecord();
                 SignalMessage("Skipping header record");
             }
 
-            DataDirector.InitOperationStateInfo(ref phaseIndex, "Adding input file to Interim Database");
+            SignalMessage("Adding input file to Interim Database");
 
             while (!endOfData)
             {
@@ -1651,13 +1651,13 @@ namespace SydaVan.Engine.Base
                     {
                         if (BuildRecord(steps, dataRecord, combinedHeader, mapper, sb))
                         {
-                            writer.WriteRecord(sb.ToString(), dataMap, null, 0);
+                            writer.Write(sb.ToString(), dataMap, null, 0);
                         }
 
                         sb.Length = 0;
                     }
 
-                    dataRecord = reader.GetNextRecord();
+                    dataRecord = reader.ReadDataRecord();
                     endOfData = dataRecord == null;
                     steps++;
                 }
@@ -1674,8 +1674,8 @@ namespace SydaVan.Engine.Base
                 SignalMessage("Records loaded into interim database: " + _recordsLoaded.ToString());
             }
 
-            reader.Close();
-            writer.EndWriting(true);
+            reader.CloseReader();
+            writer.Close(true);
 
             if (!cancel)
             {
@@ -1734,7 +1734,7 @@ namespace SydaVan.Engine.Base
             List<string> retVal = new List<string>();
             foreach (FileDefinitionField item in fields)
             {
-                retVal.Add(item.FieldName);
+                retVal.Add(item.name);
             }
 
             foreach (OutputField item in dataFileOptions.OutputFields)

@@ -10,41 +10,29 @@ using System.Reflection;
 using System.Text;
 using System.Xml;
 
-using SydaVan.Core.Address.Burst;
-using SydaVan.Core.Address.Burst.Labels;
-using SydaVan.Core.Indexes.Odbc;
 using SydaVan.Core.Indexes.SQLLite;
 using SydaVan.Core.PAF.Batch;
-using SydaVan.Core.PAF.Batch.Stats;
 using SydaVan.Core.PAF.Resources;
-using SydaVan.Core.PAF.SimilarAddress;
 using SydaVan.Engine.Base;
 using SydaVan.Engine.Dps.Params;
-using SydaVan.Engine.Dps.PC;
 using SydaVan.IO;
+using SydaVan.IO.Columns;
 using SydaVan.IO.Options;
-using SydaVan.IO.Readers;
 using SydaVan.IO.Writers;
 using SydaVan.LL.CIP;
-using SydaVan.LL.DataIndexer;
-using SydaVan.LL.DataIndexer.SQLLite;
 using SydaVan.LL.Exceptions;
 using SydaVan.LL.FileAnalyserObjects;
 using SydaVan.LL.kbCsv;
+using SydaVan.LL.Lockfile;
 using SydaVan.LL.Logger;
+using SydaVan.LL.PdfGeneration_64;
 using SydaVan.LL.SQLite;
 using SydaVan.LL.Swift.Options.Dps.Inputs;
 using SydaVan.LL.Swift.Options.Inputs;
 using SydaVan.LL.Swift.Options.OutputOptions;
 using SydaVan.LL.TSBdataReader;
 using SydaVan.LL.Utilities;
-using SydaVan.LL.Utilities.LL;
-using SydaVan.LL.Zip;
-using SydaVan.LL.Zip.Unmanaged;
-using SydaVan.NorneNia.Batch;
 using SydaVan.NorneNia.License;
-using SydaVan.NorneNia.Params;
-using SydaVan.SwiftOptions;
 using System.Threading;
 
 namespace SydaVan.Engine.Dps.Api
@@ -195,14 +183,14 @@ namespace SydaVan.Engine.Dps.Api
             }
             catch
             {
-                _audit.LogError(string.Format("Unable to build audit file path {0} {1}", mailOptions.Output.OutputOptions.Folder, mailOptions.Output.OutputOptions.FileRoot + ".AUDIT.TXT"));
+                _audit.LogException(string.Format("Unable to build audit file path {0} {1}", mailOptions.Output.OutputOptions.Folder, mailOptions.Output.OutputOptions.FileRoot + ".AUDIT.TXT"));
                 throw;
             }
 
             try
             {
 
-                _audit = OperationLogger.NewLogger(auditFile);
+                _audit = new OperationLogger(auditFile);
 
 
             }
@@ -257,7 +245,7 @@ namespace SydaVan.Engine.Dps.Api
                 {
 
 
-                    while ((loggerDisposeStream = OperationLogger.NewLogStream()) == null)
+                    while ((loggerDisposeStream = Locking.CreateDPSLock()) == null)
                     {
                         var cancel = false;
                         SignalStatus("Starting", 0, 0, 0, "", _currentFileNum, -1, -1, ref cancel);
@@ -478,8 +466,8 @@ namespace SydaVan.Engine.Dps.Api
                     if (LoadFileIntoSqlite(inputFile, _interimDB, tableName, combinedHeader, ref _currentInputQty)) { return DpsExitCode.UserCancelled; }
 
 
-                    var mappedFieldNames = MapList.MappedFieldNames(map);
-                    var mapping = MapList.MappingDescription(map);
+                    var mappedFieldNames = MapList.GetAddressFields(map);
+                    var mapping = MapList.GetCompanyField(map);
 
                     // An empty mapping skips matching and output for this file, but the file
                     // number still goes up.
@@ -658,8 +646,8 @@ namespace SydaVan.Engine.Dps.Api
                     var streamIndex = 0;
 
                     var mergeHeaders = GetMergeOutputFields(outputFile, streamIndex);
-                    var mergeMappedFieldNames = MapList.MappedFieldNames(map);
-                    var mergeMapping = MapList.MappingDescription(map);
+                    var mergeMappedFieldNames = MapList.GetAddressFields(map);
+                    var mergeMapping = MapList.GetCompanyField(map);
                     var mergeRecordLengths = new List<int>();
 
                     if (outputFile.Format == OutputFileFormat.FixedWidth || outputFile.Format == OutputFileFormat.Dbf)
@@ -852,7 +840,7 @@ namespace SydaVan.Engine.Dps.Api
 
             var dbInfo = new DBInfo();
 
-            writer.Write(cipDatabase, file, recordType, Assembly.GetExecutingAssembly().GetName().Version.ToString(), Environment.MachineName, Environment.UserDomainName, Environment.UserName, Environment.OSVersion, dbInfo.Desc, dbInfo.VersionNumber, dbInfo.BuildDate, dbInfo.ExtraInfo);
+            writer.WriteNamePipeFile(cipDatabase, file, Assembly.GetExecutingAssembly().GetName().Version.ToString(), Environment.MachineName, Environment.UserDomainName, Environment.UserName, Environment.OSVersion.ToString(), dbInfo.Desc, dbInfo.VersionNumber, dbInfo.BuildDate, dbInfo.ExtraInfo);
         }
 
         private bool CipDatabaseExceedsUploadSize(string cipDirectory, Guid id)
@@ -868,7 +856,7 @@ namespace SydaVan.Engine.Dps.Api
 
             // The local CIP database is deleted only when Send reports success, so failed uploads
             // are kept and sent next time.
-            if (cip.Send(cipDirectory + Path.DirectorySeparatorChar, "cipdb_" + id, "<CIP_UPLOAD_KEY>", CipUploadUser, CipUploadPassword))
+            if (cip.UploadIt(cipDirectory + Path.DirectorySeparatorChar, "cipdb_" + id, "<CIP_UPLOAD_KEY>", CipUploadUser, CipUploadPassword))
             {
 
                 // delete only if uploaded
@@ -891,9 +879,9 @@ namespace SydaVan.Engine.Dps.Api
 
             foreach (var header in headers)
             {
-                if (allTargetFieldNames().IndexOf(OdbcHeaderRecord(header)) != -1)
+                if (allTargetFieldNames().IndexOf(header.FieldName) != -1)
                 {
-                    validHeaders.Add(OdbcHeaderRecord(header));
+                    validHeaders.Add(header.FieldName);
                 }
             }
 
@@ -907,10 +895,6 @@ namespace SydaVan.Engine.Dps.Api
                 Update(string.Format("Error at record {0}: {1}", recordNumber, ex.Message));
             }
         }
-
-        private void Update(string message) => SignalMessage(message);
-
-        private void ShowUnlicensedMessage(string message, Exception ex) => SignalError(message, ex);
 
         public BatchResults Results
         {
@@ -1027,17 +1011,17 @@ namespace SydaVan.Engine.Dps.Api
 
         protected override bool LoadFileIntoSqlite(SydaVan.LL.Swift.Options.Inputs.InputDataFile inputFile, string outputFilename, string outputTableName, HeaderRecord combinedHeader, ref int loaded)
         {
-            var fieldNames = OutputFieldNamesForLoadFile(combinedHeader);
+            var fieldNames = combinedHeader.SimpleStructure();
 
             var idx = new LiteWriter();
 
-            idx.Open(outputFilename);
+            idx.FileName = outputFilename;
 
-            idx.AddIndex(combinedHeader);
+            idx.AddFields(combinedHeader);
 
-            idx.TableName = outputTableName;
+            idx.Open(outputTableName);
 
-            var mapLogger = new SimpleDataTableMapCollection(null, idx.Columns, fieldNames);
+            var mapLogger = SimpleStructure.MapFileColumnListFromSimpleStructure(null, idx.Columns, fieldNames);
 
             var sb = new StringBuilder(300);
 
@@ -1052,7 +1036,7 @@ namespace SydaVan.Engine.Dps.Api
 
             try
             {
-                tsbreader = CysalinDataReader.NewCysalinDataReader(inputFullPath, inputFile.Definition);
+                tsbreader = new CysalinDataReader(inputFullPath, inputFile.Definition);
             }
             catch (System.IO.FileNotFoundException fe)
             {
@@ -1079,9 +1063,9 @@ namespace SydaVan.Engine.Dps.Api
             }
 
 
-            var recordLayout = DataIndexer.CreateIndexesForRecordLayout(combinedHeader, tsbreader.FieldNames);
+            var recordLayout = combinedHeader.CreateMapping(tsbreader.HeaderRecord);
 
-            var record = tsbreader.FirstRecord();
+            var record = tsbreader.First();
 
             endOfFile = record == null;
 
@@ -1089,7 +1073,7 @@ namespace SydaVan.Engine.Dps.Api
             // only a header enters the loop with a null record once before NextRecord ends it.
             if (inputFile.Definition.header_rec)
             {
-                record = tsbreader.NextRecord();
+                record = tsbreader.ReadDataRecord();
                 Update("Input has header row, skipping first record");
             }
 
@@ -1115,11 +1099,11 @@ namespace SydaVan.Engine.Dps.Api
 
                     if (combinedHeader.Fields.Count > 0)
                     {
-                        if (FormatRecord(recordCounter, record, combinedHeader, recordLayout, sb))
+                        if (BuildRecord(recordCounter, record, combinedHeader, recordLayout, sb))
                         {
                             var msg = string.Format("No Field Lengths Specified{0}", sb);
 
-                            idx.InsertPoint(msg, mapLogger, null, 0);
+                            idx.Write(msg, mapLogger, null, 0);
                         }
                         // The buffer is reused for every record, so it is cleared whether or not a
                         // row was inserted; otherwise text from one record would carry into the
@@ -1128,7 +1112,7 @@ namespace SydaVan.Engine.Dps.Api
 
                     }
 
-                    record = tsbreader.NextRecord();
+                    record = tsbreader.ReadDataRecord();
                     endOfFile = record == null;
                     recordCounter = recordCounter + 1;
                 }
@@ -1148,11 +1132,11 @@ namespace SydaVan.Engine.Dps.Api
             }
 
 
-            tsbreader.Close();
+            tsbreader.CloseReader();
 
             // The insert is finished after the reader closes and before loaded is set, so the
             // table is complete when matching starts.
-            idx.InsertFinished(true);
+            idx.Close(true);
 
             if (!userCancelled)
             {
@@ -1169,9 +1153,9 @@ namespace SydaVan.Engine.Dps.Api
 
         private void WriteResultsToAudit()
         {
-            _audit.WriteLine(new string('=', 30));
-            _audit.WriteLine("Batch Results");
-            _audit.WriteLine(new string('=', 30));
+            _audit.AppendMessage(new string('=', 30));
+            _audit.AppendMessage("Batch Results");
+            _audit.AppendMessage(new string('=', 30));
 
             if (_results != null && _results.TotalRecords > 0)
             {
@@ -1179,17 +1163,17 @@ namespace SydaVan.Engine.Dps.Api
                 var corrected = decimal.Divide(_results.CorrectedRecords, _results.TotalRecords);
                 var unmatched = decimal.Divide(_results.UnmatchedRecords, _results.TotalRecords);
 
-                _audit.WriteLine(string.Format("Total records: {0}", _results.TotalRecords.ToString("N0")));
-                _audit.WriteLine(string.Format("Matched: {0} ({1})", _results.MatchedRecords.ToString("N0"), matched.ToString("P2")));
-                _audit.WriteLine(string.Format("Corrected: {0} ({1})", _results.CorrectedRecords.ToString("N0"), corrected.ToString("P2")));
-                _audit.WriteLine(string.Format("Unmatched: {0} ({1})", _results.UnmatchedRecords.ToString("N0"), unmatched.ToString("P2")));
+                _audit.AppendMessage(string.Format("Total records: {0}", _results.TotalRecords.ToString("N0")));
+                _audit.AppendMessage(string.Format("Matched: {0} ({1})", _results.MatchedRecords.ToString("N0"), matched.ToString("P2")));
+                _audit.AppendMessage(string.Format("Corrected: {0} ({1})", _results.CorrectedRecords.ToString("N0"), corrected.ToString("P2")));
+                _audit.AppendMessage(string.Format("Unmatched: {0} ({1})", _results.UnmatchedRecords.ToString("N0"), unmatched.ToString("P2")));
             }
             else
             {
-                _audit.WriteLine("No records processed");
+                _audit.AppendMessage("No records processed");
             }
 
-            _audit.WriteLine(new string('=', 30));
+            _audit.AppendMessage(new string('=', 30));
         }
 
     }
