@@ -142,7 +142,7 @@ namespace SydaVan.Engine.Base
                 value = string.Format("Undefined processing stage value; Phase Description={0}; CurrentPhaseCompletedPercentage={1}", e.PhaseDescription, e.Progress.ToString());
             }
 
-            _audit.AppendMessage(value);
+            _audit.Write(value);
         }
 
         protected void SignalStatus(string phaseDescription, int phase, int progress, int sortIndex, string fileName,
@@ -163,14 +163,14 @@ namespace SydaVan.Engine.Base
 
             if (cancel)
             {
-                _audit.AppendMessage("SIGNAL STATUS: VerifyInputFormat");
+                _audit.Write("SIGNAL STATUS: VerifyInputFormat");
             }
         }
 
         protected void SignalError(string message, Exception except)
         {
             OnAuditMessageEvent(new CYSALINMessageEventArgs(message));
-            _audit.AppendMessage(string.Format("SIGNAL ERROR: {0}", message));
+            _audit.Write(string.Format("SIGNAL ERROR: {0}", message));
         }
 
         /// <summary>
@@ -183,20 +183,20 @@ namespace SydaVan.Engine.Base
             OnAuditMessageEvent(e);
             if (tofile)
             {
-                _audit.AppendMessage(string.Format("SIGNAL ERROR: {0}", message));
+                _audit.Write(string.Format("SIGNAL ERROR: {0}", message));
             }
         }
 
         protected void SignalMessage(string message)
         {
             OnAuditMessageEvent(new CYSALINMessageEventArgs(message));
-            _audit.AppendMessage(string.Format("SIGNAL MESSAGE: {0}", message));
+            _audit.Write(string.Format("SIGNAL MESSAGE: {0}", message));
         }
 
         protected void SignalWarning(string message)
         {
             OnAuditMessageEvent(new CYSALINMessageEventArgs(message));
-            _audit.AppendWarning(string.Format("SIGNAL WARNING: {0}", message));
+            _audit.WriteWarning(string.Format("SIGNAL WARNING: {0}", message));
         }
 
         protected virtual void OnAuditMessageEvent(CYSALINMessageEventArgs e)

@@ -135,6 +135,14 @@ namespace SydaVan.LL.FileAnalyserObjects
             set;
         }
 
+        /// <summary>
+        /// A copy of the definition; the field collection is shared with the original.
+        /// </summary>
+        public FileDefinitionInput Clone()
+        {
+            return (FileDefinitionInput)MemberwiseClone();
+        }
+
 
         public DateTime Timestamp
         {

@@ -23,7 +23,6 @@ using SydaVan.LL.CIP;
 using SydaVan.LL.Exceptions;
 using SydaVan.LL.FileAnalyserObjects;
 using SydaVan.LL.kbCsv;
-using SydaVan.LL.Lockfile;
 using SydaVan.LL.Logger;
 using SydaVan.LL.PdfGeneration_64;
 using SydaVan.LL.SQLite;
@@ -183,14 +182,14 @@ namespace SydaVan.Engine.Dps.Api
             }
             catch
             {
-                _audit.LogException(string.Format("Unable to build audit file path {0} {1}", mailOptions.Output.OutputOptions.Folder, mailOptions.Output.OutputOptions.FileRoot + ".AUDIT.TXT"));
+                _audit.LogError(string.Format("Unable to build audit file path {0} {1}", mailOptions.Output.OutputOptions.Folder, mailOptions.Output.OutputOptions.FileRoot + ".AUDIT.TXT"));
                 throw;
             }
 
             try
             {
 
-                _audit = new OperationLogger(auditFile);
+                _audit = OperationLogger.NewLogger(auditFile);
 
 
             }
@@ -245,7 +244,7 @@ namespace SydaVan.Engine.Dps.Api
                 {
 
 
-                    while ((loggerDisposeStream = Locking.CreateDPSLock()) == null)
+                    while ((loggerDisposeStream = OperationLogger.NewLogStream()) == null)
                     {
                         var cancel = false;
                         SignalStatus("Starting", 0, 0, 0, "", _currentFileNum, -1, -1, ref cancel);
@@ -1153,9 +1152,9 @@ namespace SydaVan.Engine.Dps.Api
 
         private void WriteResultsToAudit()
         {
-            _audit.AppendMessage(new string('=', 30));
-            _audit.AppendMessage("Batch Results");
-            _audit.AppendMessage(new string('=', 30));
+            _audit.WriteLine(new string('=', 30));
+            _audit.WriteLine("Batch Results");
+            _audit.WriteLine(new string('=', 30));
 
             if (_results != null && _results.TotalRecords > 0)
             {
@@ -1163,17 +1162,17 @@ namespace SydaVan.Engine.Dps.Api
                 var corrected = decimal.Divide(_results.CorrectedRecords, _results.TotalRecords);
                 var unmatched = decimal.Divide(_results.UnmatchedRecords, _results.TotalRecords);
 
-                _audit.AppendMessage(string.Format("Total records: {0}", _results.TotalRecords.ToString("N0")));
-                _audit.AppendMessage(string.Format("Matched: {0} ({1})", _results.MatchedRecords.ToString("N0"), matched.ToString("P2")));
-                _audit.AppendMessage(string.Format("Corrected: {0} ({1})", _results.CorrectedRecords.ToString("N0"), corrected.ToString("P2")));
-                _audit.AppendMessage(string.Format("Unmatched: {0} ({1})", _results.UnmatchedRecords.ToString("N0"), unmatched.ToString("P2")));
+                _audit.WriteLine(string.Format("Total records: {0}", _results.TotalRecords.ToString("N0")));
+                _audit.WriteLine(string.Format("Matched: {0} ({1})", _results.MatchedRecords.ToString("N0"), matched.ToString("P2")));
+                _audit.WriteLine(string.Format("Corrected: {0} ({1})", _results.CorrectedRecords.ToString("N0"), corrected.ToString("P2")));
+                _audit.WriteLine(string.Format("Unmatched: {0} ({1})", _results.UnmatchedRecords.ToString("N0"), unmatched.ToString("P2")));
             }
             else
             {
-                _audit.AppendMessage("No records processed");
+                _audit.WriteLine("No records processed");
             }
 
-            _audit.AppendMessage(new string('=', 30));
+            _audit.WriteLine(new string('=', 30));
         }
 
     }

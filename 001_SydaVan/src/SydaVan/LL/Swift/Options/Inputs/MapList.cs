@@ -51,5 +51,13 @@ namespace SydaVan.LL.Swift.Options.Inputs
             get { return _maps[index]; }
             set { _maps[index] = value; }
         }
+
+        /// <summary>
+        /// A copy with its own list of the same maps.
+        /// </summary>
+        public MapList Clone()
+        {
+            return new MapList { Maps = _maps == null ? null : new List<Map>(_maps) };
+        }
     }
 }
