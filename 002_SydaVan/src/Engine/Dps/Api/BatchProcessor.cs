@@ -935,7 +935,7 @@ namespace SydaVan.Engine.Dps.Api
 
                 if (userCancelled)
                 {
-                    _batchProcessor.Cancel();
+                    _batchProcessor.AbortThreads();
                     _abortProcessing = true;
                 }
             }
@@ -986,11 +986,12 @@ namespace SydaVan.Engine.Dps.Api
                     threads = Environment.ProcessorCount;
                 }
 
-                _batchProcessor.Run(interimDb, tableName, outputTableName, null, -1, threads, systemSettings.Performance.BatchSize, settings, burstMethod, systemSettings.KeepTempFiles);
+                _batchProcessor.SetupJob(interimDb, tableName, outputTableName, null, -1, threads, systemSettings.ThreadBehaviour.Priority, settings, burstMethod, systemSettings.KeepTempFiles);
+                _batchProcessor.Execute();
 
-                _batchProcessor.Close();
+                _batchProcessor.Finalise();
 
-                _batchResults.Add(_batchProcessor.Results);
+                _batchResults.Add(_batchProcessor.BatchResults);
             }
             catch (Exception ex)
             {
@@ -1156,16 +1157,16 @@ namespace SydaVan.Engine.Dps.Api
             _audit.WriteLine("Batch Results");
             _audit.WriteLine(new string('=', 30));
 
-            if (_results != null && _results.TotalRecords > 0)
+            if (_results != null && _results.Volume > 0)
             {
-                var matched = decimal.Divide(_results.MatchedRecords, _results.TotalRecords);
-                var corrected = decimal.Divide(_results.CorrectedRecords, _results.TotalRecords);
-                var unmatched = decimal.Divide(_results.UnmatchedRecords, _results.TotalRecords);
+                var matched = decimal.Divide(_results.MatchFull, _results.Volume);
+                var corrected = decimal.Divide(_results.MatchPartial, _results.Volume);
+                var unmatched = decimal.Divide(_results.MatchNone, _results.Volume);
 
-                _audit.WriteLine(string.Format("Total records: {0}", _results.TotalRecords.ToString("N0")));
-                _audit.WriteLine(string.Format("Matched: {0} ({1})", _results.MatchedRecords.ToString("N0"), matched.ToString("P2")));
-                _audit.WriteLine(string.Format("Corrected: {0} ({1})", _results.CorrectedRecords.ToString("N0"), corrected.ToString("P2")));
-                _audit.WriteLine(string.Format("Unmatched: {0} ({1})", _results.UnmatchedRecords.ToString("N0"), unmatched.ToString("P2")));
+                _audit.WriteLine(string.Format("Total records: {0}", _results.Volume.ToString("N0")));
+                _audit.WriteLine(string.Format("Matched: {0} ({1})", _results.MatchFull.ToString("N0"), matched.ToString("P2")));
+                _audit.WriteLine(string.Format("Corrected: {0} ({1})", _results.MatchPartial.ToString("N0"), corrected.ToString("P2")));
+                _audit.WriteLine(string.Format("Unmatched: {0} ({1})", _results.MatchNone.ToString("N0"), unmatched.ToString("P2")));
             }
             else
             {

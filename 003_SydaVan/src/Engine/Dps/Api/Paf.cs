@@ -21,9 +21,9 @@ namespace SydaVan.Engine.Dps.Api
         {
             // The instance is created only so Initialise runs; the database info is then read
             // through a static call, so initialisation must come first.
-            new PafApiCaller(pafIndexPath, burstDatabase, "").Initialise(true, true);
+            new SydaVan.Core.PAF.Batch.BatchProcessor().Initialise(burstDatabase, pafIndexPath, "", true, true);
             Console.WriteLine("Retrieving PAF database information.");
-            var dbInfo = PafApiCaller.GetDbInfo();
+            var dbInfo = SydaVan.Core.PAF.Resources.Database.GetDBInfo();
             // The string uses bare "\n" line breaks rather than Environment.NewLine.
             return string.Format("SydaVan SwiftSort Burst. DPS Interfacer.\nPAF: {0}\nVersion Number: {1}\nBuild Date: {2}", dbInfo.Desc, dbInfo.VersionNumber, dbInfo.BuildDate);
         }
@@ -39,29 +39,10 @@ namespace SydaVan.Engine.Dps.Api
             // BatchResults. A null list throws when the loop starts.
             BatchResults responseResults = new BatchResults();
 
-            // Each counter is a plain sum across batches, e.g. Matched values 120 and 80 give 200.
-            // Any counter added to BatchResults must also be summed here, or merged reports will
-            // silently drop it.
+            // The + operator of BatchResults sums every counter of the two results.
             foreach (var br in batchResults)
             {
-                responseResults.Matched += br.Matched;
-                responseResults.NameLinkConfidenceA += br.NameLinkConfidenceA;
-                responseResults.NameLinkConfidenceB += br.NameLinkConfidenceB;
-                responseResults.NameLinkConfidenceC += br.NameLinkConfidenceC;
-                responseResults.NameLinkConfidenceK += br.NameLinkConfidenceK;
-                responseResults.NameLinkConfidenceU += br.NameLinkConfidenceU;
-                responseResults.NameLinkConfidenceZ += br.NameLinkConfidenceZ;
-                responseResults.MatchedAddress += br.MatchedAddress;
-                responseResults.MatchedDual += br.MatchedDual;
-                responseResults.MatchedDualHigh += br.MatchedDualHigh;
-                responseResults.BestMatchOnUnmatchedAddress += br.BestMatchOnUnmatchedAddress;
-                responseResults.ParsedAddress += br.ParsedAddress;
-                responseResults.OtherFullAddress += br.OtherFullAddress;
-                responseResults.NoMatch += br.NoMatch;
-                responseResults.NoAddress += br.NoAddress;
-                responseResults.ParsedAddressPafCount += br.ParsedAddressPafCount;
-                responseResults.TwoTierPafDelivered += br.TwoTierPafDelivered;
-                responseResults.NoMailingData += br.NoMailingData;
+                responseResults = responseResults + br;
             }
 
             return responseResults;
@@ -206,33 +187,33 @@ namespace SydaVan.Engine.Dps.Api
 
             XmlElement ndMailingData = (XmlElement)ndBatch.AppendChild(doc.CreateElement("MailingData"));
             // MailingData reports the Matched total.
-            int matchedCount = batchResults.Matched;
+            int matchedCount = batchResults.Volume;
             ndMailingData.InnerText = matchedCount.ToString();
 
             XmlElement ndNameLinkConfidenceA = (XmlElement)ndBatch.AppendChild(doc.CreateElement("NameLinkConfidenceA"));
-            int matchedACount = batchResults.NameLinkConfidenceA;
+            int matchedACount = batchResults.PostcodeInboundFull;
             ndNameLinkConfidenceA.InnerText = matchedACount.ToString();
 
             XmlElement ndNameLinkConfidenceC = (XmlElement)ndBatch.AppendChild(doc.CreateElement("NameLinkConfidenceC"));
-            int matchedCCount = batchResults.NameLinkConfidenceC;
+            int matchedCCount = batchResults.PostcodeInboundNone;
             ndNameLinkConfidenceC.InnerText = matchedCCount.ToString();
 
             XmlElement ndNameLinkConfidenceK = (XmlElement)ndBatch.AppendChild(doc.CreateElement("NameLinkConfidenceK"));
-            int matchedKCount = batchResults.NameLinkConfidenceK;
+            int matchedKCount = batchResults.PostcodeAdded;
             ndNameLinkConfidenceK.InnerText = matchedKCount.ToString();
 
             XmlElement ndNameLinkConfidenceU = (XmlElement)ndBatch.AppendChild(doc.CreateElement("NameLinkConfidenceU"));
-            int matchedUCount = batchResults.NameLinkConfidenceU;
+            int matchedUCount = batchResults.PostcodeModified;
             ndNameLinkConfidenceU.InnerText = matchedUCount.ToString();
 
             XmlElement ndNameLinkConfidenceZ = (XmlElement)ndBatch.AppendChild(doc.CreateElement("NameLinkConfidenceZ"));
-            int matchedZCount = batchResults.NameLinkConfidenceZ;
+            int matchedZCount = batchResults.PostcodePerfect;
             ndNameLinkConfidenceZ.InnerText = matchedZCount.ToString();
 
             // From here, elements with literal "0" or "" values have no matching counter, so they
             // are always written with those fixed values.
             XmlElement ndPafMatched = (XmlElement)ndBatch.AppendChild(doc.CreateElement("PafMatched"));
-            int pafCount = batchResults.MatchedAddress;
+            int pafCount = batchResults.MatchFull;
             ndPafMatched.InnerText = pafCount.ToString();
 
             XmlElement ndPafMatchedSingle = (XmlElement)ndBatch.AppendChild(doc.CreateElement("PafMatchedSingle"));
@@ -240,16 +221,16 @@ namespace SydaVan.Engine.Dps.Api
 
             int x;
             XmlElement ndPafMatchedDual = (XmlElement)ndBatch.AppendChild(doc.CreateElement("PafMatchedDual"));
-            x = batchResults.MatchedDual;
+            x = batchResults.MatchPartial;
             ndPafMatchedDual.InnerText = x.ToString();
 
             XmlElement ndPafMatchedDualHigh = (XmlElement)ndBatch.AppendChild(doc.CreateElement("PafMatchedDualHigh"));
-            x = batchResults.MatchedDualHigh;
+            x = batchResults.AddressMajorChange;
             ndPafMatchedDualHigh.InnerText = x.ToString();
 
             XmlElement ndPafMatchedDualUndecided = (XmlElement)ndBatch.AppendChild(doc.CreateElement("PafMatchedDualUndecided"));
             // PafMatchedDualUndecided is filled from BestMatchOnUnmatchedAddress.
-            x = batchResults.BestMatchOnUnmatchedAddress;
+            x = batchResults.AddressMinorChange;
             ndPafMatchedDualUndecided.InnerText = x.ToString();
 
             XmlElement ndPafBestMatched = (XmlElement)ndBatch.AppendChild(doc.CreateElement("PafBestMatched"));
@@ -262,37 +243,37 @@ namespace SydaVan.Engine.Dps.Api
             ndPafParsedMatchedFailure.InnerText = "0";
 
             XmlElement ndPafPartialMatched = (XmlElement)ndBatch.AppendChild(doc.CreateElement("PafPartialMatched"));
-            x = batchResults.ParsedAddress;
+            x = batchResults.Changed;
             ndPafPartialMatched.InnerText = x.ToString();
 
             XmlElement ndPafFullMatched = (XmlElement)ndBatch.AppendChild(doc.CreateElement("PafFullMatched"));
-            x = batchResults.OtherFullAddress;
+            x = batchResults.Unchanged;
             ndPafFullMatched.InnerText = x.ToString();
 
             XmlElement ndNotPafMatched = (XmlElement)ndBatch.AppendChild(doc.CreateElement("NotPafMatched"));
-            x = batchResults.NoMatch;
+            x = batchResults.MatchNone;
             ndNotPafMatched.InnerText = x.ToString();
 
             XmlElement ndNoAddress = (XmlElement)ndBatch.AppendChild(doc.CreateElement("NoAddress"));
-            x = batchResults.NoAddress;
+            x = batchResults.Ineligible;
             ndNoAddress.InnerText = x.ToString();
 
             XmlElement ndPostcodeActivity = (XmlElement)ndBatch.AppendChild(doc.CreateElement("PostcodeActivity"));
-            int postcodeCount = batchResults.ParsedAddressPafCount;
+            int postcodeCount = batchResults.Eligible;
             ndPostcodeActivity.InnerText = postcodeCount.ToString();
 
             XmlElement ndDelivered = (XmlElement)ndBatch.AppendChild(doc.CreateElement("Delivered"));
-            int deliveredCount = batchResults.TwoTierPafDelivered;
+            int deliveredCount = batchResults.AddressAlteredTop;
             ndDelivered.InnerText = deliveredCount.ToString();
 
             XmlElement ndUndeliverable = (XmlElement)ndBatch.AppendChild(doc.CreateElement("Undeliverable"));
             // Undeliverable takes NoMailingData, and Vacant below takes NameLinkConfidenceB; B is
             // written only here, not under a NameLinkConfidence element.
-            x = batchResults.NoMailingData;
+            x = batchResults.CompanyRemoved;
             ndUndeliverable.InnerText = x.ToString();
 
             XmlElement ndVacant = (XmlElement)ndBatch.AppendChild(doc.CreateElement("Vacant"));
-            x = batchResults.NameLinkConfidenceB;
+            x = batchResults.PostcodeInboundOutcode;
             ndVacant.InnerText = x.ToString();
 
             XmlElement ndBatchRetailOutputFilename = (XmlElement)ndBatch.AppendChild(doc.CreateElement("RetailOutputFilename"));
@@ -313,7 +294,7 @@ namespace SydaVan.Engine.Dps.Api
             XmlElement ndMatchingSingleName = (XmlElement)ndBatch.AppendChild(doc.CreateElement("MatchingSingleName"));
             // MatchingSingleName repeats the MatchedDual count that is also written to
             // PafMatchedDual.
-            x = batchResults.MatchedDual;
+            x = batchResults.MatchPartial;
             ndMatchingSingleName.InnerText = x.ToString();
 
             XmlElement ndMatchingTwentyNames = (XmlElement)ndBatch.AppendChild(doc.CreateElement("MatchingTwentyNames"));
