@@ -30,6 +30,7 @@ using SydaVan.LL.Swift.Options.Dps.Inputs;
 using SydaVan.LL.Swift.Options.Inputs;
 using SydaVan.LL.Swift.Options.OutputOptions;
 using SydaVan.LL.TSBdataReader;
+using SydaVan.LL.TSBdataReader.SystemFields;
 using SydaVan.LL.Utilities;
 using SydaVan.NorneNia.License;
 using System.Threading;
@@ -878,7 +879,7 @@ namespace SydaVan.Engine.Dps.Api
 
             foreach (var header in headers)
             {
-                if (allTargetFieldNames().IndexOf(header.FieldName) != -1)
+                if (DpsSystemFields.SystemFields.IndexOf(header.FieldName) != -1)
                 {
                     validHeaders.Add(header.FieldName);
                 }

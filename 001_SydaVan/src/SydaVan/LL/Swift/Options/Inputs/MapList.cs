@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.ComponentModel;
 using System.Xml.Serialization;
 using System.Windows.Forms.Design;
@@ -15,9 +16,9 @@ namespace SydaVan.LL.Swift.Options.Inputs
         /// The token fields are static, so they are shared by every MapList. XmlSerializer does not
         /// write static fields.
         /// </summary>
-        public static string AddressPrefixToken;
+        public static string AddressPrefixToken = "F";
 
-        public static string CompanyToken;
+        public static string CompanyToken = "Company";
 
         public static string CompanyTokenAlias;
 
@@ -50,6 +51,37 @@ namespace SydaVan.LL.Swift.Options.Inputs
         {
             get { return _maps[index]; }
             set { _maps[index] = value; }
+        }
+
+        /// <summary>
+        /// The input fields mapped to the address lines (AddressPrefixToken 1 to 10), in line
+        /// order; for each line the first list that maps it gives the field.
+        /// </summary>
+        public static List<string> GetAddressFields(List<MapList> mappingList)
+        {
+            List<string> addressFields = new List<string>();
+            for (int line = 1; line <= 10; line++)
+            {
+                Map map = FirstMapped(mappingList, AddressPrefixToken + line);
+                if (map != null)
+                    addressFields.Add(map.SourceField);
+            }
+            return addressFields;
+        }
+
+        /// <summary>
+        /// The input field mapped to the company by the first list that maps it, or "".
+        /// </summary>
+        public static string GetCompanyField(List<MapList> mappingList)
+        {
+            Map map = FirstMapped(mappingList, CompanyToken);
+            return map == null ? "" : map.SourceField;
+        }
+
+        private static Map FirstMapped(List<MapList> mappingList, string addressField)
+        {
+            return mappingList.Where(ml => ml.Maps != null).SelectMany(ml => ml.Maps)
+                .FirstOrDefault(m => m.AddressField == addressField && !string.IsNullOrEmpty(m.SourceField));
         }
 
         /// <summary>
