@@ -203,7 +203,9 @@ namespace SydaVan.Engine.Dps.Api
 
 
             // Any licence status but Success stops the run here.
-            var exitCode = new LimeLmLicenceManager { LicenceKey = _datFile }.Initialise(systemSettings, ref _limeLmLicense);
+            var licenceManager = new LimeLmLicenceManager { LicenceKey = _datFile };
+            licenceManager.AuditMessageReceived += (sender, e) => OnAuditMessageEvent(e);
+            var exitCode = licenceManager.Initialise(systemSettings, ref _limeLmLicense);
 
             if (exitCode != DpsExitCode.Success)
             {
