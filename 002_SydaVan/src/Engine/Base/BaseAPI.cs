@@ -702,7 +702,7 @@ namespace SydaVan.Engine.Base
 
                 fi.InputIndex = fieldNames.IndexOf(nfld);
                 fi.InputOffset = -1;
-                fi.SqliteOutputName = nfld;
+                fi.SqliteOutputName = field;
                 fi.OutputIndex = flD;
                 flD++;
 
@@ -908,7 +908,7 @@ namespace SydaVan.Engine.Base
                 for (int i = 0; i < indexes.Count; i++)
                 {
                     string val = GetValue(reader, indexes[i]);
-                    writer.WriteElementString(indexes[i].OutputName, val.Trim());
+                    writer.WriteElementString(XmlConvert.EncodeLocalName(indexes[i].OutputName), val.Trim());
                 }
 
                 writer.WriteEndElement();
@@ -1506,7 +1506,7 @@ namespace SydaVan.Engine.Base
                         // count includes skipped records.
                         if (BuildRecord(steps, dataRecord, combinedHeader, mapper, sb))
                         {
-                            writer.Write(sb.ToString(), dataMap, null, 0);
+                            writer.Write(" " + sb.ToString(), dataMap, null, 0);
                         }
 
                         // The builder is reused for every record and must be emptied here, or the
@@ -1651,7 +1651,7 @@ namespace SydaVan.Engine.Base
                     {
                         if (BuildRecord(steps, dataRecord, combinedHeader, mapper, sb))
                         {
-                            writer.Write(sb.ToString(), dataMap, null, 0);
+                            writer.Write(" " + sb.ToString(), dataMap, null, 0);
                         }
 
                         sb.Length = 0;

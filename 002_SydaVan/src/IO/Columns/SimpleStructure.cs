@@ -23,7 +23,7 @@ namespace SydaVan.IO.Columns
 
          try
          {
-            string[] elements = structure.Split( ',' );
+            string[] elements = structure.Split( new[] { ',', ' ' }, StringSplitOptions.RemoveEmptyEntries );
 
             // Leading elements are skipped, so "100,x,NAME,1,30,TOWN,31,20" gives (8-2)/3 = 2
             // fields; incomplete trailing triples are dropped.
@@ -51,7 +51,7 @@ namespace SydaVan.IO.Columns
 
          try
          {
-            string[] elements = structure.Split( ',' );
+            string[] elements = structure.Split( new[] { ',', ' ' }, StringSplitOptions.RemoveEmptyEntries );
 
             int numFields = ( elements.Length - 2 ) / 3;
 

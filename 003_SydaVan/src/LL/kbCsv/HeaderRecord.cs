@@ -29,7 +29,7 @@ namespace SydaVan.LL.kbCsv {
     public IList<int> FieldLengths { get { return _lengths; } }
 
     /// <summary>Called to instantiate a new instance of the <see cref="HeaderRecord" /> class.</summary>
-    public HeaderRecord() {
+    public HeaderRecord() : this(new string[0]) {
     }
 
     /// <summary>Called to instantiate a new instance of the <see cref="HeaderRecord" /> class.</summary>
