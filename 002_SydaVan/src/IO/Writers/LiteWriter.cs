@@ -123,7 +123,13 @@ public class LiteWriter : FileWriter
     /// </summary>
     public override void Close(bool WriteIniFile)
     {
-        // The pending rows are finalised before disconnecting, and WriteIniFile is not used.
+        // The pending rows are finalised before disconnecting, and WriteIniFile is not used. A
+        // writer that was given no row makes its table here, so an empty load leaves an empty table.
+        if (isOpen)
+        {
+            Initialise();
+            isOpen = false;
+        }
         sqliteWriter.EndWriting(null);
         sqliteWriter.Close();
     }
