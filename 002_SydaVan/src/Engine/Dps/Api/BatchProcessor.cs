@@ -26,6 +26,7 @@ using SydaVan.LL.kbCsv;
 using SydaVan.LL.Logger;
 using SydaVan.LL.PdfGeneration_64;
 using SydaVan.LL.SQLite;
+using DBInfo = SydaVan.LL.SQLite.DBInfo;
 using SydaVan.LL.Swift.Options.Dps.Inputs;
 using SydaVan.LL.Swift.Options.Inputs;
 using SydaVan.LL.Swift.Options.OutputOptions;
