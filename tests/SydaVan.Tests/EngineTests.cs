@@ -125,16 +125,16 @@ namespace SydaVan.Tests
         }
 
         /// <summary>
-        /// The input is combined, loaded into the interim SQLite file, and written in each output format with the
-        /// unmatched records beside it; the summary report becomes a PDF. The Core batch can't run here (its SQL is
-        /// hidden), so the test gives the interim file the results table it would write: the input's rows, a
-        /// status (1: unmatched) and the DPS system field.
+        /// Past the Core batch: the input is combined and loaded into the interim SQLite file, and written in each
+        /// output format with the unmatched records beside it; Paf's summary report becomes a PDF. The Core batch
+        /// can't run here (its SQL is hidden), so the test gives the interim file the results table it would write:
+        /// the input's rows, a status (1: unmatched) and the DPS system field.
         /// </summary>
         [Fact]
         public void Batch_steps_write_each_output_format_the_unmatched_file_and_the_summary()
         {
             DpsInputDataFile input = Input();
-            string interimDb = Path.Combine(root, "jobtmp.sqlite");
+            string interimDb = Path.Combine(root, "jobTMP.sqlite");
             var steps = new BatchSteps(Path.Combine(root, "job.audit.txt"));
             var header = new HeaderRecord();
             var maps = new List<MapList>();
@@ -175,11 +175,20 @@ namespace SydaVan.Tests
             Assert.Equal("S2", xml.DocumentElement.ChildNodes[1].ChildNodes[5].InnerText);
 
             string report = Path.Combine(root, "job.xml");
-            File.WriteAllText(report, "<DPSReport><Header><User>Ann</User></Header><Batch><MailingData>3</MailingData><NotPafMatched>1</NotPafMatched></Batch></DPSReport>");
+            var summary = new XmlDocument();
+            Paf.CommitBatchResultsToXmlDocument(summary, new SydaVan.Core.PAF.Batch.BatchResults { Volume = 3, MatchFull = 2, MatchNone = 1 },
+                "machine", "paf", new ReportHeaderDetails("Client", "Job", "", "P1"));
+            summary.Save(report);
             Directory.CreateDirectory("_Logo");
             new PdfGenerator().GeneratePdfReport(report, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "xslt"), "summary.xsl", Path.Combine(root, "job.pdf"));
             using (PdfDocument pdf = PdfDocument.Open(Path.Combine(root, "job.pdf")))
-                Assert.Equal(new[] { "User: Ann", "MailingData: 3", "NotPafMatched: 1" }, pdf.GetPage(1).GetWords().Select(w => w.Text).Aggregate(new List<string>(), Lines));
+            {
+                List<string> lines = pdf.GetPage(1).GetWords().Select(w => w.Text).Aggregate(new List<string>(), Lines);
+                Assert.Contains("Version: Client", lines);
+                Assert.Contains("MailingData: 3", lines);
+                Assert.Contains("PafMatched: 2", lines);
+                Assert.Contains("NotPafMatched: 1", lines);
+            }
         }
 
         static List<string> Lines(List<string> lines, string word)
@@ -189,22 +198,122 @@ namespace SydaVan.Tests
             return lines;
         }
 
+        DpsSystemSettings Settings()
+        {
+            string burst = Path.Combine(root, "burst.db");
+            File.WriteAllText(burst, "");
+            return new DpsSystemSettings { BurstDatabase = burst, PathDatabase = root, XsltDirectory = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "xslt"), KeepTempFiles = true, CIPDirectory = root };
+        }
+
+        UserOptions Options(OutputFileFormat format) => new UserOptions
+        {
+            Inputs = new List<DpsInputDataFile> { Input() },
+            Output = new SydaVan.LL.Swift.Options.OutputOptions.Output { OutputOptions = Output(Path.Combine(root, "out"), format), Project = new SydaVan.LL.Swift.Options.OutputOptions.Project { Id = "P1", Client = "Client", Description = "Job" } },
+        };
+
+        static DpsExitCode RunBehindTheGate(BatchProcessor batch, DpsSystemSettings settings, UserOptions options)
+        {
+            Directory.CreateDirectory(options.Output.OutputOptions.Folder);
+            typeof(BaseAPI).GetField("_audit", BindingFlags.NonPublic | BindingFlags.Instance)
+                .SetValue(batch, OperationLogger.NewLogger(Path.Combine(options.Output.OutputOptions.Folder, "job.audit.txt")));
+            return (DpsExitCode)typeof(BatchProcessor).GetMethod("DoBatchExecute", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(batch, new object[] { settings, options });
+        }
+
         /// <summary>
-        /// A status handler that sets Cancelled stops the load into the interim file at its first progress report.
+        /// A status handler that sets Cancelled stops the batch at its first progress report, before the interim file.
         /// </summary>
         [Fact]
         public void Cancel_through_the_status_handler()
         {
-            DpsInputDataFile input = Input();
-            var steps = new BatchSteps(Path.Combine(root, "job.audit.txt"));
-            steps.StatusChanged += (s, e) => e.Cancelled = true;
-            var header = new HeaderRecord();
-            int loaded = -1;
+            var batch = new BatchProcessor(Path.Combine(root, "lim_ese.dta"));
+            batch.StatusChanged += (s, e) => e.Cancelled = true;
 
-            steps.Combine(header, new List<MapList>(), input);
-            Assert.True(steps.Load(input, Path.Combine(root, "jobtmp.sqlite"), header, ref loaded));
-            Assert.Equal(0, loaded);
-            steps.Close();
+            Assert.Equal(DpsExitCode.UserCancelled, RunBehindTheGate(batch, Settings(), Options(OutputFileFormat.Delimited)));
+            Assert.False(File.Exists(Path.Combine(root, "out", "jobTMP.sqlite")));
+        }
+
+        /// <summary>
+        /// The batch run behind the gate (Execute's processing after the licence check): the input is combined and
+        /// loaded into the interim SQLite file, then the Core batch starts and stops at its hidden connection text.
+        /// </summary>
+        [Fact]
+        public void Batch_runs_behind_the_gate_up_to_the_core_batch()
+        {
+            var batch = new BatchProcessor(Path.Combine(root, "lim_ese.dta"));
+            var messages = new List<string>();
+            batch.AuditMessageReceived += (s, e) => messages.Add(e.Str);
+
+            Assert.Equal(DpsExitCode.UnexpectedErrorInBatchProcessor, RunBehindTheGate(batch, Settings(), Options(OutputFileFormat.Delimited)));
+            Assert.Contains("Records loaded into interim database: 3", messages);
+            Assert.Contains(messages, m => m.Contains("s19503"));
+            using (var cn = new SQLiteConnection("Data Source=" + Path.Combine(root, "out", "jobTMP.sqlite")))
+            {
+                cn.Open();
+                Assert.Equal("Bob Brown", ((string)new SQLiteCommand("SELECT Name FROM data1 WHERE rowid = 2", cn).ExecuteScalar()).Trim());
+            }
+        }
+
+        /// <summary>
+        /// DpsApi.Run with a settings file and an options file reaches BatchProcessor.Execute, which opens the audit
+        /// log and asks the licence; the first attempt is refused. The run is then interrupted in the licence
+        /// manager's pause, before its next attempt.
+        /// </summary>
+        [Fact]
+        public void DpsApi_Run_with_an_options_file_is_refused_by_the_licence()
+        {
+            string optionsFile = WriteApiFiles();
+            var messages = new System.Collections.Concurrent.BlockingCollection<string>();
+            DpsExitCode? result = null;
+            var run = new System.Threading.Thread(() =>
+            {
+                try { result = new DpsApi().Run((s, e) => { }, (s, e) => messages.Add(e.Str), new[] { optionsFile }); }
+                catch (System.Threading.ThreadInterruptedException) { }
+            }) { IsBackground = true };
+            run.Start();
+
+            string refusal = null;
+            while (refusal == null && messages.TryTake(out string message, 30000))
+                if (message.StartsWith("Failed to process licence") || message.StartsWith("Licensing Error"))
+                    refusal = message;
+            run.Interrupt();
+            run.Join(10000);
+
+            Assert.NotNull(refusal);
+            Assert.Null(result);
+            Assert.True(File.Exists(Path.Combine(root, "out", "job.AUDIT.TXT")));
+        }
+
+        /// <summary>
+        /// Before the licence, DpsApi.Run refuses missing system settings, a missing options file and an argument
+        /// that is neither @file nor /switch, each with its exit code.
+        /// </summary>
+        [Theory]
+        [InlineData("no settings", DpsExitCode.SystemSettingsMissing)]
+        [InlineData("no options", DpsExitCode.UserParameterFileMissing)]
+        [InlineData("bad argument", DpsExitCode.UserParameterFileError)]
+        public void DpsApi_Run_refuses_bad_arguments(string fault, DpsExitCode expected)
+        {
+            string optionsFile = WriteApiFiles();
+            if (fault == "no settings") File.Delete(Path.Combine(root, "ogrps.ini"));
+            string[] args = fault == "no options" ? new[] { Path.Combine(root, "none.xml") }
+                : fault == "bad argument" ? new[] { optionsFile, "KEY10" } : new[] { optionsFile };
+
+            Assert.Equal(expected, new DpsApi().Run((s, e) => { }, (s, e) => { }, args));
+        }
+
+        /// <summary>
+        /// The files of an automated run: the program below root/bin, its system settings, an options file.
+        /// </summary>
+        string WriteApiFiles()
+        {
+            Directory.CreateDirectory(Path.Combine(root, "bin"));
+            Directory.CreateDirectory(Path.Combine(root, "out"));
+            DpsApi.ExePath = Path.Combine(root, "bin", "dps.exe");
+            Settings().Save(Path.Combine(root, "ogrps.ini"));
+            string optionsFile = Path.Combine(root, "job.xml");
+            UserOptions.ToXmlFile(Options(OutputFileFormat.Delimited), optionsFile);
+            return optionsFile;
         }
     }
 }

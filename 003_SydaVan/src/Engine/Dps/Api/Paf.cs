@@ -186,7 +186,7 @@ namespace SydaVan.Engine.Dps.Api
             XmlElement ndBatch = (XmlElement)ndReport.AppendChild(doc.CreateElement("Batch"));
 
             XmlElement ndMailingData = (XmlElement)ndBatch.AppendChild(doc.CreateElement("MailingData"));
-            // MailingData reports the Matched total.
+            // MailingData reports the number of records.
             int matchedCount = batchResults.Volume;
             ndMailingData.InnerText = matchedCount.ToString();
 
