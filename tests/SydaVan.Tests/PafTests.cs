@@ -132,5 +132,18 @@ namespace SydaVan.Tests
             Assert.Equal('F', Fuzzy.MatchTypeChar(match.Pattern[(int)MatchElements.House]));
             Assert.Null(match.PassedRule);
         }
+
+        [Fact]
+        public void DpsCheckDigitAndBarcodeOfAPostcode()
+        {
+            // The check digit of postcode and DPS: spaces and case do not change it.
+            Assert.Equal('L', SydaVan.Core.PAF.DPSFinder.GetCheckDigit("SW1A 1AA1A"));
+            Assert.Equal('L', SydaVan.Core.PAF.DPSFinder.GetCheckDigit("sw1a1aa1a"));
+            Assert.Equal('F', SydaVan.Core.PAF.DPSFinder.GetCheckDigit("LU17 8XE2B"));
+            // The customer barcode is postcode, DPS and check digit without spaces.
+            Assert.Equal("LU178XE2BF", SydaVan.Core.PAF.DPSFinder.GetCBC("LU17 8XE", "2B"));
+            // A character outside 0-9 and A-Z cannot be coded.
+            Assert.Throws<ArithmeticException>(() => SydaVan.Core.PAF.DPSFinder.GetCheckDigit("SW1A-1AA"));
+        }
     }
 }
