@@ -145,5 +145,25 @@ namespace SydaVan.Tests
             // A character outside 0-9 and A-Z cannot be coded.
             Assert.Throws<ArithmeticException>(() => SydaVan.Core.PAF.DPSFinder.GetCheckDigit("SW1A-1AA"));
         }
+
+        [Fact]
+        public void CoreBatchTakesACsvUpToItsHiddenConnectionText()
+        {
+            // The batch imports the CSV into a work database first; that database is opened with a
+            // hidden connection text, so the run reports its start and stops there.
+            string dir = Path.Combine(Path.GetTempPath(), "sydavan-paf-batch");
+            Directory.CreateDirectory(dir);
+            string csv = Path.Combine(dir, "in.csv");
+            File.WriteAllText(csv, "ID,Org,Add1,Add2,Postcode\n1,ACME LTD,10 HIGH STREET,LONDON,SW1A 1AA\n");
+            var batch = new SydaVan.Core.PAF.Batch.BatchProcessor();
+            var beats = new System.Collections.Generic.List<string>();
+            batch.HeartBeat += (message, thread, count) => beats.Add(message);
+            batch.SetupJob(csv, Path.Combine(dir, "out.csv"), Path.Combine(dir, "work.db"), -1, 1, 0,
+                new SydaVan.Core.PAF.Batch.Settings(true), SydaVan.Core.PAF.Batch.BurstMethod.Label, false);
+
+            Assert.Throws<ArgumentException>(() => batch.Execute());
+            Assert.Equal(new[] { "s15333" }, beats);
+            Assert.False(File.Exists(Path.Combine(dir, "out.csv")));
+        }
     }
 }
