@@ -6,6 +6,7 @@ using System.Data.SQLite;
 using SydaVan.Core.PAF.Import;
 using SydaVan.Core.Indexes.Compression;
 using SydaVan.Core.Indexes.Sets;
+using SydaVan.Core.Matching;
 using Xunit;
 
 namespace SydaVan.Tests
@@ -109,6 +110,60 @@ namespace SydaVan.Tests
                 SQLiteConnection.ClearAllPools();
                 try { Directory.Delete(dir, true); } catch (IOException) { }
             }
+        }
+
+        [Fact]
+        public void MatchTellsTheSameAddressFromAnother()
+        {
+            // The rules come from the match database, whose connection text is hidden; the match
+            // is taken from there on, with a rule set made here: every element at most Dangerous.
+            var rules = (MatchRules)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(MatchRules));
+            var standard = new MatchRules.RuleSet(MatchRules.RuleSetType.Match, "Match - Standard", null);
+            standard.Rules = new System.Collections.Generic.List<MatchRules.Rule> { new MatchRules.Rule("*" + new string('\u0004', 15)) };
+            var match = new Match(rules);
+
+            var incoming = new MatchableAddress("SW1A", "1AA", "10", "ROSE COTTAGE", null, null, "ACME LTD", null);
+            var same = new MatchableAddress("SW1A", "1AA", "10", "ROSE COTTAGE", null, null, "ACME LTD", null);
+            var other = new MatchableAddress("SW1A", "1AA", "12", "ROSE COTTAGE", null, null, "ACME LTD", null);
+
+            Assert.True(match.SameAddress(incoming, same, standard));
+            Assert.Equal("ACCAAADDCCDDAAC", Fuzzy.MatchTypeToString(match.Pattern.TheRule));
+            Assert.False(match.SameAddress(incoming, other, standard));
+            Assert.Equal('F', Fuzzy.MatchTypeChar(match.Pattern[(int)MatchElements.House]));
+            Assert.Null(match.PassedRule);
+        }
+
+        [Fact]
+        public void DpsCheckDigitAndBarcodeOfAPostcode()
+        {
+            // The check digit of postcode and DPS: spaces and case do not change it.
+            Assert.Equal('L', SydaVan.Core.PAF.DPSFinder.GetCheckDigit("SW1A 1AA1A"));
+            Assert.Equal('L', SydaVan.Core.PAF.DPSFinder.GetCheckDigit("sw1a1aa1a"));
+            Assert.Equal('F', SydaVan.Core.PAF.DPSFinder.GetCheckDigit("LU17 8XE2B"));
+            // The customer barcode is postcode, DPS and check digit without spaces.
+            Assert.Equal("LU178XE2BF", SydaVan.Core.PAF.DPSFinder.GetCBC("LU17 8XE", "2B"));
+            // A character outside 0-9 and A-Z cannot be coded.
+            Assert.Throws<ArithmeticException>(() => SydaVan.Core.PAF.DPSFinder.GetCheckDigit("SW1A-1AA"));
+        }
+
+        [Fact]
+        public void CoreBatchTakesACsvUpToItsHiddenConnectionText()
+        {
+            // The batch imports the CSV into a work database first; that database is opened with a
+            // hidden connection text, so the run reports its start and stops there.
+            string dir = Path.Combine(Path.GetTempPath(), "sydavan-paf-batch");
+            Directory.CreateDirectory(dir);
+            string csv = Path.Combine(dir, "in.csv");
+            File.WriteAllText(csv, "ID,Org,Add1,Add2,Postcode\n1,ACME LTD,10 HIGH STREET,LONDON,SW1A 1AA\n");
+            var batch = new SydaVan.Core.PAF.Batch.BatchProcessor();
+            var beats = new System.Collections.Generic.List<string>();
+            batch.HeartBeat += (message, thread, count) => beats.Add(message);
+            batch.SetupJob(csv, Path.Combine(dir, "out.csv"), Path.Combine(dir, "work.db"), -1, 1, 0,
+                new SydaVan.Core.PAF.Batch.Settings(true), SydaVan.Core.PAF.Batch.BurstMethod.Label, false);
+
+            Assert.Throws<ArgumentException>(() => batch.Execute());
+            Assert.Equal(new[] { "s15333" }, beats);
+            Assert.False(File.Exists(Path.Combine(dir, "out.csv")));
         }
     }
 }
