@@ -33,6 +33,10 @@ internal class PafAddressImporter
         this.styling = styling;
     }
 
+    public void SetImportCallback(ImportCallback callback) { ImportCompleted = callback; }
+
+    public void Run() { RunImport(); }
+
     /// <summary>
     /// Clears the previous result first, so after a failed run ImportedAddress is null rather than
     /// a stale address from an earlier call.

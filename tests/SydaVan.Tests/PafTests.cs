@@ -50,27 +50,39 @@ namespace SydaVan.Tests
             Assert.Equal("LONDON", (string)ProtoBuf.Serializer.Deserialize<lstring>(ms));
         }
         [Fact]
-        public void ImportReadsTheFixedLengthSampleThroughTheFieldMap()
+        public void ImportLoadsTheFixedLengthSampleIntoSqlite()
         {
-            // The import's reader, as SQLiteManager opens it: the sample file, the shipped field
-            // map and code page 1252. Header and trailer lines take their own layouts.
-            string dir = AppDomain.CurrentDomain.BaseDirectory;
-            var rows = new System.Collections.Generic.List<System.Collections.Generic.List<Field>>();
-            using (var reader = new FixedLengthReader(Path.Combine(dir, "data", "paf-sample.txt"), Path.Combine(dir, "PafFieldMap.xml"), Encoding.GetEncoding(1252)))
-                for (var line = reader.ReadLine(); line != null; line = reader.ReadLine())
-                    rows.Add(line);
+            string bin = AppDomain.CurrentDomain.BaseDirectory;
+            string dir = Path.Combine(Path.GetTempPath(), "sydavan-paf-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            try
+            {
+                // The caller names the table and its insert: the running id in @Param0, the
+                // eight mapped fields next, then the thoroughfare's phonetic key. The header
+                // and trailer rows are file metadata and are not inserted.
+                string db = Path.Combine(dir, "rm.sqlite");
+                SQLiteManager.ImportRMToSQLlite(Path.Combine(bin, "data", "paf-sample.txt"), Path.Combine(bin, "PafFieldMap.xml"), db, null,
+                    "CREATE TABLE paf (id INTEGER, postcode TEXT, posttown TEXT, thoroughfare TEXT, number TEXT, building TEXT, subbuilding TEXT, organisation TEXT, dps TEXT, phonetic TEXT)",
+                    "INSERT INTO paf VALUES (@Param0, @Param1, @Param2, @Param3, @Param4, @Param5, @Param6, @Param7, @Param8, @Param9)",
+                    "paf", null, null, 0, 0, 8, 10, 9, 2);
 
-            Assert.Equal(5, rows.Count);
-            Assert.Equal("Header", rows[0].Single().Name);
-            Assert.Equal("Trailer", rows[4].Single().Name);
-            var downing = rows[1].ToDictionary(f => f.Name, f => f.Value);
-            Assert.Equal("SW1A1AA", downing["Postcode"]);
-            Assert.Equal("DOWNING STREET", downing["Thoroughfare"]);
-            Assert.Equal("10", downing["BuildingNumber"]);
-            Assert.Equal("1A", downing["DPS"]);
-            var manor = rows[2].ToDictionary(f => f.Name, f => f.Value);
-            Assert.Equal("FLAT 2", manor["SubBuildingName"]);
-            Assert.Null(manor["BuildingNumber"]);
+                var rows = new System.Collections.Generic.List<object[]>();
+                using (var conn = new SQLiteConnection("data source=" + db))
+                {
+                    conn.Open();
+                    using (var cmd = new SQLiteCommand("SELECT * FROM paf ORDER BY id", conn))
+                    using (var reader = cmd.ExecuteReader())
+                        while (reader.Read()) { var row = new object[reader.FieldCount]; reader.GetValues(row); rows.Add(row); }
+                }
+                Assert.Equal(3, rows.Count);
+                Assert.Equal(new object[] { 1L, "SW1A1AA", "LONDON", "DOWNING STREET", "10", DBNull.Value, DBNull.Value, "PRIME MINISTERS OFF", "1A", "TNNK" }, rows[0]);
+                Assert.Equal("FLAT 2", rows[1][6]);
+                Assert.Equal("KNST", rows[2][9]);
+
+                // The interim table's select is a hidden string: the burst of the table stops there.
+                Assert.Throws<SQLiteException>(() => SQLiteManager.CreateInterimPAFBurst(db, Path.Combine(dir, "interim.sqlite"), "paf", "interim", null, false, false));
+            }
+            finally { Directory.Delete(dir, true); }
         }
         [Fact]
         public void IndexDatabaseKeepsItsVersionInfoAndMovesToMemory()

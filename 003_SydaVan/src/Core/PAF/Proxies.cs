@@ -171,7 +171,11 @@ namespace SydaVan.Core.PAF
         public static string qqa(string postcode) => postcode == null ? null : postcode.Trim().ToUpperInvariant();
         public static string Read(string text) => qqa(text);
     }
-    internal static class FieldValueSplitter { public static string[] suu(string text, char[] separators, string[] exclude) => (text ?? string.Empty).Split(separators ?? new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries); }
+    internal static class FieldValueSplitter
+    {
+        public static string[] suu(string text, char[] separators, string[] exclude) => (text ?? string.Empty).Split(separators ?? new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+        public static string[] Split(string text, char[] separators, string[] exclude) => suu(text, separators, exclude);
+    }
     internal static class StringComparer2
     {
         public static bool rby(string a, string b) => string.Equals(a, b, StringComparison.OrdinalIgnoreCase);

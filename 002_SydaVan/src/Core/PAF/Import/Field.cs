@@ -78,6 +78,8 @@ namespace SydaVan.Core.PAF.Import
 			}
 		}
 
+		public string AsString => Value;
+
 		public override string ToString()
 		{
 			// Returns the stored value untrimmed, unlike Value.

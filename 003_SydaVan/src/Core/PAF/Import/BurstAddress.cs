@@ -2,7 +2,6 @@ using System;
 using System.Data.SQLite;
 using System.Linq;
 using SydaVan.Core.Burst.Address;
-using SydaVan.Core.Burst.Address.Country;
 using SydaVan.Core.Burst.Address.UK_Culture.UK;
 using SydaVan.Core.Indexes;
 
@@ -289,9 +288,9 @@ namespace SydaVan.Core.PAF.Import
             // its standard elements again.
             string add = Format.AM2PAC(rawOrganisationName, rawBuildingNumber, rawBuildingName, rawSubBuildingName, rawThroughfareName, rawThroughfareDescriptor, rawDependantThroughfareName, rawDependantThroughfareDescriptor, rawPostTown, rawPoBoxNumber, rawOutcode, rawIncode, false);
 
-            Burst x = new Burst(add, Countrys.UK, this.stylingOptions);
+            SydaVan.Core.Burst.Address.Burst x = new SydaVan.Core.Burst.Address.Burst(add, SydaVan.Core.Burst.Address.Country.Countrys.UK, this.stylingOptions);
             // Only the first address from the burst is used, so the parse must yield at least one.
-            ukCountry = (UKCountry)x.Addresses[0];
+            ukCountry = (UKCountry)x.Address.CountryObject;
 
             string regenericHouse = GetElement(UKCountry.UKElement.House);
             string regenericBuilding = GetElement(UKCountry.UKElement.Building);
@@ -466,12 +465,30 @@ namespace SydaVan.Core.PAF.Import
             BottomRule = ukCountry.BottomRule;
         }
 
+        // The keys and parts as the interim table of the import reads them.
+        public string TFare => TFarePK;
+        public string DependentTFare => DependantThroughfarePK;
+        public string Town => PostTownPK;
+        public string Locality => DependantLocalityPK;
+        public string Organisation => OrganisationNamePK;
+        public string SubBuilding => SubBuildingNamePK;
+        public string Building => BuildingNamePK;
+        public string POBox => POBoxNumber;
+        public string PostCode => ((Outcode ?? "") + " " + (Incode ?? "")).Trim();
+        public string Easting => SubBuildingName2PK;
+        public string County => TopPattern;
+        public string Country => BottomPattern;
+        public string Region => TopRule;
+        public string Northing => BottomRule;
+        public string TownLocality(UKCountry.UKElement ele, bool full) => GetElement(ele, full);
+        public string TownLocality(UKCountry.UKSubElement ele) => GetElement(ele);
+
         public string GetElement(UKCountry.UKElement ele, bool full = true)
         {
             string o;
             // The full flag asks for the whole element. When it is false, the element comes back
             // without its identifier.
-            o = UKCountry.Ele(this.ukCountry, ele, stylingOptions, full);
+            o = this.ukCountry.GetElementData(ele, stylingOptions, full);
             return o;
         }
 

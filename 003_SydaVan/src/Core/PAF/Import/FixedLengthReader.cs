@@ -12,6 +12,8 @@ namespace SydaVan.Core.PAF.Import
         public String MapName;
         public String FileIdentifier { get; set; }
         public String Edition { get; set; }
+        public bool EndOfFile => EndOfStream;
+        public List<Field> GetFields() => ReadLine();
         protected List<Field> m_fields = null;
         protected List<Field> m_headerFields = null;
         protected List<Field> m_footerFields = null;

@@ -14,6 +14,10 @@ namespace SydaVan.Core.PAF.Import
         public string FileIdentifier { get; set; }
 
         public string Edition {get; set;}
+        public bool EndOfFile => EndOfStream;
+        /// <summary>The record type character that starts the next line.</summary>
+        public int GetCurrentEntry() => Peek();
+        public List<Field> GetFields(int recordType) => ReadLine(recordType);
 
         protected List<Field>[] m_fields = null;
 

@@ -24,7 +24,7 @@ namespace SydaVan.Core.PAF.Import
 
         public static SQLiteManager.Update UpdateMethod = null;
 
-        private static char[] MultipleSeparators;
+        private static char[] MultipleSeparators = new char[] { '-' };
 
         public static string DoNothing(string input)
         {
@@ -611,8 +611,8 @@ namespace SydaVan.Core.PAF.Import
 
                 // When deleteFile is true, the destination is rebuilt from empty. Otherwise rows
                 // are added to the existing file.
-                if (deleteFile && File.Exists(DestSQLFilename))
-                    File.Delete(DestSQLFilename);
+                if (deleteFile && System.IO.File.Exists(DestSQLFilename))
+                    System.IO.File.Delete(DestSQLFilename);
                 SQLiteConnection DestSQLConnection = new SQLiteConnection("data source=" + DestSQLFilename, true);
 
                 try
@@ -681,7 +681,7 @@ namespace SydaVan.Core.PAF.Import
             Debug.WriteLine(StringTable.Lookup(64764));
 
             // Prepare command
-            SydaVan.Core.Burst.Address.Styling UKAddressStyling = SydaVan.Core.Burst.Address.Styling.GetNewStyling(true);
+            SydaVan.Core.Burst.Address.Styling UKAddressStyling = new SydaVan.Core.Burst.Address.Styling(true);
             UKAddressStyling.SetDefaultStyle(false);
 
             SQLiteCommand IndSQLCmd = new SQLiteCommand(String.Concat(new string[] {
@@ -755,7 +755,7 @@ namespace SydaVan.Core.PAF.Import
                 {
                     if (updateMethod != null)
                     {
-                        int pending = waitHandle.PendingCount;
+                        int pending = waitHandle.RemainingWorkItems;
                         updateMethod(StringTable.Lookup(61616) + pending.ToString() + StringTable.Lookup(61509), count);
                     }
                 }
@@ -766,7 +766,7 @@ namespace SydaVan.Core.PAF.Import
             if (multiThread)
             {
                 Debug.WriteLine(StringTable.Lookup(61517));
-                waitHandle.WaitForSignal();
+                waitHandle.WaitOne();
             }
 
             if (createIndexes)
@@ -965,8 +965,8 @@ namespace SydaVan.Core.PAF.Import
             string sourceAlias = StringTable.Lookup(51262);
 
             // Overwrite the existing file.
-            if (overwrite && File.Exists(destSQLFile))
-                File.Delete(destSQLFile);
+            if (overwrite && System.IO.File.Exists(destSQLFile))
+                System.IO.File.Delete(destSQLFile);
 
             // compress=true is passed in the connection string for both the source and the
             // destination.

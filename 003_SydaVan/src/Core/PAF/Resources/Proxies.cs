@@ -29,6 +29,12 @@ namespace SydaVan.Core.PAF.Resources
             }
         }
     }
+    /// <summary>Opens the Royal Mail fixed-length files the import reads, through the field map.</summary>
+    internal static class RoyalMailConnections
+    {
+        public static SydaVan.Core.PAF.Import.FixedLengthReader OpenConnection(string path, string map, System.Text.Encoding encoding) => new SydaVan.Core.PAF.Import.FixedLengthReader(path, map, encoding);
+        public static SydaVan.Core.PAF.Import.MultiFixedLengthReader OpenConnectionMultiFields(string path, string map, int numberOfTypes, System.Text.Encoding encoding) => new SydaVan.Core.PAF.Import.MultiFixedLengthReader(path, map, numberOfTypes, encoding);
+    }
     internal static class MultiIndexLoader
     {
         public static MemoryMultiIndex<K, V> InitiateFromStream<K, V>(KeyValuePair<K, MemoryMultiIndex<K, V>.DictionaryItem>[] items) => new MemoryMultiIndex<K, V>(items);
