@@ -6,7 +6,6 @@ using System.Data.SQLite;
 using SydaVan.Core.Matching;
 using SydaVan.Core.PAF;
 using SydaVan.Core.Indexes.SQLLite;
-using SydaVan.Core.PostcodeHandler;
 using NLog.Layouts;
 
 namespace SydaVan

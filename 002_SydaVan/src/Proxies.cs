@@ -43,3 +43,9 @@ internal static class FieldScorerStrings
 {
     public static string[] SplitElements(this string value, char[] separators, string[] exclude) => value.Split(new[] { '%' }, System.StringSplitOptions.RemoveEmptyEntries);
 }
+
+internal static class StringAppendExtensions
+{
+    /// <summary>The text with the suffix after it; a null suffix adds nothing.</summary>
+    public static string AppendConditional(this string text, string append) => text + append;
+}
