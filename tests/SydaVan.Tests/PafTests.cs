@@ -7,6 +7,7 @@ using SydaVan.Core.PAF.Import;
 using SydaVan.Core.Indexes.Compression;
 using SydaVan.Core.Indexes.Sets;
 using SydaVan.Core.Matching;
+using SydaVan.Core.PAF.Indexes.SQLLite;
 using Xunit;
 
 namespace SydaVan.Tests
@@ -158,6 +159,24 @@ namespace SydaVan.Tests
             Assert.Throws<ArithmeticException>(() => SydaVan.Core.PAF.DPSFinder.GetCheckDigit("SW1A-1AA"));
         }
 
+        [Fact]
+        public void LookupTriesItsIndexesInWeightOrderAndReachesTheBurst()
+        {
+            // The lookup tries the PO box indexes first, then the others by their weight, highest first.
+            var defaults = new SydaVan.Core.PAF.Settings(true);
+            var order = Enumerable.Range(0, 8).Select(defaults.GetWeightAtOrd).ToArray();
+            Assert.Equal(new[] { Weight.POPostcode, Weight.POTown, Weight.Postcode, Weight.Tfare, Weight.Town, Weight.BuildingNumber, Weight.Organisation, Weight.Phrase }, order);
+            var streetFirst = new SydaVan.Core.PAF.Settings(1, 9, 5, 3, 2, 4, false, false, false, false, false, true, 3, 1, 2, 3, 1, 5, 50, true, true);
+            Assert.Equal(Weight.Tfare, streetFirst.GetWeightAtOrd(2));
+            Assert.Equal(Weight.Postcode, streetFirst.GetWeightAtOrd(7));
+            Assert.True(streetFirst.GetDisregradableAtOrd(4));
+            Assert.False(streetFirst.GetDisregradableAtOrd(5));
+
+            // A lookup by postcode and street gets as far as bursting the address, whose UK
+            // dictionaries are read with a hidden query.
+            var single = new SydaVan.Core.PAF.Batch.SingleProcessor();
+            Assert.Throws<SQLiteException>(() => single.GetPAFUsingDefaults("", "", "10 Downing Street", "", "", "", "", "", "", "London", "SW1A 1AA"));
+        }
         [Fact]
         public void CoreBatchTakesACsvUpToItsHiddenConnectionText()
         {

@@ -16,9 +16,9 @@ namespace SydaVan.Core.Indexes.Sets
     }
 
     /// <summary>
-    /// Three values held together (the PAF settings' weight cache).
+    /// Three values held together (the PAF settings' weight cache, sorted by the first value).
     /// </summary>
-    public class Triple<T1, T2, T3>
+    public class Triple<T1, T2, T3> : System.IComparable<Triple<T1, T2, T3>>, System.IComparable
     {
         public T1 First;
         public T2 Second;
@@ -30,5 +30,9 @@ namespace SydaVan.Core.Indexes.Sets
             Second = second;
             Third = third;
         }
+
+        public int CompareTo(Triple<T1, T2, T3> other) => other == null ? 1 : System.Collections.Generic.Comparer<T1>.Default.Compare(First, other.First);
+
+        int System.IComparable.CompareTo(object obj) => CompareTo(obj as Triple<T1, T2, T3>);
     }
 }
