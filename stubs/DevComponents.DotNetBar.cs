@@ -421,6 +421,7 @@ namespace DevComponents.DotNetBar.Controls
     public class TextBoxX : TextBox
     {
         public ElementStyle Border { get; } = new ElementStyle();
+        public bool PreventEnterBeep { get; set; }
         public string WatermarkText { get; set; }
     }
 

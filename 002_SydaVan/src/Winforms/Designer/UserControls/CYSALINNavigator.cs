@@ -4,6 +4,8 @@ using System.Linq;
 using System.Drawing;
 using System.Windows.Forms;
 
+using System.Xml.Serialization;
+using SydaVan.LL.FileAnalyserObjects;
 using SydaVan.LL.TSBdataReader;
 
 namespace SydaVan.Winforms.Designer.UserControls
@@ -38,9 +40,9 @@ namespace SydaVan.Winforms.Designer.UserControls
 
             // Replaces any reader already set. The root element of the XML is the record
             // definition; malformed XML throws before the reader changes.
-            the_cysalin_reader = SydaVan.LL.TSBdataReader.CysalinDataReader.GetTSBdataReader(
+            the_cysalin_reader = new SydaVan.LL.TSBdataReader.CysalinDataReader(
                 filePath,
-                XDocument.Parse(xmlDefinition).Elements().First()
+                (FileDefinitionInput)new XmlSerializer(typeof(FileDefinitionInput)).Deserialize(XDocument.Parse(xmlDefinition).Elements().First().CreateReader())
             );
         }
 
@@ -55,7 +57,7 @@ namespace SydaVan.Winforms.Designer.UserControls
         {
            // Listeners are told even when the first record is null, so they must handle a null
            // record.
-           var tmp_cur_record =  the_cysalin_reader.GotoFirstRecord();
+           var tmp_cur_record =  the_cysalin_reader.First();
             this.cur_record = tmp_cur_record;
             if (this.cur_record == null)
             {
@@ -63,27 +65,27 @@ namespace SydaVan.Winforms.Designer.UserControls
             }
             else
             {
-                this.txtID.Text = this.the_cysalin_reader.CurIndex.ToString();
+                this.txtID.Text = this.the_cysalin_reader.Current().ToString();
             }
             //EVENT
-            OnNavigatedEvent(new CYSALINNavigatedEventArgs(this.the_cysalin_reader.CurIndex,this.cur_record ));
+            OnNavigatedEvent(new CYSALINNavigatedEventArgs(this.the_cysalin_reader.Current(),this.cur_record ));
         }
 
         //GO NEXT
         private void btnGoNext_Click(object sender, EventArgs e)
         {
-            cur_record = the_cysalin_reader.GotoNextRecord();
+            cur_record = the_cysalin_reader.ReadDataRecord();
 
-            this.txtID.Text = this.the_cysalin_reader.CurIndex.ToString();
+            this.txtID.Text = this.the_cysalin_reader.Current().ToString();
             
             //EVENT
-            OnNavigatedEvent(new CYSALINNavigatedEventArgs(this.the_cysalin_reader.CurIndex, this.cur_record));
+            OnNavigatedEvent(new CYSALINNavigatedEventArgs(this.the_cysalin_reader.Current(), this.cur_record));
         }
 
         //GO PREV
         private void btnGoPrev_Click(object sender, EventArgs e)
         {
-            long curIndex = the_cysalin_reader.CurIndex;
+            long curIndex = the_cysalin_reader.Current();
             // Record numbers start at 1 here, so at record 1 or below there is nothing before it:
             // show the message and stay put, raising no event.
             if(curIndex <= 1)
@@ -91,16 +93,16 @@ namespace SydaVan.Winforms.Designer.UserControls
                 SydaVan.Winforms.Utils.Messager.showError(Utils.MessagingTemplates.SchemaMissmatch);
                 return;
             }
-            cur_record = the_cysalin_reader.GotoRecord(curIndex - 1);
+            cur_record = the_cysalin_reader.ReadRecordNumber(curIndex - 1);
             // A null record leaves the box and listeners unchanged.
             if(cur_record == null)
             {
                 SydaVan.Winforms.Utils.Messager.showError(Utils.MessagingTemplates.SchemaMissmatch);
                 return;
             }
-            this.txtID.Text = this.the_cysalin_reader.CurIndex.ToString();
+            this.txtID.Text = this.the_cysalin_reader.Current().ToString();
             //EVENT
-            OnNavigatedEvent(new CYSALINNavigatedEventArgs(this.the_cysalin_reader.CurIndex, this.cur_record));
+            OnNavigatedEvent(new CYSALINNavigatedEventArgs(this.the_cysalin_reader.Current(), this.cur_record));
         }
 
         /// <summary>
@@ -109,12 +111,12 @@ namespace SydaVan.Winforms.Designer.UserControls
         /// </summary>
         SydaVan.LL.kbCsv.DataRecord goto_record(long recordNumber) {
 
-            cur_record = the_cysalin_reader.GotoRecord(recordNumber);
-            if (this.the_cysalin_reader.CurIndex != recordNumber)
+            cur_record = the_cysalin_reader.ReadRecordNumber(recordNumber);
+            if (this.the_cysalin_reader.Current() != recordNumber)
             {
-                MessageBox.Show("Record not found. Current record: " + this.the_cysalin_reader.CurIndex.ToString());
+                MessageBox.Show("Record not found. Current record: " + this.the_cysalin_reader.Current().ToString());
             }
-            this.txtID.Text = this.the_cysalin_reader.CurIndex.ToString();
+            this.txtID.Text = this.the_cysalin_reader.Current().ToString();
             return cur_record;
 
         }
@@ -128,11 +130,11 @@ namespace SydaVan.Winforms.Designer.UserControls
             {
                 return;
             }
-            cur_record = the_cysalin_reader.GotoLastRecord();
-            this.txtID.Text = this.the_cysalin_reader.CurIndex.ToString();
+            cur_record = the_cysalin_reader.Last();
+            this.txtID.Text = this.the_cysalin_reader.Current().ToString();
 
             //EVENT
-            OnNavigatedEvent(new CYSALINNavigatedEventArgs(this.the_cysalin_reader.CurIndex, this.cur_record));
+            OnNavigatedEvent(new CYSALINNavigatedEventArgs(this.the_cysalin_reader.Current(), this.cur_record));
         }
 
         private bool txtIDIsTextNumeric = true;
@@ -182,7 +184,7 @@ namespace SydaVan.Winforms.Designer.UserControls
                     return;
                 }
                 cur_record = goto_record(readIndex);
-                OnNavigatedEvent(new CYSALINNavigatedEventArgs(this.the_cysalin_reader.CurIndex, this.cur_record));
+                OnNavigatedEvent(new CYSALINNavigatedEventArgs(this.the_cysalin_reader.Current(), this.cur_record));
             }
         }
 
