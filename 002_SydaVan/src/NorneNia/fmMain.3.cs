@@ -44,10 +44,10 @@ namespace SydaVan.NorneNia
                 CYSALINParserStatusChangedEventArgs CYSALIN_EvtArg = (CYSALINParserStatusChangedEventArgs)e.UserState;
 
                 // Update the Current Step
-                this.messageLabel.Text = CYSALIN_EvtArg.Message;
+                this.messageLabel.Text = CYSALIN_EvtArg.PhaseDescription;
 
                 // N0 shows the percentage rounded with no decimals, for example 42.6 becomes "43".
-                this.detailLabel.Text = CYSALIN_EvtArg.Percentage.ToString("N0");
+                this.detailLabel.Text = CYSALIN_EvtArg.Progress.ToString("N0");
 
                 // Update messages in the Feedback window
                 try
@@ -56,34 +56,34 @@ namespace SydaVan.NorneNia
 
                     // Any failure from here on, including the stage cast or string formatting,
                     // falls back to the shorter log line in the catch.
-                    Stage = (BaseAPI.DpsProcessingStage)CYSALIN_EvtArg.Stage;
+                    Stage = (BaseAPI.DpsProcessingStage)CYSALIN_EvtArg.Phase;
 
                     // New entries are put at the start, so the newest line appears at the top of
                     // the log.
-                    logTextBox.Text = String.Format(PayloadLoader.GetString(35370), tfb.ToLongTimeString(), CYSALIN_EvtArg.Message, FormatPercentage(CYSALIN_EvtArg.Percentage),
-                        CYSALIN_EvtArg.RecordCount, CYSALIN_EvtArg.CurrentRecordPosition, CYSALIN_EvtArg.TotalRecords) + Environment.NewLine + logTextBox.Text;
+                    logTextBox.Text = String.Format(PayloadLoader.GetString(35370), tfb.ToLongTimeString(), CYSALIN_EvtArg.PhaseDescription, FormatPercentage(CYSALIN_EvtArg.Progress),
+                        CYSALIN_EvtArg.FileName, CYSALIN_EvtArg.FileIndex, CYSALIN_EvtArg.TotalRecords) + Environment.NewLine + logTextBox.Text;
 
-                    countLabel.Text = CYSALIN_EvtArg.RecordCount;
+                    countLabel.Text = CYSALIN_EvtArg.FileName;
 
-                    statusLabel.Text = String.Format(PayloadLoader.GetString(36331), CYSALIN_EvtArg.CurrentRecordPosition, CYSALIN_EvtArg.TotalRecords,
-                        CYSALIN_EvtArg.RecordsPerSecond.ToString("N0"));
+                    statusLabel.Text = String.Format(PayloadLoader.GetString(36331), CYSALIN_EvtArg.FileIndex, CYSALIN_EvtArg.TotalRecords,
+                        CYSALIN_EvtArg.FileQty.ToString("N0"));
 
                     messageLabel.Text = Stage.ToString();
 
                     // This overwrites the stage name set just above, so the label ends up showing
                     // the message.
-                    messageLabel.Text = CYSALIN_EvtArg.Message;
+                    messageLabel.Text = CYSALIN_EvtArg.PhaseDescription;
 
-                    UpdateProgress(CYSALIN_EvtArg.Percentage);
+                    UpdateProgress(CYSALIN_EvtArg.Progress);
                 }
                 catch
                 {
-                    logTextBox.Text = String.Format(PayloadLoader.GetString(36296), DateTime.Now, CYSALIN_EvtArg.Message, CYSALIN_EvtArg.Percentage.ToString("N0"),
+                    logTextBox.Text = String.Format(PayloadLoader.GetString(36296), DateTime.Now, CYSALIN_EvtArg.PhaseDescription, CYSALIN_EvtArg.Progress.ToString("N0"),
                         Environment.NewLine, logTextBox.Text);
 
-                    messageLabel.Text = CYSALIN_EvtArg.Message;
+                    messageLabel.Text = CYSALIN_EvtArg.PhaseDescription;
 
-                    UpdateProgress(CYSALIN_EvtArg.Percentage);
+                    UpdateProgress(CYSALIN_EvtArg.Progress);
                 }
             }
             else
@@ -152,7 +152,7 @@ namespace SydaVan.NorneNia
             batchProcessor.AuditMessageReceived += new AuditMessageReceivedHandler(OnMessageReceived);
 
             // Run the process
-            ret = (int)batchProcessor.ProcessDataIn(Options.Inputs, Options.Parameters, false, license);
+            ret = (int)batchProcessor.Execute(Options.SystemSettings, Options.UserOptions, false, license);
 
             // Return this process exit code to the caller
             e.Result = ret;
@@ -169,8 +169,8 @@ namespace SydaVan.NorneNia
 
             // The output folder is created before the run; CreateDirectory does nothing if it
             // already exists and creates any missing parent folders.
-            Directory.CreateDirectory(userOptions.Output.Destination.Folder);
-            OutputFiles.Prepare(userOptions.Output.Destination.Folder, userOptions.Output.Destination.FileName + PayloadLoader.GetString(35905));
+            Directory.CreateDirectory(userOptions.Output.OutputOptions.Folder);
+            OutputFiles.Prepare(userOptions.Output.OutputOptions.Folder, userOptions.Output.OutputOptions.FileRoot + PayloadLoader.GetString(35905));
 
             // The bundle is built after the output files are prepared, so the worker sees the
             // current user options.
@@ -204,7 +204,7 @@ namespace SydaVan.NorneNia
         private void SaveOptionsToFile(object sender, EventArgs e)
         {
             saveDialog.FileName = systemSettings.SavedSettingsName;
-            saveDialog.InitialDirectory = outputControl.OutputFolder;
+            saveDialog.InitialDirectory = outputControl.DataOutputFolder;
 
             // Do the actual dialog
             if (DialogResult.OK == saveDialog.ShowDialog())
@@ -234,13 +234,13 @@ namespace SydaVan.NorneNia
         private void ApplyInputsAndOutputs(List<InputDataFile> SourcesToRunValidation, ApplicationParams Params, Output output)
         {
             // Import Controls Setup
-            defineInputsControl.SetSelectedFiles(SourcesToRunValidation);
+            defineInputsControl.SetInputs(SourcesToRunValidation);
 
             // Setting Rule Setup
-            SetApplicationParams(Params);
+            SetOptionsParams(Params);
 
             // Output Controls Setup
-            outputControl.SetOutput(output);
+            outputControl.ObjectToDisplay(output);
         }
 
         private void InitializeControls()
@@ -249,9 +249,9 @@ namespace SydaVan.NorneNia
 
             // Controls start from the default options, and output inputs load with the same flag
             // used when a file is opened.
-            ApplyInputsAndOutputs(defaultOptions.Inputs, defaultOptions.ApplicationParams, defaultOptions.Output);
+            ApplyInputsAndOutputs(defaultOptions.Inputs, defaultOptions.Params, defaultOptions.Output);
 
-            outputControl.LoadInputs(false, defaultOptions.Inputs);
+            outputControl.Initialise(false, defaultOptions.Inputs);
         }
 
         private void ConfirmNewProject(object sender, EventArgs e)
@@ -278,8 +278,8 @@ namespace SydaVan.NorneNia
                 // The input list is cleared in place, so the input and output controls are
                 // refreshed from the same now-empty list.
                 userOptions.Inputs.Clear();
-                defineInputsControl.SetSelectedFiles(userOptions.Inputs);
-                outputControl.LoadInputs(true, userOptions.Inputs);
+                defineInputsControl.SetInputs(userOptions.Inputs);
+                outputControl.Initialise(true, userOptions.Inputs);
             }
         }
 
@@ -301,8 +301,8 @@ namespace SydaVan.NorneNia
 
                 // Output inputs are loaded before ApplyInputsAndOutputs updates the input and rule
                 // controls.
-                outputControl.LoadInputs(false, userOptions.Inputs);
-                ApplyInputsAndOutputs(userOptions.Inputs, userOptions.ApplicationParams, userOptions.Output);
+                outputControl.Initialise(false, userOptions.Inputs);
+                ApplyInputsAndOutputs(userOptions.Inputs, userOptions.Params, userOptions.Output);
             }
             catch (Exception ex)
             {
@@ -312,18 +312,18 @@ namespace SydaVan.NorneNia
             // Validation runs even when loading threw, so the tabs then reflect whatever options
             // were left in memory.
             int OKCount = 0;
-            if (defineInputsControl.ValidateInputs())
+            if (defineInputsControl.InputsObjectIsValid())
             {
                 OKCount++;
 
-                if (optionsControl.ValidateOptions() && outputControl.LoadOutput(userOptions.Output))
+                if (optionsControl.DisplayOptionsValid() && outputControl.ObjectIsValid(userOptions.Output))
                 {
                     OKCount++;
 
-                    summaryControl.LoadSummaryControls(userOptions.Inputs,
+                    summaryControl.DisplayOptionsSummary(userOptions.Inputs,
                         userOptions.Output,
-                        userOptions.ApplicationParams.PluginName,
-                        userOptions.ApplicationParams.PluginPath);
+                        userOptions.Params.DictionaryHeaders(),
+                        userOptions.Params.ToDictionaries());
 
                     MainFormRefresh();
                 }
@@ -381,13 +381,13 @@ namespace SydaVan.NorneNia
         private void OpenOutputFile(object sender, EventArgs e)
         {
             // Opens the output folder in the shell, after first checking that the folder exists.
-            if (!Directory.Exists(userOptions.Output.Destination.Folder))
+            if (!Directory.Exists(userOptions.Output.OutputOptions.Folder))
             {
                 DevComponents.DotNetBar.MessageBoxEx.Show(Properties.Resources.OUTPUTFOLDERNOTFOUND);
                 return;
             }
 
-            Process.Start(userOptions.Output.Destination.Folder);
+            Process.Start(userOptions.Output.OutputOptions.Folder);
         }
     }
 }

@@ -2,11 +2,9 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using DevComponents.DotNetBar;
-using SydaVan.Winforms.Forms;
 using SydaVan.Engine.Dps.Params;
 using SydaVan.Winforms.Designer.DpsImportControls;
 using SydaVan.Winforms.Designer.DPSOutputControls;
-using SydaVan.Winforms.Default.Editors;
 using SydaVan.NorneNia.License;
 
 namespace SydaVan.NorneNia

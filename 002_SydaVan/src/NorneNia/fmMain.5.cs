@@ -26,9 +26,9 @@ namespace SydaVan.NorneNia
             // Enabling the updater here matters because ApplyUpdateSettings disables it when the
             // source is Local, and a manual check must still work in that case.
             this.autoUpdater.Enabled = true;
-            if (this.systemSettings.SourceOfUpdates == UpdateSource.Local)
+            if (this.systemSettings.Update == UpdateSource.Local)
             {
-                this.openFileDialog.InitialDirectory = this.systemSettings.LocalUpdateFolder;
+                this.openFileDialog.InitialDirectory = this.systemSettings.UpdateLocalLocation;
                 this.openFileDialog.FileName = "";
                 this.openFileDialog.CheckFileExists = true;
                 this.openFileDialog.Multiselect = false;
@@ -70,10 +70,10 @@ namespace SydaVan.NorneNia
             ProxySettings proxy = this.systemSettings.Proxy;
             // Proxy arguments are appended only when an address is set. A null proxy object counts
             // as no proxy because of the null-conditional access.
-            if (!string.IsNullOrEmpty(proxy?.Address))
+            if (!string.IsNullOrEmpty(proxy?.Server))
             {
                 AutomaticUpdater au = this.autoUpdater;
-                au.wyUpdateCommandline = au.wyUpdateCommandline + PayloadLoader.GetString(46163) + this.systemSettings.Proxy.CreateUpdaterCommandLineArgs();
+                au.wyUpdateCommandline = au.wyUpdateCommandline + PayloadLoader.GetString(46163) + this.systemSettings.Proxy.WyUpdate();
             }
             this.autoUpdater.Enabled = true;
         }
@@ -85,7 +85,7 @@ namespace SydaVan.NorneNia
         /// </summary>
         private void ApplyUpdateSettings()
         {
-            if (this.systemSettings.updateType == UpdateType.Automatic)
+            if (this.systemSettings.UpdateType == UpdateType.Automatic)
             {
                 this.autoUpdater.UpdateType = wyDay.Controls.UpdateType.Automatic;
             }
@@ -94,7 +94,7 @@ namespace SydaVan.NorneNia
                 this.autoUpdater.UpdateType = wyDay.Controls.UpdateType.OnlyCheck;
             }
 
-            if (this.systemSettings.SourceOfUpdates == UpdateSource.Local)
+            if (this.systemSettings.Update == UpdateSource.Local)
             {
                 this.PositionStatusLabel();
                 this.statusLabel2.Text = PayloadLoader.GetString(47531);
@@ -102,7 +102,7 @@ namespace SydaVan.NorneNia
                 return;
             }
 
-            if (this.systemSettings.SourceOfUpdates == UpdateSource.Beta)
+            if (this.systemSettings.Update == UpdateSource.Beta)
             {
                 this.PositionStatusLabel();
                 this.statusLabel2.Text = PayloadLoader.GetString(47486);
@@ -115,10 +115,10 @@ namespace SydaVan.NorneNia
                 this.GetUpdatePath(),
                 PayloadLoader.GetString(47319));
             ProxySettings proxy = this.systemSettings.Proxy;
-            if (!string.IsNullOrEmpty(proxy?.Address))
+            if (!string.IsNullOrEmpty(proxy?.Server))
             {
                 AutomaticUpdater au = this.autoUpdater;
-                au.wyUpdateCommandline = au.wyUpdateCommandline + PayloadLoader.GetString(47293) + this.systemSettings.Proxy.CreateUpdaterCommandLineArgs();
+                au.wyUpdateCommandline = au.wyUpdateCommandline + PayloadLoader.GetString(47293) + this.systemSettings.Proxy.WyUpdate();
             }
             this.autoUpdater.Enabled = true;
         }
@@ -138,37 +138,37 @@ namespace SydaVan.NorneNia
 
         protected string GetServerFile()
         {
-            switch (this.systemSettings.SourceOfUpdates)
+            switch (this.systemSettings.Update)
             {
                 case UpdateSource.Beta:
                 {
                     return PayloadLoader.GetString(47246);
                 }
-                case UpdateSource.Internet:
+                case UpdateSource.Live:
                 {
                     return PayloadLoader.GetString(47169);
                 }
             }
             // Only Beta and Internet have a server file. Any other source, including Local,
             // throws, so callers must handle Local before calling this.
-            throw new NotSupportedException(string.Format(PayloadLoader.GetString(47104), this.systemSettings.SourceOfUpdates));
+            throw new NotSupportedException(string.Format(PayloadLoader.GetString(47104), this.systemSettings.Update));
         }
 
         protected string GetUpdatePath()
         {
-            switch (this.systemSettings.SourceOfUpdates)
+            switch (this.systemSettings.Update)
             {
                 case UpdateSource.Beta:
                 {
                     return PayloadLoader.GetString(48075);
                 }
-                case UpdateSource.Internet:
+                case UpdateSource.Live:
                 {
                     return PayloadLoader.GetString(48062);
                 }
             }
             // Same rule as GetServerFile: only Beta and Internet are accepted.
-            throw new NotSupportedException(string.Format(PayloadLoader.GetString(47973), this.systemSettings.SourceOfUpdates));
+            throw new NotSupportedException(string.Format(PayloadLoader.GetString(47973), this.systemSettings.Update));
         }
 
         private void RunInstallerProcess(object sender, EventArgs e)
@@ -181,7 +181,7 @@ namespace SydaVan.NorneNia
                 ProxySettings ps1 = this.systemSettings.Proxy;
                 // When the proxy is null, the null-conditional call yields null, and concatenating
                 // null leaves the arguments unchanged.
-                startInfo.Arguments = startInfo.Arguments + ps1?.CreateCSCommandLineArgs();
+                startInfo.Arguments = startInfo.Arguments + ps1?.CommandLine();
                 ps.Start();
             }
         }
@@ -191,10 +191,10 @@ namespace SydaVan.NorneNia
         private void UploadDiagnostics()
         {
             string logFile = string.Concat(
-                this.systemSettings.DataFolder,
+                this.systemSettings.CIPDirectory,
                 Path.DirectorySeparatorChar.ToString(),
                 PayloadLoader.GetString(47916),
-                this.systemSettings.Licence.InstanceId.ToString());
+                this.systemSettings.ContinuousImprovementProgram.Id.ToString());
             if (!File.Exists(logFile))
             {
                 return;
@@ -207,8 +207,8 @@ namespace SydaVan.NorneNia
             }
 
             TextPair arg = new TextPair();
-            arg.Folder = this.systemSettings.DataFolder + Path.DirectorySeparatorChar.ToString();
-            arg.FileName = PayloadLoader.GetString(47916) + this.systemSettings.Licence.InstanceId.ToString();
+            arg.Folder = this.systemSettings.CIPDirectory + Path.DirectorySeparatorChar.ToString();
+            arg.FileName = PayloadLoader.GetString(47916) + this.systemSettings.ContinuousImprovementProgram.Id.ToString();
             // The upload runs on the worker thread so the UI stays responsive. Its outcome arrives
             // in OnUploadCompleted on the UI thread.
             this.licenceWorker.RunWorkerAsync(arg);
@@ -238,17 +238,17 @@ namespace SydaVan.NorneNia
             if (success)
             {
                 File.Delete(string.Concat(
-                    this.systemSettings.DataFolder,
+                    this.systemSettings.CIPDirectory,
                     Path.DirectorySeparatorChar.ToString(),
                     PayloadLoader.GetString(47908),
-                    this.systemSettings.Licence.InstanceId.ToString()));
+                    this.systemSettings.ContinuousImprovementProgram.Id.ToString()));
                 return;
             }
 
             Exception ex = (Exception)e.Result;
             MessageBox.Show(string.Format(
                 PayloadLoader.GetString(47931),
-                PayloadLoader.GetString(47908) + this.systemSettings.Licence.InstanceId.ToString(),
+                PayloadLoader.GetString(47908) + this.systemSettings.ContinuousImprovementProgram.Id.ToString(),
                 ex));
         }
 
@@ -295,7 +295,7 @@ namespace SydaVan.NorneNia
             installer.StartInfo.Arguments = PayloadLoader.GetString(47859);
             ProcessStartInfo startInfo = installer.StartInfo;
             ProxySettings proxy = this.systemSettings.Proxy;
-            startInfo.Arguments = startInfo.Arguments + proxy?.CreateCSCommandLineArgs();
+            startInfo.Arguments = startInfo.Arguments + proxy?.CommandLine();
             installer.Start();
             // Blocks the worker thread, not the UI, until the installer ends, so that its exit
             // code can be reported.
@@ -322,7 +322,7 @@ namespace SydaVan.NorneNia
                 ProxySettings proxy = this.systemSettings.Proxy;
                 // Here the arguments are replaced with only the proxy arguments, which are null
                 // when there is no proxy.
-                installer.StartInfo.Arguments = proxy?.CreateCSCommandLineArgs();
+                installer.StartInfo.Arguments = proxy?.CommandLine();
                 installer.Start();
                 return;
             }
@@ -420,7 +420,7 @@ namespace SydaVan.NorneNia
             string documentPath = Path.Combine(this.userOptions.Account.Profile.Folder, this.userOptions.Account.Profile.Name + PayloadLoader.GetString(48209));
             DocumentBuilder.Instance.Build(
                 documentPath,
-                this.systemSettings.TemplatePath,
+                this.systemSettings.XsltDirectory,
                 PayloadLoader.GetString(48214),
                 Path.ChangeExtension(documentPath, PayloadLoader.GetString(48163)));
         }

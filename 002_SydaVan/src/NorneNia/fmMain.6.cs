@@ -11,7 +11,7 @@ namespace SydaVan.NorneNia
     {
         private void BuildSummary()
         {
-            var results = this.batchProcessor.BatchResults;
+            var results = this.batchProcessor.Results;
             if (results == null)
             {
                 return;
@@ -84,7 +84,7 @@ namespace SydaVan.NorneNia
             x.Add(string.Format(PayloadLoader.GetString(48176), results.CorrectedRecords.ToString(countFormat), percent.ToString(PayloadLoader.GetString(48155))));
 
             // The summary control receives a new list on each run.
-            this.summaryControl.bsulist = x;
+            this.summaryControl.DisplayResults(x);
         }
 
         private void HandleFormClosing(object sender, FormClosingEventArgs e)
@@ -98,7 +98,7 @@ namespace SydaVan.NorneNia
                 return;
             }
 
-            activeLicense.Close();
+            activeLicense.DropLease();
         }
 
         private void HandleLoad(object sender, EventArgs e)

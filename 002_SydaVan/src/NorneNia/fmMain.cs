@@ -11,15 +11,9 @@ using System.Windows.Forms;
 using System.Xml.Linq;
 using DevComponents.DotNetBar;
 using DevComponents.DotNetBar.Controls;
-using SydaVan.Core.Common.StringFunctions;
-using SydaVan.Core.Properties;
-using SydaVan.Engine.Common;
-using SydaVan.Engine.Common.LogFormatters;
-using SydaVan.Engine.Databases;
 using SydaVan.Engine.Dps;
 using SydaVan.Engine.Dps.Api;
 using SydaVan.Engine.Dps.Params;
-using SydaVan.F32_Common;
 using SydaVan.LL.SortMessages;
 using SydaVan.NorneNia.License;
 using SydaVan.UI.Dialogs;
@@ -169,10 +163,10 @@ namespace SydaVan.NorneNia
                 this.license = new LimeLmLicense();
             else
                 this.CheckLicenseState();
-            this.defineInputsControl.DatabaseFolder = this.systemSettings.DatabaseFolderLocation;
+            this.defineInputsControl.DatabaseFolder = this.systemSettings.PathDatabase;
             this.defineInputsControl.ShowSortOptions = false;
             this.defineInputsControl.ShowDpsOptions = true;
-            this.outputControl.OutputFolder = this.systemSettings.OutputFolder;
+            this.outputControl.DataOutputFolder = this.systemSettings.OutputFolder;
             this.outputControl.ShowSummary = true;
             this.outputControl.ShowDpsOptions = true;
             this.InitialiseStatusHandlers();
@@ -213,18 +207,18 @@ namespace SydaVan.NorneNia
         {
             CipQuestionBox questionBox = null;
             DialogResult result = DialogResult.None;
-            if (this.systemSettings.DefaultOptions.AskUserIdQuestion)
+            if (this.systemSettings.ContinuousImprovementProgram.Ask)
             {
                 questionBox = new CipQuestionBox();
                 result = questionBox.ShowDialog();
                 // The question flag is cleared whatever the answer, so the user is asked at most
                 // once. A cancelled dialog counts as No.
-                this.systemSettings.DefaultOptions.AskUserIdQuestion = false;
-                this.systemSettings.DefaultOptions.UseUserId = result == DialogResult.OK && questionBox.Answer;
+                this.systemSettings.ContinuousImprovementProgram.Ask = false;
+                this.systemSettings.ContinuousImprovementProgram.Active = result == DialogResult.OK && questionBox.Answer;
                 // A user id is generated only when none exists, so an id already stored is kept
                 // across answers.
-                if (this.systemSettings.DefaultOptions.UseUserId && this.systemSettings.DefaultOptions.UserIDId == Guid.Empty)
-                    this.systemSettings.DefaultOptions.UserIDId = Guid.NewGuid();
+                if (this.systemSettings.ContinuousImprovementProgram.Active && this.systemSettings.ContinuousImprovementProgram.Id == Guid.Empty)
+                    this.systemSettings.ContinuousImprovementProgram.Id = Guid.NewGuid();
                 // On first run the versioned data folder may not exist yet, and Save needs it.
                 if (!Directory.Exists(Path.GetDirectoryName(this.dpsFilePath)))
                     Directory.CreateDirectory(Path.GetDirectoryName(this.dpsFilePath));
@@ -245,15 +239,15 @@ namespace SydaVan.NorneNia
             Functions.FixDialogLocation(this);
             // If Permissions is null, the lifted comparison is false and processing stays enabled.
             // Only an explicit false disables it.
-            if (this.license != null && this.license.Permissions?.CanProcessFiles == false)
+            if (this.license != null && this.license.Permissions?.CanBatch == false)
                 this.defineInputsControl.DisableProcessing();
         }
 
         private void ApplyLicenceType(object sender, LicenceType e)
         {
-            this.systemSettings.LicenceType = e;
+            this.systemSettings.LmLicenceType = e;
             // IsLimeLM is true only for a Float licence type.
-            this.license.IsLimeLM = this.systemSettings.LicenceType == LicenceType.Float;
+            this.license.IsFloating = this.systemSettings.LmLicenceType == LicenceType.Float;
             // If saving fails, the in-memory licence type and IsLimeLM flag stay changed; only the
             // message is shown.
             try
@@ -268,11 +262,11 @@ namespace SydaVan.NorneNia
 
         private void UpdateRefreshTimer()
         {
-            int refreshInterval = this.systemSettings.RefreshInterval;
+            int refreshInterval = this.systemSettings.Interval;
             // A zero or negative interval keeps the timer's current interval, but the timer is
             // enabled in every case.
             if (refreshInterval > 0)
-                this.pollTimer.Interval = this.systemSettings.RefreshInterval;
+                this.pollTimer.Interval = this.systemSettings.Interval;
             this.pollTimer.Enabled = true;
         }
 
@@ -299,7 +293,7 @@ namespace SydaVan.NorneNia
                     log.Debug(PayloadLoader.GetString(37570));
                     this.license?.Deactivate();
                 }
-                if (this.systemSettings.LicenceType == LicenceType.Float)
+                if (this.systemSettings.LmLicenceType == LicenceType.Float)
                 {
                     log.Debug(PayloadLoader.GetString(37546));
                     frmLicenseQueryBox form;
@@ -329,7 +323,7 @@ namespace SydaVan.NorneNia
                         // Any exception in this block is caught below. Only NoFreeLeasesException
                         // and InternetException set a status; other exceptions leave status empty
                         // and carry on to the empty-status handling.
-                        if ((this.license as LimeLmLicense).Lease.IsActive)
+                        if ((this.license as LimeLmLicense).TurboFloat.HasLease())
                         {
                             log.Debug(PayloadLoader.GetString(38308));
                             // Each branch here only sets the status text for the dialog. Only the
@@ -344,7 +338,7 @@ namespace SydaVan.NorneNia
                                 log.Error(PayloadLoader.GetString(38157));
                                 status = PayloadLoader.GetString(38115);
                             }
-                            else if (this.license.Permissions.IsExpired)
+                            else if (this.license.Permissions.LicenceExpired)
                             {
                                 log.Error(PayloadLoader.GetString(38070));
                                 status = PayloadLoader.GetString(37987);
@@ -380,9 +374,9 @@ namespace SydaVan.NorneNia
                             MessageBox.Show(PayloadLoader.GetString(37382), PayloadLoader.GetString(38392), MessageBoxButtons.OK, MessageBoxIcon.Hand);
                             return false;
                         }
-                        bool isFloat = this.systemSettings.LicenceType == LicenceType.Float;
+                        bool isFloat = this.systemSettings.LmLicenceType == LicenceType.Float;
                         log.Debug(string.Format(PayloadLoader.GetString(38580), isFloat));
-                        if (!isFloat && this.license.Permissions != null && !this.license.Permissions.IsExpired)
+                        if (!isFloat && this.license.Permissions != null && !this.license.Permissions.LicenceExpired)
                         {
                             log.Error(PayloadLoader.GetString(38554));
                             status = PayloadLoader.GetString(38490);
@@ -398,8 +392,8 @@ namespace SydaVan.NorneNia
                     // settings are saved before returning.
                     form = Functions.GetAboutForm(status, ref this.systemSettings, this.license as LimeLmLicense, new LicenceTypeCallback(this.ApplyLicenceType));
                     result = form.ShowDialog() == DialogResult.OK;
-                    this.license = form.License;
-                    DpsSystemSettings.SetLocationOfCysalin(this.systemSettings, form.InitialiseDpscc());
+                    this.license = form.LimeLMLicense;
+                    DpsSystemSettings.SetLocationOfCysalin(this.systemSettings, form.ActivatedOffline);
                     this.systemSettings.Save(this.dpsFilePath);
                 }
                 else
@@ -543,8 +537,8 @@ namespace SydaVan.NorneNia
                     }
                     else if (status == "")
                     {
-                        bool isFloater = this.systemSettings.LicenceType == LicenceType.Float;
-                        if (!isFloater && this.license.Permissions != null && !this.license.Permissions.IsExpired)
+                        bool isFloater = this.systemSettings.LmLicenceType == LicenceType.Float;
+                        if (!isFloater && this.license.Permissions != null && !this.license.Permissions.LicenceExpired)
                         {
                             log.Debug(PayloadLoader.GetString(33051));
                             status = PayloadLoader.GetString(32895);
@@ -563,8 +557,8 @@ namespace SydaVan.NorneNia
                         log.Debug(PayloadLoader.GetString(33714));
                         frmLicenseQueryBox form = Functions.GetAboutForm(status, ref this.systemSettings, this.license as LimeLmLicense, new LicenceTypeCallback(this.ApplyLicenceType));
                         result = form.ShowDialog() == DialogResult.OK;
-                        this.license = form.License;
-                        DpsSystemSettings.SetLocationOfCysalin(this.systemSettings, form.InitialiseDpscc());
+                        this.license = form.LimeLMLicense;
+                        DpsSystemSettings.SetLocationOfCysalin(this.systemSettings, form.ActivatedOffline);
                         this.systemSettings.Save(this.dpsFilePath);
                     }
                 }

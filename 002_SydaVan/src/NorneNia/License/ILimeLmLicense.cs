@@ -35,5 +35,8 @@ namespace SydaVan.NorneNia.License
         void RequestLease(string datPath);
         void UpdateActivation(cysalinLicenseActivate activation);
         RevokeInfo GetRevokeInfo();
+        bool IsValid { get; }
+        bool IsTimeLimited { get; }
+        bool GracePeriodExpired { get; }
     }
 }

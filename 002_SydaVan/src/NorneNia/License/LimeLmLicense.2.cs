@@ -1,3 +1,4 @@
+using System;
 using SydaVan.LL.Proxy;
 
 namespace SydaVan.NorneNia.License
@@ -18,6 +19,17 @@ namespace SydaVan.NorneNia.License
             _skipVerification = activatedOffline;
             _proxySettings = proxySettings;
         }
+
+        /// <summary>
+        /// The activation a node-locked licence holds (none for a floating one).
+        /// </summary>
+        public static explicit operator cysalinLicenseActivate(LimeLmLicense license) => license?.Activation;
+
+        public bool IsValid => Permissions != null && !Permissions.LicenceExpired;
+
+        public bool IsTimeLimited => Permissions != null && Permissions.Expires != default(DateTime);
+
+        public bool GracePeriodExpired => Permissions != null && Permissions.LicenceExpired;
 
         public bool IsTrial => Permissions?.LicenseType == "Trial";
 

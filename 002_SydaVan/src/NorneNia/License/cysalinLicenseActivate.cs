@@ -140,6 +140,24 @@ namespace SydaVan.NorneNia.License
             }
         }
 
+        /// <summary>
+        /// Activations left on the product key. Only the activation service counts them, and the library does not
+        /// report the count: none are known.
+        /// </summary>
+        public int ActivationsRemaining => 0;
+
+        /// <summary>
+        /// Whole days until the licence expires; 0 without permissions or once expired.
+        /// </summary>
+        public int DaysUntilExpiry => Permissions == null ? 0 : Math.Max(0, (int)Permissions.DaysLeft);
+
+        /// <summary>
+        /// Today lies within the licence's dates.
+        /// </summary>
+        public bool IsDateValid => Permissions != null && DateTime.Now <= Permissions.Expires;
+
+        public bool HasInvalidDate => !IsDateValid;
+
         public bool CheckAndSavePKey(string productKey)
         {
             return turboActivate.CheckAndSavePKey(productKey, TA_Flags.TA_SYSTEM);

@@ -279,6 +279,44 @@ namespace SydaVan.Engine.Dps.Params
             set { _interval = value; }
         }
 
+        /// <summary>
+        /// Licence data file and the licence dialog's help file (read by the main window's licence check).
+        /// </summary>
+        [Browsable(false)]
+        [Category("System")]
+        public string LicenceFile { get; set; }
+
+        [Browsable(false)]
+        [Category("System")]
+        public string LicenceHelpFile { get; set; }
+
+        /// <summary>
+        /// File name the options dialogs offer first
+        /// </summary>
+        [Category("System")]
+        public string SavedSettingsName { get; set; }
+
+        /// <summary>
+        /// Run the installer when the program starts
+        /// </summary>
+        [Category("System")]
+        public bool InstallOnStartup { get; set; }
+
+        /// <summary>
+        /// Changed since loaded; not saved.
+        /// </summary>
+        [Browsable(false)]
+        [XmlIgnore]
+        public bool IsDirty { get; set; }
+
+        /// <summary>
+        /// Keeps whether the licence was activated offline.
+        /// </summary>
+        public static void SetLocationOfCysalin(DpsSystemSettings settings, bool activatedOffline)
+        {
+            settings.ActivatedOffline = activatedOffline;
+        }
+
         #endregion
 
         #region Loaders / Serializers
