@@ -1,5 +1,6 @@
 // Stand-in for DevComponents AdvTree and DevComponents.Editors, which no package serves: the tree, its nodes
 // and the combo item that the main-window files call, over the WinForms TreeView.
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
@@ -21,9 +22,15 @@ namespace DevComponents.AdvTree
 
     public class Node : TreeNode
     {
-        public Node() { }
+        public Node() : this("") { }
 
-        public Node(string text) : base(text) { }
+        public Node(string text) : base(text)
+        {
+            Cells.Add(new Cell(text));
+        }
+
+        /// <summary>The node's cells; the first holds the text the node was made with.</summary>
+        public List<Cell> Cells { get; } = new List<Cell>();
 
         /// <summary>Expands or collapses the node (a node not yet in a tree expands once it is shown).</summary>
         public bool Expanded
@@ -37,6 +44,28 @@ namespace DevComponents.AdvTree
                     Collapse();
             }
         }
+    }
+
+    public class AdvTreeNodeCancelEventArgs : CancelEventArgs
+    {
+        public AdvTreeNodeCancelEventArgs(Node node)
+        {
+            Node = node;
+        }
+
+        public Node Node { get; }
+    }
+
+    public delegate void AdvTreeNodeCancelEventHandler(object sender, AdvTreeNodeCancelEventArgs e);
+
+    public class Cell
+    {
+        public Cell(string text)
+        {
+            Text = text;
+        }
+
+        public string Text { get; set; }
     }
 
     public class NodeConnector

@@ -68,6 +68,7 @@ namespace DevComponents.DotNetBar
         public eStyleBorderType BorderTop { get; set; }
         public int BorderTopWidth { get; set; }
         public Color BorderColor { get; set; }
+        public Color BorderTopColor { get; set; }
         public eColorSchemePart BorderColorSchemePart { get; set; }
         public string Class { get; set; }
         public int CornerDiameter { get; set; }
@@ -83,8 +84,34 @@ namespace DevComponents.DotNetBar
     {
     }
 
+    /// <summary>A button; with AutoCheckOnClick a click toggles Checked.</summary>
     public class ButtonX : Button
     {
+        private bool isChecked;
+
+        public event EventHandler CheckedChanged;
+
+        public bool AutoCheckOnClick { get; set; }
+
+        public bool Checked
+        {
+            get { return isChecked; }
+            set
+            {
+                if (isChecked == value)
+                    return;
+                isChecked = value;
+                CheckedChanged?.Invoke(this, EventArgs.Empty);
+            }
+        }
+
+        protected override void OnClick(EventArgs e)
+        {
+            if (AutoCheckOnClick)
+                Checked = !Checked;
+            base.OnClick(e);
+        }
+
         public eButtonColor ColorTable { get; set; }
         public eDotNetBarStyle Style { get; set; }
         public Size ImageFixedSize { get; set; }
@@ -97,6 +124,7 @@ namespace DevComponents.DotNetBar
     {
         public ElementStyle BackgroundStyle { get; } = new ElementStyle();
         public StringAlignment TextAlignment { get; set; }
+        public bool WordWrap { get; set; }
     }
 
     /// <summary>An item of a bar or menu: a component with a text and a click.</summary>
@@ -282,6 +310,7 @@ namespace DevComponents.DotNetBar
         public event ExpandChangeEventHandler ExpandedChanged;
 
         public Control ExpandableControl { get; set; }
+        public bool Expandable { get; set; } = true;
         public Color BackColor2 { get; set; }
         public eColorSchemePart BackColor2SchemePart { get; set; }
         public eColorSchemePart BackColorSchemePart { get; set; }
@@ -449,9 +478,14 @@ namespace DevComponents.DotNetBar.Controls
         public ElementStyle Border { get; } = new ElementStyle();
     }
 
+    /// <summary>A combo box (its tree drop-down and its node events are not offered).</summary>
     public class ComboBoxEx : ComboBox
     {
+        public event DevComponents.AdvTree.AdvTreeNodeCancelEventHandler BeforeNodeSelect;
+
         public eDotNetBarStyle Style { get; set; }
+        public string DropDownColumns { get; set; }
+        public string DropDownColumnsHeaders { get; set; }
     }
 
     /// <summary>Busy indicator: a progress bar that shows Value.</summary>
