@@ -365,10 +365,17 @@ namespace DevComponents.DotNetBar
             MessageBox.Show(text, caption, buttons, icon);
     }
 
-    /// <summary>Property grid; PropertyChanged follows the grid's value changes.</summary>
+    /// <summary>Property grid; PropertyChanged and PropertyValueChanged follow the grid's value changes.</summary>
     public class AdvPropertyGrid : PropertyGrid, ISupportInitialize
     {
         public event PropertyChangedEventHandler PropertyChanged;
+        public new event PropertyChangedEventHandler PropertyValueChanged;
+
+        public Color GridLinesColor
+        {
+            get { return LineColor; }
+            set { LineColor = value; }
+        }
 
         public void BeginInit() { }
 
@@ -377,7 +384,9 @@ namespace DevComponents.DotNetBar
         protected override void OnPropertyValueChanged(PropertyValueChangedEventArgs e)
         {
             base.OnPropertyValueChanged(e);
-            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(e.ChangedItem?.Label));
+            var args = new PropertyChangedEventArgs(e.ChangedItem?.Label);
+            PropertyChanged?.Invoke(this, args);
+            PropertyValueChanged?.Invoke(this, args);
         }
     }
 

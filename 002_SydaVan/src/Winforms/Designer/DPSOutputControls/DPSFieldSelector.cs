@@ -11,6 +11,7 @@ using SydaVan.IO.Options;
 using SydaVan.LL.FileAnalyserObjects;
 using SydaVan.LL.Swift.Options.Inputs;
 using SydaVan.LL.Swift.Options.Dps.Inputs;
+using InputDataFile = SydaVan.LL.Swift.Options.Dps.Inputs.InputDataFile;
 using SydaVan.Core.Indexes.SQLLite;
 using SydaVan.Core.PAF.Indexes.SQLLite;
 using SydaVan.Core.Indexes;
@@ -99,11 +100,11 @@ namespace SydaVan.Winforms.Designer.DPSOutputControls
 
             foreach (OutputField ooField in outputFields)
             {
-                NewItem = new ListViewItem(ooField.Alias);
+                NewItem = new ListViewItem(ooField.FieldName);
 
-                NewItem.SubItems.Add(ooField.Index.ToString());
+                NewItem.SubItems.Add(ooField.Len.ToString());
 
-                NewItem.SubItems.Add(ooField.SourceFieldName);
+                NewItem.SubItems.Add(ooField.Description);
 
                 lstRightList.Items.Add(NewItem);
             }
@@ -152,7 +153,7 @@ namespace SydaVan.Winforms.Designer.DPSOutputControls
                     throw (new NullReferenceException(PayloadLoader.GetString(66942)));
                 }
 
-                if (ooFileOptions.InputFileDefinition() == null)
+                if (ooFileOptions.Definition == null)
                 {
                     continue;
                 }
@@ -238,26 +239,26 @@ namespace SydaVan.Winforms.Designer.DPSOutputControls
                     throw (new NullReferenceException(PayloadLoader.GetString(67415)));
                 }
 
-                if (ooFileOptions.InputFileDefinition() == null)
+                if (ooFileOptions.Definition == null)
                 {
                     continue;
                 }
 
-                for (int iIndex = 0; iIndex < ooFileOptions.InputFileDefinition().FileDefinitionFields.Count; iIndex++)
+                for (int iIndex = 0; iIndex < ooFileOptions.Definition.fields.Count; iIndex++)
                 {
-                    ooField = ooFileOptions.InputFileDefinition().FileDefinitionFields[iIndex];
+                    ooField = ooFileOptions.Definition.fields[iIndex];
 
-                    rightIndex = this.IndexOfRightListItem(ooField.Name);
+                    rightIndex = this.IndexOfRightListItem(ooField.name);
                     if (rightIndex != -1)
                     {
                         // A field that is already selected stays on the right. Only its Tag is
                         // refreshed so it sorts correctly if it is moved back. A name missing from
                         // mvarSelectedFields gets -1 and sorts first.
-                        lstRightList.Items[rightIndex].Tag = mvarSelectedFields.IndexOf(ooField.Name.ToUpper());
+                        lstRightList.Items[rightIndex].Tag = mvarSelectedFields.IndexOf(ooField.name.ToUpper());
                         continue;
                     }
 
-                    leftIndex = this.IndexOfLeftListItem(ooField.Name);
+                    leftIndex = this.IndexOfLeftListItem(ooField.name);
                     if (leftIndex != -1)
                     {
                         fItem = lstLeftList.Items[leftIndex];
@@ -266,30 +267,30 @@ namespace SydaVan.Winforms.Designer.DPSOutputControls
                         // no later file changes it.
                         if (fItem.SubItems[1].Text != PayloadLoader.GetString(67328))
                         {
-                            if (ooField.Index == -1)
+                            if (mvarInputFiles.IndexOf(ooFileOptions) == -1)
                             {
                                 fItem.SubItems[1].Text = PayloadLoader.GetString(67328);
                             }
                             else
                             {
-                                fItem.SubItems[1].Text = this.Max(int.Parse(fItem.SubItems[1].Text), ooField.Index).ToString();
+                                fItem.SubItems[1].Text = this.Max(int.Parse(fItem.SubItems[1].Text), mvarInputFiles.IndexOf(ooFileOptions)).ToString();
                             }
                         }
                     }
                     else
                     {
-                        fItem = new ListViewItem(ooField.Name);
-                        if (ooField.Index == -1)
+                        fItem = new ListViewItem(ooField.name);
+                        if (mvarInputFiles.IndexOf(ooFileOptions) == -1)
                         {
                             fItem.SubItems.Add(PayloadLoader.GetString(67328));
                         }
                         else
                         {
-                            fItem.SubItems.Add(ooField.Index.ToString());
+                            fItem.SubItems.Add(mvarInputFiles.IndexOf(ooFileOptions).ToString());
                         }
                         fItem.SubItems.Add(mvarSourceFieldToken);
                         lstLeftList.Items.Add(fItem);
-                        fItem.Tag = mvarSelectedFields.IndexOf(ooField.Name.ToUpper());
+                        fItem.Tag = mvarSelectedFields.IndexOf(ooField.name.ToUpper());
                     }
                 }
             }
@@ -386,9 +387,9 @@ namespace SydaVan.Winforms.Designer.DPSOutputControls
                     throw (new NullReferenceException(PayloadLoader.GetString(67250)));
                 }
 
-                if (ooFileOptions.MapList != null)
+                if (ooFileOptions.Mapping != null)
                 {
-                    mapLists.Add(ooFileOptions.MapList);
+                    mapLists.Add(ooFileOptions.Mapping);
                 }
             }
 
@@ -408,14 +409,14 @@ namespace SydaVan.Winforms.Designer.DPSOutputControls
                     throw (new NullReferenceException(PayloadLoader.GetString(67250)));
                 }
 
-                if (ooFileOptions.InputFileDefinition() == null)
+                if (ooFileOptions.Definition == null)
                 {
                     continue;
                 }
 
-                for (int iIndex = 0; iIndex < ooFileOptions.InputFileDefinition().FileDefinitionFields.Count; iIndex++)
+                for (int iIndex = 0; iIndex < ooFileOptions.Definition.fields.Count; iIndex++)
                 {
-                    string item = ooFileOptions.InputFileDefinition().FileDefinitionFields[iIndex].Name.ToUpper();
+                    string item = ooFileOptions.Definition.fields[iIndex].name.ToUpper();
 
                     // Names are compared upper-cased, so a field that appears in several files, in
                     // any case, is listed once at its first position.
@@ -580,7 +581,7 @@ namespace SydaVan.Winforms.Designer.DPSOutputControls
 
         private bool InputFileContainsField(string fieldName, FileDefinitionFieldCollection fields)
         {
-            return !(fields.IndexOf(fieldName) == -1);
+            return !(fields.FindFieldByName(fieldName) == -1);
         }
 
         /// <summary>
@@ -602,12 +603,12 @@ namespace SydaVan.Winforms.Designer.DPSOutputControls
                 }
 
 
-                if (ooFileOptions.InputFileDefinition() == null)
+                if (ooFileOptions.Definition == null)
                 {
                     throw (new NullReferenceException($"{nameof(ooFileOptions)} internal property cannot be null"));
                 }
 
-                if (this.InputFileContainsField(item, ooFileOptions.InputFileDefinition().FileDefinitionFields) == true)
+                if (this.InputFileContainsField(item, ooFileOptions.Definition.fields) == true)
                 {
                     return true;
                 }

@@ -14,9 +14,9 @@ namespace SydaVan.Winforms.Designer.OutputControls
 
         public void DisplayToObject(Project project)
         {            
-            project.OutputFilename = tboxOutputFilename.Text;
-            project.ReportTitle = txtReportTitle.Text;
-            project.TimeStamp = txtTimeStamp.Text;
+            project.Id = tboxOutputFilename.Text;
+            project.Description = txtReportTitle.Text;
+            project.Client = txtTimeStamp.Text;
         }
 
         /// <summary>
@@ -27,9 +27,9 @@ namespace SydaVan.Winforms.Designer.OutputControls
         {
             if (project != null)
             {
-                tboxOutputFilename.Text = project.OutputFilename;
-                txtReportTitle.Text = project.ReportTitle;
-                txtTimeStamp.Text = project.TimeStamp;
+                tboxOutputFilename.Text = project.Id;
+                txtReportTitle.Text = project.Description;
+                txtTimeStamp.Text = project.Client;
             }
             else
             {

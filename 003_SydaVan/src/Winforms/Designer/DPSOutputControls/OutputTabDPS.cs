@@ -30,8 +30,8 @@ namespace SydaVan.Winforms.Designer.DPSOutputControls
         /// </summary> 
         public bool DisplaySourceFieldsRadioButton
         {
-            get => DPSFieldSelector.DisplaySourceFieldsRadioButton;
-            set => DPSFieldSelector.DisplaySourceFieldsRadioButton = value;
+            get => DPSFieldSelector.ShowSourceFieldRadioButton;
+            set => DPSFieldSelector.ShowSourceFieldRadioButton = value;
         }
         /// <summary>
         /// Determines if the "Merge outputs into one file" is visible/hidden
@@ -55,7 +55,7 @@ namespace SydaVan.Winforms.Designer.DPSOutputControls
 
             // Lets the field selector react when the merge-outputs choice changes. This needs both
             // sub-panels, so it must run after InitializeComponent has created them.
-            FileFormat.MergeFileChanged += new BoolChangedEvent(DPSFieldSelector.OnMergeOutputFilesChanged);
+            FileFormat.MergeOutputChanged += new BoolChangedEvent(DPSFieldSelector.OnMergeOutputFilesChanged);
 
             // The three sub-panels together take up 693 by 524, so scrolling keeps them reachable
             // when the tab is smaller.
@@ -87,8 +87,8 @@ namespace SydaVan.Winforms.Designer.DPSOutputControls
             }
             else
             {
-                ObjectToDisplay(output.DataFileOptions.OutputFields, output.Project,
-                    output.DataFileOptions);
+                ObjectToDisplay(output.OutputOptions.OutputFields, output.Project,
+                    output.OutputOptions);
             }
         }
 
@@ -111,16 +111,16 @@ namespace SydaVan.Winforms.Designer.DPSOutputControls
         {
             // Unlike ObjectToDisplay(Output), this overload has no null check, so a null output
             // throws here.
-            DPSFieldSelector.DisplayToObject(output.DataFileOptions.OutputFields);
+            DPSFieldSelector.DisplayToObject(output.OutputOptions.OutputFields);
 
-            FileFormat.DisplayToObject(output.DataFileOptions);
+            FileFormat.DisplayToObject(output.OutputOptions);
 
             ReportInfo.DisplayToObject(output.Project);
         }
 
         public void Initialise(bool clearSelected, List<InputDataFile> inputFiles)
         {
-            DPSFieldSelector.Initialise(clearSelected, inputFiles);
+            DPSFieldSelector.InitialiseOutputAvailableFields(clearSelected, inputFiles);
         }
 
         public string FileRoot
@@ -138,7 +138,7 @@ namespace SydaVan.Winforms.Designer.DPSOutputControls
         /// </summary>
         public bool ObjectIsValid(Output output)
         {
-            if (output.DataFileOptions.OutputFilePath == "")
+            if (output.OutputOptions.FileRoot == "")
             {
                 InputBoxDialog form = FileFormat.ProposeOutputFile(StringTable.Lookup(125339),
                     StringTable.Lookup(125366), StringTable.Lookup(125304), "");
@@ -153,18 +153,18 @@ namespace SydaVan.Winforms.Designer.DPSOutputControls
 
                 // Stores the path on the output and in the file format panel, so later checks and
                 // the display see the same value.
-                output.DataFileOptions.OutputFilePath = form.Value;
+                output.OutputOptions.FileRoot = form.Value;
                 FileFormat.FileRoot = form.Value;
             }
 
-            if (output.DataFileOptions.DataOutputFolder == "")
+            if (output.OutputOptions.Folder == "")
             {
                 MessageBox.Show(StringTable.Lookup(125656), StringTable.Lookup(125689),
                     MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 return false;
             }
 
-            if (output.DataFileOptions.OutputFileFormat == OutputFileFormat.None)
+            if (output.OutputOptions.Format == OutputFileFormat.None)
             {
                 MessageBox.Show(StringTable.Lookup(125570), StringTable.Lookup(125689),
                     MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
@@ -172,8 +172,8 @@ namespace SydaVan.Winforms.Designer.DPSOutputControls
             }
 
             // Only delimited output needs a delimiter; other formats pass with an empty one.
-            if (output.DataFileOptions.OutputFileFormat == OutputFileFormat.Delimited &&
-                output.DataFileOptions.Delimiter == "")
+            if (output.OutputOptions.Format == OutputFileFormat.Delimited &&
+                output.OutputOptions.FieldDelimiter == "")
             {
                 MessageBox.Show(StringTable.Lookup(125520), StringTable.Lookup(125689),
                     MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
@@ -182,21 +182,21 @@ namespace SydaVan.Winforms.Designer.DPSOutputControls
 
             // Empty field lists are rejected here, before the source-file checks below, so those
             // checks never see an empty list.
-            if (output.DataFileOptions.OutputFields.Count == 0)
+            if (output.OutputOptions.OutputFields.Count == 0)
             {
                 MessageBox.Show(StringTable.Lookup(125497), StringTable.Lookup(125689),
                     MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 return false;
             }
 
-            if (!AllFieldsAreFromSameSourceFile(output.DataFileOptions.OutputFields))
+            if (!AllFieldsAreFromSameSourceFile(output.OutputOptions.OutputFields))
             {
                 MessageBox.Show(StringTable.Lookup(125869), StringTable.Lookup(125689),
                     MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 return false;
             }
 
-            if (!OutputFieldsToBothSourceFilesExist(output.DataFileOptions.OutputFields))
+            if (!OutputFieldsToBothSourceFilesExist(output.OutputOptions.OutputFields))
             {
                 MessageBox.Show(StringTable.Lookup(125759), StringTable.Lookup(125689),
                     MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
@@ -217,9 +217,9 @@ namespace SydaVan.Winforms.Designer.DPSOutputControls
         {
             foreach (OutputField field in outputFields)
             {
-                if (field.SourceFieldName.ToUpper() == StringTable.Lookup(126456) ||
-                    field.SourceFieldName.ToUpper() == StringTable.Lookup(126336) ||
-                    field.SourceFieldName.ToUpper() == StringTable.Lookup(126344))
+                if (field.Description.ToUpper() == StringTable.Lookup(126456) ||
+                    field.Description.ToUpper() == StringTable.Lookup(126336) ||
+                    field.Description.ToUpper() == StringTable.Lookup(126344))
                 {
                     return true;
                 }
@@ -241,8 +241,8 @@ namespace SydaVan.Winforms.Designer.DPSOutputControls
             {
                 // Each field is tested against both names independently, so one field can set both
                 // flags if the looked-up values are equal.
-                if (field.SourceFieldName.ToUpper() == StringTable.Lookup(126363)) firstFieldPresent = true;
-                if (field.SourceFieldName.ToUpper() == StringTable.Lookup(126381)) secondFieldPresent = true;
+                if (field.Description.ToUpper() == StringTable.Lookup(126363)) firstFieldPresent = true;
+                if (field.Description.ToUpper() == StringTable.Lookup(126381)) secondFieldPresent = true;
             }
 
             return firstFieldPresent == secondFieldPresent;
@@ -252,7 +252,7 @@ namespace SydaVan.Winforms.Designer.DPSOutputControls
 
         public string GetDefaultProjectDefinitionFilename()
         {
-            return ReportInfo.GetDefaultProjectDefinitionFilename();
+            return ReportInfo.DefaultFilename();
         }
 
         protected override void Dispose(bool disposing)

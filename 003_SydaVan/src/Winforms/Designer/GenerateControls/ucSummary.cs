@@ -178,6 +178,18 @@ namespace SydaVan.Winforms.Designer.GenerateControls
             => new DevComponents.AdvTree.Node(values[0]);
 
         /// <summary>
+        /// An input's definition as option rows: its format, delimiter, qualifier and header flag.
+        /// </summary>
+        private static Dictionary<string, string> InputOptions(SydaVan.LL.Swift.Options.Inputs.InputDataFileCommon input)
+            => new Dictionary<string, string>
+            {
+                { "Format", input.Definition.format },
+                { "Delimiter", input.Definition.seperator },
+                { "Qualifier", input.Definition.qualifier },
+                { "Header record", input.Definition.header_rec.ToString() },
+            };
+
+        /// <summary>
         /// Options and maps from every input go into the shared Options and Maps nodes, not under
         /// each input, so entries from different files sit side by side with nothing marking their
         /// source.
@@ -190,19 +202,19 @@ namespace SydaVan.Winforms.Designer.GenerateControls
             {
                 // The second line shows the length of the file's Content, not a formatted size.
                 inputsNode.Nodes.Add(AddNode(new string[] {
-                    input.Name,
-                    input.FileInfo.Content.Length.ToString(),
-                    input.FileType.ToString()})
+                    input.FileDetails.FileName,
+                    input.FileDetails.Size.ToString(),
+                    input.Definition.format})
                 );
 
-                foreach (var option in input.Options)
+                foreach (var option in InputOptions(input))
                 {
                     inputOptionsNode.Nodes.Add(AddNode(new string[] { option.Key, option.Value }));
                 }
 
-                foreach (var map in input.Maps)
+                foreach (var map in input.Mapping.Maps)
                 {
-                    mapsNode.Nodes.Add(AddNode(new string[] { map.Parameter, map.Value, map.Description }));
+                    mapsNode.Nodes.Add(AddNode(new string[] { map.SourceField, map.AddressField, map.ExampleData }));
                 }
 
             }
@@ -221,19 +233,19 @@ namespace SydaVan.Winforms.Designer.GenerateControls
             foreach (var input in inputs)
             {
                 inputsNode.Nodes.Add(AddNode(new string[] {
-                    input.Name,
-                    input.FileInfo.Content.Length.ToString(),
-                    input.FileType.ToString()})
+                    input.FileDetails.FileName,
+                    input.FileDetails.Size.ToString(),
+                    input.Definition.format})
                 );
 
-                foreach (var option in input.Options)
+                foreach (var option in InputOptions(input))
                 {
                     inputOptionsNode.Nodes.Add(AddNode(new string[] { option.Key, option.Value }));
                 }
 
-                foreach (var map in input.Maps)
+                foreach (var map in input.Mapping.Maps)
                 {
-                    mapsNode.Nodes.Add(AddNode(new string[] { map.Parameter, map.Value, map.Description }));
+                    mapsNode.Nodes.Add(AddNode(new string[] { map.SourceField, map.AddressField, map.ExampleData }));
                 }
 
             }
@@ -245,25 +257,23 @@ namespace SydaVan.Winforms.Designer.GenerateControls
             SydaVan.LL.Swift.Options.OutputOptions.Output output)
         {
 
-            // Each setting becomes a label node with its value as a child. The Filename,
-            // structured database and unstructured database entries are always added, even when
-            // their value is empty.
-            outputNode.Nodes.Add(AddNode(new string[] { "Filename", output.Filename })
+            // Each setting becomes a label node with its value as a child. The Filename, folder
+            // and format entries are always added, even when their value is empty.
+            outputNode.Nodes.Add(AddNode(new string[] { "Filename", output.OutputOptions.FileRoot })
             );
 
-            outputNode.Nodes.Add(AddNode(new string[] { "Structured Access Database", output.DatabaseName }));
-            outputNode.Nodes.Add(AddNode(new string[] { "Unstructured Access Database", output.AccessDatabaseName }));
+            outputNode.Nodes.Add(AddNode(new string[] { "Folder", output.OutputOptions.Folder }));
+            outputNode.Nodes.Add(AddNode(new string[] { "Format", output.OutputOptions.Format.ToString() }));
 
-            foreach (var option in output.Options)
+            foreach (var option in output.OutputOptions.MainOptionsToDictionary())
             {
                 outputOptionsNode.Nodes.Add(AddNode(new string[] { option.Key, option.Value }));
             }
 
-            foreach (var field in output.OutputFields)
+            foreach (var field in output.OutputOptions.OutputFields)
             {
-                // The second child is the field's maximum row taken from RowRange; the row range
-                // itself is not shown.
-                outputFieldsNode.Nodes.Add(AddNode(new string[] { field.Name, field.RowRange.MaximumRow.ToString(), field.Format }));
+                // The second child is the field's length.
+                outputFieldsNode.Nodes.Add(AddNode(new string[] { field.FieldName, field.Len.ToString(), field.Description }));
             }
 
             return;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
+using SydaVan.UI.Dialogs;
 using System.Drawing;
 using DevComponents.DotNetBar;
 using DevComponents.DotNetBar.Controls;
@@ -120,11 +121,11 @@ namespace SydaVan.Winforms.Designer.OutputControls
                 return;
             }
 
-            txtFileRootName.Text = prt(dataOptions.DataFileName);
+            txtFileRootName.Text = prt(dataOptions.Folder);
             txtFilePrefix.Text = prt(dataOptions.FileRoot);
 
             // File Format
-            switch (dataOptions.DataFileFormat)
+            switch (dataOptions.Format)
             {
                 // None only unchecks delimited and fixed width. Other format options keep whatever
                 // state they already had.
@@ -144,19 +145,19 @@ namespace SydaVan.Winforms.Designer.OutputControls
                 case OutputFileFormat.Delimited:
                     {
                         chkCommaSeparated.Checked = true;
-                        if (dataOptions.DelimitedFileDelimiter == "")
+                        if (dataOptions.FieldDelimiter == "")
                         {
                             cboCommaSeparated.Text = "";
                         }
-                        else if (dataOptions.DelimitedFileDelimiter == DelimitedDataValues[0])
+                        else if (dataOptions.FieldDelimiter == DelimitedDataValues[0])
                         {
                             cboCommaSeparated.Text = DelimitedDisplayValues[0];
                         }
-                        else if (dataOptions.DelimitedFileDelimiter == DelimitedDataValues[1])
+                        else if (dataOptions.FieldDelimiter == DelimitedDataValues[1])
                         {
                             cboCommaSeparated.Text = DelimitedDisplayValues[1];
                         }
-                        else if (dataOptions.DelimitedFileDelimiter == DelimitedDataValues[2])
+                        else if (dataOptions.FieldDelimiter == DelimitedDataValues[2])
                         {
                             cboCommaSeparated.Text = DelimitedDisplayValues[2];
                         }
@@ -167,7 +168,7 @@ namespace SydaVan.Winforms.Designer.OutputControls
                             // set first because selecting an entry raises SelectedIndexChanged,
                             // which clears the custom box whenever the last entry is not selected.
                             cboCommaSeparated.Text = DelimitedDisplayValues[3];
-                            txtDelimitedCustom.Text = dataOptions.DelimitedFileDelimiter;
+                            txtDelimitedCustom.Text = dataOptions.FieldDelimiter;
                         }
                         break;
                     }
@@ -191,13 +192,13 @@ namespace SydaVan.Winforms.Designer.OutputControls
                     }
             }
 
-            chkIncludeHeaders.Checked = dataOptions.UseHeaderRow;
-            chkMergeOutputs.Checked = dataOptions.MergeTables;
+            chkIncludeHeaders.Checked = dataOptions.IncludeFieldHeaderRow;
+            chkMergeOutputs.Checked = dataOptions.MergeInputs;
         }
 
         public void DisplayToObject(DataFileOptions dataOptions)
         {
-            dataOptions.DataFileName = txtFileRootName.Text;
+            dataOptions.Folder = txtFileRootName.Text;
             // The prefix is trimmed here, but the folder text and the FileRoot property are passed
             // through as typed.
             dataOptions.FileRoot = txtFilePrefix.Text.Trim();
@@ -205,50 +206,61 @@ namespace SydaVan.Winforms.Designer.OutputControls
             //File Format
             if (chkCommaSeparated.Checked == true)
             {
-                dataOptions.DataFileFormat = OutputFileFormat.Delimited;
+                dataOptions.Format = OutputFileFormat.Delimited;
                 // With no list selection, the delimiter is saved as an empty string.
                 // ObjectToDisplay shows an empty delimiter as blank combo text.
                 if ((cboCommaSeparated.SelectedIndex == -1))
                 {
-                    dataOptions.DelimitedFileDelimiter = "";
+                    dataOptions.FieldDelimiter = "";
                 }
                 else if ((cboCommaSeparated.Text == "Custom"))
                 {
-                    dataOptions.DelimitedFileDelimiter = txtDelimitedCustom.Text;
+                    dataOptions.FieldDelimiter = txtDelimitedCustom.Text;
                 }
                 else
                 {
                     // SelectedIndex indexes DelimitedDataValues directly, so the list must not
                     // hold more entries than that array. For example, index 1 ("Comma") saves "c".
-                    dataOptions.DelimitedFileDelimiter = DelimitedDataValues[cboCommaSeparated.SelectedIndex];
+                    dataOptions.FieldDelimiter = DelimitedDataValues[cboCommaSeparated.SelectedIndex];
                 }
 
             }
             else if (chkFixedWidth.Checked == true)
             {
-                dataOptions.DataFileFormat = OutputFileFormat.FixedWidth;
+                dataOptions.Format = OutputFileFormat.FixedWidth;
             }
             else if (chkdBaseIII.Checked == true)
             {
-                dataOptions.DataFileFormat = OutputFileFormat.Dbf;
+                dataOptions.Format = OutputFileFormat.Dbf;
             }
             else if (chkSQLite.Checked == true)
             {
-                dataOptions.DataFileFormat = OutputFileFormat.Sqlite;
+                dataOptions.Format = OutputFileFormat.Sqlite;
             }
             else if (chkMicrosoftXml.Checked == true)
             {
-                dataOptions.DataFileFormat = OutputFileFormat.Xml;
+                dataOptions.Format = OutputFileFormat.Xml;
             }
             else
             {
-                dataOptions.DataFileFormat = OutputFileFormat.None;
+                dataOptions.Format = OutputFileFormat.None;
             }
 
-            dataOptions.UseHeaderRow = chkIncludeHeaders.Checked;
+            dataOptions.IncludeFieldHeaderRow = chkIncludeHeaders.Checked;
 
             //Merge Output Files
-            dataOptions.MergeTables = chkMergeOutputs.Checked;
+            dataOptions.MergeInputs = chkMergeOutputs.Checked;
+        }
+
+        /// <summary>
+        /// Asks for the output file name, proposing the one typed here or else the given proposal, and returns the
+        /// closed dialog.
+        /// </summary>
+        public InputBoxDialog ProposeOutputFile(string prompt, string proposal, string title, string fileRoot)
+        {
+            var form = new InputBoxDialog(prompt, title, fileRoot != "" ? fileRoot : proposal);
+            form.ShowDialog(this);
+            return form;
         }
 
         public string FileRoot
@@ -287,7 +299,7 @@ namespace SydaVan.Winforms.Designer.OutputControls
 
         /// <summary>
         /// Hiding the check box does not change its Checked value, so DisplayToObject still saves
-        /// MergeTables.
+        /// MergeInputs.
         /// </summary>
         public bool DisplayMergeOutputsButton
         {
