@@ -84,9 +84,28 @@ namespace DevComponents.DotNetBar
     {
     }
 
-    /// <summary>A button; with AutoCheckOnClick a click toggles Checked.</summary>
+    /// <summary>A command a button runs: clicking the button raises Executed.</summary>
+    public class Command : Component
+    {
+        public Command() { }
+
+        public Command(IContainer container)
+        {
+            container.Add(this);
+        }
+
+        public event EventHandler Executed;
+
+        public string Name { get; set; }
+
+        public void Execute(object source) => Executed?.Invoke(source, EventArgs.Empty);
+    }
+
+    /// <summary>A button; with AutoCheckOnClick a click toggles Checked; a click runs its Command.</summary>
     public class ButtonX : Button
     {
+        public Command Command { get; set; }
+
         private bool isChecked;
 
         public event EventHandler CheckedChanged;
@@ -110,6 +129,7 @@ namespace DevComponents.DotNetBar
             if (AutoCheckOnClick)
                 Checked = !Checked;
             base.OnClick(e);
+            Command?.Execute(this);
         }
 
         public eButtonColor ColorTable { get; set; }
@@ -515,6 +535,45 @@ namespace DevComponents.DotNetBar.Controls
 
     public class DataGridViewX : DataGridView
     {
+        public bool HighlightSelectedColumnHeaders { get; set; }
+    }
+
+    public class DataGridViewButtonXColumn : DataGridViewButtonColumn
+    {
+        public Image Image { get; set; }
+        public Size ImageFixedSize { get; set; }
+    }
+
+    public class DataGridViewLabelXColumn : DataGridViewTextBoxColumn
+    {
+        public bool UseMnemonic { get; set; }
+    }
+
+    public class DataGridViewIntegerInputColumn : DataGridViewTextBoxColumn
+    {
+        public ElementStyle BackgroundStyle { get; } = new ElementStyle();
+    }
+
+    /// <summary>The drop-down calendar of a date column (kept, not drawn).</summary>
+    public class MonthCalendarAdv
+    {
+        public DateTime[] AnnuallyMarkedDates { get; set; }
+        public ElementStyle BackgroundStyle { get; } = new ElementStyle();
+        public Size CalendarDimensions { get; set; }
+        public ElementStyle CommandsBackgroundStyle { get; } = new ElementStyle();
+        public DateTime DisplayMonth { get; set; }
+        public DayOfWeek FirstDayOfWeek { get; set; }
+        public DateTime[] MarkedDates { get; set; }
+        public DateTime[] MonthlyMarkedDates { get; set; }
+        public ElementStyle NavigationBackgroundStyle { get; } = new ElementStyle();
+        public DayOfWeek[] WeeklyMarkedDays { get; set; }
+    }
+
+    public class DataGridViewDateTimeInputColumn : DataGridViewTextBoxColumn
+    {
+        public ElementStyle BackgroundStyle { get; } = new ElementStyle();
+        public DevComponents.Editors.eHorizontalAlignment InputHorizontalAlignment { get; set; }
+        public MonthCalendarAdv MonthCalendar { get; } = new MonthCalendarAdv();
     }
 
     public class RichTextBoxEx : RichTextBox

@@ -10,8 +10,6 @@ using SydaVan.LL.Swift.Fixed;
 using SydaVan.LL.Swift.Options.Dps.Inputs;
 using SydaVan.LL.TSBdataReader;
 using SydaVan.LL.kbCsv;
-using SydaVan.Winforms.Designer.DpsImportControls.Dialogs.ODBCsources;
-using SydaVan.Winforms.ExtractWizard.Dps;
 
 using System;
 using System.Collections.Generic;
@@ -179,11 +177,11 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 		{
 			if (inputsDirectorySettings != null)
 			{
-				return inputsDirectorySettings.DataPath;
+				return inputsDirectorySettings.InitialInputDataDirectory;
 			}
-			if (inputsSystemSettings.DataPath != null)
+			if (inputsSystemSettings.InitialInputDataDirectory != null)
 			{
-				return inputsSystemSettings.DataPath;
+				return inputsSystemSettings.InitialInputDataDirectory;
 			}
 			return "";
 		}
@@ -196,18 +194,18 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 		{
 			if (inputsDirectorySettings == null)
 			{
-				return inputsSystemSettings.DataDopPath;
+				return inputsSystemSettings.FileDefinitionsDirectory;
 			}
-			return inputsDirectorySettings.DataDopPath;
+			return inputsDirectorySettings.FileDefinitionsDirectory;
 		}
 
 		private string GetDataTrdsPath()
 		{
 			if (inputsDirectorySettings == null)
 			{
-				return inputsSystemSettings.DataTrdsPath;
+				return inputsSystemSettings.InitialInputDataDirectory;
 			}
-			return inputsDirectorySettings.DataTrdsPath;
+			return inputsDirectorySettings.InitialInputDataDirectory;
 		}
 
 		public InputsDirectorySettings InputDirectorySettings
@@ -282,47 +280,47 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 		{
 			DataGridViewRow dataGridViewRow = null;
 			InputDataFile inputDataFile = new InputDataFile();
-			inputDataFile.FileInput = new FileDefinitionInput();
-			inputDataFile.FileInput.Name = inputDataFile.InputFile.Name;
-			inputDataFile.FileInput.Status = inputFileStatus.AnalysisInProgress.ToString();
-			inputDataFile.FileInput.Guid = guid;
-			inputDataFile.FileInput.FileFormat = definition.DatabaseFormat;
-			inputDataFile.FileInput.ConnectionString = definition.ConnectionString;
-			inputDataFile.FileInput.DSN = definition.DSN;
-			inputDataFile.FileInput.TableName = definition.TableName;
-			inputDataFile.FileInput.ExtractionType = (int)definition.ExtractionType;
-			inputDataFile.FileInput.Database = definition.Database;
-			inputDataFile.FileInput.Server = definition.Server;
-			inputDataFile.FileInput.SqlStatement = definition.SqlStatement;
+			inputDataFile.Definition = new FileDefinitionInput();
+			inputDataFile.Definition.Name = inputDataFile.FileDetails.FileName;
+			inputDataFile.Definition.Status = inputFileStatus.AnalysisInProgress.ToString();
+			inputDataFile.Definition.Guid = guid;
+			inputDataFile.Definition.format = definition.DataSourceType.ToString();
+			inputDataFile.Definition.odbcConnectionString = definition.ConnectionString;
+			inputDataFile.Definition.username = definition.Username;
+			inputDataFile.Definition.table = definition.ExtractionCriteria;
+			inputDataFile.Definition.odbcExtractionType = (int)definition.ExtractType;
+			inputDataFile.Definition.password = definition.Password;
+			inputDataFile.Definition.Parameters = definition.Parameters;
+			inputDataFile.Definition.XmlTables = definition.XmlTables;
 			// An SQL source has no file on disk, so size is 0 and the location stands in for the
 			// directory. Any other source is read from its file name.
-			if (definition.DataType == ODBCDataType.SQL)
+			if (definition.DataSourceType == ODBCDataType.SQL)
 			{
-				if (definition.ExtractionType == ODBCExtractionType.SqlStatment)
+				if (definition.ExtractType == ODBCExtractionType.SqlStatment)
 				{
-					inputDataFile.InputFile.Name = string.Format(StringTable.Lookup(71646), definition.DataID, definition.TableName);
+					inputDataFile.FileDetails.FileName = string.Format(StringTable.Lookup(71646), definition.DatabaseName, definition.ExtractionCriteria);
 				}
 				else
 				{
-					inputDataFile.InputFile.Name = string.Format(StringTable.Lookup(71488), definition.DataID, definition.TableName);
+					inputDataFile.FileDetails.FileName = string.Format(StringTable.Lookup(71488), definition.DatabaseName, definition.ExtractionCriteria);
 				}
-				inputDataFile.FileInput.FilePath = definition.Location;
-				inputDataFile.InputFile.Length = 0L;
-				inputDataFile.InputFile.Directory = definition.Location;
-				dataGridViewRow = CreateRow(inputDataFile.InputFile.Name, 0L, definition.Location, DateTime.Now, inputFileStatus.AnalysisInProgress, guid);
+				inputDataFile.Definition.filepath = definition.ServerName;
+				inputDataFile.FileDetails.Size = 0L;
+				inputDataFile.FileDetails.Path = definition.ServerName;
+				dataGridViewRow = CreateRow(inputDataFile.FileDetails.FileName, 0L, definition.ServerName, DateTime.Now, inputFileStatus.AnalysisInProgress, guid);
 			}
 			else
 			{
-				inputDataFile.FileInput.FilePath = definition.FileName;
-				FileInfo fileInfo = new FileInfo(definition.FileName);
+				inputDataFile.Definition.filepath = definition.Filepath;
+				FileInfo fileInfo = new FileInfo(definition.Filepath);
 				// The grid shows size in whole KB, while InputFile.Length keeps bytes. For
 				// example, 5000 bytes shows as 4.
 				dataGridViewRow = CreateRow(fileInfo.Name, fileInfo.Length / 1024L, fileInfo.DirectoryName, fileInfo.LastWriteTime, inputFileStatus.AnalysisInProgress, guid);
-				inputDataFile.InputFile.Name = fileInfo.Name;
-				inputDataFile.InputFile.Length = fileInfo.Length;
-				inputDataFile.InputFile.Directory = fileInfo.DirectoryName;
+				inputDataFile.FileDetails.FileName = fileInfo.Name;
+				inputDataFile.FileDetails.Size = fileInfo.Length;
+				inputDataFile.FileDetails.Path = fileInfo.DirectoryName;
 			}
-			inputDataFile.FileDefinition = new FileDefinition();
+			inputDataFile.Mapping = new SydaVan.LL.Swift.Options.Inputs.MapList();
 			inputs.Add(inputDataFile);
 			dataGridViewRow.ReadOnly = true;
 			dataGridViewRow.Tag = inputDataFile;
@@ -336,14 +334,13 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 		private void StartOdbcAnalysis(ODBCDefinition definition, Guid guid)
 		{
 			SimpleOdbcAnalyserWrapper simpleOdbcAnalyserWrapper = new SimpleOdbcAnalyserWrapper(guid, definition);
-			simpleOdbcAnalyserWrapper.LogToConsole = false;
 			// Registering here and enabling the timer starts the row's animated in-progress icon.
 			analysingObjects.Add(new AnalysingObjectState(guid, 0));
 			if (!analysisTimer.Enabled)
 			{
 				analysisTimer.Enabled = true;
 			}
-			simpleOdbcAnalyserWrapper.AnalysisFinished += new SimpleOdbcAnalyserWrapper.FinishedHandler(OnOdbcAnalysisFinished);
+			simpleOdbcAnalyserWrapper.FinishedProc += new SimpleOdbcAnalyserWrapper.FinishedHandler(OnOdbcAnalysisFinished);
 			Thread thread = new Thread(new ThreadStart(simpleOdbcAnalyserWrapper.Go));
 			thread.Priority = ThreadPriority.BelowNormal;
 			thread.Start();
@@ -368,7 +365,7 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 			{
 				for (int i = 0; i < analysingObjects.Count; i++)
 				{
-					if (analysingObjects[i].ID == analysisResult.ID)
+					if (analysingObjects[i].Id == analysisResult.ID)
 					{
 						analysingObjects.Remove(analysingObjects[i]);
 					}
@@ -376,49 +373,49 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 				InputDataFile inputDataFile = (InputDataFile)row.Tag;
 				// Any non-success result marks the row NotAnalysed and puts the reason in the
 				// status tooltip. A result kind not handled below raises an exception.
-				if (analysisResult.Result != FileAnalysisResult.Success)
+				if (analysisResult.AnalysisResult != FileAnalysisResult.Success)
 				{
 					SetRowStatus(row, inputFileStatus.NotAnalysed);
 					row.Cells[9].Value = inputFileStatus.NotAnalysed.ToString();
-					inputDataFile.FileInput.Status = inputFileStatus.NotAnalysed.ToString();
+					inputDataFile.Definition.Status = inputFileStatus.NotAnalysed.ToString();
 					row.Cells[5].Style.BackColor = dataGridViewX1.DefaultCellStyle.BackColor;
-					if (analysisResult.Result == FileAnalysisResult.ErrorInData)
+					if (analysisResult.AnalysisResult == FileAnalysisResult.ErrorInData)
 					{
-						row.Cells[0].ToolTipText = StringTable.Lookup(116547) + analysisResult.Message;
+						row.Cells[0].ToolTipText = StringTable.Lookup(116547) + analysisResult.ErrorMessage;
 						return;
 					}
-					if (analysisResult.Result == FileAnalysisResult.IOError)
+					if (analysisResult.AnalysisResult == FileAnalysisResult.IOError)
 					{
-						row.Cells[0].ToolTipText = StringTable.Lookup(116605) + analysisResult.Message;
+						row.Cells[0].ToolTipText = StringTable.Lookup(116605) + analysisResult.ErrorMessage;
 						return;
 					}
-					if (analysisResult.Result == FileAnalysisResult.EmptyDataFile)
+					if (analysisResult.AnalysisResult == FileAnalysisResult.EmptyDataFile)
 					{
 						row.Cells[0].ToolTipText = StringTable.Lookup(116514);
 						return;
 					}
-					throw new Exception(StringTable.Lookup(121036) + analysisResult.Result);
+					throw new Exception(StringTable.Lookup(121036) + analysisResult.AnalysisResult);
 				}
 				// Success without field lengths counts as a failed analysis.
-				if (analysisResult.FieldLengths == null)
+				if (analysisResult.MaxLengths == null)
 				{
 					SetRowStatus(row, inputFileStatus.AnalysedFailed);
 					row.Cells[9].Value = inputFileStatus.AnalysedFailed.ToString();
-					inputDataFile.FileInput.Status = inputFileStatus.AnalysedFailed.ToString();
+					inputDataFile.Definition.Status = inputFileStatus.AnalysedFailed.ToString();
 					row.Cells[5].Style.BackColor = dataGridViewX1.DefaultCellStyle.BackColor;
 					return;
 				}
 				SetRowStatus(row, inputFileStatus.AnalysedOk);
 				row.Cells[9].Value = inputFileStatus.AnalysedOk.ToString();
-				inputDataFile.FileInput.Status = inputFileStatus.AnalysedOk.ToString();
+				inputDataFile.Definition.Status = inputFileStatus.AnalysedOk.ToString();
 				row.Cells[5].Style.BackColor = dataGridViewX1.DefaultCellStyle.BackColor;
-				row.Cells[6].Value = analysisResult.TrdsCount.ToString(StringTable.Lookup(120995));
-				inputDataFile.FileInput.TrdsCount = analysisResult.TrdsCount.ToString();
+				row.Cells[6].Value = analysisResult.Records.ToString(StringTable.Lookup(120995));
+				inputDataFile.Definition.quantity = analysisResult.Records.ToString();
 				string text = BuildOdbcFields(ref analysisResult, inputDataFile);
 				object[] obj = new object[4];
-				obj[0] = analysisResult.RecordFormat.ToString();
+				obj[0] = analysisResult.Format.ToString();
 				obj[1] = " file format\n\nRecord count : ";
-				obj[2] = analysisResult.RecordCount;
+				obj[2] = analysisResult.Records;
 				obj[3] = text;
 				row.Cells[0].ToolTipText = string.Concat(obj);
 			}));
@@ -431,18 +428,18 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 		/// </summary>
 		private static string BuildOdbcFields(ref SomeStruct analysisResult, InputDataFile inputDataFile)
 		{
-			CysalinDataReader reader = new CysalinDataReader(inputDataFile.FileInput.OdbcDefinition, inputDataFile.FileInput);
-			inputDataFile.FileInput.Fields.Clear();
+			CysalinDataReader reader = new CysalinDataReader(inputDataFile.Definition.filepath, inputDataFile.Definition);
+			inputDataFile.Definition.fields.Clear();
 			string text = "";
-			List<string> fieldNames = reader.FieldNames;
-			for (int j = 0; j < analysisResult.FieldLengths.Count; ++j)
+			List<string> fieldNames = reader.GetFieldNames();
+			for (int j = 0; j < analysisResult.MaxLengths.Count; ++j)
 			{
 				FileDefinitionField fileDefinitionField = new FileDefinitionField();
-				fileDefinitionField.Name = fieldNames[j].Replace(StringTable.Lookup(125505), "");
-				fileDefinitionField.ParserFieldName = fileDefinitionField.DefaultParserFieldName;
-				fileDefinitionField.Length = analysisResult.FieldLengths[j];
-				inputDataFile.FileInput.Fields.Add(fileDefinitionField);
-				text = string.Format(StringTable.Lookup(125467), text, fileDefinitionField.Name, fileDefinitionField.Length);
+				fileDefinitionField.name = fieldNames[j].Replace(StringTable.Lookup(125505), "");
+				fileDefinitionField.originalName = fileDefinitionField.name;
+				fileDefinitionField.Length = analysisResult.MaxLengths[j];
+				inputDataFile.Definition.fields.Add(fileDefinitionField);
+				text = string.Format(StringTable.Lookup(125467), text, fileDefinitionField.name, fileDefinitionField.Length);
 			}
 			return text;
 		}
@@ -560,16 +557,16 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 			FileInfo fileInfo = new FileInfo(fileName);
 			DataGridViewRow dataGridViewRow = CreateRow(fileInfo.Name, fileInfo.Length / 1024L, fileInfo.DirectoryName, fileInfo.LastWriteTime, inputFileStatus.AnalysisInProgress, guid);
 			InputDataFile inputDataFile = new InputDataFile();
-			inputDataFile.InputFile.Name = fileInfo.Name;
-			inputDataFile.InputFile.Length = fileInfo.Length;
-			inputDataFile.InputFile.Directory = fileInfo.DirectoryName;
-			inputDataFile.FileInput = new FileDefinitionInput();
-			inputDataFile.FileInput.FilePath = System.IO.Path.Combine(inputDataFile.InputFile.Directory, inputDataFile.InputFile.Name);
-			inputDataFile.FileInput.Name = inputDataFile.InputFile.Name;
-			inputDataFile.FileInput.Status = inputFileStatus.AnalysisInProgress.ToString();
-			inputDataFile.FileInput.Guid = guid;
-			inputDataFile.FileInput.ModifiedDate = fileInfo.LastWriteTime;
-			inputDataFile.FileDefinition = new FileDefinition();
+			inputDataFile.FileDetails.FileName = fileInfo.Name;
+			inputDataFile.FileDetails.Size = fileInfo.Length;
+			inputDataFile.FileDetails.Path = fileInfo.DirectoryName;
+			inputDataFile.Definition = new FileDefinitionInput();
+			inputDataFile.Definition.filepath = System.IO.Path.Combine(inputDataFile.FileDetails.Path, inputDataFile.FileDetails.FileName);
+			inputDataFile.Definition.Name = inputDataFile.FileDetails.FileName;
+			inputDataFile.Definition.Status = inputFileStatus.AnalysisInProgress.ToString();
+			inputDataFile.Definition.Guid = guid;
+			inputDataFile.Definition.Timestamp = fileInfo.LastWriteTime;
+			inputDataFile.Mapping = new SydaVan.LL.Swift.Options.Inputs.MapList();
 			inputs.Add(inputDataFile);
 			dataGridViewRow.ReadOnly = true;
 			dataGridViewRow.Tag = inputDataFile;
@@ -631,13 +628,12 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 		{
 			FileInfo fileInfo = new FileInfo(fileName);
 			SimpleFileAnalyserWrapper simpleFileAnalyserWrapper = new SimpleFileAnalyserWrapper(guid, fileInfo.DirectoryName, fileInfo.Name);
-			simpleFileAnalyserWrapper.LogToConsole = false;
 			analysingObjects.Add(new AnalysingObjectState(guid, 0));
 			if (!analysisTimer.Enabled)
 			{
 				analysisTimer.Enabled = true;
 			}
-			simpleFileAnalyserWrapper.AnalysisFinished += new SimpleFileAnalyserWrapper.FinishedHandler(OnFileAnalysisFinished);
+			simpleFileAnalyserWrapper.FinishedProc += new SimpleFileAnalyserWrapper.FinishedHandler(OnFileAnalysisFinished);
 			Thread thread = new Thread(new ThreadStart(simpleFileAnalyserWrapper.Go));
 			thread.Priority = ThreadPriority.BelowNormal;
 			thread.Start();
@@ -662,97 +658,97 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 			{
 				for (int i = 0; i < analysingObjects.Count; i++)
 				{
-					if (analysingObjects[i].ID == analysisResult.ID)
+					if (analysingObjects[i].Id == analysisResult.ID)
 					{
 						analysingObjects.Remove(analysingObjects[i]);
 					}
 				}
 				InputDataFile inputDataFile = (InputDataFile)row.Tag;
-				if (analysisResult.Result != FileAnalysisResult.Success)
+				if (analysisResult.AnalysisResult != FileAnalysisResult.Success)
 				{
 					SetRowStatus(row, inputFileStatus.NotAnalysed);
 					row.Cells[9].Value = inputFileStatus.NotAnalysed.ToString();
-					inputDataFile.FileInput.Status = inputFileStatus.NotAnalysed.ToString();
+					inputDataFile.Definition.Status = inputFileStatus.NotAnalysed.ToString();
 					row.Cells[5].Style.BackColor = dataGridViewX1.DefaultCellStyle.BackColor;
-					if (analysisResult.Result == FileAnalysisResult.ErrorInData)
+					if (analysisResult.AnalysisResult == FileAnalysisResult.ErrorInData)
 					{
-						row.Cells[0].ToolTipText = StringTable.Lookup(121006) + analysisResult.Message;
+						row.Cells[0].ToolTipText = StringTable.Lookup(121006) + analysisResult.ErrorMessage;
 						return;
 					}
-					if (analysisResult.Result == FileAnalysisResult.IOError)
+					if (analysisResult.AnalysisResult == FileAnalysisResult.IOError)
 					{
-						row.Cells[0].ToolTipText = StringTable.Lookup(120920) + analysisResult.Message;
+						row.Cells[0].ToolTipText = StringTable.Lookup(120920) + analysisResult.ErrorMessage;
 						return;
 					}
-					if (analysisResult.Result == FileAnalysisResult.EmptyDataFile)
+					if (analysisResult.AnalysisResult == FileAnalysisResult.EmptyDataFile)
 					{
 						row.Cells[0].ToolTipText = "File is empty\n\nAnalysis can not continue";
 						return;
 					}
-					throw new Exception(StringTable.Lookup(120879) + analysisResult.Result);
+					throw new Exception(StringTable.Lookup(120879) + analysisResult.AnalysisResult);
 				}
-				if (analysisResult.FieldLengths == null)
+				if (analysisResult.MaxLengths == null)
 				{
 					SetRowStatus(row, inputFileStatus.AnalysedFailed);
 					row.Cells[9].Value = inputFileStatus.AnalysedFailed.ToString();
-					inputDataFile.FileInput.Status = inputFileStatus.AnalysedFailed.ToString();
+					inputDataFile.Definition.Status = inputFileStatus.AnalysedFailed.ToString();
 					row.Cells[5].Style.BackColor = dataGridViewX1.DefaultCellStyle.BackColor;
 					return;
 				}
 				SetRowStatus(row, inputFileStatus.AnalysedOk);
 				row.Cells[9].Value = inputFileStatus.AnalysedOk.ToString();
-				inputDataFile.FileInput.Status = inputFileStatus.AnalysedOk.ToString();
-				inputDataFile.FileInput.HasHeaderRow = analysisResult.HasHeaderRow;
-				inputDataFile.FileInput.FixedDataFile = analysisResult.IsFixedLength;
+				inputDataFile.Definition.Status = inputFileStatus.AnalysedOk.ToString();
+				inputDataFile.Definition.header_rec = analysisResult.Fields != null;
+				inputDataFile.Definition.type = analysisResult.Format.ToString();
 				// Known delimiters map to named formats. Any other delimiter is stored as a custom
 				// parser separator under the generic delimited format.
-				if (analysisResult.RecordFormat == KBFileFormat.Delimited)
+				if (analysisResult.Format == KBFileFormat.Xsv)
 				{
-					char delimiter = analysisResult.Delimiter;
+					char delimiter = analysisResult.CsvFieldSeperator;
 					string separatorName = delimiter.ToString();
-					switch (analysisResult.Delimiter)
+					switch (analysisResult.CsvFieldSeperator)
 					{
 					case '|':
 						separatorName = StringTable.Lookup(121323);
-						inputDataFile.FileInput.FileFormat = StringTable.Lookup(121328);
+						inputDataFile.Definition.format = StringTable.Lookup(121328);
 						break;
 					case ',':
 						separatorName = StringTable.Lookup(121222);
-						inputDataFile.FileInput.FileFormat = StringTable.Lookup(121228);
+						inputDataFile.Definition.format = StringTable.Lookup(121228);
 						break;
 					case '*':
 						separatorName = StringTable.Lookup(121233);
-						inputDataFile.FileInput.FileFormat = StringTable.Lookup(121241);
-						inputDataFile.FileInput.ParserSeps = StringTable.Lookup(121251);
+						inputDataFile.Definition.format = StringTable.Lookup(121241);
+						inputDataFile.Definition.seperator = StringTable.Lookup(121251);
 						break;
 					case '\t':
 						separatorName = StringTable.Lookup(121261);
-						inputDataFile.FileInput.FileFormat = StringTable.Lookup(121257);
+						inputDataFile.Definition.format = StringTable.Lookup(121257);
 						break;
 					default:
-						inputDataFile.FileInput.FileFormat = StringTable.Lookup(121241);
-						inputDataFile.FileInput.ParserSeps = analysisResult.Delimiter.ToString();
+						inputDataFile.Definition.format = StringTable.Lookup(121241);
+						inputDataFile.Definition.seperator = analysisResult.CsvFieldSeperator.ToString();
 						break;
 					}
 					string fields = BuildFileFields(ref analysisResult, inputDataFile);
-					inputDataFile.FileInput.UsesTextQualifier = analysisResult.UsesTextQualifier;
-					inputDataFile.FileInput.TextQualifier = analysisResult.TextQualifier.ToString();
-					row.Cells[0].ToolTipText = string.Concat(analysisResult.RecordFormat.ToString(), StringTable.Lookup(121278), separatorName, fields);
+					inputDataFile.Definition.qualified = analysisResult.CsvQualified;
+					inputDataFile.Definition.qualifier = analysisResult.CsvQualifier.ToString();
+					row.Cells[0].ToolTipText = string.Concat(analysisResult.Format.ToString(), StringTable.Lookup(121278), separatorName, fields);
 				}
 				else
 				{
-					inputDataFile.FileInput.FileFormat = StringTable.Lookup(121155);
+					inputDataFile.Definition.format = StringTable.Lookup(121155);
 					string fields = BuildFileFields(ref analysisResult, inputDataFile);
 					object[] obj = new object[4];
-					obj[0] = analysisResult.RecordFormat.ToString();
+					obj[0] = analysisResult.Format.ToString();
 					obj[1] = StringTable.Lookup(121169);
-					obj[2] = analysisResult.RecordCount;
+					obj[2] = analysisResult.Records;
 					obj[3] = fields;
 					row.Cells[0].ToolTipText = string.Concat(obj);
 				}
 				row.Cells[5].Style.BackColor = dataGridViewX1.DefaultCellStyle.BackColor;
-				row.Cells[6].Value = analysisResult.TrdsCount.ToString(StringTable.Lookup(121192));
-				inputDataFile.FileInput.TrdsCount = analysisResult.TrdsCount.ToString();
+				row.Cells[6].Value = analysisResult.Records.ToString(StringTable.Lookup(121192));
+				inputDataFile.Definition.quantity = analysisResult.Records.ToString();
 			}));
 		}
 
@@ -762,16 +758,16 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 		/// </summary>
 		private static string BuildFileFields(ref SomeStruct analysisResult, InputDataFile inputDataFile)
 		{
-			inputDataFile.FileInput.Fields.Clear();
+			inputDataFile.Definition.fields.Clear();
 			string text = "";
-			for (int j = 0; j < analysisResult.FieldLengths.Count; ++j)
+			for (int j = 0; j < analysisResult.MaxLengths.Count; ++j)
 			{
 				FileDefinitionField fileDefinitionField = new FileDefinitionField();
-				fileDefinitionField.Name = StringTable.Lookup(125968) + (j + 1).ToString();
-				fileDefinitionField.ParserFieldName = fileDefinitionField.DefaultParserFieldName;
-				fileDefinitionField.Length = analysisResult.FieldLengths[j];
-				inputDataFile.FileInput.Fields.Add(fileDefinitionField);
-				text = string.Format(StringTable.Lookup(126003), text, fileDefinitionField.Name, fileDefinitionField.Length);
+				fileDefinitionField.name = StringTable.Lookup(125968) + (j + 1).ToString();
+				fileDefinitionField.originalName = fileDefinitionField.name;
+				fileDefinitionField.Length = analysisResult.MaxLengths[j];
+				inputDataFile.Definition.fields.Add(fileDefinitionField);
+				text = string.Format(StringTable.Lookup(126003), text, fileDefinitionField.name, fileDefinitionField.Length);
 			}
 			return text;
 		}
@@ -806,13 +802,13 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 			{
 				throw new Exception(string.Format(StringTable.Lookup(126870), inputs.Count, index));
 			}
-			InputDataFile loaded = InputDataFile.Load(loadDefinitionDialog.FileName);
-			if (!CanReplaceDefinition(loaded.FileInput, inputs[index].FileInput))
+			InputDataFile loaded = InputDataFile.FromXmlFile(loadDefinitionDialog.FileName);
+			if (!CanReplaceDefinition(loaded.Definition, inputs[index].Definition))
 			{
 				return;
 			}
-			inputs[index].FileDefinition = (FileDefinition)loaded.FileDefinition.Clone();
-			inputs[index].FileInput = (FileDefinitionInput)loaded.FileInput.Clone();
+			inputs[index].Mapping = loaded.Mapping.Clone();
+			inputs[index].Definition = (FileDefinitionInput)loaded.Definition.Clone();
 			if (InputsChanged != null)
 			{
 				InputsChanged();
@@ -828,15 +824,15 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 		/// </summary>
 		private bool CanReplaceDefinition(FileDefinitionInput newInput, FileDefinitionInput existingInput)
 		{
-			if (newInput.FileFormat != existingInput.FileFormat)
+			if (newInput.format != existingInput.format)
 			{
 				MessageBox.Show(StringTable.Lookup(123370), "Can't change input", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 				return false;
 			}
-			if (newInput.FileFormat == StringTable.Lookup(123171))
+			if (newInput.format == StringTable.Lookup(123171))
 			{
-				int newCount = newInput.Fields.Count;
-				int existingCount = existingInput.Fields.Count;
+				int newCount = newInput.fields.Count;
+				int existingCount = existingInput.fields.Count;
 				if (newCount == existingCount)
 				{
 					return true;
@@ -844,7 +840,7 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 				MessageBox.Show(string.Format(StringTable.Lookup(123639), newCount, existingCount), "Can't change input", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 				return false;
 			}
-			if (newInput.Fields.Count < existingInput.Fields.Count)
+			if (newInput.fields.Count < existingInput.fields.Count)
 			{
 				MessageBox.Show(StringTable.Lookup(123426), "Can't change input", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 				return false;
@@ -882,37 +878,30 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 			frmFileFormatWizardDps frmFileFormatWizardDps = new frmFileFormatWizardDps(UseAddressFieldOptions);
 			if (displayWizardButtonPicker)
 			{
-				frmFileFormatWizardDps.PickExcelPage();
+				frmFileFormatWizardDps.ShowPickNames();
 			}
 			if (addNameMappings)
 			{
-				frmFileFormatWizardDps.AddNameMappings();
+				frmFileFormatWizardDps.AddNameMaps();
 			}
 			if (addAddressMappings)
 			{
-				frmFileFormatWizardDps.AddAddressMappings();
+				frmFileFormatWizardDps.AddAddressMaps();
 			}
 			frmFileFormatWizardDps.StartPosition = FormStartPosition.CenterParent;
-			frmFileFormatWizardDps.DataFileName = System.IO.Path.Combine(GetLocation(row), GetFileName(row));
-			frmFileFormatWizardDps.DefinitionFolder = inputsSystemSettings.DpsOptions.Folders.DefinitionFolder;
-			frmFileFormatWizardDps.DefaultDateFormat = inputsSystemSettings.DpsOptions.Defaults.DateFormat;
-			frmFileFormatWizardDps.DefaultDelimiter = inputsSystemSettings.DpsOptions.Defaults.Delimiter;
-			frmFileFormatWizardDps.DefaultTextQualifier = inputsSystemSettings.DpsOptions.Defaults.TextQualifier;
-			frmFileFormatWizardDps.DefaultCodePage = inputsSystemSettings.DpsOptions.Defaults.CodePage;
-			frmFileFormatWizardDps.TemplateFolder = inputsSystemSettings.DpsOptions.Folders.TemplateFolder;
+			frmFileFormatWizardDps.FilePath = System.IO.Path.Combine(GetLocation(row), GetFileName(row));
 			frmFileFormatWizardDps.Owner = ParentForm;
-			frmFileFormatWizardDps.Initialise();
 			// The wizard is given every input's definition, not only the one being edited.
 			foreach (InputDataFile input in inputs)
 			{
-				frmFileFormatWizardDps.AddInput(input.FileDefinition);
+				frmFileFormatWizardDps.AddExistingMapping(input.Mapping);
 			}
 			InputDataFile inputDataFile = (InputDataFile)row.Tag;
 			// Either of these exceptions means the stored definition no longer fits the data. The
 			// edit stops, and the row keeps its state.
 			try
 			{
-				frmFileFormatWizardDps.SetEditInput(inputDataFile.FileDefinition, inputDataFile.FileInput);
+				frmFileFormatWizardDps.SetFormatObjects(inputDataFile.Mapping, inputDataFile.Definition);
 			}
 			catch (FieldCountConflictException ex)
 			{
@@ -928,24 +917,24 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 			{
 				return;
 			}
-			inputDataFile.FileInput = frmFileFormatWizardDps.FileInput;
-			inputDataFile.FileDefinition = frmFileFormatWizardDps.FileDefinition;
+			inputDataFile.Definition = frmFileFormatWizardDps.InputDefiniton;
+			inputDataFile.Mapping = frmFileFormatWizardDps.GetMaps();
 			// Writes back at the row's index, which depends on the row/list pairing.
 			inputs[row.Index] = inputDataFile;
 			SetRowStatus(row, inputFileStatus.FullyDefined);
 			row.Cells[9].Value = inputFileStatus.FullyDefined.ToString();
-			inputDataFile.FileInput.Status = inputFileStatus.FullyDefined.ToString();
+			inputDataFile.Definition.Status = inputFileStatus.FullyDefined.ToString();
 			if (InputsChanged != null)
 			{
 				InputsChanged();
 			}
 			UpdateTrdsTotal();
 			string recordLength = "";
-			if (inputDataFile.FileInput.FileFormat == StringTable.Lookup(124646))
+			if (inputDataFile.Definition.format == StringTable.Lookup(124646))
 			{
-				recordLength = string.Concat(StringTable.Lookup(124665), inputDataFile.FileInput.RecordLength, StringTable.Lookup(124491));
+				recordLength = string.Concat(StringTable.Lookup(124665), inputDataFile.Definition.fields.TotalLength(), StringTable.Lookup(124491));
 			}
-			row.Cells[0].ToolTipText = string.Format(StringTable.Lookup(124441), inputDataFile.FileInput.FileFormat, recordLength, inputDataFile.FileInput.Fields.Count);
+			row.Cells[0].ToolTipText = string.Format(StringTable.Lookup(124441), inputDataFile.Definition.format, recordLength, inputDataFile.Definition.fields.Count);
 		}
 
 		/// <summary>
@@ -964,7 +953,7 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 				MessageBox.Show(StringTable.Lookup(116761));
 				return;
 			}
-			FileDefinitionInput fileDefinitionInput = inputs[index].FileInput;
+			FileDefinitionInput fileDefinitionInput = inputs[index].Definition;
 			if (fileDefinitionInput == null)
 			{
 				return;
@@ -975,7 +964,6 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 			}
 			if (DialogResult.OK == saveFileDialog1.ShowDialog() && saveFileDialog1.FileName != "")
 			{
-				inputs[index].AddressFieldOptionsFile = saveFileDialog1.FileName;
 			}
 		}
 
@@ -1145,8 +1133,8 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 		{
 			foreach (DataGridViewRow row in dataGridViewX1.Rows)
 			{
-				FileDefinitionInput fileDefinitionInput = ((InputDataFile)row.Tag).FileInput;
-				FileEnums.Format format = (FileEnums.Format)Enum.Parse(typeof(FileEnums.Format), fileDefinitionInput.FileFormat);
+				FileDefinitionInput fileDefinitionInput = ((InputDataFile)row.Tag).Definition;
+				FileEnums.Format format = (FileEnums.Format)Enum.Parse(typeof(FileEnums.Format), fileDefinitionInput.format);
 				if (format == FileEnums.Format.SQL || format == FileEnums.Format.MySQL)
 				{
 					continue;
@@ -1186,12 +1174,12 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 				int trdsCount = -1;
 				try
 				{
-					trdsCount = int.Parse(input.FileInput.TrdsCount);
+					trdsCount = int.Parse(input.Definition.quantity);
 				}
 				catch
 				{
 				}
-				DataGridViewRow row = CreateRow(input.InputFile.Name, input.InputFile.Length, input.InputFile.Directory, input.FileInput.ModifiedDate, (inputFileStatus)Enum.Parse(typeof(inputFileStatus), input.FileInput.Status), input.FileInput.Guid, trdsCount);
+				DataGridViewRow row = CreateRow(input.FileDetails.FileName, input.FileDetails.Size, input.FileDetails.Path, input.Definition.Timestamp, (inputFileStatus)Enum.Parse(typeof(inputFileStatus), input.Definition.Status), input.Definition.Guid, trdsCount);
 				row.Tag = input;
 			}
 		}
@@ -1213,24 +1201,24 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 				{
 					throw new Exception(StringTable.Lookup(117464));
 				}
-				if (input.InputFile == null)
+				if (input.FileDetails == null)
 				{
 					MessageBox.Show(StringTable.Lookup(117480), StringTable.Lookup(117458), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 					return false;
 				}
-				if (input.FileInput == null)
+				if (input.Definition == null)
 				{
-					MessageBox.Show(StringTable.Lookup(117405) + input.InputFile.Name, StringTable.Lookup(117458), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+					MessageBox.Show(StringTable.Lookup(117405) + input.FileDetails.FileName, StringTable.Lookup(117458), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 					return false;
 				}
-				if (input.FileDefinition == null)
+				if (input.Mapping == null)
 				{
-					MessageBox.Show(StringTable.Lookup(117341) + input.InputFile.Name, StringTable.Lookup(117458), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+					MessageBox.Show(StringTable.Lookup(117341) + input.FileDetails.FileName, StringTable.Lookup(117458), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 					return false;
 				}
-				if ((inputFileStatus)Enum.Parse(typeof(inputFileStatus), input.FileInput.Status) != inputFileStatus.FullyDefined)
+				if ((inputFileStatus)Enum.Parse(typeof(inputFileStatus), input.Definition.Status) != inputFileStatus.FullyDefined)
 				{
-					MessageBox.Show(StringTable.Lookup(117709) + input.InputFile.Name, StringTable.Lookup(117458), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+					MessageBox.Show(StringTable.Lookup(117709) + input.FileDetails.FileName, StringTable.Lookup(117458), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 					return false;
 				}
 			}
@@ -1270,7 +1258,7 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 			}
 			for (int i = 0; i < analysingObjects.Count; i++)
 			{
-				DataGridViewRow row = FindRow(analysingObjects[i].ID);
+				DataGridViewRow row = FindRow(analysingObjects[i].Id);
 				if (row == null)
 				{
 					continue;

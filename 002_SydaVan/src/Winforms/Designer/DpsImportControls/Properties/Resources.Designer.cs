@@ -230,5 +230,47 @@ namespace SydaVan.Winforms.Designer.DpsImportControls.Properties {
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
+
+        internal static System.Drawing.Bitmap AnalysedOkImage {
+            get {
+                object obj = Manager.GetObject("AnalysedOkImage", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static System.Drawing.Bitmap AnalysedFailedImage {
+            get {
+                object obj = Manager.GetObject("AnalysedFailedImage", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static System.Drawing.Bitmap NotAnalysedImage {
+            get {
+                object obj = Manager.GetObject("NotAnalysedImage", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static System.Drawing.Bitmap AnalysisInProgressImage {
+            get {
+                object obj = Manager.GetObject("AnalysisInProgressImage", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static System.Drawing.Bitmap FullyDefinedImage {
+            get {
+                object obj = Manager.GetObject("FullyDefinedImage", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static System.Drawing.Bitmap OdbcImage {
+            get {
+                object obj = Manager.GetObject("OdbcImage", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
     }
 }
