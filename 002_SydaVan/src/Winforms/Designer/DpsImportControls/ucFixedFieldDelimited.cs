@@ -121,7 +121,7 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 
                 // make a temporary collection of Fields
                 FileDefinitionFieldCollection fileDefinitionFieldCollection;
-                fileDefinitionFieldCollection = m_inputFileDefinition.FileDefinitionFieldCollection;
+                fileDefinitionFieldCollection = m_inputFileDefinition.fields;
 
                 //cycle through fieldCollection, adding a new row
                 // to the collection for each displayed length..
@@ -130,12 +130,12 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
                     FixedFieldDelimitedDataRow ffddr;
                     if (displayData == true)
                     {
-                        ffddr = new FixedFieldDelimitedDataRow(field.FieldName, startIndex, field.Length, "FixedFieldDelimited",
+                        ffddr = new FixedFieldDelimitedDataRow(field.name, startIndex, field.Length, "FixedFieldDelimited",
                                 record.Fields[fieldIndex]);
                     }
                     else
                     {
-                        ffddr = new FixedFieldDelimitedDataRow(field.FieldName, startIndex, field.Length, "FixedFieldDelimited",
+                        ffddr = new FixedFieldDelimitedDataRow(field.name, startIndex, field.Length, "FixedFieldDelimited",
                                 "");
                     }
 
@@ -173,12 +173,12 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
         {
             CysalinDataReader cysalin = null;
 
-            if (m_inputFileDefinition.TargetFile == null)
+            if (m_inputFileDefinition.filepath == null)
             {
                 return;
             }
 
-            if (m_inputFileDefinition.TargetFile == "")
+            if (m_inputFileDefinition.filepath == "")
             {
                 return;
             }
@@ -188,9 +188,9 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
                 this.dgFields.DataSource = null;
                 this.dgFields.Rows.Clear();
 
-                cysalin = new CysalinDataReader(m_inputFileDefinition.TargetFile, m_inputFileDefinition);
-                this.navigator.DataReader = cysalin;
-                this.navigator.MoveFirst();
+                cysalin = new CysalinDataReader(m_inputFileDefinition.filepath, m_inputFileDefinition);
+                this.navigator.SetTheFileReader(cysalin);
+                this.navigator.GoFirst();
 
                 this.DisplayRecord(this.navigator.CurrentRecord, displayData);
             }
@@ -202,9 +202,9 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
                 }
                 else
                 {
-                    if (m_inputFileDefinition.TargetFile != null)
+                    if (m_inputFileDefinition.filepath != null)
                     {
-                        MessageBox.Show("DisplayFileDefinition: " + m_inputFileDefinition.TargetFile);
+                        MessageBox.Show("DisplayFileDefinition: " + m_inputFileDefinition.filepath);
                     }
                     else
                     {
@@ -229,9 +229,9 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
             this.m_inputFileDefinition = inputFileDefinition;
 
             // TargetFile is already known to be non-empty here, so the argument is always true.
-            if (m_inputFileDefinition != null && m_inputFileDefinition.TargetFile != null && m_inputFileDefinition.TargetFile != "")
+            if (m_inputFileDefinition != null && m_inputFileDefinition.filepath != null && m_inputFileDefinition.filepath != "")
             {
-                this.DisplayFileDefinition(m_inputFileDefinition.TargetFile != "");
+                this.DisplayFileDefinition(m_inputFileDefinition.filepath != "");
             }
 
         }
@@ -321,24 +321,23 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
             FileDefinitionField fileDefinitionField = null;
             try
             {
-                FileDefinitionFieldCollection fileDefinitionFieldCollection = m_inputFileDefinition.FileDefinitionFieldCollection;
+                FileDefinitionFieldCollection fileDefinitionFieldCollection = m_inputFileDefinition.fields;
                 fileDefinitionFieldCollection.Clear();
 
                 foreach (FixedFieldDelimitedDataRow row in this.m_fieldsCollection)
                 {
                     fileDefinitionField = new FileDefinitionField();
-                    fileDefinitionField.FieldName = row.FieldName;
-                    fileDefinitionField.Description = row.FieldName;
+                    fileDefinitionField.name = row.FieldName;
+                    fileDefinitionField.originalName = row.FieldName;
                     fileDefinitionField.Length = row.Length;
-                    m_inputFileDefinition.FileDefinitionFieldCollection.Add(fileDefinitionField);
+                    m_inputFileDefinition.fields.Add(fileDefinitionField);
                 }
 
                 // reload the file with the new definition at the current record
-                long recordNumber = this.navigator.DataReader.RecordNumber;
-                cysalin = new CysalinDataReader(m_inputFileDefinition.TargetFile, m_inputFileDefinition);
-                cysalin.Open();
-                cysalin.GotoRecord(recordNumber);
-                this.navigator.DataReader = cysalin;
+                long recordNumber = this.navigator.GetTheFileReader().Current();
+                cysalin = new CysalinDataReader(m_inputFileDefinition.filepath, m_inputFileDefinition);
+                cysalin.ReadRecordNumber(recordNumber);
+                this.navigator.SetTheFileReader(cysalin);
             }
             catch (Exception ex)
             {
@@ -728,7 +727,7 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 
         private void navigator_Navigated(object sender, CYSALINNavigatedEventArgs e)
         {
-            this.DisplayData(e.Record);
+            this.DisplayData(e.Row);
         }
 
         private void dgFields_CellValidating(object sender,

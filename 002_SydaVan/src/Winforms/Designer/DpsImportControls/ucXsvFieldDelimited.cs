@@ -115,7 +115,7 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 
             // A blank definition is created so handlers that fire during InitializeComponent, or
             // before SetInputFileDefinition is called, have a non-null inputDef to read and write.
-            inputDef = FileDefinitionInput.Create();
+            inputDef = new FileDefinitionInput();
 
 
             this.InitializeComponent();
@@ -331,14 +331,14 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
         {
 
             //Read the first line - should be the header line
-            var headerRecord = reader.ReadHeaderRecord();
+            var headerRecord = new HeaderRecord(reader.ReadDataRecord().Values);
 
             this.inputDef.GetFields().Clear();
 
             for (int i = 0; i <= (headerRecord.Values.Count - 1); i++)
             {
                 //Load each header column into the fields list
-                var field = FileDefinitionField.Create();
+                var field = new FileDefinitionField();
 
                 if (this.inputDef.GetHasHeaderLines() == true)
                 {
@@ -374,7 +374,7 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
             for (int i = 0; i <= (dataRecord.Values.Count - 1); i++)
             {
                 //Load a generically named field for each column
-                var field = FileDefinitionField.Create();
+                var field = new FileDefinitionField();
 
                 field.SetFieldName((headerLine + ((i + 1)).ToString()));
                 field.SetHeaderText(field.GetFieldName());
@@ -401,17 +401,16 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 
             // The separator passed to the constructor is then replaced by the radio-button choice,
             // so the buttons decide the split, not the stored delimiter.
-            var reader = new CsvReader(this.inputDef.GetFileName(), this.inputDef.GetDelimiterAsChar());
+            var reader = new CsvReader(new System.IO.StreamReader(this.inputDef.GetFileName()));
 
-            reader.ValueSeparator = this.getDelimiter();
-            reader.UseCustomDelimiter = this.inputDef.GetDelimiterIsCustom();
+            reader.FieldDelimiter = this.getDelimiter();
 
             if (this.inputDef.GetDelimiterIsCustom() == true)
             {
                 // Only the first character of the custom text is used; an empty custom text with
                 // the custom flag set would throw here, which the TextChanged handler avoids by
                 // clearing the flag when the box is emptied.
-                reader.CustomDelimiter = this.inputDef.GetDelimiterCustomText()[0];
+                reader.FieldDelimiter = this.inputDef.GetDelimiterCustomText()[0];
             }
 
             //Load a new DataTable with a column for each field in the definition
@@ -450,7 +449,7 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 
             var reader = new CysalinDataReader(this.inputDef.GetFileName(), this.inputDef);
 
-            DataTable dt = reader.GetSampleDataTable(this.sampleSize);
+            DataTable dt = reader.GetAsDataTable(this.sampleSize);
 
             //Wire DataTable to the grid
             this.dgvSampleTableDefinition.RowHeadersVisible = false;
@@ -467,14 +466,13 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
         {
             var rowCount = default(long);
 
-            var reader = new CsvReader(inputDef.GetFileName(), inputDef.GetDelimiterAsChar());
+            var reader = new CsvReader(new System.IO.StreamReader(inputDef.GetFileName()));
 
-            reader.ValueSeparator = this.getDelimiter();
-            reader.UseCustomDelimiter = this.inputDef.GetDelimiterIsCustom();
+            reader.FieldDelimiter = this.getDelimiter();
 
             if (this.inputDef.GetDelimiterIsCustom() == true)
             {
-                reader.CustomDelimiter = this.inputDef.GetDelimiterCustomText()[0];
+                reader.FieldDelimiter = this.inputDef.GetDelimiterCustomText()[0];
             }
 
             //We need to check each line for its number of columns (this is a DELIMITED file?  Columns may vary line to line)
@@ -502,7 +500,7 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
                 for (int i = 0; i < columns.Count; i++)
                 {
                     //Load a generically named field for each column
-                    var field = FileDefinitionField.Create();
+                    var field = new FileDefinitionField();
 
                     field.SetFieldName("Column_" + (i + 1).ToString());
                     field.SetColumnIndex(columns[i]);

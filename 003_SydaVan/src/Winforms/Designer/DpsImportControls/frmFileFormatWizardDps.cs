@@ -23,7 +23,7 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
     /// <summary>
     /// Wizard form that takes one input file definition through format, layout, column naming and
     /// mapping pages, and hands back the edited definition and maps. It keeps exactly one
-    /// definition, always read and written as _inputDefinition.Input[0]. Pages are added and
+    /// definition, always read and written as _inputDefinition.inputs[0]. Pages are added and
     /// removed at run time, so a page's index is not fixed.
     /// </summary>
     public class frmFileFormatWizardDps : Office2007Form
@@ -101,8 +101,8 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
             dataWrapperWizardPage3 = wizardPageFormat;
             dataWrapperWizardPage4 = wizardPageColumnNames;
             dataWrapperWizardPage5 = wizardPageMappings;
-            ucEncodingSelector1.CodingChangingCallback = new ucEncodingSelector.CodingChanging(CodingChanging);
-            ucEncodingSelector1.CodingChangedCallback = new ucEncodingSelector.CodingChanged(CodingChanged);
+            ucEncodingSelector1.Changing = new ucEncodingSelector.CodingChanging(CodingChanging);
+            ucEncodingSelector1.Changed = new ucEncodingSelector.CodingChanged(CodingChanged);
         }
 
         /// <summary>
@@ -117,8 +117,8 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
             dataWrapperWizardPage3 = wizardPageFormat;
             dataWrapperWizardPage4 = wizardPageColumnNames;
             dataWrapperWizardPage5 = wizardPageMappings;
-            ucEncodingSelector1.CodingChangingCallback = new ucEncodingSelector.CodingChanging(CodingChanging);
-            ucEncodingSelector1.CodingChangedCallback = new ucEncodingSelector.CodingChanged(CodingChanged);
+            ucEncodingSelector1.Changing = new ucEncodingSelector.CodingChanging(CodingChanging);
+            ucEncodingSelector1.Changed = new ucEncodingSelector.CodingChanged(CodingChanged);
             _Owner = sender;
             ApplyOwnerSettings();
         }
@@ -167,7 +167,7 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
             set 
             { 
                 _addressFields = value;
-                mapAddressFields = _addressFields.GetAddressFields();
+                mapAddressFields = new OfficialAddressFields(_addressFields);
                 winformsUcMappings.SetAddressFields(mapAddressFields);
             }
         }
@@ -264,8 +264,8 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 
         public void SetFormatObjects(MapList maps, FileDefinitionInput definition)
         {
-            MapList preMaps = maps.GetWorkingCopy();
-            FileDefinitionInput fileInputDefinition = definition.GetWorkingCopy();
+            MapList preMaps = maps.Clone();
+            FileDefinitionInput fileInputDefinition = definition.Clone();
 
             winformsUcMappings.SetMapping(fileInputDefinition, preMaps);
             // The first call creates the one-item list. Later calls replace item 0 in place, so
@@ -273,16 +273,16 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
             if (_inputDefinition == null)
             {
                 _inputDefinition = new FileDefinitionInputList();
-                _inputDefinition.Input.Add(fileInputDefinition);
+                _inputDefinition.inputs.Add(fileInputDefinition);
             }
             else
             {
-                _inputDefinition.Input[0] = fileInputDefinition;
+                _inputDefinition.inputs[0] = fileInputDefinition;
             }
 
             // The parse ignores case. A format string that is not an enum member throws here,
             // before any page is arranged.
-            _format = (FileEnums.Format)Enum.Parse(typeof(FileEnums.Format), _inputDefinition.Input[0].Format, true);
+            _format = (FileEnums.Format)Enum.Parse(typeof(FileEnums.Format), _inputDefinition.inputs[0].format, true);
 
             // Delimited formats default to "has headers" and flat files to "no headers". Any other
             // format leaves both radios as they were.
@@ -300,10 +300,10 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
                     break;
             }
 
-            CysalinDataReader dataWrapper = CysalinDataReaderFactory.GetCysalinDataReader(fileInputDefinition.FileName, fileInputDefinition);
-            _SampleTable = dataWrapper.GetSampleTable(20);
+            CysalinDataReader dataWrapper = new CysalinDataReader(fileInputDefinition.filepath, fileInputDefinition);
+            _SampleTable = dataWrapper.GetAsDataTable(20);
             dataGridViewX1.DataSource = _SampleTable;
-            ucEncodingSelector1.SelectedEncoding = fileInputDefinition.Encoding;
+            ucEncodingSelector1.SelectEncoding(fileInputDefinition.Encoding);
 
             switch (_format)
             {
@@ -328,7 +328,7 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
         /// </summary>
         private void HandleOtherFormats(FileDefinitionInput inputDefinition)
         {
-            DataTable data = CysalinDataReaderFactory.GetCysalinDataReader(inputDefinition.FileName, inputDefinition).GetSampleTable(20);
+            DataTable data = new CysalinDataReader(inputDefinition.filepath, inputDefinition).GetAsDataTable(20);
             dataGridViewX1.DataSource = data;
             if (_format == FileEnums.Format.FlatDelimited && data.Columns.Count == 1)
             {
@@ -359,7 +359,7 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 
         public FileDefinitionInput InputDefiniton
         {
-            get { return _inputDefinition.Input[0]; }
+            get { return _inputDefinition.inputs[0]; }
         }
 
         private void wizardPageColumnNames_BeforePageDisplay(object sender, WizardCancelPageChangeEventArgs e)
@@ -378,23 +378,21 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
         /// </summary>
         private void LoadFieldNames()
         {
-            // The "all required" box shows the stored value each time the page is shown.
-            chkRequiredFields.Checked = _inputDefinition.Input[0].AllRequired;
             try
             {
                 dataGridViewX2.DataSource = null;
                 dataGridViewX2.Rows.Clear();
                 fieldNameRecords.Clear();
 
-                foreach (FileDefinitionField field in _inputDefinition.Input[0].Fields)
+                foreach (FileDefinitionField field in _inputDefinition.inputs[0].fields)
                 {
-                    fieldNameRecords.Add(new FieldNameRecord("", field.Name));
+                    fieldNameRecords.Add(new FieldNameRecord("", field.name));
                 }
 
-                cysalinNavigator1.DataReader = CysalinDataReaderFactory.GetCysalinDataReader(_filePath, _inputDefinition.Input[0]);
+                cysalinNavigator1.SetTheFileReader(new CysalinDataReader(_filePath, _inputDefinition.inputs[0]));
                 // Moving to the first record raises Navigated, which binds the records to the
                 // grid.
-                cysalinNavigator1.MoveFirst();
+                cysalinNavigator1.GoFirst();
             }
             catch (Exception ex)
             {
@@ -409,14 +407,14 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
         /// </summary>
         private void cysalinNavigator1_Navigated(object sender, CYSALINNavigatedEventArgs e)
         {
-            DataRecord record = e.Record;
+            DataRecord record = e.Row;
             if (record != null)
             {
                 for (int i = 0; i < fieldNameRecords.Count; i++)
                 {
-                    if (i < e.Record.Values.Count)
+                    if (i < e.Row.Values.Count)
                     {
-                        fieldNameRecords[i].sampleValue = e.Record.Values[i].ToString();
+                        fieldNameRecords[i].sampleValue = e.Row.Values[i].ToString();
                     }
                     else
                     {
@@ -545,8 +543,7 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
         /// </summary>
         private void ApplyFieldSettings()
         {
-            FileDefinitionInput inputDefinition = _inputDefinition.Input[0];
-            inputDefinition.AllRequired = chkRequiredFields.Checked;
+            FileDefinitionInput inputDefinition = _inputDefinition.inputs[0];
 
             if (IsVariableFieldDelimitedFormat(_format))
             {
@@ -554,18 +551,18 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
                 Cursor.Current = Cursors.WaitCursor;
                 try
                 {
-                    if (_inputDefinition.Input.Count > 0)
+                    if (_inputDefinition.inputs.Count > 0)
                     {
                         int j = 0;
                         // Renaming stops when the name records run out. Any extra fields keep
                         // their current names.
-                        foreach (FileDefinitionField field in _inputDefinition.Input[0].Fields)
+                        foreach (FileDefinitionField field in _inputDefinition.inputs[0].fields)
                         {
                             if (fieldNameRecords.Count > j)
                             {
-                                if (field.Name != fieldNameRecords[j].fieldName)
+                                if (field.name != fieldNameRecords[j].fieldName)
                                 {
-                                    field.Name = fieldNameRecords[j].fieldName;
+                                    field.name = fieldNameRecords[j].fieldName;
                                 }
                                 j++;
                             }
@@ -584,11 +581,11 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
                 try
                 {
                     int j = 0;
-                    foreach (FileDefinitionField field in _inputDefinition.Input[0].Fields)
+                    foreach (FileDefinitionField field in _inputDefinition.inputs[0].fields)
                     {
-                        if (field.Name != fieldNameRecords[j].fieldName)
+                        if (field.name != fieldNameRecords[j].fieldName)
                         {
-                            field.Name = fieldNameRecords[j].fieldName;
+                            field.name = fieldNameRecords[j].fieldName;
                         }
                         j++;
                     }
@@ -785,32 +782,32 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
                 return;
             }
             ApplyFieldSettings();
-            if (_inputDefinition.Input.Count > 0)
+            if (_inputDefinition.inputs.Count > 0)
             {
-                MapList maps = new MapList();
-                foreach (FileDefinitionField field in _inputDefinition.Input[0].Fields)
+                MapList maps = new MapList { Maps = new List<Map>() };
+                foreach (FileDefinitionField field in _inputDefinition.inputs[0].fields)
                 {
                     // Matching order is the official address name first, then the three tokens,
                     // each compared ignoring case. A field that matches nothing gets no map item.
-                    string officialName = mapAddressFields.GetMappedName(field.Name);
+                    string officialName = mapAddressFields.GetOfficialName(field.name);
                     if (officialName != "")
                     {
-                        maps.Items.Add(new MapItem(field.Name, officialName, "", field.Name));
+                        maps.Maps.Add(new Map { SourceField = field.name, OfficialName = officialName, ExampleData = "", AddressField = field.name });
                     }
-                    else if (field.Name.ToUpper() == MapList.DPSToken.ToUpper())
+                    else if (field.name.ToUpper() == MapList.DPSToken.ToUpper())
                     {
-                        maps.Items.Add(new MapItem(field.Name, "", "", MapList.DPSToken));
+                        maps.Maps.Add(new Map { SourceField = field.name, OfficialName = "", ExampleData = "", AddressField = MapList.DPSToken });
                     }
-                    else if (field.Name.ToUpper() == MapList.WeightToken.ToUpper())
+                    else if (field.name.ToUpper() == MapList.WeightToken.ToUpper())
                     {
-                        maps.Items.Add(new MapItem(field.Name, "", "", MapList.WeightToken));
+                        maps.Maps.Add(new Map { SourceField = field.name, OfficialName = "", ExampleData = "", AddressField = MapList.WeightToken });
                     }
-                    else if (field.Name.ToUpper() == MapList.CompanyToken.ToUpper())
+                    else if (field.name.ToUpper() == MapList.CompanyToken.ToUpper())
                     {
-                        maps.Items.Add(new MapItem(field.Name, "", "", MapList.CompanyToken));
+                        maps.Maps.Add(new Map { SourceField = field.name, OfficialName = "", ExampleData = "", AddressField = MapList.CompanyToken });
                     }
                 }
-                winformsUcMappings.SetMapping(_inputDefinition.Input[0], maps);
+                winformsUcMappings.SetMapping(_inputDefinition.inputs[0], maps);
             }
         }
 
@@ -832,17 +829,17 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 
         private void wizardPageFixed_BeforePageDisplay(object sender, WizardCancelPageChangeEventArgs e)
         {
-            if (_inputDefinition != null && _inputDefinition.Input[0].FileName != null && _inputDefinition.Input[0].FileName != "")
+            if (_inputDefinition != null && _inputDefinition.inputs[0].filepath != null && _inputDefinition.inputs[0].filepath != "")
             {
-                ucFixedFieldDelimited1.Definition = _inputDefinition.Input[0];
+                ucFixedFieldDelimited1.SetInputFileDefinition(_inputDefinition.inputs[0]);
             }
         }
 
         private void wizardPageDelimited_BeforePageDisplay(object sender, WizardCancelPageChangeEventArgs e)
         {
-            if (_inputDefinition != null && _inputDefinition.Input[0].FileName != null && _inputDefinition.Input[0].FileName != "")
+            if (_inputDefinition != null && _inputDefinition.inputs[0].filepath != null && _inputDefinition.inputs[0].filepath != "")
             {
-                ucXsvFieldDelimited1.Definition = _inputDefinition.Input[0];
+                ucXsvFieldDelimited1.SetInputFileDefinition(_inputDefinition.inputs[0]);
             }
         }
 
@@ -853,18 +850,18 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
         private void wizardPageMappings_BeforePageDisplay(object sender, WizardCancelPageChangeEventArgs e)
         {
             ApplyFieldSettings();
-            if (_inputDefinition == null || _inputDefinition.Input[0].FileName == null || _inputDefinition.Input[0].FileName == "")
+            if (_inputDefinition == null || _inputDefinition.inputs[0].filepath == null || _inputDefinition.inputs[0].filepath == "")
             {
                 return;
             }
             if (_userDefinedFieldNames)
             {
                 MapList maps = GetMaps();
-                winformsUcMappings.SetMapping(_inputDefinition.Input[0], maps);
+                winformsUcMappings.SetMapping(_inputDefinition.inputs[0], maps);
             }
             else
             {
-                winformsUcMappings.SetMapping(_inputDefinition.Input[0], winformsUcMappings.GetMapping());
+                winformsUcMappings.SetMapping(_inputDefinition.inputs[0], winformsUcMappings.GetMapping());
             }
         }
 
@@ -953,20 +950,14 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
             {
                 ArrangeFormatPages();
             }
-            FileDefinitionInput inputDefinition = _inputDefinition.Input[0];
-            if (inputDefinition.Format != FileFormat.Delimited.ToString() && inputDefinition.Format != FileFormat.CSVDelimited.ToString())
+            FileDefinitionInput inputDefinition = _inputDefinition.inputs[0];
+            if (inputDefinition.format != FileFormat.Delimited.ToString() && inputDefinition.format != FileFormat.CSVDelimited.ToString())
             {
-                if (rdoHeaders.Checked)
-                {
-                    inputDefinition.FormatChanged = true;
-                }
+                inputDefinition.header_rec = rdoHeaders.Checked;
             }
             else
             {
-                if (!rdoHeaders.Checked)
-                {
-                    inputDefinition.FormatChanged = true;
-                }
+                inputDefinition.header_rec = rdoHeaders.Checked;
             }
         }
 
@@ -987,7 +978,7 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
             if (e.OldPage == wizardPageDelimited && e.NewPage == wizardPageColumnNames)
             {
                 string message;
-                if (!ucXsvFieldDelimited1.ValidateDefinition(out message))
+                if (!ucXsvFieldDelimited1.DefinitionOK(out message))
                 {
                     e.Cancel = true;
                     Console.Beep();
@@ -1035,7 +1026,7 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
         private void lblViewFile_Click(object sender, EventArgs e)
         {
             ProcessStartInfo startInfo = new ProcessStartInfo();
-            startInfo.Arguments = string.Concat(StringTable.Lookup(74253), _inputDefinition.Input[0].FileName, StringTable.Lookup(74253));
+            startInfo.Arguments = string.Concat(StringTable.Lookup(74253), _inputDefinition.inputs[0].filepath, StringTable.Lookup(74253));
             if (ViewerApplication.Trim() != "")
             {
                 startInfo.FileName = ViewerApplication;
@@ -1246,9 +1237,9 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
         /// </summary>
         private void ApplyEncoding(Encoding encoding)
         {
-            _inputDefinition.Input[0].Encoding = encoding;
-            _inputDefinition.Input[0].EncodingConfidence = 1f;
-            HandleOtherFormats(_inputDefinition.Input[0]);
+            _inputDefinition.inputs[0].Encoding = encoding;
+            _inputDefinition.inputs[0].EncodingConfidence = 1f;
+            HandleOtherFormats(_inputDefinition.inputs[0]);
         }
 
         /// <summary>
@@ -1624,8 +1615,8 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
             // ucEncodingSelector1
             // 
             this.ucEncodingSelector1.BackColor = Color.Transparent;
-            this.ucEncodingSelector1.CodingChangedCallback = null;
-            this.ucEncodingSelector1.CodingChangingCallback = null;
+            this.ucEncodingSelector1.Changed = null;
+            this.ucEncodingSelector1.Changing = null;
             this.ucEncodingSelector1.Location = new Point(64, 30);
             this.ucEncodingSelector1.Name = StringTable.Lookup(81078);
             this.ucEncodingSelector1.Size = new Size(450, 26);
@@ -1720,7 +1711,7 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
             this.ucXsvFieldDelimited1.Location = new Point(0, 0);
             this.ucXsvFieldDelimited1.Margin = new Padding(4);
             this.ucXsvFieldDelimited1.Name = StringTable.Lookup(81411);
-            this.ucXsvFieldDelimited1.SampleRowCount = 20;
+            this.ucXsvFieldDelimited1.SampleSize = 20;
             this.ucXsvFieldDelimited1.Size = new Size(592, 371);
             this.ucXsvFieldDelimited1.TabIndex = 0;
             // 
