@@ -30,8 +30,8 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 		
 		public int TimeOut
 		{
-			set { _odbcDefinition.TimeOut = value; }
-			get { return _odbcDefinition.TimeOut; }
+			set { _odbcDefinition.Timeout = value; }
+			get { return _odbcDefinition.Timeout; }
 		}
 
 		/// <summary>
@@ -133,7 +133,7 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 
 			this.Cursor = Cursors.WaitCursor;
 			cbxServers.Items.Clear();
-			servers = SqlServerBrowser.GetServerNames();
+			servers = SqlLocator.GetServers();
 
 			// A default (null) result means no server list was returned. Only a message is shown
 			// and the combo stays empty.
@@ -229,7 +229,7 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 			}
 			catch (Exception ex)
 			{
-				MessageBox.Show(String.Format(StringTable.Lookup(69371), _odbcDefinition.Database, storedProcedureName, ex.Message), StringTable.Lookup(69217), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+				MessageBox.Show(String.Format(StringTable.Lookup(69371), _odbcDefinition.DatabaseName, storedProcedureName, ex.Message), StringTable.Lookup(69217), MessageBoxButtons.OK, MessageBoxIcon.Hand);
 			}
 		}
 
@@ -244,7 +244,7 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 			try
 			{
 				int controltop = 5;
-				List<MySqlParameter> parms = new CYSALINMySQLReader(_odbcDefinition).GetParameters();
+				List<MySqlParameter> parms = new CYSALINMySqlReader(_odbcDefinition).GetParameters();
 				_MySQLParameters = new List<ucMySqlParameter>();
 
 				foreach (MySqlParameter parameter in parms)
@@ -261,7 +261,7 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 			}
 			catch (Exception ex)
 			{
-				MessageBox.Show(String.Format(StringTable.Lookup(69122), _odbcDefinition.Database, _odbcDefinition.Source, ex.Message), StringTable.Lookup(69589), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+				MessageBox.Show(String.Format(StringTable.Lookup(69122), _odbcDefinition.DatabaseName, _odbcDefinition.ExtractionCriteria, ex.Message), StringTable.Lookup(69589), MessageBoxButtons.OK, MessageBoxIcon.Hand);
 			}
 		}
 
@@ -294,7 +294,7 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 				offset = 2;
 				_selectedTables = new List<CheckBoxX>();
 
-				foreach (string sTable in new CYSALINXmlReader(_odbcDefinition).GetTables())
+				foreach (string sTable in new CysalinXmlReader(_odbcDefinition).TableNames)
 				{
 					item = new CheckBoxX();
 					item.BackgroundStyle.CornerType = eCornerType.Square;
@@ -550,10 +550,10 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 				lbxTables.Items.Clear();
 				// ExtractionType is set before SetTablesPageText so that the title and description
 				// match tables.
-				_odbcDefinition.ExtractionType = ODBCExtractionType.Table;
+				_odbcDefinition.ExtractType = ODBCExtractionType.Table;
 				SetTablesPageText();
 
-				foreach (string table in new TSBSQLiteReader(_odbcDefinition).GetTables())
+				foreach (string table in new TSBSQLiteReader(_odbcDefinition).GetTableNames())
 					lbxTables.Items.Add(String.Format(StringTable.Lookup(65713), table));
 			}
 			catch (Exception ex)
@@ -567,10 +567,10 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 			try
 			{
 				lbxTables.Items.Clear();
-				_odbcDefinition.ExtractionType = ODBCExtractionType.View;
+				_odbcDefinition.ExtractType = ODBCExtractionType.View;
 				SetTablesPageText();
 
-				foreach (string view in new TSBSQLiteReader(_odbcDefinition).GetViews())
+				foreach (string view in new TSBSQLiteReader(_odbcDefinition).GetTableNames())
 					lbxTables.Items.Add(String.Format(StringTable.Lookup(65647), view));
 			}
 			catch (Exception ex)
@@ -606,13 +606,13 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 			catch (Exception)
 			{
 				// The exception detail is not shown here, only the object type and the database.
-				MessageBox.Show(String.Format(StringTable.Lookup(65895), objectType, _odbcDefinition.Database), StringTable.Lookup(65803), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+				MessageBox.Show(String.Format(StringTable.Lookup(65895), objectType, _odbcDefinition.DatabaseName), StringTable.Lookup(65803), MessageBoxButtons.OK, MessageBoxIcon.Hand);
 			}
 		}
 
 		private void SetTablesPageText()
 		{
-			switch (_odbcDefinition.ExtractionType)
+			switch (_odbcDefinition.ExtractType)
 			{
 				case ODBCExtractionType.Table:
 					wizardPageTables.PageTitle = WizardTexts.TablesPageTitle;
@@ -639,19 +639,17 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 
 			try
 			{
-				ODBCDataType actype = _odbcDefinition.DataType;
+				ODBCDataType actype = _odbcDefinition.DataSourceType;
 
 				if (actype == ODBCDataType.SQL)
 				{
 					SqlReader reader = new SqlReader(_odbcDefinition);
-					reader.Open();
-					reader.Close();
+					reader.GetDataReader("SELECT 1").Close();
 				}
 				else if (actype == ODBCDataType.SQLite)
 				{
 					TSBSQLiteReader reader = new TSBSQLiteReader(_odbcDefinition);
-					reader.Open();
-					reader.Close();
+					reader.GetTableNames();
 				}
 			}
 			catch (Exception x)
@@ -694,16 +692,16 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 
 			lbxTables.Items.Clear();
 			SetTablesPageText();
-			_odbcDefinition.ExtractionType = type;
+			_odbcDefinition.ExtractType = type;
 
 			try
 			{
-				foreach (string table in new CYSALINMySQLReader(_odbcDefinition).GetObjects(type))
+				foreach (string table in new CYSALINMySqlReader(_odbcDefinition).GetObjectNames(type))
 					lbxTables.Items.Add(table);
 			}
 			catch (Exception ex)
 			{
-				MessageBox.Show(String.Format(StringTable.Lookup(66095), _odbcDefinition.Database, ex.Message));
+				MessageBox.Show(String.Format(StringTable.Lookup(66095), _odbcDefinition.DatabaseName, ex.Message));
 			}
 
 			return kitty;
@@ -720,12 +718,11 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 			try
 			{
 				SydaVan.LL.TSBdataReader.ODBCreader reader = new ODBCreader(_odbcDefinition);
-				reader.Open();
-				reader.Close();
+				reader.GetFieldNames();
 			}
 			catch (Exception t)
 			{
-				MessageBox.Show(String.Format(StringTable.Lookup(66517), _odbcDefinition.Source, t.Message));
+				MessageBox.Show(String.Format(StringTable.Lookup(66517), _odbcDefinition.ExtractionCriteria, t.Message));
 				kitty = false;
 			}
 
@@ -744,7 +741,7 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 		private void cbx2DataBase_SelectedIndexChanged(object sender, EventArgs e)
 		{
 			if (cbx2DataBase.SelectedIndex > -1)
-				_odbcDefinition.Database = cbx2DataBase.Items[cbx2DataBase.SelectedIndex].ToString();
+				_odbcDefinition.DatabaseName = cbx2DataBase.Items[cbx2DataBase.SelectedIndex].ToString();
 		}
 
 		private void cbxDataType_CheckedChanged(object sender, EventArgs e)
@@ -752,14 +749,14 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 			// The Tag of each data type radio button must be a numeric string that matches an
 			// ODBCDataType value. A non-numeric Tag throws on conversion.
 			int checker = Convert.ToInt32(((CheckBoxX)sender).Tag.ToString());
-			_odbcDefinition.DataType = (ODBCDataType)checker;
+			_odbcDefinition.DataSourceType = (ODBCDataType)checker;
 		}
 
 		private void cbxExtraction_CheckedChanged(object sender, EventArgs e)
 		{
 			// The same rule applies here: the Tag must parse to an ODBCExtractionType value.
 			int checker = Convert.ToInt32(((CheckBoxX)sender).Tag.ToString());
-			_odbcDefinition.ExtractionType = (ODBCExtractionType)checker;
+			_odbcDefinition.ExtractType = (ODBCExtractionType)checker;
 		}
 
 		private void wizardPageDataType_NextButtonClick(object sender, CancelEventArgs e)
@@ -769,7 +766,7 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 			_odbcDefinition.ConnectionString = "";
 
 			// A data type outside these five cases leaves FileFormat and the page set unchanged.
-			switch (_odbcDefinition.DataType)
+			switch (_odbcDefinition.DataSourceType)
 			{
 				case ODBCDataType.Access:
 					_odbcDefinition.FileFormat = FileEnums.Format.Access.ToString();
@@ -799,14 +796,14 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 			// Each extraction choice reshapes the remaining pages and fills lbxTables for the
 			// current data type. The SQL statement choice skips the list and goes straight to the
 			// statement page.
-			switch (_odbcDefinition.ExtractionType)
+			switch (_odbcDefinition.ExtractType)
 			{
 				case ODBCExtractionType.Table:
 					RemoveSqlStatementPage();
 					RemoveParametersPage();
 					AddTablesPage();
 
-					switch (_odbcDefinition.DataType)
+					switch (_odbcDefinition.DataSourceType)
 					{
 						case ODBCDataType.SQL:
 							LoadSqlServerObjects(StringTable.Lookup(69449));
@@ -826,7 +823,7 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 					RemoveSqlStatementPage();
 					AddParametersPage();
 
-					switch (_odbcDefinition.DataType)
+					switch (_odbcDefinition.DataSourceType)
 					{
 						case ODBCDataType.SQL:
 							LoadSqlServerObjects(StringTable.Lookup(69456));
@@ -841,7 +838,7 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 					RemoveParametersPage();
 					AddTablesPage();
 
-					switch (_odbcDefinition.DataType)
+					switch (_odbcDefinition.DataSourceType)
 					{
 						case ODBCDataType.SQL:
 							LoadSqlServerObjects(StringTable.Lookup(69467));
@@ -865,7 +862,7 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 		private void wizardPageLogin_NextButtonClick(object sender, CancelEventArgs e)
 		{
 			_odbcDefinition.ConnectionString = "";
-			_odbcDefinition.UserID = txtUserId.Text;
+			_odbcDefinition.Username = txtUserId.Text;
 			_odbcDefinition.Password = txtPassword.Text;
 
 			// Cancelling keeps the user on the login page until a test connection with these
@@ -884,13 +881,13 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 				e.Cancel = true;
 			}
 			else
-				_odbcDefinition.Server = cbxServers.SelectedItem.ToString();
+				_odbcDefinition.ServerName = cbxServers.SelectedItem.ToString();
 
 			// Database is set here as well as in cbx2DataBase_SelectedIndexChanged, so the current
 			// combo selection wins when Next is pressed.
 			if (cbx2DataBase.SelectedIndex > -1)
 			{
-				_odbcDefinition.Database = cbx2DataBase.SelectedItem.ToString();
+				_odbcDefinition.DatabaseName = cbx2DataBase.SelectedItem.ToString();
 				return;
 			}
 
@@ -902,19 +899,19 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 		{
 			if (lbxTables.SelectedIndex < 0)
 			{
-				MessageBox.Show(String.Format(StringTable.Lookup(69393), _odbcDefinition.ExtractionType));
+				MessageBox.Show(String.Format(StringTable.Lookup(69393), _odbcDefinition.ExtractType));
 				e.Cancel = true;
 				return;
 			}
 
 			// The selected list text becomes Source. Parameters are then looked up by that name,
 			// so the list entry must be the object name as the server knows it.
-			_odbcDefinition.Source = lbxTables.SelectedItem.ToString();
+			_odbcDefinition.ExtractionCriteria = lbxTables.SelectedItem.ToString();
 
-			ODBCDataType actype = _odbcDefinition.DataType;
+			ODBCDataType actype = _odbcDefinition.DataSourceType;
 
 			if (actype == ODBCDataType.SQL)
-				GetParameters(_odbcDefinition.Source);
+				GetParameters(_odbcDefinition.ExtractionCriteria);
 			else if (actype == ODBCDataType.MySQL)
 				GetMYSQLParameters();
 		}
@@ -937,11 +934,11 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 				return;
 			}
 
-			_odbcDefinition.FileName = txtFileName.Text;
+			_odbcDefinition.Filepath = txtFileName.Text;
 
 			// Only XML reads tables at this point. The XML tables page needs its checkboxes before
 			// it is shown.
-			if (_odbcDefinition.DataType == ODBCDataType.Xml)
+			if (_odbcDefinition.DataSourceType == ODBCDataType.Xml)
 				SetTableControls();
 		}
 
@@ -956,7 +953,7 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 		private void wizardPageSqlStatement_FinishButtonClick(object sender, CancelEventArgs e)
 		{
 			// For a statement, Source holds the SQL text itself, not an object name.
-			_odbcDefinition.Source = rtbSqlStatement.Text;
+			_odbcDefinition.ExtractionCriteria = rtbSqlStatement.Text;
 
 			if (IsConnectionValid())
 			{
@@ -969,11 +966,11 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 		{
 			if (lbxTables.SelectedIndex < 0)
 			{
-				MessageBox.Show(String.Format(StringTable.Lookup(65827), _odbcDefinition.ExtractionType));
+				MessageBox.Show(String.Format(StringTable.Lookup(65827), _odbcDefinition.ExtractType));
 				return;
 			}
 
-			_odbcDefinition.Source = lbxTables.SelectedItem.ToString();
+			_odbcDefinition.ExtractionCriteria = lbxTables.SelectedItem.ToString();
 			DialogResult = DialogResult.OK;
 			this.Close();
 		}
@@ -995,7 +992,7 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 			}
 
 			// For file types, Source is the file path.
-			_odbcDefinition.Source = txtFileName.Text;
+			_odbcDefinition.ExtractionCriteria = txtFileName.Text;
 			DialogResult = DialogResult.OK;
 			this.Close();
 		}
@@ -1006,7 +1003,7 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 			// that moment are saved.
 			_odbcDefinition.Parameters = new ParameterDefinitionCollection();
 
-			ODBCDataType actype = _odbcDefinition.DataType;
+			ODBCDataType actype = _odbcDefinition.DataSourceType;
 
 			if (actype == ODBCDataType.SQL)
 			{
@@ -1015,11 +1012,11 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 					foreach (ucSQLparameter control in _sqlparameters)
 					{
 						ParameterDefinition definition = new ParameterDefinition();
-						definition.Name = control.Parameter.ParameterName;
-						definition.DataType = control.Parameter.SqlDbType.ToString();
+						definition.ParameterName = control.DefinedSqlParameter.ParameterName;
+						definition.ParameterType = control.DefinedSqlParameter.SqlDbType.ToString();
 						// The value is stored as text, with each parameter's type kept as the name
 						// of its provider enum.
-						definition.Value = control.Parameter.Value.ToString();
+						definition.ParameterValue = control.DefinedSqlParameter.Value.ToString();
 						_odbcDefinition.Parameters.Add(definition);
 					}
 				}
@@ -1031,9 +1028,9 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 					foreach (ucMySqlParameter control in _MySQLParameters)
 					{
 						ParameterDefinition definition = new ParameterDefinition();
-						definition.Name = control.Parameter.ParameterName;
-						definition.DataType = control.Parameter.MySqlDbType.ToString();
-						definition.Value = control.Parameter.Value.ToString();
+						definition.ParameterName = control.DefinedSqlParameter.ParameterName;
+						definition.ParameterType = control.DefinedSqlParameter.MySqlDbType.ToString();
+						definition.ParameterValue = control.DefinedSqlParameter.Value.ToString();
 						_odbcDefinition.Parameters.Add(definition);
 					}
 				}
@@ -1059,8 +1056,8 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 			foreach (CheckBoxX item in _selectedTables)
 			{
 				XmlTableDefinition table = new XmlTableDefinition();
-				table.Name = item.Text;
-				table.Selected = item.Checked;
+				table.TableName = item.Text;
+				table.Include = item.Checked;
 				_odbcDefinition.XmlTables.Add(table);
 
 				if (item.Checked)
@@ -1086,7 +1083,7 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 			// re-check the text box.
 			if (res == DialogResult.OK && openFileDialog.FileName != "")
 			{
-				_odbcDefinition.FileName = openFileDialog.FileName;
+				_odbcDefinition.Filepath = openFileDialog.FileName;
 				txtFileName.Text = openFileDialog.FileName;
 			}
 		}
@@ -1133,7 +1130,7 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 				return;
 			}
 
-			_odbcDefinition.Server = txtMySqlServer.Text;
+			_odbcDefinition.ServerName = txtMySqlServer.Text;
 
 			if (txtMySqlDatabase.Text == "")
 			{
@@ -1142,7 +1139,7 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 				return;
 			}
 
-			_odbcDefinition.Database = txtMySqlDatabase.Text;
+			_odbcDefinition.DatabaseName = txtMySqlDatabase.Text;
 
 			if (txtMySqlUserId.Text == "")
 			{
@@ -1151,7 +1148,7 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 				return;
 			}
 
-			_odbcDefinition.UserID = txtMySqlUserId.Text;
+			_odbcDefinition.Username = txtMySqlUserId.Text;
 
 			// An empty password cancels but does not return, so the reader construction below
 			// still runs with the earlier Password value.
@@ -1167,7 +1164,7 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 			{
 				// Only the constructor is used, as the validity check. Any exception it throws
 				// cancels the page.
-				new CYSALINMySQLReader(_odbcDefinition);
+				new CYSALINMySqlReader(_odbcDefinition);
 			}
 			catch (Exception ex)
 			{
@@ -1200,16 +1197,16 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 			lbxTables.Visible = false;
 			lblnoTables.Visible = true;
 
-			switch (_odbcDefinition.ExtractionType)
+			switch (_odbcDefinition.ExtractType)
 			{
 				case ODBCExtractionType.Table:
-					lblnoTables.Text = String.Format(StringTable.Lookup(67013), _odbcDefinition.Database);
+					lblnoTables.Text = String.Format(StringTable.Lookup(67013), _odbcDefinition.DatabaseName);
 					break;
 				case ODBCExtractionType.View:
-					lblnoTables.Text = String.Format(StringTable.Lookup(66587), _odbcDefinition.Database);
+					lblnoTables.Text = String.Format(StringTable.Lookup(66587), _odbcDefinition.DatabaseName);
 					break;
 				case ODBCExtractionType.StoredProc:
-					lblnoTables.Text = String.Format(StringTable.Lookup(67040), _odbcDefinition.Database);
+					lblnoTables.Text = String.Format(StringTable.Lookup(67040), _odbcDefinition.DatabaseName);
 					break;
 			}
 		}
@@ -1237,7 +1234,7 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 
 			if (DialogKey == StringTable.Lookup(66981))
 			{
-				switch (_odbcDefinition.ExtractionType)
+				switch (_odbcDefinition.ExtractType)
 				{
 					case ODBCExtractionType.Table:
 						Help.ShowHelp(this, helpProvider.HelpNamespace, HelpNavigator.TopicId, StringTable.Lookup(67001));
@@ -1252,7 +1249,7 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 			}
 			else if (DialogKey == StringTable.Lookup(66977))
 			{
-				ODBCExtractionType extractionType = _odbcDefinition.ExtractionType;
+				ODBCExtractionType extractionType = _odbcDefinition.ExtractType;
 
 				if (extractionType == ODBCExtractionType.Table)
 					Help.ShowHelp(this, helpProvider.HelpNamespace, HelpNavigator.TopicId, StringTable.Lookup(66888));
