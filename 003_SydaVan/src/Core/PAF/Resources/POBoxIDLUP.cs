@@ -62,7 +62,7 @@ namespace SydaVan.Core.PAF.Resources
                 // never when the query returns no rows.
                 if (c++ % 50000 == 0)
                 {
-                    if (iSplash != null) iSplash.Increment();
+                    if (iSplash != null) iSplash.Update();
                 }
             }
 
@@ -73,8 +73,21 @@ namespace SydaVan.Core.PAF.Resources
         }
     }
 
+    /// <summary>The switches a burst can be run with.</summary>
+    public enum Key
+    {
+        TRACK_ADDRESS_FILTER
+    }
+
     public static class DB
     {
+        /// <summary>The switches that are on: with TRACK_ADDRESS_FILTER a burst keeps only addresses in the incoming postcode.</summary>
+        internal static readonly HashSet<Key> Switches = new HashSet<Key>();
+        internal static bool Setting(ref Settings settings, Key key) => Switches.Contains(key);
+        internal static long TimeThreshold(ref Settings settings) => settings.TimeoutInMilliSeconds;
+        /// <summary>A town name as the town index keys it: upper case, single spaces, no punctuation.</summary>
+        internal static string GetTownSX(string town) => SydaVan.Core.PAF.Indexes.SingletonHolder411.NormaliseBuilding(town);
+
         private static string dbPath;
         private static string dbPassword;
 
@@ -89,9 +102,9 @@ namespace SydaVan.Core.PAF.Resources
 
         public static void SetDBSettings(DBSettings dbSettings, bool obfuscate = false, bool lite = false)
         {
-            SBSSettings.DataPath = dbSettings.DataPath;
-            SBSSettings.KeyPath = dbSettings.KeyPath;
-            if (!string.IsNullOrEmpty(dbSettings.WorkPath)) SBSSettings.WorkPath = dbSettings.WorkPath;
+            SBSSettings.DataPath = dbSettings.DBPath;
+            SBSSettings.KeyPath = dbSettings.MatchDBLocation;
+            if (!string.IsNullOrEmpty(dbSettings.BurstDBLocation)) SBSSettings.WorkPath = dbSettings.BurstDBLocation;
 
             DB.CurrentSettings = dbSettings;
             DB.IsLite = lite;
@@ -157,20 +170,5 @@ namespace SydaVan.Core.PAF.Resources
             }
         }
 
-    }
-    public struct DBInfo
-    {
-        public string Desc, BuildDate, Notice, ExtraInfo, VersionNumber, Path;
-        public DBInfo(string desc, string buildDate, string notice, string extraInfo, string versionNumber, string path)
-        {
-            this.Desc = desc; this.BuildDate = buildDate; this.Notice = notice;
-            this.ExtraInfo = extraInfo; this.VersionNumber = versionNumber; this.Path = path;
-        }
-
-        public override string ToString()
-        {
-            string ret = string.Concat(Desc, StringTable.Lookup(23818), BuildDate, StringTable.Lookup(23818), Notice, StringTable.Lookup(23818), ExtraInfo, StringTable.Lookup(23818), VersionNumber, StringTable.Lookup(23855), Path);
-            return ret;
-        }
     }
 }
