@@ -78,6 +78,10 @@ namespace DevComponents.DotNetBar
         public Color TextColor { get; set; }
         public eColorSchemePart TextColorSchemePart { get; set; }
         public eStyleTextTrimming TextTrimming { get; set; }
+        public int PaddingTop { get; set; }
+        public int PaddingBottom { get; set; }
+        public int PaddingLeft { get; set; }
+        public int PaddingRight { get; set; }
     }
 
     public class Office2007Form : Form
@@ -162,6 +166,7 @@ namespace DevComponents.DotNetBar
 
     public class ButtonItem : BaseItem
     {
+        public Size FixedSize { get; set; }
     }
 
     /// <summary>A status or tool bar: its items are shown as link labels docked to the bottom.</summary>
@@ -172,6 +177,7 @@ namespace DevComponents.DotNetBar
         public bool AntiAlias { get; set; }
         public bool IsMaximized { get; set; }
         public bool Stretch { get; set; }
+        public eDotNetBarStyle Style { get; set; }
 
         public void BeginInit() { }
 
@@ -193,7 +199,8 @@ namespace DevComponents.DotNetBar
         public Control AttachedControl { get; set; }
     }
 
-    public class SuperTabControlPanel : Panel
+    /// <summary>The page of a SuperTabItem.</summary>
+    public class SuperTabControlPanel : TabPage
     {
         public SuperTabItem TabItem { get; set; }
     }
@@ -218,8 +225,8 @@ namespace DevComponents.DotNetBar
     }
 
     /// <summary>
-    /// Tab control whose tabs are SuperTabItems with attached panels. Selecting a tab raises SelectedTabChanging
-    /// first; a cancelled change keeps the current tab.
+    /// Tab control whose tabs are SuperTabItems; each item's attached panel is its page, shown in the order of Tabs.
+    /// Selecting a tab raises SelectedTabChanging first; a cancelled change keeps the current tab.
     /// </summary>
     public class SuperTabControl : TabControl, ISupportInitialize
     {
@@ -237,6 +244,8 @@ namespace DevComponents.DotNetBar
         public bool ReorderTabsEnabled { get; set; }
         public eTabStripAlignment TabAlignment { get; set; }
         public eSuperTabStyle TabStyle { get; set; }
+        public Font TabFont { get => Font; set => Font = value; }
+        public Font SelectedTabFont { get; set; }
 
         public SuperTabItem SelectedTab
         {
@@ -262,12 +271,17 @@ namespace DevComponents.DotNetBar
                 TabPages.Clear();
                 foreach (SuperTabItem item in Tabs)
                 {
-                    var page = new TabPage(item.Text) { Name = item.Name };
-                    if (item.AttachedControl != null)
+                    var page = item.AttachedControl as TabPage;
+                    if (page == null)
                     {
-                        item.AttachedControl.Dock = DockStyle.Fill;
-                        page.Controls.Add(item.AttachedControl);
+                        page = new TabPage();
+                        if (item.AttachedControl != null)
+                        {
+                            item.AttachedControl.Dock = DockStyle.Fill;
+                            page.Controls.Add(item.AttachedControl);
+                        }
                     }
+                    page.Text = item.Text;
                     TabPages.Add(page);
                 }
             }
@@ -517,20 +531,50 @@ namespace DevComponents.DotNetBar.Controls
         public string DropDownColumnsHeaders { get; set; }
     }
 
-    /// <summary>Busy indicator: a progress bar that shows Value.</summary>
-    public class CircularProgress : ProgressBar
+    /// <summary>Busy indicator: a circle filled to Value percent, with the value as text.</summary>
+    public class CircularProgress : Control
     {
+        private int value;
+
+        public CircularProgress()
+        {
+            SetStyle(ControlStyles.SupportsTransparentBackColor | ControlStyles.UserPaint | ControlStyles.OptimizedDoubleBuffer, true);
+        }
+
         public ElementStyle BackgroundStyle { get; } = new ElementStyle();
         public bool IsRunning { get; set; }
         public Color PieBorderDark { get; set; }
         public Color PieBorderLight { get; set; }
         public eCircularProgressType ProgressBarType { get; set; }
-        public Color ProgressColor { get; set; }
+        public Color ProgressColor { get; set; } = Color.Green;
         public string ProgressText { get; set; }
         public Color ProgressTextColor { get; set; }
-        public string ProgressTextFormat { get; set; }
+        public string ProgressTextFormat { get; set; } = "{0}%";
         public bool ProgressTextVisible { get; set; }
         public Color SpokeBorderDark { get; set; }
+        public eDotNetBarStyle Style { get; set; }
+
+        public int Value
+        {
+            get { return value; }
+            set
+            {
+                this.value = Math.Max(0, Math.Min(100, value));
+                Invalidate();
+            }
+        }
+
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            base.OnPaint(e);
+            var bounds = new Rectangle(1, 1, Math.Min(Width, Height) - 3, Math.Min(Width, Height) - 3);
+            if (bounds.Width <= 0)
+                return;
+            using (var brush = new SolidBrush(ProgressColor))
+                e.Graphics.FillPie(brush, bounds, -90, 360f * value / 100);
+            if (ProgressTextVisible)
+                TextRenderer.DrawText(e.Graphics, string.Format(ProgressTextFormat, value), Font, bounds, ProgressTextColor);
+        }
     }
 
     public class DataGridViewX : DataGridView

@@ -33,7 +33,7 @@ internal partial class LicenseAboutForm : Office2007Form
 	{
 		try
 		{
-			return CryptoHelper.GetVersion(Cryptography.ReadTextFile(FileName));
+			return File.ReadAllText(FileName).Trim();
 		}
 		catch (Exception)			
 		{
@@ -47,9 +47,8 @@ internal partial class LicenseAboutForm : Office2007Form
 	/// </summary>
 	public static String BuildVersionText(String DatabasePath, String SettingsFilePath)
 	{
-		SydaVan.Engine.Dps.DatabaseInfo.Connect(SydaVan.Engine.Dps.DatabaseInfo.ConnectionString(DatabasePath, SettingsFilePath, ""), true, true);
-		SydaVan.Engine.Dps.DatabaseInfo.Verify("ServerInfo");
-		DBInfo lDbInfo = SydaVan.Engine.Dps.DatabaseInfo.Read();
+		SydaVan.Core.PAF.Resources.Database.SetPath(DatabasePath);
+		DBInfo lDbInfo = SydaVan.Core.PAF.Resources.Database.GetDBInfo();
 		return String.Format("{0}\n{1}\n{2}\n{3}", lDbInfo.Desc, lDbInfo.VersionNumber, lDbInfo.BuildDate, lDbInfo.ExtraInfo);
 	}
 
@@ -76,7 +75,7 @@ internal partial class LicenseAboutForm : Office2007Form
 
         lblProduct.Text = String.Format("Version: {0}, {1}", AssemblyLocation, lNow.Year);
         lblValid.Text = AssemblyCopyright;
-        lblOrg.Text = String.Format("{0} - Product {1}, version {2}", AssemblyCompany, license.Permissions.ProductId, license.Permissions.ProductVersion.Major);
+        lblOrg.Text = String.Format("{0} - Product {1}, version {2}", AssemblyCompany, license.Permissions?.ProductEdition, new Version(AssemblyLocation).Major);
 
         ActivationKeyText = theOrgId;
         ActivationCodeText = theDevId;
@@ -90,7 +89,7 @@ internal partial class LicenseAboutForm : Office2007Form
             ShowPermissions(license.Permissions);
         }
 
-        DateTime lExpiry = license.Permissions.ValidityEndUtc;
+        DateTime lExpiry = license.Permissions?.Expires ?? DateTime.MinValue;
         // Only calendar dates are compared, so the time of day is ignored. For example, with
         // expiry at 10 Mar 15:00, the licence still counts as valid all through 10 Mar.
         if (DateTime.Now.Date <= lExpiry.Date)
@@ -112,14 +111,14 @@ internal partial class LicenseAboutForm : Office2007Form
         {
             // File.Exists returns false for a null or empty path instead of throwing, so that case
             // shows "Database not found".
-            if (File.Exists(settings.DatabasePath))
+            if (File.Exists(settings.BurstDatabase))
             {
                 // If DatabasePath is rooted, Path.Combine returns it unchanged and theSrcPath is
                 // ignored.
-                lblDatabase.Text = Path.Combine(theSrcPath, settings.DatabasePath);
-                SydaVan.Engine.Dps.DatabaseInfo.Open(settings.DatabasePath);
-                SydaVan.Engine.Dps.DatabaseInfo.Verify("ServerInfo");
-                lblDatabaseInfo.Text = String.Format("{0} {1} {2} {3}", SydaVan.Engine.Dps.DatabaseInfo.Desc, SydaVan.Engine.Dps.DatabaseInfo.VersionNumber, SydaVan.Engine.Dps.DatabaseInfo.BuildDate, SydaVan.Engine.Dps.DatabaseInfo.ExtraInfo);
+                lblDatabase.Text = Path.Combine(theSrcPath, settings.BurstDatabase);
+                SydaVan.Core.PAF.Resources.Database.SetPath(settings.BurstDatabase);
+                DBInfo lDbInfo = SydaVan.Core.PAF.Resources.Database.GetDBInfo();
+                lblDatabaseInfo.Text = String.Format("{0} {1} {2} {3}", lDbInfo.Desc, lDbInfo.VersionNumber, lDbInfo.BuildDate, lDbInfo.ExtraInfo);
             }
             else
             {
@@ -141,9 +140,9 @@ internal partial class LicenseAboutForm : Office2007Form
     /// </summary>
     private void ShowPermissions(Permissions permissions)
     {
-        lblLicenceKey.Text = String.Format("Serial Number [SN]: {0}", permissions.KeyedLicenseID);
+        lblLicenceKey.Text = String.Format("Serial Number [SN]: {0}", permissions.ProductKey);
         lblLicenceType.Text = String.Format("Licence Type: {0}", permissions.LicenseType);
-        lblLicenceSeats.Text = String.Format("Concurrent Users: {0}", permissions.SeatCount);
+        lblLicenceSeats.Text = String.Format("Concurrent Users: {0}", permissions.seats);
         lblLicenceDescription.Text = permissions.Description;
     }
 
@@ -245,23 +244,23 @@ internal partial class LicenseAboutForm : Office2007Form
     {
         // Offline licences go through the activation dialog, which reads and writes back the
         // product key. All other types go through the licence server dialog.
-        if (settings.LicenceType == LicenceType.OffLine)
+        if (settings.LmLicenceType == LicenceType.Activate)
         {
-            frmActivate lLicenseForm = new frmActivate(license, settings.LicenseFile, iCallback);
+            frmActivate lLicenseForm = new frmActivate(license, settings.Proxy, iCallback);
             lLicenseForm.ProductKey = settings.ProductKey;
             lLicenseForm.ShowDialog();
             settings.ProductKey = lLicenseForm.ProductKey;
             // Runs after the dialog closes, whatever the user did, so the licence is always
             // updated with the key the dialog reports.
-            license.Update(lLicenseForm.LicenseKey);
-            licenseState = lLicenseForm.LicenseState;
+            license.UpdateActivation(lLicenseForm.ActivationData);
+            licenseState = lLicenseForm.ActivateLicenseStatus;
         }
         else
         {
-            FrmConfigServer lServerForm = new FrmConfigServer(license, settings.LicenseFile, iCallback);
+            FrmConfigServer lServerForm = new FrmConfigServer(license, settings.Proxy, iCallback);
             lServerForm.ShowDialog();
-            license.Update(lServerForm.LicenseKey);
-            licenseState = lServerForm.LicenseState;
+            license.UpdateActivation((lServerForm.LimeLmLicense as LimeLmLicense)?.Activation);
+            licenseState = lServerForm.FloatLicenseStatus;
         }
 
         // Permissions are read again because Update may have replaced them.
@@ -295,7 +294,7 @@ internal partial class LicenseAboutForm : Office2007Form
             lInfo.AppendChild(lLicence);
 
             XmlNode lProductId = lDocument.CreateElement("ProductId");
-            lProductId.InnerText = license.Permissions.ProductId.ToString();
+            lProductId.InnerText = license.Permissions.ProductEdition.ToString();
             lLicence.AppendChild(lProductId);
 
             XmlNode lTitle = lDocument.CreateElement("Description");
@@ -307,7 +306,7 @@ internal partial class LicenseAboutForm : Office2007Form
             lLicence.AppendChild(lDescription);
 
             XmlNode lExpiry = lDocument.CreateElement("Expiry");
-            lExpiry.InnerText = license.Permissions.ValidityEndUtc.ToString("yyyy-MM-dd");
+            lExpiry.InnerText = license.Permissions.Expires.ToString("yyyy-MM-dd");
             lLicence.AppendChild(lExpiry);
 
             XmlNode lActivation = lDocument.CreateElement("Activation");

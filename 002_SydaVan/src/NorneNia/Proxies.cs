@@ -49,7 +49,7 @@ namespace SydaVan.NorneNia
         private static class SingletonHolder3212 { public static bool szt(ucDefineInputsDps c) => c.InputsObjectIsValid(); }
         private static class SingletonHolder3232 { public static bool szx(fmMain f) => f.PrepareSummary(); }
         private static class SingletonHolder3252 { public static bool tab(fmMain f) => f.TryStartRun(); }
-        private static class SingletonHolder3292 { public static void taj(CYSALINStatusChangedEventArgs e, bool cancel) => e.Cancel = cancel; }
+        private static class SingletonHolder3292 { public static void taj(CYSALINStatusChangedEventArgs e, bool cancel) => e.Cancelled = cancel; }
 
         // Settings, defaults and the dialogs (fmMain.4).
         private static class SingletonHolder0122 { public static string sbu(string format, object arg) => string.Format(format, arg); }
@@ -80,7 +80,7 @@ namespace SydaVan.NorneNia
         private static class SingletonHolder3952 { public static void tfm(DefaultsEditor f, object selected) => f.SelectedObject = selected; }
         private static class SingletonHolder3962 { public static Assembly tfo() => Assembly.GetEntryAssembly() ?? Assembly.GetExecutingAssembly(); }
         private static class SingletonHolder3972 { public static string tfq(Assembly a) => a.GetName().Name; }
-        private static class SingletonHolder3982 { public static void tfs(DpsDefaultOptions o, string path) => o.Save(path); }
+        private static class SingletonHolder3982 { public static void tfs(DpsDefaultOptions o, string path) => o.ToXmlFile(path); }
         private static class SingletonHolder448 { public static string tjp(DpsSystemSettings s) => s.PathDatabase; }
         private static class SingletonHolder449
         {

@@ -92,7 +92,7 @@ namespace SydaVan.NorneNia
                     // Get a specific cast of the passed information parts
                     CYSALINMessageEventArgs CYSALIN_EvtArg = (CYSALINMessageEventArgs)e.UserState;
 
-                    logTextBox.Text = String.Format(PayloadLoader.GetString(36254), DateTime.Now, CYSALIN_EvtArg.Message, Environment.NewLine, logTextBox.Text);
+                    logTextBox.Text = String.Format(PayloadLoader.GetString(36254), DateTime.Now, CYSALIN_EvtArg.Str, Environment.NewLine, logTextBox.Text);
                 }
         }
 
@@ -212,7 +212,7 @@ namespace SydaVan.NorneNia
                 try
                 {
                     // Serialize it to a file
-                    userOptions.Save(saveDialog.FileName);
+                    UserOptions.ToXmlFile(userOptions, saveDialog.FileName);
                 }
                 catch (Exception ex)
                 {
@@ -297,7 +297,7 @@ namespace SydaVan.NorneNia
             try
             {
                 // Load settings file specified into memory
-                userOptions = UserOptions.DeserializeOptions(openFileDialog.FileName);
+                userOptions = UserOptions.FromXmlFile(openFileDialog.FileName);
 
                 // Output inputs are loaded before ApplyInputsAndOutputs updates the input and rule
                 // controls.

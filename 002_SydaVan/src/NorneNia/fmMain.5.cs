@@ -220,7 +220,7 @@ namespace SydaVan.NorneNia
             {
                 TextPair arg = (TextPair)e.Argument;
 
-                CIPUploader.Upload(arg.Folder, arg.FileName);
+                new CIPUploader().UploadIt(arg.Folder, arg.FileName, this.systemSettings.CIPDirectory, null, null);
             }
             catch (Exception ex)
             {

@@ -17,7 +17,7 @@ namespace SydaVan.NorneNia
                 return;
             }
 
-            int total = results.TotalRecords;
+            int total = results.Volume;
             // Decimal division by zero throws, so an empty run writes nothing rather than failing.
             if (total <= 0)
             {
@@ -36,28 +36,28 @@ namespace SydaVan.NorneNia
 
             // The cast to decimal keeps the fraction, e.g. 25 corrected of 200 gives 0.125 rather
             // than integer 0.
-            percent = (decimal)results.CorrectedRecords / total;
+            percent = (decimal)results.Changed / total;
             this.logTextBox.Text = string.Format(PayloadLoader.GetString(49108), new object[]
             {
-                results.CorrectedRecords.ToString(countFormat),
+                results.Changed.ToString(countFormat),
                 percent.ToString(percentFormat),
                 Environment.NewLine,
                 this.logTextBox.Text
             });
 
-            percent = (decimal)results.ErrorCount / total;
+            percent = (decimal)results.Ineligible / total;
             this.logTextBox.Text = string.Format(PayloadLoader.GetString(49030), new object[]
             {
-                results.ErrorCount.ToString(countFormat),
+                results.Ineligible.ToString(countFormat),
                 percent.ToString(percentFormat),
                 Environment.NewLine,
                 this.logTextBox.Text
             });
 
-            percent = (decimal)results.NoMatchCount / total;
+            percent = (decimal)results.MatchNone / total;
             this.logTextBox.Text = string.Format(PayloadLoader.GetString(48998), new object[]
             {
-                results.NoMatchCount.ToString(countFormat),
+                results.MatchNone.ToString(countFormat),
                 percent.ToString(percentFormat),
                 Environment.NewLine,
                 this.logTextBox.Text
@@ -71,17 +71,17 @@ namespace SydaVan.NorneNia
 
             // The percentage is recomputed because the summary list runs in the opposite order to
             // the log block.
-            percent = (decimal)results.NoMatchCount / total;
+            percent = (decimal)results.MatchNone / total;
             x.Add(string.Format(PayloadLoader.GetString(49091), total.ToString(countFormat)));
-            x.Add(string.Format(PayloadLoader.GetString(49075), results.NoMatchCount.ToString(countFormat), percent.ToString(percentFormat)));
+            x.Add(string.Format(PayloadLoader.GetString(49075), results.MatchNone.ToString(countFormat), percent.ToString(percentFormat)));
 
-            percent = (decimal)results.ErrorCount / total;
+            percent = (decimal)results.Ineligible / total;
             // The error and corrected lines use their own percent format strings, not
             // percentFormat.
-            x.Add(string.Format(PayloadLoader.GetString(49127), results.ErrorCount.ToString(countFormat), percent.ToString(PayloadLoader.GetString(49102))));
+            x.Add(string.Format(PayloadLoader.GetString(49127), results.Ineligible.ToString(countFormat), percent.ToString(PayloadLoader.GetString(49102))));
 
-            percent = (decimal)results.CorrectedRecords / total;
-            x.Add(string.Format(PayloadLoader.GetString(48176), results.CorrectedRecords.ToString(countFormat), percent.ToString(PayloadLoader.GetString(48155))));
+            percent = (decimal)results.Changed / total;
+            x.Add(string.Format(PayloadLoader.GetString(48176), results.Changed.ToString(countFormat), percent.ToString(PayloadLoader.GetString(48155))));
 
             // The summary control receives a new list on each run.
             this.summaryControl.DisplayResults(x);

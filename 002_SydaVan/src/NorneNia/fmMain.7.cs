@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using NLog;
 using SydaVan.Engine.Dps.Params;
+using SydaVan.LL.SortMessages;
 using SydaVan.NorneNia.License;
 
 namespace SydaVan.NorneNia

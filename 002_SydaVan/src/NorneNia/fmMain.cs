@@ -193,7 +193,7 @@ namespace SydaVan.NorneNia
         private void LoadDefaultOptions()
         {
             if (File.Exists(this.optionsFilePath))
-                this.defaultOptions = DpsDefaultOptions.Load(this.optionsFilePath);
+                this.defaultOptions = DpsDefaultOptions.FromXmlFile(this.optionsFilePath);
             else
                 this.defaultOptions = new DpsDefaultOptions();
         }
@@ -214,7 +214,7 @@ namespace SydaVan.NorneNia
                 // The question flag is cleared whatever the answer, so the user is asked at most
                 // once. A cancelled dialog counts as No.
                 this.systemSettings.ContinuousImprovementProgram.Ask = false;
-                this.systemSettings.ContinuousImprovementProgram.Active = result == DialogResult.OK && questionBox.Answer;
+                this.systemSettings.ContinuousImprovementProgram.Active = result == DialogResult.OK && questionBox.TakePart;
                 // A user id is generated only when none exists, so an id already stored is kept
                 // across answers.
                 if (this.systemSettings.ContinuousImprovementProgram.Active && this.systemSettings.ContinuousImprovementProgram.Id == Guid.Empty)

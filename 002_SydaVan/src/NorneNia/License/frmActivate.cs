@@ -385,6 +385,12 @@ namespace SydaVan.NorneNia.License
 
         public bool IsMachinePermanent { get; set; }
 
+        public string ProductKey
+        {
+            get { return txtPKey.Text; }
+            set { txtPKey.Text = value; }
+        }
+
         /// <summary>
         /// The activation the dialog ended with, for the caller's licence.
         /// </summary>

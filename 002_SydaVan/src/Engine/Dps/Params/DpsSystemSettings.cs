@@ -297,6 +297,13 @@ namespace SydaVan.Engine.Dps.Params
         public string SavedSettingsName { get; set; }
 
         /// <summary>
+        /// Product key last entered in the activation dialog
+        /// </summary>
+        [Browsable(false)]
+        [Category("System")]
+        public string ProductKey { get; set; }
+
+        /// <summary>
         /// Run the installer when the program starts
         /// </summary>
         [Category("System")]

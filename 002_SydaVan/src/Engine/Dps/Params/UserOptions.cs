@@ -33,6 +33,17 @@ namespace SydaVan.Engine.Dps.Params
         }
 
         /// <summary>
+        /// The user's account: the folder and name of the profile files the account document is built from.
+        /// </summary>
+        public UserAccount Account { get; set; } = new UserAccount();
+
+        /// <summary>
+        /// The file these options were read from (not saved with them).
+        /// </summary>
+        [XmlIgnore]
+        public string OptionsFilePath { get; set; }
+
+        /// <summary>
         /// Has the same overwrite and unclosed-writer behaviour as DpsSystemSettings.ToXmlFile.
         /// Passing a null definition writes an element marked nil.
         /// </summary>
@@ -55,6 +66,7 @@ namespace SydaVan.Engine.Dps.Params
             var fs = new FileStream(filename, FileMode.Open, FileAccess.Read);
             var ret = (UserOptions)xml.Deserialize(fs);
             fs.Close();
+            ret.OptionsFilePath = filename;
             return ret;
         }
 

@@ -123,6 +123,13 @@ namespace SydaVan.Winforms.Designer.DPSOutputControls
             DPSFieldSelector.InitialiseOutputAvailableFields(clearSelected, inputFiles);
         }
 
+        /// <summary>
+        /// Settings the hosting window passes on: whether a summary and the DPS options are shown with the output.
+        /// </summary>
+        public bool ShowSummary { get; set; }
+
+        public bool ShowDpsOptions { get; set; }
+
         public string FileRoot
         {
             get => FileFormat.FileRoot;

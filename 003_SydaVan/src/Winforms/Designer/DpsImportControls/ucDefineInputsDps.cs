@@ -159,6 +159,16 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 		ExpandableSplitter expandableSplitter1;
 
 		/// <summary>
+		/// Starts with no inputs and nothing being analysed.
+		/// </summary>
+		public ucDefineInputsDps()
+		{
+			analysingObjects = new List<AnalysingObjectState>();
+			inputs = new List<InputDataFile>();
+			InitializeComponent();
+		}
+
+		/// <summary>
 		/// Hides the ODBC button and moves the other three buttons left to close the gap it leaves.
 		/// </summary>
 		public void HideODBC()
@@ -257,6 +267,45 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 			{
 				useAddressFieldOptions = value;
 			}
+		}
+
+		/// <summary>
+		/// False lets the Add Files dialog pick one file only.
+		/// </summary>
+		public bool AllowMultipleInputs
+		{
+			get { return addFilesDialog.Multiselect; }
+			set { addFilesDialog.Multiselect = value; }
+		}
+
+		/// <summary>
+		/// Whether the format wizard offers the address field options and mappings.
+		/// </summary>
+		public bool ShowFieldMapping
+		{
+			get { return useAddressFieldOptions; }
+			set { useAddressFieldOptions = value; }
+		}
+
+		/// <summary>
+		/// Settings the hosting window passes on: the panel serves the DPS run, its database folder, and
+		/// whether sort and DPS options are offered.
+		/// </summary>
+		public bool IsDpsMode { get; set; }
+
+		public string DatabaseFolder { get; set; }
+
+		public bool ShowSortOptions { get; set; }
+
+		public bool ShowDpsOptions { get; set; }
+
+		/// <summary>
+		/// Without a licence to process files no input can be added, from a file or a database.
+		/// </summary>
+		public void DisableProcessing()
+		{
+			buttonX1.Enabled = false;
+			buttonX4.Enabled = false;
 		}
 
 		public bool DisplayWizardButtonPicker
@@ -1741,6 +1790,9 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 			// imageList1
 			// 
 			this.imageList1.ImageStream = ((ImageListStreamer)(resources.GetObject(StringTable.Lookup(114976))));
+			// No status images ship with the parts: seven blank ones stand in for them.
+			for (int i = this.imageList1.Images.Count; i < 7; i++)
+				this.imageList1.Images.Add(new Bitmap(16, 16));
 			this.imageList1.TransparentColor = Color.Transparent;
 			this.imageList1.Images.SetKeyName(0, StringTable.Lookup(115400));
 			this.imageList1.Images.SetKeyName(1, StringTable.Lookup(115444));
