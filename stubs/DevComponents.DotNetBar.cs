@@ -68,6 +68,7 @@ namespace DevComponents.DotNetBar
         public eStyleBorderType BorderTop { get; set; }
         public int BorderTopWidth { get; set; }
         public Color BorderColor { get; set; }
+        public Color BorderTopColor { get; set; }
         public eColorSchemePart BorderColorSchemePart { get; set; }
         public string Class { get; set; }
         public int CornerDiameter { get; set; }
@@ -77,14 +78,64 @@ namespace DevComponents.DotNetBar
         public Color TextColor { get; set; }
         public eColorSchemePart TextColorSchemePart { get; set; }
         public eStyleTextTrimming TextTrimming { get; set; }
+        public int PaddingTop { get; set; }
+        public int PaddingBottom { get; set; }
+        public int PaddingLeft { get; set; }
+        public int PaddingRight { get; set; }
     }
 
     public class Office2007Form : Form
     {
     }
 
+    /// <summary>A command a button runs: clicking the button raises Executed.</summary>
+    public class Command : Component
+    {
+        public Command() { }
+
+        public Command(IContainer container)
+        {
+            container.Add(this);
+        }
+
+        public event EventHandler Executed;
+
+        public string Name { get; set; }
+
+        public void Execute(object source) => Executed?.Invoke(source, EventArgs.Empty);
+    }
+
+    /// <summary>A button; with AutoCheckOnClick a click toggles Checked; a click runs its Command.</summary>
     public class ButtonX : Button
     {
+        public Command Command { get; set; }
+
+        private bool isChecked;
+
+        public event EventHandler CheckedChanged;
+
+        public bool AutoCheckOnClick { get; set; }
+
+        public bool Checked
+        {
+            get { return isChecked; }
+            set
+            {
+                if (isChecked == value)
+                    return;
+                isChecked = value;
+                CheckedChanged?.Invoke(this, EventArgs.Empty);
+            }
+        }
+
+        protected override void OnClick(EventArgs e)
+        {
+            if (AutoCheckOnClick)
+                Checked = !Checked;
+            base.OnClick(e);
+            Command?.Execute(this);
+        }
+
         public eButtonColor ColorTable { get; set; }
         public eDotNetBarStyle Style { get; set; }
         public Size ImageFixedSize { get; set; }
@@ -97,6 +148,7 @@ namespace DevComponents.DotNetBar
     {
         public ElementStyle BackgroundStyle { get; } = new ElementStyle();
         public StringAlignment TextAlignment { get; set; }
+        public bool WordWrap { get; set; }
     }
 
     /// <summary>An item of a bar or menu: a component with a text and a click.</summary>
@@ -114,6 +166,7 @@ namespace DevComponents.DotNetBar
 
     public class ButtonItem : BaseItem
     {
+        public Size FixedSize { get; set; }
     }
 
     /// <summary>A status or tool bar: its items are shown as link labels docked to the bottom.</summary>
@@ -124,6 +177,7 @@ namespace DevComponents.DotNetBar
         public bool AntiAlias { get; set; }
         public bool IsMaximized { get; set; }
         public bool Stretch { get; set; }
+        public eDotNetBarStyle Style { get; set; }
 
         public void BeginInit() { }
 
@@ -145,7 +199,8 @@ namespace DevComponents.DotNetBar
         public Control AttachedControl { get; set; }
     }
 
-    public class SuperTabControlPanel : Panel
+    /// <summary>The page of a SuperTabItem.</summary>
+    public class SuperTabControlPanel : TabPage
     {
         public SuperTabItem TabItem { get; set; }
     }
@@ -170,8 +225,8 @@ namespace DevComponents.DotNetBar
     }
 
     /// <summary>
-    /// Tab control whose tabs are SuperTabItems with attached panels. Selecting a tab raises SelectedTabChanging
-    /// first; a cancelled change keeps the current tab.
+    /// Tab control whose tabs are SuperTabItems; each item's attached panel is its page, shown in the order of Tabs.
+    /// Selecting a tab raises SelectedTabChanging first; a cancelled change keeps the current tab.
     /// </summary>
     public class SuperTabControl : TabControl, ISupportInitialize
     {
@@ -189,6 +244,8 @@ namespace DevComponents.DotNetBar
         public bool ReorderTabsEnabled { get; set; }
         public eTabStripAlignment TabAlignment { get; set; }
         public eSuperTabStyle TabStyle { get; set; }
+        public Font TabFont { get => Font; set => Font = value; }
+        public Font SelectedTabFont { get; set; }
 
         public SuperTabItem SelectedTab
         {
@@ -214,12 +271,17 @@ namespace DevComponents.DotNetBar
                 TabPages.Clear();
                 foreach (SuperTabItem item in Tabs)
                 {
-                    var page = new TabPage(item.Text) { Name = item.Name };
-                    if (item.AttachedControl != null)
+                    var page = item.AttachedControl as TabPage;
+                    if (page == null)
                     {
-                        item.AttachedControl.Dock = DockStyle.Fill;
-                        page.Controls.Add(item.AttachedControl);
+                        page = new TabPage();
+                        if (item.AttachedControl != null)
+                        {
+                            item.AttachedControl.Dock = DockStyle.Fill;
+                            page.Controls.Add(item.AttachedControl);
+                        }
                     }
+                    page.Text = item.Text;
                     TabPages.Add(page);
                 }
             }
@@ -282,6 +344,7 @@ namespace DevComponents.DotNetBar
         public event ExpandChangeEventHandler ExpandedChanged;
 
         public Control ExpandableControl { get; set; }
+        public bool Expandable { get; set; } = true;
         public Color BackColor2 { get; set; }
         public eColorSchemePart BackColor2SchemePart { get; set; }
         public eColorSchemePart BackColorSchemePart { get; set; }
@@ -336,10 +399,17 @@ namespace DevComponents.DotNetBar
             MessageBox.Show(text, caption, buttons, icon);
     }
 
-    /// <summary>Property grid; PropertyChanged follows the grid's value changes.</summary>
+    /// <summary>Property grid; PropertyChanged and PropertyValueChanged follow the grid's value changes.</summary>
     public class AdvPropertyGrid : PropertyGrid, ISupportInitialize
     {
         public event PropertyChangedEventHandler PropertyChanged;
+        public new event PropertyChangedEventHandler PropertyValueChanged;
+
+        public Color GridLinesColor
+        {
+            get { return LineColor; }
+            set { LineColor = value; }
+        }
 
         public void BeginInit() { }
 
@@ -348,7 +418,9 @@ namespace DevComponents.DotNetBar
         protected override void OnPropertyValueChanged(PropertyValueChangedEventArgs e)
         {
             base.OnPropertyValueChanged(e);
-            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(e.ChangedItem?.Label));
+            var args = new PropertyChangedEventArgs(e.ChangedItem?.Label);
+            PropertyChanged?.Invoke(this, args);
+            PropertyValueChanged?.Invoke(this, args);
         }
     }
 
@@ -421,6 +493,7 @@ namespace DevComponents.DotNetBar.Controls
     public class TextBoxX : TextBox
     {
         public ElementStyle Border { get; } = new ElementStyle();
+        public bool PreventEnterBeep { get; set; }
         public string WatermarkText { get; set; }
     }
 
@@ -448,29 +521,103 @@ namespace DevComponents.DotNetBar.Controls
         public ElementStyle Border { get; } = new ElementStyle();
     }
 
+    /// <summary>A combo box (its tree drop-down and its node events are not offered).</summary>
     public class ComboBoxEx : ComboBox
     {
+        public event DevComponents.AdvTree.AdvTreeNodeCancelEventHandler BeforeNodeSelect;
+
         public eDotNetBarStyle Style { get; set; }
+        public string DropDownColumns { get; set; }
+        public string DropDownColumnsHeaders { get; set; }
     }
 
-    /// <summary>Busy indicator: a progress bar that shows Value.</summary>
-    public class CircularProgress : ProgressBar
+    /// <summary>Busy indicator: a circle filled to Value percent, with the value as text.</summary>
+    public class CircularProgress : Control
     {
+        private int value;
+
+        public CircularProgress()
+        {
+            SetStyle(ControlStyles.SupportsTransparentBackColor | ControlStyles.UserPaint | ControlStyles.OptimizedDoubleBuffer, true);
+        }
+
         public ElementStyle BackgroundStyle { get; } = new ElementStyle();
         public bool IsRunning { get; set; }
         public Color PieBorderDark { get; set; }
         public Color PieBorderLight { get; set; }
         public eCircularProgressType ProgressBarType { get; set; }
-        public Color ProgressColor { get; set; }
+        public Color ProgressColor { get; set; } = Color.Green;
         public string ProgressText { get; set; }
         public Color ProgressTextColor { get; set; }
-        public string ProgressTextFormat { get; set; }
+        public string ProgressTextFormat { get; set; } = "{0}%";
         public bool ProgressTextVisible { get; set; }
         public Color SpokeBorderDark { get; set; }
+        public eDotNetBarStyle Style { get; set; }
+
+        public int Value
+        {
+            get { return value; }
+            set
+            {
+                this.value = Math.Max(0, Math.Min(100, value));
+                Invalidate();
+            }
+        }
+
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            base.OnPaint(e);
+            var bounds = new Rectangle(1, 1, Math.Min(Width, Height) - 3, Math.Min(Width, Height) - 3);
+            if (bounds.Width <= 0)
+                return;
+            using (var brush = new SolidBrush(ProgressColor))
+                e.Graphics.FillPie(brush, bounds, -90, 360f * value / 100);
+            if (ProgressTextVisible)
+                TextRenderer.DrawText(e.Graphics, string.Format(ProgressTextFormat, value), Font, bounds, ProgressTextColor);
+        }
     }
 
     public class DataGridViewX : DataGridView
     {
+        public bool HighlightSelectedColumnHeaders { get; set; }
+    }
+
+    public class DataGridViewButtonXColumn : DataGridViewButtonColumn
+    {
+        public Image Image { get; set; }
+        public Size ImageFixedSize { get; set; }
+    }
+
+    public class DataGridViewLabelXColumn : DataGridViewTextBoxColumn
+    {
+        public bool UseMnemonic { get; set; }
+    }
+
+    public class DataGridViewIntegerInputColumn : DataGridViewTextBoxColumn
+    {
+        public ElementStyle BackgroundStyle { get; } = new ElementStyle();
+    }
+
+    /// <summary>The drop-down calendar of a date column (kept, not drawn).</summary>
+    public class MonthCalendarAdv
+    {
+        public DateTime[] AnnuallyMarkedDates { get; set; }
+        public ElementStyle BackgroundStyle { get; } = new ElementStyle();
+        public Size CalendarDimensions { get; set; }
+        public ElementStyle CommandsBackgroundStyle { get; } = new ElementStyle();
+        public DateTime DisplayMonth { get; set; }
+        public DayOfWeek FirstDayOfWeek { get; set; }
+        public DateTime[] MarkedDates { get; set; }
+        public DateTime[] MonthlyMarkedDates { get; set; }
+        public ElementStyle NavigationBackgroundStyle { get; } = new ElementStyle();
+        public DayOfWeek[] WeeklyMarkedDays { get; set; }
+    }
+
+    public class DataGridViewDateTimeInputColumn : DataGridViewTextBoxColumn
+    {
+        public ElementStyle BackgroundStyle { get; } = new ElementStyle();
+        public DevComponents.Editors.eHorizontalAlignment InputHorizontalAlignment { get; set; }
+        public MonthCalendarAdv MonthCalendar { get; } = new MonthCalendarAdv();
     }
 
     public class RichTextBoxEx : RichTextBox
