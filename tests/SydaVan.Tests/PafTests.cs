@@ -82,6 +82,12 @@ namespace SydaVan.Tests
 
                 // The interim table's select is a hidden string: the burst of the table stops there.
                 Assert.Throws<SQLiteException>(() => SQLiteManager.CreateInterimPAFBurst(db, Path.Combine(dir, "interim.sqlite"), "paf", "interim", null, false, false));
+
+                // The index build opens its index database and stops at the postcode index's first statement.
+                var engine = new PAFEngine(Path.Combine(dir, "paf.idx"), null, new SydaVan.Core.PAF.Settings(true), false, true, true, "PAF sample", "2024-05-01", "", "", "1");
+                Assert.True(File.Exists(Path.Combine(dir, "paf.idx")));
+                Assert.Contains("incomplete input", Assert.Throws<SQLiteException>(() => engine.CreateIndex(db, null, false, false, false, null, true)).Message);
+                engine.Close();
             }
             finally { Directory.Delete(dir, true); }
         }
