@@ -179,9 +179,11 @@ namespace SydaVan.Tests
             Assert.False(streetFirst.GetDisregradableAtOrd(5));
 
             // A lookup by postcode and street gets as far as bursting the address, whose UK
-            // dictionaries are read with a hidden query.
+            // dictionaries are read with a hidden query (or, once another test has set the burst
+            // database, from hidden tables): it stops inside the UK burst's resources.
             var single = new SydaVan.Core.PAF.Batch.SingleProcessor();
-            Assert.Throws<SQLiteException>(() => single.GetPAFUsingDefaults("", "", "10 Downing Street", "", "", "", "", "", "", "London", "SW1A 1AA"));
+            var stop = Record.Exception(() => single.GetPAFUsingDefaults("", "", "10 Downing Street", "", "", "", "", "", "", "London", "SW1A 1AA"));
+            Assert.Contains("SydaVan.Core.Burst.Address.UK_Culture.UK.Resources", stop.StackTrace);
         }
         [Fact]
         public void CoreBatchTakesACsvUpToItsHiddenConnectionText()
