@@ -443,7 +443,7 @@ namespace DevComponents.DotNetBar.Controls
 {
     /// <summary>
     /// A check box; in RadioButton style a click checks it and unchecks the other radio-style boxes beside it.
-    /// CheckValue "Y" (or true) means checked.
+    /// CheckValue "Y" (or true) checks it and "N" (or false) unchecks it; another value leaves it as it is.
     /// </summary>
     public class CheckBoxX : CheckBox
     {
@@ -465,7 +465,13 @@ namespace DevComponents.DotNetBar.Controls
         public object CheckValue
         {
             get { return Checked ? "Y" : "N"; }
-            set { Checked = Equals(value, "Y") || Equals(value, true); }
+            set
+            {
+                if (Equals(value, "Y") || Equals(value, true))
+                    Checked = true;
+                else if (Equals(value, "N") || Equals(value, false))
+                    Checked = false;
+            }
         }
 
         protected override void OnClick(EventArgs e)

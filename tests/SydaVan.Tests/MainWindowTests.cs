@@ -1,12 +1,29 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
+using System.Data;
+using System.Data.SQLite;
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using DevComponents.DotNetBar;
+using MySql.Data.MySqlClient;
 using SydaVan.Engine.Dps.Params;
+using SydaVan.IO.Options;
+using SydaVan.LL.FileAnalyserObjects;
+using SydaVan.LL.Swift.Options.Inputs;
+using SydaVan.LL.Swift.Options.OutputOptions;
+using SydaVan.NorneNia;
 using SydaVan.NorneNia.License;
+using SydaVan.UI.Dialogs;
+using SydaVan.Winforms.Designer.DpsImportControls;
+using SydaVan.Winforms.Designer.DPSOutputControls;
+using SydaVan.Winforms.Designer.GenerateControls;
 using Xunit;
+using InputDataFile = SydaVan.LL.Swift.Options.Dps.Inputs.InputDataFile;
 
 namespace SydaVan.Tests
 {
@@ -15,8 +32,38 @@ namespace SydaVan.Tests
     /// check refuses here, so the tests begin behind it). Message boxes and nested dialogs are answered by closing
     /// them; their texts are kept.
     /// </summary>
-    public class MainWindowTests
+    public class MainWindowTests : IDisposable
     {
+        readonly string root = Path.Combine(Path.GetTempPath(), "mainwindow-" + Guid.NewGuid().ToString("N"));
+
+        public MainWindowTests()
+        {
+            Directory.CreateDirectory(root);
+        }
+
+        public void Dispose()
+        {
+            try { Directory.Delete(root, true); } catch (IOException) { }
+        }
+
+        static void Call(object o, string method, params object[] args) =>
+            o.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(o, args);
+
+        /// <summary>A CSV file with a header and two addresses, and its definition as the analysis leaves it.</summary>
+        FileDefinitionInput CsvInput()
+        {
+            string path = Path.Combine(root, "addresses.csv");
+            File.WriteAllText(path, "Name,Street,Postcode\nAnn Smith,1 High Street,AB1 2CD\nBob Jones,2 Low Road,EF3 4GH\n");
+            var fields = new FileDefinitionFieldCollection();
+            foreach (string name in new[] { "Name", "Street", "Postcode" })
+                fields.Add(new FileDefinitionField { name = name, Length = 20 });
+            return new FileDefinitionInput { Name = "addresses.csv", format = "Delimited", filepath = path, seperator = ",", header_rec = true, fields = fields, Encoding = System.Text.Encoding.UTF8 };
+        }
+
+        List<InputDataFile> Inputs() => new List<InputDataFile>
+        {
+            new InputDataFile { Definition = CsvInput(), Mapping = new MapList { Maps = new List<Map>() }, FileDetails = new InputFile("addresses.csv", 80, root) },
+        };
         static T Field<T>(object o, string name) =>
             (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
 
@@ -107,6 +154,244 @@ namespace SydaVan.Tests
             Assert.False(typeChosen);
             Assert.Equal("frmActivate", closed[0].Split(':')[0]);
             Assert.Equal("MessageBoxForm: s36687", closed[1]);
+        }
+    
+        /// <summary>
+        /// The README's start: the window's input panel sets its file dialogs' filters from the hidden string table
+        /// while it is built, and a placeholder is no filter, so the start ends there, before the licence check.
+        /// </summary>
+        [Fact]
+        public void StartEndsWhileTheInputPanelIsBuilt()
+        {
+            string exe = Path.Combine(Path.GetDirectoryName(new Uri(typeof(MainWindowTests).Assembly.CodeBase).LocalPath), "NorneNia.exe");
+            var start = new ProcessStartInfo("mono", "\"" + exe + "\"") { UseShellExecute = false, RedirectStandardError = true, RedirectStandardOutput = true };
+            using (var process = Process.Start(start))
+            {
+                string errors = process.StandardError.ReadToEnd();
+                Assert.True(process.WaitForExit(60000));
+                Assert.Equal(1, process.ExitCode);
+                Assert.Contains("ucDefineInputsDps.InitializeComponent", errors);
+            }
+        }
+
+        [Fact]
+        public void AboutBoxShowsNoLicence()
+        {
+            Form about = null;
+            var closed = OnUiThread(() =>
+            {
+                Type type = typeof(fmMain).Assembly.GetType("LicenseAboutForm");
+                about = (Form)Activator.CreateInstance(type, LicenseData.CreateLicense(false, null), new DpsSystemSettings(), "key", "code", root, null, (LicenceTypeCallback)((s, t) => { }));
+                Click(about, "btnGetLicence_Click");
+            });
+            Assert.Equal("Serial Number [SN]: -", Field<Control>(about, "lblLicenceKey").Text);
+            Assert.StartsWith("License expired on", Field<Control>(about, "lblValidated").Text);
+            Assert.Equal(LicenseStatus.Unlicensed, Field<LicenseStatus>(about, "licenseState"));
+            Assert.Equal("frmActivate", closed[0].Split(':')[0]);
+        }
+
+        /// <summary>The file-format wizard on an analysed CSV file: sample rows, column names from the header, a column renamed.</summary>
+        [Fact]
+        public void FileFormatWizardNamesTheColumns()
+        {
+            FileDefinitionInput edited = null;
+            DataTable sample = null;
+            OnUiThread(() =>
+            {
+                var wizard = new frmFileFormatWizardDps();
+                FileDefinitionInput input = CsvInput();
+                wizard.FilePath = input.filepath;
+                wizard.SetFormatObjects(new MapList { Maps = new List<Map>() }, input);
+                sample = (DataTable)Field<DataGridView>(wizard, "dataGridViewX1").DataSource;
+                Call(wizard, "wizardPageColumnNames_BeforePageDisplay", wizard, new WizardCancelPageChangeEventArgs(null, null, eWizardPageChangeSource.NextButton));
+                var names = Field<List<FieldNameRecord>>(wizard, "fieldNameRecords");
+                Assert.Equal(new[] { "Name", "Street", "Postcode" }, names.Select(n => n.fieldName));
+                names[1].fieldName = "Address1";
+                Call(wizard, "ApplyFieldSettings");
+                edited = wizard.InputDefiniton;
+            });
+            Assert.Contains(sample.Rows.Cast<DataRow>(), r => Equals(r[1], "1 High Street"));
+            Assert.Equal("Address1", edited.fields[1].name);
+        }
+
+        /// <summary>
+        /// The database wizard on a SQLite file. The data type's radio tags are hidden strings, so the test sets the
+        /// type as the radio would; the table list's text is a hidden format as well, so its entries are counted.
+        /// </summary>
+        [Fact]
+        public void DatabaseWizardListsTheTablesOfASqliteFile()
+        {
+            string path = Path.Combine(root, "sources.db");
+            using (var connection = new SQLiteConnection("Data Source=" + path))
+            {
+                connection.Open();
+                new SQLiteCommand("CREATE TABLE addresses (name TEXT, postcode TEXT); CREATE TABLE people (name TEXT)", connection).ExecuteNonQuery();
+            }
+            frmODBCwizard wizard = null;
+            int tables = 0;
+            OnUiThread(() =>
+            {
+                wizard = new frmODBCwizard();
+                wizard.OdbcDefinition.DataSourceType = ODBCDataType.SQLite;
+                Call(wizard, "wizardPageDataType_NextButtonClick", wizard, new CancelEventArgs());
+                Field<TextBox>(wizard, "txtFileName").Text = path;
+                Call(wizard, "wizardPageFile_NextButtonClick", wizard, new CancelEventArgs());
+                wizard.OdbcDefinition.ExtractType = ODBCExtractionType.Table;
+                Call(wizard, "wizardPageExtraction_NextButtonClick", wizard, new CancelEventArgs());
+                var list = Field<ListBox>(wizard, "lbxTables");
+                tables = list.Items.Count;
+                list.SelectedIndex = 0;
+                Call(wizard, "wizardPageTables_FinishButtonClick", wizard, new CancelEventArgs());
+            });
+            Assert.Equal(2, tables);
+            Assert.Equal(DialogResult.OK, wizard.DialogResult);
+            Assert.Equal("SQLite", wizard.OdbcDefinition.FileFormat);
+            Assert.Equal(path, wizard.OdbcDefinition.Filepath);
+        }
+
+        /// <summary>
+        /// The database wizard on a MySQL database (MariaDB on 127.0.0.1, started by .ci/run), read with an SQL
+        /// statement; the program's reader then reads the source the wizard defined.
+        /// </summary>
+        [Fact]
+        public void DatabaseWizardDefinesAMySqlSource()
+        {
+            const string server = "server=127.0.0.1;port=3306;uid=sydavan;pwd=sydavan;";
+            using (var connection = new MySqlConnection(server))
+            {
+                connection.Open();
+                new MySqlCommand("DROP DATABASE IF EXISTS ui_wizard; CREATE DATABASE ui_wizard; CREATE TABLE ui_wizard.addresses (name VARCHAR(40), postcode VARCHAR(8)); " +
+                    "INSERT INTO ui_wizard.addresses VALUES ('Ann Smith', 'AB1 2CD')", connection).ExecuteNonQuery();
+            }
+            frmODBCwizard wizard = null;
+            bool refused = true;
+            OnUiThread(() =>
+            {
+                wizard = new frmODBCwizard();
+                wizard.OdbcDefinition.DataSourceType = ODBCDataType.MySQL;
+                Call(wizard, "wizardPageDataType_NextButtonClick", wizard, new CancelEventArgs());
+                Field<TextBox>(wizard, "txtMySqlServer").Text = "127.0.0.1";
+                Field<TextBox>(wizard, "txtMySqlDatabase").Text = "ui_wizard";
+                Field<TextBox>(wizard, "txtMySqlUserId").Text = "sydavan";
+                Field<TextBox>(wizard, "txtMySqlPassword").Text = "sydavan";
+                var next = new CancelEventArgs();
+                Call(wizard, "wizardPageMySql_NextButtonClick", wizard, next);
+                refused = next.Cancel;
+                wizard.OdbcDefinition.ExtractType = ODBCExtractionType.SqlStatment;
+                Call(wizard, "wizardPageExtraction_NextButtonClick", wizard, new CancelEventArgs());
+                Field<RichTextBox>(wizard, "rtbSqlStatement").Text = "SELECT name, postcode FROM addresses";
+                Call(wizard, "wizardPageSqlStatement_FinishButtonClick", wizard, new CancelEventArgs());
+            });
+            Assert.False(refused);
+            Assert.Equal(DialogResult.OK, wizard.DialogResult);
+            Assert.Equal("MySQL", wizard.OdbcDefinition.FileFormat);
+            var reader = new SydaVan.LL.TSBdataReader.CYSALINMySqlReader(wizard.OdbcDefinition);
+            Assert.Equal(new[] { "name", "postcode" }, reader.GetFieldNames());
+            Assert.Equal("AB1 2CD", reader.First().Values[1]);
+        }
+
+        /// <summary>The Report tab as the window uses it: the inputs' fields offered, all chosen, read back into the output options.</summary>
+        [Fact]
+        public void OutputTabReadsBackFormatAndFields()
+        {
+            var output = new Output();
+            OnUiThread(() =>
+            {
+                var tab = new OutputTabDPS();
+                tab.Initialise(true, Inputs());
+                tab.ObjectToDisplay(output);
+                var selector = Field<DPSFieldSelector>(tab, "DPSFieldSelector");
+                Click(selector, "btnAddAll_Click");
+                var format = Field<Control>(tab, "FileFormat");
+                Field<TextBox>(format, "txtFilePrefix").Text = "moved";
+                Field<CheckBox>(format, "chkCommaSeparated").Checked = true;
+                tab.DisplayToObject(output);
+            });
+            Assert.Equal(new[] { "NAME", "POSTCODE", "STREET" }, output.OutputOptions.OutputFields.Select(f => f.FieldName.ToUpper()).OrderBy(n => n));
+            Assert.Equal("moved", output.OutputOptions.FileRoot);
+            Assert.Equal(OutputFileFormat.Delimited, output.OutputOptions.Format);
+        }
+
+        [Fact]
+        public void SummaryShowsInputsOptionsAndOutputFields()
+        {
+            var output = new Output();
+            output.OutputOptions.FileRoot = "moved";
+            output.OutputOptions.OutputFields.Add(new OutputField("Postcode", 0, "$SourceField"));
+            TreeNodeCollection nodes = null;
+            OnUiThread(() =>
+            {
+                ApplicationParams options = new ucDPSOptions().DisplayToObject();
+                var summary = new ucSummary();
+                summary.DisplayOptionsSummary(Inputs(), output, options.DictionaryHeaders(), options.ToDictionaries());
+                nodes = Field<TreeView>(summary, "summaryTree").Nodes;
+            });
+            Assert.Equal("addresses.csv", nodes[0].Nodes[0].Text);
+            Assert.Contains(nodes[1].Nodes.Cast<TreeNode>(), n => n.Text == "Delimiter" && n.Nodes[0].Text == ",");
+            Assert.Equal("Option", nodes[3].Nodes[0].Text);
+            Assert.Equal("moved", nodes[4].Nodes[0].Nodes[0].Text);
+            Assert.Equal("Postcode", nodes[6].Nodes[0].Text);
+        }
+
+        /// <summary>Save and open of an options file as the window's buttons do them; the opened options know their file.</summary>
+        [Fact]
+        public void OptionsFileSavedAndOpened()
+        {
+            string path = Path.Combine(root, "job.xml");
+            var options = new UserOptions { Inputs = Inputs() };
+            options.Output.OutputOptions.FileRoot = "moved";
+            UserOptions.ToXmlFile(options, path);
+            UserOptions opened = UserOptions.FromXmlFile(path);
+            Assert.Equal(path, opened.OptionsFilePath);
+            Assert.Equal("moved", opened.Output.OutputOptions.FileRoot);
+            Assert.Equal("Street", opened.Inputs[0].Definition.fields[1].name);
+        }
+
+        /// <summary>The defaults editor shows the settings' visible properties; an edit made in it is saved with them.</summary>
+        [Fact]
+        public void DefaultsEditorEditsTheSettings()
+        {
+            var settings = new DpsSystemSettings();
+            string path = Path.Combine(root, "settings.xml");
+            List<string> shown = null;
+            OnUiThread(() =>
+            {
+                var editor = new DefaultsEditor { FormCaption = "Settings", SelectedObject = settings };
+                editor.Show();
+                var grid = Field<PropertyGrid>(editor, "propGrid");
+                GridItem top = grid.SelectedGridItem;
+                while (top.Parent != null)
+                    top = top.Parent;
+                var items = top.GridItems.Cast<GridItem>().SelectMany(c => c.GridItems.Cast<GridItem>()).ToList();
+                shown = items.Select(i => i.Label).ToList();
+                items.Single(i => i.Label == "OutputFolder").PropertyDescriptor.SetValue(settings, root);
+                editor.Close();
+            });
+            Assert.Contains("OutputFolder", shown);
+            Assert.DoesNotContain("LicenceFile", shown);
+            settings.Save(path);
+            Assert.Equal(root, DpsSystemSettings.Load(path).OutputFolder);
+        }
+
+        [Fact]
+        public void CipQuestionAnsweredNo()
+        {
+            CipQuestionBox box = null;
+            DialogResult result = DialogResult.None;
+            var thread = new Thread(() =>
+            {
+                box = new CipQuestionBox();
+                Field<CheckBox>(box, "checkBoxX1").Checked = false;
+                var ok = new System.Windows.Forms.Timer { Interval = 100 };
+                ok.Tick += (s, e) => { ok.Stop(); Field<Button>(box, "btnOK").PerformClick(); };
+                ok.Start();
+                result = box.ShowDialog();
+            });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            Assert.True(thread.Join(30000));
+            Assert.Equal(DialogResult.OK, result);
+            Assert.False(box.TakePart);
         }
     }
 }

@@ -272,7 +272,7 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
             // the list never grows past one definition.
             if (_inputDefinition == null)
             {
-                _inputDefinition = new FileDefinitionInputList();
+                _inputDefinition = new FileDefinitionInputList { inputs = new List<FileDefinitionInput>() };
                 _inputDefinition.inputs.Add(fileInputDefinition);
             }
             else

@@ -747,6 +747,8 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 				SetRowStatus(row, inputFileStatus.AnalysedOk);
 				row.Cells[9].Value = inputFileStatus.AnalysedOk.ToString();
 				inputDataFile.Definition.Status = inputFileStatus.AnalysedOk.ToString();
+				inputDataFile.Definition.Encoding = analysisResult.EncodingGuessed;
+				inputDataFile.Definition.EncodingConfidence = analysisResult.EncodingConfidence;
 				inputDataFile.Definition.header_rec = analysisResult.Fields != null;
 				inputDataFile.Definition.type = analysisResult.Format.ToString();
 				// Known delimiters map to named formats. Any other delimiter is stored as a custom
