@@ -7,6 +7,7 @@ using SydaVan.Core.PAF.Import;
 using SydaVan.Core.Indexes.Compression;
 using SydaVan.Core.Indexes.Sets;
 using SydaVan.Core.Matching;
+using SydaVan.Core.PAF.Indexes.SQLLite;
 using Xunit;
 
 namespace SydaVan.Tests
@@ -50,27 +51,45 @@ namespace SydaVan.Tests
             Assert.Equal("LONDON", (string)ProtoBuf.Serializer.Deserialize<lstring>(ms));
         }
         [Fact]
-        public void ImportReadsTheFixedLengthSampleThroughTheFieldMap()
+        public void ImportLoadsTheFixedLengthSampleIntoSqlite()
         {
-            // The import's reader, as SQLiteManager opens it: the sample file, the shipped field
-            // map and code page 1252. Header and trailer lines take their own layouts.
-            string dir = AppDomain.CurrentDomain.BaseDirectory;
-            var rows = new System.Collections.Generic.List<System.Collections.Generic.List<Field>>();
-            using (var reader = new FixedLengthReader(Path.Combine(dir, "data", "paf-sample.txt"), Path.Combine(dir, "PafFieldMap.xml"), Encoding.GetEncoding(1252)))
-                for (var line = reader.ReadLine(); line != null; line = reader.ReadLine())
-                    rows.Add(line);
+            string bin = AppDomain.CurrentDomain.BaseDirectory;
+            string dir = Path.Combine(Path.GetTempPath(), "sydavan-paf-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            try
+            {
+                // The caller names the table and its insert: the running id in @Param0, the
+                // eight mapped fields next, then the thoroughfare's phonetic key. The header
+                // and trailer rows are file metadata and are not inserted.
+                string db = Path.Combine(dir, "rm.sqlite");
+                SQLiteManager.ImportRMToSQLlite(Path.Combine(bin, "data", "paf-sample.txt"), Path.Combine(bin, "PafFieldMap.xml"), db, null,
+                    "CREATE TABLE paf (id INTEGER, postcode TEXT, posttown TEXT, thoroughfare TEXT, number TEXT, building TEXT, subbuilding TEXT, organisation TEXT, dps TEXT, phonetic TEXT)",
+                    "INSERT INTO paf VALUES (@Param0, @Param1, @Param2, @Param3, @Param4, @Param5, @Param6, @Param7, @Param8, @Param9)",
+                    "paf", null, null, 0, 0, 8, 10, 9, 2);
 
-            Assert.Equal(5, rows.Count);
-            Assert.Equal("Header", rows[0].Single().Name);
-            Assert.Equal("Trailer", rows[4].Single().Name);
-            var downing = rows[1].ToDictionary(f => f.Name, f => f.Value);
-            Assert.Equal("SW1A1AA", downing["Postcode"]);
-            Assert.Equal("DOWNING STREET", downing["Thoroughfare"]);
-            Assert.Equal("10", downing["BuildingNumber"]);
-            Assert.Equal("1A", downing["DPS"]);
-            var manor = rows[2].ToDictionary(f => f.Name, f => f.Value);
-            Assert.Equal("FLAT 2", manor["SubBuildingName"]);
-            Assert.Null(manor["BuildingNumber"]);
+                var rows = new System.Collections.Generic.List<object[]>();
+                using (var conn = new SQLiteConnection("data source=" + db))
+                {
+                    conn.Open();
+                    using (var cmd = new SQLiteCommand("SELECT * FROM paf ORDER BY id", conn))
+                    using (var reader = cmd.ExecuteReader())
+                        while (reader.Read()) { var row = new object[reader.FieldCount]; reader.GetValues(row); rows.Add(row); }
+                }
+                Assert.Equal(3, rows.Count);
+                Assert.Equal(new object[] { 1L, "SW1A1AA", "LONDON", "DOWNING STREET", "10", DBNull.Value, DBNull.Value, "PRIME MINISTERS OFF", "1A", "TNNK" }, rows[0]);
+                Assert.Equal("FLAT 2", rows[1][6]);
+                Assert.Equal("KNST", rows[2][9]);
+
+                // The interim table's select is a hidden string: the burst of the table stops there.
+                Assert.Throws<SQLiteException>(() => SQLiteManager.CreateInterimPAFBurst(db, Path.Combine(dir, "interim.sqlite"), "paf", "interim", null, false, false));
+
+                // The index build opens its index database and stops at the postcode index's first statement.
+                var engine = new PAFEngine(Path.Combine(dir, "paf.idx"), null, new SydaVan.Core.PAF.Settings(true), false, true, true, "PAF sample", "2024-05-01", "", "", "1");
+                Assert.True(File.Exists(Path.Combine(dir, "paf.idx")));
+                Assert.Contains("incomplete input", Assert.Throws<SQLiteException>(() => engine.CreateIndex(db, null, false, false, false, null, true)).Message);
+                engine.Close();
+            }
+            finally { Directory.Delete(dir, true); }
         }
         [Fact]
         public void IndexDatabaseKeepsItsVersionInfoAndMovesToMemory()
@@ -146,6 +165,26 @@ namespace SydaVan.Tests
             Assert.Throws<ArithmeticException>(() => SydaVan.Core.PAF.DPSFinder.GetCheckDigit("SW1A-1AA"));
         }
 
+        [Fact]
+        public void LookupTriesItsIndexesInWeightOrderAndReachesTheBurst()
+        {
+            // The lookup tries the PO box indexes first, then the others by their weight, highest first.
+            var defaults = new SydaVan.Core.PAF.Settings(true);
+            var order = Enumerable.Range(0, 8).Select(defaults.GetWeightAtOrd).ToArray();
+            Assert.Equal(new[] { Weight.POPostcode, Weight.POTown, Weight.Postcode, Weight.Tfare, Weight.Town, Weight.BuildingNumber, Weight.Organisation, Weight.Phrase }, order);
+            var streetFirst = new SydaVan.Core.PAF.Settings(1, 9, 5, 3, 2, 4, false, false, false, false, false, true, 3, 1, 2, 3, 1, 5, 50, true, true);
+            Assert.Equal(Weight.Tfare, streetFirst.GetWeightAtOrd(2));
+            Assert.Equal(Weight.Postcode, streetFirst.GetWeightAtOrd(7));
+            Assert.True(streetFirst.GetDisregradableAtOrd(4));
+            Assert.False(streetFirst.GetDisregradableAtOrd(5));
+
+            // A lookup by postcode and street gets as far as bursting the address, whose UK
+            // dictionaries are read with a hidden query (or, once another test has set the burst
+            // database, from hidden tables): it stops inside the UK burst's resources.
+            var single = new SydaVan.Core.PAF.Batch.SingleProcessor();
+            var stop = Record.Exception(() => single.GetPAFUsingDefaults("", "", "10 Downing Street", "", "", "", "", "", "", "London", "SW1A 1AA"));
+            Assert.Contains("SydaVan.Core.Burst.Address.UK_Culture.UK.Resources", stop.StackTrace);
+        }
         [Fact]
         public void CoreBatchTakesACsvUpToItsHiddenConnectionText()
         {
