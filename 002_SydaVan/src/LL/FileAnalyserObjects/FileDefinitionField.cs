@@ -72,5 +72,30 @@ namespace SydaVan.LL.FileAnalyserObjects
                 _dataLen = value;
             }
         }
+
+        /// <summary>The column of the source this field is read from, its header text.</summary>
+        [XmlIgnore]
+        public string inputsourcecolumn
+        {
+            get { return _originalname; }
+        }
+
+        /// <summary>A copy of the field.</summary>
+        public static FileDefinitionField Clone(FileDefinitionField field)
+        {
+            return (FileDefinitionField)field.MemberwiseClone();
+        }
+
+        /// <summary>The name the field is shown and mapped under.</summary>
+        public static string addrName(FileDefinitionField field)
+        {
+            return field.name;
+        }
+
+        /// <summary>A definition's fields are text of their length, for example "Text(30)".</summary>
+        public static string typeName(FileDefinitionField field)
+        {
+            return "Text(" + field.Length + ")";
+        }
     }
 }

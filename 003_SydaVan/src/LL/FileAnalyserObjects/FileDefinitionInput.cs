@@ -8,8 +8,6 @@ namespace SydaVan.LL.FileAnalyserObjects {
     using SydaVan.LL.Swift;
     using SydaVan.LL.Swift.Fixed;
     using SydaVan.LL.Swift.Fixed.Base;
-    using SydaVan.LL.Swift.Fixed.Xml;
-    using SydaVan.Support.Play;
     
     
     /// <summary>
@@ -332,6 +330,34 @@ namespace SydaVan.LL.FileAnalyserObjects {
             set {
                 this._encodingConfidence = value;
             }
+        }
+
+        /// <summary>The names under which the definition list reads this definition (not written to XML).</summary>
+        [XmlIgnore()]
+        public string inputFormat {
+            get { return this._format; }
+        }
+
+        [XmlIgnore()]
+        public bool inputHasQualifier {
+            get { return this._qualified; }
+        }
+
+        /// <summary>0 for a comma, 1 for a tab, 2 for any other separator.</summary>
+        [XmlIgnore()]
+        public int inputDelimiterid {
+            get { return this._seperator == "," ? 0 : this._seperator == "\t" ? 1 : 2; }
+        }
+
+        /// <summary>The row the data starts on: 1 after a header record, else 0.</summary>
+        [XmlIgnore()]
+        public int inputStartingRow {
+            get { return this._header_rec ? 1 : 0; }
+        }
+
+        [XmlIgnore()]
+        public FileDefinitionFieldCollection columns {
+            get { return this._fields; }
         }
 
         public FileDefinitionInput Clone() {

@@ -5,7 +5,7 @@ using System.Xml.Serialization;
 using System.Linq;
 using System.Xml;
 using System.IO;
-using SydaVan.LL.Swift.Fixed.FileEnums;
+using static SydaVan.LL.Swift.Fixed.FileEnums;
 using FileEnums = SydaVan.LL.Swift.Fixed.FileEnums;
 
 

@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Xml.Serialization;
 
 namespace SydaVan.LL.Swift.Options.Inputs
 {
@@ -39,6 +40,54 @@ namespace SydaVan.LL.Swift.Options.Inputs
             {
                 get;
                 set;
+            }
+
+            public Map()
+            {
+            }
+
+            public Map(string to, string addressLine, string label, string cygnusFieldName)
+            {
+                SourceField = to;
+                AddressField = addressLine;
+                ExampleData = label;
+                OfficialName = cygnusFieldName;
+            }
+
+            /// <summary>The names under which MapList reads a map: the input field mapped to an address field.</summary>
+            [XmlIgnore]
+            public string To
+            {
+                get { return SourceField ?? ""; }
+                set { SourceField = value; }
+            }
+
+            [XmlIgnore]
+            public string AddressLine
+            {
+                get { return AddressField ?? ""; }
+                set { AddressField = value; }
+            }
+
+            [XmlIgnore]
+            public string Label
+            {
+                get { return ExampleData; }
+                set { ExampleData = value; }
+            }
+
+            [XmlIgnore]
+            public string CygnusFieldName
+            {
+                get { return OfficialName; }
+                set { OfficialName = value; }
+            }
+
+            /// <summary>The input field in upper case without spaces, as two maps are compared.</summary>
+            [XmlIgnore]
+            public string UpperNoSpaces
+            {
+                get { return To.ToUpper().Replace(" ", ""); }
             }
     }
 }
