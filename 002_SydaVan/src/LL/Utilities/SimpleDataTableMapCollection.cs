@@ -62,6 +62,15 @@ public class SimpleDataTableMap {
 		set { truncationLength = value; }
 	}
 
+	// The names under which DPSSimpleStructure fills a map.
+	public string ColumnName { get { return dtFieldName; } set { dtFieldName = value; } }
+	public Int32 Ordinal { get { return dtIndex; } set { dtIndex = value; } }
+	public Int32 SourceChunk { get { return tableIndex; } set { tableIndex = value; } }
+	public Int32 SourceAddress { get { return offset; } set { offset = value; } }
+	public Int32 Length { get { return length; } set { length = value; } }
+	public char Token { get { return delimiter; } set { delimiter = value; } }
+	public bool Stack { get { return useToken; } set { useToken = value; } }
+
 	#endregion
 
 	#region Public Methods

@@ -10,6 +10,13 @@ namespace SydaVan.IO.Columns.LegacyFields
 	{
 		internal string _field = null;
 
+        /// <summary>The structure field's name under another name.</summary>
+        [System.Xml.Serialization.XmlIgnore]
+        public string Text
+        {
+            get { return Field; }
+        }
+
         /// <summary>
         /// Names the structure field that data is taken from.
         /// </summary>

@@ -26,6 +26,12 @@ namespace SydaVan.IO.Columns.LegacyFields
             }
         }
 
+        /// <summary>The transfer that fills the column of that name, or null.</summary>
+        public Transfer Transfer(string columnName)
+        {
+            return FindByDestFieldName(columnName);
+        }
+
         public Transfer FindByDestFieldName(string fieldName)
         {
             // Only "xid" is case-insensitive; every other name must match exactly. The first match
