@@ -171,6 +171,44 @@ namespace SydaVan.Tests
         [Fact]
         public void CipCaptureOverFiveMegabytesIsUploadedAndRemoved()
         {
+            var id = Guid.NewGuid();
+            string capture = Path.Combine(root, "Index" + id);
+            File.WriteAllBytes(capture, new byte[CIPUploader.FiveMegaBytes + 1]);
+            var messages = new List<string>();
+            var received = UploadCapture("Index", id, messages);
+            // The upload goes to the folder with the prefix and a new GUID; a second, empty PUT checks it.
+            Assert.Equal(2, received.Count);
+            Assert.StartsWith("PUT /cip/Index", received[0].Key);
+            Assert.Equal(CIPUploader.FiveMegaBytes + 1, received[0].Value.Length);
+            Assert.Empty(received[1].Value);
+            Assert.False(File.Exists(capture));
+            Assert.Equal(new[] { "Uploading" }, messages);
+        }
+
+        [Fact]
+        public void CipFileCaptureIsSentAsOneSelfContainedDatabase()
+        {
+            var id = Guid.NewGuid();
+            string capture = Path.Combine(root, "File" + id);
+            using (var cn = new SQLiteConnection("Data Source=" + capture))
+            {
+                cn.Open();
+                using (var cmd = cn.CreateCommand())
+                {
+                    cmd.CommandText = "pragma journal_mode = wal; create table consumer (v blob); insert into consumer values (zeroblob(5500000));";
+                    cmd.ExecuteNonQuery();
+                }
+            }
+            var received = UploadCapture("File", id, new List<string>());
+            byte[] sent = received[0].Value;
+            // Bytes 18 and 19 of a SQLite header are 2 in write-ahead-log mode, 1 with a rollback journal.
+            Assert.Equal("SQLite format 3", Encoding.ASCII.GetString(sent, 0, 15));
+            Assert.Equal(new byte[] { 1, 1 }, sent.Skip(18).Take(2).ToArray());
+            Assert.False(File.Exists(capture));
+        }
+
+        List<KeyValuePair<string, byte[]>> UploadCapture(string prefix, Guid id, List<string> messages)
+        {
             var probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
             int port = ((IPEndPoint)probe.LocalEndpoint).Port;
@@ -178,7 +216,7 @@ namespace SydaVan.Tests
             var server = new HttpListener();
             server.Prefixes.Add($"http://127.0.0.1:{port}/");
             server.Start();
-            var received = new List<string>();
+            var received = new List<KeyValuePair<string, byte[]>>();
             var serving = new Thread(() =>
             {
                 while (true)
@@ -188,7 +226,7 @@ namespace SydaVan.Tests
                     using (var body = new MemoryStream())
                     {
                         context.Request.InputStream.CopyTo(body);
-                        lock (received) received.Add(context.Request.HttpMethod + " " + context.Request.Url.AbsolutePath + " " + body.Length);
+                        lock (received) received.Add(new KeyValuePair<string, byte[]>(context.Request.HttpMethod + " " + context.Request.Url.AbsolutePath, body.ToArray()));
                     }
                     context.Response.StatusCode = 200;
                     context.Response.Close();
@@ -197,22 +235,9 @@ namespace SydaVan.Tests
             serving.Start();
             try
             {
-                var id = Guid.NewGuid();
-                string capture = Path.Combine(root, "Index" + id);
-                File.WriteAllBytes(capture, new byte[CIPUploader.FiveMegaBytes + 1]);
-                var messages = new List<string>();
                 new CIPUtils().PerformCustomerImprovementProgram(messages.Add, messages.Add, "user", "pwd", $"http://127.0.0.1:{port}/cip/",
-                    root, id, "Index", new List<string>(), new string[9]);
-                // The upload goes to the folder with the prefix and a new GUID; a second, empty PUT checks it.
-                lock (received)
-                {
-                    Assert.Equal(2, received.Count);
-                    Assert.StartsWith("PUT /cip/Index", received[0]);
-                    Assert.EndsWith(" " + (CIPUploader.FiveMegaBytes + 1), received[0]);
-                    Assert.EndsWith(" 0", received[1]);
-                }
-                Assert.False(File.Exists(capture));
-                Assert.Equal(new[] { "Uploading" }, messages);
+                    root, id, prefix, new List<string>(), new string[9]);
+                lock (received) return received.ToList();
             }
             finally
             {

@@ -98,6 +98,12 @@ namespace SydaVan.LL.CIP
             var uploader = new CIPUploader();
             // Only the "File" prefix has its store turned into a value file before upload; "Index"
             // stores are sent as they are.
+            var flatToSqlite = filePrefix.Equals("File");
+            if (flatToSqlite)
+            {
+                var sqliteWriter = new SQLiteWriter("");
+                sqliteWriter.CreateValueFile(string.Concat(cipDirectory, Path.DirectorySeparatorChar, filePrefix, id));
+            }
 
             // if the upload fails we hold on to the file for subsequent upload attempts
             if (!uploader.UploadIt(string.Concat(cipDirectory, Path.DirectorySeparatorChar), string.Concat(filePrefix, id), url, filePrefix, username, pwd))

@@ -528,6 +528,25 @@ namespace SydaVan.LL.SQLite
             sortedConnection.Close();
         }
 
+        /// <summary>
+        /// Makes the database a file that holds all its values on its own, ready to be sent: a write-ahead log is
+        /// folded back into it, its journal mode set back to delete, and its free space removed.
+        /// </summary>
+        public void CreateValueFile(string fileName)
+        {
+            using (SQLiteConnection valueConnection = new SQLiteConnection(string.Format("Data Source={0};Version=3;", fileName)))
+            {
+                valueConnection.Open();
+                using (SQLiteCommand cmd = valueConnection.CreateCommand())
+                {
+                    cmd.CommandText = "pragma journal_mode = delete;";
+                    cmd.ExecuteNonQuery();
+                    cmd.CommandText = "vacuum;";
+                    cmd.ExecuteNonQuery();
+                }
+            }
+        }
+
         public void SortNameCIPTable(string inputFilename)
         {
             string inputTable = "consumer";
