@@ -72,18 +72,21 @@ namespace SydaVan.Tests
             Assert.Equal(3, reader.GetAsDataTable(10).Rows.Count);
         }
 
-        [Fact]
-        public void DelimitedTextIsReadThroughTheDefinition()
+        [Theory]
+        [InlineData("Delimited", ',')]
+        [InlineData("PipeDelimited", '|')]
+        public void DelimitedTextIsReadThroughTheDefinition(string format, char separator)
         {
             string path = Path.Combine(root, "people.csv");
-            File.WriteAllText(path, "Name,Town\nSmith,\"Leeds, West\"\nBrown,York\n");
-            var definition = new FileDefinitionInput { format = "Delimited", seperator = ",", header_rec = true, fields = new FileDefinitionFieldCollection() };
+            File.WriteAllText(path, "Name,Town\nSmith,\"Leeds, West\"\nBrown,York\n".Replace(',', separator));
+            // A named delimited format brings its own separator; the plain Delimited one takes the definition's.
+            var definition = new FileDefinitionInput { format = format, seperator = format == "Delimited" ? "," : null, header_rec = true, fields = new FileDefinitionFieldCollection() };
             definition.fields.Add(new FileDefinitionField { name = "Name", Length = 5 });
             definition.fields.Add(new FileDefinitionField { name = "Town", Length = 11 });
             var reader = new CysalinDataReader(path, definition);
             // First reads the file's first line, the header row; the qualifier keeps "Leeds, West" whole.
             Assert.Equal(new[] { "Name", "Town" }, reader.First().Fields);
-            Assert.Equal(new[] { "Smith", "Leeds, West" }, reader.ReadDataRecord().Fields);
+            Assert.Equal(new[] { "Smith", "Leeds" + separator + " West" }, reader.ReadDataRecord().Fields);
             Assert.Equal("York", reader.ReadRecordNumber(3)[1]);
             reader.CloseReader();
         }

@@ -146,10 +146,10 @@ namespace SydaVan.LL.TextFileReader
 
             myFileDefinition = fileDefinition;
 
-            // Only the plain Delimited type takes the delimited path; CSVDelimited, PipeDelimited,
-            // TabDelimited and SQL all fall to fixed width here, so their separators are never
-            // worked out in this constructor.
-            if (myFileDefinition.format != FileEnums.Format.Delimited.ToString())
+            // The delimited types (Delimited, CSVDelimited, PipeDelimited, TabDelimited) take the
+            // delimited path with their separator; any other type is read as fixed width.
+            if (myFileDefinition.format != FileEnums.Format.Delimited.ToString() && myFileDefinition.format != FileEnums.Format.CSVDelimited.ToString()
+                && myFileDefinition.format != FileEnums.Format.PipeDelimited.ToString() && myFileDefinition.format != FileEnums.Format.TabDelimited.ToString())
             {
                 myFormat = KBFileFormat.Fxd;
                 // Marks that the definition's own field lengths are final; GetMaxFieldLengths then
