@@ -586,7 +586,7 @@ namespace SydaVan.Engine.Dps.Api
                                             databaseDetails = Paf.PAFVersion(systemSettings.PathDatabase, systemSettings.BurstDatabase);
                                         }
 
-                                        var xmlfile = Path.ChangeExtension(outdir, "xml");
+                                        var xmlfile = Path.ChangeExtension(outdir, outputFile.Format == OutputFileFormat.Xml ? "summary.xml" : "xml");
                                         XmlDocument xdoc = new XmlDocument();
                                         var summaryReportHeaderDetails = new ReportHeaderDetails(project.Client, project.Description, "", project.Id);
 
@@ -704,7 +704,7 @@ namespace SydaVan.Engine.Dps.Api
 
                     if (result == BaseExitCode.Success)
                     {
-                        var xmlfile = Path.ChangeExtension(rx, "xml");
+                        var xmlfile = Path.ChangeExtension(rx, outputFile.Format == OutputFileFormat.Xml ? "summary.xml" : "xml");
 
                         XmlDocument xdoc = new XmlDocument();
 
