@@ -124,6 +124,20 @@ namespace SydaVan.Tests
             protected override void IndexMatchStatus(SQLiteDataReader reader, out int statusIndex) => statusIndex = reader.GetOrdinal("STATUSCODE");
         }
 
+        [Fact]
+        public void Combining_inputs_with_the_same_columns_keeps_each_column_once()
+        {
+            var steps = new BatchSteps(Path.Combine(root, "job.audit.txt"));
+            var header = new HeaderRecord();
+            var maps = new List<MapList>();
+            DpsInputDataFile input = Input();
+            Assert.Equal(BaseExitCode.Success, steps.Combine(header, maps, input));
+            Assert.Equal(BaseExitCode.Success, steps.Combine(header, maps, input));
+            steps.Close();
+            Assert.Equal(new[] { "Name", "Company", "Address1", "Town", "Postcode" }, header.Values);
+            Assert.Equal(2, maps.Count);
+        }
+
         /// <summary>
         /// Past the Core batch: the input is combined and loaded into the interim SQLite file, and written in each
         /// output format with the unmatched records beside it; Paf's summary report becomes a PDF. The Core batch

@@ -112,9 +112,7 @@ namespace SydaVan.LL.kbCsv {
     // Takes an alternate header and NEVER removes a column from this header.
     public void AccomodateHeader(HeaderRecord alternateHeader) {
       for (int index = 0; index < alternateHeader.Values.Count; index++) {
-        // The lowercased name is looked up case-sensitively, so an existing column is found only
-        // if it is stored in lower case.
-        int fileIndex = InefficientSearchFor(alternateHeader[index].ToLower());
+        int fileIndex = InefficientCISearchFor(alternateHeader[index]);
         if (fileIndex == -1) {
           // If the column doesn't exist, make it
           Values.Add(alternateHeader[index]);
