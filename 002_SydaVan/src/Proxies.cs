@@ -49,3 +49,11 @@ internal static class StringAppendExtensions
     /// <summary>The text with the suffix after it; a null suffix adds nothing.</summary>
     public static string AppendConditional(this string text, string append) => text + append;
 }
+
+/// <summary>
+/// A target that Detect.WeakCache's DispatchCache keeps: one for every declaring type when it is per type.
+/// </summary>
+internal sealed class CachedTarget
+{
+    public bool IsPerType { get; set; }
+}

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Text.RegularExpressions;
-using SydaVan.Core.Burst.Address.UK_Culture.Premise;
 using SydaVan.Core.Burst.Address.UK_Culture.UK;
 using SydaVan.Core.PAF.Indexes;
 
@@ -22,7 +21,7 @@ internal class UkAddressFormatter : IUKAddressRefomattable
     public bool ConcatIndicator
     {
         // True whenever the value contains a 1 anywhere, so "10" also counts as set.
-        get { return Regex.IsMatch(address.ConcatIndicator, "1"); }
+        get { return Regex.IsMatch(address.ConcatenationType, "1"); }
     }
 
     /// <summary>
@@ -42,9 +41,9 @@ internal class UkAddressFormatter : IUKAddressRefomattable
     public int GetPremiseElemetRule(AddressChunk primFir, AddressChunk primSec, AddressChunk primThr)
     {
         // A null chunk is treated as an absent part, the same as a null value.
-        string primFirVal = primFir?.v;
-        string primSecVal = primSec?.v;
-        string primThrVal = primThr?.v;
+        string primFirVal = primFir?.Value;
+        string primSecVal = primSec?.Value;
+        string primThrVal = primThr?.Value;
 
         return GetPremiseElemetRule(primFirVal, primSecVal, primThrVal);
     }
@@ -98,7 +97,7 @@ internal class UkAddressFormatter : IUKAddressRefomattable
 
     public string POBox
     {
-        get { return address.POBox; }
+        get { return address.POBoxNumber; }
     }
 
     public string Block
@@ -140,12 +139,12 @@ internal class UkAddressFormatter : IUKAddressRefomattable
     {
         // String.Join writes a null part as empty, and Trim drops the spare space. For example,
         // name "High" and a null type give "High", and two nulls give "".
-        get { return String.Join(" ", new [] { address.ThroughfareName, address.ThroughfareType }).Trim(); }
+        get { return String.Join(" ", new [] { address.Throughfare, address.ThroughfareDescriptor }).Trim(); }
     }
 
     public string DependantThroughfareWhole
     {
-        get { return String.Join(" ", new[] { address.DependantThroughfareName, address.DependantThroughfareType }).Trim(); }
+        get { return String.Join(" ", new[] { address.DependantThroughfare, address.DependantThroughfareDescriptor }).Trim(); }
     }
 
     public string EstateWhole
@@ -160,7 +159,7 @@ internal class UkAddressFormatter : IUKAddressRefomattable
 
     public string DoubleDependantLocality
     {
-        get { return address.DoubleDependentLocality; }
+        get { return address.DoubleDependantLocality; }
     }
 
     public string DDLocalityNoise
@@ -170,7 +169,7 @@ internal class UkAddressFormatter : IUKAddressRefomattable
 
     public string DependantLocality
     {
-        get { return address.DependentLocality; }
+        get { return address.DependantLocality; }
     }
 
     public string DLocalityNoise

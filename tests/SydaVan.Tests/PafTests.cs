@@ -153,6 +153,16 @@ namespace SydaVan.Tests
         }
 
         [Fact]
+        public void CompilesAnAddressFromItsPafParts()
+        {
+            // The PAF parts laid out by the formatter, one line each, the street name joined to its
+            // descriptor; a missing dependent street makes no line (the line separator is a hidden
+            // string: its placeholder ends each line; the formatter writes the postcode unspaced).
+            string address = SydaVan.Core.PAF.Functions.CompileAddress("ACME LTD", "10", null, null, "HIGH", "STREET", null, null, "LEEDS", null, "LS1", "4AB", false);
+            Assert.Equal("ACME LTD|10 HIGH STREET|LEEDS|LS14AB|", address.Replace("s27422", "|"));
+        }
+
+        [Fact]
         public void DpsCheckDigitAndBarcodeOfAPostcode()
         {
             // The check digit of postcode and DPS: spaces and case do not change it.

@@ -227,10 +227,9 @@ namespace SydaVan.Core.PAF
 
         public static string CompileAddress(string organisationName, string BuildingNumber, string BuildingName, string SubBuildingName, string TFareName, string TFareDesc, string DependantTFareName, string DependantTFareDesc, string PostTown, string POBoxNumber, string Outcode, string Incode, bool topOnly)
         {
-            // Street name and description are joined with a hyphen and then trimmed. Trim removes
-            // only whitespace, so when both parts are null the result is a bare "-" rather than an
-            // empty string.
-            SydaVan.Core.Address.Burst.Formatter.StringReformattable f = new SydaVan.Core.Address.Burst.Formatter.StringReformattable(organisationName, null, null, SubBuildingName, BuildingName, BuildingNumber, $"{DependantTFareName}-{DependantTFareDesc}".Trim(), $"{TFareName}-{TFareDesc}".Trim(), null, null, PostTown, Outcode, Incode);
+            // Street name and description are joined with a space and then trimmed, so when both
+            // parts are null the street is empty and no line is made for it.
+            SydaVan.Core.Address.Burst.Formatter.StringReformattable f = new SydaVan.Core.Address.Burst.Formatter.StringReformattable(organisationName, null, null, SubBuildingName, BuildingName, BuildingNumber, $"{DependantTFareName} {DependantTFareDesc}".Trim(), $"{TFareName} {TFareDesc}".Trim(), null, null, PostTown, Outcode, Incode);
 
             SydaVan.Core.Address.Burst.Formatter.Formatter fo = new SydaVan.Core.Address.Burst.Formatter.Formatter(f, DefaultFormatSettings);
 

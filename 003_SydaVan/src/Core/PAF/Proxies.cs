@@ -44,6 +44,39 @@ namespace SydaVan.Core.PAF
             paragraph.ResolveCountrySelection();
         }
         public static void Burst(this UKCountry country, Paragraph paragraph, bool assumeClean) => country.FindDBMatches(paragraph, null, assumeClean);
+        public static string GetElementAsString(this UKCountry country, UKCountry.UKElement element, Styling style, bool whole) => country.GetElementData(element, style, whole, -1, false);
+        public static string GetSubElementAsString(this UKCountry country, UKCountry.UKSubElement element, Styling style) => country.GetElementData(element, style);
+        public static void Load(this UKCountry country, Paragraph paragraph) => country.SetParagraph(paragraph);
+        public static void Write(this UKCountry country, Paragraph paragraph, bool assumeClean) => country.Burst(paragraph, assumeClean);
+    }
+
+    /// <summary>A paragraph of address text for a country, split by the address sets (TopInfo).</summary>
+    internal static class Parser
+    {
+        public static SydaVan.Core.Burst.Resources.Set DefaultTokens() => SydaVan.Core.Burst.Address.Resources.SecondarySplit;
+        public static SydaVan.Core.Burst.Resources.Set DefaultSeparators() => SydaVan.Core.Burst.Address.Resources.Split;
+        public static SydaVan.Core.Burst.Resources.Set DefaultAbbreviations() => SydaVan.Core.Burst.Address.Resources.SplitKeep;
+        public static SydaVan.Core.Burst.Resources.Set DefaultExceptions() => SydaVan.Core.Burst.Address.Resources.SplitAttached;
+        public static Paragraph Parse(string text, string lineSplit, SydaVan.Core.Burst.Resources.Set secondarySplit, SydaVan.Core.Burst.Resources.Set split, SydaVan.Core.Burst.Resources.Set keep, SydaVan.Core.Burst.Resources.Set attached, UKCountry country) =>
+            new Paragraph(text, lineSplit, secondarySplit, split, keep, attached, country);
+    }
+
+    /// <summary>The parts of a PAF record that TopInfo reads, and the address it compiles from them.</summary>
+    internal static class CoreClasses
+    {
+        internal static class PAF
+        {
+            public static string ExtractBuildingNumber(FullAddress address) => address.BuildingNumber;
+            public static string ExtractBuildingName(FullAddress address) => address.BuildingName;
+            public static string ExtractSubBuildingName(FullAddress address) => address.SubBuildingName;
+            public static string ExtractThroughfare(FullAddress address) => address.Throughfare;
+            public static string ExtractThroughfareIdent(FullAddress address) => address.ThroughfareDescriptor;
+            public static string ExtractOutcode(FullAddress address) => address.Outcode;
+            public static string ExtractIncode(FullAddress address) => address.Incode;
+            public static string CompileAddress(string organisationName, string buildingNumber, string buildingName, string subBuildingName, string tfareName, string tfareDesc,
+                string dependantTFareName, string dependantTFareDesc, string postTown, string poBoxNumber, string outcode, string incode, bool topOnly) =>
+                Functions.CompileAddress(organisationName, buildingNumber, buildingName, subBuildingName, tfareName, tfareDesc, dependantTFareName, dependantTFareDesc, postTown, poBoxNumber, outcode, incode, topOnly);
+        }
     }
 
     /// <summary>Building numbers and ranges as PAF writes them ("10", "10A", "10-14").</summary>
@@ -82,15 +115,9 @@ namespace SydaVan.Core.PAF
             return n.Value >= Math.Min(from, to) && n.Value <= Math.Max(from, to);
         }
 
-        /// <summary>One line of the address parts given, in PAF order.</summary>
         public static string Compose(string organisation, string buildingNumber, string buildingName, string subBuildingName, string tfare, string tfareDescriptor,
-            string dependantTfare, string dependantTfareDescriptor, string locality, string postTown, string outcode, string incode, bool oneLine)
-        {
-            var sb = new StringBuilder();
-            foreach (string part in new[] { organisation, subBuildingName, buildingName, (buildingNumber + " " + tfare).Trim(), tfareDescriptor, dependantTfare, dependantTfareDescriptor, locality, postTown, (outcode + " " + incode).Trim() })
-                if (!string.IsNullOrWhiteSpace(part)) sb.Append(sb.Length > 0 ? (oneLine ? ", " : Environment.NewLine) : "").Append(part.Trim());
-            return sb.ToString();
-        }
+            string dependantTfare, string dependantTfareDescriptor, string postTown, string poBoxNumber, string outcode, string incode, bool topOnly) =>
+            Functions.CompileAddress(organisation, buildingNumber, buildingName, subBuildingName, tfare, tfareDescriptor, dependantTfare, dependantTfareDescriptor, postTown, poBoxNumber, outcode, incode, topOnly);
     }
 
     internal static class StringChecks
@@ -377,5 +404,22 @@ namespace SydaVan.Core.PAF
         public static System.Data.SQLite.SQLiteConnection GetSQLiteConnection(string connectionString, bool parseViaFramework) => new System.Data.SQLite.SQLiteConnection(connectionString, parseViaFramework);
         public static void OpenSQLiteConnection(System.Data.SQLite.SQLiteConnection connection) => connection.Open();
         public static System.Data.SQLite.SQLiteCommand GetSQLiteCommand(string sql, System.Data.SQLite.SQLiteConnection connection) => new System.Data.SQLite.SQLiteCommand(sql, connection);
+    }
+
+    /// <summary>The postcode lookups that Functions.IsPostcodeValid reads, as Static loads them.</summary>
+    internal static class PostCodeList
+    {
+        public static int[] PostcodeLists => Static.ValidPCLUP;
+        public static MemorySingleIndex<string, long> OutCodeIndex => Static.OutcodeStringLUP;
+        public static MemorySingleIndex<string, long> InCodeIndex => Static.IncodeStringLUP;
+    }
+
+    internal static class PAFBase
+    {
+        internal static class Strings
+        {
+            public const string DataSource = "Data Source=";
+            public const string OutOfBoundsFormat = "{0} does not fit in {1} bytes.";
+        }
     }
 }

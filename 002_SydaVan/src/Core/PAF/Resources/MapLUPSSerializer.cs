@@ -215,6 +215,12 @@ namespace SydaVan.Core.PAF.Resources
         [ProtoMember(5)]
         public AddressMap[] m_addressMap = null;
 
+        // The street, dependent street and locality intervals by address id, as NewAddressItem reads them.
+        internal TwoValueMap<int, byte>[] m_throughfareList => IncodeMap;
+        internal TwoValueMap<int, byte>[] m_dependantthroughfareList => OutcodeMap;
+        internal OneValueMap<int>[] m_loclookupList => SingleValueMap;
+        internal static MapLUPSSerializer Read(string filename) => DeSerialise(filename);
+
         /// <summary>
         /// Get the main address data from map:
         /// </summary>

@@ -55,6 +55,10 @@ namespace SydaVan.Core.PAF.Score {
         /// Links every non-null pair once, e.g. three fields give three pairs and each ends with
         /// two links. Fewer than two fields does nothing.
         /// </summary>
+        /// <summary>Adds the value to the list as the scorer parses it (LiteAddress); returns the number of fields added.</summary>
+        public static int AddField(List<IField> fields, bool isReference, FieldType type, FieldCategory category, string value, string extra) =>
+            FieldScorer.ParseAddressFields(fields, isReference, type, category, value, extra);
+
         public static void Link(params IField[] iFields) {
             if ((iFields.Length >= 2)) {
                 for (int j = 0; (j < iFields.Length); j++) {

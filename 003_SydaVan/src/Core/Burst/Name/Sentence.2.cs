@@ -68,39 +68,25 @@ namespace SydaVan.Core.Burst.Name
                 ApplyDictionaryEntry(word, type, item, length);
         }
 
-        /// <summary>
-        /// Looks the word up in one dictionary, unless it already holds a match of that type, and
-        /// records the match over the words it covers. Returns the number of words matched.
-        /// </summary>
-        private int FindMatches(Word word, ResourceDictionary dictionary, DictionaryType type)
-        {
-            if (word.Matches[(int)type] != null)
-                return 0;
-            DictionaryDBItem item = null;
-            int length = MatchDictionary(word, dictionary, ref item);
-            RuleMatchInSet(word, type, item, length);
-            return length;
-        }
-
         private int FindUnSetRules()
         {
             int count = 0;
             foreach (Word word in this)
             {
-                if (FindMatches(word, Resources.Preposition, DictionaryType.Preposition) > 0)
+                if (NameWordLookups.LookupPreposition(word) > 0)
                     count++;
             }
             return count;
         }
 
-        private int FindWordAndRules(Word word) => FindMatches(word, Resources.And, DictionaryType.And);
-        private int FindRuleMatches(Word word) => FindMatches(word, Resources.Contentious, DictionaryType.Contentious);
-        private int FindNames(Word word) => FindMatches(word, Resources.Forename, DictionaryType.Forename);
-        private int FindForenameMatches(Word word) => FindMatches(word, Resources.Forename, DictionaryType.Forename);
-        private int FindTerritoryMatches(Word word) => FindMatches(word, Resources.Terrirory, DictionaryType.Territory);
-        private int FindSurnameMatches(Word word) => FindMatches(word, Resources.Surname, DictionaryType.Surname);
-        private int FindTitleMatches(Word word) => FindMatches(word, Resources.Title, DictionaryType.Title);
-        private int FindAffix(Word word) => FindMatches(word, Resources.Affix, DictionaryType.Affix);
+        private int FindWordAndRules(Word word) => NameWordLookups.LookupConjunction(word);
+        private int FindRuleMatches(Word word) => NameWordLookups.LookupContentious(word);
+        private int FindNames(Word word) => NameWordLookups.LookupForename(word);
+        private int FindForenameMatches(Word word) => NameWordLookups.LookupForename(word);
+        private int FindTerritoryMatches(Word word) => NameWordLookups.LookupTerritory(word);
+        private int FindSurnameMatches(Word word) => NameWordLookups.LookupSurname(word);
+        private int FindTitleMatches(Word word) => NameWordLookups.LookupTitle(word);
+        private int FindAffix(Word word) => NameWordLookups.LookupAffix(word);
 
         internal void AssignPattern() => GetRule();
 

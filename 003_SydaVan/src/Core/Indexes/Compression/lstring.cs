@@ -18,6 +18,9 @@ namespace SydaVan.Core.Indexes.Compression
         {
 
         }
+        /// <summary>The text (LiteAddress reads a code's text under this name).</summary>
+        public string Value => ToString();
+
         public lstring(string s)
         {
             // A null string is kept as null data, and ToString returns null for it rather than an

@@ -78,6 +78,14 @@ namespace SydaVan.Core.Indexes.File
         /// </summary>
         /// <param name="filename"></param>
         /// <returns></returns>
+        protected bool Init(string filename, bool preloadAll)
+        {
+            m_preloadAll = preloadAll;
+            return Open(filename);
+        }
+
+        protected bool Reset(string filename) => Open(filename);
+
         protected bool Open(String filename)
         {
             m_fileName = filename;

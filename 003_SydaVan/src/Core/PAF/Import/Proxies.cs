@@ -10,15 +10,8 @@ namespace SydaVan.Core.PAF.Import
     internal static class Format
     {
         public static string AM2PAC(string organisationName, string buildingNumber, string buildingName, string subBuildingName, string tfareName, string tfareDesc,
-            string dependantTFareName, string dependantTFareDesc, string postTown, string poBoxNumber, string outcode, string incode, bool topOnly)
-        {
-            // Street name and descriptor are joined with a hyphen, as the PAF compiler of the other part does.
-            var parts = new SydaVan.Core.Address.Burst.Formatter.StringReformattable(organisationName, null, null, subBuildingName, buildingName, buildingNumber,
-                $"{dependantTFareName}-{dependantTFareDesc}".Trim(), $"{tfareName}-{tfareDesc}".Trim(), null, null, postTown, outcode, incode);
-            return new SydaVan.Core.Address.Burst.Formatter.Formatter(parts, Settings).Reformatted(topOnly);
-        }
-
-        static readonly SydaVan.Core.Address.Burst.Formatter.Formatter.Settings Settings = new SydaVan.Core.Address.Burst.Formatter.Formatter.Settings(false, false, false, true, true, true, true, true);
+            string dependantTFareName, string dependantTFareDesc, string postTown, string poBoxNumber, string outcode, string incode, bool topOnly) =>
+            Functions.CompileAddress(organisationName, buildingNumber, buildingName, subBuildingName, tfareName, tfareDesc, dependantTFareName, dependantTFareDesc, postTown, poBoxNumber, outcode, incode, topOnly);
     }
 
     /// <summary>A key text of the interim table: upper case, single spaces, no outer spaces.</summary>

@@ -84,6 +84,11 @@ namespace SydaVan.Core.PAF.Import
         }
 
         /// <summary>
+        /// The database at the path copied into memory: the tables and indexes named, or all of them.
+        /// </summary>
+        internal static SQLiteConnection Open(string path, string[] tables, string[] indexes) => SydaVan.Core.Indexes.SQLLite.Engine.MoveDBToMemory(path, tables, indexes);
+
+        /// <summary>
         /// Returns the first column of the first row, or null when the query returns no rows.
         /// </summary>
         public static object RunScaler(SQLiteConnection SQLconn, string cmd)

@@ -12,7 +12,7 @@ using Buffer = SydaVan.Core.Indexes.File.Buffer;
 
 namespace SydaVan.Core.PAF.Indexes
 {
-    public class NewAddress : IAddress, IDisposable
+    public partial class NewAddress : IAddress, IDisposable
     {
         #region Fields
 
@@ -84,8 +84,8 @@ namespace SydaVan.Core.PAF.Indexes
             // defaults when no name was given.
             Open(_memoryMapping);
 
-            if (_preloadBuildingFile) BuildingData = File.ReadAllBytes(targetFile);
-            if (_preloadExFile) ExData = File.ReadAllBytes(exTargetFile);
+            if (_preloadBuildingFile) BuildingData = System.IO.File.ReadAllBytes(targetFile);
+            if (_preloadExFile) ExData = System.IO.File.ReadAllBytes(exTargetFile);
 
             this.lite = lite;
             // The record width must be set before the Buffer is built below and before any read,
@@ -122,10 +122,10 @@ namespace SydaVan.Core.PAF.Indexes
         {
             BinaryWriter _streamWriterMap, _streamWriterMapEx;
 
-            _fpFile = File.Open(targetFile, FileMode.Create);
+            _fpFile = System.IO.File.Open(targetFile, FileMode.Create);
             _streamWriterMap = new BinaryWriter(_fpFile);
 
-            _fpEx = File.Open(exTargetFile, FileMode.Create);
+            _fpEx = System.IO.File.Open(exTargetFile, FileMode.Create);
             _streamWriterMapEx = new BinaryWriter(_fpEx);
 
             SQLiteConnection connection = new SQLiteConnection("Data source=" + sourceFile, true);
@@ -221,11 +221,11 @@ namespace SydaVan.Core.PAF.Indexes
             }
 
             // Only the main file is checked here. The extended file is opened without a check.
-            if (!File.Exists(targetFile))
+            if (!System.IO.File.Exists(targetFile))
                 throw new FileNotFoundException("File not Found:\nPlease remove dpslite.dat file and restart the program!\n" + targetFile);
 
-            _fpFile = File.Open(targetFile, FileMode.Open, FileAccess.Read);
-            _fpEx = File.Open(exTargetFile, FileMode.Open, FileAccess.Read);
+            _fpFile = System.IO.File.Open(targetFile, FileMode.Open, FileAccess.Read);
+            _fpEx = System.IO.File.Open(exTargetFile, FileMode.Open, FileAccess.Read);
 
             return true;
         }

@@ -9,7 +9,7 @@ using SydaVan.Core.PAF.Resources;
 
 namespace SydaVan.Core.PAF.Indexes
 {
-    public class NewAddressItem : IAddressItem
+    public partial class NewAddressItem : IAddressItem
     {
         private NewAddress m_addresses;
         private static readonly object SyncRoot = new object();

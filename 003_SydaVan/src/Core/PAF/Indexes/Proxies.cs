@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using SydaVan.Core.Indexes;
 using SydaVan.Core.Indexes.Compression;
 using SydaVan.Core.Indexes.Sets;
 using SydaVan.Core.PAF.Resources;
@@ -22,6 +23,59 @@ namespace SydaVan.Core.PAF.Indexes
         public string Number(ushort number) => number.ToString();
         public string ThroughfareDescriptor(int id) => Static.TfareDescIDLUP?.Get(id);
         public string DependantThroughfare(int id) => Static.TfareIDLUP?.Get(id);
+    }
+
+    /// <summary>Unsigned numbers of a few bytes, low byte first, as the address records pack their ids.</summary>
+    internal static class ByteOps
+    {
+        public static uint GetUInt(byte[] bytes, int offset, int length)
+        {
+            uint value = 0;
+            for (int i = length - 1; i >= 0; i--) value = (value << 8) | bytes[offset + i];
+            return value;
+        }
+        public static byte[] GetBytes(uint value, int length)
+        {
+            var bytes = new byte[length];
+            for (int i = 0; i < length; i++) { bytes[i] = (byte)(value & 0xFF); value >>= 8; }
+            return bytes;
+        }
+    }
+
+    /// <summary>The files of the PAF data folder (NewAddress).</summary>
+    internal static class NamesAndPaths
+    {
+        public static string DataPath(string name) => System.IO.Path.Combine(Tools.RomCollection.DatabasePath ?? string.Empty, name);
+    }
+
+    internal static class Log
+    {
+        public static void Info(string message) => NLog.LogManager.GetCurrentClassLogger().Info(message);
+    }
+
+    internal static class BufferExtensions
+    {
+        public static SydaVan.Core.Indexes.File.Buffer.BufferItem Read(this SydaVan.Core.Indexes.File.Buffer buffer, int id) => buffer.Get(id);
+    }
+
+    /// <summary>The lookups LiteAddress reads its texts from (those Resources.Static loads).</summary>
+    internal static class Files
+    {
+        public static SizeBasedLookup SubBuildingNameDAT => Static.SubBuildingNameIDLUP;
+        public static SizeBasedLookup BuildingNameDAT => Static.BuildingNameIDLUP;
+        public static MemorySingleIndex<long, lstring> OutCodes => Static.OutcodeIDLUP;
+        public static MemorySingleIndex<long, lstring> InCodes => Static.IncodeIDLUP;
+        public static string GetString(this SizeBasedLookup lookup, int id) => lookup.GetFirst(id);
+    }
+
+    /// <summary>The checks and clean-ups of LiteAddress's field texts.</summary>
+    internal static class ParseString
+    {
+        public static bool Check(string value) => string.IsNullOrEmpty(value);
+        public static string[] Buildings(string value) => value.SplitElements(null, null);
+        public static string Clean(string value) => SQLLite.StructuredSetBase<object>.Clean(value);
+        public static string CleanSubBuilding(string value) => Clean(value);
+        public static string CleanBuilding(string value) => Clean(value);
     }
 
     /// <summary>The organisation record of an address: key, name and department.</summary>

@@ -33,11 +33,8 @@ namespace SydaVan.Core.Address.Burst.Formatter
         /// <summary>
         /// A PAF record seen as an address whose parts can be reformatted.
         /// </summary>
-        public static IUKAddressRefomattable ToIUKAddressRefomattable(this IFullAddress address)
-        {
-            return new StringReformattable(address.OrganisationName, address.DepartmentName, address.POBoxNumber, address.SubBuildingName, address.BuildingName,
-                address.BuildingNumber, address.DependantThroughfareFull, address.ThroughfareFull, address.DoubleDependantLocality, address.DependantLocality,
-                address.PostTown, address.Outcode, address.Incode);
-        }
+        public static IUKAddressRefomattable ToIUKAddressRefomattable(this IFullAddress address) => new UkAddressFormatter(address);
+
+        public static string AddressTops(this Formatter formatter, bool topOnly) => formatter.Reformatted(topOnly);
     }
 }

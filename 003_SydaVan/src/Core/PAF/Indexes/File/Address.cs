@@ -20,7 +20,7 @@ namespace SydaVan.Core.PAF.Indexes.File
         #region Constructor
         public Address(int bufferSize, bool lite = false, string filename = null, bool preloadAll =  true, 
                                 bool useWinFileHandling = true, bool memMappedFile = false) 
-            : base(null, null, false, false)
+            : base(null, null, null, false)
         {
             bool _lite = lite;
             m_recordLength = 37;
@@ -55,7 +55,7 @@ namespace SydaVan.Core.PAF.Indexes.File
         #region New Constructor
         public Address(string SourceDB, string DestPath, string password, FileBaseWIO.Update updateMethod, bool compressed, 
                                     bool lite = false) 
-            : base(null, null, false, false)
+            : base(null, null, null, false)
         {
             bool _lite = lite;
             m_recordLength = 37;

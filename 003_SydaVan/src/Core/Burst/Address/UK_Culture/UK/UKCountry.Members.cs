@@ -32,6 +32,9 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
             return new UKCountry();
         }
 
+        public static UKCountry Instance() => GetBaseCountry();
+        public string Code => CountryType.ToString();
+
         public Paragraph Address => m_baseAddress;
         public TopRuleStatuses MailingProductTopRuleStatus => m_topRuleStatus;
 
