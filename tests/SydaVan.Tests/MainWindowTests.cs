@@ -313,6 +313,35 @@ namespace SydaVan.Tests
         }
 
         [Fact]
+        public void FieldSelectorJoinsTheInputsFieldsInMappedOrder()
+        {
+            SydaVan.LL.Swift.Options.Inputs.InputDataFile File(MapList mapping, params (string name, int length)[] fields)
+            {
+                var definition = new FileDefinitionInput { fields = new FileDefinitionFieldCollection() };
+                foreach (var (name, length) in fields)
+                    definition.fields.Add(new FileDefinitionField { name = name, Length = length });
+                return new SydaVan.LL.Swift.Options.Inputs.InputDataFile { Definition = definition, Mapping = mapping };
+            }
+            var maps = new MapList { Maps = new List<Map> { new Map { SourceField = "Name", AddressField = "F1" }, new Map { SourceField = "Notes", AddressField = "F2" } } };
+            var files = new List<SydaVan.LL.Swift.Options.Inputs.InputDataFile> { File(maps, ("Name", 20), ("Street", 10)), File(null, ("Street", 25), ("Notes", -1)) };
+            var output = new List<OutputField>();
+            OnUiThread(() =>
+            {
+                var selector = new SydaVan.Winforms.Designer.OutputControls.FieldSelector();
+                var form = new Form();
+                form.Controls.Add(selector);
+                form.Show();
+                selector.InitialiseOutputAvailableFields(true, files, null);
+                Click(selector, "ButtonMoveSourceUp_Click");
+                selector.DisplayToObject(output);
+                form.Close();
+            });
+            // Mapped fields stay together ahead of the others; a field in two files takes the larger length, and
+            // a length to the end of the record (-1) reads back as such.
+            Assert.Equal(new[] { "Name:20", "Notes:-1", "Street:25" }, output.Select(f => f.FieldName + ":" + f.Len));
+        }
+
+        [Fact]
         public void SummaryShowsInputsOptionsAndOutputFields()
         {
             var output = new Output();

@@ -110,26 +110,26 @@ namespace SydaVan.Winforms.Designer.OutputControls
                     throw new Exception("Unexpected NULL for input file index");
                 }
 
-                if (null == inputFile.fileDefinition)
+                if (null == inputFile.Definition)
                 {
                     continue;
                 }
 
-                for (int lp = 0; lp < inputFile.fileDefinition.Fields.Count; lp++)
+                for (int lp = 0; lp < inputFile.Definition.fields.Count; lp++)
                 {
-                    FileDefinitionField field = inputFile.fileDefinition.Fields[lp];
+                    FileDefinitionField field = inputFile.Definition.fields[lp];
 
-                    int sourceIndex = FieldExists(field.Name);
+                    int sourceIndex = FieldExists(field.name);
                     if (sourceIndex != -1)
                     {
                         // A field already placed in the output list is not added to the available
                         // list. Only its Tag is refreshed, so it keeps its rank if it is moved
                         // back later.
-                        listViewExSource.Items[sourceIndex].Tag = _outperformanceFieldList.IndexOf(field.Name.Trim());
+                        listViewExSource.Items[sourceIndex].Tag = _outperformanceFieldList.IndexOf(field.name.Trim());
                         continue;
                     }
 
-                    int index = InOutFieldExists(field.Name);
+                    int index = InOutFieldExists(field.name);
                     if (index != -1)
                     {
                         ListViewItem existing = listViewExPerformance1.Items[index];
@@ -153,7 +153,7 @@ namespace SydaVan.Winforms.Designer.OutputControls
                     }
                     else
                     {
-                        ListViewItem lvItem = new ListViewItem(field.Name);
+                        ListViewItem lvItem = new ListViewItem(field.name);
 
                         if (field.Length == -1)
                         {
@@ -168,7 +168,7 @@ namespace SydaVan.Winforms.Designer.OutputControls
                         listViewExPerformance1.Items.Add(lvItem);
                         // Tag is the field's rank in _outperformanceFieldList, so
                         // InitialiseOutputAvailableFields must rebuild that list before this runs.
-                        lvItem.Tag = _outperformanceFieldList.IndexOf(field.Name.Trim());
+                        lvItem.Tag = _outperformanceFieldList.IndexOf(field.name.Trim());
                     }
                 }
             }
@@ -205,15 +205,17 @@ namespace SydaVan.Winforms.Designer.OutputControls
                 return;
 
             int order = 0;
-            foreach (Transfer t in outputSourceFields.AllTransfers)
+            foreach (Transfer t in outputSourceFields.Items)
             {
                 ListViewItem lvItem;
 
-                if (FieldExists(t.Source.Name) == -1)
+                if (FieldExists(t.Source.Field) == -1)
                 {
-                    lvItem = new ListViewItem(t.Source.Name);
-                    lvItem.SubItems.Add(t.Source.Length.ToString());
-                    lvItem.SubItems.Add(t.Source.FieldType);
+                    lvItem = new ListViewItem(t.Source.Field);
+                    // A source's length and token are those of its kind (SourceWithLen, SourceWithToken);
+                    // a plain source runs to the end of its field (-1).
+                    lvItem.SubItems.Add((t.Source is SourceWithLen withLen ? withLen.Len : -1).ToString());
+                    lvItem.SubItems.Add(t.Source is SourceWithToken withToken ? withToken.Token.ToString() : _sourceFieldToken);
 
                     listViewExPerformance1.Items.Add(lvItem);
                     lvItem.Tag = order;
@@ -267,9 +269,9 @@ namespace SydaVan.Winforms.Designer.OutputControls
                 {
                     throw new Exception("Unexpected NULL input file in list of input files");
                 }
-                if (null != inputFile.MapLists)
+                if (null != inputFile.Mapping)
                 {
-                    mapLists.AddRange(inputFile.MapLists);
+                    mapLists.Add(inputFile.Mapping);
                 }
             }
 
@@ -283,14 +285,14 @@ namespace SydaVan.Winforms.Designer.OutputControls
                 {
                     throw new Exception("Unexpected NULL input file in list of input files");
                 }
-                if (null == inputFile.fileDefinition)
+                if (null == inputFile.Definition)
                 {
                     continue;
                 }
 
-                for (int lp = 0; lp < inputFile.fileDefinition.Fields.Count; lp++)
+                for (int lp = 0; lp < inputFile.Definition.fields.Count; lp++)
                 {
-                    string name = inputFile.fileDefinition.Fields[lp].Name.Trim();
+                    string name = inputFile.Definition.fields[lp].name.Trim();
 
                     if (fieldList.IndexOf(name) != -1)
                     {
@@ -335,10 +337,10 @@ namespace SydaVan.Winforms.Designer.OutputControls
             {
                 OutputField f = of;
 
-                ListViewItem item = new ListViewItem(f.Name);
+                ListViewItem item = new ListViewItem(f.FieldName);
 
-                item.SubItems.Add(f.Length.ToString());
-                item.SubItems.Add(f.Type);
+                item.SubItems.Add(f.Len.ToString());
+                item.SubItems.Add(f.Description);
                 listViewExSource.Items.Add(item);
             }
             OutputFieldsSet();
@@ -413,7 +415,7 @@ namespace SydaVan.Winforms.Designer.OutputControls
 
         private bool HelperFieldHasBeenDefined(string value, FileDefinitionFieldCollection fieldList)
         {
-            return fieldList.IndexOfField(value) != -1;
+            return fieldList.FindFieldByName(value) != -1;
         }
 
         /// <summary>
@@ -433,12 +435,12 @@ namespace SydaVan.Winforms.Designer.OutputControls
                 {
                     throw new Exception("Unexpected NULL input file in array of input files");
                 }
-                if (null == inputFile.fileDefinition)
+                if (null == inputFile.Definition)
                 {
                     throw new Exception("Unexpected NULL input file definition in array of input files");
                 }
 
-                if (HelperFieldHasBeenDefined(value, inputFile.fileDefinition.Fields))
+                if (HelperFieldHasBeenDefined(value, inputFile.Definition.fields))
                 {
                     return true;
                 }

@@ -78,6 +78,15 @@ namespace SydaVan.LL.Swift.Options.Inputs
             return map == null ? "" : map.SourceField;
         }
 
+        /// <summary>
+        /// The input fields that the lists map to any field, each once, in list and map order.
+        /// </summary>
+        public static List<string> GetFieldNames(List<MapList> mappingList)
+        {
+            return mappingList.Where(ml => ml != null && ml.Maps != null).SelectMany(ml => ml.Maps)
+                .Where(m => !string.IsNullOrEmpty(m.SourceField)).Select(m => m.SourceField.Trim()).Distinct().ToList();
+        }
+
         private static Map FirstMapped(List<MapList> mappingList, string addressField)
         {
             return mappingList.Where(ml => ml.Maps != null).SelectMany(ml => ml.Maps)
