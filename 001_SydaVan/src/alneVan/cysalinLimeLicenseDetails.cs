@@ -1,10 +1,7 @@
 using System;
 using wyDay.TurboActivate;
-using SydaVan.LL.FileCreation;
-using SydaVan.LL.Utilitys;
 using System.Xml.Serialization;
 using SydaVan.Engine.Dps.Params;
-using SydaVan.LL.MachineCode;
 using NLog.Fluent;
 
 

@@ -14,27 +14,6 @@ using NLog.Fluent;
 
 namespace SydaVan.NorneNia.License
 {
-    /// <summary>
-    /// Every flag is set by hand, so callers can supply a fixed licence state in place of a live
-    /// check.
-    /// </summary>
-    public class DummyLmLimeLicense : ILimeLmLicense
-    {
-        public bool IsFloating { get; set; }
-        public bool FailedToGetLease { get; set; }
-
-
-        public bool IsActivated { get; set; }
-
-        public bool IsGenuine { get; set; }
-
-        public bool NotGenuine { get; set; }
-        public bool InternetError { get; set; }
-        public bool IsRevoked { get; set; }
-
-        public Permissions Permissions { get; set; }
-
-    }
     public class LimeLmLicense : ILimeLmLicense
     {
         readonly string licenseString;
