@@ -726,6 +726,15 @@ namespace SydaVan.LL.Swift.Options.Inputs
 		}
 
 		/// <summary>
+		/// The input fields that the lists map to any field, each once, in list and map order.
+		/// </summary>
+		public static List<string> GetFieldNames(List<MapList> mappingList)
+		{
+			return mappingList.Where(ml => ml != null && ml.Maps != null).SelectMany(ml => ml.Maps)
+				.Where(m => m.To.Trim() != "").Select(m => m.To.Trim()).Distinct().ToList();
+		}
+
+		/// <summary>
 		/// Builds a new Map for each row, so editing the clone leaves this list's rows unchanged.
 		/// </summary>
 		public MapList Clone()
