@@ -137,6 +137,25 @@ namespace SydaVan.Tests
     
 
         [Fact]
+        public void AFieldCutShortByItsOutputLengthIsCountedAsTruncated()
+        {
+            var options = new DataFileOptions { Format = OutputFileFormat.Delimited, FieldDelimiter = ",", OutputFields = new List<OutputField> { new OutputField("TOWN", 4, "Town") } };
+            string path = Path.Combine(root, "short.csv");
+            var log = new OperationLogger(path + ".log");
+            FileWriter writer = FileWriter.GetWriter(path, options, Encoding.GetEncoding(1252));
+            writer.Open();
+            var maps = SimpleStructure.MapFileColumnListFromSimpleStructure(new SydaVan.IO.Columns.LegacyFields.TransferList(), writer.Columns, "16,2,NAME,1,10,TOWN,11,6");
+            int truncations = 0;
+            // Only a cut-off part that isn't blank counts: "LEEDS " loses "S ", "YORK  " only spaces.
+            foreach (string record in new[] { " SMITH     LEEDS ", " BROWN     YORK  " })
+                truncations = writer.Write(record, maps, log, truncations);
+            writer.Close(false);
+            log.Close();
+            Assert.Equal(1, truncations);
+            Assert.Contains("field TOWN value has been truncated to S !", File.ReadAllText(path + ".log"));
+        }
+
+        [Fact]
         public void IniValuesAreWrittenAndReadThroughTheKernel32StandIn()
         {
             string ini = Path.Combine(root, "dps.ini");

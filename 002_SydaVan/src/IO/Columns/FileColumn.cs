@@ -113,6 +113,15 @@ namespace SydaVan.IO.Columns
             }
         }
 
+        /// <summary>The value, key type, input column and conversion formula an output field hands its column.</summary>
+        public string DefaultValue { get; set; }
+
+        public string KeyType { get; set; }
+
+        public string InputColumn { get; set; }
+
+        public string ConversionFormula { get; set; }
+
 
         // Private member
         private string columnName;

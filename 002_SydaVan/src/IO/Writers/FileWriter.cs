@@ -163,6 +163,16 @@ namespace SydaVan.IO.Writers
                 {
                     if (column.ColumnName == o.FieldName)
                     {
+                        // A null default keeps whatever default the column already had, while key
+                        // type, input column and formula are always overwritten.
+                        if (o.DefaultValue != null)
+                        {
+                            column.DefaultValue = o.DefaultValue;
+                        }
+
+                        column.KeyType = o.KeyType;
+                        column.InputColumn = o.InputColumn;
+                        column.ConversionFormula = o.ConversionFormula;
                         column.SourceName = o.SourceField;
                         column.ClientName = o.ClientAddressFieldName;
                     }
@@ -184,10 +194,10 @@ namespace SydaVan.IO.Writers
         /// </summary>
         internal static int WriteMappedField(string value, SimpleDataTableMap map, OperationLogger audit, int truncations, string fieldName)
         {
-            int structureType = map.TruncationOffset;
+            int structureType = map.StructureType;
             if (structureType != SimpleStructure.NotTruncated)
             {
-                string simpleMapOutput = value.Substring(map.TruncationOffset, map.TruncationLength);
+                string simpleMapOutput = Truncator.GetSimpleMapOutput(value, map.StructureType, map.Width);
                 // Only truncation output with non-blank text is logged and counted.
                 if (simpleMapOutput.Trim() != string.Empty)
                 {

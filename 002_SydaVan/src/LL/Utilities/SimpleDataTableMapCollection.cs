@@ -70,6 +70,9 @@ public class SimpleDataTableMap {
 	public Int32 Length { get { return length; } set { length = value; } }
 	public char Token { get { return delimiter; } set { delimiter = value; } }
 	public bool Stack { get { return useToken; } set { useToken = value; } }
+	// The names under which FileWriter reads the truncated part of a field.
+	public Int32 StructureType { get { return truncationOffset; } }
+	public Int32 Width { get { return truncationLength; } }
 
 	#endregion
 

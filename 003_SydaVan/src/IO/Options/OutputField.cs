@@ -106,5 +106,14 @@ namespace SydaVan.IO.Options
                 _clientFieldName = value;
             }
         }
+
+        /// <summary>The value, key type, input column and conversion formula an output field hands its column.</summary>
+        public string DefaultValue { get; set; }
+
+        public string KeyType { get; set; }
+
+        public string InputColumn { get; set; }
+
+        public string ConversionFormula { get; set; }
     }
 }
