@@ -138,6 +138,16 @@ namespace SydaVan.Tests
             Assert.Equal(2, maps.Count);
         }
 
+        [Fact]
+        public void An_input_naming_a_field_twice_is_not_combined()
+        {
+            DpsInputDataFile input = Input();
+            input.Definition.fields[3].name = "NAME";
+            var steps = new BatchSteps(Path.Combine(root, "job.audit.txt"));
+            Assert.Equal(BaseExitCode.FieldConflict, steps.Combine(new HeaderRecord(), new List<MapList>(), input));
+            steps.Close();
+        }
+
         /// <summary>
         /// Past the Core batch: the input is combined and loaded into the interim SQLite file, and written in each
         /// output format with the unmatched records beside it; Paf's summary report becomes a PDF. The Core batch

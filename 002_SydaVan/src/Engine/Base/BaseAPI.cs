@@ -410,6 +410,7 @@ namespace SydaVan.Engine.Base
             {
                 // Files whose field definitions conflict cannot go into one combined output, and
                 // the merge is stopped here.
+                reader.VerifyFormatsPermitMerge();
             }
             catch (FieldConflictException fcEx)
             {
@@ -607,6 +608,7 @@ namespace SydaVan.Engine.Base
             dbfWriter.FileName = filename;
             dbfWriter.Open();
             dbfWriter.WriteHeader();
+            dbfWriter.FlushAndCommitWriter();
             return dbfWriter;
         }
 

@@ -291,6 +291,20 @@ namespace SydaVan.LL.TSBdataReader
 
 
         /// <summary>
+        /// Throws FieldConflictException when the source names a field twice (in any case): a merge joins the
+        /// inputs' columns by name, so the two would become one.
+        /// </summary>
+        public void VerifyFormatsPermitMerge()
+        {
+            var names = new HashSet<string>(System.StringComparer.OrdinalIgnoreCase);
+            foreach (string name in hr.Fields)
+            {
+                if (!names.Add(name))
+                    throw new SydaVan.LL.Exceptions.FieldConflictException("The field " + name + " stands twice in the input");
+            }
+        }
+
+        /// <summary>
         /// Returns a list of Field names used in the source. For ODBC sources only
         /// </summary>
         /// <returns></returns>

@@ -107,6 +107,12 @@ namespace SydaVan.IO.Writers
 			this.WriteFields();
 		}
 
+		/// <summary>Writes what is buffered (the header) through to the file.</summary>
+		public void FlushAndCommitWriter()
+		{
+			writer.Flush();
+		}
+
 		public override void Initialise()
 		{
 			base.Initialise();
