@@ -200,7 +200,7 @@ namespace SydaVan.Tests
 
             string report = Path.Combine(root, "job.xml");
             var summary = new XmlDocument();
-            Paf.CommitBatchResultsToXmlDocument(summary, new SydaVan.Core.PAF.Batch.BatchResults { Volume = 3, MatchFull = 2, MatchNone = 1 },
+            Paf.CommitBatchResultsToXmlDocument(summary, new SydaVan.Core.PAF.Batch.BatchResults { Matched = 3, MatchFull = 2, MatchNone = 1 },
                 "machine", "paf", new ReportHeaderDetails("Client", "Job", "", "P1"));
             summary.Save(report);
             Directory.CreateDirectory("_Logo");

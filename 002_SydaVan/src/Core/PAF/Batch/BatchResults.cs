@@ -750,6 +750,27 @@ namespace SydaVan.Core.PAF.Batch
 			return x;
 		}
 
+		// The counters the DPS summary report (Paf) reads. PAF matched and not matched are the full and no-match
+		// counts; the others are counted by no batch here and stay 0. Their backing fields are summed by +.
+		public int MatchedAddress { get => MatchFull; set => MatchFull = value; }
+		public int NoMatch { get => MatchNone; set => MatchNone = value; }
+		public int Matched { get; set; }
+		public int NameLinkConfidenceA { get; set; }
+		public int NameLinkConfidenceB { get; set; }
+		public int NameLinkConfidenceC { get; set; }
+		public int NameLinkConfidenceK { get; set; }
+		public int NameLinkConfidenceU { get; set; }
+		public int NameLinkConfidenceZ { get; set; }
+		public int MatchedDual { get; set; }
+		public int MatchedDualHigh { get; set; }
+		public int BestMatchOnUnmatchedAddress { get; set; }
+		public int ParsedAddress { get; set; }
+		public int OtherFullAddress { get; set; }
+		public int NoAddress { get; set; }
+		public int ParsedAddressPafCount { get; set; }
+		public int TwoTierPafDelivered { get; set; }
+		public int NoMailingData { get; set; }
+
 		public static BatchResults operator +(BatchResults brs1, BatchResults brs2)
 		{
 			// Adds two sets of totals field by field through reflection, so any private instance

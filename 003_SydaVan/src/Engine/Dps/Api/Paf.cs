@@ -186,34 +186,34 @@ namespace SydaVan.Engine.Dps.Api
             XmlElement ndBatch = (XmlElement)ndReport.AppendChild(doc.CreateElement("Batch"));
 
             XmlElement ndMailingData = (XmlElement)ndBatch.AppendChild(doc.CreateElement("MailingData"));
-            // MailingData reports the number of records.
-            int matchedCount = batchResults.Volume;
+            // MailingData reports the Matched total.
+            int matchedCount = batchResults.Matched;
             ndMailingData.InnerText = matchedCount.ToString();
 
             XmlElement ndNameLinkConfidenceA = (XmlElement)ndBatch.AppendChild(doc.CreateElement("NameLinkConfidenceA"));
-            int matchedACount = batchResults.PostcodeInboundFull;
+            int matchedACount = batchResults.NameLinkConfidenceA;
             ndNameLinkConfidenceA.InnerText = matchedACount.ToString();
 
             XmlElement ndNameLinkConfidenceC = (XmlElement)ndBatch.AppendChild(doc.CreateElement("NameLinkConfidenceC"));
-            int matchedCCount = batchResults.PostcodeInboundNone;
+            int matchedCCount = batchResults.NameLinkConfidenceC;
             ndNameLinkConfidenceC.InnerText = matchedCCount.ToString();
 
             XmlElement ndNameLinkConfidenceK = (XmlElement)ndBatch.AppendChild(doc.CreateElement("NameLinkConfidenceK"));
-            int matchedKCount = batchResults.PostcodeAdded;
+            int matchedKCount = batchResults.NameLinkConfidenceK;
             ndNameLinkConfidenceK.InnerText = matchedKCount.ToString();
 
             XmlElement ndNameLinkConfidenceU = (XmlElement)ndBatch.AppendChild(doc.CreateElement("NameLinkConfidenceU"));
-            int matchedUCount = batchResults.PostcodeModified;
+            int matchedUCount = batchResults.NameLinkConfidenceU;
             ndNameLinkConfidenceU.InnerText = matchedUCount.ToString();
 
             XmlElement ndNameLinkConfidenceZ = (XmlElement)ndBatch.AppendChild(doc.CreateElement("NameLinkConfidenceZ"));
-            int matchedZCount = batchResults.PostcodePerfect;
+            int matchedZCount = batchResults.NameLinkConfidenceZ;
             ndNameLinkConfidenceZ.InnerText = matchedZCount.ToString();
 
             // From here, elements with literal "0" or "" values have no matching counter, so they
             // are always written with those fixed values.
             XmlElement ndPafMatched = (XmlElement)ndBatch.AppendChild(doc.CreateElement("PafMatched"));
-            int pafCount = batchResults.MatchFull;
+            int pafCount = batchResults.MatchedAddress;
             ndPafMatched.InnerText = pafCount.ToString();
 
             XmlElement ndPafMatchedSingle = (XmlElement)ndBatch.AppendChild(doc.CreateElement("PafMatchedSingle"));
@@ -221,16 +221,16 @@ namespace SydaVan.Engine.Dps.Api
 
             int x;
             XmlElement ndPafMatchedDual = (XmlElement)ndBatch.AppendChild(doc.CreateElement("PafMatchedDual"));
-            x = batchResults.MatchPartial;
+            x = batchResults.MatchedDual;
             ndPafMatchedDual.InnerText = x.ToString();
 
             XmlElement ndPafMatchedDualHigh = (XmlElement)ndBatch.AppendChild(doc.CreateElement("PafMatchedDualHigh"));
-            x = batchResults.AddressMajorChange;
+            x = batchResults.MatchedDualHigh;
             ndPafMatchedDualHigh.InnerText = x.ToString();
 
             XmlElement ndPafMatchedDualUndecided = (XmlElement)ndBatch.AppendChild(doc.CreateElement("PafMatchedDualUndecided"));
             // PafMatchedDualUndecided is filled from BestMatchOnUnmatchedAddress.
-            x = batchResults.AddressMinorChange;
+            x = batchResults.BestMatchOnUnmatchedAddress;
             ndPafMatchedDualUndecided.InnerText = x.ToString();
 
             XmlElement ndPafBestMatched = (XmlElement)ndBatch.AppendChild(doc.CreateElement("PafBestMatched"));
@@ -243,37 +243,37 @@ namespace SydaVan.Engine.Dps.Api
             ndPafParsedMatchedFailure.InnerText = "0";
 
             XmlElement ndPafPartialMatched = (XmlElement)ndBatch.AppendChild(doc.CreateElement("PafPartialMatched"));
-            x = batchResults.Changed;
+            x = batchResults.ParsedAddress;
             ndPafPartialMatched.InnerText = x.ToString();
 
             XmlElement ndPafFullMatched = (XmlElement)ndBatch.AppendChild(doc.CreateElement("PafFullMatched"));
-            x = batchResults.Unchanged;
+            x = batchResults.OtherFullAddress;
             ndPafFullMatched.InnerText = x.ToString();
 
             XmlElement ndNotPafMatched = (XmlElement)ndBatch.AppendChild(doc.CreateElement("NotPafMatched"));
-            x = batchResults.MatchNone;
+            x = batchResults.NoMatch;
             ndNotPafMatched.InnerText = x.ToString();
 
             XmlElement ndNoAddress = (XmlElement)ndBatch.AppendChild(doc.CreateElement("NoAddress"));
-            x = batchResults.Ineligible;
+            x = batchResults.NoAddress;
             ndNoAddress.InnerText = x.ToString();
 
             XmlElement ndPostcodeActivity = (XmlElement)ndBatch.AppendChild(doc.CreateElement("PostcodeActivity"));
-            int postcodeCount = batchResults.Eligible;
+            int postcodeCount = batchResults.ParsedAddressPafCount;
             ndPostcodeActivity.InnerText = postcodeCount.ToString();
 
             XmlElement ndDelivered = (XmlElement)ndBatch.AppendChild(doc.CreateElement("Delivered"));
-            int deliveredCount = batchResults.AddressAlteredTop;
+            int deliveredCount = batchResults.TwoTierPafDelivered;
             ndDelivered.InnerText = deliveredCount.ToString();
 
             XmlElement ndUndeliverable = (XmlElement)ndBatch.AppendChild(doc.CreateElement("Undeliverable"));
             // Undeliverable takes NoMailingData, and Vacant below takes NameLinkConfidenceB; B is
             // written only here, not under a NameLinkConfidence element.
-            x = batchResults.CompanyRemoved;
+            x = batchResults.NoMailingData;
             ndUndeliverable.InnerText = x.ToString();
 
             XmlElement ndVacant = (XmlElement)ndBatch.AppendChild(doc.CreateElement("Vacant"));
-            x = batchResults.PostcodeInboundOutcode;
+            x = batchResults.NameLinkConfidenceB;
             ndVacant.InnerText = x.ToString();
 
             XmlElement ndBatchRetailOutputFilename = (XmlElement)ndBatch.AppendChild(doc.CreateElement("RetailOutputFilename"));
@@ -294,7 +294,7 @@ namespace SydaVan.Engine.Dps.Api
             XmlElement ndMatchingSingleName = (XmlElement)ndBatch.AppendChild(doc.CreateElement("MatchingSingleName"));
             // MatchingSingleName repeats the MatchedDual count that is also written to
             // PafMatchedDual.
-            x = batchResults.MatchPartial;
+            x = batchResults.MatchedDual;
             ndMatchingSingleName.InnerText = x.ToString();
 
             XmlElement ndMatchingTwentyNames = (XmlElement)ndBatch.AppendChild(doc.CreateElement("MatchingTwentyNames"));
