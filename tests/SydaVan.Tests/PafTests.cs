@@ -83,10 +83,11 @@ namespace SydaVan.Tests
                 // The interim table's select is a hidden string: the burst of the table stops there.
                 Assert.Throws<SQLiteException>(() => SQLiteManager.CreateInterimPAFBurst(db, Path.Combine(dir, "interim.sqlite"), "paf", "interim", null, false, false));
 
-                // The index build opens its index database and stops at the postcode index's first statement.
+                // The index build opens its index database and makes the postcode index's table, then
+                // stops at its source query, which reads a schema "common" that nothing attaches.
                 var engine = new PAFEngine(Path.Combine(dir, "paf.idx"), null, new SydaVan.Core.PAF.Settings(true), false, true, true, "PAF sample", "2024-05-01", "", "", "1");
                 Assert.True(File.Exists(Path.Combine(dir, "paf.idx")));
-                Assert.Contains("incomplete input", Assert.Throws<SQLiteException>(() => engine.CreateIndex(db, null, false, false, false, null, true)).Message);
+                Assert.Contains("no such table: common.postcodes", Assert.Throws<SQLiteException>(() => engine.CreateIndex(db, null, false, false, false, null, true)).Message);
                 engine.Close();
             }
             finally { Directory.Delete(dir, true); }
@@ -195,6 +196,33 @@ namespace SydaVan.Tests
             var stop = Record.Exception(() => single.GetPAFUsingDefaults("", "", "10 Downing Street", "", "", "", "", "", "", "London", "SW1A 1AA"));
             Assert.Contains("SydaVan.Core.Burst.Address.UK_Culture.UK.Resources", stop.StackTrace);
         }
+        [Fact]
+        public void ScoringLookupByFieldsStopsAtThePostcodeIndex()
+        {
+            // The Core batch's field input (lite engine) finds an address by its parts with DPSFinder;
+            // the candidates it scores (AddressScorer) come from the PAF indexes. With an index
+            // database open as the PAF engine, the PO box indexes find nothing and the postcode
+            // index's building query stops the lookup before any address is scored: its command text
+            // is no SQL and has fewer parameters than the lookup passes.
+            string db = Path.Combine(Path.GetTempPath(), "sydavan-score-" + Guid.NewGuid().ToString("N") + ".sqlite");
+            var settings = new SydaVan.Core.PAF.Settings(true);
+            var engine = new PAFEngine(db, null, settings, false, true, true, "PAF sample", "2024-05-01", "", "", "1");
+            SydaVan.Core.PAF.Resources.Static.PAFEngine = engine;
+            try
+            {
+                var stop = Record.Exception(() => new SydaVan.Core.PAF.DPSFinder("ACME LTD", "10", null, null, "LS1", "4AB", null, settings, new SydaVan.Core.Burst.Address.Styling(true)));
+                Assert.IsType<ArgumentOutOfRangeException>(stop);
+                Assert.Contains("PostcodeMain.GetB", stop.StackTrace);
+                Assert.DoesNotContain("AddressScorer", stop.StackTrace);
+            }
+            finally
+            {
+                SydaVan.Core.PAF.Resources.Static.PAFEngine = null;
+                engine.Close();
+                File.Delete(db);
+            }
+        }
+
         [Fact]
         public void CoreBatchTakesACsvUpToItsHiddenConnectionText()
         {

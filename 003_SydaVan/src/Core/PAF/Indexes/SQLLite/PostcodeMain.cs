@@ -228,7 +228,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
 
                 using (SQLiteCommand sourceCmd = new SQLiteCommand("SELECT count(*) FROM common.postcodes", sourceCon))
                 {
-                    ExecuteNonQuery(GetConnection(), "CREATE TABLE data(udprn varchar(8) PRIMARY KEY");
+                    ExecuteNonQuery(GetConnection(), "CREATE TABLE data(udprn varchar(8) PRIMARY KEY)");
 
                     using (SQLiteCommand destCmd = new SQLiteCommand("INSERT INTO data (udprn, rm_udprn, postcode) VALUES (@udprn , @rm_udprn , @postcode)", GetConnection()))
                     using (SQLiteDataReader data = sourceCmd.ExecuteReader())
