@@ -422,7 +422,7 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 				InputDataFile inputDataFile = (InputDataFile)row.Tag;
 				// Any non-success result marks the row NotAnalysed and puts the reason in the
 				// status tooltip. A result kind not handled below raises an exception.
-				if (analysisResult.AnalysisResult != FileAnalysisResult.Success)
+				if (analysisResult.AnalysisResult != FileAnalysisResult.AnalysedOK)
 				{
 					SetRowStatus(row, inputFileStatus.NotAnalysed);
 					row.Cells[9].Value = inputFileStatus.NotAnalysed.ToString();
@@ -713,7 +713,7 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 					}
 				}
 				InputDataFile inputDataFile = (InputDataFile)row.Tag;
-				if (analysisResult.AnalysisResult != FileAnalysisResult.Success)
+				if (analysisResult.AnalysisResult != FileAnalysisResult.AnalysedOK)
 				{
 					SetRowStatus(row, inputFileStatus.NotAnalysed);
 					row.Cells[9].Value = inputFileStatus.NotAnalysed.ToString();
