@@ -36,10 +36,10 @@ namespace SydaVan.NorneNia
 
             // The cast to decimal keeps the fraction, e.g. 25 corrected of 200 gives 0.125 rather
             // than integer 0.
-            percent = (decimal)results.Changed / total;
+            percent = (decimal)results.MatchPartial / total;
             this.logTextBox.Text = string.Format(PayloadLoader.GetString(49108), new object[]
             {
-                results.Changed.ToString(countFormat),
+                results.MatchPartial.ToString(countFormat),
                 percent.ToString(percentFormat),
                 Environment.NewLine,
                 this.logTextBox.Text
@@ -80,8 +80,8 @@ namespace SydaVan.NorneNia
             // percentFormat.
             x.Add(string.Format(PayloadLoader.GetString(49127), results.Ineligible.ToString(countFormat), percent.ToString(PayloadLoader.GetString(49102))));
 
-            percent = (decimal)results.Changed / total;
-            x.Add(string.Format(PayloadLoader.GetString(48176), results.Changed.ToString(countFormat), percent.ToString(PayloadLoader.GetString(48155))));
+            percent = (decimal)results.MatchPartial / total;
+            x.Add(string.Format(PayloadLoader.GetString(48176), results.MatchPartial.ToString(countFormat), percent.ToString(PayloadLoader.GetString(48155))));
 
             // The summary control receives a new list on each run.
             this.summaryControl.DisplayResults(x);
