@@ -113,6 +113,7 @@ namespace SydaVan.Tests
             byte[] dbf = File.ReadAllBytes(Write(OutputFileFormat.Dbf, "out.dbf"));
             int records = BitConverter.ToInt32(dbf, 4), headerLength = BitConverter.ToInt16(dbf, 8), recordLength = BitConverter.ToInt16(dbf, 10);
             Assert.Equal(new[] { 2, 97, 17 }, new[] { records, headerLength, recordLength });
+            Assert.Equal(DateTime.Now.Year, 1900 + dbf[1]);
             Assert.Equal("TOWN", Encoding.ASCII.GetString(dbf, 64, 11).TrimEnd('\0'));
             Assert.Equal(new byte[] { (byte)'C', 6 }, new[] { dbf[64 + 11], dbf[64 + 16] });
             Assert.Equal(13, dbf[96]);

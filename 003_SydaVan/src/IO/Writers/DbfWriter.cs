@@ -82,8 +82,8 @@ namespace SydaVan.IO.Writers
 			now = DateTime.Now;
 			dbfHeader.updateMonth = (byte) now.Month;
 			dbfHeader.updateDay = (byte) now.Day;
-			// The year is stored as an offset from 1980 in a single byte.
-			dbfHeader.updateYear = (byte) (now.Year - 1980);
+			// The year is stored as an offset from 1900 in a single byte.
+			dbfHeader.updateYear = (byte) (now.Year - 1900);
 			dbfHeader.version = 3;
 			// The bases that AppendField adds to: the record's deletion flag byte, and the header
 			// block with its terminating byte.
