@@ -186,6 +186,22 @@ namespace SydaVan.Tests
             }
             File.Delete(lockFile);
         }
+
+        [Fact]
+        public void TwoRunsOneAfterAnotherBothTakeTheRunLock()
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(Locking.DPSLockFile()));
+            File.Delete(Locking.DPSLockFile());
+            // As the batch does: take the lock through NewLogStream, then dispose the stream after the run.
+            for (int run = 0; run < 2; run++)
+            {
+                FileStream held = OperationLogger.NewLogStream();
+                Assert.NotNull(held);
+                Assert.Null(OperationLogger.NewLogStream());
+                held.Dispose();
+            }
+            Assert.False(File.Exists(Locking.DPSLockFile()));
+        }
     
 
         [Fact]

@@ -47,7 +47,8 @@ namespace SydaVan.LL.Lockfile
             string lockfile = DPSLockFile();
             try
             {
-                return new FileStream(lockfile, FileMode.CreateNew, FileAccess.Write, FileShare.None);
+                // The run's lock (OperationLogger.NewLogStream): the batch frees it by disposing the stream.
+                return new FileStream(lockfile, FileMode.CreateNew, FileAccess.Write, FileShare.None, 4096, FileOptions.DeleteOnClose);
             }
             catch
             {
