@@ -113,6 +113,7 @@ namespace SydaVan.Tests
             byte[] dbf = File.ReadAllBytes(Write(OutputFileFormat.Dbf, "out.dbf"));
             int records = BitConverter.ToInt32(dbf, 4), headerLength = BitConverter.ToInt16(dbf, 8), recordLength = BitConverter.ToInt16(dbf, 10);
             Assert.Equal(new[] { 2, 97, 17 }, new[] { records, headerLength, recordLength });
+            Assert.Equal(DateTime.Now.Year, 1900 + dbf[1]);
             Assert.Equal("TOWN", Encoding.ASCII.GetString(dbf, 64, 11).TrimEnd('\0'));
             Assert.Equal(new byte[] { (byte)'C', 6 }, new[] { dbf[64 + 11], dbf[64 + 16] });
             Assert.Equal(13, dbf[96]);
@@ -184,6 +185,22 @@ namespace SydaVan.Tests
                 Assert.Null(Locking.CreateHelpLock());
             }
             File.Delete(lockFile);
+        }
+
+        [Fact]
+        public void TwoRunsOneAfterAnotherBothTakeTheRunLock()
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(Locking.DPSLockFile()));
+            File.Delete(Locking.DPSLockFile());
+            // As the batch does: take the lock through NewLogStream, then dispose the stream after the run.
+            for (int run = 0; run < 2; run++)
+            {
+                FileStream held = OperationLogger.NewLogStream();
+                Assert.NotNull(held);
+                Assert.Null(OperationLogger.NewLogStream());
+                held.Dispose();
+            }
+            Assert.False(File.Exists(Locking.DPSLockFile()));
         }
     
 
