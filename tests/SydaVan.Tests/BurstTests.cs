@@ -43,14 +43,17 @@ CREATE TABLE s24960 (ID, Territory);
 CREATE TABLE s25043 (ID, Surname, Tidied);
 CREATE TABLE s25070 (ID, Pattern, Rule, Example, TimeStamp);
 CREATE TABLE s25051 (ID, Ord, Pattern, Replace, Condition, Items);
-INSERT INTO s25020 VALUES (1, 'JOHN', 'M', 'JOHN');
-INSERT INTO s24971 VALUES (1, 'MR', 'Mr', 'MR', '');
+INSERT INTO s25020 VALUES (1, 'PETER', 'M', 'PETER');
+INSERT INTO s25020 VALUES (2, 'ROBIN', 'M', 'ROBIN');
+INSERT INTO s24971 VALUES (1, 'DR', 'Dr', 'DR', '');
+INSERT INTO s24971 VALUES (4, 'MR', 'Mr', 'MR', '');
 INSERT INTO s24971 VALUES (2, 's24909', 'Mr', 'MR', '');
 INSERT INTO s24971 VALUES (3, 's24918', 'Mrs', 'MRS', '');
 INSERT INTO s24978 VALUES (1, 'MR', '', 'M', '', 'N', 'N', 'Mr', 'Dear %T %K', '%T %K');
+INSERT INTO s24978 VALUES (3, 'DR', '', '', '', 'N', 'N', 'Dr', 'Dear %T %K', '%T %K');
 INSERT INTO s24978 VALUES (2, 'MRS', '', 'F', 'M', 'N', 'N', 'Mrs', 'Dear %T %K', '%T %K');
-INSERT INTO s25043 VALUES (1, 'MOORE', 'Moore');
-INSERT INTO s25070 VALUES (1, 'tfs', 'tfs', 'Mr John Moore', '');");
+INSERT INTO s25043 VALUES (1, 'CLARK', 'Clark');
+INSERT INTO s25070 VALUES (1, 'tffs', 'tffs', 'Dr Peter Robin Clark', '');");
             }
             DB.SetPath(DbPath);
         }
@@ -67,11 +70,11 @@ INSERT INTO s25070 VALUES (1, 'tfs', 'tfs', 'Mr John Moore', '');");
             // The name's split set is a hidden string: its placeholder s24682 splits on s, 2, 4, 6
             // and 8, so the words are given here separated by '2'.
             var style = new NameStyling();
-            var burst = new NameBurst("Mr2John2Moore", style);
-            Assert.Equal("Mr", burst.GetTitle(style));
-            Assert.Equal("John", burst.GetForename(style));
-            Assert.Equal("Moore", burst.GetSurname(style));
-            Assert.Equal("Dear Mr Moore", burst.GetSalutation(style));
+            var burst = new NameBurst("Dr2Peter2Robin2Clark", style);
+            Assert.Equal("Dr", burst.GetTitle(style));
+            Assert.Equal("Peter Robin", burst.GetForename(style));
+            Assert.Equal("Clark", burst.GetSurname(style));
+            Assert.Equal("Dear Dr Clark", burst.GetSalutation(style));
         }
 
         [Fact]

@@ -21,9 +21,9 @@ namespace SydaVan.Core.Burst.Base {
 			string lowered = value.ToLower();
 			for (int i = 0; i < lowered.Length; i++) {
 				char c = lowered[i];
-				// Any character in the phrase small-words set counts as a word break, so the next
-				// character is upcased.
-				if (PhraseSmallWordsSource.Contains(c)) {
+				// A space or punctuation character is a word break, so the next character is
+				// upcased.
+				if (PunctuationDelimiterSource.Contains(c)) {
 					LastWasSpace = true;
 					Result.Append(c);
 					continue;
