@@ -199,27 +199,36 @@ namespace SydaVan.Tests
         [Fact]
         public void ScoringLookupByFieldsStopsAtThePostcodeIndex()
         {
-            // The Core batch's field input (lite engine) finds an address by its parts with DPSFinder;
-            // the candidates it scores (AddressScorer) come from the PAF indexes. With an index
-            // database open as the PAF engine, the PO box indexes find nothing and the postcode
-            // index's building query stops the lookup before any address is scored: its command text
-            // is no SQL and has fewer parameters than the lookup passes.
-            string db = Path.Combine(Path.GetTempPath(), "sydavan-score-" + Guid.NewGuid().ToString("N") + ".sqlite");
+            // The Core batch's field input (lite engine) finds an address by its parts with DPSFinder,
+            // which hands all of them and the PAF engine it is given (no shared one is set here) to
+            // the burst. The candidates it scores (AddressScorer) come from the PAF indexes: without
+            // a PO box the postcode index's building query stops the lookup before any address is
+            // scored (its command text is no SQL and has fewer parameters than the lookup passes).
+            string db = Path.Combine(Path.GetTempPath(), "sydavan-score-" + Guid.NewGuid().ToString("N"));
             var settings = new SydaVan.Core.PAF.Settings(true);
-            var engine = new PAFEngine(db, null, settings, false, true, true, "PAF sample", "2024-05-01", "", "", "1");
-            SydaVan.Core.PAF.Resources.Static.PAFEngine = engine;
+            var style = new SydaVan.Core.Burst.Address.Styling(true);
+            var engine = new PAFEngine(db + ".sqlite", null, settings, false, true, true, "PAF sample", "2024-05-01", "", "", "1");
+            var keyed = new PAFEngine(db + "-ids.sqlite", null, settings, true, true, true, "PAF sample", "2024-05-01", "", "", "1");
             try
             {
-                var stop = Record.Exception(() => new SydaVan.Core.PAF.DPSFinder("ACME LTD", "10", null, null, "LS1", "4AB", null, settings, new SydaVan.Core.Burst.Address.Styling(true)));
+                var stop = Record.Exception(() => new SydaVan.Core.PAF.DPSFinder("ACME LTD", "10", null, "FLAT 2", "LS1", "4AB", null, settings, style, engine));
                 Assert.IsType<ArgumentOutOfRangeException>(stop);
                 Assert.Contains("PostcodeMain.GetB", stop.StackTrace);
                 Assert.DoesNotContain("AddressScorer", stop.StackTrace);
+
+                // With a PO box only the PO box indexes are tried; an engine that keys them by
+                // outcode and incode ids finds nothing without the lookups that give the ids.
+                var finder = new SydaVan.Core.PAF.DPSFinder("ACME LTD", "10", null, "FLAT 2", "LS1", "4AB", "123", settings, style, keyed);
+                Assert.Equal("123", finder.PAFBurst.POBox);
+                Assert.Equal("FLAT 2", finder.PAFBurst.SubBuildingName());
+                Assert.Equal("ACME LTD", finder.PAFBurst.OrganisationName);
             }
             finally
             {
-                SydaVan.Core.PAF.Resources.Static.PAFEngine = null;
                 engine.Close();
-                File.Delete(db);
+                keyed.Close();
+                File.Delete(db + ".sqlite");
+                File.Delete(db + "-ids.sqlite");
             }
         }
 

@@ -103,7 +103,7 @@ namespace SydaVan.Core.PAF
         /// Use winforms engine field
         /// </summary>
         public BurstBase(string Outcode, string Incode, string Building, int maxResults, Settings settings, Styling style, bool PreferWelsh, NanoStopwatch sw = null, bool timeBreakDown = false)
-            : this(null, Building, null, null, null, null, Outcode, Incode, maxResults, settings, style, sw, timeBreakDown)
+            : this(Outcode, Incode, null, Building, null, null, null, maxResults, settings, style, false, sw, timeBreakDown, false, null)
         {
         }
 
@@ -129,6 +129,29 @@ namespace SydaVan.Core.PAF
             // The sub-building name is seeded from the organisation value, not from a sub-building
             // input.
             m_subBuildingName = Organisation;
+            GetPAFAddressWeighted(sw != null, maxResults, sw, timeBreakDown);
+        }
+
+        /// <summary>
+        /// Build from parts: with no engine passed in, the shared engine is used; dropOrg leaves the
+        /// organisation out, as on a retry.
+        /// </summary>
+        public BurstBase(string Outcode, string Incode, string BuildingNumber, string BuildingName, string SubBuildingName, string Organisation, string POBox, int maxResults, Settings settings, Styling style, bool PreferWelsh, NanoStopwatch sw = null, bool timeBreakDown = false, bool dropOrg = false, PAFEngine pengine = null)
+        {
+            m_settings = settings;
+            m_style = style;
+            m_preferWelsh = PreferWelsh;
+            m_dropOrg = dropOrg;
+            m_engine = pengine == null ? PAFProvider.DBInit() : pengine;
+            if (!dropOrg)
+                m_organisation = Organisation;
+            m_poBox = POBox;
+            m_matchableAddress = new MatchableAddress(Outcode, Incode, BuildingNumber, BuildingName, SubBuildingName, null, m_organisation, PostCodeHelper.PostCodeFare(this));
+            m_outcode = (Outcode == null ? null : Outcode.AtomicStringCopy().AtomicSpaceLessTrimLowerCopy());
+            m_incode = (Incode == null ? null : Incode.AtomicStringCopy().AtomicSpaceLessTrimLowerCopy());
+            m_buildingNameWhole = (BuildingName == null ? null : BuildingName.AtomicStringCopy());
+            m_buildingNumber = BuildingNumber;
+            m_subBuildingName = m_subBuildingNameWhole = SubBuildingName;
             GetPAFAddressWeighted(sw != null, maxResults, sw, timeBreakDown);
         }
 

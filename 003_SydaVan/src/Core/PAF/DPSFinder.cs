@@ -426,7 +426,7 @@ namespace SydaVan.Core.PAF
             }
             else
             {
-                PAFBurst = new BurstBase(OrganisationName, iBuildingName, iBuildingNo, null, null, null, iOutcode, iIncode, 100, settings, style, null, false);
+                PAFBurst = new BurstBase(iOutcode, iIncode, iBuildingNo, iBuildingName, dprBuildingNameSubBuilding, OrganisationName, iPOBox, 100, settings, style, false, null, false, bRetry, PAFIndices);
             }
         }
     }
