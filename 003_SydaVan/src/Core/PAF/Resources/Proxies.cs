@@ -41,18 +41,20 @@ namespace SydaVan.Core.PAF.Resources
     }
     /// <summary>The folder of the Royal Mail databases the import reads.</summary>
     internal static class RMDBDBRM { public static string GetRMDBLocationHistory() => string.IsNullOrEmpty(Database.GetPath()) ? string.Empty : Path.GetDirectoryName(Database.GetPath()) + Path.DirectorySeparatorChar; }
-    /// <summary>The alias rows of the attached Royal Mail database: start and end address ids, the alias and its kind.</summary>
+    // The queries of the alias rows (county, former county, town location, town alias and street
+    // alias), which 002 hides behind these helpers. Nothing in the project names the tables they
+    // read (the 003 copy's queries don't fit its own readers), so the helpers hold no text.
     internal static class RMDBLIST
     {
-        public static string GetCounty() => "SELECT StartID, EndID, County, CountyType FROM RMDB.CountyAlias ORDER BY StartID";
-        public static string GetMOB() => "SELECT StartID, EndID, County, 'MOB' FROM RMDB.FormerCounty ORDER BY StartID";
+        public static string GetCounty() => null;
+        public static string GetMOB() => null;
     }
     internal static class Pode
     {
-        public static string Location() => "SELECT LocalityID, PostTown FROM RMDB.PostTownLocation";
-        public static string PNRREQ() => "SELECT PostTown, Alias FROM RMDB.PostTownAlias";
+        public static string Location() => null;
+        public static string PNRREQ() => null;
     }
-    internal static class PNR { public static string GetTFare() => "SELECT StartID, EndID, Thoroughfare, Descriptor FROM RMDB.ThoroughfareAlias ORDER BY StartID"; }
+    internal static class PNR { public static string GetTFare() => null; }
     internal static class SQLLiteConnections { public static void Close(SQLiteConnection connection) => connection.Close(); }
 
     // The in-memory lookups (MemLUPS) of the PAF, read from the import databases.
