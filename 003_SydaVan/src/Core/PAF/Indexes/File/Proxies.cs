@@ -3,18 +3,14 @@ using System.Data.SQLite;
 
 namespace SydaVan.Core.PAF.Indexes.File
 {
-    /// <summary>The values an import database keeps by key in its Info table (version, record count).</summary>
     internal static class AddressItemFactory { public static AddressItem Create(SQLiteDataReader r) => new AddressItem(r); }
 
+    /// <summary>
+    /// A value an import database keeps under a key (version, record count). Nothing in the project
+    /// names the table and columns it is kept in, so no query is made and there is no value.
+    /// </summary>
     internal static class SQLiteUtils
     {
-        public static object GetValue(SQLiteConnection connection, string key)
-        {
-            using (var command = new SQLiteCommand("SELECT Data FROM Info WHERE Key = @key", connection))
-            {
-                command.Parameters.AddWithValue("@key", key);
-                return command.ExecuteScalar();
-            }
-        }
+        public static object GetValue(SQLiteConnection connection, string key) => null;
     }
 }

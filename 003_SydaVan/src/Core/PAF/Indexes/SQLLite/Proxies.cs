@@ -133,21 +133,21 @@ namespace SydaVan.Engine
 namespace PAFFramework.PAFIndexes.Indexes.SQLLite
 {
     /// <summary>
-    /// The SQL of the PO box index: its lookups by postcode, outcode, town and trading outcode (the
-    /// rows of POBox{edition}, one per PO box, with the ids of its addresses as ranges), and the
-    /// rows of the PAF that build it.
+    /// The SQL of the PO box index: its lookups by postcode, outcode, town and trading outcode, and
+    /// the rows of the PAF that build it. The index makes its tables and columns under hidden names
+    /// and nothing in the project names the PAF table it reads, so these hold no text.
     /// </summary>
     internal static class Queries
     {
-        public static string COMMAND_PRECODEANDINCODEPOBOX(string edition) => "SELECT IDS FROM POBox" + edition + " WHERE Outcode = ? AND Incode = ? AND POBox = ?";
-        public static string COMMAND_PRECODEPOBOX(string edition) => "SELECT IDS FROM POBox" + edition + " WHERE POBox = ?";
-        public static string COMMAND_TOWNANDPCOBOX(string edition) => "SELECT IDS FROM POBox" + edition + " WHERE Town = ? AND POBox = ?";
-        public static string COMMAND_TRADINGPRECODEPOBOX(string edition) => "SELECT IDS FROM POBox" + edition + " WHERE Outcode = ? AND POBox = ?";
+        public static string COMMAND_PRECODEANDINCODEPOBOX(string edition) => null;
+        public static string COMMAND_PRECODEPOBOX(string edition) => null;
+        public static string COMMAND_TOWNANDPCOBOX(string edition) => null;
+        public static string COMMAND_TRADINGPRECODEPOBOX(string edition) => null;
         public static string COMMAND_PRECODEANDINCODEPOBOX_OBFUSCATED(string edition) => COMMAND_PRECODEANDINCODEPOBOX(edition);
         public static string COMMAND_TRADINGPRECODEPOBOX_OBFUSCATED(string edition) => COMMAND_TRADINGPRECODEPOBOX(edition);
-        public const string SELECT_ROW_PAF = "SELECT OutcodeID AS Outcode, IncodeID AS Incode, POBoxNumber AS POBox, PostTown AS Town, AddressKey AS ID FROM PAF";
+        public const string SELECT_ROW_PAF = null;
         public const string SELECT_ROW_PAF_OBFUSCATED = SELECT_ROW_PAF;
-        public const string SELECT_ROW = " WHERE POBoxNumber <> '' ORDER BY POBoxNumber";
+        public const string SELECT_ROW = null;
         public static string SEARCH_GENERAL(string town) => town == null ? null : town.Trim().ToUpperInvariant();
     }
 }
