@@ -190,7 +190,11 @@ namespace SydaVan.Tests
             Assert.Equal("frmActivate", closed[0].Split(':')[0]);
         }
 
-        /// <summary>The file-format wizard on an analysed CSV file: sample rows, column names from the header, a column renamed.</summary>
+        /// <summary>
+        /// The file-format wizard on a CSV file whose columns bear the delimited page's names, through its naming
+        /// grid: "Use sample" on the first record (the header) names the columns, a name typed into the grid is kept,
+        /// and the "all required" box it ticks reaches the definition.
+        /// </summary>
         [Fact]
         public void FileFormatWizardNamesTheColumns()
         {
@@ -200,18 +204,77 @@ namespace SydaVan.Tests
             {
                 var wizard = new frmFileFormatWizardDps();
                 FileDefinitionInput input = CsvInput();
+                for (int i = 0; i < input.fields.Count; i++)
+                    input.fields[i].name = "Column_" + (i + 1);
                 wizard.FilePath = input.filepath;
                 wizard.SetFormatObjects(new MapList { Maps = new List<Map>() }, input);
                 sample = (DataTable)Field<DataGridView>(wizard, "dataGridViewX1").DataSource;
-                Call(wizard, "wizardPageColumnNames_BeforePageDisplay", wizard, new WizardCancelPageChangeEventArgs(null, null, eWizardPageChangeSource.NextButton));
-                var names = Field<List<FieldNameRecord>>(wizard, "fieldNameRecords");
-                Assert.Equal(new[] { "Name", "Street", "Postcode" }, names.Select(n => n.fieldName));
-                names[1].fieldName = "Address1";
-                Call(wizard, "ApplyFieldSettings");
+                wizard.Show();
+                var pages = Field<Wizard>(wizard, "wizardControl1");
+                pages.NextPage();
+                pages.NextPage();
+                Click(wizard, "btnUseSample_Click");
+                Field<DataGridView>(wizard, "dataGridViewX2").Rows[1].Cells[0].Value = "Address1";
+                pages.NextPage();
                 edited = wizard.InputDefiniton;
+                wizard.Close();
             });
             Assert.Contains(sample.Rows.Cast<DataRow>(), r => Equals(r[1], "1 High Street"));
-            Assert.Equal("Address1", edited.fields[1].name);
+            Assert.Equal(new[] { "Name", "Address1", "Postcode" }, edited.fields.Cast<FileDefinitionField>().Select(f => f.name));
+            Assert.True(edited.AllRequired);
+        }
+
+        /// <summary>
+        /// The wizard ticks "has headers" for every delimited file it opens; an input analysed as having no header
+        /// record keeps none (with one, the load would skip its first address).
+        /// </summary>
+        [Fact]
+        public void FileFormatWizardKeepsAnInputWithoutHeader()
+        {
+            FileDefinitionInput input = CsvInput();
+            input.header_rec = false;
+            FileDefinitionInput edited = null;
+            OnUiThread(() =>
+            {
+                var wizard = new frmFileFormatWizardDps();
+                wizard.SetFormatObjects(new MapList { Maps = new List<Map>() }, input);
+                edited = wizard.InputDefiniton;
+            });
+            Assert.False(edited.header_rec);
+        }
+
+        /// <summary>
+        /// The wizard's fixed-width page: a length changed as its grid's check does it shows no error, and the next
+        /// record is cut by the new lengths.
+        /// </summary>
+        [Fact]
+        public void FixedWidthPageFollowsALengthChange()
+        {
+            string path = Path.Combine(root, "fixed.txt");
+            File.WriteAllText(path, "Ann Smith AB1 2CD \nBob Jones EF3 4GH \n");
+            var fields = new FileDefinitionFieldCollection();
+            fields.Add(new FileDefinitionField { name = "Name", Length = 10 });
+            fields.Add(new FileDefinitionField { name = "Postcode", Length = 8 });
+            var input = new FileDefinitionInput { Name = "fixed.txt", format = "FlatDelimited", filepath = path, fields = fields, Encoding = System.Text.Encoding.UTF8 };
+            FileDefinitionInput edited = null;
+            List<string> shown = null;
+            var closed = OnUiThread(() =>
+            {
+                var wizard = new frmFileFormatWizardDps();
+                wizard.FilePath = path;
+                wizard.SetFormatObjects(new MapList { Maps = new List<Map>() }, input);
+                wizard.Show();
+                Field<Wizard>(wizard, "wizardControl1").NextPage();
+                var page = Field<ucFixedFieldDelimited>(wizard, "ucFixedFieldDelimited1");
+                page.SetFieldLength(0, 4);
+                Click(Field<Control>(page, "navigator"), "btnGoNext_Click");
+                shown = Field<BindingList<FixedFieldDelimitedDataRow>>(page, "m_fieldsCollection").Select(r => r.Data).ToList();
+                edited = wizard.InputDefiniton;
+                wizard.Close();
+            });
+            Assert.Empty(closed);
+            Assert.Equal(new[] { 4, 14 }, edited.fields.Cast<FileDefinitionField>().Select(f => f.Length));
+            Assert.Equal(new[] { "Bob", "Jones EF3 4GH" }, shown);
         }
 
         /// <summary>

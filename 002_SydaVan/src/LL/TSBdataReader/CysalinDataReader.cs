@@ -128,6 +128,25 @@ namespace SydaVan.LL.TSBdataReader
         }
 
         /// <summary>
+        /// Open the source at its start, before the first record. The ODBC readers open their source on the
+        /// first read.
+        /// </summary>
+        public void Open()
+        {
+            if (rType == ReaderEnums.ReaderType.Text)
+                tfr.OpenReader();
+        }
+
+        /// <summary>
+        /// Read forwards as far as the record number, so the next read returns the record after it
+        /// </summary>
+        /// <param name="recordNumber"></param>
+        public void GotoRecord(long recordNumber)
+        {
+            ReadRecordNumber(recordNumber);
+        }
+
+        /// <summary>
         /// Go to the First record and return it. A null is returned if no more records in file
         /// </summary>
         /// <returns></returns>

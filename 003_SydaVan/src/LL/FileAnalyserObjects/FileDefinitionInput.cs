@@ -75,6 +75,10 @@ namespace SydaVan.LL.FileAnalyserObjects {
 
         private bool _userDefined = false;
 
+        private bool _allRequired = false;
+
+        private bool _formatChanged = false;
+
         private int _codePage = 1252;
 
         private System.Text.Encoding _encoding = null;
@@ -279,6 +283,30 @@ namespace SydaVan.LL.FileAnalyserObjects {
             }
         }
 
+        /// <summary>
+        /// Set by the format wizard's "all required" box.
+        /// </summary>
+        public bool AllRequired {
+            get {
+                return this._allRequired;
+            }
+            set {
+                this._allRequired = value;
+            }
+        }
+
+        /// <summary>
+        /// Set by the format wizard when its header choice disagrees with the format.
+        /// </summary>
+        public bool FormatChanged {
+            get {
+                return this._formatChanged;
+            }
+            set {
+                this._formatChanged = value;
+            }
+        }
+
         public int CodePage {
             get {
                 return this._codePage;
@@ -367,6 +395,8 @@ namespace SydaVan.LL.FileAnalyserObjects {
             theInput.order = this._order;
             theInput.type = this._type;
             theInput.UserDefined = this._userDefined;
+            theInput.AllRequired = this._allRequired;
+            theInput.FormatChanged = this._formatChanged;
             theInput.odbcExtractionType = this._OdbcExtractionType;
             // Encoding is assigned before CodePage so the copy takes the source's cached encoding
             // together with its number. When the source cache is null, this call sets the copy's

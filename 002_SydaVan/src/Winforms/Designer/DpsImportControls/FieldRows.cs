@@ -27,7 +27,8 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
     }
 
     /// <summary>
-    /// A column name and the value the current record holds in it, as the column-naming grid shows them.
+    /// A column name and the value the current record holds in it, as the column-naming grid shows them: the
+    /// grid makes a column of each property in this order, and the wizard edits the name in column 0.
     /// </summary>
     public class FieldNameRecord
     {
@@ -37,8 +38,8 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
             this.fieldName = fieldName;
         }
 
-        public string sampleValue { get; set; }
-
         public string fieldName { get; set; }
+
+        public string sampleValue { get; set; }
     }
 }

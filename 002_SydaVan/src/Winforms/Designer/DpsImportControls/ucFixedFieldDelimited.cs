@@ -336,7 +336,8 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
                 // reload the file with the new definition at the current record
                 long recordNumber = this.navigator.GetTheFileReader().Current();
                 cysalin = new CysalinDataReader(m_inputFileDefinition.filepath, m_inputFileDefinition);
-                cysalin.ReadRecordNumber(recordNumber);
+                cysalin.Open();
+                cysalin.GotoRecord(recordNumber);
                 this.navigator.SetTheFileReader(cysalin);
             }
             catch (Exception ex)

@@ -378,6 +378,8 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
         /// </summary>
         private void LoadFieldNames()
         {
+            // The "all required" box shows the stored value each time the page is shown.
+            chkRequiredFields.Checked = _inputDefinition.inputs[0].AllRequired;
             try
             {
                 dataGridViewX2.DataSource = null;
@@ -544,6 +546,7 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
         private void ApplyFieldSettings()
         {
             FileDefinitionInput inputDefinition = _inputDefinition.inputs[0];
+            inputDefinition.AllRequired = chkRequiredFields.Checked;
 
             if (IsVariableFieldDelimitedFormat(_format))
             {
@@ -953,11 +956,17 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
             FileDefinitionInput inputDefinition = _inputDefinition.inputs[0];
             if (inputDefinition.format != FileFormat.Delimited.ToString() && inputDefinition.format != FileFormat.CSVDelimited.ToString())
             {
-                inputDefinition.header_rec = rdoHeaders.Checked;
+                if (rdoHeaders.Checked)
+                {
+                    inputDefinition.FormatChanged = true;
+                }
             }
             else
             {
-                inputDefinition.header_rec = rdoHeaders.Checked;
+                if (!rdoHeaders.Checked)
+                {
+                    inputDefinition.FormatChanged = true;
+                }
             }
         }
 
