@@ -123,6 +123,8 @@ namespace SydaVan.NorneNia
 
                 messageLabel.Text = Message;
 
+                BuildSummary();
+
                 // Unlock Screen
                 UnlockForProcessing();
             }

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using NLog;
 using SydaVan.Engine.Dps.Params;
-using SydaVan.LL.SortMessages;
 using SydaVan.NorneNia.License;
 
 namespace SydaVan.NorneNia
@@ -18,12 +17,12 @@ namespace SydaVan.NorneNia
         /// <summary>Licence data file the batch run checks.</summary>
         private string ProcessorContext => this.systemSettings.LicenceFile;
 
-        /// <summary>The window's own status events pass the run's status and messages to its handlers.</summary>
+        /// <summary>
+        /// Nothing to attach at the start: a run's status and message handlers are attached to its processor in
+        /// OnWorkerDoWork, and the designer hides the progress indicator.
+        /// </summary>
         private void InitialiseStatusHandlers()
         {
-            this.StatusChanged += new SydaVan.LL.SortMessages.StatusChangedEventHandler(this.OnStatusChanged);
-            this.AuditMessageReceived += new AuditMessageReceivedHandler(this.OnMessageReceived);
-            this.SetProgressVisible(false);
         }
 
         private void InitialiseToolbar()

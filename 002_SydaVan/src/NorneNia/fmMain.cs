@@ -224,6 +224,9 @@ namespace SydaVan.NorneNia
                     Directory.CreateDirectory(Path.GetDirectoryName(this.dpsFilePath));
                 this.systemSettings.Save(this.dpsFilePath);
             }
+            // A participant's diagnostics log is sent once it has grown past the upload size.
+            if (this.systemSettings.ContinuousImprovementProgram.Active)
+                this.UploadDiagnostics();
             // Controls are refreshed whether or not the question was asked, so they always reflect
             // the loaded settings.
             this.ApplyOptionsToControls();
