@@ -194,7 +194,7 @@ internal class LimeLmLicenceManager
             return;
 
         bool useFloating = dpsParams.LmLicenceType == Engine.Dps.Params.LicenceType.Float;
-        Licence = new LimeLmLicense { IsFloating = useFloating };
+        Licence = new LimeLmLicense(useFloating, dpsParams.LeaseManager, dpsParams.LeasePort, LicenceKey);
     }
 
 }

@@ -41,12 +41,13 @@ namespace SydaVan.Tests
 
         /// <summary>
         /// One attempt of the engine's licence gate (LimeLmLicenceManager), as its retry loop makes it: the
-        /// stand-ins refuse an activated licence and a floating one, each with its own exit code.
+        /// stand-ins refuse a node-locked licence (not activated, so no permissions) and a floating one (no free
+        /// lease), each with its own exit code and message.
         /// </summary>
         [Theory]
-        [InlineData(LicenceType.Activate, DpsExitCode.Unlicensed)]
-        [InlineData(LicenceType.Float, DpsExitCode.NoLease)]
-        public void Licence_gate_refuses(LicenceType type, DpsExitCode expected)
+        [InlineData(LicenceType.Activate, DpsExitCode.LicenceExpired, "Licensing Error - Licence Expired")]
+        [InlineData(LicenceType.Float, DpsExitCode.NoLease, "Unable to acquire Paf licence:(No free licence is available.")]
+        public void Licence_gate_refuses(LicenceType type, DpsExitCode expected, string message)
         {
             var managerType = typeof(DpsSystemSettings).Assembly.GetType("LimeLmLicenceManager");
             var manager = Activator.CreateInstance(managerType, true);
@@ -60,7 +61,7 @@ namespace SydaVan.Tests
                 .Invoke(manager, null);
 
             Assert.Equal(expected, result);
-            Assert.NotEmpty(messages);
+            Assert.StartsWith(message, messages.Single());
         }
 
         /// <summary>
@@ -203,7 +204,6 @@ namespace SydaVan.Tests
             Paf.CommitBatchResultsToXmlDocument(summary, new SydaVan.Core.PAF.Batch.BatchResults { Matched = 3, MatchFull = 2, MatchNone = 1 },
                 "machine", "paf", new ReportHeaderDetails("Client", "Job", "", "P1"));
             summary.Save(report);
-            Directory.CreateDirectory("_Logo");
             new PdfGenerator().GeneratePdfReport(report, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "xslt"), "summary.xsl", Path.Combine(root, "job.pdf"));
             using (PdfDocument pdf = PdfDocument.Open(Path.Combine(root, "job.pdf")))
             {
@@ -298,7 +298,7 @@ namespace SydaVan.Tests
 
             string refusal = null;
             while (refusal == null && messages.TryTake(out string message, 30000))
-                if (message.StartsWith("Failed to process licence") || message.StartsWith("Licensing Error"))
+                if (message.StartsWith("Licensing Error"))
                     refusal = message;
             run.Interrupt();
             run.Join(10000);
@@ -324,6 +324,19 @@ namespace SydaVan.Tests
                 : fault == "bad argument" ? new[] { optionsFile, "KEY10" } : new[] { optionsFile };
 
             Assert.Equal(expected, new DpsApi().Run((s, e) => { }, (s, e) => { }, args));
+        }
+
+        /// <summary>
+        /// A "/" switch that starts with the "no file specified" marker, in any case, keeps the key start after it.
+        /// </summary>
+        [Fact]
+        public void DpsApi_keeps_the_key_start_switch()
+        {
+            var options = new UserOptions();
+            var apply = typeof(DpsApi).GetMethod("SetFieldUsageCmdLn", BindingFlags.NonPublic | BindingFlags.Instance);
+            Assert.True((bool)apply.Invoke(new DpsApi(), new object[] { (AuditMessageReceivedHandler)((s, e) => { }), new DpsSystemSettings(), options, new[] { "job.xml", "/No file specified7" }, 2 }));
+            var kept = (Dictionary<Key, int>)typeof(UserOptions).GetField("_switchValues", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(options);
+            Assert.Equal(7, kept[Key.DPS_KeyStart]);
         }
 
         /// <summary>

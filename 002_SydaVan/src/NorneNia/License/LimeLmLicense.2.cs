@@ -1,5 +1,6 @@
 using System;
 using SydaVan.LL.Proxy;
+using wyDay.TF;
 
 namespace SydaVan.NorneNia.License
 {
@@ -18,6 +19,20 @@ namespace SydaVan.NorneNia.License
             _isFloatingActivation = isFloating;
             _skipVerification = activatedOffline;
             _proxySettings = proxySettings;
+        }
+
+        /// <summary>
+        /// The licence of a batch run, kept in the data file pid: a node-locked one gets its activation object at
+        /// once; a floating one asks the lease server given in the settings, where one is given.
+        /// </summary>
+        public LimeLmLicense(bool isFloating, string leaseManager, ushort leasePort, string pid)
+        {
+            _isFloatingActivation = isFloating;
+            _pid = pid;
+            if (!isFloating)
+                CheckActivate();
+            else if (!string.IsNullOrEmpty(leaseManager))
+                TurboFloat.SetServer(leaseManager, leasePort, TF_Flags.TF_SYSTEM);
         }
 
         /// <summary>

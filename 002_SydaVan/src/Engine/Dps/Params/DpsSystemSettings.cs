@@ -291,6 +291,17 @@ namespace SydaVan.Engine.Dps.Params
         public string LicenceHelpFile { get; set; }
 
         /// <summary>
+        /// The lease server of a floating licence and its port (read by the batch run's licence).
+        /// </summary>
+        [Browsable(false)]
+        [Category("System")]
+        public string LeaseManager { get; set; }
+
+        [Browsable(false)]
+        [Category("System")]
+        public ushort LeasePort { get; set; }
+
+        /// <summary>
         /// File name the options dialogs offer first
         /// </summary>
         [Category("System")]

@@ -55,7 +55,7 @@ namespace SydaVan.Engine.Dps.Api
             }
 
             if (definitionFile.ToUpper().Substring(0, FileNotSpecifiedForIUParser.Length)
-                .Equals(FileNotSpecifiedForIUParser))
+                .Equals(FileNotSpecifiedForIUParser.ToUpper()))
             {
                 // Only the text after the marker is parsed as the key start; if it is not an
                 // integer the line is skipped and still counts as success.
@@ -223,7 +223,8 @@ namespace SydaVan.Engine.Dps.Api
             {
                 // Only a floating licence type enforces the slot limit.
                 bool limitEnforced = dss.LmLicenceType == LicenceType.Float;
-                _license = new LimeLmLicense { IsFloating = limitEnforced };
+                _license = new LimeLmLicense(limitEnforced, dss.LeaseManager, dss.LeasePort,
+                    Path.Combine(IniLocation, @"data\LIM_ESE.DTA"));
             }
 
             // Check for the existence of parameters at the start of the program.
