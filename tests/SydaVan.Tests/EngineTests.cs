@@ -340,6 +340,27 @@ namespace SydaVan.Tests
         }
 
         /// <summary>
+        /// The README's start (dps.exe, copied below root/bin so its settings are root/ogrps.ini) prints the audit
+        /// message of an argument that is neither @file nor /switch and exits with its code.
+        /// </summary>
+        [Fact]
+        public void Start_ends_a_run_with_a_bad_argument()
+        {
+            string optionsFile = WriteApiFiles();
+            string bin = Path.GetDirectoryName(new Uri(typeof(EngineTests).Assembly.CodeBase).LocalPath);
+            File.Copy(Path.Combine(bin, "dps.exe"), DpsApi.ExePath);
+            var start = new System.Diagnostics.ProcessStartInfo("mono", "\"" + DpsApi.ExePath + "\" \"" + optionsFile + "\" KEY10") { UseShellExecute = false, RedirectStandardOutput = true };
+            start.EnvironmentVariables["MONO_PATH"] = bin;
+            using (var process = System.Diagnostics.Process.Start(start))
+            {
+                string output = process.StandardOutput.ReadToEnd();
+                Assert.True(process.WaitForExit(60000));
+                Assert.Equal((int)DpsExitCode.UserParameterFileError, process.ExitCode);
+                Assert.Contains("Problem processing parameter KEY10", output);
+            }
+        }
+
+        /// <summary>
         /// The files of an automated run: the program below root/bin, its system settings, an options file.
         /// </summary>
         string WriteApiFiles()
