@@ -75,12 +75,12 @@ namespace SydaVan.Engine.Dps.Params
     }
 
     /// <summary>
-    /// This class is not an ExpandableObjectConverter but still names itself as its own converter.
+    /// This class is not an ExpandableObjectConverter, so it names ExpandableObjectConverter as its converter.
     /// Only a type that derives from TypeConverter works there.
     /// </summary>
     [Serializable]
     [Browsable(true)]
-    [TypeConverter(typeof(DpsSystemSettings))]
+    [TypeConverter(typeof(ExpandableObjectConverter))]
     public class DpsSystemSettings
     {
         string _burstDatabase;
