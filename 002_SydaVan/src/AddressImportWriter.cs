@@ -57,6 +57,7 @@ internal class AddressImportWriter
 		}
 		catch (Exception)
 		{
+			throw;
 		}
 	}
 

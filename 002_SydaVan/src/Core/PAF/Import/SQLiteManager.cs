@@ -470,6 +470,7 @@ namespace SydaVan.Core.PAF.Import
             Console.WriteLine(PayloadLoader.GetString(24459));
 
             int count = 0;
+            Exception importError = null;
             while (SQLreader.Read())
             {
                 if (!multiThread)
@@ -486,7 +487,13 @@ namespace SydaVan.Core.PAF.Import
                     AddressRecord addressRecord = new AddressRecord(SQLreader, styling);
                     AddressImportWriter writer = new AddressImportWriter(addressRecord, styling, int.Parse(SQLreader[PayloadLoader.GetString(24470)].ToString()), insertIntoSQLcmd);
                     writer.SaveHandler = new AddressImportWriter.AddressSaveHandler(SaveBurstAddress);
-                    threadPool.QueueUserWorkItem(new WaitCallback(state => writer.Save()));
+                    // A failed row is kept and thrown to the caller once the queue is done, as the
+                    // direct path throws it; a throw on a pool thread would end the process.
+                    threadPool.QueueUserWorkItem(new WaitCallback(state =>
+                    {
+                        try { writer.Save(); }
+                        catch (Exception ex) { importError = ex; }
+                    }));
                 }
 
                 if (count++ % 10000 == 0)
@@ -500,6 +507,8 @@ namespace SydaVan.Core.PAF.Import
             {
                 Console.WriteLine(PayloadLoader.GetString(24367));
                 threadPool.WaitAll();
+                if (importError != null)
+                    throw importError;
             }
 
             if (createIndexes)
