@@ -250,6 +250,12 @@ internal class AddressMatcher
         StaticHolder314.zmp(a, sourceAddress.Extras);
         StaticHolder314.zmp(b, targetAddress.Extras);
         var extrasMT = StaticHolder321.znd(a, b);
+        // A match once extras are added is remembered, so ThroughfareDescriptor later copies the
+        // thoroughfare score.
+        if (extrasMT <= MatchType.Blemished)
+        {
+            throughfareMatched = true;
+        }
         return StaticHolder335.zof(retMT, extrasMT);
     }
 
@@ -291,8 +297,10 @@ internal class AddressMatcher
         StaticHolder314.zmp(a, sourceAddress.BuildingNameWhole);
         StaticHolder314.zmp(b, targetAddress.BuildingNameWhole);
         StaticHolder320.znb(a, sourceAddress.DependantLocality);
-        // Both locality lists are appended to a only, so b holds just the target's building name.
+        StaticHolder320.znb(b, targetAddress.DependantLocality);
+        // Both locality lists are appended to each side, after that side's building name.
         StaticHolder320.znb(a, sourceAddress.DependantLocality2);
+        StaticHolder320.znb(b, targetAddress.DependantLocality2);
         var retMT = StaticHolder321.znd(a, b);
         if (retMT <= MatchType.Blemished)
         {
