@@ -41,7 +41,7 @@ namespace SydaVan.Core.Address.Burst.Formatter
             StringBuilder sb = new StringBuilder(200);
 
             foreach (var i in Block)
-                sb.Append(i.ToString() + @"\r\n");
+                sb.Append(i.ToString() + "\r\n");
 
             return sb.ToString();
         }
@@ -129,7 +129,7 @@ namespace SydaVan.Core.Address.Burst.Formatter
         /// </summary>
         public void MergeLine(int to, int from)
         {
-            Block[to].Line.Add(new AddressChunk("\r\n", AddressChunk.ChunkType.Punctuation));
+            Block[to].Line.Add(new AddressChunk(", ", AddressChunk.ChunkType.Punctuation));
             Block[to].Line.AddRange(Block[from].Line);
             Block.Remove(Block[from]);
         }
