@@ -33,9 +33,9 @@ namespace SydaVan.Core.Burst.Address
             set
             {
                 m_Style = value;
-                // Pushes the style to the paragraph's country only once an address with a country
+                // Pushes the style to the burst's country only once a country
                 // exists; before that it is just stored.
-                if ((this.Address != null) && (this.Address.CountryObject != null)) { this.Address.CountryObject.Style = m_Style; }
+                if (m_CountryObject != null) { m_CountryObject.Style = m_Style; }
             }
         }
         protected internal Styling m_Style;
