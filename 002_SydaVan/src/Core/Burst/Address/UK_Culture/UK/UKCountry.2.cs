@@ -652,9 +652,9 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 
                 // If nothing anchored the split, a second scan from the bottom takes the lowest
                 // line whose first word is a tail, continuation or header word.
+                bool tailFound = false;
                 if (m_addressBottomStartLine == -1 || (bottomHits == 0 && nameLine == -1 && headerLine == -1 && continueLine == -1 && !splitFound))
                 {
-                    bool tailFound = false;
 
                     for (int row = address.LastSentenceIndex(); row >= m_addressTopBlockStartLine && !tailFound; row--)
                     {
@@ -683,7 +683,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
                 }
 
                 // Split Differently
-                if (m_addressBottomStartLine == -1 || (bottomHits == 0 && nameLine == -1 && headerLine == -1 && continueLine == -1 && !splitFound))
+                if (!tailFound && (m_addressBottomStartLine == -1 || (bottomHits == 0 && nameLine == -1 && headerLine == -1 && continueLine == -1 && !splitFound)))
                 {
                     // As a last fallback the address is split near the middle. For example, with 5
                     // lines (last index 4), hitCount = 2.5 and the bottom starts at line 3. With 2
