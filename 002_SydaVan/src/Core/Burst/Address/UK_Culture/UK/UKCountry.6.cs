@@ -31,7 +31,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
                 return;
             }
 
-            Word word2 = (Word)paragraph[0].Clone();
+            Word word2 = paragraph[0];
             Word word = word2;
             string sections = rule;
 
@@ -273,7 +273,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 
 
                 // Chks to see if this addition should be single character appended.
-                if (st && ((builder.Length < 5 && !builder.IsFullStopAt(builder.Length - 1)) || !(builder.Length < 5)))
+                if (st && builder.Length > 0 && ((builder.Length < 5 && !builder.IsFullStopAt(builder.Length - 1)) || !(builder.Length < 5)))
                 {
                     st = false;
                 }
