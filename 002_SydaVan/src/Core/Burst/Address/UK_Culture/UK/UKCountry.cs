@@ -265,6 +265,10 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
                         // Second try one row up, for cases where the street term sits on the row
                         // just above the last one.
                         sentence = WordsHelper.SentenceOnRow(Paragrapgh, WordsHelper.EndPosition(Paragrapgh) - 1);
+                        if (sentence == null)
+                        {
+                            return false;
+                        }
                         num = SqlWord.PatternInDictionary(sentence, sentence.FindWord(), Iterators.street, ref dictionaryDBItem);
                         if (num > 0)
                         {
