@@ -245,7 +245,7 @@ namespace SydaVan.Core.Burst.Base
                 {
                     string item = split[k];
                     string part = item.Trim(new char[] { '-', '/' });
-                    bool all = NumericsEquivalentOnly(part);
+                    bool all = part.Length > 0 && NumericsEquivalentOnly(part);
                     if (all)
                         return int.Parse(part);
                 }
