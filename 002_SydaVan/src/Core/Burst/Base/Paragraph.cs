@@ -36,7 +36,7 @@ namespace SydaVan.Core.Burst.Base
             get
             {
                 // Returns null for an empty paragraph instead of indexing position 0.
-                return m_baseSentence != null && m_baseSentence.Count > 0 ? m_baseSentence[_LastPopulatedLinePosition] : null;
+                return m_baseSentence != null && m_baseSentence.Count > 0 && _LastPopulatedLinePosition >= 0 ? m_baseSentence[_LastPopulatedLinePosition] : null;
             }
         }
 
