@@ -354,9 +354,8 @@ namespace SydaVan.Core.Burst.Base
             if (this.Paragraph != null)
             {
                 this.paragraph.m_baseSentence.Remove(this);
+                this.paragraph.Refresh();
             }//*End If
-
-            this.paragraph.Refresh();
         }//*End Function
 
         /// <summary>
@@ -720,7 +719,8 @@ namespace SydaVan.Core.Burst.Base
             {
                 // The slot is already filled. When the Base copy holds a different item object, or
                 // there is no Base copy, the length is measured by walking forward until a word's
-                // item object stops matching its Base copy's item object or the words run out.
+                // item object stops matching its Base copy's item object, a word has no Base copy,
+                // or the words run out.
                 Word u = Functions.CopyWords.Base(word);
                 if ((u != null && !object.ReferenceEquals(u.ResourceDictionaryItems[k], word.ResourceDictionaryItems[k])) || u == null)
                 {
@@ -730,7 +730,7 @@ namespace SydaVan.Core.Burst.Base
                         j++;
                         word = word.Next;
 
-                        if (word == null || !object.ReferenceEquals(Functions.CopyWords.Base(word).ResourceDictionaryItems[k], word.ResourceDictionaryItems[k]))
+                        if (word == null || Functions.CopyWords.Base(word) == null || !object.ReferenceEquals(Functions.CopyWords.Base(word).ResourceDictionaryItems[k], word.ResourceDictionaryItems[k]))
                         {
                             if ((requireFull == false) || (j == m))
                             {
@@ -764,9 +764,8 @@ namespace SydaVan.Core.Burst.Base
         public virtual void CorrectMissSpellings()
         {
             int i = 0;
-            // The bound is BaseLength, the word count taken at construction, not the current
-            // Length.
-            while (i < this.BaseLength)
+            // The bound is the current Length, which grows as correction words are inserted.
+            while (i < this.Length)
             {
                 Word thisName = this[i];
 
@@ -797,8 +796,8 @@ namespace SydaVan.Core.Burst.Base
         }//*End Function
 
         /// <summary>
-        /// Drops a word only when it is the same object as the one before it and its Length is
-        /// above 1.
+        /// Drops a word only when its text equals, in any case, the one before it (Word's ==
+        /// compares the upper-cased text) and its Length is above 1.
         /// </summary>
         public void RemoveDuplicateAdjecentWords()
         {
@@ -890,13 +889,13 @@ namespace SydaVan.Core.Burst.Base
 
         #region IEnumerable Members
         /// <summary>
-        /// Walks Next links from BaseFirstWord rather than the words list. Small punctuation words
+        /// Walks Next links from FirstWord rather than the words list. Small punctuation words
         /// are left out only when SkipSmallPunctuationWords is set.
         /// </summary>
         public IEnumerator<Word> GetEnumerator()
         {
             Word Word;
-            Word = this.BaseFirstWord;
+            Word = this.FirstWord;
             while (Word != null)
             {
                 if (SkipSmallPunctuationWords == false || Functions.IsType.SmallPunctuationWord(Word) == false)
