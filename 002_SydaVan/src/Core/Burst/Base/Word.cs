@@ -393,7 +393,7 @@ namespace SydaVan.Core.Burst.Base
             next.length = second.Length;
             next.startIndex = BaseIndex + charPosition;
             next.isBase = true;
-            int index = ownerSentence.words.FindIndex(w => w == this);
+            int index = ownerSentence.words.FindIndex(w => ReferenceEquals(w, this));
             ownerSentence.InsertWord(index, previous);
             ownerSentence.InsertWord(index + 1, next);
             ownerSentence.RemoveWord(index + 2);
