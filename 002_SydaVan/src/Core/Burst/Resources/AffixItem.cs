@@ -54,7 +54,7 @@ namespace SydaVan.Core.Burst.Resources
         {
             get
             {
-                return Fields[6];
+                return Fields[5];
             }
         }
 
