@@ -22,7 +22,7 @@ namespace SydaVan.Core.Burst.Resources
 			this.wordType = (Word.WordTypes)this.Status;
 		}
 
-        public HazardItem(string value, Char status) : base( new string[]{ value, status.ToString()}, value_field:1, field_count:3, DictionaryType.Hazards)
+        public HazardItem(string value, Char status) : base( new string[]{ String.Empty, value, status.ToString()}, value_field:1, field_count:3, DictionaryType.Hazards)
         {
             this.wordType = (Word.WordTypes)this.Status;
         }
