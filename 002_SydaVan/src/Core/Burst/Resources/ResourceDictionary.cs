@@ -699,18 +699,19 @@ namespace SydaVan.Core.Burst.Resources
             for (int wordPos = 0; wordPos < words.Count; wordPos++)
             {
                 WordMatch entry = new WordMatch(words[wordPos].Value, this.DictionaryType);
+                string hashKey = caseSensitive ? words[wordPos].Value : words[wordPos].Value.ToUpper();
 
                 if (previousMatch != null)
                 {
                     entry.SubMatch = previousMatch;
                 }
 
-                // Unlike Add and the indexer, this path uses the raw word as the hashtable key
-                // with no upper-casing, so case-insensitive lookups on nested levels only match if
-                // the words were already stored in the case being looked up.
-                if (currentDictionary.InnerHashtable.ContainsKey(words[wordPos].Value))
+                // Like Add and the indexer, this path upper-cases the word for the hashtable key
+                // unless the dictionary is case-sensitive, so nested levels follow the same rule
+                // as GetItem's lookups.
+                if (currentDictionary.InnerHashtable.ContainsKey(hashKey))
                 {
-                    WordMatch existing = (WordMatch)currentDictionary.InnerHashtable[words[wordPos].Value];
+                    WordMatch existing = (WordMatch)currentDictionary.InnerHashtable[hashKey];
 
                     // Reaching an existing final word overwrites its DBItem, so a later row with
                     // the same phrase replaces the earlier one instead of being added alongside
@@ -724,7 +725,7 @@ namespace SydaVan.Core.Burst.Resources
                         // Descends into the existing word's NextItems; this assumes a word stored
                         // earlier as the final word of a shorter phrase already has a NextItems
                         // dictionary to descend into.
-                        currentDictionary = ((WordMatch)currentDictionary.InnerHashtable[entry.Value]).NextItems;
+                        currentDictionary = ((WordMatch)currentDictionary.InnerHashtable[hashKey]).NextItems;
                     }
 
                     previousMatch = existing;
@@ -737,13 +738,13 @@ namespace SydaVan.Core.Burst.Resources
                     entry.DBItem.dbSet = DictionaryDBItem.DBSetForWordCount(words.Count);
                     // The new level's min and max key lengths are not updated here, because Add is
                     // bypassed and InnerHashtable is written directly.
-                    currentDictionary.InnerHashtable.Add(entry.Value, entry);
+                    currentDictionary.InnerHashtable.Add(hashKey, entry);
 
                     previousMatch = entry;
                 }
                 else
                 {
-                    currentDictionary.InnerHashtable.Add(entry.Value, entry);
+                    currentDictionary.InnerHashtable.Add(hashKey, entry);
 
                     ResourceDictionary nextDictionary;
                     // Each intermediate word gets its own child dictionary of the same
