@@ -29,7 +29,7 @@ namespace SydaVan.Core.Burst.Resources
                 // throws.
                 if(ValueRaw.Count( x => x == '~') == 2)
                 {
-                    keyWordSeperationCharacter = ValueRaw.Substring(ValueRaw.IndexOf('~'), 1) + ValueRaw.Substring(ValueRaw.LastIndexOf('~'), 1);
+                    keyWordSeperationCharacter = ValueRaw.Substring(ValueRaw.IndexOf('~') + 1, ValueRaw.LastIndexOf('~') - ValueRaw.IndexOf('~') - 1);
                 }
                 else
                 {
