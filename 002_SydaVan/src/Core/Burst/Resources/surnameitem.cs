@@ -26,7 +26,7 @@ namespace SydaVan.Core.Burst.Resources
       /// </summary>
       /// <param name="fields">The SQLSDataReader fields</param>
       public SurnameItem( string[] fields )
-         : base( fields, 1, 3, DictionaryType.Territory )
+         : base( fields, 1, 3, DictionaryType.Surname )
       {
          // The class is set to Surname for every row, and no field of the row can change it.
          wordType = WordTypes.Surname;
