@@ -86,7 +86,7 @@ namespace SydaVan.Core.File
                         using (SQLiteCommand command = new SQLiteCommand(SQLString, conn))
                         {
                             c = 0;
-                            while (c < column.Count + 1)
+                            while (c < column.Count)
                             {
                                 command.Parameters.Add(new SQLiteParameter());
                                 c++;
@@ -95,12 +95,11 @@ namespace SydaVan.Core.File
                             while (csvReader.ReadNextRecord())
                             {
                                 string[] values = csvReader.Values();
-                                command.Parameters[0].Value = counter;
-                                for (int i = 1; i <= values.Length; i++)
+                                for (int i = 0; i < column.Count; i++)
                                 {
-                                    // Empty CSV fields are stored as NULL rather than as empty
-                                    // strings.
-                                    string value = string.IsNullOrEmpty(values[i - 1]) ? null : values[i - 1];
+                                    // Empty or missing CSV fields are stored as NULL rather than
+                                    // as empty strings; fields beyond the header are ignored.
+                                    string value = i >= values.Length || string.IsNullOrEmpty(values[i]) ? null : values[i];
                                     command.Parameters[i].Value = value;
                                 }
                                 command.ExecuteNonQuery();
@@ -182,10 +181,10 @@ namespace SydaVan.Core.File
                         if (!reader.GetValue(i).IsEmpty())
                         {
                             string fieldString = reader.GetValue(i).ToString();
-                            // Only fields containing a comma are wrapped in quotes, but embedded
-                            // quotes are always doubled. For example, a"b is written as a""b, and
-                            // a,"b is written as "a,""b".
-                            bool mustquote = fieldString.Contains(',');
+                            // Fields containing a comma, quote or newline are wrapped in quotes,
+                            // and embedded quotes are always doubled. For example, a"b is written
+                            // as "a""b", and a,"b is written as "a,""b".
+                            bool mustquote = fieldString.IndexOfAny(new[] { ',', '"', '\r', '\n' }) >= 0;
                             fieldString = fieldString.Replace("\"", "\"\"");
                             if (mustquote)
                                 csvWriter.Write("\"");
@@ -243,7 +242,7 @@ namespace SydaVan.Core.File
                         if (!row[i].IsEmpty())
                         {
                             string fieldString = row[i].ToString();
-                            bool mustquote = fieldString.Contains(',');
+                            bool mustquote = fieldString.IndexOfAny(new[] { ',', '"', '\r', '\n' }) >= 0;
                             fieldString = fieldString.Replace("\"", "\"\"");
                             if (mustquote)
                                 csvWriter.Write("\"");
