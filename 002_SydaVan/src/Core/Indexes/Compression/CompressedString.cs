@@ -35,6 +35,7 @@ namespace SydaVan.Core.Indexes.Compression
         public CompressedString(string str, int bitLength)
         {
             this.bitLength = bitLength;
+            asString = str;
             // The array is sized for every input character, e.g. 5 chars at 6 bits is 30 bits, so
             // 4 bytes; skipped spaces and slashes leave zero bits at the end.
             int length = (int)Math.Ceiling((double)(str.Length * bitLength / 8d));
