@@ -115,14 +115,15 @@ namespace SydaVan.Core.Indexes
                         // Without concatenation support for TValue, exactly one value field is
                         // allowed.
                         if (valueFields.Length != 1) throw new Exception("Multiple value fields when concatenate value is 'false'.");
-                        val = (TValue)Reader[valueFields[0]];
+                        if (Reader[valueFields[0]] != DBNull.Value)
+                            val = (TValue)Reader[valueFields[0]];
 
                         // A null ID becomes an empty string, which the cast to TID only accepts
                         // when TID is string.
                         object id = Reader[idField] == DBNull.Value ? "" : Reader[idField];
                         if (usePhonetics)
                         {
-                            yield return new DBIndexData<TID, TValue>((TID)id, (string)Reader["Primary_Key"], (string)Reader["Secondary_Key"], val);
+                            yield return new DBIndexData<TID, TValue>((TID)id, Reader["Primary_Key"] == DBNull.Value ? null : (string)Reader["Primary_Key"], Reader["Secondary_Key"] == DBNull.Value ? null : (string)Reader["Secondary_Key"], val);
                         }
                         else yield return new DBIndexData<TID, TValue>((TID)id, val);
 
