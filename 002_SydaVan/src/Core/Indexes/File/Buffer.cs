@@ -50,7 +50,7 @@ namespace SydaVan.Core.Indexes.File
             {
                 // Advances round-robin before returning, so reading this property moves the slot
                 // and the first load goes to slot 1, not 0.
-                currentBuffer = currentBuffer >= numBufs - 1 ? 0 : ++currentBuffer;
+                currentBuffer = currentBuffer >= buffers.Length - 1 ? 0 : ++currentBuffer;
                 return currentBuffer;
             }
         }
@@ -72,8 +72,8 @@ namespace SydaVan.Core.Indexes.File
         public Buffer(System.IO.Stream fs, int numberOfBuffers, int bufferSize, int recordLength)
         {
             stream = fs;
-            // numBufs is static, so constructing another Buffer changes the ring size seen by
-            // every instance.
+            // numBufs is static, so it holds the ring size of the latest Buffer; each instance
+            // walks its own array.
             numBufs = numberOfBuffers;
             buffers = new Buffer.BufferItem[numBufs];
             buffSize = bufferSize;
@@ -84,7 +84,7 @@ namespace SydaVan.Core.Indexes.File
         {
             Buffer.BufferItem item = null;
 
-            for (int i = 0; i < numBufs; i++)
+            for (int i = 0; i < buffers.Length; i++)
             {
                 if (buffers[i] == null)
                 {
@@ -101,9 +101,10 @@ namespace SydaVan.Core.Indexes.File
 
             if (item == null)
             {
-                // Loads from up to lookBack records before id, so nearby lower ids also hit; e.g.
-                // id 500 loads from record 300.
-                int start = id < lookBack ? 1 : id - lookBack;
+                // Loads from up to lookBack records before id, but no more than the buffer holds,
+                // so nearby lower ids also hit; e.g. 64 records per buffer loads id 500 from 437.
+                int back = Math.Min(lookBack, buffSize / recLen - 1);
+                int start = id <= back ? 1 : id - back;
                 stream.Seek((start - 1) * recLen, System.IO.SeekOrigin.Begin);
                 byte[] data = new byte[buffSize];
                 stream.Read(data, 0, buffSize);
