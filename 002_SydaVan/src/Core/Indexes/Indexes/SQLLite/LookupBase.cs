@@ -81,6 +81,7 @@ namespace SydaVan.Core.Indexes.Indexes.SQLLite
 				}
 				else
 				{
+					Command.Parameters.Clear();
 					for (int i = 0; i < para.Length; i++)
 					{
 						Command.Parameters.AddWithValue(PayloadLoader.GetString(65530) + i.ToString(), para[i]);
@@ -88,9 +89,9 @@ namespace SydaVan.Core.Indexes.Indexes.SQLLite
 
 					using (SQLiteDataReader r = Command.ExecuteReader())
 					{
-						// The result of Read is ignored, so an empty result still yields a new
-						// item positioned on no row.
-						r.Read();
+						// A query with no rows returns default(T) instead of an item.
+						if (!r.Read())
+							return default(T);
 						item = new T();
 						// The reader is closed when this block ends, so the item must copy its
 						// values inside SetReader.
