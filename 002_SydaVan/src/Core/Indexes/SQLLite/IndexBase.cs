@@ -109,10 +109,18 @@ namespace SydaVan.Core.Indexes.SQLLite
         internal sealed class LoadWorker
         {
             public IndexLoader Loader;
+            internal ManualResetEvent Done = new ManualResetEvent(false);
 
             internal void Run(object state)
             {
-                Loader.ReadSets();
+                try
+                {
+                    Loader.ReadSets();
+                }
+                finally
+                {
+                    Done.Set();
+                }
             }
         }
 
@@ -160,8 +168,8 @@ namespace SydaVan.Core.Indexes.SQLLite
         // this method populates the sharing KEY:VALUE pair set referenced by KEY but uses the given dicitonary (partial output).
         public void PreLoadSetsIntoMemory(string SQLCommand, ref Dictionary<string, IStructuredSet> SetsDicts)
         { 
-            // The load runs on its own thread, and this method returns before it finishes. Until
-            // the load is done, MemoryGet may find only some of the keys.
+            // The load runs on its own thread, and this method waits for it to finish before
+            // returning.
             Thread t;
             IndexLoader dict;
             m_dictSets = SetsDicts;
@@ -171,19 +179,22 @@ namespace SydaVan.Core.Indexes.SQLLite
             dict = new IndexLoader(m_dictSets, new SQLiteCommand(SQLCommand, m_engine.Connection), false);
             t = new Thread(new ThreadStart(dict.ReadSets));
             t.Start();
+            t.Join();
         }
 
         // this method populates the internal sharing KEY:VALUE pair dictionary referenced by KEY
         public void PreLoadIDSIntoMemory(string SQLCommand)
         {
             // Replaces any earlier IDs dictionary. It is filled on a pool thread, and this method
-            // returns at once.
+            // waits until it is filled.
             LoadWorker m = new LoadWorker();
             m_dictIDS = new Dictionary<string, string>();
             m.Loader = new IndexLoader(m_dictIDS, new SQLiteCommand(SQLCommand, m_engine.Connection), false);
             ThreadPoolWait m_poolWait = new ThreadPoolWait();
             WaitCallback cb = new WaitCallback(m.Run);
             m_poolWait.QueueUserWorkItem(cb);
+            m.Done.WaitOne();
+            m.Done.Close();
         }
 
         // this method adds a command to be used by the object
@@ -257,6 +268,7 @@ namespace SydaVan.Core.Indexes.SQLLite
                 }
             } finally {
 				if (Command != null) Command.Dispose();
+				Src.Dispose();
 			}
         }
 
@@ -433,6 +445,7 @@ namespace SydaVan.Core.Indexes.SQLLite
             // @param2. GetColumns builds the same numbering.
             int c = p.Length;
             bool needSetID;
+            cmd.Parameters.Clear();
             if (obfuscate)
             {
                 for (int i = 0; i < c; i++)
@@ -466,6 +479,8 @@ namespace SydaVan.Core.Indexes.SQLLite
             List<int> setIDs = new List<int>();
             SQLiteConnection Destin = m_engine.Connection;
             SQLiteTransaction trans = Destin.BeginTransaction();
+            try
+            {
             SQLiteCommand objCreateCommand = new SQLiteCommand(createCommand, Destin);
             SQLiteCommand objInsertCommand = new SQLiteCommand(insertCommand, Destin);
             bool recordNotify = m_recordNotificationHandler != null;
@@ -537,6 +552,11 @@ namespace SydaVan.Core.Indexes.SQLLite
             // All inserts run in one transaction on the engine connection. An exception before
             // this point leaves it uncommitted.
             trans.Commit();
+            }
+            finally
+            {
+                trans.Dispose();
+            }
 
             if (m_recordNotificationHandler != null)
                 m_recordNotificationHandler(tableName + " (completed)", count);
