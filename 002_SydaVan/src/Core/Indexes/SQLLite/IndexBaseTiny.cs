@@ -53,6 +53,7 @@ namespace SydaVan.Core.Indexes.SQLLite
 			}
 			// open the connection using the password (unlocks the database file).
 			sourceSQLLite.Open();
+			using (sourceSQLLite)
 			using (var initSelectCommand = new System.Data.SQLite.SQLiteCommand(initSelectSQL, sourceSQLLite))
 			using (var sourceReader = initSelectCommand.ExecuteReader())
 			{
@@ -118,6 +119,8 @@ namespace SydaVan.Core.Indexes.SQLLite
 
 			//start transaction
 			System.Data.SQLite.SQLiteTransaction tran = sourceSQLLite.BeginTransaction();
+			try
+			{
 			//sql commands
 			System.Data.SQLite.SQLiteCommand SQLCreateCommand = new System.Data.SQLite.SQLiteCommand(createSQL, sourceSQLLite);
 			System.Data.SQLite.SQLiteCommand SQLInsertCommand = new System.Data.SQLite.SQLiteCommand(insertSQL, sourceSQLLite);
@@ -228,6 +231,11 @@ namespace SydaVan.Core.Indexes.SQLLite
 			{
 				recordNotificationHandler(indexName + PayloadLoader.GetString(51041), count);
 			}
+			}
+			finally
+			{
+				tran.Dispose();
+			}
 		}
 		/// <summary>
 		/// values holds the source columns minus the id. The last of them, the chain part, is
@@ -238,6 +246,7 @@ namespace SydaVan.Core.Indexes.SQLLite
 		{
 			string prefix = PayloadLoader.GetString(50885);
 			int Columns = values.Length;
+			cmd.Parameters.Clear();
 			if (useObfuscation)
 			{
 				for (int i = 0; i < Columns - 1; i++)
