@@ -51,9 +51,7 @@ namespace SydaVan.Core.Indexes.SQLiteManager
         /// <summary>Constructor</summary>
         public SQLiteDatabase(string path, string password)
         {
-            // Any failure while opening is swallowed. sqliteMaster then stays null, so
-            // SQLiteTables, SQLiteViews and SQLiteIndexes throw NullReferenceException. Encrypted
-            // may already be true even though the open failed.
+            // Any failure while opening releases the connection and is passed on to the caller.
             try
             {
                 this.filename = path;
@@ -77,7 +75,15 @@ namespace SydaVan.Core.Indexes.SQLiteManager
                 // closed connection.
                 sqliteMaster = new SQLiteMaster(this);
             }
-            catch { }
+            catch
+            {
+                if (sqliteConnection != null)
+                {
+                    sqliteConnection.Dispose();
+                }
+
+                throw;
+            }
         }
 
         /// <summary>Executes a SQL command which returns a DataTable</summary>
@@ -108,7 +114,7 @@ namespace SydaVan.Core.Indexes.SQLiteManager
                         // A,blank,B,blank,C,blank.
                         while (initialColumnCount < numberOfColumns)
                         {
-                            blankColumn = new DataColumn("" + dt.Columns[initialColumnCount * 2].ColumnName, Type.GetType("System.String"));
+                            blankColumn = new DataColumn(String.Empty, Type.GetType("System.String"));
 
                             dt.Columns.Add(blankColumn);
 
