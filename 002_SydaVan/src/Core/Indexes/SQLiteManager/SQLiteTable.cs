@@ -122,7 +122,7 @@ namespace SydaVan.Core.Indexes.SQLiteManager
         }
 
         public string COUNTSQL = "SELECT COUNT(*) FROM {0}";
-        public string SELECTSQL = "SELECT {1} * FROM {0}";
+        public string SELECTSQL = "SELECT * FROM {0} ORDER BY {2} LIMIT {3} OFFSET {1}";
         
 
         public SQLiteTable(SQLiteMaster master, string name, string tbl_name, string sql)
@@ -210,7 +210,7 @@ namespace SydaVan.Core.Indexes.SQLiteManager
                         // A database null is written as an empty field between the commas.
                         if (!Convert.IsDBNull(dr[i]))
                         {
-                            sw.Write(dr[i].ToString());
+                            sw.Write(CsvEscape(dr[i].ToString()));
                         }
                         if (i < iColCount - 1)
                         {
@@ -221,6 +221,13 @@ namespace SydaVan.Core.Indexes.SQLiteManager
                 }
                 sw.Close();
             }
+        }
+
+        private static string CsvEscape(string value)
+        {
+            if (value.IndexOfAny(new[] { ',', '"', '\r', '\n' }) < 0)
+                return value;
+            return "\"" + value.Replace("\"", "\"\"") + "\"";
         }
 
 
