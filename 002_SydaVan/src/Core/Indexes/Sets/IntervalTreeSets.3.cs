@@ -137,8 +137,8 @@ namespace SydaVan.Core.Indexes.Sets
 
         public void Add(Interval item, bool checkOverlaps)
         {
-            // checkOverlaps is never read here; overlap merging always runs.
-            Interval[] newIntervals = FindOverlapping(item);
+            // Overlap merging runs only when checkOverlaps is set.
+            Interval[] newIntervals = checkOverlaps ? FindOverlapping(item) : Array.Empty<Interval>();
             if (newIntervals.Length == 0)
             {
                 Add(item);
