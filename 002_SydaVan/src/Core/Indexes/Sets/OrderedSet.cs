@@ -218,7 +218,7 @@ namespace SydaVan.Core.Indexes.Sets {
         /// <param name="obj"></param>
         /// <returns>True if equal, false otherwise</returns>
         public override bool Equals(object obj) {
-            return this == (OrderedSet)obj;
+            return this == (obj as OrderedSet);
         }
 
         /// <summary>
