@@ -63,7 +63,7 @@ namespace SydaVan.Core.Matching
 		/// <summary>
 		/// Scores both directions and turns the combined differences into a percentage. For
 		/// example, lengths 6 and 8 with 2 and 3 differences give 100 - 5*100/14 = 65, which grades
-		/// as Dangerous. A score of 100 or more falls through to Fail, never Absolute.
+		/// as Dangerous. A score of 100 or more grades as Absolute.
 		/// </summary>
 		public static Fuzzy.MatchType MatchStrings(string StrA, string StrB)
 		{
@@ -106,7 +106,7 @@ namespace SydaVan.Core.Matching
 				return Fuzzy.MatchType.NearAbsolute;
 			}
 
-			return Fuzzy.MatchType.Fail;
+			return Fuzzy.MatchType.Absolute;
 		}
 
 		/// <summary>
