@@ -125,7 +125,7 @@ namespace SydaVan.Core.Matching
         /// </summary>
         /// <param name="ad1">address to check</param>
         /// <param name="ad2">Other address</param>
-        /// <returns>Returns if address is the same or not.</returns>
+        /// <returns>True if they are a mismatch, False if they are a match.</returns>
         public bool MisMatchedAddress(MatchableAddress ad1, MatchableAddress ad2, string ruleName = "MisMatch - Standard")
         {
             AddressMatcher matcher = new AddressMatcher(this, ad1, ad2);
@@ -140,9 +140,9 @@ namespace SydaVan.Core.Matching
             ActiveRuleSet = ruleSet;
             PassedRule = ruleSetRule;
 
-            // A passing mismatch rule means the addresses clearly differ, so a null rule returns
-            // true (a mismatch) and a found rule returns false.
-            return ruleSetRule == null;
+            // A passing mismatch rule means the addresses clearly differ, so a found rule returns
+            // true (a mismatch) and a null rule returns false.
+            return ruleSetRule != null;
         }
 
         /// <summary>
@@ -150,7 +150,7 @@ namespace SydaVan.Core.Matching
         /// </summary>
         /// <param name="ad1">address to check</param>
         /// <param name="ad2">Other address</param>
-        /// <returns>Returns if the address is the same or not.</returns>
+        /// <returns>True if they are a mismatch, False if they are a match.</returns>
         public bool MisMatchedAddress(Burst.Address.Burst ad1, Burst.Address.Burst ad2, string ruleName = "MisMatch - Standard")
         {
             // Cleared first so a failed conversion or lookup does not leave the rule from an
