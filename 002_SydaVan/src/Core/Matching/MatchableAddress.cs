@@ -56,7 +56,7 @@ namespace SydaVan.Core.Matching
 
             // Allocate reads UK when there is no FullAddress, so a non-UK burst must not reach it
             // with UK still null.
-            if (!holdAllocation)
+            if (!holdAllocation && UK != null)
                 Allocate(null);
         }
 
@@ -239,6 +239,9 @@ namespace SydaVan.Core.Matching
 
             foreach (Field f in DependantLocality)
             {
+                if (f == null)
+                    continue;
+
                 // ToString turns a null Value into an empty string before the lookup.
                 string val = f.ToString();
 
