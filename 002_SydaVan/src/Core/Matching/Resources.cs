@@ -240,7 +240,7 @@ namespace SydaVan.Core.Matching
 				{
 					string s2 = StaticHolder203.zeb (f2);
 
-					Tuple<int, AliasScore.ScoreStatus> pairs = Support.Aliasing (s1, s2, new Burst.Address.Sentence.MatchDelegate (Burst.Address.UK_Culture.UK.Match.OrgAlias),noInits: noInits);
+					Tuple<int, AliasScore.ScoreStatus> pairs = Support.Aliasing (s1, s2, matchDelegate,noInits: noInits);
 
 					// A zero score ends the search on the first such pair. Its status alone
 					// decides the result, and an unlisted status gives Error.
