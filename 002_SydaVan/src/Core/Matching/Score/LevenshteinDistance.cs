@@ -12,11 +12,11 @@ namespace SydaVan.Core.Matching.Score
         /// <param name="in2">Word 2 to compare</param>
         public static int Assess(string in1, string in2)
         {
-            // A null or empty word scores 0, the same as identical words. Callers cannot tell
+            // A null word scores 0, the same as identical words. Callers cannot tell
             // missing input from a perfect match.
             if (in1 is null)
                 return 0;
-            else if (in2 is null || in1.Length == 0 || in2.Length == 0)
+            else if (in2 is null)
                 return 0;
             else
                 return ComputeOLD(in1, in2);
