@@ -161,6 +161,7 @@ namespace SydaVan.Core.PAF.Batch
             this.PAFsettings = PAFsettings;
             this._burstMethod = burstMethod;
             _csvOutFileName = null;
+            _csvFileName = null;
             _styling = new SydaVan.Core.Burst.Address.Styling(true);
             _DBFile = inDBPath;
             _threadPriority = threadPriority;
@@ -462,7 +463,8 @@ namespace SydaVan.Core.PAF.Batch
                     BurstBatchThreadSafe tempBatchProcessor = BurstBatchThreadSafeList[j];
                     if (tempBatchProcessor.Finished)
                     {
-                        BurstBatchThreadSafeList.Remove(tempBatchProcessor);
+                        lock (BurstBatchThreadSafeList)
+                            BurstBatchThreadSafeList.Remove(tempBatchProcessor);
                         processed += tempBatchProcessor.Count;
                     }
                     RaiseEvent_HeartBeat(PayloadLoader.GetString(22932), tempBatchProcessor.JobID, tempBatchProcessor.Count);
@@ -510,10 +512,13 @@ namespace SydaVan.Core.PAF.Batch
             if (BurstBatchThreadSafeList != null)
             {
                 this.Cancel = true;
-                for (int i = 0; i < BurstBatchThreadSafeList.Count; i++)
+                lock (BurstBatchThreadSafeList)
                 {
-                    BurstBatchThreadSafe worker = BurstBatchThreadSafeList[i];
-                    worker.Abort();
+                    for (int i = 0; i < BurstBatchThreadSafeList.Count; i++)
+                    {
+                        BurstBatchThreadSafe worker = BurstBatchThreadSafeList[i];
+                        worker.Abort();
+                    }
                 }
             }
         }
@@ -521,20 +526,30 @@ namespace SydaVan.Core.PAF.Batch
         public void Pause()
         {
             _paused = true;
-            for (int i = 0; i < BurstBatchThreadSafeList.Count; i++)
+            if (BurstBatchThreadSafeList == null)
+                return;
+            lock (BurstBatchThreadSafeList)
             {
-                BurstBatchThreadSafe worker = BurstBatchThreadSafeList[i];
-                worker.Pause();
+                for (int i = 0; i < BurstBatchThreadSafeList.Count; i++)
+                {
+                    BurstBatchThreadSafe worker = BurstBatchThreadSafeList[i];
+                    worker.Pause();
+                }
             }
         }
         [ComVisible(true)]
         public void Resume()
         {
             _paused = false;
-            for (int i = 0; i < BurstBatchThreadSafeList.Count; i++)
+            if (BurstBatchThreadSafeList == null)
+                return;
+            lock (BurstBatchThreadSafeList)
             {
-                BurstBatchThreadSafe worker = BurstBatchThreadSafeList[i];
-                worker.Resume();
+                for (int i = 0; i < BurstBatchThreadSafeList.Count; i++)
+                {
+                    BurstBatchThreadSafe worker = BurstBatchThreadSafeList[i];
+                    worker.Resume();
+                }
             }
         }
         private int ImportCSVFile(string csvFileName, string dbFile, string tableName = "InputData", bool deleteExisting = true)
@@ -587,7 +602,10 @@ namespace SydaVan.Core.PAF.Batch
                 for (int i = 1; i <= columnCount; i++)
                 {
                     if (i > values.Length)
-                        break;
+                    {
+                        command.Parameters[i].Value = null;
+                        continue;
+                    }
                     command.Parameters[i].Value = string.IsNullOrEmpty(values[i - 1]) ? null : values[i - 1];
                 }
                 if (row % 5000 == 0)
@@ -774,8 +792,11 @@ namespace SydaVan.Core.PAF.Batch
         }
         private void OnRecordStats(BatchResults results, List<beforeandafterdata> beforeAndAfter)
         {
-            BatchResultsList.Add(results);
-            BeforeAfterDataList = BeforeAfterDataList.Union(beforeAndAfter).ToList();
+            lock (BatchResultsList)
+            {
+                BatchResultsList.Add(results);
+                BeforeAfterDataList = BeforeAfterDataList.Union(beforeAndAfter).ToList();
+            }
         }
         private void LoadInBackground()
         {
