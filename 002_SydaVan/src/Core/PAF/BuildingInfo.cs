@@ -254,9 +254,9 @@ namespace SydaVan.Core.PAF
         public BuildingInfo(string buildingNumber, string buildingName, string subBuildingName, string Throughfare, string throughfareDescriptor, string outcode, string incode, Styling style, bool force = false, string forcedRule = null)
         {
             string addressText = BuildingNumbers.Compose(null, buildingNumber, buildingName, subBuildingName, Throughfare, throughfareDescriptor, null, null, null, null, null, null, true);
+            Engine = new UKCountry();
             Paragraph addressMapping = new Paragraph(addressText, PayloadLoader.GetString(52289), SydaVan.Core.Burst.Address.Resources.SecondarySplit, SydaVan.Core.Burst.Address.Resources.Split, SydaVan.Core.Burst.Address.Resources.SplitKeep, SydaVan.Core.Burst.Address.Resources.SplitAttached, Engine);
             Style = style;
-            Engine = new UKCountry();
             Engine.SetParagraph(addressMapping);
             Engine.Burst(addressMapping, false);
 
@@ -271,7 +271,7 @@ namespace SydaVan.Core.PAF
             string floor = Engine.GetRaw(UKCountry.UKElement.Floor, Style, false, -1, false);
             string floorIdent = Engine.GetIdentifier(UKCountry.UKSubElement.FloorIdentifier, Style);
             string buildingWhole = Engine.GetRaw(UKCountry.UKElement.Building, Style, true, -1, false);
-            buildingName = Engine.GetRaw(UKCountry.UKElement.Building, Style, false, -1, false);
+            BuildingName = buildingName = Engine.GetRaw(UKCountry.UKElement.Building, Style, false, -1, false);
             string buildingIdent = Engine.GetIdentifier(UKCountry.UKSubElement.BuildingIdentifier, Style);
             string tfare = Engine.GetRaw(UKCountry.UKElement.TFare, Style, false, -1, false);
             string tfareIdent = Engine.GetIdentifier(UKCountry.UKSubElement.TFareIdentifier, Style);
@@ -541,12 +541,12 @@ namespace SydaVan.Core.PAF
                 return building.ToString();
             }
             building.Append(SubBuildingName);
-            if (SubBuildingName != null && SubBuildingName.Length < 4)
+            if (!string.IsNullOrWhiteSpace(SubBuildingName) && SubBuildingName.Length < 4)
                 building.Append(' ');
-            else
+            else if (!string.IsNullOrWhiteSpace(SubBuildingName))
                 building.Append(',');
             // A null number passes this test. Its ToString is empty, so only the space is added.
-            // (null, "Mill", null) gives ", Mill,".
+            // (null, "Mill", null) gives " Mill,".
             if (BuildingNumber != 0)
             {
                 building.Append(BuildingNumber.ToString());
