@@ -62,8 +62,8 @@ namespace SydaVan.Core.PAF
 					fld2 = addField(this, m_orgFields, FieldCategory.Top, FieldType.BuildingName, m_buildingName);
 					bif = addField(this, m_orgFields, FieldCategory.Top, FieldType.BuildingIdent, m_buildingNameIdentifier);
 					// Alternatives are recorded only when the whole-building-name field was added;
-					// the count covers the plain name and the identifier, but only the plain name
-					// is linked to it.
+					// the count covers the plain name and the identifier, and both are linked to
+					// it.
 					if (bnf != null)
 					{
 						int alternatives = 0;
@@ -76,7 +76,8 @@ namespace SydaVan.Core.PAF
 						linkFields(new IField[]
 						{
 							bnf,
-							fld2
+							fld2,
+							bif
 						});
 					}
 					addField(this, m_orgFields, FieldCategory.Top, FieldType.Organisation,   Organization);
