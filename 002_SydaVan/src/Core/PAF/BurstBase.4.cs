@@ -72,7 +72,7 @@ namespace SydaVan.Core.PAF{
 		public BurstBase(string Outcode, string Incode, string Building, int maxResults, Settings settings, Styling style, bool PreferWelsh, NanoStopwatch sw = null, bool timeBreakDown = false)
 			: this(Outcode, Incode, null,
 			Building, null, null, null, maxResults,
-			settings, style, false, sw, timeBreakDown, false, null) { }
+			settings, style, PreferWelsh, sw, timeBreakDown, false, null) { }
 
 		//Build from parts
 		public BurstBase(string Organisation, string BuildingName, string BuildingNumber, string TFare, string TFareDesc, string Town, string Outcode, string Incode, int maxResults, Settings settings, Styling style, NanoStopwatch sw = null, bool timeBreakDown = false) {
