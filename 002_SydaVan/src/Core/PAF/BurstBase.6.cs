@@ -20,7 +20,7 @@ namespace SydaVan.Core.PAF
             {
                 // Without pruning, or without a comparison reject set, scoring is limited to the
                 // rejected IDs alone.
-                if (doPruning || rejectedIDs.Count <= 0 || possibleComparisonRejects == null)
+                if (!doPruning || rejectedIDs.Count <= 0 || possibleComparisonRejects == null)
                     bulkIDs = null;
 
                 scores = storeScores(false, ref scores, rejectedIDs, bulkIDs, maxItems, null, false);
@@ -68,6 +68,8 @@ namespace SydaVan.Core.PAF
                                 addresses.RemoveAt(lowest);
                             else
                                 addresses.RemoveAt(highest);
+
+                            i--;
                         }
                     }
                 }
