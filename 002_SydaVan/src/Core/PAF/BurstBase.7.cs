@@ -58,10 +58,10 @@ namespace SydaVan.Core.PAF
                 var check = res[i];
                 int count = list.Count;
 
-                // An entry with an empty key is always flagged. An entry with a building is
-                // flagged only when there is more than one candidate, so a single result with a
+                // An entry with an empty key is always flagged. An entry without a building is
+                // flagged only when there is more than one candidate, so a single result without a
                 // building is kept.
-                if (check.key.Length == 0 || (res.Count > 1 && check.HasBuilding()))
+                if (check.key.Length == 0 || (res.Count > 1 && !check.HasBuilding()))
                 {
                     list.Add(i);
                 }
@@ -186,6 +186,7 @@ namespace SydaVan.Core.PAF
                         {
                             res[l] = next;
                             res[l + 1] = o;
+                            newres[newres.Count - 1] = o;
                         }
 
                         newres.Add(res[l]);
