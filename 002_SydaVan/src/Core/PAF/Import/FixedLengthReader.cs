@@ -74,7 +74,7 @@ namespace SydaVan.Core.PAF.Import
             sourceRow = base.ReadLine();
 
             // EOF return a null row
-            if ((sourceRow != null) && (sourceRow[0] != 26))
+            if ((sourceRow != null) && (sourceRow.Length > 0) && (sourceRow[0] != 26))
             {
                 // Null characters are read as spaces before comparing, so a padded header line
                 // still matches its identifying value. The match is on the entire line, not just a
