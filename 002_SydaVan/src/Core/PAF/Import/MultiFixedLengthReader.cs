@@ -54,7 +54,9 @@ namespace SydaVan.Core.PAF.Import
 
             // Reading stops at end of stream or at a line starting with 0x1A (Ctrl-Z end-of-file
             // marker), and null is returned in both cases.
-            if (null != (line = this.ReadLine()) && line[0] != '\x1A')
+            // Empty lines are skipped.
+            do line = this.ReadLine(); while (line != null && line.Length == 0);
+            if (null != line && line[0] != '\x1A')
             {
                 List<Field> fl = new List<Field>();
 
