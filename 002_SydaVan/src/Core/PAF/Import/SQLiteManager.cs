@@ -311,8 +311,8 @@ namespace SydaVan.Core.PAF.Import
 
                                 try
                                 {
-                                    cmd[map].ExecuteNonQuery();
                                     count++;
+                                    cmd[map].ExecuteNonQuery();
                                 }
                                 catch (SQLiteException e)
                                 {
@@ -686,6 +686,9 @@ namespace SydaVan.Core.PAF.Import
                 normSQLConn = new SQLiteConnection(PayloadLoader.GetString(18977) + destSQLFile + PayloadLoader.GetString(19007), true);
             else
                 normSQLConn = new SQLiteConnection(PayloadLoader.GetString(18977) + postCodeFile + PayloadLoader.GetString(19007), true);
+
+            if (!string.IsNullOrEmpty(SQLPassword))
+                normSQLConn.SetPassword(SQLPassword);
 
             normSQLConn.Open();
 
