@@ -95,6 +95,7 @@ namespace SydaVan.Core.PAF.Indexes.File
 
 			writer.Flush();
 			reader.Close();
+			connection3.Dispose();
 			m_stream.Close();
 
 			// The writable stream is closed first so the file can be reopened for reading.
