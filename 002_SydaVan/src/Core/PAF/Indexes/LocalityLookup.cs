@@ -45,7 +45,7 @@ namespace SydaVan.Core.PAF.Indexes
                 db.Open();
 
 
-                SQLiteCommand cmd = new SQLiteCommand("SELECT COUNT(*) FROM locality", db);
+                SQLiteCommand cmd = new SQLiteCommand("SELECT * FROM locality", db);
                 cmd.CommandTimeout = 999;
                 SQLiteDataReader core = cmd.ExecuteReader();
                 bool continueExecution = false;
