@@ -127,9 +127,8 @@ namespace SydaVan.Core.PAF.Indexes
 			this._NumberOfHouseholds = (ushort)((r[nameof(_NumberOfHouseholds)] != DBNull.Value) ? Convert.ToUInt16(r[nameof(_NumberOfHouseholds)].ToString()) : 0);
 			this._PostCodeType = r[nameof(_PostCodeType)].ToString();
 			this._ConcatenationType = (string)((r[nameof(_ConcatenationType)] == DBNull.Value) ? "" : r[nameof(_ConcatenationType)]);
-			// Unlike the neighbouring columns, DBNull is not mapped to an empty string, so the
-			// cast fails on a null suffix.
-			this._delivery_point_suffix = (string)r[nameof(_delivery_point_suffix)];
+			// As with the neighbouring columns, DBNull is mapped to an empty string.
+			this._delivery_point_suffix = (string)((r[nameof(_delivery_point_suffix)] == DBNull.Value) ? "" : r[nameof(_delivery_point_suffix)]);
 			this._SmallUSerOrganisationIndicator = (string)((r[nameof(_SmallUSerOrganisationIndicator)] == DBNull.Value) ? "" : r[nameof(_SmallUSerOrganisationIndicator)]);
 			// The unboxing cast only works when the column value is a 64-bit integer, and values
 			// above 65535 are truncated to ushort.
