@@ -89,6 +89,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
                 if (cmd == null)
                     return null;
 
+                cmd.Parameters.Clear();
                 cmd.Parameters.AddWithValue("@OrgKey", key);
                 cmd.Parameters.AddWithValue("@PostCodeType", postCodeType);
 
@@ -96,7 +97,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
                 // The shared command must not run concurrently, which is why this block holds the
                 // lock.
                 dr = cmd.ExecuteReader();
-                OrganisationItem results = new OrganisationItem(dr);
+                OrganisationItem results = dr.Read() ? new OrganisationItem(dr) : null;
                  dr.Close();
                  dr.Dispose();
 
