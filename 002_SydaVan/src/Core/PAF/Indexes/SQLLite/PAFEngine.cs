@@ -204,9 +204,9 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
 
 			Towns townIndex = PAFOLD.InitTowns(t, this._Settings, obfuscate);
 			PAFOLD.CreateTowns(townIndex, source, sourceDBPwd, CompactDB, Update, filt);
-			string townSql = "Town" + (incAlias ? "_Alias" : "") + filt;
+			string townSql = "Town" + (incAlias ? "_Alias" : "");
 			townSql = townSql + filt;
-			PAFOLD.CreateIndex(townIndex, source, sourceDBPwd, townSql + filt, "Towns", Update, new string[] { "Add_Town" });
+			PAFOLD.CreateIndex(townIndex, source, sourceDBPwd, townSql, "Towns", Update, new string[] { "Add_Town" });
 
 			if (incAlias)
 			{
