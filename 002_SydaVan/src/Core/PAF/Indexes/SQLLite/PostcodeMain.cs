@@ -232,6 +232,8 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
             }
 
             con = SydaVan.Core.Indexes.SQLLite.Engine.GetConnection(PayloadLoader.GetString(2110) + sourceSQLFile + PayloadLoader.GetString(2060), true);
+            try
+            {
 
             // The password is applied before vacuuming, so the vacuum runs on the connection as
             // re-keyed.
@@ -251,8 +253,9 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
                     {
                         while (reader.Read())
                         {
-                            // Parameters are added again on every row while the same command is
-                            // reused for each insert.
+                            // Parameters are cleared and added again on every row while the same
+                            // command is reused for each insert.
+                            cmdInsert.Parameters.Clear();
                             cmdInsert.Parameters.AddWithValue(PayloadLoader.GetString(2837), reader.GetInt32(0));
                             cmdInsert.Parameters.AddWithValue(PayloadLoader.GetString(2838), reader.GetInt32(1));
                             cmdInsert.Parameters.AddWithValue(PayloadLoader.GetString(2832), reader.GetInt32(2));
@@ -292,6 +295,11 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
                         this.CreateIndex(PayloadLoader.GetString(2749), PayloadLoader.GetString(2671), new string[] { PayloadLoader.GetString(2698) });
                     }
                 }
+            }
+            }
+            finally
+            {
+                con.Dispose();
             }
         }
     }
