@@ -246,38 +246,49 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
         public void CreateTFare(string sourceSQLFile, string SQLPassword, bool CompactDB, RecordNotificationHandler eventHandler, string filter = null)
         {
             SQLiteConnection other = new SQLiteConnection(string.Concat(PayloadLoader.GetString(7751), sourceSQLFile, PayloadLoader.GetString(7765)), true);
-            // The password is set before Open so that an encrypted source can be read.
-            if (!String.IsNullOrEmpty(SQLPassword))
-                other.SetPassword(SQLPassword);
-            other.Open();
-            string query = PayloadLoader.GetString(7767);
+            SQLiteCommand cmd = null;
+            SQLiteDataReader reader = null;
+            try
+            {
+                // The password is set before Open so that an encrypted source can be read.
+                if (!String.IsNullOrEmpty(SQLPassword))
+                    other.SetPassword(SQLPassword);
+                other.Open();
+                string query = PayloadLoader.GetString(7767);
 
-            if (filter != null)
-                query = filter;
-            SQLiteCommand cmd;
-            SQLiteDataReader reader;
-            if (CompactDB)
-            {
-                cmd = new SQLiteCommand(PayloadLoader.GetString(192), other);
-                reader = cmd.ExecuteReader();
-                // The handler is registered before FillIndex so that it gets notifications while
-                // rows are read.
-                RegisterHandler(eventHandler);
-                FillIndex(reader, PayloadLoader.GetString(253), new string[] { PayloadLoader.GetString(253), PayloadLoader.GetString(246) });
-                CreateIndex(PayloadLoader.GetString(253), PayloadLoader.GetString(243), new string[] { PayloadLoader.GetString(253), PayloadLoader.GetString(246) });
+                if (filter != null)
+                    query = filter;
+                if (CompactDB)
+                {
+                    cmd = new SQLiteCommand(PayloadLoader.GetString(192), other);
+                    reader = cmd.ExecuteReader();
+                    // The handler is registered before FillIndex so that it gets notifications while
+                    // rows are read.
+                    RegisterHandler(eventHandler);
+                    FillIndex(reader, PayloadLoader.GetString(253), new string[] { PayloadLoader.GetString(253), PayloadLoader.GetString(246) });
+                    CreateIndex(PayloadLoader.GetString(253), PayloadLoader.GetString(243), new string[] { PayloadLoader.GetString(253), PayloadLoader.GetString(246) });
+                }
+                else
+                {
+                    string source = string.Format(PayloadLoader.GetString(37), query, PayloadLoader.GetString(1110));
+                    cmd = new SQLiteCommand(string.Concat(
+                        PayloadLoader.GetString(1070),
+                        source.Replace(PayloadLoader.GetString(1110), PayloadLoader.GetString(1037)),
+                        m_includeAlias ? string.Format(PayloadLoader.GetString(1959), source.Replace(PayloadLoader.GetString(1110), PayloadLoader.GetString(1983))) : null,
+                        PayloadLoader.GetString(1923)), other);
+                    reader = cmd.ExecuteReader();
+                    RegisterHandler(eventHandler);
+                    FillIndex(reader, PayloadLoader.GetString(253), new string[] { PayloadLoader.GetString(253), PayloadLoader.GetString(246), PayloadLoader.GetString(1858) });
+                    CreateIndex(PayloadLoader.GetString(253), PayloadLoader.GetString(1656), new string[] { PayloadLoader.GetString(253), PayloadLoader.GetString(1858) });
+                }
             }
-            else
+            finally
             {
-                string source = string.Format(PayloadLoader.GetString(37), query, PayloadLoader.GetString(1110));
-                cmd = new SQLiteCommand(string.Concat(
-                    PayloadLoader.GetString(1070),
-                    source.Replace(PayloadLoader.GetString(1110), PayloadLoader.GetString(1037)),
-                    m_includeAlias ? string.Format(PayloadLoader.GetString(1959), source.Replace(PayloadLoader.GetString(1110), PayloadLoader.GetString(1983))) : null,
-                    PayloadLoader.GetString(1923)), other);
-                reader = cmd.ExecuteReader();
-                RegisterHandler(eventHandler);
-                FillIndex(reader, PayloadLoader.GetString(253), new string[] { PayloadLoader.GetString(253), PayloadLoader.GetString(246), PayloadLoader.GetString(1858) });
-                CreateIndex(PayloadLoader.GetString(253), PayloadLoader.GetString(1656), new string[] { PayloadLoader.GetString(253), PayloadLoader.GetString(1858) });
+                if (reader != null)
+                    reader.Dispose();
+                if (cmd != null)
+                    cmd.Dispose();
+                other.Dispose();
             }
         }
     }
