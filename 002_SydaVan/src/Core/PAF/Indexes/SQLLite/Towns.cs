@@ -143,38 +143,43 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
 
         public void CreateTown(string sourceSQLFile, string SQLPassword, bool CompactDB, RecordNotificationHandler eventHandler, string filter = null)
         {
-            SQLiteConnection connection = new SQLiteConnection(
-                SingletonHolder0362.Combine(PayloadLoader.GetString(2692), sourceSQLFile, PayloadLoader.GetString(2669)), true);
-
-            // The password is set only when one is given, and must be set before the connection is
-            // opened.
-            if (!SingletonHolder459.IsBlank(SQLPassword))
-                connection.SetPassword(SQLPassword);
-            connection.Open();
-
-            string query = PayloadLoader.GetString(12654);
-            // A supplied filter replaces the default query text in the non-compact branch; the
-            // compact branch ignores it.
-            if (filter != null)
-                query = filter;
-
-            if (CompactDB)
+            using (SQLiteConnection connection = new SQLiteConnection(
+                SingletonHolder0362.Combine(PayloadLoader.GetString(2692), sourceSQLFile, PayloadLoader.GetString(2669)), true))
             {
-                SQLiteCommand command = new SQLiteCommand(PayloadLoader.GetString(12611), connection);
-                SQLiteDataReader reader = command.ExecuteReader();
-                // The handler is registered before filling so it receives notifications for the
-                // records read.
-                HandlerRegistrar.Register(this, eventHandler);
-                IndexFiller.Fill(this, reader, PayloadLoader.GetString(12671), new string[] { PayloadLoader.GetString(12671) });
-                IndexCreator.Create(this, PayloadLoader.GetString(12671), PayloadLoader.GetString(12622), new string[] { PayloadLoader.GetString(12671) });
-            }
-            else
-            {
-                SQLiteCommand command = new SQLiteCommand(SingletonHolder0122.Combine(PayloadLoader.GetString(12569), query), connection);
-                SQLiteDataReader reader = command.ExecuteReader();
-                HandlerRegistrar.Register(this, eventHandler);
-                IndexFiller.Fill(this, reader, PayloadLoader.GetString(12671),
-                    new string[] { PayloadLoader.GetString(12671), PayloadLoader.GetString(13855) });
+                // The password is set only when one is given, and must be set before the connection is
+                // opened.
+                if (!SingletonHolder459.IsBlank(SQLPassword))
+                    connection.SetPassword(SQLPassword);
+                connection.Open();
+
+                string query = PayloadLoader.GetString(12654);
+                // A supplied filter replaces the default query text in the non-compact branch; the
+                // compact branch ignores it.
+                if (filter != null)
+                    query = filter;
+
+                if (CompactDB)
+                {
+                    using (SQLiteCommand command = new SQLiteCommand(PayloadLoader.GetString(12611), connection))
+                    using (SQLiteDataReader reader = command.ExecuteReader())
+                    {
+                        // The handler is registered before filling so it receives notifications for the
+                        // records read.
+                        HandlerRegistrar.Register(this, eventHandler);
+                        IndexFiller.Fill(this, reader, PayloadLoader.GetString(12671), new string[] { PayloadLoader.GetString(12671) });
+                        IndexCreator.Create(this, PayloadLoader.GetString(12671), PayloadLoader.GetString(12622), new string[] { PayloadLoader.GetString(12671) });
+                    }
+                }
+                else
+                {
+                    using (SQLiteCommand command = new SQLiteCommand(SingletonHolder0122.Combine(PayloadLoader.GetString(12569), query), connection))
+                    using (SQLiteDataReader reader = command.ExecuteReader())
+                    {
+                        HandlerRegistrar.Register(this, eventHandler);
+                        IndexFiller.Fill(this, reader, PayloadLoader.GetString(12671),
+                            new string[] { PayloadLoader.GetString(12671), PayloadLoader.GetString(13855) });
+                    }
+                }
             }
         }
     }
