@@ -134,12 +134,15 @@ namespace SydaVan.Core.PAF
 			if (!System.IO.Directory.Exists(folder))
 				System.IO.Directory.CreateDirectory(folder);
 			string text = System.IO.Path.Combine(folder, PayloadLoader.GetString(61848));
-			// On a reset (overideFile) or first run, SaveSettings runs before LoadControls, so the
+			// On a reset (overideFile), SaveSettings runs before LoadControls, so the
 			// INI is written from the checkboxes as they currently stand. The reload then reads
-			// those same values back.
+			// those same values back. On a first run the controls are loaded first, so the INI
+			// keeps the values it already holds.
 			if (!System.IO.File.Exists(text) || overideFile)
 			{
 				settings = new Settings(true);
+				if (!overideFile)
+					LoadControls();
 				SaveSettings();
 			}
 			else
@@ -277,9 +280,22 @@ namespace SydaVan.Core.PAF
 		private void SaveButton_Click(object sender, EventArgs e)
 		{
 			// Convert.ToByte throws on blank or non-numeric text and on values outside 0..255; for
-			// example, "300" overflows. Nothing here catches that, so one bad box stops the whole
-			// save and leaves the file as it was. Threshold6 is read as Int32, not byte.
-			settings = new Settings(Convert.ToByte(fieldScoreTextBox1.Text), Convert.ToByte(fieldScoreTextBox2.Text), Convert.ToByte(fieldScoreTextBox3.Text), Convert.ToByte(fieldScoreTextBox4.Text), Convert.ToByte(fieldScoreTextBox5.Text), Convert.ToByte(fieldScoreTextBox6.Text), fieldEnabledCheckBox1.Checked, fieldEnabledCheckBox2.Checked, fieldEnabledCheckBox3.Checked, fieldEnabledCheckBox4.Checked, fieldEnabledCheckBox5.Checked, fieldEnabledCheckBox6.Checked, Convert.ToByte(thresholdTextBox1.Text), Convert.ToByte(thresholdUpperTextBox1.Text), Convert.ToByte(thresholdTextBox2.Text), Convert.ToByte(thresholdTextBox3.Text), Convert.ToByte(thresholdTextBox4.Text), Convert.ToByte(thresholdTextBox5.Text), Convert.ToInt32(thresholdTextBox6.Text), parsedCheckBox.Checked, parsedOptionCheckBox.Checked, MatchBuildings.Exact, false, false, false, true, false, false, true, false, 2000);
+			// example, "300" overflows. Such a box is reported and the whole save stops, leaving
+			// the file as it was. Threshold6 is read as Int32, not byte.
+			try
+			{
+				settings = new Settings(Convert.ToByte(fieldScoreTextBox1.Text), Convert.ToByte(fieldScoreTextBox2.Text), Convert.ToByte(fieldScoreTextBox3.Text), Convert.ToByte(fieldScoreTextBox4.Text), Convert.ToByte(fieldScoreTextBox5.Text), Convert.ToByte(fieldScoreTextBox6.Text), fieldEnabledCheckBox1.Checked, fieldEnabledCheckBox2.Checked, fieldEnabledCheckBox3.Checked, fieldEnabledCheckBox4.Checked, fieldEnabledCheckBox5.Checked, fieldEnabledCheckBox6.Checked, Convert.ToByte(thresholdTextBox1.Text), Convert.ToByte(thresholdUpperTextBox1.Text), Convert.ToByte(thresholdTextBox2.Text), Convert.ToByte(thresholdTextBox3.Text), Convert.ToByte(thresholdTextBox4.Text), Convert.ToByte(thresholdTextBox5.Text), Convert.ToInt32(thresholdTextBox6.Text), parsedCheckBox.Checked, parsedOptionCheckBox.Checked, MatchBuildings.Exact, false, false, false, true, false, false, true, false, 2000);
+			}
+			catch (FormatException ex)
+			{
+				MessageBox.Show(ex.Message);
+				return;
+			}
+			catch (OverflowException ex)
+			{
+				MessageBox.Show(ex.Message);
+				return;
+			}
 			// The literal values passed to the constructor for these fields are overwritten here
 			// from the controls. The 2000 is not overwritten.
 			settings.Limit1 = Convert.ToInt32(limitTextBox1.Text);
