@@ -46,7 +46,7 @@ namespace SydaVan.Core.PAF.Resources
             sqLiteConnection.SetPassword(pwd);
             sqLiteConnection.Open();
 
-            mapLUPS.m_addressMap = ReadAddressMap("SELECT * FROM AddressMap ORDER BY AddressMap.ID", sqLiteConnection);
+            mapLUPS.m_addressMap = ReadAddressMap("SELECT COUNT(*) FROM AddressMap; SELECT * FROM AddressMap ORDER BY AddressMap.ID", sqLiteConnection);
 
             sqLiteConnection.Close();
 
