@@ -632,12 +632,12 @@ namespace SydaVan.Core.PAF
 		}
 
         /// <summary>
-        /// An empty name goes to the qualifying thoroughfare and a non-empty one to the main
-        /// thoroughfare. A later call can overwrite what an earlier one stored.
+        /// An empty name, or any name once the main thoroughfare is filled, goes to the qualifying
+        /// thoroughfare; otherwise it goes to the main thoroughfare.
         /// </summary>
         private void SetThroughfare(string name,string identifier,string full)
         {
-			if (SingletonHolder459.tkl(name))
+			if (SingletonHolder459.tkl(name) || !SingletonHolder459.tkl(TFar))
 			{
 				QualTFar = name;
 				QualTFareIden = identifier;
