@@ -110,8 +110,9 @@ namespace SydaVan.Core.PostZone.Indexes.SQLLite
                 // (5+5+2+2+2+1+1+3+1+3+3) decode as Base64 to 21 bytes; a character outside the
                 // Base64 alphabet throws a FormatException, ending the loop before Commit.
                 byte[] outcodebytes = Convert.FromBase64String(bindvar.Substring(6));
-                // Parameters are added on every row without clearing the collection, so each later
-                // row adds its values again under the same names.
+                // The collection is cleared before each row's values are added, so every insert
+                // binds only the current row.
+                workcommand.Parameters.Clear();
                 workcommand.Parameters.AddWithValue(PayloadLoader.GetString(28126), ObjectId);
                 workcommand.Parameters.AddWithValue(PayloadLoader.GetString(26709), thisaddress);
                 workcommand.Parameters.AddWithValue(PayloadLoader.GetString(26710), outcodebytes);
