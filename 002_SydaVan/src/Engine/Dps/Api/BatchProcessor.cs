@@ -520,8 +520,8 @@ namespace SydaVan.Engine.Dps.Api
                         // that name.
                         resultsTable = resultsTable + string.Format("_{0}", _currentFileNum);
 
-                        // The batch processor run always clears this flag before returning, so
-                        // this branch does not fire after a cancel made during matching.
+                        // The batch processor run clears this flag when it starts, so this branch
+                        // fires only after a cancel made during this file's matching.
                         if (_abortProcessing)
                         {
                             Update("Manual Edit\r\n");
@@ -592,8 +592,8 @@ namespace SydaVan.Engine.Dps.Api
 
                                         // Per-file batch results are read by position, so the list
                                         // must hold one entry per file in input order; a file with
-                                        // no mapped fields or a failed batch run adds no entry and
-                                        // moves the later positions.
+                                        // no mapped fields adds no entry and moves the later
+                                        // positions.
                                         Paf.CommitBatchResultsToXmlDocument(xdoc, _batchResults[_currentFileNum - 1], machineDetails, databaseDetails, summaryReportHeaderDetails);
 
                                         if (!string.IsNullOrEmpty(xmlfile))
@@ -848,7 +848,8 @@ namespace SydaVan.Engine.Dps.Api
 
         private bool CipDatabaseExceedsUploadSize(string cipDirectory, Guid id)
         {
-            return new FileInfo(cipDirectory + Path.DirectorySeparatorChar + "cipdb_" + id.ToString()).Length > CIPUploader.FiveMegaBytes;
+            var info = new FileInfo(cipDirectory + Path.DirectorySeparatorChar + "cipdb_" + id.ToString());
+            return info.Exists && info.Length > CIPUploader.FiveMegaBytes;
         }
 
         public static void UploadCipDatabase(string cipDirectory, string id)
@@ -957,6 +958,8 @@ namespace SydaVan.Engine.Dps.Api
 
         private bool RunBatchProcessor(string interimDb, string tableName, string outputTableName, List<string> mappedFieldNames, string mapping, List<string> outputFields, string databasePath, string workDirectory, string lpMappingDirectory, string logFile, string reportFile, AppUser appUser, Project project, DpsSystemSettings systemSettings)
         {
+            _abortProcessing = false;
+
             _batchProcessor = new SydaVan.Core.PAF.Batch.BatchProcessor();
 
             // A trailing backslash is added so the work directory joins other names as a folder.
@@ -1000,9 +1003,8 @@ namespace SydaVan.Engine.Dps.Api
             catch (Exception ex)
             {
                 ReportError("Batch processor error", ex, 0);
+                throw;
             }
-
-            _abortProcessing = false;
 
             return _abortProcessing;
         }
