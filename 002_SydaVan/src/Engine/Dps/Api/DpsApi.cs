@@ -222,7 +222,7 @@ namespace SydaVan.Engine.Dps.Api
                 {
                     if (File.Exists(Path.Combine(systemSettings.WORK_AREA, param)))
                     {
-                        param = Utility.RegistrationNameFrom(new[] { Path.Combine(systemSettings.WORK_AREA, param) });
+                        param = Path.Combine(systemSettings.WORK_AREA, param);
                         Console.WriteLine($"Check: {param}");
                     }
                 }
