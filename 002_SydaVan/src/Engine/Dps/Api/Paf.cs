@@ -59,7 +59,6 @@ namespace SydaVan.Engine.Dps.Api
                 allBatchResults.CountOrgAlnsPlaceNotNode += item.CountOrgAlnsPlaceNotNode;
                 allBatchResults.CountOrgAlnsPlaceSubBldg += item.CountOrgAlnsPlaceSubBldg;
                 allBatchResults.CountOrgAlnsPlaceMainBldg += item.CountOrgAlnsPlaceMainBldg;
-                allBatchResults.CountOrgAlnsPlacing += item.CountOrgAlnsPlacing;
                 allBatchResults.CountOrgAlnsLouFlat += item.CountOrgAlnsLouFlat;
                 allBatchResults.CountOrgAlnsLouAnyFlag += item.CountOrgAlnsLouAnyFlag;
                 allBatchResults.CountOrgAlnsLouNoAfNoCp += item.CountOrgAlnsLouNoAfNoCp;
