@@ -91,21 +91,21 @@ namespace SydaVan.IO.Columns
                         map.SourceAddress = fields[map.SourceChunk].address + transfer.Source.Offset;
 
                         // SourceWithLen sets the length outright, even past the end of the field.
-                        // Other sources take the whole field length measured from the field start.
+                        // Other sources take the rest of the field measured from the offset.
                         if (transfer.Source is SourceWithLen len)
                         {
                             map.Length = len.Len;
                         }
                         else if (transfer.Source is SourceWithToken tok)
                         {
-                            map.Length = fields[map.SourceChunk].fieldLen;
+                            map.Length = fields[map.SourceChunk].fieldLen - transfer.Source.Offset;
                             map.Token = tok.Code;
-                            // Token sources set Stack, and the length stays the full field.
+                            // Token sources set Stack, and the length runs to the end of the field.
                             map.Stack = true;
                         }
                         else
                         {
-                            map.Length = fields[map.SourceChunk].fieldLen;
+                            map.Length = fields[map.SourceChunk].fieldLen - transfer.Source.Offset;
                         }
                     }
                 }
