@@ -139,6 +139,7 @@ namespace SydaVan.IO.Writers
             }
 
             rowBuffer.Clear();
+            rowBuffer.Append(' ');
 
             for (int item = 0; item < maps.Count; item++)
             {
@@ -168,8 +169,7 @@ namespace SydaVan.IO.Writers
                 rowBuffer.Append(str);
             }
 
-            // The padded values must add up to exactly recordLen. Nothing adds a leading byte to
-            // the row here, so the mapped columns must account for the whole record length.
+            // The leading record byte and the padded values must add up to exactly recordLen.
             if (rowBuffer.Length != dbHeader.recordLen)
                 throw new Exception(string.Format(PayloadLoader.GetString(106254), rowBuffer.Length, dbHeader.recordLen));
 
@@ -198,6 +198,7 @@ namespace SydaVan.IO.Writers
             dbWriter.Seek(4, SeekOrigin.Begin);
             dbWriter.Write(recordCount);
             dbWriter.Flush();
+            dbWriter.Close();
 
             if (writeIFile)
             {
