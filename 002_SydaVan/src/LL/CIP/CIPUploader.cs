@@ -127,15 +127,13 @@ namespace SydaVan.LL.CIP
         {
             try
             {
-                // Verification issues a second PUT with no body and treats a 200 response as
+                // Verification issues a HEAD request and treats a 200 response as
                 // success.
                 HttpWebRequest request = WebRequest.Create(destination) as HttpWebRequest;
 
+                request.UseDefaultCredentials = false;
                 request.Credentials = new NetworkCredential(user, password);
-                request.UseDefaultCredentials = true;
-                request.Method = "PUT";
-                // An empty body is sent with its length, as .NET does by itself (Mono leaves the header out).
-                request.ContentLength = 0;
+                request.Method = "HEAD";
                 HttpWebResponse response = request.GetResponse() as HttpWebResponse;
 
                 bool ok = (response.StatusCode == HttpStatusCode.OK);
