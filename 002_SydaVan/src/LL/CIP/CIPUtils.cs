@@ -84,9 +84,12 @@ namespace SydaVan.LL.CIP
         /// </returns>
         private bool UploadExists(string cipDirectory, Guid id, string filePrefix)
         {
-            // FileInfo.Length throws FileNotFoundException when the store is missing, for instance
-            // when the prefix matched neither writer.
-            var size = new FileInfo(string.Concat(cipDirectory, Path.DirectorySeparatorChar, filePrefix, id)).Length;
+            // A missing store, for instance when the prefix matched neither writer, is not
+            // uploaded.
+            var info = new FileInfo(string.Concat(cipDirectory, Path.DirectorySeparatorChar, filePrefix, id));
+            if (!info.Exists)
+                return false;
+            var size = info.Length;
 
             // The comparison is strict, so a store of exactly the threshold size is not uploaded
             // yet.
