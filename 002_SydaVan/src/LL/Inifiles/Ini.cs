@@ -84,14 +84,14 @@ namespace SydaVan.LL.Inifiles
         /// </summary>
         public static bool DeleteTempFiles()
         {
-            var dpsdir = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase);
+            var dpsdir = System.IO.Path.GetDirectoryName(new System.Uri(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath);
 
             return(Ini.ReadBoolValue(System.IO.Path.Combine(dpsdir, "DPS.ini"), "Settings", "DeleteTempFiles"));
         }
 
         public static bool DPSInstalled()
         {
-            var dpsdir = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase);
+            var dpsdir = System.IO.Path.GetDirectoryName(new System.Uri(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath);
 
             return (Ini.ReadBoolValue(System.IO.Path.Combine(dpsdir, "DPS.ini"), "Settings", "DPSInstalled"));
         }
@@ -101,7 +101,7 @@ namespace SydaVan.LL.Inifiles
         /// </summary>
         public static bool Singleton()
         {
-            var dpsdir = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase);
+            var dpsdir = System.IO.Path.GetDirectoryName(new System.Uri(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath);
 
             return (Ini.ReadBoolValue(System.IO.Path.Combine(dpsdir, "DPS.ini"), "Database", "Singleton"));
         }
@@ -112,28 +112,28 @@ namespace SydaVan.LL.Inifiles
         /// </summary>
         public static bool MailsortAccreditation()
         {
-            var dpsDir = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase);
+            var dpsDir = System.IO.Path.GetDirectoryName(new System.Uri(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath);
 
             return (Ini.ReadBoolValue(System.IO.Path.Combine(dpsDir, "DPS.ini"), "Settings", "UseBatchPalletiser",false));
         }
 
         public static bool SuppressCygnusButtons()
         {
-            var dpsdir = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase);
+            var dpsdir = System.IO.Path.GetDirectoryName(new System.Uri(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath);
 
             return (Ini.ReadBoolValue(System.IO.Path.Combine(dpsdir, "DPS.ini"), "Settings", "SuppressCygnusButtons"));
         }
 
         public static bool SuppressXmlOutput()
         {
-            var dpsdir = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase);
+            var dpsdir = System.IO.Path.GetDirectoryName(new System.Uri(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath);
 
             return (Ini.ReadBoolValue(System.IO.Path.Combine(dpsdir, "DPS.ini"), "Settings", "SuppressXmlOutput"));
         }
 
         public static bool SuppressSqliteOutput()
         {
-            var dpsdir = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase);
+            var dpsdir = System.IO.Path.GetDirectoryName(new System.Uri(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath);
 
             return (Ini.ReadBoolValue(System.IO.Path.Combine(dpsdir, "DPS.ini"), "Settings", "SuppressSqliteOutput"));
         }
@@ -143,7 +143,7 @@ namespace SydaVan.LL.Inifiles
         /// </summary>
         public static bool SingleThreaded()
         {
-            var dpsdir = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase);
+            var dpsdir = System.IO.Path.GetDirectoryName(new System.Uri(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath);
 
             return (Ini.ReadBoolValue(System.IO.Path.Combine(dpsdir, "DPS.ini"), "Database", "SingleThreaded"));
         }
