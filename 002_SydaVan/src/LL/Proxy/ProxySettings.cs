@@ -94,7 +94,7 @@ namespace SydaVan.LL.Proxy
 			var text = string.IsNullOrEmpty(Port) ? string.Concat("-s", Server, " ") : string.Concat("-s", Server, ":", Port, " ");
 			if (!string.IsNullOrEmpty(User) && !string.IsNullOrEmpty(Password))
 			{
-				text = string.Concat(text, "-u", Password, ":", User, " ");
+				text = string.Concat(text, "-u", User, ":", Password, " ");
 			}
 			if (!string.IsNullOrEmpty(Domain))
 			{
