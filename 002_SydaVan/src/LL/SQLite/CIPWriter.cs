@@ -50,9 +50,9 @@ namespace SydaVan.LL.SQLite
             }
 
             // For example, a varCount of 2 gives the columns "ID,Parent,Level,Name,a1,a2" and the
-            // parameter names "@ID,@Parent,@Level,@Name,@a1,@a2", and the VALUES list holds six ''
-            // literals.
-            CommandText = string.Format("INSERT INTO {0} ({1}) VALUES ({2})", VariableNames, varNames, varType);
+            // parameter names "@ID,@Parent,@Level,@Name,@a1,@a2", and the VALUES list holds those six
+            // names.
+            CommandText = string.Format("INSERT INTO {0} ({1}) VALUES ({2})", VariableNames, columns, varNames);
 
             using (SQLiteTransaction t = Conn.BeginTransaction())
             {
@@ -76,8 +76,9 @@ namespace SydaVan.LL.SQLite
             // The list has one parameter for each of the four fixed columns plus one for each
             // extra column. A varCount of 2 gives 6 parameters.
             Parameters = new List<SQLiteParameter>(NumberOfVariables + varCount);
+            string[] names = varNames.Split(',');
             for (int i = 0; i < (NumberOfVariables + varCount); i++)
-                Parameters.Add(new SQLiteParameter());
+                Parameters.Add(new SQLiteParameter(i < names.Length ? names[i] : null));
 
         }
 
@@ -95,7 +96,7 @@ namespace SydaVan.LL.SQLite
             string columns = "ID,Parent,Level,Name,a1,a2,a3,a4";
             string varNames = "@ID,@Parent,@Level,@Name,@a1,@a2,@a3,@a4";
             string varType = "'','','','','','','',''";
-            CommandText = string.Format("INSERT INTO {0} ({1}) VALUES ({2})", VariableNames, varNames, varType);
+            CommandText = string.Format("INSERT INTO {0} ({1}) VALUES ({2})", VariableNames, columns, varNames);
             using (SQLiteTransaction t = Conn.BeginTransaction())
             {
                 using (SQLiteCommand c = new SQLiteCommand(Conn))
@@ -116,8 +117,9 @@ namespace SydaVan.LL.SQLite
                 }
             }
             Parameters = new List<SQLiteParameter>(varCount);
+            string[] names = varNames.Split(',');
             for (int i = 0; i < varCount; i++)
-                Parameters.Add(new SQLiteParameter());
+                Parameters.Add(new SQLiteParameter(names[i]));
         }
 
 
@@ -248,7 +250,7 @@ namespace SydaVan.LL.SQLite
             {
                 // Pooling is off here so that the file is not held open by a pool after the build
                 // details are read.
-                Conn = new SQLiteConnection("Data Source=" + dbPath + ";Pooling=false;Synchronous=off;Password=");
+                Conn = new SQLiteConnection("Data Source=" + dbPath + ";Pooling=false;Synchronous=off;Password=" + DBPassword);
                 Conn.Open();
             }
             catch(Exception e)
