@@ -41,7 +41,6 @@ namespace SydaVan.LL.SQLite
     {
       _Database = databaseName;
       KeyFields = fields;
-      OpenLookUpTable(null);
     }
 
     public void WriteRecord(List<string> record)
@@ -49,9 +48,10 @@ namespace SydaVan.LL.SQLite
       try
       {
         int i = 0;
-        // The insert transaction and command are set up lazily, on the first record only.
+        // The table, insert transaction and command are set up lazily, on the first record only.
         if (_firstWrite)
         {
+          OpenLookUpTable(null);
           CreateLookUpTable(null);
           _firstWrite = false;
         }
@@ -111,7 +111,7 @@ namespace SydaVan.LL.SQLite
 
         for (int i0 = 1; i0 < fieldCount; i0 += 1)
         {
-          columns = columns + "," + KeyFields[i0];
+          columns = columns + "," + ObjectDumper.FormatSQlite(KeyFields[i0]);
           inserts = inserts + "," + ObjectDumper.FormatSQlite(KeyFields[i0]);
           values = values + ",?";
         }
@@ -166,12 +166,19 @@ namespace SydaVan.LL.SQLite
       try
       {
         // Nothing written since the first record is kept until this commit succeeds.
-        writerTransaction.Commit();
+        if (writerTransaction != null)
+        {
+          writerTransaction.Commit();
+        }
       }
       catch (Exception ex)
       {
         Logger.WriteException(this);
         throw new ApplicationException("Exception finishing AnyDup Writing", ex);
+      }
+      finally
+      {
+        Finish();
       }
     }
 
