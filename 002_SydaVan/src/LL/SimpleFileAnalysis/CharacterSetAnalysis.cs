@@ -15,9 +15,11 @@ namespace SydaVan.LL.SimpleFileAnalysis
 		{
 			confidence = 0f;
 			Encoding encoding = Encoding.Default;
-			var fileStream = File.OpenRead(sttFile);
 			var charsetDetector = new CharsetDetector();
-			charsetDetector.Feed(fileStream);
+			using (var fileStream = File.OpenRead(sttFile))
+			{
+				charsetDetector.Feed(fileStream);
+			}
 			charsetDetector.DataEnd();
 			try
 			{
