@@ -69,12 +69,18 @@ namespace SydaVan.LL.SimpleFileAnalysis
         public SimpleFileAnalyser(TextReader reader)
         {
             this.reader = reader;
+            if (reader != null && !(reader is StreamReader))
+            {
+                bufferedText = reader.ReadToEnd();
+                this.reader = new StringReader(bufferedText);
+            }
             this.InitializePossibleDelimiters();
         }
         #endregion
 
         #region Member Variables
         private TextReader reader;
+        private string bufferedText;
 
         /// <summary>
         /// This is the number of leading lines sampled by the fixed-length test.
@@ -385,11 +391,11 @@ namespace SydaVan.LL.SimpleFileAnalysis
             {
                 if (tempMaxDelimiters[i] > 0)
                 {
-                    // Both operands are int, so this is integer division, done before the result
-                    // widens to double. Example: 7 / 2 gives 3.0. With 3 pipes per line across one
+                    // The numerator is cast to double, so the division keeps its fraction.
+                    // Example: 7 / 2 gives 3.5. With 3 pipes per line across one
                     // distinct count, pipe scores 3 / 1 = 3. An absent comma scores 0 / 1 = 0, so
                     // pipe wins.
-                    nDeviation = tempMinDelimiters[i] / tempMaxDelimiters[i];
+                    nDeviation = (double)tempMinDelimiters[i] / tempMaxDelimiters[i];
 
                     // Strictly greater, so on a tie the delimiter earlier in _possibleDelimiters
                     // is kept. That makes the order set in InitializePossibleDelimiters
@@ -413,8 +419,15 @@ namespace SydaVan.LL.SimpleFileAnalysis
         /// </summary>
         private void ResetStreamPosition()
         {
-            (reader as StreamReader).BaseStream.Seek(0, SeekOrigin.Begin);
-            (reader as StreamReader).DiscardBufferedData();
+            if (reader is StreamReader)
+            {
+                (reader as StreamReader).BaseStream.Seek(0, SeekOrigin.Begin);
+                (reader as StreamReader).DiscardBufferedData();
+            }
+            else
+            {
+                reader = new StringReader(bufferedText);
+            }
         }
         #endregion
 
