@@ -40,14 +40,14 @@ namespace SydaVan.LL.Swift.Options.AddressFields
             List<string> WorkFields = new List<string>(availableAddressFields);
             for (int i = 0; i < StartOffset; i++)
             {
-                if (i > (WorkFields.Count - 1))
+                if (WorkFields.Count == 0)
                 {
                     break;
                 }
                 WorkFields.RemoveAt(0);
             }
 
-            for (int i = 0; i < EndOffset; i--)
+            for (int i = 0; i < EndOffset; i++)
             {
                 if (i < 0 || WorkFields.Count == 0)
                 {
