@@ -80,6 +80,8 @@ namespace SydaVan.LL.TSBdataReader {
                 }
             } catch (Exception ex) {
                 throw new Exception("FillCommandDataTable ERROR: " + ex.GetFullExceptionMessage());
+            } finally {
+                CloseReaderConnection();
             }
             return dt;
         }
@@ -144,6 +146,7 @@ namespace SydaVan.LL.TSBdataReader {
                     dt.Rows.Add(drow);
                     row++;
                 }
+                procReader.Close();
             } catch (Exception ex) {
                 throw new Exception("GetStoredProcDataTable ERROR: " + odbcDef.DataSource + ex.GetFullExceptionMessage());
             } finally {
@@ -239,6 +242,7 @@ namespace SydaVan.LL.TSBdataReader {
                     dt.Columns.Add(reader.GetName(i));
                 }
                 reader.Close();
+                conn.Close();
 
                 // The reader is stored in the field because ReadDataRecord reads from this.reader.
                 this.reader = GetDataReader();
@@ -256,6 +260,7 @@ namespace SydaVan.LL.TSBdataReader {
                 }
             }
 
+            reader.Close();
             CloseReader();
             return dt;
         }
@@ -314,6 +319,7 @@ namespace SydaVan.LL.TSBdataReader {
                 throw new Exception("MMS GetMaxFieldLengths ERROR: " + ex.GetFullExceptionMessage());
             } finally {
                 reader.Close();
+                CloseReaderConnection();
             }
             return iLengths;
         }
@@ -331,9 +337,9 @@ namespace SydaVan.LL.TSBdataReader {
 
                     break;
                 case ODBCExtractionType.SqlStatment:
-                    // For a statement, the COUNT wraps the statement text directly after FROM, so
-                    // the statement must be valid in that position.
-                    sql = "SELECT COUNT(*) FROM " + odbcDef.DataSource;
+                    // For a statement, the COUNT wraps the statement text as a derived table after
+                    // FROM.
+                    sql = "SELECT COUNT(*) FROM (" + odbcDef.DataSource + ") AS countsource";
                     recordCount = GetRecordCount(sql);
 
                     break;
@@ -359,6 +365,7 @@ namespace SydaVan.LL.TSBdataReader {
                 throw new Exception("GetRecordCount ERROR: " + ex.GetFullExceptionMessage());
             } finally {
                 reader.Close();
+                CloseReaderConnection();
             }
             return recordCount;
         }
@@ -490,13 +497,17 @@ namespace SydaVan.LL.TSBdataReader {
 
         public void CheckForUnicodeData() {
             reader = GetDataReader();
-            while (reader.Read()) {
-                List<string> recordFields = GetReaderValues();
-                for (int count = 0; count < recordFields.Count; count++) {
-                    if (this.ContainsUnicodeCharacter(recordFields[count])) {
-                        throw new Exception("Table contains unicode data: Field " + reader.GetName(count));
+            try {
+                while (reader.Read()) {
+                    List<string> recordFields = GetReaderValues();
+                    for (int count = 0; count < recordFields.Count; count++) {
+                        if (this.ContainsUnicodeCharacter(recordFields[count])) {
+                            throw new Exception("Table contains unicode data: Field " + reader.GetName(count));
+                        }
                     }
                 }
+            } finally {
+                CloseReader();
             }
         }
 
@@ -514,9 +525,8 @@ namespace SydaVan.LL.TSBdataReader {
                 recordNumber++;
                 for (int i = 0; i < record.Fields.Count; i++) {
 
-                    // The test runs once per field. A record with two such fields is therefore
-                    // written to the rejects file twice, and its number is added to the list
-                    // twice.
+                    // The test runs per field, and the record is taken at its first such field,
+                    // so it is written to the rejects file once and its number added once.
                     if (ContainsUnicodeCharacter(record.Fields[i])) {
 
                         List<string> outfld = new List<string>();
@@ -544,6 +554,7 @@ namespace SydaVan.LL.TSBdataReader {
                         if (unicodeCharacters.Count < 4) {
                             unicodeExamplesList.Add(errmsg);
                         }
+                        break;
                     }
                 }
 
@@ -591,6 +602,7 @@ namespace SydaVan.LL.TSBdataReader {
                     }
                 }
             }
+            CloseReader();
             return bOk;
         }
 
@@ -645,6 +657,7 @@ namespace SydaVan.LL.TSBdataReader {
             DataRecord record = new DataRecord(headerRec);
             try {
                 reader.Close();
+                CloseReaderConnection();
                 reader = GetDataReader();
                 // Positioning is a forward scan from the start, so the cost grows with
                 // recordNumber.
@@ -756,6 +769,9 @@ namespace SydaVan.LL.TSBdataReader {
                 if (!reader.IsClosed) {
                     reader.Close();
                 }
+            }
+            if (conn != null && conn.State != ConnectionState.Closed) {
+                conn.Close();
             }
         }
 
