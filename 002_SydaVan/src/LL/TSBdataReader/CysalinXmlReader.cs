@@ -179,7 +179,7 @@ namespace SydaVan.LL.TSBdataReader
 
                         // The field name rule must match ReadNextLine, or values will find no
                         // column.
-                        if (_keyCols.Count > 1)
+                        if (_keyCols.Count > 1 && bits.Count > 0)
 
                         {
                             fieldName = $"{bits[bits.Count - 1]}_{xtr.Name}";
@@ -728,7 +728,7 @@ namespace SydaVan.LL.TSBdataReader
                     for (int i = 0; i < _xmlfields.Count; i++)
 
                     {
-                        if (!ContainsUnicodeCharacter(_xmlfields[i].Value.ToUpper()))
+                        if (!ContainsUnicodeCharacter(_xmlfields[i].Value))
 
                         {
                         }
@@ -767,7 +767,7 @@ namespace SydaVan.LL.TSBdataReader
                 for (int i = 0; i < _xmlfields.Count; i++)
 
                 {
-                    string cleanString = _xmlfields[i].Value.ToUpper();
+                    string cleanString = _xmlfields[i].Value;
                     if (!ContainsUnicodeCharacter(cleanString))
 
                     {
