@@ -327,17 +327,21 @@ namespace SydaVan.LL.TSBdataReader
 			switch (_odbcDefinition.DataType())
 			{
 				case ODBCDataType.SQL:
-					_sqlReader.CloseReader();
+					if (_sqlReader != null)
+						_sqlReader.CloseReader();
 					break;
 				case ODBCDataType.SQLite:
-					_slReader.CloseReader();
+					if (_slReader != null)
+						_slReader.CloseReader();
 					break;
 				case ODBCDataType.Xml:
-					_xmlReader.Close();
+					if (_xmlReader != null)
+						_xmlReader.Close();
 					break;
 
 				case ODBCDataType.MySQL:
-					_mySqlReader.CloseReader();
+					if (_mySqlReader != null)
+						_mySqlReader.CloseReader();
 					break;
 
 
