@@ -283,6 +283,7 @@ namespace SydaVan.LL.TSBdataReader
 					dt.Columns.Add(dr.GetName(i));
 				}
 				dr.Close();
+				CloseConnection();
 				_reader = GetDataReader();
 				int j = 0;
 				// numrows is checked first so no extra record is read and counted once the limit
@@ -359,6 +360,7 @@ namespace SydaVan.LL.TSBdataReader
 			finally
 			{
 				reader.Close();
+				CloseConnection();
 			}
 			return maxFieldLengths;
 		}
@@ -407,6 +409,7 @@ namespace SydaVan.LL.TSBdataReader
 			finally
 			{
 				mysqlreader.Close();
+				CloseConnection();
 			}
 			return ocounts;
 		}
@@ -660,6 +663,8 @@ namespace SydaVan.LL.TSBdataReader
 					}
 				}
 			}
+			CloseReader();
+			CloseConnection();
 			return goodTypes;
 		}
 
@@ -757,6 +762,7 @@ namespace SydaVan.LL.TSBdataReader
 			try
 			{
 				_reader.Close();
+				CloseConnection();
 				_reader = GetDataReader();
 				for (int i = 0; i < recordNumber; i++)
 				{
