@@ -83,9 +83,8 @@ namespace SydaVan.LL.TSBdataReader
         private DataTable FillDataTable(string query)
         {
             DataTable myDataTable = new DataTable();
-            // The query argument is only used for SingleTable and ExecuteSP sources. For
-            // SqlStatment the datasource statement takes its place.
-            if (ODBCDatasource.extractionType == ODBCExtractionType.SqlStatment)
+            // For SqlStatment sources an empty query is replaced by the datasource statement.
+            if (ODBCDatasource.extractionType == ODBCExtractionType.SqlStatment && string.IsNullOrEmpty(query))
             {
                 query = ODBCDatasource.tablename;
             }
@@ -401,8 +400,8 @@ namespace SydaVan.LL.TSBdataReader
             while (rec != null)
             {
                 rejectRecNumber++;
-                // The inner loop does not stop after a match, so a row with several such fields is
-                // written and numbered once per matching field.
+                // The inner loop stops after the first match, so each row is written and numbered
+                // at most once.
                 for (int i = 0; i < rec.GetFields().Count; i++)
                 {
                     if (ContainsUnicodeCharacter(rec.GetFields()[i]) == true)
@@ -426,6 +425,7 @@ namespace SydaVan.LL.TSBdataReader
                         {
                             unicodeExamplesList.Add(rowstring);
                         }
+                        break;
                     }
                 }
                 rec = ReadDataRecord();
