@@ -183,6 +183,7 @@ namespace SydaVan.NorneNia
 				SystemSound systemSound = SystemSounds.Beep;
 				systemSound.Play();
 				e.Cancel = true;
+				return;
 			}
 			// Each branch decides whether to cancel based on the tab being left. Any tab not
 			// listed here always refuses the change.
