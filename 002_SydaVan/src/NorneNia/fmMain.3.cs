@@ -132,9 +132,8 @@ namespace SydaVan.NorneNia
             {
                 ErrorNotify.Show(er);
 
-                // After the error is shown it is rethrown, so the screen is not unlocked on this
-                // path.
-                throw;
+                // After the error is shown the screen is unlocked so the form stays usable.
+                UnlockForProcessing();
             }
         }
 
@@ -229,7 +228,7 @@ namespace SydaVan.NorneNia
             ((ToolStripControlHost)sender).Owner.Visible = false;
 
             // Ask the window to close
-            SendMessage(this.Handle, 0x0112, new IntPtr(61824), IntPtr.Zero);
+            SendMessage(this.Handle, 0x0112, new IntPtr(61536), IntPtr.Zero);
         }
 
         // Sets up the input, rule and output controls from a set of options.
