@@ -287,6 +287,7 @@ namespace SydaVan.NorneNia
                 // A missing installer reports the expected exit code, so the completion handler
                 // shows its message about that file.
                 e.Result = this.expectedExitCode;
+                this.downloadFinished = true;
                 return;
             }
 
