@@ -98,7 +98,7 @@ namespace SydaVan.Winforms.Designer.DPSOutputControls
         /// <summary>
         /// Checks run in a fixed order and stop at the first failure, showing one message box, so
         /// the user only ever sees one problem at a time. The folder check comes first because it
-        /// can fill in output.DataOptions.Directory and the file root before the later checks run.
+        /// can fill in output.DataOptions.Directory and the output folder before the later checks run.
         /// </summary>
         public bool ObjectIsValid(Output output)
         {
@@ -117,7 +117,7 @@ namespace SydaVan.Winforms.Designer.DPSOutputControls
                     // Both the output object and the file-format control get the chosen folder, so
                     // the dialog shows the same value that was written into the output.
                     output.DataOptions.Directory = ibd.txtInput.Text;
-                    this.fileFormat.FileRoot = ibd.txtInput.Text;
+                    this.fileFormat.DataOutputFolder = ibd.txtInput.Text;
                 }
             }
 
