@@ -129,6 +129,7 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 
         private void FillDatabases(string serveraddress)
         {
+            txt_databases.Items.Clear();
             try
             {
                 using (SqlConnection sqc = new SqlConnection(string.Format(PayloadLoader.GetString(67461), serveraddress, CONFIG_ODBC.Timeout(odb))))
@@ -200,8 +201,8 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
             try
             {
                 int y = 5;
-                List<MySqlParameter> sqcm = MySqlODBC.GetParameters(MySqlODBC.GetConnection(odb));
                 mysqlparamctrls = new List<ucMySqlParameter>();
+                List<MySqlParameter> sqcm = MySqlODBC.GetParameters(MySqlODBC.GetConnection(odb));
                 foreach (MySqlParameter i in sqcm)
                 {
                     ucMySqlParameter ucParam = new ucMySqlParameter(i);
@@ -951,7 +952,7 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
                 return;
             }
 
-            CONFIG_ODBC.Table(odb, txt_odbcfile.Text);
+            CONFIG_ODBC.File(odb, txt_odbcfile.Text);
             DialogResult = DialogResult.OK;
             Close();
         }
