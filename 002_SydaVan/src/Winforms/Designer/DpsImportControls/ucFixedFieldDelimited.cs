@@ -407,11 +407,15 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 
         public void DecreaseFieldLength(int rowIndex)
         {
-            // The beep only signals the case. The method does not return here, so the code below
-            // still runs with one row.
+            // The beep only signals the case. A single field of one character has no character to
+            // spare and no previous field to join, so the method returns without changing it.
             if (this.m_fieldsCollection.Count <= 1)
             {
                 Console.Beep();
+                if (this.m_fieldsCollection[rowIndex].Length == 1)
+                {
+                    return;
+                }
             }
 
             // Only one trailing character moves. The next row takes it and starts one position
