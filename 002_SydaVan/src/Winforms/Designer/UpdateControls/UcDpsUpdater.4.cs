@@ -57,10 +57,11 @@ namespace SydaVan.Winforms.Designer.UpdateControls
                 }
             }
 
+            table = this.CreateUpdateTable(loc_Updates);
             this.CopyRowsBySource(ref table);
             this.CopyRowsInRange(ref table);
 
-            return this.CreateUpdateTable(loc_Updates);
+            return table;
         }
 
         private void CopyRowsBySource(ref DataTable tb)
