@@ -126,6 +126,9 @@ namespace SydaVan.Winforms.Designer.UpdateControls
 				row[fileNameColumn] = dew.Cells[fileNameColumn].Value;
 				row[DescriptionColumn] = dew.Cells[DescriptionColumn].Value;
 				row[IdColumn] = dew.Cells[IdColumn].Value;
+				row[SizeColumn] = dew.Cells[SizeColumn].Value;
+				row[FileNameColumn] = dew.Cells[FileNameColumn].Value;
+				row[progressColumn] = dew.Cells[progressColumn].Value;
 				this.pendingTable.Rows.Add(row);
 			}
 		}
@@ -139,6 +142,9 @@ namespace SydaVan.Winforms.Designer.UpdateControls
 			this.pendingTable.Columns.Add(fileNameColumn);
 			this.pendingTable.Columns.Add(DescriptionColumn);
 			this.pendingTable.Columns.Add(IdColumn);
+			this.pendingTable.Columns.Add(SizeColumn);
+			this.pendingTable.Columns.Add(FileNameColumn);
+			this.pendingTable.Columns.Add(progressColumn);
 		}
 
 		private void LoadRowsFromTable()
@@ -149,7 +155,7 @@ namespace SydaVan.Winforms.Designer.UpdateControls
 				{
 					object cellKey = row.Cells[fileNameColumn].Value;
 					object rowKey = datarow[fileNameColumn];
-					if (cellKey == rowKey)
+					if (object.Equals(cellKey, rowKey))
 					{
 						if (datarow[LabelText16] == null)
 						{
