@@ -157,7 +157,7 @@ namespace SydaVan.Winforms.Designer.UpdateControls
                 if (activeDownloadIds.Count == 0)
                 {
                     downloadButton.Enabled = true;
-                    browseButton.Enabled = false;
+                    browseButton.Enabled = true;
                     clearButton.Enabled = true;
                     clearButton2.Enabled = true;
                     this.OnDownloadsFinished();
