@@ -515,7 +515,7 @@ namespace SydaVan.Winforms.Designer.UpdateControls
 				}
 				if (Directory.Exists(this.baseFolder))
 				{
-					FileInfo[] array = new DirectoryInfo(Path.GetDirectoryName(this.baseFolder)).GetFiles();
+					FileInfo[] array = new DirectoryInfo(this.baseFolder).GetFiles();
 					for (index = 0; index < array.Length; index++)
 					{
 						FileInfo fileInfo = array[index];
