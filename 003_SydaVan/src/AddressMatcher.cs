@@ -267,14 +267,13 @@ internal class AddressMatcher
         SingletonHolder100.vuv(list, this.inputAddress.Extras);
         SingletonHolder100.vuv(list2, this.referenceAddress.Extras);
         MatchType extrasType = SingletonHolder107.vvj(list, list2);
-        // This tests matchType, not extrasType. Since the earlier return already handled matchType
-        // below Blemished, this branch is not reached after that return, and throughfareMatched
-        // stays false on this path.
-        bool flag2 = matchType < MatchType.Blemished;
+        // When the thoroughfares match once extras are added, throughfareMatched is set so the
+        // descriptor takes the thoroughfare grade.
+        bool flag2 = extrasType < MatchType.Blemished;
         if (flag2)
         {
             this.throughfareMatched = true;
-            return matchType;
+            return extrasType;
         }
         matchType = SingletonHolder121.vwl(matchType, extrasType);
         return matchType;
@@ -315,10 +314,11 @@ internal class AddressMatcher
         List<MatchableAddress.Field> list2 = SingletonHolder090.vub();
         SingletonHolder100.vuv(list, this.inputAddress.BuildingNameWhole);
         SingletonHolder100.vuv(list2, this.referenceAddress.BuildingNameWhole);
-        // Both dependant localities are added to the input list only. The reference side carries
-        // just its building name.
+        // Both dependant localities are added to each list, after that side's building name.
         SingletonHolder106.vvh(list, this.inputAddress.DependantLocality);
+        SingletonHolder106.vvh(list2, this.referenceAddress.DependantLocality);
         SingletonHolder106.vvh(list, this.inputAddress.DependantLocality2);
+        SingletonHolder106.vvh(list2, this.referenceAddress.DependantLocality2);
         item = SingletonHolder107.vvj(list, list2);
         return item < MatchType.Blemished ? MatchType.Blemished : item;
     }
