@@ -354,9 +354,9 @@ namespace SydaVan.Core.Address.Burst.Formatter
                         break;
                 }
                 // The forced flag is cleared once the line has five or more characters, or when it
-                // is shorter and its last character is not punctuation. An empty builder here
-                // throws, because sbLine[-1] is read when the length is 0.
-                if (forceNewline && (sbLine.Length < 5 && !Char.IsPunctuation(sbLine[sbLine.Length - 1]) || sbLine.Length >= 5))
+                // is shorter and its last character is not punctuation. An empty builder leaves
+                // the flag set.
+                if (forceNewline && sbLine.Length > 0 && (sbLine.Length < 5 && !Char.IsPunctuation(sbLine[sbLine.Length - 1]) || sbLine.Length >= 5))
                 {
                     forceNewline = false;
                 }
@@ -659,9 +659,9 @@ namespace SydaVan.Core.Address.Burst.Formatter
 
         protected void AddLineToFormattedAddress(string str)
         {
-            // A string is wrapped in a new builder, so in the open case the appended space lands
-            // on that temporary and the text is lost rather than joined.
-            AddLineToFormattedAddress(str.ToSBuilder(), false);
+            // A string is wrapped in a new builder that cannot be kept open, so it is always
+            // committed as its own line.
+            AddLineToFormattedAddress(str.ToSBuilder(), true);
         }
 
 
