@@ -80,7 +80,7 @@ namespace SydaVan.Core.Burst.Address
 			while(currentLine < (Lines.Count))
 			{
 				Sentence s = (Sentence)this[currentLine];
-				Word w = s.Last, n = w;
+				Word w = s.FirstWord, n = w;
 				while(n != null)
 				{
 					if(n.Length > minLength && pred(n))
@@ -225,10 +225,14 @@ namespace SydaVan.Core.Burst.Address
 										{
 											m_foundCountry = t;
 											m_countrySelectionReason = CountrySelectionTier.EmbeddedCountry;
+											break;
 										}
 									}
-									m_destinationCountry = m_defaultCountry;
-									m_countrySelectionReason = CountrySelectionTier.DefaultCountry;
+									if(t == null)
+									{
+										m_destinationCountry = m_defaultCountry;
+										m_countrySelectionReason = CountrySelectionTier.DefaultCountry;
+									}
 								}
 							}
 						}
