@@ -54,9 +54,8 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
                 if (matches == 0)
                 {
                     word.NumericFormatMatches();
-                    // Fallback classification gets the original word's text even after the loop
-                    // has moved on to later words.
-                    country.ClassifyUKPattern(thisWordInSentence.Text, word, ClassificationSettings.Current);
+                    // Fallback classification gets the text of the word currently being classified.
+                    country.ClassifyUKPattern(word.Text, word, ClassificationSettings.Current);
                 }
 
                 bool found;
@@ -159,11 +158,12 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 
             // Walks the words and the pattern together: pattern character i chooses the bucket,
             // and splitPlaces[i] says how many consecutive words that character covers. This
-            // assumes one pattern character per slot of splitPlaces.
-            int i = 0; current = a.FirstWord<Word>();
+            // reads one pattern character per slot of splitPlaces, skipping the three-character
+            // "XXX" written for an unmatched word.
+            int i = 0; int p = 0; current = a.FirstWord<Word>();
             while (current != null)
             {
-                char code = Pattern[i];
+                char code = Pattern[p];
                 int taken = 0;
 
                 while (taken < splitPlaces[i])
@@ -194,6 +194,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
                     }
                     taken++;
                 }
+                p += (code == 'X' && string.CompareOrdinal(Pattern, p, "XXX", 0, 3) == 0) ? 3 : 1;
                 i++;
             }
             return true;
