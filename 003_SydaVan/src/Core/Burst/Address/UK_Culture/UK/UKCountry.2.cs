@@ -708,11 +708,12 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 				// A start set only by HasValidPostcode or IsVat still leaves the counters unset,
 				// so these fallbacks run.
 				bool thisCheck = m_addressBottomStartLine == -1 || ((zz == 0) && (cc == -1) && (dd == -1) && (ee == -1) && !found);
+				bool foundBottom = false;
 				
 				#region // Look for bottom block matches
 				if (thisCheck)
 				{
-					bool foundBottom = false;
+					foundBottom = false;
 					
 					for (int k = address.GetLastPartIndex(); k >= m_addressTopBlockStartLine && !foundBottom; k--)
 					{
@@ -747,7 +748,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 				}
 				#endregion
 				
-				thisCheck = m_addressBottomStartLine == -1 || ((zz == 0) && (cc == -1) && (dd == -1) && (ee == -1) && !found);
+				thisCheck = !foundBottom && (m_addressBottomStartLine == -1 || ((zz == 0) && (cc == -1) && (dd == -1) && (ee == -1) && !found));
 				
 				#region // Look for middle block matches
 
