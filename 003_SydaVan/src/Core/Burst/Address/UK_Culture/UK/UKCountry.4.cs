@@ -222,7 +222,10 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 								break;
 							case 'f':
 								ElementMatcher.tpy(this, UKElement.Flat, DictionaryType.UKFlatInfomation, ref el, el_last, ref word, ref correctRuleWord);
-								ruleWord.m_RuleAllocatedActiveMatchSet = 113 - offset;
+								if (ruleWord != null)
+								{
+									ruleWord.m_RuleAllocatedActiveMatchSet = 113 - offset;
+								}
 								break;
 							case 'F':
 								ElementMatcher.tpy(this, UKElement.Flat, DictionaryType.UKFlatInfomation, ref el, el_last, ref word, ref correctRuleWord);
