@@ -242,7 +242,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 				// Clears the start-of-line state once the buffer holds five or more characters, or
 				// a short buffer not ending in a space; a short buffer ending in a space keeps it,
 				// so a '/' after it does not yet break the line.
-				if (firstTime && (sb.Length < 5 && sb[sb.Length - 1] != ' ' || !(sb.Length < 5)))
+				if (firstTime && sb.Length > 0 && (sb.Length < 5 && sb[sb.Length - 1] != ' ' || !(sb.Length < 5)))
 					firstTime = false;
 
 				// A '/' straight after the current code in the rule closes the line here, unless
