@@ -326,9 +326,8 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
                 if (countyNoiseCache == null)
                 {
                     {
-                        // Formats UKElement.CountryNoise, the same element CountryNoise formats,
-                        // though each result is cached in a separate field.
-                        countyNoiseCache = GetFormattedItem(UKCountry.UKElement.CountryNoise, RulePath, true, -1, false);
+                        // Formats UKElement.CountyNoise, cached in its own field.
+                        countyNoiseCache = GetFormattedItem(UKCountry.UKElement.CountyNoise, RulePath, true, -1, false);
                     } 
                 }
             return countyNoiseCache;
