@@ -189,6 +189,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
                 countryCache = null;
                 countryNoiseCache = null;
                 extrasCache = null;
+                bottomExtrasCache = null;
                 dropCache = null;
                 styleSlotText51 = null;
                 storedStyle = value;
