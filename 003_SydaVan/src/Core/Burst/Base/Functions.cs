@@ -437,7 +437,7 @@ namespace SydaVan.Core.Burst.Base
 
         public static char GetUKNumericPattern(string word)
         {
-            string data = word.Substring(word.Length);
+            string data = word;
             SydaVan.Core.Burst.Resources.WordMatch thisWord = DictionaryResource.Locations.Match(data);
             char thisChar = '\0';
 
