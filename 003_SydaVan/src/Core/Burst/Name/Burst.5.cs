@@ -162,6 +162,12 @@ namespace SydaVan.Core.Burst.Name
                 switch (sb[fp1 + 1])
                 {
                     case 'T':
+                        // With no title for this person, the whole output is dropped.
+                        if (fmt == null)
+                        {
+                            sb.Remove(0, sb.Length);
+                            break;
+                        }
                         // A bracketed title has the form "Default [AFFIX=Alternative]". For
                         // example, "Mr [QC=Sir]" gives "Sir" when an affix reads QC, and "Mr"
                         // otherwise.
