@@ -16,8 +16,10 @@ namespace SydaVan.Core.Burst.Name
                 return ElementBuilder.Build(this, AffixAccessor.Get(this));
             }
             // A cached result is reused when CanFormatName reports it is current for this style
-            // and PersonIndex; otherwise it is rebuilt and stored at the end.
-            if (CanFormatName.IsCurrent(ref this.AffixFormatter, style, this.PersonIndex))
+            // and PersonIndex; otherwise it is rebuilt, and stored at the end unless the parameter
+            // asks to drop military affixes when the style does not.
+            bool dropMilitary = style.DropMillitaryConnections || dropMilitaryConnections;
+            if (dropMilitary == style.DropMillitaryConnections && CanFormatName.IsCurrent(ref this.AffixFormatter, style, this.PersonIndex))
             {
                 return this.AffixFormatter.Text;
             }
@@ -63,7 +65,7 @@ namespace SydaVan.Core.Burst.Name
             affixes.Sort(new System.Comparison<AffixItem>(this.CompareAffixes));
             foreach (AffixItem affix in affixes)
             {
-                if (style.DropMillitaryConnections && StringComparer2.Matches(AffixCategoryReader.GetCategory(affix), StringTable.Lookup(25799)))
+                if (dropMilitary && StringComparer2.Matches(AffixCategoryReader.GetCategory(affix), StringTable.Lookup(25799)))
                 {
                     continue;
                 }
@@ -82,6 +84,10 @@ namespace SydaVan.Core.Burst.Name
             if (builder.Length > 0 && builder[builder.Length - 1] == ' ')
             {
                 builder.Remove(builder.Length - 1, 1);
+            }
+            if (dropMilitary != style.DropMillitaryConnections)
+            {
+                return builder.ToString();
             }
             this.AffixFormatter = new FormattedName(builder.ToString(), style, this.PersonIndex);
             return this.AffixFormatter.Text;
