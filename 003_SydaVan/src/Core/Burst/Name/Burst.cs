@@ -141,16 +141,18 @@ namespace SydaVan.Core.Burst.Name
 
             set
             {
-                // When PersonIndex is past the end the value is appended, not placed at
-                // PersonIndex; with three entries and PersonIndex 5, the value lands at index 3,
-                // so setting an index more than one past the end stores it where another person
-                // will read it.
+                // When PersonIndex is past the end, the list is first padded with null entries
+                // so the value is stored at PersonIndex and no other person reads it.
                 if (Ordinals.Count - 1 >= PersonIndex)
                 {
                     Ordinals[PersonIndex] = value;
                 }
                 else
                 {
+                    while (Ordinals.Count < PersonIndex)
+                    {
+                        Ordinals.Add(null);
+                    }
                     Ordinals.Add(value);
                 }
             }
@@ -178,6 +180,10 @@ namespace SydaVan.Core.Burst.Name
                 }
                 else
                 {
+                    while (Nicknames.Count < PersonIndex)
+                    {
+                        Nicknames.Add(null);
+                    }
                     Nicknames.Add(value);
                 }
             }
