@@ -108,8 +108,6 @@ namespace SydaVan.Core.Burst.Name
 
                     bool endofChecks = false;
 
-                    seeded.TextBuffer.Append('x');
-
                     // Walks forward from the opening word, counting words, until one ends with the
                     // closing character. If no word closes the run, nothing is marked and the walk
                     // ends at the last word.
