@@ -42,7 +42,7 @@ namespace SydaVan.Core.Burst.Resources
 		{
 			get
 			{
-				return base.Fields[6];
+				return base.Fields[5];
 			}
 		}
 
