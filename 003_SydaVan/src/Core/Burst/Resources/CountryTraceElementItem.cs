@@ -31,9 +31,9 @@ namespace SydaVan.Core.Burst.Resources
 
         public override string ToString()
         {
-            // Needs at least four fields, since Fields[3] is printed before the country and the
+            // Needs at least three fields, since Fields[0] is printed before the country and the
             // trace element.
-            return Fields[3] + ", " + Fields[1] + ", " + Fields[2];
+            return Fields[0] + ", " + Fields[1] + ", " + Fields[2];
         }
     }
 }
