@@ -23,7 +23,7 @@ namespace SydaVan.Core.Burst.Resources
         }
 
         public HazardItem(string value, char status)
-            : base(new string[] { value, status.ToString() }, 1, 3, DictionaryType.Hazards)
+            : base(new string[] { string.Empty, value, status.ToString() }, 1, 3, DictionaryType.Hazards)
         {
             wordType = (WordTypes)Status;
         }
