@@ -36,7 +36,7 @@ namespace SydaVan.Core.Burst.Resources
         Set SplitSet = new Set("[{.,-:()\"'/\\'’~&*}]");
         Set KeepSet = new Set("");
         /// <summary>
-        /// These start at int.MaxValue and int.MinValue and are only updated by Add. Until
+        /// These start at int.MaxValue and int.MinValue and are updated by Add and the indexer. Until
         /// something is added, ContainsEntryAt works out a negative length and its loop never runs.
         /// </summary>
         public int MinKeyLength = int.MaxValue;
@@ -497,14 +497,19 @@ namespace SydaVan.Core.Burst.Resources
 
             set
             {
+                if (key.Length > MaxKeyLength)
+                    MaxKeyLength = key.Length;
+
+                if (key.Length < MinKeyLength)
+                    MinKeyLength = key.Length;
+
                 Dictionary[CaseSensitive ? key : key.ToUpperInvariant()] = value;
             }
         }
 
         /// <summary>
-        /// Unlike the indexer, Add throws if the key is already there, and it is the only place
-        /// that updates MinKeyLength and MaxKeyLength. Keys stored through the indexer do not
-        /// change those bounds.
+        /// Unlike the indexer, Add throws if the key is already there. Both Add and the indexer
+        /// update MinKeyLength and MaxKeyLength.
         /// </summary>
         public void Add(string key, WordMatch item)
         {
@@ -546,10 +551,9 @@ namespace SydaVan.Core.Burst.Resources
                 }
                 else
                 {
-                    // ContainsItem normalises the key and walks it word by word, while the indexer
-                    // uses the raw key. This only works cleanly when the two agree for the key
-                    // being stored.
-                    if (!ContainsItem(key))
+                    // Contains reads the same key as the indexer, so a key that is already there,
+                    // also as a word of a longer chain, keeps its child words and only takes the item.
+                    if (!Contains(key))
                         this[key] = new WordMatch(key, dbItem, DictionaryType);
                     else
                         this[key].DBItem = dbItem;
