@@ -130,7 +130,7 @@ namespace SydaVan.Core.Debugging
             sb.Append(t.ToString("N0"));
             sb.Append("\r\n");
 
-            int perHour = (int)((1000 / (double)Frequency) * 60 * 60 * recs);
+            int perHour = (int)(recs / ((double)ElapsedTicks / Frequency) * 60 * 60);
             sb.Append("x Per hour: ");
             sb.Append(perHour.ToString("N0"));
             sb.Append("\r\n");
