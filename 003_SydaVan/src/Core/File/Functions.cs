@@ -81,16 +81,15 @@ namespace SydaVan.Core.File
                                 {
                                     var records = reader.ReadNextRecord();
                                     command.Parameters[0].Value = countLine;
-                                    // Only as many parameters as the record has fields are set. A
-                                    // shorter record leaves the trailing parameters holding the
-                                    // previous row's values, and a longer record throws an index
-                                    // error.
-                                    for (int r = 1; r <= records.Length; r++)
+                                    // Every header parameter is set on each row. Missing trailing
+                                    // fields are stored as NULL, and fields beyond the header are
+                                    // ignored.
+                                    for (int r = 1; r <= headerStringList.Count; r++)
                                     {
                                         string record;
                                         // Empty fields are stored as NULL, so an empty string
                                         // never reaches the table.
-                                        if (String.IsNullOrEmpty(records[r - 1]))
+                                        if (r > records.Length || String.IsNullOrEmpty(records[r - 1]))
                                             record = null;
                                         else
                                             record = records[r-1];
@@ -171,12 +170,12 @@ namespace SydaVan.Core.File
                     {
                         if(!reader.IsDBNull(j))
                         {
-                            // Quotes are always doubled, but the field is wrapped in quotes only
-                            // when it contains a comma. For example, a"b becomes a""b unwrapped,
-                            // and a,"b becomes "a,""b". Newlines inside a value are not quoted.
+                            // Quotes are always doubled, and the field is wrapped in quotes when
+                            // it contains a comma, quote or newline. For example, a"b becomes
+                            // "a""b", and a,"b becomes "a,""b".
                             // NULL is written as an empty field.
                             string value = reader.GetValue(j).ToString().Replace(outerQuote, innerQuote);
-                            var hasSeparator = value.Contains(',');
+                            var hasSeparator = value.IndexOfAny(new[] { ',', '"', '\r', '\n' }) >= 0;
                             if (hasSeparator)
                                 writer.Write("\"");
                             writer.Write(value);
@@ -229,7 +228,7 @@ namespace SydaVan.Core.File
                         if (!(row[j] is DBNull))
                         {
                             string value = row[j].ToString().Replace(outerQuote, innerQuote);
-                            var hasSeparator = value.Contains(',');
+                            var hasSeparator = value.IndexOfAny(new[] { ',', '"', '\r', '\n' }) >= 0;
                             if (hasSeparator)
                                 writer.Write("\"");
                             writer.Write(value);
