@@ -23,6 +23,7 @@ namespace SydaVan.Core.Indexes.Compression
         {
             //Determine the byte size, allocate and store the length
             this.mBitsPerChar = bitLength;
+            this.mString = str;
             // Codes are packed back to back with no terminator, so 5 characters at 6 bits need 30
             // bits, which rounds up to 4 bytes.
             int byteSize = (int)Math.Ceiling(str.Length * bitLength / 8d);
