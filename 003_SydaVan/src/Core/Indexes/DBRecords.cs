@@ -127,7 +127,8 @@ namespace SydaVan.Core.Indexes
                         // Non-text types cannot be joined, so exactly one value field is required.
                         if (valueFields.Length != 1)
                             throw new InvalidCastException("indexing type requires the concatenation flag to be true.");
-                        indexRaw = (TValue)r[valueFields[0]];
+                        if (r[valueFields[0]] != DBNull.Value)
+                            indexRaw = (TValue)r[valueFields[0]];
                         // A NULL id becomes an empty string, which then fails the TID cast unless
                         // TID is string or object.
                         var id = r[idField] == DBNull.Value ? "" : r[idField];
