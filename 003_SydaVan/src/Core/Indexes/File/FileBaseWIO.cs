@@ -220,7 +220,8 @@ namespace SydaVan.Core.Indexes.File
             }
             r = System.IO.File.Open(destPath, FileMode.Open, System.IO.FileAccess.Read);
             var bytes = new byte[m_headerLength];
-            Edition = Encoding.ASCII.GetString(bytes, 0, 10);
+            r.Read(bytes, 0, m_headerLength);
+            Edition = Encoding.ASCII.GetString(bytes, 1, 10);
             Count = BitConverter.ToInt64(bytes, 11);
             return r;
         }
