@@ -77,15 +77,16 @@ namespace SydaVan.Core.Indexes.Indexes.SQLLite
 				// constraint.
 				if (Command == null)
 					return default(T);
+				Command.Parameters.Clear();
 				for (int i = 0; i < para.Length; i++)
 				{
 					Command.Parameters.AddWithValue("@" + i, para[i]);
 				}
 				using (SQLiteDataReader r = Command.ExecuteReader())
 				{
-					// The result of Read is not checked, so a query with no rows still yields an
-					// item.
-					r.Read();
+					// A query with no rows returns default(T) instead of an item.
+					if (!r.Read())
+						return default(T);
 					var sd = new T();
 					sd.SetReader(r);
 					// The reader is closed before returning, so the item cannot read further rows.
