@@ -50,19 +50,21 @@ namespace SydaVan.Core.Indexes.SQLLite
 
         public void CreateIndexData(string sourceSQLFile, string SQLPassword, string initSelectSQL, string indexName, RecordNotificationHandler eventHandler, params string[] Columns)
         {
-            SQLiteConnection connection = new SQLiteConnection(StringTable.Lookup(29812) + sourceSQLFile + StringTable.Lookup(29714), true);
-            bool hasPassword = !string.IsNullOrEmpty(SQLPassword);
-            if (hasPassword)
-                connection.SetPassword(SQLPassword);
-            connection.Open();
-            using (SQLiteCommand command = new SQLiteCommand(initSelectSQL, connection))
+            using (SQLiteConnection connection = new SQLiteConnection(StringTable.Lookup(29812) + sourceSQLFile + StringTable.Lookup(29714), true))
             {
-                using (SQLiteDataReader reader = command.ExecuteReader())
+                bool hasPassword = !string.IsNullOrEmpty(SQLPassword);
+                if (hasPassword)
+                    connection.SetPassword(SQLPassword);
+                connection.Open();
+                using (SQLiteCommand command = new SQLiteCommand(initSelectSQL, connection))
                 {
-                    // The handler is attached before building so that it receives the progress
-                    // reports. It stays attached afterwards.
-                    recordNotificationHandler += eventHandler;
-                    CreateIndexData(reader, indexName, Columns);
+                    using (SQLiteDataReader reader = command.ExecuteReader())
+                    {
+                        // The handler is attached before building so that it receives the progress
+                        // reports. It stays attached afterwards.
+                        recordNotificationHandler += eventHandler;
+                        CreateIndexData(reader, indexName, Columns);
+                    }
                 }
             }
         }
@@ -103,6 +105,8 @@ namespace SydaVan.Core.Indexes.SQLLite
             // A transaction is opened in both modes, so the per-row inserts of the ungrouped path
             // are also committed together at the end.
             SQLiteTransaction useTransaction = activeConnection.BeginTransaction();
+            try
+            {
             SQLiteCommand creatingCommand = new SQLiteCommand(SQLColumns, activeConnection);
             SQLiteCommand insertCommand = new SQLiteCommand(SQLInsert, activeConnection);
             bool eventExists = recordNotificationHandler != null;
@@ -198,11 +202,17 @@ namespace SydaVan.Core.Indexes.SQLLite
             useTransaction.Commit();
             if (recordNotificationHandler != null)
                 recordNotificationHandler(tableName + " - Records processed!", CurrentId);
+            }
+            finally
+            {
+                useTransaction.Dispose();
+            }
         }
 
         private void InsertIndexRow(SQLiteCommand command, bool useObfuscation, string ParameterName, List<string> Columns, params object[] Parameters)
         {
             var parCount = Parameters.Length;
+            command.Parameters.Clear();
             if (useObfuscation)
             {
                 int i;
