@@ -26,8 +26,7 @@ namespace SydaVan.Core.Indexes.SQLiteManager
 
         public SQLiteDatabase(string path,string password)
         {
-            // Any failure while opening is swallowed, leaving the object with a null master and
-            // possibly a closed connection.
+            // Any failure while opening releases the connection and is passed on to the caller.
             try
             {
                 _databasePath = path;
@@ -49,7 +48,14 @@ namespace SydaVan.Core.Indexes.SQLiteManager
 
                 _sqlSQLiteMaster = new SQLiteMaster(this);
             }
-            catch { }
+            catch
+            {
+                if (_connection != null)
+                {
+                    _connection.Dispose();
+                }
+                throw;
+            }
         }
 
         public DataTable ExecuteSQL(string sql, bool insertBlankColumns = false)
