@@ -52,7 +52,7 @@ namespace SydaVan.Core.Indexes.SQLiteManager
         #region Utility queries
         public string COUNTSQL = "SELECT COUNT(*) FROM {0}";
 
-        public string SELECTSQL = "SELECT {2} FROM {0} ";
+        public string SELECTSQL = "SELECT * FROM {0} ORDER BY {2} LIMIT {3} OFFSET {1}";
         #endregion
 
         public SQLiteTable(SQLiteMaster master, string name, string tbl_name, string sql)
@@ -121,7 +121,12 @@ namespace SydaVan.Core.Indexes.SQLiteManager
                     for (int i = 0; i < columns; i++)
                     {
                         if (!Convert.IsDBNull(row[i]))
-                            stream.Write(row[i].ToString());
+                        {
+                            string value = row[i].ToString();
+                            if (value.IndexOfAny(new[] { ',', '"', '\r', '\n' }) >= 0)
+                                value = "\"" + value.Replace("\"", "\"\"") + "\"";
+                            stream.Write(value);
+                        }
                         driveExist = i < columns - 1;
                         if (driveExist)
                             stream.Write(", ");
@@ -135,7 +140,7 @@ namespace SydaVan.Core.Indexes.SQLiteManager
         public DataTable GetDataTable(int page, bool insertBlankColumns = false, string orderdBy = null, int pageSize = -1)
         {
             if (string.IsNullOrEmpty(orderdBy))
-                orderdBy = "ORDERBY 1";
+                orderdBy = "1";
             //Needed to get the page position start
             if (pageSize < 0)
                 pageSize = defaultPageSize;
@@ -143,7 +148,12 @@ namespace SydaVan.Core.Indexes.SQLiteManager
             int start = page * pageSize;
             if (_count == -1)
             {
-                _count = (long)new SQLiteCommand(string.Format(COUNTSQL, ExceptionHandlerUtility.ToConciseString(this)), new SQLiteConnection(SQLiteMasterFunc.ConnectionString(MasterInfo))).ExecuteScalar();
+                using (SQLiteConnection countConnection = new SQLiteConnection(SQLiteMasterFunc.ConnectionString(MasterInfo)))
+                {
+                    countConnection.Open();
+                    using (SQLiteCommand countCommand = new SQLiteCommand(string.Format(COUNTSQL, ExceptionHandlerUtility.ToConciseString(this)), countConnection))
+                        _count = (long)countCommand.ExecuteScalar();
+                }
             }
             //////////Needed to get the number of pages
             _pages = _count / pageSize;
