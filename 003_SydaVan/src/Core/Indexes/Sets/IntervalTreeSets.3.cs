@@ -17,12 +17,12 @@ namespace SydaVan.Core.Indexes.Sets
         /// and merge then together to form a set of non-overlappig intervals.
         /// </summary>
         /// <param name="item">A negative or a positive interval.</param>
-        /// <param name="checkOverlaps">Not used.</param>
+        /// <param name="checkOverlaps">Overlaps are looked for and merged only when set.</param>
         public void Add(Interval item, bool checkOverlaps)
         {
             // The overlapping intervals are collected before anything is removed, because each
             // Remove below changes the tree.
-            var overlapping = FindOverlapping(item);
+            var overlapping = checkOverlaps ? FindOverlapping(item) : new Interval[0];
             // No overlaps - just add the interval
             if (overlapping.Length == 0)
                 AddInternal(item);
@@ -195,7 +195,7 @@ namespace SydaVan.Core.Indexes.Sets
             toRemove.Parent = null;
             // Total interval count:
             Count--;
-            TotalLength -= item.Length;
+            TotalLength -= toRemove.Interval.Length;
             ModificationCount++;
             deleted = true;
             return deleted;
