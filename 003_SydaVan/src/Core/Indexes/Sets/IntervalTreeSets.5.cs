@@ -40,6 +40,7 @@ namespace SydaVan.Core.Indexes.Sets
             }
             else
             {
+                left.Parent = null;
                 this.Root = left;
             }
         }
