@@ -134,7 +134,7 @@ namespace SydaVan.Core.Indexes.Sets
         }
         public override bool Equals(Object obj)
         {
-            return this == (OrderedSet)obj;
+            return this == (obj as OrderedSet);
         }
 
         public int this[int i]
