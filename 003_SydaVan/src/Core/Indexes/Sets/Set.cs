@@ -96,9 +96,9 @@ namespace SydaVan.Core.Indexes.Sets {
                     if (Sets[outer_loop] != null) { inner_working = Sets[outer_loop]; loop++; }
                     continue;
                 }
-                // Null and empty sets after the first kept set are always skipped, whatever the
-                // flag, so they never shrink the result. Only the first kept set can be empty.
-                if (!(Sets[outer_loop]?.Count > 0)) { continue; }
+                // Null sets after the first kept set are always skipped, so they never shrink the
+                // result. With treatEmptyAsNulls false an empty set is intersected like any other.
+                if (Sets[outer_loop] is null) { continue; }
                 inner_working = SetIntersection.Intersect(inner_working, Sets[outer_loop]);
             }
             // Null when Sets is empty or every entry was skipped. A single kept set is returned as
