@@ -129,8 +129,8 @@ namespace SydaVan.Core.Matching
                 return MatchType.NearAbsolute;
             }
 
-            // A score of exactly 100 grades Fail here rather than Absolute.
-            return MatchType.Fail;
+            // A score of exactly 100 grades Absolute.
+            return MatchType.Absolute;
         }
 
         /// <summary>
@@ -492,7 +492,7 @@ namespace SydaVan.Core.Matching
                     // The shorter value sits inside the longer one. More than half the longer
                     // length grades Blemished, anything less Hazardous. For 4 characters inside
                     // 10, 0.4 grades Hazardous.
-                    if (((double)e2.Length / (double)e1.Length) > 0.5) return MatchType.Blemished;
+                    if (((double)e1.Length / (double)e2.Length) > 0.5) return MatchType.Blemished;
                     return MatchType.Hazardous;
                 }
             }
