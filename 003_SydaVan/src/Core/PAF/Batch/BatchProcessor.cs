@@ -290,6 +290,7 @@ public class BatchProcessor : IBatchProcessor
 		bool flag = threads < 1;
 		m_Style = Styling.ForBurst(true);
 		m_CSVOutFileName = null;
+		m_CSVInFileName = null;
 		if (flag)
 		{
 			threads = Environment.ProcessorCount;
@@ -596,7 +597,10 @@ public class BatchProcessor : IBatchProcessor
 				BurstBatchThreadSafe temp = m_BatchThreads[k];
 				if (temp.Complete)
 				{
-					m_BatchThreads.Remove(temp);
+					lock (m_BatchThreads)
+					{
+						m_BatchThreads.Remove(temp);
+					}
 					done += temp.AmountDone;
 				}
 				Update(StringTable.Lookup(43111), temp.JobID, temp.AmountDone);
@@ -651,10 +655,13 @@ public class BatchProcessor : IBatchProcessor
 			return;
 		}
 		m_StopRequest = true;
-		for (int num = 0; num < m_BatchThreads.Count; num++)
+		lock (m_BatchThreads)
 		{
-			BurstBatchThreadSafe temp = m_BatchThreads[num];
-			temp.Abort();
+			for (int num = 0; num < m_BatchThreads.Count; num++)
+			{
+				BurstBatchThreadSafe temp = m_BatchThreads[num];
+				temp.Abort();
+			}
 		}
 	}
 
@@ -662,10 +669,18 @@ public class BatchProcessor : IBatchProcessor
 	public void Pause()
 	{
 		m_PauseRequest = true;
-		for (int num = 0; num < m_BatchThreads.Count; num++)
+		List<BurstBatchThreadSafe> batchThreads = m_BatchThreads;
+		if (batchThreads == null)
 		{
-			BurstBatchThreadSafe pause = m_BatchThreads[num];
-			pause.Pause();
+			return;
+		}
+		lock (batchThreads)
+		{
+			for (int num = 0; num < batchThreads.Count; num++)
+			{
+				BurstBatchThreadSafe pause = batchThreads[num];
+				pause.Pause();
+			}
 		}
 	}
 
@@ -673,10 +688,18 @@ public class BatchProcessor : IBatchProcessor
 	public void Resume()
 	{
 		m_PauseRequest = false;
-		for (int num = 0; num < m_BatchThreads.Count; num++)
+		List<BurstBatchThreadSafe> batchThreads = m_BatchThreads;
+		if (batchThreads == null)
 		{
-			BurstBatchThreadSafe resume = m_BatchThreads[num];
-			resume.Resume();
+			return;
+		}
+		lock (batchThreads)
+		{
+			for (int num = 0; num < batchThreads.Count; num++)
+			{
+				BurstBatchThreadSafe resume = batchThreads[num];
+				resume.Resume();
+			}
 		}
 	}
 
@@ -727,7 +750,8 @@ public class BatchProcessor : IBatchProcessor
 			{
 				if (v > values.Length)
 				{
-					break;
+					insertCommand.Parameters[v].Value = null;
+					continue;
 				}
 				string value = string.IsNullOrEmpty(values[v - 1]) ? null : values[v - 1];
 				insertCommand.Parameters[v].Value = value;
@@ -981,8 +1005,11 @@ public class BatchProcessor : IBatchProcessor
 
 	private void BatchRecordStats(BatchResults results, List<beforeandafterdata> addressstructure)
 	{
-		m_BatchResultList.Add(results);
-		m_beforeandafterdatas = m_beforeandafterdatas.Union(addressstructure).ToList();
+		lock (m_BatchResultList)
+		{
+			m_BatchResultList.Add(results);
+			m_beforeandafterdatas = m_beforeandafterdatas.Union(addressstructure).ToList();
+		}
 	}
 
 	private void IstantiateForLoad()
