@@ -614,6 +614,7 @@ namespace SydaVan.Core.PAF.Batch {
 		/// </summary>
 		private void RecordResults( int recordID, DPSFinder dpsFinder ) {
 			try {
+				this.sQLCommand.Parameters.Clear();
 				string dps = dpsFinder.DPS;
 
 				this.sQLCommand.Parameters.AddWithValue( StringTable.Lookup( 42010 ), recordID );
@@ -625,6 +626,7 @@ namespace SydaVan.Core.PAF.Batch {
 				this.sQLCommand.Parameters.AddWithValue( StringTable.Lookup( 41782 ), dpsFinder.Checksum );
 			}
 			catch( DPSFinderException ) {
+				this.sQLCommand.Parameters.Clear();
 				this.sQLCommand.Parameters.AddWithValue( StringTable.Lookup( 42010 ), recordID );
 				this.sQLCommand.Parameters.AddWithValue( StringTable.Lookup( 42014 ), null );
 				this.sQLCommand.Parameters.AddWithValue( StringTable.Lookup( 42028 ), null );
@@ -642,6 +644,8 @@ namespace SydaVan.Core.PAF.Batch {
 		/// </summary>
 		private void RecordOutcome( int recordID, BurstBase result, long timeTaken, string error, SydaVan.Core.PostZone.Indexes.SQLLite.PostZoneItem pzItem = null ) {
 			bool noResults = result == null || result.ResultsList == null || result.ResultsList.Count == 0;
+
+			this.sQLCommand.Parameters.Clear();
 
 			if( noResults ) {
 				if( this.lite ) {
