@@ -391,9 +391,9 @@ namespace SydaVan.Core.PAF.Batch
 				return;
 			}
 
-			// The barcode text is built from brs.Outcode and brs.Incode, even though the guard
-			// above tests the matched outcode and incode.
-			string postcode = brs.Outcode + brs.Incode;
+			// The barcode text is built from the matched outcode and incode that the guard
+			// above tests.
+			string postcode = brs.MatchedOutcode + brs.MatchedIncode;
 			if (string.IsNullOrEmpty(DeliveryPointSuffix))
 			{
 				return;
