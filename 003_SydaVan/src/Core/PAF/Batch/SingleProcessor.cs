@@ -208,11 +208,11 @@ namespace SydaVan.Core.PAF.Batch
                 }
             }
 
-            // Nine fields, bits[2] to bits[10], form the outbound lines. bits[1] goes separately
-            // as the first argument below, and bits[0] is not passed on. This field layout differs
-            // from GetPAF, which sends Company separately and ten lines as outbound. Keep the two
-            // in mind when changing either.
-            var outbound = eqp.abas(new[] {bits[2],
+            // Ten fields, bits[1] to bits[10], form the outbound lines. bits[0] goes separately
+            // as the first argument below. This field layout matches GetPAF, which sends Company
+            // separately and ten lines as outbound. Keep the two in step when changing either.
+            var outbound = eqp.abas(new[] {bits[1],
+						bits[2],
 						bits[3],
 						bits[4],
 						bits[5],
@@ -225,7 +225,7 @@ namespace SydaVan.Core.PAF.Batch
 
             // The same -1, null, false and null trailing arguments are used as in GetPAF, so both
             // entry points match the same way apart from how the input is split.
-            bdf = SelfHolder554.aanu(bits[1], outbound, -1, nss, null, false, null);
+            bdf = SelfHolder554.aanu(bits[0], outbound, -1, nss, null, false, null);
 
             pod = eqq.abau(bdf);
             // A null match result gives a null string back to the caller rather than an empty one.
