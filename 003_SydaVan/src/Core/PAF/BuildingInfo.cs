@@ -459,14 +459,13 @@ namespace SydaVan.Core.PAF
             string addressText = SingletonHolder206.ComposeAddressText(null, buildingNumber, buildingName, subBuildingName, Throughfare,
                 throughfareDescriptor, null, null, null, null, null, null, true);
 
-            // _country is still null at this point because it is created on the next lines, so the
-            // parser receives null as its country.
+            // _country is created first so that the parser fills it with the parsed data.
+            _country = CountryFactory.Create();
             Paragraph paragraph = ParagraphParser.Parse(addressText, StringTable.Lookup(19869), ParserSettingA.Get(), ParserSettingB.Get(), ParserSettingC.Get(), ParserSettingD.Get(), _country);
             _style = style;
 
             // Postcode rules must be fetched and applied before any element is read, because the
             // reads below come from this _country.
-            _country = CountryFactory.Create();
             SingletonHolder207.GetPostcodeRules(_country, paragraph);
             SingletonHolder208.ApplyPostcodeRules(_country, paragraph, false);
 
@@ -723,9 +722,8 @@ namespace SydaVan.Core.PAF
             string otherPart = SingletonHolder233.Read(other);
             bool match = false;
 
-            // The special-character compare runs only when this side has text and the other side
-            // has none.
-            if (!string.IsNullOrEmpty(part) && string.IsNullOrEmpty(otherPart))
+            // The special-character compare runs only when both sides have text.
+            if (!string.IsNullOrEmpty(part) && !string.IsNullOrEmpty(otherPart))
             {
                 if (StringSearch.IndexOfAny(part, _specialChars) > -1 || StringSearch.IndexOfAny(otherPart, _specialChars) > -1)
                     match = SingletonHolder163.Compare(part, otherPart, false);
@@ -776,12 +774,12 @@ namespace SydaVan.Core.PAF
 
             builder.Append(SubBuildingName);
             // Sub-building text shorter than 4 characters is followed by a space, and longer text
-            // by a comma. A null sub-building appends nothing but still gets a comma.
-            if (SubBuildingName != null && SubBuildingName.Length < 4)
+            // by a comma. A null or empty sub-building appends nothing and gets no separator.
+            if (!string.IsNullOrEmpty(SubBuildingName) && SubBuildingName.Length < 4)
             {
                 builder.Append(' ');
             }
-            else
+            else if (!string.IsNullOrEmpty(SubBuildingName))
             {
                 builder.Append(',');
             }
