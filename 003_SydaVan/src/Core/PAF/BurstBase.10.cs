@@ -82,10 +82,9 @@ namespace SydaVan.Core.PAF
                         // both present it is 2.
                         bname.SetScorable(fieldCt > 0);
                         bname.SetConcatPortability(fieldCt);
-                        IField[] iArray = {bname, bnix};
-                        // bname and bnix are grouped as concatenation partners even when bnix is
-                        // null, so the group may hold a null entry; bid is counted above but is
-                        // not part of this group.
+                        IField[] iArray = {bname, bnix, bid};
+                        // bname, bnix and bid are grouped as concatenation partners even when bnix
+                        // or bid is null, so the group may hold null entries.
                         iArray.SetConcatGroup();
                     }
                     m_orgFields.AddField(this, FieldCategory.Top, FieldType.Organisation, OrganisationName);
