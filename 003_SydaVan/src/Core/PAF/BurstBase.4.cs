@@ -103,7 +103,7 @@ namespace SydaVan.Core.PAF
         /// Use winforms engine field
         /// </summary>
         public BurstBase(string Outcode, string Incode, string Building, int maxResults, Settings settings, Styling style, bool PreferWelsh, NanoStopwatch sw = null, bool timeBreakDown = false)
-            : this(Outcode, Incode, null, Building, null, null, null, maxResults, settings, style, false, sw, timeBreakDown, false, null)
+            : this(Outcode, Incode, null, Building, null, null, null, maxResults, settings, style, PreferWelsh, sw, timeBreakDown, false, null)
         {
         }
 
