@@ -131,6 +131,7 @@ namespace SydaVan.Core.PAF
 				{
 					results[i] = _next;
 					results[i + 1] = _fa;
+					_kept[_kept.Count - 1] = _fa;
 				}
 
 				_kept.Add(results[i]);
