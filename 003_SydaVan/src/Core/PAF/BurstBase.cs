@@ -42,8 +42,8 @@ namespace SydaVan.Core.PAF
         /// </summary>
         public MatchState MatchStatus
         {
-            // No results and a null list both report Partial, never None, so callers cannot use
-            // None to detect a failed lookup from this property.
+            // No results and a null list both report Unmatched, so callers can use it to detect a
+            // failed lookup from this property.
             get
             {
                 var v_foundLength = Results;
@@ -56,7 +56,7 @@ namespace SydaVan.Core.PAF
 
                 if (v_noResults == 0)
                 {
-                    return MatchState.Partial;
+                    return MatchState.Unmatched;
                 }
                 // A single result is always Full. With several results, the outcome depends on
                 // CalcBadRatio at the fixed 50 threshold in m_Perc, called with a null second
