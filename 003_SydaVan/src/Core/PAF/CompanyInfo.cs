@@ -98,7 +98,7 @@ namespace SydaVan.Core.PAF
                 _UKCountry = CountryFactory.tba();
                 // Each line below is filled only while still blank, so a line that already has a
                 // value keeps it and only missing lines come from the parsed record.
-                var Pc = are.tcg(pc, "US", ara.tby(), arb.tca(), arc.tcc(), ard.tce(), _UKCountry); 
+                var Pc = are.tcg(pc, "", ara.tby(), arb.tca(), arc.tcc(), ard.tce(), _UKCountry); 
 
                 SingletonHolder442.wvd(_UKCountry, Pc);
                 SingletonHolder208.wdd(_UKCountry, Pc, false);
