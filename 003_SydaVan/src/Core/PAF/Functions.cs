@@ -242,10 +242,10 @@ namespace SydaVan.Core.PAF
                 line = inLines[ndx];
                 if (line != null && String.IsNullOrWhiteSpace(line.ToString()) == false)
                 {
+                    // Kept lines are separated by ", "; the final trim only strips CR and LF.
+                    if (sb.Length > 0)
+                        sb.Append(", ");
                     sb.Append(line.ToString());
-                    // Every kept line gets a trailing ", ", and the final trim only strips CR and
-                    // LF, so the result ends in ", " whenever any line was kept.
-                    sb.Append(", ");
                 }
                 ndx += 1;
             }
@@ -350,7 +350,7 @@ namespace SydaVan.Core.PAF
             connection = new SQLiteConnection($@"Data Source = {filename}", true);
             connection.Open();
             // The value is spliced into the SQL text, so it must be a plain integer.
-            cmd = new SQLiteCommand($@"PRAGMA PageSize = {PageSize};", connection);
+            cmd = new SQLiteCommand($@"PRAGMA page_size = {PageSize}; VACUUM;", connection);
 
             cmd.ExecuteNonQuery();
             connection.Close();
