@@ -6,7 +6,7 @@ namespace SydaVan.Core.PAF.Import
 {
 	/// <summary>
 	/// Wraps one SqlBulkCopy bound to a single destination table; columns are mapped once at
-	/// construction, so later imports must use tables with the same captions.
+	/// construction, so later imports must use tables with the same column names.
 	/// </summary>
 	public class BulkUpload
 	{
@@ -38,9 +38,9 @@ namespace SydaVan.Core.PAF.Import
 		{
 			foreach (DataColumn item in dataTable.Columns)
 			{
-				// Source and destination names both come from the caption, so each caption must
-				// match a destination column name.
-				m_SqlBulkCopy.ColumnMappings.Add(item.Caption, item.Caption);
+				// The source name is the column name and the destination name comes from the caption,
+				// so each caption must match a destination column name.
+				m_SqlBulkCopy.ColumnMappings.Add(item.ColumnName, item.Caption);
 			}
 		}
 
