@@ -332,6 +332,7 @@ namespace SydaVan.Core.PAF.Import
                 regenericHouse = rawBuildingNumber;
                 regenericBuilding = rawBuildingName;
                 regenericFlat = rawSubBuildingName;
+                regenericBlockFlat = rawSubBuildingName;
                 regenericLargerFareBegin = rawDependantThroughfareName;
                 regenericLargerFareEnd = rawDependantThroughfareDescriptor;
                 regenericThoroughfareEnd = rawThroughfareName;
