@@ -56,8 +56,12 @@ namespace SydaVan.Core.PAF.Import
         public List<Field> ReadLine()
         {
             String line = base.ReadLine();
-            // An empty line throws IndexOutOfRangeException here, since line[0] is read before any
-            // length check. A leading 0x1A character is treated as end of data.
+            while (line != null && line.Length == 0)
+            {
+                line = base.ReadLine();
+            }
+            // Empty lines are skipped before line[0] is read. A leading 0x1A character is treated
+            // as end of data.
             if (line == null || line[0] == 0x1A)
             {
                 return null;
