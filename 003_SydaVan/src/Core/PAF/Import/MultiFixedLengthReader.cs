@@ -15,8 +15,8 @@ namespace SydaVan.Core.PAF.Import
 
         public string Edition {get; set;}
         public bool EndOfFile => EndOfStream;
-        /// <summary>The record type character that starts the next line.</summary>
-        public int GetCurrentEntry() => Peek();
+        /// <summary>The record type character that starts the next line; empty lines before it are skipped.</summary>
+        public int GetCurrentEntry() { while (Peek() == '\r' || Peek() == '\n') base.ReadLine(); return Peek(); }
         public List<Field> GetFields(int recordType) => ReadLine(recordType);
 
         protected List<Field>[] m_fields = null;
@@ -66,8 +66,13 @@ namespace SydaVan.Core.PAF.Import
 		{
 			string strLine = base.ReadLine();
 
+            while(strLine != null && strLine.Length == 0)
+            {
+                strLine = base.ReadLine();
+            }
+
             // Character 26 marks end of file and ends reading as if the stream were exhausted. An
-            // empty line throws here, because index 0 does not exist.
+            // empty line is skipped above, because index 0 does not exist.
             if(strLine != null && strLine[0] != (char)26)
 			{
 				List<Field> record = new List<Field>();
