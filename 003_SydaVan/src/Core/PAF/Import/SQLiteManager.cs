@@ -450,9 +450,10 @@ namespace SydaVan.Core.PAF.Import
 
                                 try
                                 {
-                                    createCommand[cEntry].ExecuteNonQuery();
-                                    // The count advances only after a successful insert.
+                                    // The count advances before the insert and is taken back if
+                                    // the row is rejected.
                                     records++;
+                                    createCommand[cEntry].ExecuteNonQuery();
                                 }
                                 catch (System.Data.SQLite.SQLiteException sqlErr)
                                 {
@@ -460,8 +461,8 @@ namespace SydaVan.Core.PAF.Import
                                     {
                                         throw sqlErr;
                                     }
-                                    // On a constraint violation the count was never incremented,
-                                    // so this decrement moves it below the number of rows written.
+                                    // On a constraint violation the row is skipped and the count
+                                    // is taken back.
                                     records--;
                                 }
 
@@ -724,10 +725,10 @@ namespace SydaVan.Core.PAF.Import
 
             while (SourceData.Read())
             {
-                // In single-thread mode rows are written directly from the reader. In multi-thread
-                // mode each row is copied into an AddressRecord first, because the reader moves on
-                // before the queued work runs.
-                if (!multiThread)
+                // In single-thread mode, and always in full-details mode, rows are written directly
+                // from the reader. In multi-thread mode each row is copied into an AddressRecord
+                // first, because the reader moves on before the queued work runs.
+                if (!multiThread || fullDetails)
                 {
                     BurstAddress UnitAddress = new BurstAddress(SourceData, UKAddressStyling);
 
@@ -988,6 +989,7 @@ namespace SydaVan.Core.PAF.Import
             else
                 connDest = new SQLiteConnection(key + postCodeFile + ";compress=true", true);
 
+            if (!String.IsNullOrEmpty(SQLPassword)) connDest.SetPassword(SQLPassword);
             connDest.Open();
 
             List<int> IndexKeeper = new List<int>();
