@@ -196,9 +196,8 @@ namespace SydaVan.Core.PAF.Indexes.File
         /// <returns>The address item read for the key.</returns>
         public override FileItem Get(int key)
         {
-            // Reads with the compact flag off, unlike the set overload, which passes the
-            // instance's compact setting.
-            return GetItem(key, false);
+            // Reads with the instance's compact setting, as the set overload does.
+            return GetItem(key, m_compact);
         } //Get(int)
         #endregion
 
