@@ -178,7 +178,7 @@ namespace SydaVan.Core.PAF.Indexes.File
         {
             AddressItem2 ai;
 
-            ai = AddressItem2.Create(this, key, false);
+            ai = AddressItem2.Create(this, key, lite);
 
             return ai;
         }
