@@ -139,6 +139,7 @@ namespace SydaVan.Core.PAF.Indexes.File
 			// The reader is disposed after the writer closes; if no row loop ran because the query
 			// threw, this line is never reached.
 			reader.Dispose();
+			dataBase.Dispose();
 
 			m_stream.Close();
 			// The builder stream was closed just above, so callers get a fresh read-only handle on
