@@ -349,7 +349,7 @@ namespace SydaVan.Core.PAF.Indexes
         #region IAddress Members
         public IAddressItem Get(int key)
         {
-            IAddressItem Out = new NewAddressItem(this, key, false, null, null);
+            IAddressItem Out = new NewAddressItem(this, key, lite, null, null);
 
             return Out;
         }
