@@ -48,6 +48,7 @@ namespace SydaVan.Core.PAF.Indexes
             BuildingNameID = (r[StringTable.Lookup(10366)] == System.DBNull.Value) ? 0 : Convert.ToInt32(r[StringTable.Lookup(10366)]);
             SubBuildingNameID = (r[StringTable.Lookup(10268)] == System.DBNull.Value) ? 0 : Convert.ToInt32(r[StringTable.Lookup(10268)]);
             OrganisationKey = (r["DefaultOrganisationKey"] == System.DBNull.Value) ? 0 : Convert.ToInt32(r["DefaultOrganisationKey"]);
+            this.lite = new NewAddressItemExt(r, address);
         }
         
         public NewAddressItem(NewAddress address, int id, bool lite = false, string Outcode = null, string Incode = null)
