@@ -95,7 +95,7 @@ namespace SydaVan.Core.PAF.Indexes
             // The row already holds every field, so the lazy decode is marked as done.
             convertedAlready = true;
             numHomes = r[nameof(numHomes)] == DBNull.Value ? (ushort) 0 : Convert.ToUInt16(r[nameof(numHomes)]);
-            dpSuff = (string)r[nameof(dpSuff)];
+            dpSuff = r[nameof(dpSuff)] == DBNull.Value ? "" : (string)r[nameof(dpSuff)];
             pcType = Convert.ToString(r[nameof(pcType)]);
             concatType = r[nameof(concatType)] == DBNull.Value ? "" : Convert.ToString(r[nameof(concatType)]);
             suoi = Convert.ToString(r[nameof(suoi)]);
@@ -109,7 +109,8 @@ namespace SydaVan.Core.PAF.Indexes
         }
         /// <summary>
         /// Decodes the packed record for this ID: a 4-byte address key at offset 0, a 2-byte
-        /// household count at 4, two ASCII characters of suffix at 6, and a flag byte at 8. It sets
+        /// household count at 4, two ASCII characters of suffix at 6, a 2-byte PO box number at 8
+        /// and a flag byte at 10. It sets
         /// convertedAlready so each property decodes only once.
         /// </summary>
         public void GetExtData()
@@ -122,7 +123,8 @@ namespace SydaVan.Core.PAF.Indexes
                 addCode = BitConverter.ToInt32(dataP, 0);
                 numHomes = BitConverter.ToUInt16(dataP, 4);
                 dpSuff = Encoding.ASCII.GetString(dataP, 6, 2);
-                byte bitFlags = dataP[8];
+                pobox = BitConverter.ToUInt16(dataP, 8);
+                byte bitFlags = dataP[10];
 
                 // Bit 0 picks the postcode type, and a clear bit means "PO BOX". For example, a
                 // flag byte of 5 gives "Street", a null indicator and a concatenation type of "P".
