@@ -72,8 +72,9 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
 
 				if (cmd != null)
 				{
-					// Parameters are added on every call and never cleared, so they build up on
-					// the shared command.
+					// Parameters are cleared and added again on every call, so only this call's
+					// values are bound on the shared command.
+					cmd.Parameters.Clear();
 					cmd.Parameters.AddWithValue("@Key", key);
 					cmd.Parameters.AddWithValue("@PostCodeType", postCodeType);
 					rdr = cmd.ExecuteReader();
