@@ -90,8 +90,8 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite {
 
 			Towns towns=new Towns(this,_settings,obfuscate);
 			towns.CreateTown(source,sourceDBPwd,CompactDB,Update,sDB);
-			string select=@";
-INSERT INTO TS SELECT
+			string select=@"
+SELECT
 	Towns.pcarea as pcarea,
 	Towns.pcDistrict as pcDistrict,
 	Streets.townNumber,
@@ -102,8 +102,8 @@ INSERT INTO TS SELECT
 	'0' as PO,
 	'1' as Zone,
 	'0' as KeyLine,'(0)' as Complete
-	FROM Towns,streets
-	WHERE Towns.TownNumber= Streets.townNumber";
+	FROM Towns INNER JOIN Streets
+	ON Towns.TownNumber= Streets.townNumber ";
 			string alias=" UNION DISTINCT ";
 			string sql=string.Format(select,incAlias ? alias : "",sDB);
 			sql=string.Format(sql,null,sDB);
