@@ -67,10 +67,13 @@ namespace SydaVan.Core.PAF
 
       var path = Path.Combine(pafDir, StringTable.Lookup(17037));
       // The file is rebuilt from defaults when it is absent or when the caller forces a reset;
-      // either way a fresh XML file and INI entries are written before the form is filled.
+      // either way a fresh XML file and INI entries are written. On a first run the form is
+      // filled before that, so the INI keeps the values it already holds.
       if (!System.IO.File.Exists(path) || overideFile)
       {
         settings = new Settings(true);
+        if (!overideFile)
+          SettingsToForm();
         WriteINIFile();
       }
       else
@@ -193,7 +196,22 @@ namespace SydaVan.Core.PAF
 
     private void FormToSettings(object sender, EventArgs e)
     {
-      settings = new Settings(Convert.ToByte(threshold1TextBox.Text), Convert.ToByte(threshold2TextBox.Text), Convert.ToByte(threshold3TextBox.Text), Convert.ToByte(threshold4TextBox.Text), Convert.ToByte(threshold5TextBox.Text), Convert.ToByte(threshold6TextBox.Text), threshold1CheckBox.Checked, threshold2CheckBox.Checked, threshold3CheckBox.Checked, threshold4CheckBox.Checked, threshold5CheckBox.Checked, threshold6CheckBox.Checked, Convert.ToByte(noMoveMinTextBox.Text), Convert.ToByte(segment9ScoreTextBox.Text), Convert.ToByte(limitedMajorMinTextBox.Text), Convert.ToByte(limitedMinorMinTextBox.Text), Convert.ToByte(limitedLowMajorMinTextBox.Text), Convert.ToByte(eSeriaMinTextBox.Text), Convert.ToInt32(offsetSegmentOneTextBox.Text), useSqlDbCheckBox.Checked, autoWriteSqlDbCheckBox.Checked, MatchBuildings.Exact, false, false, false, true, false, false, true, false, 2000);
+      // A blank box, or one that is not a number or is out of range, is reported and the save
+      // stops, leaving the files as they were.
+      try
+      {
+        settings = new Settings(Convert.ToByte(threshold1TextBox.Text), Convert.ToByte(threshold2TextBox.Text), Convert.ToByte(threshold3TextBox.Text), Convert.ToByte(threshold4TextBox.Text), Convert.ToByte(threshold5TextBox.Text), Convert.ToByte(threshold6TextBox.Text), threshold1CheckBox.Checked, threshold2CheckBox.Checked, threshold3CheckBox.Checked, threshold4CheckBox.Checked, threshold5CheckBox.Checked, threshold6CheckBox.Checked, Convert.ToByte(noMoveMinTextBox.Text), Convert.ToByte(segment9ScoreTextBox.Text), Convert.ToByte(limitedMajorMinTextBox.Text), Convert.ToByte(limitedMinorMinTextBox.Text), Convert.ToByte(limitedLowMajorMinTextBox.Text), Convert.ToByte(eSeriaMinTextBox.Text), Convert.ToInt32(offsetSegmentOneTextBox.Text), useSqlDbCheckBox.Checked, autoWriteSqlDbCheckBox.Checked, MatchBuildings.Exact, false, false, false, true, false, false, true, false, 2000);
+      }
+      catch (FormatException ex)
+      {
+        MessageBox.Show(ex.Message);
+        return;
+      }
+      catch (OverflowException ex)
+      {
+        MessageBox.Show(ex.Message);
+        return;
+      }
       settings.iteration_minor = Convert.ToInt32(iterationMinorTextBox.Text);
       settings.iteration_created = Convert.ToInt32(iterationCreatedTextBox.Text);
       settings.iteration_major = Convert.ToInt32(iterationMajorTextBox.Text);
