@@ -183,11 +183,11 @@ namespace SydaVan.Core.PAF.Resources
             attachCommand.ExecuteNonQuery();
 
             //County 
-            l.County = l.ReadTable("SELECT id,paa, tla, effFrom, effTo FROM interval",aliasConnection, GetCountyInteval );
+            l.County = l.ReadTable("SELECT id,paa, effFrom, effTo FROM interval",aliasConnection, GetCountyInteval );
             l.County = l.ReadTable("SELECT id, paa, effFrom, effTo FROM rmdb.countyInterval", aliasConnection, GetCountyInteval, l.County);
             l.County = l.ReadTable("SELECT id, paa, effFrom, effTo FROM rmdb.countyAlias", aliasConnection, GetCountyInteval, l.County);
             //Tfare
-            l.Tfare = l.ReadTable("SELECT id, paa, tla, effFrom, effTo FROM interval", aliasConnection, GetTfareInteval);
+            l.Tfare = l.ReadTable("SELECT id, paa, effFrom, effTo FROM interval", aliasConnection, GetTfareInteval);
             //TownPNRREQ
             l.TownPNRREQ = l.ReadTable<string, lstring>("SELECT townCord, townName FROM townPnrReg", aliasConnection, GetTownPNRREQKVP);
             //TownLoc
