@@ -250,8 +250,8 @@ namespace SydaVan.Core.Address.Burst.Formatter
                 }
                 // The newline request is kept only while the line is under 5 characters and its
                 // last character counts as a split-line part. Otherwise it is cleared here, so a
-                // long or ordinary line goes on joining.
-                if (forceNewline && (theLine.Length < 5 && !UKHelper.ItIsSplitLineParrt(theLine, theLine.Length - 1) || !(theLine.Length < 5)))
+                // long or ordinary line goes on joining. An empty line leaves it set.
+                if (forceNewline && theLine.Length > 0 && (theLine.Length < 5 && !UKHelper.ItIsSplitLineParrt(theLine, theLine.Length - 1) || !(theLine.Length < 5)))
                 {
                     forceNewline = false;
                 }
@@ -581,7 +581,7 @@ namespace SydaVan.Core.Address.Burst.Formatter
 
         protected void AddLineToFormattedAddress(string str)
         {
-            this.AddLineToFormattedAddress(new StringBuilder(str), false);
+            this.AddLineToFormattedAddress(new StringBuilder(str), true);
         }
 
         protected void AddLineToFormattedAddress(StringBuilder thisLine)
