@@ -429,7 +429,7 @@ namespace SydaVan.Core.Burst.Address
         /// Adds A Line To the FormattedAddress String List
         /// </summary>
         /// <param name="str">The Line To Add</param>
-        protected void AddLineToFormattedAddress(string str) { AddLineToFormattedAddress(new StringBuilder(str), false); }
+        protected void AddLineToFormattedAddress(string str) { AddLineToFormattedAddress(new StringBuilder(str), true); }
 
         /// <summary>
         /// Adds A Line To the FormattedAddress String List
