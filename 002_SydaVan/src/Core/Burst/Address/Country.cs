@@ -299,7 +299,7 @@ namespace SydaVan.Core.Burst.Address
     #region APPEND TO CURRENT ADDRESSES
     protected void AddLineToFormattedAddress(string str)
     {
-      AddLineToFormattedAddress(new StringBuilder(str));
+      AddLineToFormattedAddress(new StringBuilder(str), true);
     }
 
     protected void AddLineToFormattedAddress(StringBuilder thisLine)
