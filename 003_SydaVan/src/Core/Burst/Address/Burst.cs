@@ -40,11 +40,11 @@ namespace SydaVan.Core.Burst.Address
             set
             {
                 m_Style = value;
-                // Pushes the new style onto an already parsed country so output changes without
-                // reparsing; with no address yet only the stored value changes.
-                if ((this.Address != null) && (this.Address.CountryObject != null))
+                // Pushes the new style onto the burst's country so output changes without
+                // reparsing; with no country yet only the stored value changes.
+                if (m_CountryObject != null)
                 {
-                    this.Address.CountryObject.Style = m_Style;
+                    m_CountryObject.Style = m_Style;
                 }
             }
         }
