@@ -60,7 +60,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 				// lockCount is not changed by xbv, so this block runs whenever the one above did.
 				if (lockCount == 0)
 				{
-					SelfHolder506.xbz(country, SelfHolder437.wwq(thisWordInSentence), workWord, SelfHolder505.xbx());
+					SelfHolder506.xbz(country, SelfHolder437.wwq(workWord), workWord, SelfHolder505.xbx());
 				}
 
 // Use segmented dictionaries to comprise the pattern.
