@@ -123,9 +123,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
         {
             get
             {
-                // Reads UKElement.CountryNoise, the same element as CountryNoise below, not a
-                // county-specific one.
-                return this.CachedText40 ?? (this.CachedText40 = this.GetElemetRule(UKElement.CountryNoise, this.RuleIndex, true));
+                return this.CachedText40 ?? (this.CachedText40 = this.GetElemetRule(UKElement.CountyNoise, this.RuleIndex, true));
             }
         }
         public string Outcode
