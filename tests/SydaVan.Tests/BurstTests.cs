@@ -117,6 +117,17 @@ INSERT INTO s25070 VALUES (1, 'tffs', 'tffs', 'Dr Peter Robin Clark', '');");
         }
 
         [Fact]
+        public void AddressFindersAreOfferedEveryLongWordOfALine()
+        {
+            // The town, PO box and road finders split a word glued to the term they find; every word
+            // longer than five characters is offered to the finder's test, not only the last one.
+            var address = new SydaVan.Core.Burst.Address.Paragraph("HIGHFIELD ROAD LEEDSTOWN", "\n", new Set(","), new Set(" "), new Set("-"), new Set("&"), null);
+            var offered = new System.Collections.Generic.List<string>();
+            Assert.Equal(0, address.SplitWordsOn(w => { offered.Add(w.Text); return false; }));
+            Assert.Equal(new[] { "HIGHFIELD", "LEEDSTOWN" }, offered);
+        }
+
+        [Fact]
         public void FormatterDropsDepartmentThenOrganisationThenMergesLinesToFit()
         {
             var address = new SydaVan.Core.Address.Burst.Formatter.StringReformattable("Acme Ltd", "Sales", null, null, "Rose House", "12", null, "High Street",
