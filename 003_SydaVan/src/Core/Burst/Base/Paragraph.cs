@@ -145,7 +145,7 @@ public class Paragraph : IEnumerable<Sentence>
 		get  {
 			// Position defaults to 0 and is only moved by AddSentence or UpdateLastPopulatedIndex,
 			// so it can point at the first line before any update.
-			if (Sentences != null && Sentences.Count > 0)
+			if (Sentences != null && Sentences.Count > 0 && LastPopulatedLinePosition >= 0)
 				return this.m_baseSentence[LastPopulatedLinePosition];
 			return null;
 		}
