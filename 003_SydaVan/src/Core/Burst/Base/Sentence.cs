@@ -380,10 +380,8 @@ namespace SydaVan.Core.Burst.Base
             if (this.Paragraph != null)
             {
                 paragraph.m_baseSentence.Remove(this);
+                paragraph.UpdateLastPopulatedIndex();
             }
-
-            // Clear is reached whether or not a paragraph was set.
-            paragraph.UpdateLastPopulatedIndex();
 
         }
         /// <summary>
