@@ -19,11 +19,8 @@ namespace SydaVan.Core.Burst.Resources
 
         public static SurnameItem CreateFromSQLTable(string[] fields) => new SurnameItem(fields);
 
-        /// <summary>
-        /// This passes the territory dictionary type even though the entry is a surname.
-        /// </summary>
         public SurnameItem(String[] fields)
-            : base(fields, 1, 3, DictionaryType.Territory)
+            : base(fields, 1, 3, DictionaryType.Surname)
         {
             wordType = WordTypes.Surname;
         }
