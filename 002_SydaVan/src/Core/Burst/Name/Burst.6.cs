@@ -105,7 +105,7 @@ namespace SydaVan.Core.Burst.Name
         TitleInformationItem titleInformation = null;
 
         // The index may run past the titles gathered so far; titleInformation then stays null, and
-        // a 'T' token would throw a NullReferenceException.
+        // a 'T' token clears the whole output.
         try
         {
           titleInformation = titleInformationItems[CurrentIndex];
@@ -146,6 +146,11 @@ namespace SydaVan.Core.Burst.Name
           switch (tokenType)
           {
             case 'T':
+              if (titleInformation == null)
+              {
+                sbElement.Remove(0, sbElement.Length);
+                break;
+              }
               // A conditional title has the form "value [condition = alternative]": the
               // alternative is used when an affix of this person equals the condition, otherwise
               // the leading value is used.
