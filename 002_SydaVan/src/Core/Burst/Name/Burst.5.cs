@@ -17,8 +17,9 @@ namespace SydaVan.Core.Burst.Name
         #region Initialising method(s)
         /// <summary>
         /// Builds the space-separated affix text for the current name index, cached in AffixResult
-        /// until the style or index changes. The dropMilitaryConnections argument is not read;
-        /// filtering uses style.DropMillitaryConnections instead.
+        /// until the style or index changes. Military connections are dropped when the style or the
+        /// dropMilitaryConnections argument asks for it; a result that only the argument changes is
+        /// not cached.
         /// </summary>
         public string GetAffixes(Styling style, bool dropMilitaryConnections)
         {
@@ -28,9 +29,11 @@ namespace SydaVan.Core.Burst.Name
                 return SelfHolder030.vri(this, SelfHolder017.vqi(this));
             }
 
+            bool dropMilitary = style.DropMillitaryConnections || dropMilitaryConnections;
+
             // The cached AffixResult is reused when this check succeeds, so the list is only
             // rebuilt on a miss.
-            if (!SelfHolder029.vrg(ref AffixResult, style, CurrentIndex))
+            if (dropMilitary != style.DropMillitaryConnections || !SelfHolder029.vrg(ref AffixResult, style, CurrentIndex))
             {
                 StringBuilder sb = InstanceHolder228.une(20);
 
@@ -96,9 +99,9 @@ namespace SydaVan.Core.Burst.Name
                     {
                         AffixItem ai = SelfHolder050.vsw(ref items);
 
-                        // When the style drops military connections, items matching that category
-                        // are skipped; otherwise every item is written.
-                        if (style.DropMillitaryConnections == false || !SingletonHolder2702.svv(SelfHolder051.vsy(ai), PayloadLoader.GetString(56736)))
+                        // When the style or the argument drops military connections, items
+                        // matching that category are skipped; otherwise every item is written.
+                        if (dropMilitary == false || !SingletonHolder2702.svv(SelfHolder051.vsy(ai), PayloadLoader.GetString(56736)))
                         {
                             // CleansedNatural writes the item text as it is; every other casing
                             // passes it through a conversion first.
@@ -127,6 +130,11 @@ namespace SydaVan.Core.Burst.Name
                 if (InstanceHolder284.uro(sb) > 0 && SelfHolder041.vse(sb, InstanceHolder284.uro(sb) - 1) == ' ')
                 {
                     InstanceHolder333.uvi(sb, InstanceHolder284.uro(sb) - 1, 1);
+                }
+
+                if (dropMilitary != style.DropMillitaryConnections)
+                {
+                    return SingletonHolder0662.sfz(sb);
                 }
 
                 // The result is stored with the style and index it was built for, which is what
