@@ -102,10 +102,12 @@ namespace SydaVan.Core.Burst.Name
 			}
 			set
 			{
-				// When the current person has no slot, the value is appended; otherwise it
-				// replaces the existing slot.
+				// When the current person has no slot, the list is padded with null entries up to
+				// it and the value is appended there; otherwise it replaces the existing slot.
 				if (FirstElements.Count - 1 < CurrentIndex)
 				{
+					while (FirstElements.Count < CurrentIndex)
+						FirstElements.Add(null);
 					FirstElements.Add(value);
 				}
 				else
@@ -130,6 +132,8 @@ namespace SydaVan.Core.Burst.Name
 			{
 				if (LastElements.Count - 1 < CurrentIndex)
 				{
+					while (LastElements.Count < CurrentIndex)
+						LastElements.Add(null);
 					LastElements.Add(value);
 				}
 				else
