@@ -110,11 +110,6 @@ namespace SydaVan.Core.Burst.Name
 
                         bool detailDone = false;
 
-                        // Appends 'x' to the opening word, so a one-word run such as "(abc)" no
-                        // longer ends in its own closing bracket, and the run has to close on a
-                        // later word.
-                        trueWord.valueBuilder.Append('x');
-
                         // The walk goes on past the close until the words run out, so detailLen
                         // only counts up to the closing word. If no closing bracket follows,
                         // nothing in the run is marked.
