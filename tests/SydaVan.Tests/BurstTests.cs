@@ -53,7 +53,8 @@ INSERT INTO s24978 VALUES (1, 'MR', '', 'M', '', 'N', 'N', 'Mr', 'Dear %T %K', '
 INSERT INTO s24978 VALUES (3, 'DR', '', '', '', 'N', 'N', 'Dr', 'Dear %T %K', '%T %K');
 INSERT INTO s24978 VALUES (2, 'MRS', '', 'F', 'M', 'N', 'N', 'Mrs', 'Dear %T %K', '%T %K');
 INSERT INTO s25043 VALUES (1, 'CLARK', 'Clark');
-INSERT INTO s25070 VALUES (1, 'tffs', 'tffs', 'Dr Peter Robin Clark', '');");
+INSERT INTO s25070 VALUES (1, 'tffs', 'tffs', 'Dr Peter Robin Clark', '');
+INSERT INTO s25070 VALUES (2, 'tfss', 'tfxs', 'Dr Peter (Bob) Clark', '');");
             }
             DB.SetPath(DbPath);
         }
@@ -75,6 +76,18 @@ INSERT INTO s25070 VALUES (1, 'tffs', 'tffs', 'Dr Peter Robin Clark', '');");
             Assert.Equal("Peter Robin", burst.GetForename(style));
             Assert.Equal("Clark", burst.GetSurname(style));
             Assert.Equal("Dear Dr Clark", burst.GetSalutation(style));
+        }
+
+        [Fact]
+        public void BurstsANameWithAWordInBrackets()
+        {
+            // A word opening a bracket starts a noise run (Name.Sentence.FindNoise), which threw
+            // on the opening word. The run's pattern letter is the first of its hidden type
+            // string (placeholder s25313: 's'), so rule 2 reads "tfss" and skips the run ('x').
+            var style = new NameStyling();
+            var burst = new NameBurst("Dr2Peter2(Bob)2Clark", style);
+            Assert.Equal("Dr", burst.GetTitle(style));
+            Assert.Equal("Peter", burst.GetForename(style));
         }
 
         [Fact]
