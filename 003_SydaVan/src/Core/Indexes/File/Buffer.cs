@@ -8,7 +8,7 @@ namespace SydaVan.Core.Indexes.File {
       get {
         // Advances before returning and wraps after bufferCount - 1, so slot 0 is first filled
         // only after every other slot; with 10 buffers the order is 1..9, 0, 1...
-        loadPoint = loadPoint < bufferCount - 1 ? ++loadPoint : 0;
+        loadPoint = loadPoint < buffers.Length - 1 ? ++loadPoint : 0;
         return loadPoint;
       }
     }
@@ -23,8 +23,8 @@ namespace SydaVan.Core.Indexes.File {
     private int misses = 0;
     public Buffer(Stream fs, int numberOfBuffers, int bufferSize,
         int recordLength) {
-      // bufferCount is static, so constructing another Buffer changes the slot count every
-      // instance uses.
+      // bufferCount is static, so it holds the slot count of the latest Buffer; each instance
+      // walks its own array.
       bufferCount = numberOfBuffers;
       this.bufferSize = bufferSize;
       buffers = new BufferItem[bufferCount];
@@ -34,7 +34,7 @@ namespace SydaVan.Core.Indexes.File {
     }
     public BufferItem Get(int id) {
       BufferItem item = null;
-      for (int i = 0; i < bufferCount; i++) {
+      for (int i = 0; i < buffers.Length; i++) {
         // Slots fill from 1 onward, so an empty slot 0 stops the search before any loaded block is
         // checked.
         if (buffers[i] == null)
@@ -46,10 +46,11 @@ namespace SydaVan.Core.Indexes.File {
         }
       }
       if (item == null) {
-        // On a miss the block starts recordCount IDs before the requested one, or at 1 when id is
-        // below recordCount; IDs are 1-based, so id 500 loads from ID 300 at byte offset 299 *
-        // recordLength.
-        int loc = id < recordCount ? 1 : id - recordCount; //loc starts at offset 1.
+        // On a miss the block starts up to recordCount IDs before the requested one, but no more
+        // than the block holds, or at 1; IDs are 1-based, so with 64 records a block id 500 loads
+        // from ID 437 at byte offset 436 * recordLength.
+        int back = System.Math.Min(recordCount, bufferSize / recordLength - 1);
+        int loc = id <= back ? 1 : id - back; //loc starts at offset 1.
         byte[] buffer = new byte[bufferSize];
         stream.Seek((loc - 1) * recordLength, SeekOrigin.Begin);
         stream.Read(buffer, 0, bufferSize);
