@@ -107,8 +107,8 @@ namespace SydaVan.Core.Indexes.SQLLite {
 		}
 
 		public void PreLoadIDSIntoMemory(string SQLCommand) {
-			// Loading is queued to the thread pool and not awaited, so m_dictIDS may still be
-			// filling while MemoryGet reads it.
+			// Loading is queued to the thread pool and awaited, so m_dictIDS is full when this
+			// method returns.
 			m_dictIDS = new Dictionary<string, string>();
 			SetLoader loader = new SetLoader(m_dictIDS, new SQLiteCommand(SQLCommand, m_engine.Connection), false);
 			WaitCallback threadedWork = delegate(object state) {
@@ -116,6 +116,7 @@ namespace SydaVan.Core.Indexes.SQLLite {
 			};
 			ThreadPoolWait tpwait = new SydaVan.Core.Threading.ThreadPoolWait();
 			tpwait.QueueUserWorkItem(threadedWork);
+			tpwait.WaitOne();
 		}
 
 		public CommandAndSet AddCommand(string ID, string Command, int paramCount, StructuredSetType setType = StructuredSetType.Ordered) {
@@ -189,6 +190,7 @@ namespace SydaVan.Core.Indexes.SQLLite {
 
 			SQLiteConnection wCon = m_engine.Connection;
 			SQLiteTransaction su = wCon.BeginTransaction();
+			try {
 			SQLiteCommand create = new SQLiteCommand(createSQL, wCon);
 			SQLiteCommand insert = new SQLiteCommand(insertSQL, wCon);
 
@@ -255,11 +257,14 @@ namespace SydaVan.Core.Indexes.SQLLite {
 			}
 
 			// Table creation and all inserts share one transaction; if anything throws before this
-			// point, nothing is committed.
+			// point, nothing is committed and it is rolled back.
 			su.Commit();
 
 			if (recordNotificationHandler != null)
 				recordNotificationHandler(IndexName + StringTable.Lookup(29685), index);
+			} finally {
+				su.Dispose();
+			}
 		}
 
 		public void CreateIndexData(string sourceSQLFile, string SQLPassword, string initSelectSQL, string indexName, RecordNotificationHandler eventHandler, params string[] Columns) {
@@ -283,6 +288,7 @@ namespace SydaVan.Core.Indexes.SQLLite {
 			} finally {
 				if (cmd != null)
 					cmd.Dispose();
+				sourceConn.Dispose();
 			}
 		}
 
@@ -350,12 +356,12 @@ namespace SydaVan.Core.Indexes.SQLLite {
 		}
 
 		/// <summary>
-		/// Parameters are added to the command on every call and never cleared here, so the
-		/// command's parameter collection grows with each insert. Values are bound by name, with
-		/// the index as suffix; the id list always takes the last index, paramCount.
+		/// The command's parameters are cleared and added again on every call. Values are bound
+		/// by name, with the index as suffix; the id list always takes the last index, paramCount.
 		/// </summary>
 		protected void Insert(SQLiteCommand cmd, bool obfuscate, IDList ids, params object[] p) {
 			int paramCount = p.Length;
+			cmd.Parameters.Clear();
 			if (obfuscate) {
 				for (int i = 0; i < paramCount; i++)
 					if (p[i].GetType() == typeof(int))
