@@ -133,6 +133,59 @@ namespace SydaVan.Tests
         }
 
         [Fact]
+        public void CsvImportAndExportsKeepEachFieldInItsColumn()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "sydavan-paf-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            try
+            {
+                // A record shorter than the header leaves its missing field empty.
+                string db = Path.Combine(dir, "in.sqlite");
+                File.WriteAllText(Path.Combine(dir, "in.csv"), "a,b,c\n1,2,3\n4,5\n");
+                Assert.Equal(2, SydaVan.Core.File.Functions.ImportCSVToSQL(Path.Combine(dir, "in.csv"), db));
+                using (var c = new SQLiteConnection("Data Source=" + db))
+                {
+                    c.Open();
+                    Assert.Equal(DBNull.Value, new SQLiteCommand("SELECT c FROM InputData WHERE ID = 1", c).ExecuteScalar());
+                    new SQLiteCommand("CREATE TABLE people (name TEXT, town TEXT); INSERT INTO people VALUES ('Smith, John', 'LEEDS');", c).ExecuteNonQuery();
+                }
+
+                // A value with a quote is written quoted.
+                var table = new System.Data.DataTable();
+                table.Columns.Add("name");
+                table.Rows.Add("say \"hi\"");
+                SydaVan.Core.File.Functions.DataTableToCSV(table, Path.Combine(dir, "table.csv"));
+                Assert.Equal(new[] { "name", "\"say \"\"hi\"\"\"" }, File.ReadAllLines(Path.Combine(dir, "table.csv")));
+
+                // A table of the index database manager is saved page by page, a value with a comma quoted.
+                using (var database = new SydaVan.Core.Indexes.SQLiteManager.SQLiteDatabase(db, null))
+                    database.SQLiteTables["people"].ToCSV(Path.Combine(dir, "people.csv"));
+                Assert.Equal(new[] { "name,town", "\"Smith, John\",LEEDS" }, File.ReadAllLines(Path.Combine(dir, "people.csv")));
+            }
+            finally
+            {
+                SQLiteConnection.ClearAllPools();
+                try { Directory.Delete(dir, true); } catch (IOException) { }
+            }
+        }
+
+        [Fact]
+        public void FileBufferLoadsABlockHoldingTheRecordAskedFor()
+        {
+            // 300 records of 64 bytes, each starting with its own number; 4096-byte blocks.
+            var data = new byte[300 * 64];
+            for (int id = 1; id <= 300; id++) data[(id - 1) * 64] = (byte)id;
+            var buffer = new SydaVan.Core.Indexes.File.Buffer(new MemoryStream(data), 10, 4096, 64);
+            new SydaVan.Core.Indexes.File.Buffer(new MemoryStream(data), 20, 4096, 64);
+            for (int id = 100; id <= 300; id += 15)
+            {
+                var item = buffer.Get(id);
+                Assert.InRange(id, item.StartID, item.EndID);
+                Assert.Equal((byte)id, item.Buffer[(id - item.StartID) * 64]);
+            }
+        }
+
+        [Fact]
         public void MatchTellsTheSameAddressFromAnother()
         {
             // The rules come from the match database, whose connection text is hidden; the match
