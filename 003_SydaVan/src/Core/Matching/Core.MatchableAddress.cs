@@ -99,7 +99,7 @@ namespace SydaVan.Core.Matching
 			// countries need FullAddress or must not allocate.
 			if (Burst.CountryObject.CountryType == SydaVan.Core.Burst.Address.Country.Countrys.UK)
 				UK = (UKCountry)Burst.CountryObject;
-			if (!holdAllocation) Allocate(null);
+			if (!holdAllocation && UK != null) Allocate(null);
 		}
 
 		public MatchableAddress(UKCountry UKburst, bool holdAllocation = false)
