@@ -208,7 +208,7 @@ namespace SydaVan.Core.Matching
                     string ad2 = addressField2.GetValue();
 
                     var score = AliasScore.GetScore(ad1, ad2,
-                        SydaVan.Core.Burst.Address.UK_Culture.UK.Match.OrgAlias, noInits);
+                        matchDelegate, noInits);
 
                     // A zero score ends the search at once, with the grade taken from how the pair
                     // matched: exact gives Absolute, initials or alias give Blemished.
