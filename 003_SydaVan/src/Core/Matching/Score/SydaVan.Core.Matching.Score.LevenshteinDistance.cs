@@ -9,8 +9,8 @@ namespace SydaVan.Core.Matching.Score
 	public static class LevenshteinDistance
 	{
 		/// <summary>
-		/// Null or empty input on either side yields 0, the same value as identical strings, so
-		/// callers cannot tell "no data" from "exact match".
+		/// Null input on either side yields 0, the same value as identical strings, so callers
+		/// cannot tell "no data" from "exact match". One empty side costs the other's length.
 		/// </summary>
 		public static int Assess(string in1, string in2)
 		{
@@ -23,7 +23,7 @@ namespace SydaVan.Core.Matching.Score
 			var xpi = string.IsNullOrEmpty(in1);
             var wky = string.IsNullOrEmpty(in2);
             var axy = false;
-			var zzd = (xpi || wky);
+			var zzd = (xpi && wky);
 				var ucf = Convert.ToInt32(zzd);
 				var baj = 0;
 			if (ucf != baj)
