@@ -56,9 +56,9 @@ namespace SydaVan.Core.Indexes.Sets {
                     }
                 } else
                 {
-                    // Null and empty sets are skipped, so they never narrow the result; all-null
-                    // input returns null.
-                    if ((Sets[i] != null) && Sets[i].Count() > 0) set = set.Intersection(Sets[i]);
+                    // Null sets are skipped, so they never narrow the result; all-null input
+                    // returns null. With treatEmptyAsNulls false an empty set is intersected too.
+                    if (Sets[i] != null) set = set.Intersection(Sets[i]);
                 }
             }
             return set;
