@@ -207,6 +207,27 @@ namespace SydaVan.Tests
         }
 
         [Fact]
+        public void MatchGradesValuesAlikeAndFindsABuildingNameInTheOtherLocality()
+        {
+            // Values that differ only by a doubled letter are alike once the repeats are dropped.
+            Assert.Equal(Fuzzy.MatchType.Absolute, "HALL".FuzzyMatch("HAL"));
+
+            // The cottage is a building name on one side and the dependant locality on the other:
+            // the cross-check scores both elements Blemished instead of Dangerous.
+            var rules = (MatchRules)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(MatchRules));
+            var standard = new MatchRules.RuleSet(MatchRules.RuleSetType.Match, "Match - Standard", null);
+            standard.Rules = new System.Collections.Generic.List<MatchRules.Rule> { new MatchRules.Rule("*" + new string('\u0004', 15)) };
+            var match = new Match(rules);
+            var incoming = new MatchableAddress("SW1A", "1AA", "10", "ROSE COTTAGE", null, null, "ACME LTD", null);
+            var reference = new MatchableAddress("SW1A", "1AA", "10", null, null, null, "ACME LTD", null);
+            reference.DependantLocality.Add("ROSE COTTAGE");
+
+            Assert.True(match.SameAddress(incoming, reference, standard));
+            Assert.Equal('B', Fuzzy.MatchTypeChar(match.Pattern[(int)MatchElements.BuildingName]));
+            Assert.Equal('B', Fuzzy.MatchTypeChar(match.Pattern[(int)MatchElements.DependantLocality]));
+        }
+
+        [Fact]
         public void CompilesAnAddressFromItsPafParts()
         {
             // The PAF parts laid out by the formatter, one line each, the street name joined to its
