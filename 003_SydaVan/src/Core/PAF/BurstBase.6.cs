@@ -92,6 +92,8 @@ namespace SydaVan.Core.PAF
        {
         candidates.RemoveAt(higher);
        }
+
+       x--;
       }
      }
     }
