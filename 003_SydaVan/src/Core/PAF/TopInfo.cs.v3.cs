@@ -310,10 +310,10 @@ namespace SydaVan.Core.PAF
                 b.Append(SubBuildingName);
 
                 // Sub-building names shorter than four characters, such as "2A", are joined with a
-                // space, and longer ones with a comma. A null name gets a comma.
-                if (SubBuildingName != null && SubBuildingName.Length < 4)
+                // space, and longer ones with a comma. A null or empty name gets no separator.
+                if (!String.IsNullOrEmpty(SubBuildingName) && SubBuildingName.Length < 4)
                     b.Append(' ');
-                else
+                else if (!String.IsNullOrEmpty(SubBuildingName))
                     b.Append(',');
 
                 // A null number is not equal to 0, so it still appends; ToString on a null int?
