@@ -618,6 +618,7 @@ namespace SydaVan.Core.PAF.Batch
         {
             try
             {
+                this.dbCommand.Parameters.Clear();
                 string DPS = finder.DPS;
 
                 this.dbCommand.Parameters.AddWithValue("@State", finder.MatchStatus.ToString());
@@ -633,6 +634,7 @@ namespace SydaVan.Core.PAF.Batch
             }
             catch (DPSFinderException)
             {
+                this.dbCommand.Parameters.Clear();
                 this.dbCommand.Parameters.AddWithValue(PayloadLoader.GetString(32575), null);
                 this.dbCommand.Parameters.AddWithValue("@ID", key);
                 this.dbCommand.Parameters.AddWithValue(PayloadLoader.GetString(32498), null);
@@ -654,6 +656,8 @@ namespace SydaVan.Core.PAF.Batch
         /// </summary>
         private void GoSaveData(int key, BurstBase record, long time, string exceptionString, PostZoneItem postZoneItem = null)
         {
+            this.dbCommand.Parameters.Clear();
+
             if (record == null || record.Results == null || record.Results.Count == 0)
             {
                 if (this.LiteEngineRequired)
