@@ -1081,18 +1081,16 @@ namespace SydaVan.Core.PAF.Batch
             {
                 return;
             }
-            BurstFull burstAddress = this.burstAddress;
-            string matchedOutcode = (burstAddress != null) ? burstAddress.Outcode : null;
-            // The outcode check runs first, and || short-circuits. Because matchedOutcode can only
-            // be non-blank when burstAddress is non-null, the later direct this.burstAddress calls
-            // cannot hit a null burstAddress.
-            if (string.IsNullOrWhiteSpace(matchedOutcode) || string.IsNullOrWhiteSpace(this.burstAddress.Incode))
+            // The matched postcode is the returned PAF address's, as the suffix is; returnAddress
+            // is not null here because the suffix came from it.
+            string matchedOutcode = returnAddress.Outcode;
+            if (string.IsNullOrWhiteSpace(matchedOutcode) || string.IsNullOrWhiteSpace(returnAddress.Incode))
             {
                 return;
             }
-            // The barcode uses the burst outcode and incode joined with no space. For example,
+            // The barcode uses the matched outcode and incode joined with no space. For example,
             // "AB1" and "2CD" give "AB12CD".
-            string text = this.burstAddress.Outcode + this.burstAddress.Incode;
+            string text = returnAddress.Outcode + returnAddress.Incode;
             bool flag = !string.IsNullOrWhiteSpace(this.DeliveryPointSuffix);
             if (!flag)
             {
