@@ -307,6 +307,35 @@ namespace SydaVan.Tests
         }
 
         [Fact]
+        public void ALookupThatFindsNothingIsWrittenOutAsUnmatched()
+        {
+            // A PO box lookup on an engine that keys its PO box index by outcode and incode ids
+            // finds nothing without the lookups that give the ids; its output row says Unmatched.
+            string db = Path.Combine(Path.GetTempPath(), "sydavan-unmatched-" + Guid.NewGuid().ToString("N") + ".sqlite");
+            var settings = new SydaVan.Core.PAF.Settings(true);
+            var keyed = new PAFEngine(db, null, settings, true, true, true, "PAF sample", "2024-05-01", "", "", "1");
+            try
+            {
+                var burst = new SydaVan.Core.PAF.BurstFull("ACME LTD", "", "FLAT 2", "ROSE HOUSE", "10", "", "", "", "", "", "", "", "",
+                    "", "", "", "", "LS1", "4AB", "123", 10, settings, null, false, false, keyed);
+                Assert.Equal("Unmatched", new SydaVan.Core.PAF.Batch.PAFOutputData(burst).MatchStatus);
+            }
+            finally
+            {
+                keyed.Close();
+                File.Delete(db);
+            }
+        }
+
+        [Fact]
+        public void LookupSettingsHandedToTheBatchKeepThePostZoneOption()
+        {
+            // The batch's workers read the post zone option from the batch settings made from these.
+            SydaVan.Core.PAF.Batch.Settings batch = new SydaVan.Core.PAF.Settings(true) { IncludePostZone = true };
+            Assert.True(batch.IncludePostZone);
+        }
+
+        [Fact]
         public void CoreBatchTakesACsvUpToItsHiddenConnectionText()
         {
             // The batch imports the CSV into a work database first; that database is opened with a
