@@ -235,6 +235,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
                     {
                         while (data.Read())
                         {
+                            destCmd.Parameters.Clear();
                             destCmd.Parameters.AddWithValue("@udprn", data[0].ToString());
                             destCmd.Parameters.AddWithValue("@rm_udprn", data[1].ToString());
                             destCmd.Parameters.AddWithValue("@postcode", data[2].ToString());
