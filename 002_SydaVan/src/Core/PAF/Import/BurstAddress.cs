@@ -219,15 +219,15 @@ namespace SydaVan.Core.PAF.Import
 			// still keeps the parsed elements.
 			bool fix = (PostTown.makestandard().mkstd() != RawPostTown.mkstd() && PostTown.mkstd() != RawDependantLocality.makestandard().mkstd());
 
-			// On a mismatch the parsed elements are dropped and the raw fields are used instead.
-			// The sub-building name with its identifier is not reset, so it can still hold the
-			// parsed value.
+			// On a mismatch the parsed elements are dropped and the raw fields are used instead,
+			// the sub-building name with its identifier too.
 			if (fix)
 			{
 				// Incorrect postcode found, seu if postcode, town and ddep loc can be fixed.
 				BuildingNumber = RawBuildingNumber;
 				BuildingName = RawBuildingName;
 				SubBuildingName = RawSubBuildingName;
+				SubBuildingNameWithIdentifier = RawSubBuildingName;
 				DependantThroughfareName = RawDependantThroughfareName;
 				DependantThroughfareDescriptor = RawDependantThroughfareDescriptor;
 				ThroughfareName = RawThroughfareName;
