@@ -243,14 +243,14 @@ namespace SydaVan.Core.PAF.Indexes.File
         }
 
         /// <summary>
-        /// This reads with the lite flag false, whatever the instance setting.
+        /// This reads with the instance's lite setting, as the set overload does.
         /// </summary>
         public override FileItem Get(int key)
         {
             FileItem rec = null;
 
             // Record
-            rec = Get(key, false);
+            rec = Get(key, lite);
 
             // Result
             return rec;
