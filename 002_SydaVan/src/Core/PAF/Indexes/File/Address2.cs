@@ -246,8 +246,8 @@ namespace SydaVan.Core.PAF.Indexes.File
             Int32 key
         )
         {
-            // The lite flag is passed as false here, unlike the set-based Get which passes m_lite.
-            return (new AddressUpdated2(this, key, false));
+            // The lite flag is passed as m_lite here, as the set-based Get does.
+            return (new AddressUpdated2(this, key, m_lite));
         }
 
         /// <summary>
