@@ -93,6 +93,34 @@ namespace SydaVan.Tests
             finally { Directory.Delete(dir, true); }
         }
         [Fact]
+        public void ImportSkipsBlankLinesOfTheFixedLengthFile()
+        {
+            string bin = AppDomain.CurrentDomain.BaseDirectory;
+            string dir = Path.Combine(Path.GetTempPath(), "sydavan-paf-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            try
+            {
+                // The sample with a blank line after its header and another at its end: the three
+                // addresses are imported, the blank lines read as no record.
+                var lines = File.ReadAllLines(Path.Combine(bin, "data", "paf-sample.txt")).ToList();
+                lines.Insert(1, "");
+                lines.Add("");
+                string file = Path.Combine(dir, "blank.txt"), db = Path.Combine(dir, "rm.sqlite");
+                File.WriteAllLines(file, lines);
+                SQLiteManager.ImportRMToSQLlite(file, Path.Combine(bin, "PafFieldMap.xml"), db, null,
+                    "CREATE TABLE paf (id INTEGER, postcode TEXT, posttown TEXT, thoroughfare TEXT, number TEXT, building TEXT, subbuilding TEXT, organisation TEXT, dps TEXT, phonetic TEXT)",
+                    "INSERT INTO paf VALUES (@Param0, @Param1, @Param2, @Param3, @Param4, @Param5, @Param6, @Param7, @Param8, @Param9)",
+                    "paf", null, null, 0, 0, 8, 10, 9, 2);
+                using (var conn = new SQLiteConnection("data source=" + db))
+                {
+                    conn.Open();
+                    using (var cmd = new SQLiteCommand("SELECT group_concat(postcode) FROM paf", conn))
+                        Assert.Equal("SW1A1AA,EH1 1YZ,CF101AA", cmd.ExecuteScalar());
+                }
+            }
+            finally { Directory.Delete(dir, true); }
+        }
+        [Fact]
         public void IndexDatabaseKeepsItsVersionInfoAndMovesToMemory()
         {
             string dir = Path.Combine(Path.GetTempPath(), "sydavan-paf-" + Guid.NewGuid().ToString("N"));
