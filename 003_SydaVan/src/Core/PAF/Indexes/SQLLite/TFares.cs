@@ -458,7 +458,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
         /// </summary>
         public void CreateTFare(string sourceSQLFile, string SQLPassword, bool CompactDB, RecordNotificationHandler eventHandler, string filter = null)
         {
-            SQLiteConnection connection = ConnectionFactory3.Create(MessageBuilder.Concat(StringTable.Lookup(14271), sourceSQLFile, StringTable.Lookup(14157)), true);
+            using SQLiteConnection connection = ConnectionFactory3.Create(MessageBuilder.Concat(StringTable.Lookup(14271), sourceSQLFile, StringTable.Lookup(14157)), true);
             bool hasPassword = !StringChecks.IsEmpty(SQLPassword);
             if (hasPassword)
             {
@@ -474,13 +474,12 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
                 whereClause = filter;
             }
 
-            SQLiteCommand command;
             // The compact path reads a fixed selection, so the filter and the alias option have no
             // effect on it. It returns early with its own index definition.
             if (CompactDB)
             {
-                command = CommandFactory2.Create(StringTable.Lookup(14196), connection);
-                SQLiteDataReader reader = ReaderFactory.Execute(command);
+                using SQLiteCommand compactCommand = CommandFactory2.Create(StringTable.Lookup(14196), connection);
+                using SQLiteDataReader reader = ReaderFactory.Execute(compactCommand);
                 // The handler is registered before Import so that it receives record notifications
                 // from the start of the read.
                 HandlerRegistrar.Register(this, eventHandler);
@@ -500,12 +499,12 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
             string selection = StringFormatter.Build(StringTable.Lookup(2271), whereClause, StringTable.Lookup(3274));
             // The alias selection is included only when incAlias was set at construction.
             // Otherwise null is passed in its place.
-            command = CommandFactory2.Create(CountyDescriptionFormatter.Compose(
+            using SQLiteCommand command = CommandFactory2.Create(CountyDescriptionFormatter.Compose(
                 StringTable.Lookup(3282),
                 AddressTextNormaliser.Replace(selection, StringTable.Lookup(3274), StringTable.Lookup(3307)),
                 this._incAlias ? MessageFormatter2.FormatMessage(StringTable.Lookup(3327), AddressTextNormaliser.Replace(selection, StringTable.Lookup(3274), StringTable.Lookup(3207))) : null,
                 StringTable.Lookup(3219)), connection);
-            SQLiteDataReader dataReader = ReaderFactory.Execute(command);
+            using SQLiteDataReader dataReader = ReaderFactory.Execute(command);
             HandlerRegistrar.Register(this, eventHandler);
             // This path imports a third column that the compact path does not have, and its index
             // uses a different column set.
