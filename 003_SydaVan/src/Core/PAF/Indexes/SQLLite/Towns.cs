@@ -131,7 +131,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
         public void CreateTown(string sourceSQLFile, string SQLPassword, bool CompactDB, RecordNotificationHandler eventHandler, string filter = null)
         {
             bool hasPassword = !string.IsNullOrEmpty(SQLPassword);
-            var cnn = new SQLiteConnection("Data Source=" + sourceSQLFile + ";Version=3;", true);
+            using var cnn = new SQLiteConnection("Data Source=" + sourceSQLFile + ";Version=3;", true);
             // The password must be set before Open for an encrypted source.
             if (hasPassword)
                 cnn.SetPassword(SQLPassword);
@@ -142,22 +142,20 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
             bool isFiltered = filter != null;
             if (isFiltered)
                 filterSQL = filter;
-            SQLiteCommand cmd;
-            SQLiteDataReader reader;
             // The compact path ignores filter and runs a fixed query, and only this path calls
             // BuildIndex.
             if (CompactDB == true)
             {
-                cmd = new SQLiteCommand(StringTable.LookupString(4030), cnn);
-                reader = cmd.ExecuteReader();
+                using var cmd = new SQLiteCommand(StringTable.LookupString(4030), cnn);
+                using var reader = cmd.ExecuteReader();
                 SetNotificationHandler(eventHandler);
                 LoadFromReader(reader, StringTable.LookupString(3993), new[] { StringTable.LookupString(3993) });
                 BuildIndex(StringTable.LookupString(3993), StringTable.LookupString(4019), new[] { StringTable.LookupString(3993) });
             }
             else
             {
-                cmd = new SQLiteCommand(StringTable.LookupString(3846) + filterSQL, cnn);
-                reader = cmd.ExecuteReader();
+                using var cmd = new SQLiteCommand(StringTable.LookupString(3846) + filterSQL, cnn);
+                using var reader = cmd.ExecuteReader();
                 SetNotificationHandler(eventHandler);
                 LoadFromReader(reader, StringTable.LookupString(3993), new[] { StringTable.LookupString(3993), StringTable.LookupString(1558) });
             }
