@@ -30,7 +30,7 @@ namespace SydaVan.Core.PAF.Resources
                 conn.SetPassword(pwd);
                 conn.Open();
 
-                me.m_addressMap = GetAddressMap(@"SELECT AddressID ,IncodeID ,OutcodeID ,FRACTION ,THOROUGHFARE ,BUILDING_NUMBER ,BUILDING_NUMBER_TYPE ,LOCALITYID ,LOCALITYTYPE FROM AddressMap ORDER BY AddressID;", conn);
+                me.m_addressMap = GetAddressMap(@"SELECT COUNT(*) FROM AddressMap; SELECT AddressID ,IncodeID ,OutcodeID ,FRACTION ,THOROUGHFARE ,BUILDING_NUMBER ,BUILDING_NUMBER_TYPE ,LOCALITYID ,LOCALITYTYPE FROM AddressMap ORDER BY AddressID;", conn);
                 
                 conn.Close();
 
