@@ -429,10 +429,9 @@ namespace SydaVan.Core.PAF
 
         private void SetTfareInformation(string tf, string tfi, string tfFull)
         {
-            // An empty street value is routed to the qualified street fields, and a non-empty one
-            // to the plain street fields. Because the plain street is applied first, an empty
-            // plain street then has its qualified fields overwritten by the second call.
-            if (String.IsNullOrEmpty(tf))
+            // An empty street value, or any value once the plain street is filled, is routed to
+            // the qualified street fields; otherwise it goes to the plain street fields.
+            if (String.IsNullOrEmpty(tf) || !String.IsNullOrEmpty(this.Tfare))
             {
                 this.QualTfare = tf;
                 this.QualTfareIdent = tfi;
