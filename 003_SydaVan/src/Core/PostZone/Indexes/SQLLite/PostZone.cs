@@ -108,6 +108,7 @@ namespace SydaVan.Core.PostZone.Indexes.SQLLite
                 // not a multiple of 4, FromBase64String throws.
                 byte[] packed = Convert.FromBase64String(record.Substring(6));
 
+                insertCmd.Parameters.Clear();
                 insertCmd.Parameters.AddWithValue(StringTable.Lookup(54578), primaryKey);
                 insertCmd.Parameters.AddWithValue(StringTable.Lookup(55021), secondaryKey);
                 insertCmd.Parameters.AddWithValue(StringTable.Lookup(55016), packed);
