@@ -336,14 +336,14 @@ namespace SydaVan.Core.PAF.Indexes
 
         public IAddressItem Get(int key)
         {
-            IAddressItem addressItem = this.LoadAddressFromIndex(key, false, null, null);
+            IAddressItem addressItem = this.LoadAddressFromIndex(key, this.lite, null, null);
 
             return addressItem;
         }
 
         /// <summary>
-        /// The result keeps the order of keys, with one slot per key. It passes this.lite on, while
-        /// the single-key Get always passes false.
+        /// The result keeps the order of keys, with one slot per key. It passes this.lite on, as
+        /// the single-key Get does.
         /// </summary>
         public IAddressItem[] Get(IStructuredSet keys, String Outcode = null, String Incode = null)
         {
