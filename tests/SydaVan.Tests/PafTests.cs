@@ -279,6 +279,32 @@ namespace SydaVan.Tests
         }
 
         [Fact]
+        public void AddressMapFileHoldsTheMapOfItsDatabase()
+        {
+            // The address map file is made from the AddressMap table and read back; each entry
+            // covers the address ids from its first to its last.
+            string db = Path.Combine(Path.GetTempPath(), "sydavan-map-" + Guid.NewGuid().ToString("N"));
+            try
+            {
+                using (var conn = new SQLiteConnection("data source=" + db + ".sqlite"))
+                {
+                    conn.Open();
+                    using (var cmd = new SQLiteCommand("CREATE TABLE AddressMap (ID INT, FID INT, OutcodeID SMALLINT, IncodeID SMALLINT, LocalityKey INT, TFareID INT, TFareDescID SMALLINT, DepTFareID INT, DepTFareDescID SMALLINT);" +
+                        "INSERT INTO AddressMap VALUES (1, 10, 5, 6, 7, 100, 2, NULL, NULL), (11, 20, 5, 8, 7, 101, NULL, NULL, NULL)", conn))
+                        cmd.ExecuteNonQuery();
+                }
+                SydaVan.Core.PAF.Resources.MapLUPSSerializer.Serialise(db + ".sqlite", null, db + ".map");
+                var entry = SydaVan.Core.PAF.Resources.MapLUPSSerializer.DeSerialise(db + ".map").GetDataFromMap(15);
+                Assert.Equal(new object[] { 11, 20, (short)8, 101, null }, new object[] { entry.SID, entry.FID, entry.IncodeID, entry.TFareID, entry.TFareDescID });
+            }
+            finally
+            {
+                File.Delete(db + ".sqlite");
+                File.Delete(db + ".map");
+            }
+        }
+
+        [Fact]
         public void LookupTriesItsIndexesInWeightOrderAndReachesTheBurst()
         {
             // The lookup tries the PO box indexes first, then the others by their weight, highest first.
