@@ -14,7 +14,7 @@ namespace SydaVan.Engine.Dps.Params
     /// </summary>
     [Serializable()]
     [Browsable(true)]
-    [TypeConverter(typeof(DpsSystemSettings))]
+    [TypeConverter(typeof(ExpandableObjectConverter))]
     public class DpsSystemSettings
     {
         /// <summary>
