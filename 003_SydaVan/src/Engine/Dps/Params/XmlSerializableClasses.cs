@@ -15,7 +15,7 @@ namespace SydaVan.Engine.Dps.Params
     /// </summary>
     [Serializable()]
     [System.ComponentModel.Browsable(true)]
-    [System.ComponentModel.TypeConverter(typeof(DpsSystemSettings))]
+    [System.ComponentModel.TypeConverter(typeof(System.ComponentModel.ExpandableObjectConverter))]
     public class DpsSystemSettings
     {
         /// <summary>
