@@ -53,6 +53,7 @@ internal class PafAddressImporter
         }
         catch (Exception ex)
         {
+            throw;
         }
     }
 }

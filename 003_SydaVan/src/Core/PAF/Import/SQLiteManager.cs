@@ -722,6 +722,7 @@ namespace SydaVan.Core.PAF.Import
             Debug.WriteLine(StringTable.Lookup(61576));
 
             int count = 0;
+            Exception importError = null;
 
             while (SourceData.Read())
             {
@@ -751,7 +752,16 @@ namespace SydaVan.Core.PAF.Import
                     importer.SetImportCallback(new PafAddressImporter.ImportCallback(BurstCreateInterimPAF));
                     waitHandle.QueueUserWorkItem(new WaitCallback(delegate(object state)
                     {
-                        importer.Run();
+                        // A failed row is kept and thrown to the caller once the queue is done, as
+                        // the direct path throws it; a throw on a pool thread would end the process.
+                        try
+                        {
+                            importer.Run();
+                        }
+                        catch (Exception ex)
+                        {
+                            importError = ex;
+                        }
                     }));
                 }
 
@@ -773,6 +783,8 @@ namespace SydaVan.Core.PAF.Import
             {
                 Debug.WriteLine(StringTable.Lookup(61517));
                 waitHandle.WaitOne();
+                if (importError != null)
+                    throw importError;
             }
 
             if (createIndexes)
