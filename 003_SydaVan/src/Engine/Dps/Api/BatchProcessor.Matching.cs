@@ -588,7 +588,8 @@ namespace SydaVan.Engine.Dps.Api
         private bool CipDatabaseIsFull(string cipDirectory, Guid id)
         {
             char separator = Path.DirectorySeparatorChar;
-            return new FileInfo(string.Concat(cipDirectory, separator.ToString(), "CIP_", id.ToString())).Length > CIPUploader.FiveMegaBytes;
+            var info = new FileInfo(string.Concat(cipDirectory, separator.ToString(), "CIP_", id.ToString()));
+            return info.Exists && info.Length > CIPUploader.FiveMegaBytes;
         }
 
         public static void UploadCipDatabase(string cipDirectory, string id)
@@ -705,6 +706,7 @@ namespace SydaVan.Engine.Dps.Api
             catch (Exception ex)
             {
                 ReportException("BatchProcessor_Update", ex, 0);
+                throw;
             }
             return _userCancelled;
         }
