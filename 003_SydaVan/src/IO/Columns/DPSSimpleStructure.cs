@@ -85,15 +85,15 @@ namespace SydaVan.IO.Columns
             else
               if (t.Source is SourceWithToken)
               {
-                // Token sources keep the full field length; the token is applied later through
-                // ReplaceSourceToken.
-                me.FromFileLength = repField[me.FieldIndex].fieldLen;
+                // Token sources take the rest of the field from the offset; the token is applied
+                // later through ReplaceSourceToken.
+                me.FromFileLength = repField[me.FieldIndex].fieldLen - t.Source.Offset;
                 me.SourceToken = ((SourceWithToken)t.Source).Token;
                 me.ReplaceSourceToken = true;
               }
               else
               {
-                me.FromFileLength = repField[me.FieldIndex].fieldLen;
+                me.FromFileLength = repField[me.FieldIndex].fieldLen - t.Source.Offset;
               }
           }
         }
