@@ -182,13 +182,13 @@ namespace SydaVan.IO.Columns
                      }
                      else if ( !( src is SourceWithToken ) )
                      {
-                        columnMap.SimpleTableFieldLength = structureFields[ columnMap.SimpleTableFieldIndex ].fieldLen;
+                        columnMap.SimpleTableFieldLength = structureFields[ columnMap.SimpleTableFieldIndex ].fieldLen - src.Offset;
                      }
                      else
                      {
-                        // Token sources take the whole field length and are marked so the field is
-                        // split on the token character.
-                        columnMap.SimpleTableFieldLength = structureFields[ columnMap.SimpleTableFieldIndex ].fieldLen;
+                        // Token sources take the rest of the field from the offset and are marked
+                        // so the field is split on the token character.
+                        columnMap.SimpleTableFieldLength = structureFields[ columnMap.SimpleTableFieldIndex ].fieldLen - src.Offset;
                         columnMap.SimpleTableFieldLengthToken = ( ( SourceWithToken )src ).Token;
                         columnMap.UseToken = true;
                      }
