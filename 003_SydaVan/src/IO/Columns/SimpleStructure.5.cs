@@ -97,15 +97,15 @@ namespace SydaVan.IO.Columns
                             }
                             else if (transfer.Source is SourceWithToken)
                             {
-                                map.fieldSize = dbfFields1[map.targetColumnNumber].fieldLen;
+                                map.fieldSize = dbfFields1[map.targetColumnNumber].fieldLen - transfer.Source.Offset;
                                 map.token = (transfer.Source as SourceWithToken).Token;
-                                // Token sources copy the full field width and scan it for the
-                                // token character.
+                                // Token sources copy the rest of the field from the offset and
+                                // scan it for the token character.
                                 map.scanForToken = true;
                             }
                             else
                             {
-                                map.fieldSize = dbfFields1[map.targetColumnNumber].fieldLen;
+                                map.fieldSize = dbfFields1[map.targetColumnNumber].fieldLen - transfer.Source.Offset;
                             }
                         }
                     }
