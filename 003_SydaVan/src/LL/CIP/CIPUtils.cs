@@ -69,7 +69,8 @@ namespace SydaVan.LL.CIP
         {
             // This must build the same path as the one written to. If it differs, the file is
             // never found or never reaches the threshold.
-            return new FileInfo(cipDirectory + Path.DirectorySeparatorChar + filePrefix + id.ToString()).Length > CIPUploader.FiveMegaBytes;
+            var info = new FileInfo(cipDirectory + Path.DirectorySeparatorChar + filePrefix + id.ToString());
+            return info.Exists && info.Length > CIPUploader.FiveMegaBytes;
         }
 
         private void CreatePortableDBandUpload(string cipDirectory, Guid id, string filePrefix, string url, string username, string pwd)
