@@ -101,10 +101,8 @@ namespace SydaVan.LL.SQLite
 
                 for (int index = 1; index < fieldCount; index++)
                 {
-                    // Fields after the first are appended as written, untrimmed and unquoted, so
-                    // each must already be valid column SQL; the insert column list below quotes
-                    // and trims them separately.
-                    tableFields = tableFields + ", " + this.fields[index];
+                    // Fields after the first are quoted and trimmed as in the insert column list.
+                    tableFields = tableFields + ", \"" + this.fields[index].Trim() + "\"";
                     columnNames = columnNames + ", \"" + this.fields[index].Trim() + "\"";
                     placeholders = placeholders + ", ?";
                 }
@@ -167,13 +165,17 @@ namespace SydaVan.LL.SQLite
         }
 
         /// <summary>
-        /// Assumes at least one WriteRecord call; with none, the transaction was never begun.
+        /// With no WriteRecord call the transaction was never begun, and there is nothing to commit.
         /// </summary>
         public void EndWriting(OperationLogger audit)
         {
             try
             {
-                this._trans.Commit();
+                if (this._trans != null)
+                {
+                    this._trans.Commit();
+                }
+                this.CloseSystemFiles();
             }
             catch (Exception exc)
             {
