@@ -33,6 +33,7 @@ namespace SydaVan.LL.SimpleFileAnalysis
         public bool RejectUnicode { set { m_rejectUnicode = value; } }
 
         private TextReader m_reader;
+        private string m_bufferedText;
         private string m_unicodeRejectsFilename;
 
         public List<char> _possibleDelimiters = new List<char>();
@@ -134,6 +135,11 @@ namespace SydaVan.LL.SimpleFileAnalysis
         public SimpleFileAnalyser(TextReader reader)
         {
             m_reader = reader;
+            if (reader != null && !(reader is StreamReader))
+            {
+                m_bufferedText = reader.ReadToEnd();
+                m_reader = new StringReader(m_bufferedText);
+            }
             _possibleDelimiters.Clear();
             _possibleDelimiters.Add('|');
             _possibleDelimiters.Add(',');
@@ -263,11 +269,10 @@ namespace SydaVan.LL.SimpleFileAnalysis
             {
                 if (appear[ct] > 0)
                 {
-                    // Integer division truncates before the value is stored as a double. For
-                    // example, a top count of 7 over 2 distinct counts gives 3, not 3.5, so close
-                    // candidates can tie, and a tie keeps the earlier entry in
-                    // _possibleDelimiters.
-                    double avg = maxCount[ct] / appear[ct];
+                    // The count is cast to double, so the division keeps its fraction. For
+                    // example, a top count of 7 over 2 distinct counts gives 3.5; a tie keeps the
+                    // earlier entry in _possibleDelimiters.
+                    double avg = (double)maxCount[ct] / appear[ct];
                     if (avg > avappear)
                     {
                         idpos = ct;
@@ -284,13 +289,18 @@ namespace SydaVan.LL.SimpleFileAnalysis
         }
 
         /// <summary>
-        /// This works only when m_reader is a StreamReader over a seekable stream. The reader built
-        /// by FromCsvString is a StringReader, so the cast gives null there. DiscardBufferedData
-        /// must follow the seek, or already-buffered text would be read again.
+        /// A StreamReader is rewound over its seekable stream; DiscardBufferedData must follow the
+        /// seek, or already-buffered text would be read again. Any other reader, such as the one
+        /// FromCsvString builds, is read again from the text kept at construction.
         /// </summary>
         private void ResetReader()
         {
             var streamReader = this.m_reader as StreamReader;
+            if (streamReader == null)
+            {
+                m_reader = new StringReader(m_bufferedText);
+                return;
+            }
             streamReader.BaseStream.Seek(0, SeekOrigin.Begin);
             streamReader.DiscardBufferedData();
         }
