@@ -40,10 +40,8 @@ namespace SydaVan.LL.SortMessages
 
     #region SwiftCmdResult
     /// <summary>
-    /// Combines the sort results, mostly negated and shifted down, with the API codes from -100
+    /// Combines the sort results, negated and shifted down, with the API codes from -100
     /// onward. For example, CygnusSortResult.InvalidServiceLevel (1) becomes -5 here.
-    /// InvalidSortKeyElement is a positive 16, unlike its neighbours, so a check for "less than
-    /// zero" does not catch it.
     /// </summary>
     public enum SwiftCmdResult
     {
@@ -63,7 +61,7 @@ namespace SydaVan.LL.SortMessages
         SuspectMailsort = -13,
         PenetrationTooLow = -14,
         NoSortKeysDefined = -15,
-        InvalidSortKeyElement = 16,
+        InvalidSortKeyElement = -16,
         UserInterruption = -17,
         ExcessiveSortKey = -18,
         WalksortUnlicensed = -19,
