@@ -190,7 +190,7 @@ namespace SydaVan.LL.Swift.Options.AddressFields
             {
                 // Stops once the list is empty, so a StartOffset larger than the list leaves
                 // nothing rather than throwing.
-                if (count > addressFields.Count - 1)
+                if (addressFields.Count == 0)
                     break;
                 addressFields.RemoveAt(0);
                 count++;
