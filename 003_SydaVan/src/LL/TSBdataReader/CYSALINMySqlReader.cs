@@ -89,6 +89,10 @@ namespace SydaVan.LL.TSBdataReader
             {
                 throw new Exception("Error getting odbc test data: " + ex.Message);
             }
+            finally
+            {
+                Dispose();
+            }
             return table;
         }
 
@@ -311,6 +315,7 @@ namespace SydaVan.LL.TSBdataReader
             // The first reader only supplies column names. The row loop below reads from a second
             // reader, so the row already consumed by the Read() above is still returned.
             odbcReader.Close();
+            conn.Close();
 
             // ReadDataRecord reads through m_SqlDataReader, so this reader has to be stored in the
             // field instead of a local. GetDataReader ignores the query argument and builds its
@@ -419,6 +424,7 @@ namespace SydaVan.LL.TSBdataReader
             finally
             {
                 odbcReader.Close();
+                Dispose();
             }
 
             // return the array
@@ -439,9 +445,8 @@ namespace SydaVan.LL.TSBdataReader
                     break;
 
                 case ODBCExtractionType.SqlStatment:
-                    // The opening parenthesis is not closed here. The count query is passed on
-                    // exactly as built.
-                    sqlQuery = "select count(*) from (" + m_odbcDefinition.ExtractionCriteria;
+                    // The statement is counted as a derived table, which MySQL needs named.
+                    sqlQuery = "select count(*) from (" + m_odbcDefinition.ExtractionCriteria + ") as countsource";
                     totalRecords = GetQueryTotalRecords(sqlQuery);
                     break;
 
@@ -477,6 +482,7 @@ namespace SydaVan.LL.TSBdataReader
             finally
             {
                 reader.Close();
+                Dispose();
             }
             return total;
         }
@@ -618,16 +624,23 @@ namespace SydaVan.LL.TSBdataReader
 
             // for every field and all records get the value
             m_SqlDataReader = GetDataReader();
-            while (m_SqlDataReader.Read())
+            try
             {
-                fields = ReadFields();
-
-                for (int zzz = 0; zzz < fields.Count; zzz++)
+                while (m_SqlDataReader.Read())
                 {
-                    if (ContainsUnicodeCharacter(fields[zzz]))
-                        throw new SydaVan.LL.Exceptions.UnicodeDataException(
-                                    "Unicode detected in odbc source data: " + m_SqlDataReader.GetName(zzz));
+                    fields = ReadFields();
+
+                    for (int zzz = 0; zzz < fields.Count; zzz++)
+                    {
+                        if (ContainsUnicodeCharacter(fields[zzz]))
+                            throw new SydaVan.LL.Exceptions.UnicodeDataException(
+                                        "Unicode detected in odbc source data: " + m_SqlDataReader.GetName(zzz));
+                    }
                 }
+            }
+            finally
+            {
+                CloseReader();
             }
         }
 
@@ -654,8 +667,8 @@ namespace SydaVan.LL.TSBdataReader
                 ptr++;
                 for (int zzz = 0; zzz < dataRecord.Values.Count; zzz++)
                 {
-                    // The inner loop keeps going after a match. A record with several wide fields
-                    // is written and listed once per matching field.
+                    // The record is taken at its first wide field, so it is written and listed
+                    // once.
                     if (ContainsUnicodeCharacter(dataRecord.Values[zzz]))
                     {
                         List<String> quoted = new List<string>();
@@ -681,6 +694,7 @@ namespace SydaVan.LL.TSBdataReader
                         // after the Add, so values 1 to 3 pass.
                         if (rejectsList.Count < 4)
                             unicodeExamplesList.Add(record);
+                        break;
                     }
                 }
                 dataRecord = ReadDataRecord();
@@ -742,6 +756,7 @@ namespace SydaVan.LL.TSBdataReader
                     }
                 }
             }
+            CloseReader();
             return output;
         }
 
@@ -924,6 +939,8 @@ namespace SydaVan.LL.TSBdataReader
         {
             if (m_SqlDataReader != null && m_SqlDataReader.IsClosed == false)
                 m_SqlDataReader.Close();
+            if (conn != null && conn.State != ConnectionState.Closed)
+                conn.Close();
         }
 
         private void Dispose()
@@ -961,8 +978,7 @@ namespace SydaVan.LL.TSBdataReader
             try
             {
                 // make sure not still open
-                if (m_SqlDataReader != null)
-                    m_SqlDataReader.Close();
+                CloseReader();
 
                 m_SqlDataReader = GetDataReader();
 
