@@ -349,23 +349,23 @@ namespace SydaVan.LL.TSBdataReader
         /// </summary>
         public void CloseReader()
             {
-            // Calls CloseReader on the cached reader for the type with no null check, so it needs
-            // a prior call that cached one (First, Last, ReadDataRecord, ReadRecordNumber, a
-            // unicode check or CheckDataSource). GetAsDataTable, GetMaxFieldLengths,
-            // GetTotalRecords and GetFieldNames use local readers that are never cached here.
+            // Only a reader cached by an earlier call (First, Last, ReadDataRecord,
+            // ReadRecordNumber, a unicode check or CheckDataSource) is closed. GetAsDataTable,
+            // GetMaxFieldLengths, GetTotalRecords and GetFieldNames use local readers that are
+            // never cached here.
             switch (ODBCSource.DataSourceType)
                 {
                 case ODBCDataType.SQL:
-                    SQLreader.CloseReader();
+                    SQLreader?.CloseReader();
                     break;
                 case ODBCDataType.SQLite:
-                    SQLiteReader.CloseReader();
+                    SQLiteReader?.CloseReader();
                     break;
                 case ODBCDataType.Xml:
-                    XMLreader.CloseReader();
+                    XMLreader?.CloseReader();
                     break;
                 case ODBCDataType.MySQL:
-                    MySQLreader.CloseReader();
+                    MySQLreader?.CloseReader();
                     break;
                 }
             }
