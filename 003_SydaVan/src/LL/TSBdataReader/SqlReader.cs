@@ -275,6 +275,7 @@ namespace SydaVan.LL.TSBdataReader
                     dt.Columns.Add(dr.GetName(fieldIndex));
                 }
                 dr.Close();
+                CloseConnection();
 
                 // A fresh reader starts again at the first row, because the one above has already
                 // consumed it.
@@ -386,6 +387,7 @@ namespace SydaVan.LL.TSBdataReader
             finally
             {
                 dr.Close();
+                CloseConnection();
             }
             return maxFieldlengths;
         }
@@ -405,7 +407,7 @@ namespace SydaVan.LL.TSBdataReader
                     totalRecords = GetRecordCount(query);
                     break;
                 case ODBCExtractionType.SqlStatment:
-                    query = "SELECT COUNT(*) FROM " + _odbcDefinition.ExtractionCriteria;
+                    query = "SELECT COUNT(*) FROM (" + _odbcDefinition.ExtractionCriteria + ") AS countsource";
                     totalRecords = GetRecordCount(query);
                     break;
                 case ODBCExtractionType.StoredProc:
@@ -442,6 +444,7 @@ namespace SydaVan.LL.TSBdataReader
             finally
             {
                 dr.Close();
+                CloseConnection();
             }
             return count;
         }
@@ -687,6 +690,7 @@ namespace SydaVan.LL.TSBdataReader
                 // Records are numbered from 1. The reader is reopened and advanced recordNumber
                 // times, so the cost grows with the record number.
                 _dataReader.Close();
+                CloseConnection();
                 _dataReader = GetDataReader();
                 for (int recordIndex = 0; recordIndex < recordNumber; )
                 {
@@ -933,6 +937,8 @@ namespace SydaVan.LL.TSBdataReader
                     }
                 }
             }
+            CloseReader();
+            CloseConnection();
 
             return bvalid;
         }
