@@ -150,8 +150,9 @@ namespace SydaVan.LL.TSBdataReader
         {
             DataTable dataTable = new DataTable();
             var dataReader = GetDataReader();
-            // This first reader is used only to learn the column names. It is then disposed and a
-            // new reader is opened, so the row used for the names is read again as data.
+            // This first reader is used only to learn the column names. It is then disposed and
+            // the query is read on the same connection, so the row used for the names is read
+            // again as data.
             if (dataReader.Read())
             {
                 for (int i = 0; i < dataReader.FieldCount; i++)
@@ -160,7 +161,7 @@ namespace SydaVan.LL.TSBdataReader
 
                 }
                 dataReader.Dispose();
-                this.dataReader = GetDataReader();
+                this.dataReader = new SQLiteCommand(query, connection).ExecuteReader();
 
                 DataRecord datarecord;
                 // ReadDataRecord returns null at the end of the data, and by then it has already
@@ -442,8 +443,8 @@ namespace SydaVan.LL.TSBdataReader
                 // i is the record's position counting from 1, and it is the number stored in the
                 // returned list.
                 i++;
-                // Each offending field in a record writes the record and adds its number again. A
-                // record with two such fields appears twice.
+                // The record is taken at its first offending field, so it is written and its
+                // number added once.
                 for (int j = 0; j < tsbrec.Fields.Count; j++)
                 {
                     if (!ContainsUnicodeCharacter(tsbrec[j]))
@@ -468,7 +469,7 @@ namespace SydaVan.LL.TSBdataReader
                     // Only the first three rejected lines are kept as examples.
                     if (unicodeRecords.Count < 4)
                         unicodeExamplesList.Add(s);
-
+                    break;
                 }
 
                 tsbrec = ReadDataRecord();
