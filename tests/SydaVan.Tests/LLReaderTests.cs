@@ -70,6 +70,7 @@ namespace SydaVan.Tests
             Assert.Equal("Kingston upon Hull", reader.ReadDataRecord()[1]);
             Assert.Equal(new List<string> { "Name", "Town" }, reader.GetFieldNames());
             Assert.Equal(3, reader.GetAsDataTable(10).Rows.Count);
+            Assert.Equal(2, reader.GetAsDataTable(2).Rows.Count);
         }
 
         [Theory]

@@ -64,6 +64,14 @@ namespace SydaVan.Tests
         }
 
         [Fact]
+        public void CommaIsFoundWhenQuotedCommasVaryTheCountPerLine()
+        {
+            var s = Analyse("names.csv", "Name,Town\n\"Smith, J\",Leeds\n\"Brown, A, Dr\",York\n", new UTF8Encoding(false));
+            Assert.Equal(KBFileFormat.Xsv, s.Format);
+            Assert.Equal(',', s.CsvFieldSeperator);
+        }
+
+        [Fact]
         public void FixedWidthFileIsAnalysed()
         {
             var s = Analyse("fixed.txt", "SMITH     LEEDS LS1 1AA\nBROWN     YORK  YO1 7HH\n", Encoding.ASCII);
@@ -212,10 +220,11 @@ namespace SydaVan.Tests
             File.WriteAllBytes(capture, new byte[CIPUploader.FiveMegaBytes + 1]);
             var messages = new List<string>();
             var received = UploadCapture("Index", id, messages);
-            // The upload goes to the folder with the prefix and a new GUID; a second, empty PUT checks it.
+            // The upload goes to the folder with the prefix and a new GUID; a HEAD request, which leaves it as it is, checks it.
             Assert.Equal(2, received.Count);
             Assert.StartsWith("PUT /cip/Index", received[0].Key);
             Assert.Equal(CIPUploader.FiveMegaBytes + 1, received[0].Value.Length);
+            Assert.Equal("HEAD " + received[0].Key.Substring(4), received[1].Key);
             Assert.Empty(received[1].Value);
             Assert.False(File.Exists(capture));
             Assert.Equal(new[] { "Uploading" }, messages);
