@@ -323,10 +323,14 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
         ///<param name="rowIndex">Row to have its length decreased</param>
         public void DecreaseFieldLength(int rowIndex)
         {
-            // Beeping does not stop the operation, so a single field of one character is still
-            // processed below.
+            // Beeping does not stop the operation, but a single field of one character has no
+            // character to spare and no previous field to join, so it is left as it is.
             if(FixedFieldDelimitedDataList.Count <= 1)
+            {
                 Console.Beep();
+                if(FixedFieldDelimitedDataList[rowIndex].FieldLength == 1)
+                    return;
+            }
 
             // Throws on empty data; this is the character that moves out of the field.
             string whatIsLeft = LastCharacter(FixedFieldDelimitedDataList[rowIndex].FieldData);
