@@ -153,11 +153,12 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 		}
 
 		/// <summary>
-		/// Database names are appended without clearing the combo first. Connection errors are
+		/// The combo is cleared, then the server's database names are added. Connection errors are
 		/// caught and shown with the server name.
 		/// </summary>
 		private void GetDataBaseNams(string server)
 		{
+			cbx2DataBase.Items.Clear();
 			try
 			{
 				using (SqlConnection connection = new SqlConnection(String.Format(StringTable.Lookup(69091), server, TimeOut)))
@@ -244,8 +245,8 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 			try
 			{
 				int controltop = 5;
-				List<MySqlParameter> parms = new CYSALINMySqlReader(_odbcDefinition).GetParameters();
 				_MySQLParameters = new List<ucMySqlParameter>();
+				List<MySqlParameter> parms = new CYSALINMySqlReader(_odbcDefinition).GetParameters();
 
 				foreach (MySqlParameter parameter in parms)
 				{
