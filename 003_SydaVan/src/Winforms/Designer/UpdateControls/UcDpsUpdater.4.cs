@@ -55,9 +55,13 @@ public partial class UcDpsUpdater : UserControl
 				return null;
 			}
 		}
-		CopyRowsForSource(ref table);
-		FilterRowsByColumns(ref table);
-		return BuildUpdateTable(updates);
+		table = BuildUpdateTable(updates);
+		if (table != null)
+		{
+			CopyRowsForSource(ref table);
+			FilterRowsByColumns(ref table);
+		}
+		return table;
 	}
 
 	/// <summary>
