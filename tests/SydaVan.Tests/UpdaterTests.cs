@@ -178,7 +178,9 @@ namespace SydaVan.Tests
             string paf = Folder("paf"), xsl = Folder("xsl"), downloads = Folder("downloads"), history = Folder("history");
             var files = new Dictionary<string, byte[]>
             {
-                ["/Resources/cysalinAutoUpdates.xml"] = Encoding.UTF8.GetBytes(Manifest(PafTable, "paf.zip", XslTable, "setup.msi")),
+                // A beta update (release column s127899) and one for versions up to 6 (column s127876; this is 7) are not listed.
+                ["/Resources/cysalinAutoUpdates.xml"] = Encoding.UTF8.GetBytes(Manifest(PafTable, "paf.zip", XslTable, "setup.msi").Replace("</Updates>",
+                    $"<{PafTable}><{FileColumn}>beta.zip</{FileColumn}><{SizeColumn}>100</{SizeColumn}><s127899>s129524</s127899></{PafTable}><{PafTable}><{FileColumn}>old.zip</{FileColumn}><{SizeColumn}>100</{SizeColumn}><s127876>6</s127876></{PafTable}></Updates>")),
                 ["/Resources/paf.zip"] = Zip("paf.dat", "new paf"),
                 ["/Resources/setup.msi"] = Encoding.UTF8.GetBytes("installer"),
             };
