@@ -186,6 +186,9 @@ public partial class UcDpsUpdater
             dataRow[ColumnFileName] = row.Cells[ColumnFileName].Value;
             dataRow[pid] = row.Cells[pid].Value;
             dataRow[ActionColumn] = row.Cells[ActionColumn].Value;
+            dataRow[ActionTextColumn] = row.Cells[ActionTextColumn].Value;
+            dataRow[ColumnProgress] = row.Cells[ColumnProgress].Value;
+            dataRow[ColumnStatus] = row.Cells[ColumnStatus].Value;
 
             UpdateDataTable.Rows.Add(dataRow);
         }
@@ -202,6 +205,12 @@ public partial class UcDpsUpdater
         UpdateDataTable.Columns.Add(pid);
 
         UpdateDataTable.Columns.Add(ActionColumn);
+
+        UpdateDataTable.Columns.Add(ActionTextColumn);
+
+        UpdateDataTable.Columns.Add(ColumnProgress);
+
+        UpdateDataTable.Columns.Add(ColumnStatus);
     }
 
     private void LoadRowsFromTable()
@@ -210,9 +219,8 @@ public partial class UcDpsUpdater
         {
             foreach (DataRow dataRow in UpdateDataTable.Rows)
             {
-                // This compares boxed objects by reference, not by value. Rows whose file name
-                // values are separate objects are treated as different rows.
-                if (row.Cells[ColumnFileName].Value != dataRow[ColumnFileName])
+                // The file names are compared by value.
+                if (!object.Equals(row.Cells[ColumnFileName].Value, dataRow[ColumnFileName]))
                 {
                     continue;
                 }
@@ -228,9 +236,6 @@ public partial class UcDpsUpdater
 
                 row.Cells[pid].Value = Convert.ToString(dataRow[pid]);
                 row.Cells[ActionColumn].Value = Convert.ToString(dataRow[ActionColumn]);
-                // The table built by BuildUpdateTable has no ActionTextColumn, ColumnProgress or
-                // ColumnStatus column, so these reads need those columns to exist in
-                // UpdateDataTable.
                 row.Cells[ActionTextColumn].Value = Convert.ToString(dataRow[ActionTextColumn]);
                 row.Cells[ColumnProgress].Value = Convert.ToString(dataRow[ColumnProgress]);
                 row.Cells[ColumnStatus].Value = Convert.ToString(dataRow[ColumnStatus]);
