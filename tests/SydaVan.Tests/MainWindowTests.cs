@@ -277,6 +277,32 @@ namespace SydaVan.Tests
             Assert.Equal(new[] { "Bob", "Jones EF3 4GH" }, shown);
         }
 
+        /// <summary>Decrease on the fixed-width page's only field, of one character, leaves it as it is.</summary>
+        [Fact]
+        public void FixedWidthPageKeepsItsOnlyOneCharacterField()
+        {
+            string path = Path.Combine(root, "narrow.txt");
+            File.WriteAllText(path, "A\nB\n");
+            var fields = new FileDefinitionFieldCollection();
+            fields.Add(new FileDefinitionField { name = "Code", Length = 1 });
+            var input = new FileDefinitionInput { Name = "narrow.txt", format = "FlatDelimited", filepath = path, fields = fields, Encoding = System.Text.Encoding.UTF8 };
+            List<string> shown = null;
+            var closed = OnUiThread(() =>
+            {
+                var wizard = new frmFileFormatWizardDps();
+                wizard.FilePath = path;
+                wizard.SetFormatObjects(new MapList { Maps = new List<Map>() }, input);
+                wizard.Show();
+                Field<Wizard>(wizard, "wizardControl1").NextPage();
+                var page = Field<ucFixedFieldDelimited>(wizard, "ucFixedFieldDelimited1");
+                Click(page, "btnDecreaseWidth_Click");
+                shown = Field<BindingList<FixedFieldDelimitedDataRow>>(page, "m_fieldsCollection").Select(r => r.Data).ToList();
+                wizard.Close();
+            });
+            Assert.Empty(closed);
+            Assert.Equal(new[] { "A" }, shown);
+        }
+
         /// <summary>
         /// The database wizard on a SQLite file. The data type's radio tags are hidden strings, so the test sets the
         /// type as the radio would; the table list's text is a hidden format as well, so its entries are counted.
