@@ -501,12 +501,12 @@ namespace SydaVan.Core.PAF
 			}
 
 			InstanceHolder221.umq(ba,SubBuildingName);
-			// A null sub-building name takes the comma branch.
-			if (SubBuildingName!=null&&InstanceHolder076.ubm(SubBuildingName)<4)
+			// A null or empty sub-building name gets no separator.
+			if (!SingletonHolder459.tkl(SubBuildingName)&&InstanceHolder076.ubm(SubBuildingName)<4)
 			{
 				InstanceHolder252.upa(ba,' ');
 
-			} else
+			} else if (!SingletonHolder459.tkl(SubBuildingName))
 			{
 				InstanceHolder252.upa(ba,',');
 			}
