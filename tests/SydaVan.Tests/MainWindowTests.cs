@@ -243,6 +243,19 @@ namespace SydaVan.Tests
             Assert.False(edited.header_rec);
         }
 
+        /// <summary>Opens the format wizard on a fixed-width input and goes on to its fixed-width page.</summary>
+        static ucFixedFieldDelimited OpenFixedWidthPage(frmFileFormatWizardDps wizard, FileDefinitionInput input)
+        {
+            wizard.FilePath = input.filepath;
+            wizard.SetFormatObjects(new MapList { Maps = new List<Map>() }, input);
+            wizard.Show();
+            Field<Wizard>(wizard, "wizardControl1").NextPage();
+            return Field<ucFixedFieldDelimited>(wizard, "ucFixedFieldDelimited1");
+        }
+
+        static List<string> Shown(ucFixedFieldDelimited page) =>
+            Field<BindingList<FixedFieldDelimitedDataRow>>(page, "m_fieldsCollection").Select(r => r.Data).ToList();
+
         /// <summary>
         /// The wizard's fixed-width page: a length changed as its grid's check does it shows no error, and the next
         /// record is cut by the new lengths.
@@ -261,14 +274,10 @@ namespace SydaVan.Tests
             var closed = OnUiThread(() =>
             {
                 var wizard = new frmFileFormatWizardDps();
-                wizard.FilePath = path;
-                wizard.SetFormatObjects(new MapList { Maps = new List<Map>() }, input);
-                wizard.Show();
-                Field<Wizard>(wizard, "wizardControl1").NextPage();
-                var page = Field<ucFixedFieldDelimited>(wizard, "ucFixedFieldDelimited1");
+                var page = OpenFixedWidthPage(wizard, input);
                 page.SetFieldLength(0, 4);
                 Click(Field<Control>(page, "navigator"), "btnGoNext_Click");
-                shown = Field<BindingList<FixedFieldDelimitedDataRow>>(page, "m_fieldsCollection").Select(r => r.Data).ToList();
+                shown = Shown(page);
                 edited = wizard.InputDefiniton;
                 wizard.Close();
             });
@@ -290,13 +299,9 @@ namespace SydaVan.Tests
             var closed = OnUiThread(() =>
             {
                 var wizard = new frmFileFormatWizardDps();
-                wizard.FilePath = path;
-                wizard.SetFormatObjects(new MapList { Maps = new List<Map>() }, input);
-                wizard.Show();
-                Field<Wizard>(wizard, "wizardControl1").NextPage();
-                var page = Field<ucFixedFieldDelimited>(wizard, "ucFixedFieldDelimited1");
+                var page = OpenFixedWidthPage(wizard, input);
                 Click(page, "btnDecreaseWidth_Click");
-                shown = Field<BindingList<FixedFieldDelimitedDataRow>>(page, "m_fieldsCollection").Select(r => r.Data).ToList();
+                shown = Shown(page);
                 wizard.Close();
             });
             Assert.Empty(closed);
