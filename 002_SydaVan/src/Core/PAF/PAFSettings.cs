@@ -286,12 +286,7 @@ namespace SydaVan.Core.PAF
 			{
 				settings = new Settings(Convert.ToByte(fieldScoreTextBox1.Text), Convert.ToByte(fieldScoreTextBox2.Text), Convert.ToByte(fieldScoreTextBox3.Text), Convert.ToByte(fieldScoreTextBox4.Text), Convert.ToByte(fieldScoreTextBox5.Text), Convert.ToByte(fieldScoreTextBox6.Text), fieldEnabledCheckBox1.Checked, fieldEnabledCheckBox2.Checked, fieldEnabledCheckBox3.Checked, fieldEnabledCheckBox4.Checked, fieldEnabledCheckBox5.Checked, fieldEnabledCheckBox6.Checked, Convert.ToByte(thresholdTextBox1.Text), Convert.ToByte(thresholdUpperTextBox1.Text), Convert.ToByte(thresholdTextBox2.Text), Convert.ToByte(thresholdTextBox3.Text), Convert.ToByte(thresholdTextBox4.Text), Convert.ToByte(thresholdTextBox5.Text), Convert.ToInt32(thresholdTextBox6.Text), parsedCheckBox.Checked, parsedOptionCheckBox.Checked, MatchBuildings.Exact, false, false, false, true, false, false, true, false, 2000);
 			}
-			catch (FormatException ex)
-			{
-				MessageBox.Show(ex.Message);
-				return;
-			}
-			catch (OverflowException ex)
+			catch (Exception ex) when (ex is FormatException || ex is OverflowException)
 			{
 				MessageBox.Show(ex.Message);
 				return;

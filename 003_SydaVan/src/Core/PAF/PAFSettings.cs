@@ -202,12 +202,7 @@ namespace SydaVan.Core.PAF
       {
         settings = new Settings(Convert.ToByte(threshold1TextBox.Text), Convert.ToByte(threshold2TextBox.Text), Convert.ToByte(threshold3TextBox.Text), Convert.ToByte(threshold4TextBox.Text), Convert.ToByte(threshold5TextBox.Text), Convert.ToByte(threshold6TextBox.Text), threshold1CheckBox.Checked, threshold2CheckBox.Checked, threshold3CheckBox.Checked, threshold4CheckBox.Checked, threshold5CheckBox.Checked, threshold6CheckBox.Checked, Convert.ToByte(noMoveMinTextBox.Text), Convert.ToByte(segment9ScoreTextBox.Text), Convert.ToByte(limitedMajorMinTextBox.Text), Convert.ToByte(limitedMinorMinTextBox.Text), Convert.ToByte(limitedLowMajorMinTextBox.Text), Convert.ToByte(eSeriaMinTextBox.Text), Convert.ToInt32(offsetSegmentOneTextBox.Text), useSqlDbCheckBox.Checked, autoWriteSqlDbCheckBox.Checked, MatchBuildings.Exact, false, false, false, true, false, false, true, false, 2000);
       }
-      catch (FormatException ex)
-      {
-        MessageBox.Show(ex.Message);
-        return;
-      }
-      catch (OverflowException ex)
+      catch (Exception ex) when (ex is FormatException || ex is OverflowException)
       {
         MessageBox.Show(ex.Message);
         return;
