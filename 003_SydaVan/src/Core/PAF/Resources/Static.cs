@@ -379,6 +379,7 @@ namespace SydaVan.Core.PAF.Resources
       }
       try
       {
+        Static.InitException = null;
         LoadWorker worker = new LoadWorker();
         // IsInitialised is set before loading starts and set again at the end. A load that fails
         // part way still leaves it true.
@@ -682,7 +683,7 @@ namespace SydaVan.Core.PAF.Resources
       lock (Static._lock)
       {
         Holder375.Invoke(Static._buildingNameLookup);
-        Holder375.Invoke(Static._buildingNameLookup);
+        Holder375.Invoke(Static._organisationLookup?.SizeIndex);
         Static._buildingNameLookup = null;
         Static._organisationLookup = null;
       }
