@@ -665,9 +665,8 @@ namespace SydaVan.Core.PAF.Score
                 }
                 else
                 {
-                    // The first term is guarded by inCodeScore, not outCodeScore, so a set out
-                    // code with an unset in code contributes 0 here.
-                    result = inCodeScore != -1 ? Holder153.xre(this) : 0;
+                    // Each term is guarded by its own half, so an unset half contributes 0 here.
+                    result = outCodeScore != -1 ? Holder153.xre(this) : 0;
                     result += inCodeScore == -1 ? 0 : Holder154.xrg(this);
                 }
 
