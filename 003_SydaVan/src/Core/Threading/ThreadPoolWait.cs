@@ -71,9 +71,9 @@ namespace SydaVan.Core.Threading
             bool signaled = this.completedEvent.WaitOne( millisecondsTimeout, exitContext );
             if ( signaled )
             {
-                // Every job has finished here, so the count goes back to the single held unit and
-                // the event is cleared for the next batch.
-                this.workItemCount = 1;
+                // Every job counted before the signal has finished here, so the held unit is taken
+                // back and the event is cleared for the next batch.
+                System.Threading.Interlocked.Increment( ref this.workItemCount );
                 this.completedEvent.Reset();
             }
             else
