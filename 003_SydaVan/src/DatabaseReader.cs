@@ -25,13 +25,21 @@ class DatabaseReader
         SQLiteCommand command = null;
         SQLiteDataReader reader = null;
 
-        command = new SQLiteCommand(query, connection);
-        reader = command.ExecuteReader();
-
-        // Every row is stepped through and nothing is kept; the loop ends after the last row.
-        while (reader.Read() == true)
+        try
         {
+            command = new SQLiteCommand(query, connection);
+            reader = command.ExecuteReader();
 
+            // Every row is stepped through and nothing is kept; the loop ends after the last row.
+            while (reader.Read() == true)
+            {
+
+            }
+        }
+        finally
+        {
+            if (reader != null) reader.Dispose();
+            if (command != null) command.Dispose();
         }
 
         return;
