@@ -804,7 +804,7 @@ namespace SydaVan.Engine.Base
                 for (int i = 0; i < indexes.Count; i++)
                 {
                     value = GetValue(reader, indexes[i]);
-                    writer.WriteElementString(indexes[i].Name, value.Trim());
+                    writer.WriteElementString(XmlConvert.EncodeLocalName(indexes[i].Name), value.Trim());
                 }
                 XMLFileWriter.WriteEndElement(writer);
 
@@ -978,9 +978,11 @@ namespace SydaVan.Engine.Base
                 // also skipped for that row.
                 if (indexes.Count > 0)
                 {
-                    // The first value is written without the qualifier even when one is in use;
-                    // only the following fields are wrapped.
+                    // Every value, including the first, is wrapped in the qualifier when one is
+                    // in use.
+                    sbRecord.Append(qualifier);
                     sbRecord.Append(GetValue(reader, indexes[0]).Trim());
+                    sbRecord.Append(qualifier);
 
                     for (int i = 1; i < indexes.Count; i++)
                     {
