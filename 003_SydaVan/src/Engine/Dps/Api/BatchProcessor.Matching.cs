@@ -401,7 +401,7 @@ namespace SydaVan.Engine.Dps.Api
                                         GetFieldsSizeList(_interimFileName, text6, fieldIndexes, ref indexes);
                                     }
                                     object writer = CreateOutputWriter(outputFileName, userOptions.Output.OutputOptions.FileFormat, userOptions.Output.OutputOptions.OutputFormatDetails, userOptions.Output.OutputOptions.IncludeMatchStatusColumn, list6, ref indexes);
-                                    StreamWriter streamWriter = new StreamWriter(list[0], false);
+                                    StreamWriter streamWriter = new StreamWriter(list[list.Count - 1], false);
                                     baseExitCode2 = WriteOutput(sQLiteDataReader, _interimFileName, text6, writer, streamWriter, userOptions.Output.OutputOptions.FileFormat, list6, list4, text7, userOptions.Output.OutputOptions.OutputFormatDetails, 0, fieldIndexes, indexes);
                                     CloseOutputWriter(writer, userOptions.Output.OutputOptions);
                                     streamWriter.Close();
@@ -419,7 +419,7 @@ namespace SydaVan.Engine.Dps.Api
                                         string text11 = Path.ChangeExtension(outputFileName, ".xml");
                                         XmlDocument xmlDocument = new XmlDocument();
                                         ReportHeaderDetails reportHeaderDetails = ReportHeaderDetails.Create(userOptions.Output.HeaderDetails.ClientDescription, userOptions.Output.HeaderDetails.MailingDate, "", userOptions.Output.HeaderDetails.ProjectIdentifier);
-                                        BatchReports.WriteSummaryXMLReport(xmlDocument, _fileResults[_currentFileNum - 1], text3, text4, reportHeaderDetails);
+                                        BatchReports.WriteSummaryXMLReport(xmlDocument, _fileResults[_fileResults.Count - 1], text3, text4, reportHeaderDetails);
                                         if (!string.IsNullOrEmpty(text11))
                                         {
                                             xmlDocument.Save(text11);
@@ -438,6 +438,10 @@ namespace SydaVan.Engine.Dps.Api
                         }
                     }
                     _currentFileNum++;
+                }
+                if (baseExitCode2 == BaseExitCode.Success && !userOptions.Output.OutputOptions.IsMerge)
+                {
+                    batchResults = SydaVan.Core.PAF.Batch.BatchResults.Combine(_fileResults);
                 }
                 if (baseExitCode2 == BaseExitCode.Success && userOptions.Output.OutputOptions.IsMerge)
                 {
@@ -778,6 +782,7 @@ namespace SydaVan.Engine.Dps.Api
             if (inputFile.DataSource.HasHeader)
             {
                 line2 = cysalinDataReader.GetNextRecord();
+                endOfFile = line2 == null;
                 base.Audit.Write(this, "Using header from this file.");
             }
             while (!endOfFile)
@@ -796,8 +801,12 @@ namespace SydaVan.Engine.Dps.Api
                     {
                         if (PopulateCsvLine(row1, line2, combinedHeader, list, line))
                         {
+                            liteWriter.Insert(line.ToString(), simpleDataTableMapCollection, null, 0);
+                        }
+                        else
+                        {
                             string text = $"CSV string creation problem for line={line}";
-                            liteWriter.Insert(text, simpleDataTableMapCollection, null, 0);
+                            base.Audit.Error(this, text);
                         }
                         line.Length = 0;
                     }
