@@ -80,7 +80,7 @@ namespace SydaVan.IO.Columns
             if (t.Source is SourceWithLen)
             {
               // An explicit length replaces the field length, so a part of the field can be taken.
-              me.FromFileLength = ((SourceWithLen)t.Source).Length;
+              me.FromFileLength = ((SourceWithLen)t.Source).Len;
             }
             else
               if (t.Source is SourceWithToken)
