@@ -166,7 +166,7 @@ namespace SydaVan.IO.Options
 
             if (_format == OutputFileFormat.Delimited)
             {
-                dictionary.Add("Delimiter", _fieldDelimiter.ToString());
+                dictionary.Add("Delimiter", _fieldDelimiter);
             }
 
             dictionary.Add("HeaderRow", _includeFieldHeaderRow.ToString());
