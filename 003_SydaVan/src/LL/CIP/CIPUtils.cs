@@ -81,6 +81,7 @@ namespace SydaVan.LL.CIP
             {
                 SQLiteWriter sqliteWriter = new SQLiteWriter("");
                 sqliteWriter.Open(cipDirectory + Path.DirectorySeparatorChar + filePrefix + id.ToString());
+                sqliteWriter.Close();
             }
             // The file is deleted only when the upload reports success, so a failed upload keeps
             // the collected records.
