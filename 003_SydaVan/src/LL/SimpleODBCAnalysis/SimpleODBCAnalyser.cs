@@ -183,6 +183,8 @@ namespace SydaVan.LL.SimpleODBCAnalysis
                     // whole source has already been scanned by the time it is rejected.
                     if (maximumFieldLengths.Count > 655)
                     {
+                        odbcReader.Close();
+
                         throw new Exception(String.Format("CYSALIN can only process files with up to 655 fields. Your file has {0} fields.", maximumFieldLengths.Count));
                     }
 
@@ -192,10 +194,14 @@ namespace SydaVan.LL.SimpleODBCAnalysis
                     {
                         if (maximumFieldLengths[i] > DbfWriter.MAX_FIELD_LENGTH)
                         {
+                            odbcReader.Close();
+
                             throw new Exception(String.Format("Field '{0}' has length {1} which isn't suitable for .DBF File formats (limited to {2}" +
                                 " characters per field)", fieldNames[i], maximumFieldLengths[i], DbfWriter.MAX_FIELD_LENGTH));
                         }
                     }
+
+                    odbcReader.Close();
 
                     break;
             }
