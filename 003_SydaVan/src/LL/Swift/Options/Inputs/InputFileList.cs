@@ -53,9 +53,9 @@ namespace SydaVan.LL.Swift.Options.Inputs
 		public static InputFileList FromXmlString( string xmlString )
 		{
 			XmlSerializer theSerializer = new XmlSerializer(typeof(InputFileList));
-			// ASCII turns every non-ASCII character into '?', so names with accented letters
-			// change on the way in; the stream is never disposed.
-			MemoryStream xmlMS = new MemoryStream( (new ASCIIEncoding()).GetBytes(xmlString) );
+			// The string is read as text, so the encoding named in the declaration is not
+			// applied; the reader is never disposed.
+			StringReader xmlMS = new StringReader( xmlString );
 			return (InputFileList) theSerializer.Deserialize(xmlMS);
 		}
 		
