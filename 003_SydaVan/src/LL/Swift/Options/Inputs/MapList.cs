@@ -771,8 +771,8 @@ namespace SydaVan.LL.Swift.Options.Inputs
         }
 
         /// <summary>
-        /// Only checks slots mapped to a non-blank column. Those slots are found by AddressLine
-        /// names, so the format char must match their first letter, for example 'A'.
+        /// Only checks slots mapped to a non-blank column. The mapped column's name must be the
+        /// format char followed by an integer, for example "F3" for 'F'.
         /// </summary>
         public bool AddressFieldNamesOfFormat(char format, out string mapIssue)
         {
@@ -783,9 +783,9 @@ namespace SydaVan.LL.Swift.Options.Inputs
 
                 if (m != null && m.DatabaseField.Trim() != "")
                 {
-                    if (!CheckPrefix(m.AddressField, format))
+                    if (!CheckPrefix(m.DatabaseField, format))
                     {
-                        mapIssue = "Address field name '" + m.AddressField + "' is not of the format '" + format + " + integer'";
+                        mapIssue = "Address field name '" + m.DatabaseField + "' is not of the format '" + format + " + integer'";
                         return false;
                     }
                 }
