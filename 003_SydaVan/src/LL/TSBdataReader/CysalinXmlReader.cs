@@ -200,9 +200,8 @@ namespace SydaVan.LL.TSBdataReader
                 datatable.Rows.Add(row);
                 rowcount++;
             }
-            // The reader is closed directly rather than through CloseReader, so _xmlReader keeps a
-            // closed reader and ReadDataRecord will not restart it.
-            this._xmlReader.Close();
+            // The reader is closed through CloseReader, so ReadDataRecord opens a new reader.
+            this.CloseReader();
             return datatable;
         }
 
@@ -593,8 +592,7 @@ namespace SydaVan.LL.TSBdataReader
                     string fieldValue = fieldval.FieldValue;
                     bool containsUncodeData = ContainsUnicodeCharacter(fieldValue);
 
-                    // The record is handled once for every offending field, so a record with two
-                    // such fields is written and listed twice.
+                    // The record is handled once, at its first offending field.
                     if (containsUncodeData)
                     {
                         List<string> tmpRecordList = new List<string>();
@@ -611,9 +609,8 @@ namespace SydaVan.LL.TSBdataReader
                         System.IO.StreamWriter sw;
 
                         sw = System.IO.File.AppendText(rejectsFilename);
-                        // No line break is written, so successive rejected records run together in
-                        // the rejects file.
-                        sw.Write(unicodeExample);
+                        // Each rejected record is written on its own line.
+                        sw.WriteLine(unicodeExample);
                         sw.Close();
                         // At most three examples are kept for the caller, while every rejected
                         // record still goes to the file.
@@ -621,6 +618,7 @@ namespace SydaVan.LL.TSBdataReader
                         {
                             unicodeExamplesList.Add(unicodeExample);
                         }
+                        break;
                     }
                 }
             }
