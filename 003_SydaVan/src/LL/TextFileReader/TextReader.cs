@@ -105,16 +105,16 @@ namespace SydaVan.LL.TextFileReader
             switch (this.format)
             {
                 case KBFileFormat.Fxd:
-                    csvReader = new CsvReader(this.fileName, this.fileDef.FileMetaInfo, KBFileFormat.Fxd);
+                    csvReader = new CsvReader(this.fileName, this.fileDef != null ? this.fileDef.FileMetaInfo : null, KBFileFormat.Fxd);
                     break;
                 case KBFileFormat.Xsv:
-                    CsvReader mycsvReader = new CsvReader(this.fileName, this.fileDef.FileMetaInfo, KBFileFormat.Xsv);
+                    CsvReader mycsvReader = new CsvReader(this.fileName, this.fileDef != null ? this.fileDef.FileMetaInfo : null, KBFileFormat.Xsv);
                     mycsvReader.Seperator = sep;
-                    mycsvReader.Unicode = this.fileDef.Unicode;
+                    mycsvReader.Unicode = this.fileDef != null && this.fileDef.Unicode;
                     csvReader = mycsvReader;
                     // For Unicode files only the first character of the definition's Quotes is
                     // used as the quote character, so Quotes must be non-empty.
-                    if (this.fileDef.Unicode)
+                    if (this.fileDef != null && this.fileDef.Unicode)
                     {
                         csvReader.Quotes = fileDef.Quotes[0];
                     }
