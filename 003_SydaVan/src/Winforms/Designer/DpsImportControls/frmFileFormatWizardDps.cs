@@ -820,6 +820,15 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
         /// </summary>
         private void wizardControl1_FinishButtonClick(object sender, CancelEventArgs e)
         {
+            // Finishing from the column names page checks and saves the edited names first.
+            if (wizardControl1.WizardPages[wizardControl1.SelectedPageIndex] == wizardPageColumnNames)
+            {
+                if (ColumnNamesRejected())
+                {
+                    return;
+                }
+                ApplyFieldSettings();
+            }
             string s;
             if (!winformsUcMappings.CheckClearOK(out s))
             {
@@ -1000,32 +1009,40 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
                 return;
             }
 
-            // The checks run in a fixed order: characters, leading digit, duplicates, then length.
-            // Only the first failure is shown, and the move is cancelled.
+            if (ColumnNamesRejected())
+            {
+                e.Cancel = true;
+            }
+        }
+
+        /// <summary>
+        /// The checks run in a fixed order: characters, leading digit, duplicates, then length.
+        /// Only the first failure is shown, and it rejects the names.
+        /// </summary>
+        private bool ColumnNamesRejected()
+        {
             string displayMessage;
             if (ValidateChars(out displayMessage))
             {
                 MessageBox.Show(string.Format(StringTable.Lookup(74091), displayMessage), StringTable.Lookup(73985), MessageBoxButtons.OK, MessageBoxIcon.Hand);
-                e.Cancel = true;
-                return;
+                return true;
             }
             if (ValidateNames(out displayMessage))
             {
                 MessageBox.Show(string.Format(StringTable.Lookup(73995), displayMessage), StringTable.Lookup(73985), MessageBoxButtons.OK, MessageBoxIcon.Hand);
-                e.Cancel = true;
-                return;
+                return true;
             }
             if (ValidateDuplicates(out displayMessage))
             {
                 MessageBox.Show(string.Format(StringTable.Lookup(74446), displayMessage), StringTable.Lookup(74370), MessageBoxButtons.OK, MessageBoxIcon.Hand);
-                e.Cancel = true;
-                return;
+                return true;
             }
             if (ValidateLength(out displayMessage))
             {
                 MessageBox.Show(string.Format(StringTable.Lookup(74376), displayMessage, MaxNameLength), StringTable.Lookup(74370), MessageBoxButtons.OK, MessageBoxIcon.Hand);
-                e.Cancel = true;
+                return true;
             }
+            return false;
         }
 
         /// <summary>
@@ -1216,18 +1233,9 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
                 // add a second copy.
                 if (wizardControl1.WizardPages.IndexOf(dataWrapperWizardPage5) == -1)
                 {
-                    // Puts the mapping page after the column names page. If index 3 is not the
-                    // column names page, the mapping page goes in at 3. Otherwise it goes in at 4,
-                    // just after it. This relies on the page list holding at least four pages at
-                    // this point.
-                    if (wizardControl1.WizardPages[3] != dataWrapperWizardPage4)
-                    {
-                        wizardControl1.WizardPages.Insert(3, dataWrapperWizardPage5);
-                    }
-                    else
-                    {
-                        wizardControl1.WizardPages.Insert(4, dataWrapperWizardPage5);
-                    }
+                    // Puts the mapping page just after the column names page, wherever that
+                    // page currently sits.
+                    wizardControl1.WizardPages.Insert(wizardControl1.WizardPages.IndexOf(dataWrapperWizardPage4) + 1, dataWrapperWizardPage5);
                 }
             }
             else
