@@ -475,13 +475,15 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 			RemoveExtractionPage();
 			RemoveSqlStatementPage();
 			RemoveXmlTablesPage();
+			RemoveParametersPage();
+			RemoveTablesPage();
 			RemoveMySqlPage();
 			AddFilePage();
 		}
 
 		/// <summary>
-		/// Unlike the Access setup, this also removes the tables and parameters pages before
-		/// re-adding tables. That way, file, extraction and tables come in that order.
+		/// This removes the tables and parameters pages before re-adding tables. That way, file,
+		/// extraction and tables come in that order.
 		/// </summary>
 		private void ConfigureSqlitePages()
 		{
