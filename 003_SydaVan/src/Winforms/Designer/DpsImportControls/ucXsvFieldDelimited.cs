@@ -392,6 +392,8 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
     /// </summary>
     private void BuildFields(FileDefinitionInput definition)
     {
+      if (definition.File == null)
+        return;
       // The cursor is restored in finally so it does not stay as a wait cursor after an exception.
       Cursor cursor = Cursor;
       Cursor = Cursors.WaitCursor;
