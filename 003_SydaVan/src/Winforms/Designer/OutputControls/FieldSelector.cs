@@ -1050,6 +1050,7 @@ namespace SydaVan.Winforms.Designer.OutputControls
 			this.rb_Transfers.Style = eDotNetBarStyle.StyleManagerControlled;
 			this.rb_Transfers.TabIndex = 1;
 			this.rb_Transfers.Text = StringTable.Lookup(117165);
+			this.rb_Transfers.CheckedChanged += new EventHandler(this.rb_Transfers_CheckedChanged);
 			// 
 			// rb_SourceFields
 			// 
@@ -1065,6 +1066,7 @@ namespace SydaVan.Winforms.Designer.OutputControls
 			this.rb_SourceFields.Style = eDotNetBarStyle.StyleManagerControlled;
 			this.rb_SourceFields.TabIndex = 0;
 			this.rb_SourceFields.Text = StringTable.Lookup(117066);
+			this.rb_SourceFields.CheckedChanged += new EventHandler(this.rb_SourceFields_CheckedChanged);
 			// 
 			// btn_RemoveAll
 			// 
