@@ -213,7 +213,7 @@ namespace SydaVan.Winforms.Designer.OutputControls
                 {
                     dataOptions.FieldDelimiter = "";
                 }
-                else if ((cboCommaSeparated.Text == "Custom"))
+                else if ((cboCommaSeparated.SelectedIndex == cboCommaSeparated.Items.Count - 1) && (txtDelimitedCustom.Text != ""))
                 {
                     dataOptions.FieldDelimiter = txtDelimitedCustom.Text;
                 }
