@@ -51,6 +51,8 @@ namespace SydaVan.Winforms.Designer.UpdateControls
 
         bool downloadCompleted;
 
+        Exception downloadError;
+
         internal HttpDownloader(Guid id, string downloadURL, string destinationFile)
         {
             _id = id;
@@ -82,6 +84,7 @@ namespace SydaVan.Winforms.Designer.UpdateControls
         protected override void OnDoWork(DoWorkEventArgs e)
         {
             downloadCompleted = false;
+            downloadError = null;
 
             HttpArgs = (HttpDownloaderArgs)e.Argument;
 
@@ -117,6 +120,11 @@ namespace SydaVan.Winforms.Designer.UpdateControls
                             return;
                         }
                         System.Threading.Thread.Sleep(100);
+                    }
+
+                    if (downloadError != null)
+                    {
+                        throw downloadError;
                     }
 
                     OnWorkChange(100, saveFileMessage);
@@ -209,6 +217,7 @@ namespace SydaVan.Winforms.Designer.UpdateControls
 
         void webClient_DownloadFileCompleted(object sender, System.ComponentModel.AsyncCompletedEventArgs e)
         {
+            downloadError = e.Error;
             downloadCompleted = true;
         }
     }
