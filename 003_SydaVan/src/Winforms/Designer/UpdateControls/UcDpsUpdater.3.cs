@@ -179,10 +179,10 @@ namespace SydaVan.Winforms.Designer.UpdateControls
             string filter,
             string value)
         {
-            // Changing RowFilter only affects the DefaultView; the loop below still walks every
-            // row in table.Rows, filtered or not.
+            // Changing RowFilter only affects the DefaultView; the loop below walks a snapshot of
+            // the rows that match the same filter.
             table.DefaultView.RowFilter = string.Concat(filter, Localize(StringTable.Lookup(129167)));
-            foreach (DataRow row in table.Rows)
+            foreach (DataRow row in table.Select(table.DefaultView.RowFilter))
             {
                 row[StringTable.Lookup(129189)] = value;
             }
