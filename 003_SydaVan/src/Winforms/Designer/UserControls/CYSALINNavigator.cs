@@ -195,9 +195,12 @@ namespace SydaVan.Winforms.Designer.UserControls
 			long k = default(long);
 			if (e.KeyCode == Keys.Return)
 			{
-				// Only digits and Backspace get through, yet empty or very long text still makes
-				// Convert.ToInt64 throw.
-				k = Convert.ToInt64(TextBox1.Text);
+				// Only digits and Backspace get through, yet empty or very long text is not a valid
+				// key, so nothing happens.
+				if (!long.TryParse(TextBox1.Text, out k))
+				{
+					return;
+				}
 				currentRecord = GoToRecord(k);
 				OnNavigatedEvent(new CYSALINNavigatedEventArgs(fileReader.GetCurrentKey(), currentRecord));
 			}
@@ -248,7 +251,7 @@ namespace SydaVan.Winforms.Designer.UserControls
 			bPrev.Style = eDotNetBarStyle.StyleManagerControlled;
 			bPrev.TabIndex = 3;
 			bPrev.Tooltip = "Previous";
-			bPrev.Click += MoveNext;
+			bPrev.Click += MovePrevious;
 			bNext.AccessibleRole = AccessibleRole.PushButton;
 			bNext.ColorTable = eButtonColor.OrangeWithBackground;
 			bNext.Image = LL.Os.Windows.icePullUp.akjz();
@@ -259,7 +262,7 @@ namespace SydaVan.Winforms.Designer.UserControls
 			bNext.Style = eDotNetBarStyle.StyleManagerControlled;
 			bNext.TabIndex = 2;
 			bNext.Tooltip = "Next";
-			bNext.Click += MoveFirst;
+			bNext.Click += MoveNext;
 			bLast.AccessibleRole = AccessibleRole.PushButton;
 			bLast.ColorTable = eButtonColor.OrangeWithBackground;
 			bLast.Image = LL.Os.Windows.icePushUp.akjy();
@@ -270,7 +273,7 @@ namespace SydaVan.Winforms.Designer.UserControls
 			bLast.Style = eDotNetBarStyle.StyleManagerControlled;
 			bLast.TabIndex = 1;
 			bLast.Tooltip = "Last";
-			bLast.Click += MovePrevious;
+			bLast.Click += MoveLast;
 			bFirst.AccessibleRole = AccessibleRole.PushButton;
 			bFirst.ColorTable = eButtonColor.OrangeWithBackground;
 			bFirst.Image = LL.Os.Windows.icePullDown.akjn();
@@ -281,7 +284,7 @@ namespace SydaVan.Winforms.Designer.UserControls
 			bFirst.Style = eDotNetBarStyle.StyleManagerControlled;
 			bFirst.TabIndex = 0;
 			bFirst.Tooltip = "First";
-			bFirst.Click += MoveLast;
+			bFirst.Click += MoveFirst;
 			base.AutoScaleDimensions = new SizeF(6f, 13f);
 			base.AutoScaleMode = AutoScaleMode.Font;
 			base.Controls.Add(TextBox1);
