@@ -141,6 +141,7 @@ namespace SydaVan.Core.PAF.Resources
 
             try
             {
+                InitException = null;
                 PafLoadTask task = new PafLoadTask();
                 // IsReady is raised before any loading, so a nested or repeated call returns at
                 // the check above. It stays true if a later step throws; only ClearLookups lowers
@@ -425,7 +426,7 @@ namespace SydaVan.Core.PAF.Resources
             lock (SyncRoot)
             {
                 m_BuildingNameIDLUP?.Dispose();
-                m_BuildingNameIDLUP?.Dispose();
+                m_OrganisationLUP?.SizeIndex?.Dispose();
                 m_BuildingNameIDLUP = null;
                 m_OrganisationLUP = null;
             }
