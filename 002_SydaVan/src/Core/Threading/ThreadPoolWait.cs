@@ -119,7 +119,7 @@ namespace SydaVan.Core.Threading
             {
                 // Put back the extra unit that line 110 removed, then reset the event so the next
                 // wait blocks until new work finishes.
-                workItemCount = 1;
+                Interlocked.Increment(ref workItemCount);
                 doneEvent.Reset();
             }
             else
