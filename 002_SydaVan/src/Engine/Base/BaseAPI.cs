@@ -1473,12 +1473,12 @@ namespace SydaVan.Engine.Base
             dataRecord = reader.First();
             endOfData = dataRecord == null;
 
-            // The first record was already read, and endOfData was decided from it, before the
-            // header is skipped. For a file holding only its header row, dataRecord is therefore
-            // null while endOfData is still false.
+            // With a header row the first record read is the header, so endOfData is decided again
+            // from the record after it. A file holding only its header row loads nothing.
             if (inputFile.Definition.header_rec)
             {
                 dataRecord = reader.ReadDataRecord();
+                endOfData = dataRecord == null;
                 SignalMessage("Skipping header record");
             }
 
@@ -1630,6 +1630,7 @@ namespace SydaVan.Engine.Base
             if (inputFile.Definition.header_rec)
             {
                 dataRecord = reader.ReadDataRecord();
+                endOfData = dataRecord == null;
                 SignalMessage("Skipping header record");
             }
 
