@@ -271,9 +271,7 @@ namespace SydaVan.Engine.Dps.Api
                 {
                     var result = DoBatchExecute(systemSettings, mailOptions);
 
-                    // The audit summary is written from _results, which is set only in single-file
-                    // mode; in per-file mode it reads null and records that no records were
-                    // processed.
+                    // The audit summary is written from _results, the results of all files merged.
                     WriteResultsToAudit();
 
                     if (!systemSettings.KeepTempFiles)
@@ -590,11 +588,9 @@ namespace SydaVan.Engine.Dps.Api
                                         XmlDocument xdoc = new XmlDocument();
                                         var summaryReportHeaderDetails = new ReportHeaderDetails(project.Client, project.Description, "", project.Id);
 
-                                        // Per-file batch results are read by position, so the list
-                                        // must hold one entry per file in input order; a file with
-                                        // no mapped fields adds no entry and moves the later
-                                        // positions.
-                                        Paf.CommitBatchResultsToXmlDocument(xdoc, _batchResults[_currentFileNum - 1], machineDetails, databaseDetails, summaryReportHeaderDetails);
+                                        // This file's batch results are the last ones added; a file
+                                        // with no mapped fields adds none.
+                                        Paf.CommitBatchResultsToXmlDocument(xdoc, _batchResults[_batchResults.Count - 1], machineDetails, databaseDetails, summaryReportHeaderDetails);
 
                                         if (!string.IsNullOrEmpty(xmlfile))
                                         {
@@ -621,6 +617,10 @@ namespace SydaVan.Engine.Dps.Api
                     _currentFileNum++;
                 }
 
+                if (result == BaseExitCode.Success && !outputFile.MergeInputs)
+                {
+                    _results = Paf.MergeBatchResults(_batchResults);
+                }
 
                 // The merge runs only if the last file's write result is success; in single-file
                 // mode no per-file write runs, so result is still Success unless set elsewhere.
@@ -1075,11 +1075,12 @@ namespace SydaVan.Engine.Dps.Api
 
             endOfFile = record == null;
 
-            // With a header row, endOfFile is not re-tested after skipping it, so a file holding
-            // only a header enters the loop with a null record once before NextRecord ends it.
+            // With a header row, endOfFile is tested again after skipping it, so a file holding
+            // only a header loads nothing.
             if (inputFile.Definition.header_rec)
             {
                 record = tsbreader.ReadDataRecord();
+                endOfFile = record == null;
                 Update("Input has header row, skipping first record");
             }
 
@@ -1107,9 +1108,7 @@ namespace SydaVan.Engine.Dps.Api
                     {
                         if (BuildRecord(recordCounter, record, combinedHeader, recordLayout, sb))
                         {
-                            var msg = string.Format("No Field Lengths Specified{0}", sb);
-
-                            idx.Write(msg, mapLogger, null, 0);
+                            idx.Write(" " + sb.ToString(), mapLogger, null, 0);
                         }
                         // The buffer is reused for every record, so it is cleared whether or not a
                         // row was inserted; otherwise text from one record would carry into the
