@@ -102,6 +102,10 @@ namespace SydaVan.IO.Writers
             dbHeader.updateMonth = (byte)dt.Month;
             // The header stores the year as an offset from 1980 in one byte.
             dbHeader.updateYear = (byte)(dt.Year - 1980);
+            // The bases that AppendField adds to: the record's leading byte, and the 32-byte
+            // header block with its terminating byte.
+            dbHeader.recordLen = 1;
+            dbHeader.headerLen = 33;
         }
 
         #endregion
@@ -291,8 +295,7 @@ namespace SydaVan.IO.Writers
                 DbfField dbf = GenerateField(fieldName, fieldType, fieldLen);
                 dbFields[0] = dbf;
                 // Unlike CloneFields, these increments build on the current recordLen and
-                // headerLen. The header must already hold the one-byte and 33-byte bases before
-                // the first append, or both lengths come out short.
+                // headerLen, which start from the bases the constructor sets.
                 dbHeader.recordLen += Convert.ToInt16(fieldLen);
                 dbHeader.headerLen += 32;
                 return;
