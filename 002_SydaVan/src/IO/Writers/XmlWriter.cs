@@ -79,7 +79,7 @@ namespace SydaVan.IO.Writers
                 // of child elements.
                 if (map.SimpleTableFieldIndex == -1)
                 {
-                    this.writer.WriteElementString(this.columns[idx].ColumnName, "");
+                    this.writer.WriteElementString(XmlConvert.EncodeLocalName(this.columns[idx].ColumnName), "");
                     continue;
                 }
 
@@ -110,7 +110,7 @@ namespace SydaVan.IO.Writers
                     }
                 }
 
-                this.writer.WriteElementString(this.columns[idx].ColumnName, this.data.Trim());
+                this.writer.WriteElementString(XmlConvert.EncodeLocalName(this.columns[idx].ColumnName), this.data.Trim());
             }
 
             this.writer.WriteEndElement();
