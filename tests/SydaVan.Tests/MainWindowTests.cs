@@ -456,6 +456,22 @@ namespace SydaVan.Tests
             Assert.Equal("Postcode", nodes[6].Nodes[0].Text);
         }
 
+        /// <summary>A delimited output whose delimiter isn't chosen yet is summed up with an empty delimiter.</summary>
+        [Fact]
+        public void SummaryShowsADelimitedOutputBeforeItsDelimiterIsChosen()
+        {
+            var output = new Output();
+            output.OutputOptions.Format = OutputFileFormat.Delimited;
+            TreeNodeCollection nodes = null;
+            OnUiThread(() =>
+            {
+                var summary = new ucSummary();
+                summary.DisplayOptionsSummary(Inputs(), output, new List<string>(), new List<Dictionary<string, string>>());
+                nodes = Field<TreeView>(summary, "summaryTree").Nodes;
+            });
+            Assert.Contains(nodes[5].Nodes.Cast<TreeNode>(), n => n.Text == "Delimiter" && n.Nodes[0].Text == "");
+        }
+
         /// <summary>Save and open of an options file as the window's buttons do them; the opened options know their file.</summary>
         [Fact]
         public void OptionsFileSavedAndOpened()
