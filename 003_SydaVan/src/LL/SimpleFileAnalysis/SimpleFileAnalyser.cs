@@ -249,9 +249,9 @@ namespace SydaVan.LL.SimpleFileAnalysis
                 for (int colCount = 0; colCount <= counts[lineCount].Length - 1; colCount++)
                 {
                     // This looks at each separator count and keeps the count itself (the histogram
-                    // index), so the result is the highest per-line separator count seen once
-                    // rather than the most frequent one.
-                    if (counts[lineCount][colCount] > maxCount[lineCount])
+                    // index) that occurred on the most lines, so the result is the most frequent
+                    // per-line separator count.
+                    if (maxCount[lineCount] < 0 || counts[lineCount][colCount] > counts[lineCount][maxCount[lineCount]])
                         maxCount[lineCount] = colCount;
                     // appear counts how many distinct per-line separator counts occurred. A
                     // delimiter that gives the same count on every line scores low here, which
