@@ -356,7 +356,7 @@ namespace SydaVan.LL.SimpleFileAnalysis
                 inputLine = reader.ReadLine();
             }
 
-            // For each possible delimiter record the occurrence count that exceeds the current value
+            // For each possible delimiter record the occurrence count found on the most lines
             // and the number of distinct occurrence counts seen.
             for (int i = 0; i < _possibleDelimiters.Count; i++)
             {
@@ -364,10 +364,10 @@ namespace SydaVan.LL.SimpleFileAnalysis
                 for (int j = 0; j < temp_posDel[i].Length; j++)
                 {
                     // tempMinDelimiters ends as an occurrence count, not a line count. Example:
-                    // 1000 lines that each hold 3 pipes give tally[3] = 1000. Slot 0 (tally 0 >
-                    // -1) sets the value to 0, slot 3 (1000 > 0) sets it to 3, and no later zero
-                    // slot beats 3.
-                    if (temp_posDel[i][j] > tempMinDelimiters[i])
+                    // 1000 lines that each hold 3 pipes give tally[3] = 1000. Slot 0 sets the
+                    // value to 0, slot 3 (1000 > tally[0] = 0) sets it to 3, and no later slot
+                    // beats a tally of 1000.
+                    if (tempMinDelimiters[i] < 0 || temp_posDel[i][j] > temp_posDel[i][tempMinDelimiters[i]])
                     {
                         tempMinDelimiters[i] = j;
                     }
