@@ -64,13 +64,13 @@ namespace SydaVan.LL.Swift.Options.Inputs
         }
 
         /// <summary>
-        /// The string is encoded as UTF-8 bytes before parsing; an empty or malformed string throws
-        /// InvalidOperationException.
+        /// The string is read as text, so the encoding named in its declaration is not applied; an
+        /// empty or malformed string throws InvalidOperationException.
         /// </summary>
         public static InputFileList FromXmlString(string xmlString)
         {
             XmlSerializer serializer = new XmlSerializer(typeof(InputFileList));
-            MemoryStream fs = new MemoryStream(System.Text.Encoding.UTF8.GetBytes(xmlString));
+            StringReader fs = new StringReader(xmlString);
             return (InputFileList)serializer.Deserialize(fs);
         }
 
