@@ -560,9 +560,9 @@ namespace SydaVan.LL.FileAnalyserObjects {
         /// </summary>
         public static FileDefinitionInput FromXmlString(string xmlString) {
             XmlSerializer serializer = new XmlSerializer(typeof(FileDefinitionInput));
-            // The string is encoded as UTF-8 bytes before parsing, so an XML declaration that
-            // names a different encoding may not match the bytes the serializer reads.
-            System.IO.MemoryStream memStream = new System.IO.MemoryStream(new UTF8Encoding().GetBytes(xmlString));
+            // The string is read as text, so the encoding named in its XML declaration is not
+            // applied.
+            System.IO.StringReader memStream = new System.IO.StringReader(xmlString);
             FileDefinitionInput feilds = ((FileDefinitionInput)(serializer.Deserialize(memStream)));
             return feilds;
         }
