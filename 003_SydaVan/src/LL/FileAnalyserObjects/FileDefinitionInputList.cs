@@ -73,9 +73,9 @@ namespace SydaVan.LL.FileAnalyserObjects
         public static FileDefinitionInputList FromXmlString(String xmlString)
         {
             XmlSerializer xs = new XmlSerializer(typeof(FileDefinitionInputList));
-            // ASCIIEncoding.UTF8 is the inherited static Encoding.UTF8, so the text is encoded as
-            // UTF-8, not ASCII. Characters outside ASCII survive the round trip.
-            MemoryStream ms = new MemoryStream(System.Text.ASCIIEncoding.UTF8.GetBytes(xmlString));
+            // The string is read as text, so the encoding named in its XML declaration is not
+            // applied and characters outside ASCII survive the round trip.
+            StringReader ms = new StringReader(xmlString);
 
             return (FileDefinitionInputList)xs.Deserialize(ms);
         }
