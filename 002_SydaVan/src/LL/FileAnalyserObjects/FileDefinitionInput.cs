@@ -408,9 +408,9 @@ namespace SydaVan.LL.FileAnalyserObjects
         public static FileDefinitionInput FromXmlString(string xmlString)
         {
             System.Xml.Serialization.XmlSerializer xs = new System.Xml.Serialization.XmlSerializer(typeof(FileDefinitionInput));
-            // The string is encoded as UTF-8 bytes before parsing. An XML declaration naming a
-            // different encoding can therefore clash with the bytes the parser actually reads.
-            System.IO.MemoryStream ms = new System.IO.MemoryStream(System.Text.UTF8Encoding.UTF8.GetBytes(xmlString));
+            // The string is read as text, so the encoding named in its XML declaration is not
+            // applied.
+            System.IO.StringReader ms = new System.IO.StringReader(xmlString);
             return (FileDefinitionInput)xs.Deserialize(ms);
         }
 
