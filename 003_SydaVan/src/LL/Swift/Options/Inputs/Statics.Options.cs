@@ -64,10 +64,9 @@ namespace SydaVan.LL.Swift.Options.Inputs
         public static Options.Inputs.Mappings FromXmlString(string xmlString)
         {
             XmlSerializer xml_serializer = new XmlSerializer(typeof(Options.Inputs.Mappings));
-            // The string is encoded as UTF-8 bytes; an XML declaration naming another encoding may
-            // be read differently.
-            var bytes = System.Text.Encoding.UTF8.GetBytes(xmlString);
-            var stream = new MemoryStream(bytes);
+            // The string is read as text, so the encoding named in its XML declaration is not
+            // applied.
+            var stream = new StringReader(xmlString);
             
             return (Options.Inputs.Mappings)xml_serializer.Deserialize(stream);
         }
