@@ -254,7 +254,7 @@ namespace SydaVan.LL.TSBdataReader
 
                 numRows++;
             }
-            xtr.Close();
+            CloseReader();
 
             return results;
         }
@@ -746,7 +746,7 @@ namespace SydaVan.LL.TSBdataReader
 
         /// <summary>
         /// Row numbers count from 1; a row is written to the rejects file and added to the list
-        /// once for each field holding such a character.
+        /// once, at its first field holding such a character.
         /// </summary>
         public List<int> RejectUnicodeData(string rejectsFilename, ref List<string> unicodeExamplesList)
 
@@ -798,6 +798,7 @@ namespace SydaVan.LL.TSBdataReader
                         {
                             unicodeExamplesList.Add(newstring);
                         }
+                        break;
                     }
                 }
             }
