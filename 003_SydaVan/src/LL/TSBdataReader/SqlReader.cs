@@ -837,8 +837,8 @@ namespace SydaVan.LL.TSBdataReader
             while (dr != null)
             {
                 lineCount++;
-                // Every column is tested, so a row with Unicode in several columns adds its number
-                // to rejects and writes its line to the file once per such column.
+                // The row is taken at its first column holding Unicode, so its number is added to
+                // rejects and its line written to the file once.
                 for (int colIndex = 0; colIndex < dr.Fields.Count; colIndex++)
                 {
                     if (
@@ -869,6 +869,7 @@ namespace SydaVan.LL.TSBdataReader
                         {
                             unicodeExamplesList.Add(example);
                         }
+                        break;
                     }
                     
                 }
