@@ -99,13 +99,13 @@ namespace SydaVan.LL.TextFileReader
             switch (myFormat)
             {
                 case KBFileFormat.Fxd:
-                    myReader = new CsvReader(new System.IO.StreamReader(myFileName, myFileDefinition.Encoding ?? System.Text.Encoding.Default), KBFileFormat.Fxd);
+                    myReader = new CsvReader(new System.IO.StreamReader(myFileName, myFileDefinition?.Encoding ?? System.Text.Encoding.Default), KBFileFormat.Fxd);
                     break;
                 case KBFileFormat.Xsv:
-                    myReader = new CsvReader(new System.IO.StreamReader(myFileName, myFileDefinition.Encoding ?? System.Text.Encoding.Default), KBFileFormat.Xsv);
+                    myReader = new CsvReader(new System.IO.StreamReader(myFileName, myFileDefinition?.Encoding ?? System.Text.Encoding.Default), KBFileFormat.Xsv);
                     myReader.FieldDelimiter = this.Seperator;
 
-                    if (myFileDefinition.qualified)
+                    if (myFileDefinition != null && myFileDefinition.qualified)
                         myReader.QualifierCharacter = myFileDefinition.qualifier[0];
                     break;
             }
