@@ -17,6 +17,7 @@ using SydaVan.LL.Lockfile;
 using SydaVan.LL.Logger;
 using SydaVan.LL.kbCsv;
 using SydaVan.LL.SimpleFileAnalysis;
+using SydaVan.LL.Swift.Options.Inputs;
 using Xunit;
 
 namespace SydaVan.Tests
@@ -72,6 +73,14 @@ namespace SydaVan.Tests
         }
 
         [Fact]
+        public void PipeIsFoundWhenSomeAddressesHoldSeveralCommas()
+        {
+            var s = Analyse("addresses.txt", "Name|Address\nSmith|1 High Street, Leeds\nBrown|2 Low Lane, York\nGreen|3 Mill Road, Hull\n" +
+                "Jones|Flat 4, 5 Park Road, Headingley, Leeds, West Yorkshire\nWhite|Flat 6, 7 Bank Street, Chapel Allerton, Leeds, West Yorkshire\n", new UTF8Encoding(false));
+            Assert.Equal('|', s.CsvFieldSeperator);
+        }
+
+        [Fact]
         public void FixedWidthFileIsAnalysed()
         {
             var s = Analyse("fixed.txt", "SMITH     LEEDS LS1 1AA\nBROWN     YORK  YO1 7HH\n", Encoding.ASCII);
@@ -79,6 +88,15 @@ namespace SydaVan.Tests
             Assert.Equal(23, s.RecordLength);
             Assert.Equal(2, s.Records);
             Assert.Equal(new[] { 23 }, s.MaxLengths.ToArray());
+        }
+
+        [Fact]
+        public void InputFileListComesBackFromItsOwnXmlString()
+        {
+            var list = new InputFileList();
+            list.Files.Add(new InputFile("people.csv", 120, root));
+            var back = InputFileList.FromXmlString(InputFileList.ToXmlString(list));
+            Assert.Equal("people.csv", back[0].FileName);
         }
 
         [Fact]
