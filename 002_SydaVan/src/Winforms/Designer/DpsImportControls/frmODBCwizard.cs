@@ -687,10 +687,12 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
         {
             RemoveServerPage();
             RemoveLoginPage();
-            // Removing the extraction page before adding the objects and file pages means an
-            // Access setup shows the file page last, after the objects page.
+            // The objects, query and parameters pages are removed too, so the file page follows
+            // the format page.
             RemoveExtractionPage();
-            AddObjectsPage();
+            RemoveObjectsPage();
+            RemoveQueryPage();
+            RemoveParametersPage();
             RemoveColumnsPage();
             RemoveMySqlPage();
             AddFilePage();
