@@ -488,6 +488,11 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
         /// </summary>
         private void loadDefinitionDelimitedColumns(FileDefinitionInput inputDef)
         {
+            if (inputDef.GetFileName() == null)
+            {
+                return;
+            }
+
             Cursor previousCursor = this.Cursor;
             this.Cursor = Cursors.WaitCursor;
 
