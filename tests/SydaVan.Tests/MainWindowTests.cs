@@ -243,6 +243,68 @@ namespace SydaVan.Tests
             Assert.False(edited.header_rec);
         }
 
+        /// <summary>
+        /// Under the naming convention the column names page is the last: Finish there keeps the names edited on
+        /// it, as Next to the mapping page does.
+        /// </summary>
+        [Fact]
+        public void FileFormatWizardFinishesWithTheNamesEditedUnderTheNamingConvention()
+        {
+            FileDefinitionInput edited = null;
+            DialogResult result = DialogResult.None;
+            OnUiThread(() =>
+            {
+                var wizard = new frmFileFormatWizardDps();
+                FileDefinitionInput input = CsvInput();
+                wizard.FilePath = input.filepath;
+                wizard.SetFormatObjects(new MapList { Maps = new List<Map>() }, input);
+                wizard.Show();
+                Field<ComboBox>(wizard, "cboAddressMethod").SelectedIndex = 0;
+                var pages = Field<Wizard>(wizard, "wizardControl1");
+                pages.NextPage();
+                pages.NextPage();
+                Field<DataGridView>(wizard, "dataGridViewX2").Rows[1].Cells[0].Value = "Address1";
+                Call(wizard, "wizardControl1_FinishButtonClick", pages, new CancelEventArgs());
+                result = wizard.DialogResult;
+                edited = wizard.InputDefiniton;
+            });
+            Assert.Equal(DialogResult.OK, result);
+            Assert.Equal(new[] { "Name", "Address1", "Postcode" }, edited.fields.Cast<FileDefinitionField>().Select(f => f.name));
+        }
+
+        /// <summary>Switching a delimited file to the naming convention and back puts the mapping page after the column names.</summary>
+        [Fact]
+        public void FileFormatWizardPutsTheMappingPageBackAfterTheColumnNames()
+        {
+            int names = -1, mappings = -1;
+            OnUiThread(() =>
+            {
+                var wizard = new frmFileFormatWizardDps();
+                wizard.SetFormatObjects(new MapList { Maps = new List<Map>() }, CsvInput());
+                var method = Field<ComboBox>(wizard, "cboAddressMethod");
+                method.SelectedIndex = 0;
+                method.SelectedIndex = 1;
+                var pages = Field<Wizard>(wizard, "wizardControl1").WizardPages;
+                names = pages.IndexOf(Field<WizardPage>(wizard, "wizardPageColumnNames"));
+                mappings = pages.IndexOf(Field<WizardPage>(wizard, "wizardPageMappings"));
+            });
+            Assert.Equal(names + 1, mappings);
+        }
+
+        /// <summary>The delimited page before a file is assigned: a delimiter picked is kept, and no file is read.</summary>
+        [Fact]
+        public void DelimitedPageTakesADelimiterBeforeAFile()
+        {
+            bool ok = false;
+            OnUiThread(() =>
+            {
+                var page = new ucXsvFieldDelimited();
+                Field<CheckBox>(page, "rbnTab").Checked = true;
+                ok = page.DefinitionOK(out _);
+            });
+            Assert.True(ok);
+        }
+
         /// <summary>Opens the format wizard on a fixed-width input and goes on to its fixed-width page.</summary>
         static ucFixedFieldDelimited OpenFixedWidthPage(frmFileFormatWizardDps wizard, FileDefinitionInput input)
         {
@@ -382,6 +444,23 @@ namespace SydaVan.Tests
             var reader = new SydaVan.LL.TSBdataReader.CYSALINMySqlReader(wizard.OdbcDefinition);
             Assert.Equal(new[] { "name", "postcode" }, reader.GetFieldNames());
             Assert.Equal("AB1 2CD", reader.First().Values[1]);
+        }
+
+        /// <summary>The database wizard on an Access file: Next from the data type goes straight to the file page, the last.</summary>
+        [Fact]
+        public void DatabaseWizardGoesFromAccessToItsFilePage()
+        {
+            frmODBCwizard wizard = null;
+            Wizard pages = null;
+            OnUiThread(() =>
+            {
+                wizard = new frmODBCwizard();
+                wizard.OdbcDefinition.DataSourceType = ODBCDataType.Access;
+                pages = Field<Wizard>(wizard, "wizard");
+                pages.NextPage();
+            });
+            Assert.Same(Field<WizardPage>(wizard, "wizardPageFile"), pages.SelectedPage);
+            Assert.Equal(pages.WizardPages.Count - 1, pages.SelectedPageIndex);
         }
 
         /// <summary>The Report tab as the window uses it: the inputs' fields offered, all chosen, read back into the output options.</summary>
