@@ -486,6 +486,21 @@ namespace SydaVan.Tests
         }
 
         [Fact]
+        public void OutputTabKeepsALoadedCustomDelimiter()
+        {
+            var output = new Output();
+            output.OutputOptions.Format = OutputFileFormat.Delimited;
+            output.OutputOptions.FieldDelimiter = "#";
+            OnUiThread(() =>
+            {
+                var tab = new OutputTabDPS();
+                tab.ObjectToDisplay(output);
+                tab.DisplayToObject(output);
+            });
+            Assert.Equal("#", output.OutputOptions.FieldDelimiter);
+        }
+
+        [Fact]
         public void FieldSelectorJoinsTheInputsFieldsInMappedOrder()
         {
             SydaVan.LL.Swift.Options.Inputs.InputDataFile File(MapList mapping, params (string name, int length)[] fields)
