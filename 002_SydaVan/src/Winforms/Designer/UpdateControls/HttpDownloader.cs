@@ -40,6 +40,7 @@ namespace SydaVan.Winforms.Designer.UpdateControls
         #region Private Fields
 
         private bool _downloadCompleted;
+        private Exception _downloadError;
 
         #endregion
 
@@ -124,6 +125,7 @@ namespace SydaVan.Winforms.Designer.UpdateControls
 		protected override void OnDoWork(DoWorkEventArgs e)
 		{
             _downloadCompleted = false;
+            _downloadError = null;
 
 			_httpArguments = (HttpDownloaderArgs)e.Argument;
 			_downloadAction = DownloadAction.DownloadActionDownload;
@@ -156,6 +158,11 @@ namespace SydaVan.Winforms.Designer.UpdateControls
 						}
 
 						Thread.Sleep(100);
+					}
+
+					if (_downloadError != null)
+					{
+						throw _downloadError;
 					}
 
 					ReportProgress(100, status_DownloadAllDone);
@@ -262,6 +269,7 @@ namespace SydaVan.Winforms.Designer.UpdateControls
 		
 		private void DownloadCompletedHandler(object sender, AsyncCompletedEventArgs e)
 		{
+			_downloadError = e.Error;
 			_downloadCompleted = true;
 		}
 		#endregion
