@@ -26,7 +26,7 @@ namespace SydaVan.Tests
     public class UpdaterTests : IDisposable
     {
         const string PafTable = "s127728", XslTable = "s127660", FileColumn = "s127958", SizeColumn = "s127557";
-        const string TypeColumn = "s127922", CheckColumn = "s127939";
+        const string TypeColumn = "s127922", CheckColumn = "s127939", ResultColumn = "s127545";
         const string LocalManifest = "s130182", LocalMarker = "s130080", HistoryFile = "s70743";
 
         readonly string root = Path.Combine(Path.GetTempPath(), "updater-" + Guid.NewGuid().ToString("N"));
@@ -132,6 +132,48 @@ namespace SydaVan.Tests
             }
         }
 
+        /// <summary>Serves the files on a loopback HTTP server, with 404 for any other path, until it is stopped.</summary>
+        static HttpListener Serve(Dictionary<string, byte[]> files, out int port)
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            var server = new HttpListener();
+            server.Prefixes.Add($"http://127.0.0.1:{port}/");
+            server.Start();
+            new Thread(() =>
+            {
+                while (server.IsListening)
+                {
+                    HttpListenerContext context;
+                    try { context = server.GetContext(); } catch (HttpListenerException) { return; } catch (ObjectDisposedException) { return; }
+                    byte[] body;
+                    context.Response.StatusCode = files.TryGetValue(context.Request.Url.AbsolutePath, out body) ? 200 : 404;
+                    body = body ?? new byte[0];
+                    context.Response.ContentLength64 = body.Length;
+                    context.Response.OutputStream.Write(body, 0, body.Length);
+                    context.Response.Close();
+                }
+            }) { IsBackground = true }.Start();
+            return server;
+        }
+
+        /// <summary>Lists the manifest /Resources/cysalinAutoUpdates.xml of the loopback server as version 7 does.</summary>
+        void ListFromServer(UcDpsUpdater updater, int port)
+        {
+            updater.UpdateLocation = $"http://127.0.0.1:{port}/Resources/";
+            updater.UpdateFile = "cysalinAutoUpdates.xml";
+            updater.ExeVersion = "7";
+            Set(updater, "settings", new DpsSystemSettings());
+            Set(updater, "updateSource", UpdateSource.Live);
+            Set(updater, "pafPath", Folder("paf"));
+            Set(updater, "mainFolderName", Folder("xsl"));
+            Set(updater, "downloadFolder", Folder("downloads") + Path.DirectorySeparatorChar);
+            Set(updater, "BasePath", Folder("history"));
+            Call(updater, "OnUpdateLoad", updater, EventArgs.Empty);
+        }
+
         [Fact]
         public void LocalFolderUpdatesAreListedAndInstalled()
         {
@@ -175,7 +217,7 @@ namespace SydaVan.Tests
         [Fact]
         public void LoopbackServerUpdatesAreListedDownloadedAndInstalled()
         {
-            string paf = Folder("paf"), xsl = Folder("xsl"), downloads = Folder("downloads"), history = Folder("history");
+            string paf = Folder("paf"), xsl = Folder("xsl"), downloads = Folder("downloads");
             var files = new Dictionary<string, byte[]>
             {
                 // A beta update (release column s127899) and one for versions up to 6 (column s127876; this is 7) are not listed.
@@ -184,42 +226,12 @@ namespace SydaVan.Tests
                 ["/Resources/paf.zip"] = Zip("paf.dat", "new paf"),
                 ["/Resources/setup.msi"] = Encoding.UTF8.GetBytes("installer"),
             };
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            var server = new HttpListener();
-            server.Prefixes.Add($"http://127.0.0.1:{port}/");
-            server.Start();
-            new Thread(() =>
-            {
-                while (server.IsListening)
-                {
-                    HttpListenerContext context;
-                    try { context = server.GetContext(); } catch (HttpListenerException) { return; } catch (ObjectDisposedException) { return; }
-                    byte[] body;
-                    context.Response.StatusCode = files.TryGetValue(context.Request.Url.AbsolutePath, out body) ? 200 : 404;
-                    body = body ?? new byte[0];
-                    context.Response.ContentLength64 = body.Length;
-                    context.Response.OutputStream.Write(body, 0, body.Length);
-                    context.Response.Close();
-                }
-            }) { IsBackground = true }.Start();
-
+            var server = Serve(files, out int port);
             try
             {
                 OnUiThread((updater, grid) =>
                 {
-                    updater.UpdateLocation = $"http://127.0.0.1:{port}/Resources/";
-                    updater.UpdateFile = "cysalinAutoUpdates.xml";
-                    updater.ExeVersion = "7";
-                    Set(updater, "settings", new DpsSystemSettings());
-                    Set(updater, "updateSource", UpdateSource.Live);
-                    Set(updater, "pafPath", paf);
-                    Set(updater, "mainFolderName", xsl);
-                    Set(updater, "downloadFolder", downloads + Path.DirectorySeparatorChar);
-                    Set(updater, "BasePath", history);
-                    Call(updater, "OnUpdateLoad", updater, EventArgs.Empty);
+                    ListFromServer(updater, port);
 
                     var rows = grid.Rows.Cast<DataGridViewRow>().ToDictionary(r => (string)r.Cells[FileColumn].Value);
                     Assert.Equal(new[] { "paf.zip", "setup.msi" }, rows.Keys.OrderBy(k => k));
@@ -237,6 +249,29 @@ namespace SydaVan.Tests
             Assert.Equal("new paf", File.ReadAllText(Path.Combine(paf, "paf.dat")));
             Assert.Equal("installer", File.ReadAllText(Path.Combine(xsl, "setup.msi")));
             Assert.Empty(Directory.GetFiles(downloads));
+        }
+
+        [Fact]
+        public void LoopbackDownloadThatTheServerRefusesIsNotInstalled()
+        {
+            // The manifest lists setup.msi, which the server answers with 404.
+            var server = Serve(new Dictionary<string, byte[]> { ["/Resources/cysalinAutoUpdates.xml"] = Encoding.UTF8.GetBytes(Manifest(XslTable, "setup.msi")) }, out int port);
+            try
+            {
+                OnUiThread((updater, grid) =>
+                {
+                    ListFromServer(updater, port);
+                    grid.Rows[0].Cells[TypeColumn].Value = "Xsl";
+                    Update(updater);
+                    Assert.Contains("404", (string)grid.Rows[0].Cells[ResultColumn].Value);
+                });
+            }
+            finally
+            {
+                server.Stop();
+            }
+
+            Assert.False(File.Exists(Path.Combine(Folder("xsl"), "setup.msi")));
         }
     }
 }
