@@ -10,8 +10,8 @@ namespace SydaVan.Core.PAF.Resources
     [ProtoBuf.ProtoContract]
     public class NumberOfHouseholdsIDLUP
     {
-        private string llx;
-        private string lly;
+        private string m_dbPath;
+        private string m_dbPwd;
 
 		[ProtoBuf.ProtoMember(19)]
         public System.Collections.Generic.Dictionary<int, ushort> m_dict = null;
@@ -23,8 +23,8 @@ namespace SydaVan.Core.PAF.Resources
 
         public NumberOfHouseholdsIDLUP(string dbPath, string dbPwd)
         {
-        	llx = dbPath;
-        	lly = dbPwd;
+        	m_dbPath = dbPath;
+        	m_dbPwd = dbPwd;
        	}
 
 		public bool Contains(int ID)
@@ -63,13 +63,13 @@ namespace SydaVan.Core.PAF.Resources
         		         SQLiteDataReader pafDR;
             m_dict = new Dictionary<int, ushort>();
             int lcount = 0;
-            bool isEncrypted = !string.IsNullOrEmpty(lly);
+            bool isEncrypted = !string.IsNullOrEmpty(m_dbPwd);
             
-            connection = new SQLiteConnection(llx + @";Version=3;Read Only=False;", true);        	
+            connection = new SQLiteConnection(m_dbPath + @";Version=3;Read Only=False;", true);        	
 			
             // if encrypted, decrypt the connection
             if (isEncrypted)
-              connection.SetPassword(lly);
+              connection.SetPassword(m_dbPwd);
              
             connection.Open();
                

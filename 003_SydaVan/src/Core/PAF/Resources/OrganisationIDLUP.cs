@@ -10,8 +10,8 @@ namespace SydaVan.Core.PAF.Resources
     [ProtoContract]
 	public class OrganisationIDLUP
 	{
-		private string llz;
-		private string lma;
+		private string m_dbPath;
+		private string m_dbPwd;
 
 		[ProtoMember(16)]
 		public SizeBasedLookup SizeIndex = null;
@@ -28,8 +28,8 @@ namespace SydaVan.Core.PAF.Resources
 		/// </summary>
 		public OrganisationIDLUP(string dbPath, string dbPwd)
 		{
-			llz = dbPath;
-			lma = dbPwd;
+			m_dbPath = dbPath;
+			m_dbPwd = dbPwd;
 		}
 		
 		public bool Contains(int ID)
@@ -68,15 +68,15 @@ namespace SydaVan.Core.PAF.Resources
             SQLiteDataReader pafDR;
             m_dict = new Dictionary<int, int>();
             int lcount = 0;
-            bool isEncrypted = !string.IsNullOrEmpty(lma);
+            bool isEncrypted = !string.IsNullOrEmpty(m_dbPwd);
 
             
 
-            connection = new SQLiteConnection(llz + @";Version=3;Read Only=False;", true);
+            connection = new SQLiteConnection(m_dbPath + @";Version=3;Read Only=False;", true);
 			
             // if encrypted, decrypt the connection
             if (isEncrypted)
-              connection.SetPassword(lma);
+              connection.SetPassword(m_dbPwd);
             
             connection.Open();
 
