@@ -8,7 +8,7 @@ namespace SydaVan.Core.Burst.Internet
     /// </summary>
     public class URI
     {
-        private UriBuilder jrt;
+        private UriBuilder _URIBuilder;
         internal TLDItem tldItem;
         internal DomainInfoItem domainInfoItem;
 
@@ -16,7 +16,7 @@ namespace SydaVan.Core.Burst.Internet
         {
             get
             {
-                return this.jrt.Scheme;
+                return this._URIBuilder.Scheme;
             }
         }
 
@@ -24,7 +24,7 @@ namespace SydaVan.Core.Burst.Internet
         {
             get
             {
-                return this.jrt.Host;
+                return this._URIBuilder.Host;
             }
         }
 
@@ -32,7 +32,7 @@ namespace SydaVan.Core.Burst.Internet
         {
             get
             {
-                return this.jrt.UserName;
+                return this._URIBuilder.UserName;
             }
         }
 
@@ -40,7 +40,7 @@ namespace SydaVan.Core.Burst.Internet
         {
             get
             {
-                return this.jrt.Port;
+                return this._URIBuilder.Port;
             }
         }
 
@@ -48,7 +48,7 @@ namespace SydaVan.Core.Burst.Internet
         {
             get
             {
-                return this.jrt.Query;
+                return this._URIBuilder.Query;
             }
         }
 
@@ -56,7 +56,7 @@ namespace SydaVan.Core.Burst.Internet
         {
             get
             {
-                return this.jrt.Fragment;
+                return this._URIBuilder.Fragment;
             }
         }
 
@@ -64,7 +64,7 @@ namespace SydaVan.Core.Burst.Internet
         {
             get
             {
-                return this.jrt.Path;
+                return this._URIBuilder.Path;
             }
         }
 
@@ -72,7 +72,7 @@ namespace SydaVan.Core.Burst.Internet
         {
             get
             {
-                return this.jrt.Uri.ToString();
+                return this._URIBuilder.Uri.ToString();
             }
         }
 
@@ -145,9 +145,9 @@ namespace SydaVan.Core.Burst.Internet
 
             // UriBuilder throws UriFormatException if the tidied string still cannot be parsed, so
             // construction fails rather than leaving a half-built object.
-            this.jrt = new UriBuilder(uri);
+            this._URIBuilder = new UriBuilder(uri);
 
-            string host = this.jrt.Host;
+            string host = this._URIBuilder.Host;
             if (host == null || !host.Contains(StringTable.Lookup(25024)))
                 return;
 
