@@ -10,7 +10,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
     {
         #region Private Fields
 
-        private CommandAndSet luu;
+        private CommandAndSet m_countyIndex;
 
         #endregion Private Fields
 
@@ -50,7 +50,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
             }
             // The command is rebuilt on every settings change so the LIMIT in its key always
             // matches the current SearchResults.
-            luu = this.CreateCommand(StringTable.Lookup(11593), $"cty:s={SearchQuery}", 1, StructuredSetType.IntervalTree);
+            m_countyIndex = this.CreateCommand(StringTable.Lookup(11593), $"cty:s={SearchQuery}", 1, StructuredSetType.IntervalTree);
         }
 
         public IStructuredSet GetRaw(string Town)
@@ -59,7 +59,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
             IStructuredSet iss = GetFromCache(Town);
             if (iss == null)
             {
-                return iss = SqlCommand(luu, Town);
+                return iss = SqlCommand(m_countyIndex, Town);
             }
             return iss;
         }
