@@ -4,32 +4,32 @@ using SydaVan.Core.PAF.Indexes;
 
 namespace SydaVan.Core.PAF.Score {
     public class Field : IField {
-        [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)] private List<IField> mps;
-        [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)] private FieldType mpt;
-        [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)] private FieldCategory mpu;
-        [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)] private string mpv;
-        [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)] private bool mpw;
-        [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)] private bool mpx;
-        [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)] private bool mpy;
-        [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)] private int mpz;
-        public List<IField> Linked { get => mps; set => mps = value; }
-        public FieldType Type { get => mpt; set => mpt = value; }
-        public FieldCategory Category { get => mpu; set => mpu = value; }
-        public string Value { get => mpv; set => mpv = value; }
-        public bool Matched { get => mpw; set => mpw = value; }
-        public bool Alias { get => mpx; set => mpx = value; }
-        public bool Joined { get => mpy; set => mpy = value; }
-        public int JoinedCount { get => mpz; set => mpz = value; }
-        private Core.Burst.Address.UK_Culture.UK.UKCountry.UKWordTypes mpr = SydaVan.Core.Burst.Address.UK_Culture.UK.UKCountry.UKWordTypes.Undefined;
+        [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)] private List<IField> m_linked;
+        [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)] private FieldType m_type;
+        [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)] private FieldCategory m_category;
+        [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)] private string m_value;
+        [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)] private bool m_matched;
+        [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)] private bool m_alias;
+        [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)] private bool m_joined;
+        [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)] private int m_joinedCount;
+        public List<IField> Linked { get => m_linked; set => m_linked = value; }
+        public FieldType Type { get => m_type; set => m_type = value; }
+        public FieldCategory Category { get => m_category; set => m_category = value; }
+        public string Value { get => m_value; set => m_value = value; }
+        public bool Matched { get => m_matched; set => m_matched = value; }
+        public bool Alias { get => m_alias; set => m_alias = value; }
+        public bool Joined { get => m_joined; set => m_joined = value; }
+        public int JoinedCount { get => m_joinedCount; set => m_joinedCount = value; }
+        private Core.Burst.Address.UK_Culture.UK.UKCountry.UKWordTypes m_numericPattern = SydaVan.Core.Burst.Address.UK_Culture.UK.UKCountry.UKWordTypes.Undefined;
         public Burst.Address.UK_Culture.UK.UKCountry.UKWordTypes NumericPattern {
             get {
-                if ((this.mpr == SydaVan.Core.Burst.Address.UK_Culture.UK.UKCountry.UKWordTypes.Undefined)) {
+                if ((this.m_numericPattern == SydaVan.Core.Burst.Address.UK_Culture.UK.UKCountry.UKWordTypes.Undefined)) {
                     // The result is cached once computed, so a later change to Value does not
                     // refresh it unless the cached pattern is still Undefined, in which case it is
                     // recomputed on every read.
-                    this.mpr = (SydaVan.Core.Burst.Address.UK_Culture.UK.UKCountry.UKWordTypes)StaticHolder407.ztt(this.Value);
+                    this.m_numericPattern = (SydaVan.Core.Burst.Address.UK_Culture.UK.UKCountry.UKWordTypes)StaticHolder407.ztt(this.Value);
                 }
-                return this.mpr;
+                return this.m_numericPattern;
             }
         }
 
