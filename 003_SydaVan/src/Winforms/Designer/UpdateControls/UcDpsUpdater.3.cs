@@ -169,7 +169,7 @@ namespace SydaVan.Winforms.Designer.UpdateControls
             foreach (DataGridViewRow row in rows)
             {
                 var size = long.Parse(row.Cells[sizeBytesColumn].Value.ToString());
-                row.Cells[pid].Value = FormatByteSize(size);
+                row.Cells[SizeColumn].Value = FormatByteSize(size);
                 row.Cells[CheckColumn].Value = true;
             }
         }
@@ -213,7 +213,7 @@ namespace SydaVan.Winforms.Designer.UpdateControls
             imageColumn = new DataGridViewImageColumn();
             imageColumn.Image = GetColumnImage();
             imageColumn.HeaderText = iconHeaderText;
-            imageColumn.Name = pin;
+            imageColumn.Name = ImageColumn;
             columns.Add(imageColumn);
 
             checkColumn = new DataGridViewCheckBoxColumn(false);
@@ -232,9 +232,9 @@ namespace SydaVan.Winforms.Designer.UpdateControls
             // column, and must stay in step with the names set above.
             SelectColumn = columns[ColumnProgress];
             StatusColumn = columns[CheckColumn];
-            ActionColumn2 = columns[pin];
+            ActionColumn2 = columns[ImageColumn];
 
-            SetHeaderText(columns, pid, sizeHeaderText);
+            SetHeaderText(columns, SizeColumn, sizeHeaderText);
             SetHeaderText(columns, ActionColumn, nameDisplayText);
             SetHeaderText(columns, ColumnSelected, localPathDisplayText);
             SetHeaderText(columns, idColumn, idDisplayText);
@@ -248,8 +248,8 @@ namespace SydaVan.Winforms.Designer.UpdateControls
 
             // This width is overwritten by the 100 set a few lines below.
             columns[ActionColumn].Width = 120;
-            columns[pid].DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleRight;
-            columns[pid].Width = 90;
+            columns[SizeColumn].DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleRight;
+            columns[SizeColumn].Width = 90;
             columns[ActionColumn].Width = 100;
             columns[FileTypeColumn].Width = 65;
             columns[orderColumn].Width = 110;
@@ -260,8 +260,8 @@ namespace SydaVan.Winforms.Designer.UpdateControls
             }
 
             columns[ColumnStatus].Width = 70;
-            columns[pid].SortMode = DataGridViewColumnSortMode.NotSortable;
-            columns[pid].HeaderCell.Style.Alignment = DataGridViewContentAlignment.MiddleRight;
+            columns[SizeColumn].SortMode = DataGridViewColumnSortMode.NotSortable;
+            columns[SizeColumn].HeaderCell.Style.Alignment = DataGridViewContentAlignment.MiddleRight;
 
             // Every column is made read-only, and then the checkbox column alone is reopened so
             // users can pick files.
@@ -300,8 +300,8 @@ namespace SydaVan.Winforms.Designer.UpdateControls
         {
             var visibleColumns = new List<string>(new[]
             {
-                descriptionColumn, FileTypeColumn, CheckColumn, ColumnProgress, pid, ActionTextColumn,
-                ActionColumn, pin, ColumnSelected, ColumnStatus, orderColumn
+                descriptionColumn, FileTypeColumn, CheckColumn, ColumnProgress, SizeColumn, ActionTextColumn,
+                ActionColumn, ImageColumn, ColumnSelected, ColumnStatus, orderColumn
             });
 
             foreach (DataGridViewColumn column in columns)
@@ -320,11 +320,11 @@ namespace SydaVan.Winforms.Designer.UpdateControls
             // relative to the column count, so with 17 columns Status is 16, Selected 15 and
             // Action 14.
             columns[orderColumn].DisplayIndex = 0;
-            columns[pin].DisplayIndex = 9;
+            columns[ImageColumn].DisplayIndex = 9;
             columns[CheckColumn].DisplayIndex = 10;
             columns[ColumnProgress].DisplayIndex = 11;
             columns[ActionTextColumn].DisplayIndex = 12;
-            columns[pid].DisplayIndex = 13;
+            columns[SizeColumn].DisplayIndex = 13;
             var lastIndex = columns.Count - 1;
             columns[ColumnSelected].DisplayIndex = lastIndex - 1;
             columns[ActionColumn].DisplayIndex = lastIndex - 2;

@@ -184,7 +184,7 @@ public partial class UcDpsUpdater
             }
 
             dataRow[ColumnFileName] = row.Cells[ColumnFileName].Value;
-            dataRow[pid] = row.Cells[pid].Value;
+            dataRow[SizeColumn] = row.Cells[SizeColumn].Value;
             dataRow[ActionColumn] = row.Cells[ActionColumn].Value;
             dataRow[ActionTextColumn] = row.Cells[ActionTextColumn].Value;
             dataRow[ColumnProgress] = row.Cells[ColumnProgress].Value;
@@ -202,7 +202,7 @@ public partial class UcDpsUpdater
 
         UpdateDataTable.Columns.Add(ColumnFileName);
 
-        UpdateDataTable.Columns.Add(pid);
+        UpdateDataTable.Columns.Add(SizeColumn);
 
         UpdateDataTable.Columns.Add(ActionColumn);
 
@@ -234,7 +234,7 @@ public partial class UcDpsUpdater
                     row.Cells[CheckColumn].Value = false;
                 }
 
-                row.Cells[pid].Value = Convert.ToString(dataRow[pid]);
+                row.Cells[SizeColumn].Value = Convert.ToString(dataRow[SizeColumn]);
                 row.Cells[ActionColumn].Value = Convert.ToString(dataRow[ActionColumn]);
                 row.Cells[ActionTextColumn].Value = Convert.ToString(dataRow[ActionTextColumn]);
                 row.Cells[ColumnProgress].Value = Convert.ToString(dataRow[ColumnProgress]);

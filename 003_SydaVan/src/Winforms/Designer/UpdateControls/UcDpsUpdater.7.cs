@@ -46,7 +46,7 @@ namespace SydaVan.Winforms.Designer.UpdateControls
         /// </summary>
         private void PrepareTable(ref DataTable table)
         {
-            foreach (string column in new[] { pid, ActionColumn, ColumnSelected, idColumn, orderColumn })
+            foreach (string column in new[] { SizeColumn, ActionColumn, ColumnSelected, idColumn, orderColumn })
             {
                 if (!table.Columns.Contains(column))
                     table.Columns.Add(column);

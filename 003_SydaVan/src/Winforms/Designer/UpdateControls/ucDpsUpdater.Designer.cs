@@ -211,7 +211,7 @@ namespace SydaVan.Winforms.Designer.UpdateControls
 			ActionColumn = StringTable.Lookup(127738);
 			idColumn = StringTable.Lookup(127628);
 			sizeBytesColumn = StringTable.Lookup(127557);
-			pid = StringTable.Lookup(127554);
+			SizeColumn = StringTable.Lookup(127554);
 			CheckColumn = StringTable.Lookup(127939);
 			ColumnFileName = StringTable.Lookup(127958);
 			FileTypeColumn = StringTable.Lookup(127922);
@@ -221,7 +221,7 @@ namespace SydaVan.Winforms.Designer.UpdateControls
 			LinkColumn = StringTable.Lookup(127985);
 			TypeColumn = StringTable.Lookup(127876);
 			descriptionColumn = StringTable.Lookup(127292);
-			pin = StringTable.Lookup(127680);
+			ImageColumn = StringTable.Lookup(127680);
 			pio = StringTable.Lookup(127311);
 			orderColumn = StringTable.Lookup(127316);
 			ActionTextColumn = StringTable.Lookup(127585);

@@ -81,7 +81,7 @@ namespace SydaVan.Winforms.Designer.UpdateControls
         private static readonly string ActionColumn;
         private static readonly string idColumn;
         private static readonly string sizeBytesColumn;
-        private static readonly string pid;
+        private static readonly string SizeColumn;
         private static readonly string CheckColumn;
         private static readonly string ColumnFileName;
         private static readonly string FileTypeColumn;
@@ -92,7 +92,7 @@ namespace SydaVan.Winforms.Designer.UpdateControls
 
         private static readonly string TypeColumn;
         private static readonly string descriptionColumn;
-        private static readonly string pin;
+        private static readonly string ImageColumn;
         private static readonly string pio;
         private static readonly string orderColumn;
         private static readonly string ActionTextColumn;
