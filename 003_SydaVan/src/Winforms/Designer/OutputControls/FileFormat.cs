@@ -96,7 +96,7 @@ namespace SydaVan.Winforms.Designer.OutputControls
         /// <summary>
         /// Maps null to an empty string so that null option values can be assigned to text boxes.
         /// </summary>
-        private string prt(string val)
+        private string EmptyIfNull(string val)
         {
             if (val is null)
                 return "";
@@ -121,8 +121,8 @@ namespace SydaVan.Winforms.Designer.OutputControls
                 return;
             }
 
-            txtFileRootName.Text = prt(dataOptions.Folder);
-            txtFilePrefix.Text = prt(dataOptions.FileRoot);
+            txtFileRootName.Text = EmptyIfNull(dataOptions.Folder);
+            txtFilePrefix.Text = EmptyIfNull(dataOptions.FileRoot);
 
             // File Format
             switch (dataOptions.Format)
