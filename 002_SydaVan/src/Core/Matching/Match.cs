@@ -215,9 +215,7 @@ namespace SydaVan.Core.Matching
             // For a Match set the pair is the same when a rule passed; for a Mismatch set the
             // result is inverted, so the same pair is reported as the same only when no mismatch
             // rule fired.
-            bool rr = (activeRuleSet.Type == MatchRules.RuleSetType.Match) ? ruleSetRule != null : ruleSetRule == null;
-
-            return rr;
+            return (activeRuleSet.Type == MatchRules.RuleSetType.Match) ? ruleSetRule != null : ruleSetRule == null;
         }
 
         /// <summary>

@@ -12,8 +12,7 @@ namespace SydaVan.Core.PAF
 		public static int GetUDPRN(int id)
 		{
 			UDPRNItem uPr = SingletonHolder432.Invoke(SingletonHolder431.Invoke(), id);
-			int num = uPr.UDPRN;
-			return num;
+			return uPr.UDPRN;
 		}
 
 		/// <summary>

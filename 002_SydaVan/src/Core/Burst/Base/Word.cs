@@ -519,8 +519,7 @@ namespace SydaVan.Core.Burst.Base
         /// </summary>
         internal virtual Element CreateElement(DictionaryType dictionaryType)
         {
-            Element result = Element.GetInstance(BaseValue, Value, BaseIndex, null);
-            return result;
+            return Element.GetInstance(BaseValue, Value, BaseIndex, null);
         }
 
         #region Members the 003 sentence, name and address classes call on a word

@@ -23,9 +23,7 @@ namespace SydaVan.Core.Burst.Resources
         public override String ToString()
         {
             // Only the word is printed.
-            String output = Value;
-
-            return output;
+            return Value;
         }
     }
 }

@@ -349,9 +349,7 @@ namespace SydaVan.Core.PAF.Indexes
         #region IAddress Members
         public IAddressItem Get(int key)
         {
-            IAddressItem Out = new NewAddressItem(this, key, lite, null, null);
-
-            return Out;
+            return new NewAddressItem(this, key, lite, null, null);
         }
 
         /// <summary>

@@ -38,8 +38,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
         /// </summary>
         public int GetPremiseElemetRule(AddressChunk BN, AddressChunk SBN, AddressChunk BNum)
         {
-            int res = GetPremiseElemetRule(BN == null ? null : BN.Value, SBN == null ? null : SBN.Value, BNum == null ? null : BNum.Value);
-            return res;
+            return GetPremiseElemetRule(BN == null ? null : BN.Value, SBN == null ? null : SBN.Value, BNum == null ? null : BNum.Value);
         }
         /// <summary>
         /// Classifies a premise by which of building name (BN), sub-building name (SBN) and
