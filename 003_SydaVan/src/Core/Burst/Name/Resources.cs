@@ -67,8 +67,7 @@ namespace SydaVan.Core.Burst.Name
     {
       get
       {
-        ResourceDictionary forename = forenameDictionary;
-        return forename;
+        return forenameDictionary;
       }
     }
 
@@ -76,8 +75,7 @@ namespace SydaVan.Core.Burst.Name
     {
       get
       {
-        ResourceDictionary affix = affixDictionary;
-        return affix;
+        return affixDictionary;
       }
     }
 
@@ -85,8 +83,7 @@ namespace SydaVan.Core.Burst.Name
     {
       get
       {
-        ResourceDictionary missSpell = missSpellDictionary;
-        return missSpell;
+        return missSpellDictionary;
       }
     }
 
@@ -94,8 +91,7 @@ namespace SydaVan.Core.Burst.Name
     {
       get
       {
-        ResourceDictionary noise = noiseDictionary;
-        return noise;
+        return noiseDictionary;
       }
     }
     
@@ -103,8 +99,7 @@ namespace SydaVan.Core.Burst.Name
     {
       get
       {
-        ResourceDictionary and = andDictionary;
-        return and;
+        return andDictionary;
       }
     }
 
@@ -112,8 +107,7 @@ namespace SydaVan.Core.Burst.Name
     {
       get
       {
-        TitlesDictionary title = titleDictionary;
-        return title;
+        return titleDictionary;
       }
     }
 
@@ -121,8 +115,7 @@ namespace SydaVan.Core.Burst.Name
     {
       get
       {
-        ResourceDictionary preposition = prepositionDictionary;
-        return preposition;
+        return prepositionDictionary;
       }
     }
 
@@ -130,8 +123,7 @@ namespace SydaVan.Core.Burst.Name
     {
       get
       {
-        ResourceDictionary contentious = contentiousDictionary;
-        return contentious;
+        return contentiousDictionary;
       }
     }
 
@@ -142,8 +134,7 @@ namespace SydaVan.Core.Burst.Name
     {
       get
       {
-        ResourceDictionary terrirory = territoryDictionary;
-        return terrirory;
+        return territoryDictionary;
       }
     }
 
@@ -151,8 +142,7 @@ namespace SydaVan.Core.Burst.Name
     {
       get
       {
-        ResourceDictionary surname = surnameDictionary;
-        return surname;
+        return surnameDictionary;
       }
     }
 
@@ -160,8 +150,7 @@ namespace SydaVan.Core.Burst.Name
     {
       get
       {
-        ResourceDictionary nameBase = nameBaseDictionary;
-        return nameBase;
+        return nameBaseDictionary;
       }
     }
 
@@ -169,8 +158,7 @@ namespace SydaVan.Core.Burst.Name
     {
       get
       {
-        ResourceDictionary salutRules = salutRulesDictionary;
-        return salutRules;
+        return salutRulesDictionary;
       }
     }
 
@@ -178,8 +166,7 @@ namespace SydaVan.Core.Burst.Name
     {
       get
       {
-        Set vowelSet = vowels;
-        return vowelSet;
+        return vowels;
       }
     }
 
@@ -187,8 +174,7 @@ namespace SydaVan.Core.Burst.Name
     {
       get
       {
-        Set phoneticVowelSet = phoneticVowels;
-        return phoneticVowelSet;
+        return phoneticVowels;
       }
     }
 
@@ -196,8 +182,7 @@ namespace SydaVan.Core.Burst.Name
     {
       get
       {
-        Set punctuationSet = punctuations;
-        return punctuationSet;
+        return punctuations;
       }
     }
 
@@ -205,8 +190,7 @@ namespace SydaVan.Core.Burst.Name
     {
       get
       {
-        Set removePunctuationSet = removePunctuations;
-        return removePunctuationSet;
+        return removePunctuations;
       }
     }
 
@@ -214,8 +198,7 @@ namespace SydaVan.Core.Burst.Name
     {
       get
       {
-        Set smallRomanNumeralSet = smallRomanNumerals;
-        return smallRomanNumeralSet;
+        return smallRomanNumerals;
       }
     }
 
@@ -223,8 +206,7 @@ namespace SydaVan.Core.Burst.Name
     {
       get
       {
-        Set splitSet = split;
-        return splitSet;
+        return split;
       }
     }
 
@@ -232,8 +214,7 @@ namespace SydaVan.Core.Burst.Name
     {
       get
       {
-        Set splitKeepSet = splitKeep;
-        return splitKeepSet;
+        return splitKeep;
       }
     }
 
@@ -241,8 +222,7 @@ namespace SydaVan.Core.Burst.Name
     {
       get
       {
-        Set splitAttachedSet = splitAttached;
-        return splitAttachedSet;
+        return splitAttached;
       }
     }
 
@@ -250,8 +230,7 @@ namespace SydaVan.Core.Burst.Name
     {
       get
       {
-        Set noSpaceWordBoundarySet = noSpaceWordBoundaries;
-        return noSpaceWordBoundarySet;
+        return noSpaceWordBoundaries;
       }
     }
 
