@@ -116,8 +116,7 @@ namespace SydaVan.Core.Matching
             // wait the comparison could see a null Burst.
             threadPoolWait.WaitOne();
             // return the result
-            bool mm = MisMatchedAddress(job1.ParsedAddress, job2.ParsedAddress, ruleName);
-            return mm;
+            return MisMatchedAddress(job1.ParsedAddress, job2.ParsedAddress, ruleName);
         }
 
         /// <summary>
@@ -158,9 +157,7 @@ namespace SydaVan.Core.Matching
             PassedRule = null;
             MatchableAddress aa1 = new MatchableAddress(ad1, false);
             MatchableAddress aa2 = new MatchableAddress(ad2, false);
-            bool retVal = MisMatchedAddress(aa1, aa2, ruleName);
-
-            return retVal;
+            return MisMatchedAddress(aa1, aa2, ruleName);
         }
 
         #endregion Mismatched Address Methods
@@ -195,8 +192,7 @@ namespace SydaVan.Core.Matching
 
             threadPoolWait.WaitOne();
             
-            bool rr = SameAddress(job1.ParsedAddress, job2.ParsedAddress, positiveRules, ruleName);
-            return rr;
+            return SameAddress(job1.ParsedAddress, job2.ParsedAddress, positiveRules, ruleName);
         }
         /// <summary>
         /// Checks two MatchableAddresses to see if one is the same as the other
@@ -231,9 +227,7 @@ namespace SydaVan.Core.Matching
             // The flag picks which kind of rule set is looked up under the same name, so "Match -
             // Standard" with false asks for a Mismatch set of that name.
             ActiveRuleSet = MatchRules.GetRuleSet(ruleName, postiveRules ? MatchRules.RuleSetType.Match : MatchRules.RuleSetType.Mismatch);
-            bool retVal = SameAddress(ad1, ad2, ActiveRuleSet);
-
-            return retVal;
+            return SameAddress(ad1, ad2, ActiveRuleSet);
         }
 
         /// <summary>
@@ -249,8 +243,7 @@ namespace SydaVan.Core.Matching
             PassedRule = null;
             MatchableAddress aa1 = new MatchableAddress(ad1, false);
             MatchableAddress aa2 = new MatchableAddress(ad2, false);
-            bool retVal = SameAddress(aa1, aa2, positiveRules, ruleName);
-            return retVal;
+            return SameAddress(aa1, aa2, positiveRules, ruleName);
         }
 
         #endregion Same Address Methods

@@ -107,9 +107,7 @@ namespace SydaVan.Core.Matching.Score
 		}
 
 		public static int AliasScorer(string s1, string s2) {
-			int result = AliasScore.AliasScorer(s1, s2, new Sentence.MatchDelegate(UK.Match.OrgAlias));
-
-			return result;
+			return AliasScore.AliasScorer(s1, s2, new Sentence.MatchDelegate(UK.Match.OrgAlias));
 		}
 
 		public static int AliasScorer(string s1, string s2, Sentence.MatchDelegate matchDelegate) {
@@ -120,9 +118,7 @@ namespace SydaVan.Core.Matching.Score
 		}
 
 		public static int AliasScorer(Sentence sen1, Sentence sen2) {
-			int result = AliasScorer(sen1, sen2, new Sentence.MatchDelegate(UK.Match.OrgAlias));
-
-			return result;
+			return AliasScorer(sen1, sen2, new Sentence.MatchDelegate(UK.Match.OrgAlias));
 
 		}
 
