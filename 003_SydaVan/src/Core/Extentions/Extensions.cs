@@ -45,9 +45,7 @@ namespace SydaVan.Core.Extentions
         {
             // Throws ArgumentOutOfRangeException when length is negative or greater than
             // str.Length. With "abcdef" and 2 the start index is 4, which gives "ef".
-            string result = str.Substring(str.Length - length, length);
-
-            return result;
+            return str.Substring(str.Length - length, length);
         }
 
         /// <summary>
@@ -60,9 +58,7 @@ namespace SydaVan.Core.Extentions
         {
             // Throws when length is negative or exceeds the string length, and throws on a null
             // string.
-            string result = str.Substring(0, length);
-
-            return result;
+            return str.Substring(0, length);
         }
 
         /// <summary>

@@ -129,8 +129,7 @@ namespace SydaVan.Core.Burst.Address
     {
       // MemberwiseClone makes a shallow copy. Every field declared in this class is a bool, so the
       // clone shares no state with the original through these fields.
-      Styling val = ((Styling)(this.MemberwiseClone()));
-      return val;
+      return (Styling)this.MemberwiseClone();
     }
   }
 

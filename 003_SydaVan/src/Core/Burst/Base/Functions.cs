@@ -630,8 +630,7 @@ namespace SydaVan.Core.Burst.Base
 
         public static string DoNothing(string i, int length)
         {
-            string v = i;
-            return v;
+            return i;
         }
 
         public static string FilterNumericPatterns(string inStr, int length)

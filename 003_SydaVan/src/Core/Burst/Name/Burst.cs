@@ -269,8 +269,7 @@ namespace SydaVan.Core.Burst.Name
                 // Any recorded word counts as a hazard; the content of the words is not examined.
                 if (Words.Count > 0)
                 {
-                    Boolean bHaz = true;
-                    return bHaz;
+                    return true;
                 }
                 else
                 {

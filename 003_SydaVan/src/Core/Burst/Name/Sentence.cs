@@ -593,9 +593,7 @@ namespace SydaVan.Core.Burst.Name
         /// </summary>
         public Burst BurstName(Styling style) {
 
-            Burst burstName = CreateBurst(style);
-
-            return burstName;
+            return CreateBurst(style);
         }
 
         /// <summary>
@@ -603,9 +601,7 @@ namespace SydaVan.Core.Burst.Name
         /// </summary>
         public Burst BurstName(Styling style, string rule) {
 
-            Burst burstName = CreateBurst(style, rule);
-
-            return burstName;
+            return CreateBurst(style, rule);
         }
             
 

@@ -16,8 +16,7 @@ namespace SydaVan.Core.Burst.Resources
 
         public override string ToString()
         {
-            var t = Tidied;
-            return t;
+            return Tidied;
         }
     }
 }

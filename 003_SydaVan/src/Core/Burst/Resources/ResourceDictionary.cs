@@ -692,9 +692,7 @@ namespace SydaVan.Core.Burst.Resources
 
         public bool ContainsItem(string Key)
         {
-            bool Contains = (this.GetItem(Key.NormalisedExpand()) != null);
-
-            return Contains;
+            return this.GetItem(Key.NormalisedExpand()) != null;
         }
 
         public bool ContainsEntryAt(string phrase, int Index)

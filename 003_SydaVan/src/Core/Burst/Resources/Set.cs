@@ -34,14 +34,12 @@ namespace SydaVan.Core.Burst.Resources
     public static bool operator &(Set lhs, char rhs)
     {
       int found = Array.BinarySearch(lhs.chars, rhs);
-      bool foundIn = found >= 0;
-      return foundIn;
+      return found >= 0;
     }
 
     public static bool operator &(char lhs, Set rhs)
     {
-      bool foundIn = rhs & lhs;
-      return foundIn;
+      return rhs & lhs;
     }
 
     /// <summary>
@@ -50,14 +48,12 @@ namespace SydaVan.Core.Burst.Resources
     /// </summary>
     public static bool operator &(string lhs, Set rhs)
     {
-      bool foundIn = rhs & lhs;
-      return foundIn;
+      return rhs & lhs;
     }
 
     public static bool operator &(Set lhs, string rhs)
     {
-      bool found = rhs.IndexOfAny(lhs.chars) > -1;
-      return found;
+      return rhs.IndexOfAny(lhs.chars) > -1;
     }
 
     public char[] CharArray
@@ -66,8 +62,7 @@ namespace SydaVan.Core.Burst.Resources
       {
         // Returns the internal array itself, so a caller that reorders it breaks the binary
         // search.
-        char[] result = chars;
-        return result;
+        return chars;
       }
     }
 
@@ -81,9 +76,7 @@ namespace SydaVan.Core.Burst.Resources
         sb.Append(c);
       }
 
-      string retStr = sb.ToString();
-
-      return retStr;
+      return sb.ToString();
     }
 
     public static implicit operator char[](Set set)

@@ -24,8 +24,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture
         /// </summary>
         public override bool HasCredentials(int Level, Paragraph Paragrapgh)
         {
-            bool result = true;
-            return result;
+            return true;
         }
 
         public override string Name

@@ -29,8 +29,7 @@ namespace SydaVan.Core.Burst.Address.Western_Europe_Culture
         /// </summary>
         public override bool HasCredentials(int Level, Paragraph Paragrapgh)
         {
-            bool result = false;
-            return result;
+            return false;
         }
 
         public override string Name
@@ -68,14 +67,12 @@ namespace SydaVan.Core.Burst.Address.Western_Europe_Culture
         /// </summary>
         public override string GetTopPattern(Paragraph address)
         {
-            string pattern = "";
-            return pattern;
+            return "";
         }
 
         public override string GetBottomPattern(Paragraph address)
         {
-            string pattern = "";
-            return pattern;
+            return "";
         }
     }
 }

@@ -85,8 +85,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
                 }
                 counter++;
             }
-            string rt = pattern.ToString();
-            return rt;
+            return pattern.ToString();
         }
 
         /// <summary>
@@ -261,8 +260,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
                 counter++;
             }
 
-            string rt = pattern.ToString();
-            return rt;
+            return pattern.ToString();
         }
 
         /// <summary>
@@ -384,8 +382,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 
             shopName = sentence.PatternDetectSplit(SplitDefaults.Delimiters, SplitDefaults.Options, SplitDefaults.Culture);
 
-            string rt = shopName.GetUKAddressStringPattern(types, dicts, repeatingPatternRemoval);
-            return rt;
+            return shopName.GetUKAddressStringPattern(types, dicts, repeatingPatternRemoval);
         }
 
         public static string GetUKAddressStringPattern
@@ -434,8 +431,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
                 current = current.Next<Word>();
             }
 
-            string rt = shopName.ToString();
-            return rt;
+            return shopName.ToString();
         }
     }
 }

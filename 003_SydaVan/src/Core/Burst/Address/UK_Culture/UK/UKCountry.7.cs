@@ -29,8 +29,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
             {
                 niter = BuildingNumber;
             }
-            int res = GetPremiseElemetRule(bniter, sbniter, niter);
-            return res;
+            return GetPremiseElemetRule(bniter, sbniter, niter);
         }
         /// <summary>
         /// A null chunk counts as an absent part; otherwise only its Core text is tested, with no
@@ -498,8 +497,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
         {
             get
             {
-                string of = ReturnRule();
-                return of;
+                return ReturnRule();
             }
         }
     }
