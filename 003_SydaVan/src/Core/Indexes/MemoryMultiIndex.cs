@@ -241,8 +241,7 @@ namespace SydaVan.Core.Indexes
             }
 
             bool containsKey = _Dict.ContainsKey(keys[0]);
-            bool contains = containsKey;
-            return contains;
+            return containsKey;
         }
         public void Commit() { }
 
@@ -264,8 +263,7 @@ namespace SydaVan.Core.Indexes
             }
             public override string ToString()
             {
-                var joined = string.Join(",", Values.ToArray());
-                return joined;
+                return string.Join(",", Values.ToArray());
             }
 
         }

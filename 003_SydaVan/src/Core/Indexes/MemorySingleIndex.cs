@@ -150,9 +150,7 @@ namespace SydaVan.Core.Indexes
 
             // The indexer throws KeyNotFoundException for a missing key; callers that expect
             // absence should use Contains first.
-            V v = m_DictValues[k];
-
-            return v;
+            return m_DictValues[k];
         }
 
         public bool Contains(params K[] keys)
@@ -160,9 +158,7 @@ namespace SydaVan.Core.Indexes
             if (keys.Length != 1)
                 throw new ArgumentException("Memory Index All Requests Are Unique", "keys");
 
-            var b = m_DictValues.ContainsKey(keys[0]);
-
-            return b;
+            return m_DictValues.ContainsKey(keys[0]);
         }
 
         public void Commit()

@@ -30,8 +30,7 @@ namespace SydaVan.Core.Indexes.Sets {
 		public int Count {
 			get {
 				// Both ends count, so [3,7] holds 5 numbers.
-				int result = End - Start + 1;
-				return result;
+				return End - Start + 1;
 			}
 		}
 

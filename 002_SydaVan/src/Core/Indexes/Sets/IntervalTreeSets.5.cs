@@ -51,14 +51,12 @@ namespace SydaVan.Core.Indexes.Sets
         }
         private bool ContainsPoint2(Interval interval, int point)
         {
-            bool result = (interval.Start.CompareTo(point) <= 0 && interval.End.CompareTo(point) >= 0);
-            return result;
+            return interval.Start.CompareTo(point) <= 0 && interval.End.CompareTo(point) >= 0;
         }
         private bool Overlaps(Interval first, Interval second)
         {
             // Both bounds are inclusive, so [1,5] and [5,9] overlap because they share 5.
-            bool result = (first.Start.CompareTo(second.End) <= 0 && first.End.CompareTo(second.Start) >= 0);
-            return result;
+            return first.Start.CompareTo(second.End) <= 0 && first.End.CompareTo(second.Start) >= 0;
         }
         
         private void CollectNodesContainingPoint(IntervalNode node, int point, List<IntervalNode> nodes)

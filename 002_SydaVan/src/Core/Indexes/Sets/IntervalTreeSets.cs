@@ -98,8 +98,7 @@ namespace SydaVan.Core.Indexes.Sets
 		/// </summary>
 		public static IntervalTreeSets Intersection(IntervalTreeSets itList1, OrderedSet list2)
 		{
-			IntervalTreeSets intersected = Intersection(itList1, list2.ToList());
-			return intersected;
+			return Intersection(itList1, list2.ToList());
 		}
 
 		/// <summary>
@@ -232,8 +231,7 @@ namespace SydaVan.Core.Indexes.Sets
         /// </summary>
         public static IntervalTreeSets Union(IntervalTreeSets list1, OrderedSet list2)
 		{
-			IntervalTreeSets union = Union(list1, list2.ToList());
-			return union;
+			return Union(list1, list2.ToList());
 		}
 
 

@@ -384,13 +384,11 @@ namespace SydaVan.Core.Indexes.SQLLite {
 			SQLiteCommand cmd = m_Commands[Command].Command;
 			// This overload always builds an ordered set and ignores the SetType stored with the
 			// command.
-			IStructuredSet result = Get(new CommandAndSet(cmd, StructuredSetType.Ordered), p);
-			return result;
+			return Get(new CommandAndSet(cmd, StructuredSetType.Ordered), p);
 		}
 
 		protected internal IStructuredSet Get(int lastParamCount, CommandAndSet cmdandSet, params object[] p) {
-			IStructuredSet result = Get(cmdandSet, p);
-			return result;
+			return Get(cmdandSet, p);
 		}
 
 		public IStructuredSet Get(CommandAndSet cmdandSet, params object[] p) {

@@ -242,21 +242,18 @@ namespace SydaVan.Core.Indexes.SQLLite
         public SydaVan.Core.Indexes.Sets.IStructuredSet Get(string Command, params string[] p)
         {
             CommandAndSet set = m_Commands[Command];
-            IStructuredSet r_value = Get(set, p);
-            return r_value;
+            return Get(set, p);
         }
 
         public SydaVan.Core.Indexes.Sets.IStructuredSet Get(string Command, params object[] p)
         {
             SQLiteCommand command = m_Commands[Command].Command;
-            IStructuredSet r_value = Get(new CommandAndSet(command, StructuredSetType.Ordered), p);
-            return r_value;
+            return Get(new CommandAndSet(command, StructuredSetType.Ordered), p);
         }
 
         protected internal SydaVan.Core.Indexes.Sets.IStructuredSet Get(CommandAndSet cmdandSet, params object[] p)
         {
-            IStructuredSet r_value = Get(1, cmdandSet, p);
-            return r_value;
+            return Get(1, cmdandSet, p);
         }
 
         protected internal SydaVan.Core.Indexes.Sets.IStructuredSet Get(int lastParamCount, CommandAndSet cmdandSet, params object[] p)
@@ -336,8 +333,7 @@ namespace SydaVan.Core.Indexes.SQLLite
                 return -1;
             // Binary search is used, so the dot-separated stored values must be in sorted order.
             string[] arr = indexSearchValues.Split('.');
-            int pos = arr.MyBinarySearch(searchvalue, -1, -1);
-            return pos;
+            return arr.MyBinarySearch(searchvalue, -1, -1);
         }
     }
 }

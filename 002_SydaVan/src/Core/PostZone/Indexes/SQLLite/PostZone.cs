@@ -142,8 +142,7 @@ namespace SydaVan.Core.PostZone.Indexes.SQLLite
         public new PostZoneItem Get(params int[] para)
         {
 
-            PostZoneItem result = base.Get(para.Cast<object>().ToArray());
-            return result;
+            return base.Get(para.Cast<object>().ToArray());
         }
       
         /// <summary>
