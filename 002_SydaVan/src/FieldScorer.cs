@@ -515,13 +515,11 @@ internal partial class FieldScorer
 		// This uses integer division by the length of the second text. For example, a distance of
 		// 2 against 8 characters gives 100 - 200/8 = 75. A distance longer than the text gives a
 		// negative value.
-		short result = (short)(100 - distance * 100 / text.Length);
-		return result;
+		return (short)(100 - distance * 100 / text.Length);
 	}
 
 	private int NormalizeScore(int score)
 	{
-		int result = (score == -1) ? 0 : score;
-		return result;
+		return (score == -1) ? 0 : score;
 	}
 }

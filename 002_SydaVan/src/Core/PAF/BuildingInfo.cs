@@ -212,8 +212,7 @@ namespace SydaVan.Core.PAF
         {
             get
             {
-                bool subBuildingData = !string.IsNullOrWhiteSpace(SubBuildingName) || !string.IsNullOrWhiteSpace(SubBuildingIdent);
-                return subBuildingData;
+                return !string.IsNullOrWhiteSpace(SubBuildingName) || !string.IsNullOrWhiteSpace(SubBuildingIdent);
             }
         }
         #endregion
@@ -370,8 +369,7 @@ namespace SydaVan.Core.PAF
             // If either side has no number at all, rangeEnd or rangeStart is null, the comparison
             // is false and the result is true. Non-numeric input is therefore never a reason to
             // reject.
-            bool retVal = !(rangeStart > rangeEnd);
-            return retVal;
+            return !(rangeStart > rangeEnd);
         }
         /// <summary>
         /// Compares the building numbers, their ranges and the sub-building identifiers.

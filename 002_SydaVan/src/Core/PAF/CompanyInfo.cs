@@ -104,8 +104,7 @@ namespace SydaVan.Core.PAF
             _sb.Append(PayloadLoader.GetString(53229));
             _sb.Append(string.Format("{0}", this.DepartmantName));
             
-            var _addrStr = _sb.ToString();
-            return _addrStr;
+            return _sb.ToString();
         }
     }
 }

@@ -233,8 +233,7 @@ namespace SydaVan.Core.PAF
 
             SydaVan.Core.Address.Burst.Formatter.Formatter fo = new SydaVan.Core.Address.Burst.Formatter.Formatter(f, DefaultFormatSettings);
 
-            string res = fo.AddressTops(topOnly);
-            return res;
+            return fo.AddressTops(topOnly);
 
         }
 

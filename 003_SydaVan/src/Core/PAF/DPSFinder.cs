@@ -285,8 +285,7 @@ namespace SydaVan.Core.PAF
             // Folds the two sums back into one cell of the 6x6 grid, giving 0-35. If the row sum
             // is 13 and the column sum is 20, this gives 6 * (12 % 6) + 19 % 6 = 0 + 1 = 1.
             int num3 = 6 * ((num1 - 1) % 6) + (num2 - 1) % 6;
-            char ch = s_GetCheckDigit(num3);
-            return ch;
+            return s_GetCheckDigit(num3);
         }
 
         /// <summary>
@@ -326,8 +325,7 @@ namespace SydaVan.Core.PAF
             }
             // Reverses the character mapping: 0-9 become '0'-'9' and 10-35 become 'A'-'Z'. For
             // example, 1 gives '1' and 12 gives 'C'.
-            char ch = I >= 10 ? (char)(I + 55U) : (char)(I + 48U);
-            return ch;
+            return I >= 10 ? (char)(I + 55U) : (char)(I + 48U);
         }
 
         /// <summary>

@@ -331,9 +331,7 @@ namespace SydaVan.Core.PAF
                     b.Append(',');
             }
 
-            string sout = b.ToString();
-
-            return sout;
+            return b.ToString();
         }
 
         #region Private Setter Methods
@@ -609,9 +607,7 @@ namespace SydaVan.Core.PAF
                 builder.Append(String.Format(StringTable.Lookup(18121), _theme.Code));
             }
 
-            string retVal = builder.ToString();
-
-            return retVal;
+            return builder.ToString();
         }
 
         /// <summary>

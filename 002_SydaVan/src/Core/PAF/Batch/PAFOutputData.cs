@@ -155,8 +155,7 @@ namespace SydaVan.Core.PAF.Batch
         {
             get
             {
-                string result = null;
-                return result;
+                return null;
             }
         }
 
@@ -294,8 +293,7 @@ namespace SydaVan.Core.PAF.Batch
         {
             get
             {
-                string result = null;
-                return result;
+                return null;
             }
         }
 
@@ -374,8 +372,7 @@ namespace SydaVan.Core.PAF.Batch
                 int? num2 = num;
                 // The fallback applies only when num is null. Any count the return address
                 // supplies, including 0, is passed through unchanged.
-                int num3 = (num2 != null) ? num2.GetValueOrDefault() : 1;
-                return num3;
+                return (num2 != null) ? num2.GetValueOrDefault() : 1;
             }
         }
 
@@ -490,8 +487,7 @@ namespace SydaVan.Core.PAF.Batch
                 }
                 int? num3 = num;
                 // -1 is the "no score available" marker written to the output.
-                int num4 = (num3 != null) ? num3.GetValueOrDefault() : -1;
-                return num4;
+                return (num3 != null) ? num3.GetValueOrDefault() : -1;
             }
         }
 
@@ -519,8 +515,7 @@ namespace SydaVan.Core.PAF.Batch
                     num = default(int?);
                 }
                 int? num3 = num;
-                int num4 = (num3 != null) ? num3.GetValueOrDefault() : -1;
-                return num4;
+                return (num3 != null) ? num3.GetValueOrDefault() : -1;
             }
         }
 
@@ -548,8 +543,7 @@ namespace SydaVan.Core.PAF.Batch
                     num = default(int?);
                 }
                 int? num3 = num;
-                int num4 = (num3 != null) ? num3.GetValueOrDefault() : -1;
-                return num4;
+                return (num3 != null) ? num3.GetValueOrDefault() : -1;
             }
         }
 
@@ -577,8 +571,7 @@ namespace SydaVan.Core.PAF.Batch
                     num = default(int?);
                 }
                 int? num3 = num;
-                int num4 = (num3 != null) ? num3.GetValueOrDefault() : -1;
-                return num4;
+                return (num3 != null) ? num3.GetValueOrDefault() : -1;
             }
         }
 
@@ -606,8 +599,7 @@ namespace SydaVan.Core.PAF.Batch
                     num = default(int?);
                 }
                 int? num3 = num;
-                int num4 = (num3 != null) ? num3.GetValueOrDefault() : -1;
-                return num4;
+                return (num3 != null) ? num3.GetValueOrDefault() : -1;
             }
         }
 
@@ -635,8 +627,7 @@ namespace SydaVan.Core.PAF.Batch
                     num = default(int?);
                 }
                 int? num3 = num;
-                int num4 = (num3 != null) ? num3.GetValueOrDefault() : -1;
-                return num4;
+                return (num3 != null) ? num3.GetValueOrDefault() : -1;
             }
         }
 
@@ -664,8 +655,7 @@ namespace SydaVan.Core.PAF.Batch
                     num = default(int?);
                 }
                 int? num3 = num;
-                int num4 = (num3 != null) ? num3.GetValueOrDefault() : -1;
-                return num4;
+                return (num3 != null) ? num3.GetValueOrDefault() : -1;
             }
         }
 
@@ -696,8 +686,7 @@ namespace SydaVan.Core.PAF.Batch
                     num = default(int?);
                 }
                 int? num3 = num;
-                int num4 = (num3 != null) ? num3.GetValueOrDefault() : -1;
-                return num4;
+                return (num3 != null) ? num3.GetValueOrDefault() : -1;
             }
         }
 
@@ -728,8 +717,7 @@ namespace SydaVan.Core.PAF.Batch
                     num = default(int?);
                 }
                 int? num3 = num;
-                int num4 = (num3 != null) ? num3.GetValueOrDefault() : -1;
-                return num4;
+                return (num3 != null) ? num3.GetValueOrDefault() : -1;
             }
         }
 

@@ -142,32 +142,27 @@ namespace SydaVan.Core.PAF.Resources
 
         public static Interval GetCountyInteval(SQLiteDataReader r)
         {
-            Interval r1 = new CountyInterval((int)r[0], (int)r[1], r[2].ToString(), r[3].ToString());
-            return r1;
+            return new CountyInterval((int)r[0], (int)r[1], r[2].ToString(), r[3].ToString());
         }
 
         public static Interval GetTownInteval(SQLiteDataReader r)
         {
-            Interval r1 = new TownInterval((int)r[0], (int)r[1], r[2].ToString(), r[3].ToString());
-            return r1;
+            return new TownInterval((int)r[0], (int)r[1], r[2].ToString(), r[3].ToString());
         }
 
         public static Interval GetTfareInteval(SQLiteDataReader r)
         {
-            Interval r1 = new TfareInterval((int)r[0], (int)r[1], r[2].ToString(), r[3].ToString());
-            return r1;
+            return new TfareInterval((int)r[0], (int)r[1], r[2].ToString(), r[3].ToString());
         }
 
         public static KeyValuePair<int, lstring> GetTownLocKVP(SQLiteDataReader r)
         {
-            KeyValuePair<int, lstring> r1 = new KeyValuePair<int, lstring>((int)r[0], (lstring)r[1].ToString());
-            return r1;
+            return new KeyValuePair<int, lstring>((int)r[0], (lstring)r[1].ToString());
         }
 
         public static KeyValuePair<string, lstring> GetTownPNRREQKVP(SQLiteDataReader r)
         {
-            KeyValuePair<string, lstring> r1 = new KeyValuePair<string, lstring>(r[0].ToString(), (lstring)r[1].ToString());
-            return r1;
+            return new KeyValuePair<string, lstring>(r[0].ToString(), (lstring)r[1].ToString());
         }
 
         private IntervalTreeSets GetIntervalTree(string strSQL, SQLiteConnection sq, GetInterval v, IntervalTreeSets ip = null)
@@ -202,8 +197,7 @@ namespace SydaVan.Core.PAF.Resources
         private SQLiteDataReader sqlLiteRecordSet(string rMDBLIST, SQLiteConnection free)
         {
             SQLiteCommand dd = new SQLiteCommand(rMDBLIST, free);
-            SQLiteDataReader rr = dd.ExecuteReader();
-            return rr;
+            return dd.ExecuteReader();
         }
     }
 }

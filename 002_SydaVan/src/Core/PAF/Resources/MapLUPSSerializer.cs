@@ -240,9 +240,7 @@ namespace SydaVan.Core.PAF.Resources
                 throw new ArgumentNullException("Not found");
             }
 
-            var address = m_addressMap[pos];
-
-            return address;
+            return m_addressMap[pos];
         }
 
         /// <summary>

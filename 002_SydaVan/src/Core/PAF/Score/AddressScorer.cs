@@ -978,8 +978,7 @@ namespace SydaVan.Core.PAF.Score
         /// </summary>
         private int GetNotApplicableNegaFiveCount(int a)
         {
-            var result = (a == -1) ? 0 : a;
-            return result;
+            return (a == -1) ? 0 : a;
         }
 
         private enum MatchOutcome

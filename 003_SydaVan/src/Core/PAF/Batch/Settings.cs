@@ -740,8 +740,7 @@ namespace SydaVan.Core.PAF.Batch
 			stringBuilder.Append(string.Format("IncludeUDPRN: {0}\r\n", this.IncludeUDPRN));
 			// The text is built in full before it is returned, so a caller gets the complete list
 			// or nothing.
-			string result = stringBuilder.ToString();
-			return result;
+			return stringBuilder.ToString();
 		}
 	}
 }

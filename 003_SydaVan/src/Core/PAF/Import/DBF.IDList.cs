@@ -57,8 +57,7 @@ namespace SydaVan.Core.PAF.Import
                 val.Append(',');
             }
             // Drops the comma after the last range. With no ranges the result is an empty string.
-            string result = val.ToString().TrimEnd(',');
-            return result;
+            return val.ToString().TrimEnd(',');
         }
     }
 }

@@ -113,24 +113,21 @@ namespace SydaVan.Core.PAF.Indexes
             {
                 // Throws if m_addressItem is null. Once set, the value is never null, even though
                 // the type allows it.
-                int? Value = (int)m_addressItem.PostcodeHouseholdCount;
-                return Value;
+                return (int)m_addressItem.PostcodeHouseholdCount;
             }
         }
         public string PostCodeType
         {
             get
             {
-                string Value = m_addressItem.PostcodeType;
-                return Value;
+                return m_addressItem.PostcodeType;
             }
         }
 
         public string ConcatenationType
         {
             get {
-                string Value = m_addressItem.ConcatenationType;
-                return Value;
+                return m_addressItem.ConcatenationType;
             }
 
         }
@@ -138,8 +135,7 @@ namespace SydaVan.Core.PAF.Indexes
         {
             get
             {
-                string Value = m_addressItem.DeliveryPointSuffix;
-                return Value;
+                return m_addressItem.DeliveryPointSuffix;
             }
 
         }
@@ -147,8 +143,7 @@ namespace SydaVan.Core.PAF.Indexes
         {
             get
             {
-                string Value = m_addressItem.SmallUserOrganisationIndicator;
-                return Value;
+                return m_addressItem.SmallUserOrganisationIndicator;
             }
 
         }
@@ -158,8 +153,7 @@ namespace SydaVan.Core.PAF.Indexes
         /// </summary>
         public bool LooseMatch()
         {
-            bool Value = LooseMatch(50, -1);
-            return Value;
+            return LooseMatch(50, -1);
         }
         /// <summary>
         /// Decides whether a loose match is allowed. The limit checks apply only when m_Score is

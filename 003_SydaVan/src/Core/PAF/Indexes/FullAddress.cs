@@ -124,8 +124,7 @@ namespace SydaVan.Core.PAF.Indexes
         {
             get
             {
-                IBuildingInfo iBuildingInfo = this.BuildingInfo;
-                return iBuildingInfo;
+                return this.BuildingInfo;
             }
         }
 
@@ -146,8 +145,7 @@ namespace SydaVan.Core.PAF.Indexes
                     }
                     this.m_companyInfo = new CompanyInfo(this, this.m_style);
                 }
-                CompanyInfo companyInfo = this.m_companyInfo;
-                return companyInfo;
+                return this.m_companyInfo;
             }
         }
 
@@ -155,8 +153,7 @@ namespace SydaVan.Core.PAF.Indexes
         {
             get
             {
-                IAddressScorer score = this.m_Score;
-                return score;
+                return this.m_Score;
             }
         }
 
@@ -164,8 +161,7 @@ namespace SydaVan.Core.PAF.Indexes
         {
             get
             {
-                IAddressItem addressItem = this.m_addressItem;
-                return addressItem;
+                return this.m_addressItem;
             }
         }
 
@@ -204,8 +200,7 @@ namespace SydaVan.Core.PAF.Indexes
                 {
                     organisationKey = "";
                 }
-                string result = keyText + organisationKey.PadLeft(8) + this.m_addressItem.iRecordUniqueKey;
-                return result;
+                return keyText + organisationKey.PadLeft(8) + this.m_addressItem.iRecordUniqueKey;
             }
         }
 

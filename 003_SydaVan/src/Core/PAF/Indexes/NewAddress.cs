@@ -315,9 +315,7 @@ namespace SydaVan.Core.PAF.Indexes
 
         internal Buffer.BufferItem GetBufferItem(int index)
         {
-            Buffer.BufferItem Out = BuildingBuffer.Read(index);
-
-            return Out;
+            return BuildingBuffer.Read(index);
         }
 
         /// <summary>
@@ -370,9 +368,7 @@ namespace SydaVan.Core.PAF.Indexes
 
         public bool Contains(int key)
         {
-            bool Out = Get(key) != null;
-
-            return Out;
+            return Get(key) != null;
         }
         #endregion
 

@@ -42,8 +42,7 @@ namespace SydaVan.Core.PAF.Resources
         	{
         		return 1;
         	}
-            var result = m_dict[ID];
-            return result;
+            return m_dict[ID];
         }
         
          public void Init()

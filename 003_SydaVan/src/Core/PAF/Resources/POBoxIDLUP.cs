@@ -159,8 +159,7 @@ namespace SydaVan.Core.PAF.Resources
                 extraInfo = Convert.ToString(reader[StringTable.Lookup(20604)]);
                 versionNumber = Convert.ToString(reader[StringTable.Lookup(20913)]);
 
-                DBInfo dBInfo = new DBInfo(desc, buildDate, noticeText, extraInfo, versionNumber, path);
-                return dBInfo;
+                return new DBInfo(desc, buildDate, noticeText, extraInfo, versionNumber, path);
             }
             catch
             {

@@ -104,29 +104,25 @@ namespace SydaVan.Core.PAF.Indexes.File {
 		public int DPSID {
 			get 
             {
-                int rtn = AddressBytes[8]; 
-				return rtn;
+                return AddressBytes[8];
 			}
 		}
 		public bool PCType {
 			get
             {
-                bool rtn = ((AddressBytes[10] & 0x20) == 0x20);
-                return rtn;
+                return (AddressBytes[10] & 0x20) == 0x20;
             }
 		}
 		public bool SmallUser {
 			get
             {
-                bool rtn = ((AddressBytes[10] & 0x40) == 0x40);
-                return rtn;
+                return (AddressBytes[10] & 0x40) == 0x40;
             }
 		}
 		public bool Concat {
 			get
             {
-                bool rtn = ((AddressBytes[10] & 0x80) == 0x80);
-                return rtn;
+                return (AddressBytes[10] & 0x80) == 0x80;
             }
 		}
   }
