@@ -9,8 +9,7 @@ internal sealed class DelegateBinder
 	private Type delegateType;
     public Delegate CreateBoundDelegate(object target)
 	{
-		Delegate bound = method.CreateDelegate(delegateType, target);
-		return bound;
+		return method.CreateDelegate(delegateType, target);
 	}
 }
 

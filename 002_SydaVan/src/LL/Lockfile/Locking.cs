@@ -12,8 +12,7 @@ namespace SydaVan.LL.Lockfile
         public static string LockFile()
         {
             string dir = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
-            string lockfile = Path.Combine(dir, "HAVLOCKEXCLUSIVEONLY");
-            return lockfile;
+            return Path.Combine(dir, "HAVLOCKEXCLUSIVEONLY");
         }
 
         public static FileStream CreateLock()
@@ -38,8 +37,7 @@ namespace SydaVan.LL.Lockfile
         public static string DPSLockFile()
         {
             string dir = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
-            string lockfile = Path.Combine(dir, "DPSVLOCKEXCLUSIVEONLY");
-            return lockfile;
+            return Path.Combine(dir, "DPSVLOCKEXCLUSIVEONLY");
         }
 
         public static FileStream CreateDPSLock() 
@@ -62,8 +60,7 @@ namespace SydaVan.LL.Lockfile
         public static string HelpLockFile() 
         {
             string dir = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
-            string lockfile = Path.Combine(dir, "DPSHLOCKEXCLUSIVEONLY");
-            return lockfile;
+            return Path.Combine(dir, "DPSHLOCKEXCLUSIVEONLY");
         }
 
         public static FileStream CreateHelpLock() 
@@ -84,8 +81,7 @@ namespace SydaVan.LL.Lockfile
         public static string SSResourcesLockFile()
         {
             string dir = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
-            string lockfile = Path.Combine(dir, "HAVLOCKEXCLUSIVESSRESOURCESKICK");
-            return lockfile;
+            return Path.Combine(dir, "HAVLOCKEXCLUSIVESSRESOURCESKICK");
         }
 
         public static FileStream CreateResourceUpdateLock()
@@ -106,8 +102,7 @@ namespace SydaVan.LL.Lockfile
         public static string DPSResourcesLockFile()
         {
             string dir = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
-            string lockfile = Path.Combine(dir, "HAVLOCKEXCLUSIVEDPSRESOURCESKICK");
-            return lockfile;
+            return Path.Combine(dir, "HAVLOCKEXCLUSIVEDPSRESOURCESKICK");
         }
 
         public static FileStream CreateDPSResourceUpdateLock()

@@ -172,18 +172,13 @@ namespace SydaVan.LL.TextFileReader
         public DataRecord First()
         {
             OpenReader();
-            DataRecord n = myReader.ReadDataRecord();
-
-
-            return n;
+            return myReader.ReadDataRecord();
 
         }
 
         public DataRecord ReadDataRecord()
         {
-            DataRecord n = myReader.ReadDataRecord();
-
-            return n;
+            return myReader.ReadDataRecord();
         }
         /// <summary>
         /// Reads on from the current position; call First or OpenReader beforehand to scan the

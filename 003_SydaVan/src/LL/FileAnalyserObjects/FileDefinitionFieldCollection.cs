@@ -149,8 +149,7 @@ namespace SydaVan.LL.FileAnalyserObjects {
       // The string is read as UTF-8 bytes, so the XML must deserialize as a
       // FileDefinitionFieldCollection or Deserialize throws.
       MemoryStream ms = new MemoryStream(UTF8Encoding.UTF8.GetBytes(xmlString));
-      FileDefinitionFieldCollection fdfc = (FileDefinitionFieldCollection)cds.Deserialize(ms);
-      return fdfc;
+      return (FileDefinitionFieldCollection)cds.Deserialize(ms);
     }
   }
 }

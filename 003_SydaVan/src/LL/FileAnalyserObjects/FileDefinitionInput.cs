@@ -563,8 +563,7 @@ namespace SydaVan.LL.FileAnalyserObjects {
             // The string is read as text, so the encoding named in its XML declaration is not
             // applied.
             System.IO.StringReader memStream = new System.IO.StringReader(xmlString);
-            FileDefinitionInput feilds = ((FileDefinitionInput)(serializer.Deserialize(memStream)));
-            return feilds;
+            return (FileDefinitionInput)serializer.Deserialize(memStream);
         }
         
         /// <summary>

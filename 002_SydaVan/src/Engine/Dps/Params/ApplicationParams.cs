@@ -22,9 +22,7 @@ namespace SydaVan.Engine.Dps.Params
         /// <returns>A list of options</returns>
         public Dictionary<string, string> OptionsToDictionary()
         {
-            var values = new Dictionary<string, string>();
-
-            return values;
+            return new Dictionary<string, string>();
         }
 
         /// <summary>

@@ -56,8 +56,7 @@ namespace SydaVan.LL.Swift.Options.Inputs
             // The string is encoded as UTF-16 bytes before parsing, so the XML must decode as
             // UTF-16.
             MemoryStream stream = new MemoryStream(System.Text.Encoding.Unicode.GetBytes(xmlString));
-            Mappings Definition = (Mappings)ser.Deserialize(stream);
-            return Definition;
+            return (Mappings)ser.Deserialize(stream);
         }
 
         public static string ToXmlString(Mappings theDefinition)
