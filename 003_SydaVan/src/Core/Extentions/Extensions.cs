@@ -101,11 +101,9 @@ namespace SydaVan.Core.Extentions
         /// <returns>The input string with the chars removed</returns>
         public static string RemoveChars(this string input, char[] c)
         {
-            string result = input;
-
             // Splitting on every char in c and joining the pieces with nothing removes each of
             // those chars. For example "a-b.c" with '-' and '.' gives "abc".
-            return result = new string(String.Join(String.Empty, result.Split(c)).ToCharArray());
+            return String.Join(String.Empty, input.Split(c));
         }
 
         /// <summary>

@@ -59,7 +59,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
             IStructuredSet iss = GetFromCache(Town);
             if (iss == null)
             {
-                return iss = SqlCommand(m_countyIndex, Town);
+                return SqlCommand(m_countyIndex, Town);
             }
             return iss;
         }
