@@ -13,8 +13,8 @@ namespace SydaVan.Core.Burst.Address
         internal int declaresWords() => LineCount;
         internal Base.Sentence GetSentence(int index) => this[index];
         internal Base.Sentence GetLastSentence() => this[LineCount];
-        internal Sentence Last() => (Sentence)this[LineCount];
-        internal Sentence sentenceAt(int index) => (Sentence)this[index];
+        internal Sentence Last() => this[LineCount];
+        internal Sentence sentenceAt(int index) => this[index];
         internal int ApplyWords(System.Predicate<Word> predicate, int maxLines, int startLine, int minLength) => SplitWordsOn(predicate, maxLines, startLine, minLength);
         internal int ApplyTownFinder() => SplitWordsOn(w => Match.Town(w) > 0);
         internal int ApplyPOFinder() => SplitWordsOn(w => Match.POBox(w) > 0);

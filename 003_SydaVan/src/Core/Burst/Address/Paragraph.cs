@@ -79,7 +79,7 @@ namespace SydaVan.Core.Burst.Address
 			int currentLine = startLine;
 			while(currentLine < (Lines.Count))
 			{
-				Sentence s = (Sentence)this[currentLine];
+				Sentence s = this[currentLine];
 				Word w = s.FirstWord, n = w;
 				while(n != null)
 				{

@@ -857,14 +857,14 @@ namespace SydaVan.Core.Burst.Resources
                 }
                 else
                 {
-                    WordMatch wm = (WordMatch)Rulez[rules[count].Value];
+                    WordMatch wm = Rulez[rules[count].Value];
 
                     if (count == rules.Count - 1)
                     {
                         wm.DBItem = dbItem;
                     }
                     else
-                        Rulez = ((WordMatch)Rulez[item.Value]).NextItems;
+                        Rulez = Rulez[item.Value].NextItems;
 
                     current = wm;
 

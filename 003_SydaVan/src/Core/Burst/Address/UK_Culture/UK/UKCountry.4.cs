@@ -36,7 +36,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 
 			while (currentLine <= ParagraphLengthReader.szw(address))
 			{
-				paraSentenceTemp = (Sentence)address[currentLine];
+				paraSentenceTemp = address[currentLine];
 				// An empty first sentence means there is nothing to break down, so the finalizer
 				// is not run.
 				if (paraSentenceTemp == null && currentLine == 0)

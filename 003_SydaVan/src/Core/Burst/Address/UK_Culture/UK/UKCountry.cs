@@ -136,7 +136,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
             // Each slot gets its own list, so elements added under one UKElement never appear
             // under another.
             for (i = 0; i < 38; i++)
-                (m_addressElements)[(int)i] = new List<Element>();
+                m_addressElements[i] = new List<Element>();
             m_completeAddress = new List<Element>();
            
 
