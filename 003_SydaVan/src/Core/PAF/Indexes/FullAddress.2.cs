@@ -207,7 +207,7 @@ namespace SydaVan.Core.PAF.Indexes
                 string result;
                 // A zero locality ID makes this, DependantLocality and PostTown all return null,
                 // even though the post town comes from a different table.
-                if ((int)this.m_addressItem.DoubleDependentLocalityID == 0)
+                if (this.m_addressItem.DoubleDependentLocalityID == 0)
                 {
                     result = null;
                 }
@@ -220,7 +220,7 @@ namespace SydaVan.Core.PAF.Indexes
                     {
                         this.m_localityItem = LL.Memory.PAF.GetLocalityLookup().GetFirst(new int[]
                         {
-                            (int)this.m_addressItem.DoubleDependentLocalityID
+                            this.m_addressItem.DoubleDependentLocalityID
                         });
                     }
                     result = this.m_localityItem.DoubleDependantLocality;
@@ -233,7 +233,7 @@ namespace SydaVan.Core.PAF.Indexes
             get
             {
                 string result;
-                if ((int)this.m_addressItem.DoubleDependentLocalityID == 0)
+                if (this.m_addressItem.DoubleDependentLocalityID == 0)
                 {
                     result = null;
                 }
@@ -243,7 +243,7 @@ namespace SydaVan.Core.PAF.Indexes
                     {
                         this.m_localityItem = LL.Memory.PAF.GetLocalityLookup().GetFirst(new int[]
                         {
-                            (int)this.m_addressItem.DoubleDependentLocalityID
+                            this.m_addressItem.DoubleDependentLocalityID
                         });
                     }
                     // The dependent locality is looked up only when the locality record points to
@@ -265,7 +265,7 @@ namespace SydaVan.Core.PAF.Indexes
             get
             {
                 string result;
-                if ((int)this.m_addressItem.DoubleDependentLocalityID == 0)
+                if (this.m_addressItem.DoubleDependentLocalityID == 0)
                 {
                     result = null;
                 }
@@ -275,7 +275,7 @@ namespace SydaVan.Core.PAF.Indexes
                     {
                         this.m_localityItem = LL.Memory.PAF.GetLocalityLookup().GetFirst(new int[]
                         {
-                            (int)this.m_addressItem.DoubleDependentLocalityID
+                            this.m_addressItem.DoubleDependentLocalityID
                         });
                     }
                     // The post town is cached separately from the locality record, so the sift

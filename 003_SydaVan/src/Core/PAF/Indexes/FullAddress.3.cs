@@ -113,7 +113,7 @@ namespace SydaVan.Core.PAF.Indexes
             {
                 // Throws if m_addressItem is null. Once set, the value is never null, even though
                 // the type allows it.
-                return (int)m_addressItem.PostcodeHouseholdCount;
+                return m_addressItem.PostcodeHouseholdCount;
             }
         }
         public string PostCodeType
@@ -167,21 +167,21 @@ namespace SydaVan.Core.PAF.Indexes
             {
                 // An address item whose outcode and incode are both -1 always passes, whatever the
                 // household and organisation counts.
-                if ((((IAddressItem)this.m_addressItem).Outcode == -1)
-                    && (((IAddressItem)this.m_addressItem).Incode == -1))
+                if ((this.m_addressItem.Outcode == -1)
+                    && (this.m_addressItem.Incode == -1))
                 {
                     withinLimits = true;
                 }
                 else if ((buildingLimit != -1)
-                    && (((IAddressItem)this.m_addressItem).PCHSCount != -1)
-                    && (((IAddressItem)this.m_addressItem).PCHSCount < buildingLimit))
+                    && (this.m_addressItem.PCHSCount != -1)
+                    && (this.m_addressItem.PCHSCount < buildingLimit))
                 {
                     withinLimits = true;
                 }
                 else if ((orgLimit != -1)
-                    && (((IAddressItem)this.m_addressItem).PCOrgCount != -1))
+                    && (this.m_addressItem.PCOrgCount != -1))
                 {
-                    withinLimits = ((IAddressItem)this.m_addressItem).PCOrgCount < orgLimit;
+                    withinLimits = this.m_addressItem.PCOrgCount < orgLimit;
                 }
                 else
                 {
@@ -193,7 +193,7 @@ namespace SydaVan.Core.PAF.Indexes
                 return false;
             }
             // Any organisation text holding '¬' refuses the match, even when the limits passed.
-            if (((IAddressItem)this.m_addressItem).Organisation.Contains('¬') == true)
+            if (this.m_addressItem.Organisation.Contains('¬') == true)
             {
                 return false;
             }

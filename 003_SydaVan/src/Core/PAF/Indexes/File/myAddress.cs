@@ -39,7 +39,7 @@ namespace SydaVan.Core.PAF.Indexes.File {
 			AddressBytes[6] = (byte)(SubBuildingID & 0xFF);
 			AddressBytes[7] = (byte)((SubBuildingID & 0xFF00) >> 8);
 
-			AddressBytes[8] = (byte)DPSID;
+			AddressBytes[8] = DPSID;
 
 			AddressBytes[9] = (byte)(AddressKey >> 24);
 			// These fields never share bits, so adding them here gives the same result as OR.
