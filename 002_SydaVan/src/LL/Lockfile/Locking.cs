@@ -127,7 +127,7 @@ namespace SydaVan.LL.Lockfile
         public static void FreeLock(FileStream lockfile)
         {
             lockfile.Close();
-            File.Delete((lockfile as FileStream).Name);
+            File.Delete(lockfile.Name);
         }
     }
 }

@@ -118,7 +118,7 @@ namespace SydaVan.Core.Threading
             if (this.completedEvent == null)
                 return;
             completedEvent.Close();
-            completedEvent = (ManualResetEvent)null;
+            completedEvent = null;
         }
 
         internal class WorkItemState

@@ -56,7 +56,7 @@ namespace SydaVan.LL.FileAnalyserObjects {
 
       int recordLength = 0;
       foreach (FileDefinitionField field in this.List)
-        recordLength += (int)field.Length;
+        recordLength += field.Length;
 
       StringBuilder sb = new StringBuilder();
 

@@ -238,7 +238,7 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 			List<InputDataFile> list = new List<InputDataFile>();
 			foreach (InputDataFile item in inputs)
 			{
-				list.Add((InputDataFile)item.Clone());
+				list.Add(item.Clone());
 			}
 			return list;
 		}
@@ -252,7 +252,7 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 			this.inputs.Clear();
 			foreach (InputDataFile input in inputs)
 			{
-				this.inputs.Add((InputDataFile)input.Clone());
+				this.inputs.Add(input.Clone());
 			}
 			ReloadInputs();
 		}
@@ -859,7 +859,7 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 				return;
 			}
 			inputs[index].Mapping = loaded.Mapping.Clone();
-			inputs[index].Definition = (FileDefinitionInput)loaded.Definition.Clone();
+			inputs[index].Definition = loaded.Definition.Clone();
 			if (InputsChanged != null)
 			{
 				InputsChanged();
