@@ -64,7 +64,7 @@ internal static partial class Launcher
                     // started it can tell this case apart from a normal exit.
                     if (args.Contains(UpdateCommandParser.AUTOUPDATE))
                     {
-                        Environment.Exit(-2);
+                        Environment.Exit((int)ResourceUpdateResult.AlreadyRunning);
                     }
 
                     return;

@@ -65,7 +65,7 @@ namespace SydaVan.LL.UpdateHelper
                     WriteLog(args, string.Format(PayloadLoader.GetString(116602), errors));
                     // Environment.Exit does not return. The assignments after it exist only to
                     // satisfy the out parameters and the compiler.
-                    Environment.Exit(-7);
+                    Environment.Exit((int)ResourceUpdateResult.SwitchError);
                     proxy = null;
                     logdir = "";
                     result = RunStyle.OtherError;
@@ -119,7 +119,7 @@ namespace SydaVan.LL.UpdateHelper
                 }
                 else
                 {
-                    Environment.Exit(-7);
+                    Environment.Exit((int)ResourceUpdateResult.SwitchError);
                     proxy = null;
                     logdir = "";
                     result = RunStyle.OtherError;
@@ -127,7 +127,7 @@ namespace SydaVan.LL.UpdateHelper
             }
             catch (Exception)
             {
-                Environment.Exit(-1);
+                Environment.Exit((int)ResourceUpdateResult.Failed);
                 proxy = null;
                 logdir = "";
                 result = RunStyle.OtherError;

@@ -11,6 +11,7 @@ using System.IO;
 using System.Threading;
 using SydaVan.Engine.Dps;
 using SydaVan.Engine.Dps.Params;
+using SydaVan.LL.UpdateHelper;
 using SydaVan.SwiftSort.Commands.Processors;
 using SwiftSortCmd;
 
@@ -59,13 +60,13 @@ namespace SydaVan.Winforms.Designer.UpdateControls
                     catch (Exception e)
                     {
                         CommandHandler.WriteErrorMessage(string.Format(StringTable.Lookup(125811), sSettingsFile, e.Message));
-                        Environment.Exit(-1);
+                        Environment.Exit((int)ResourceUpdateResult.Failed);
                     }
                 }
                 else
                 {
                     CommandHandler.WriteErrorMessage(string.Concat(StringTable.Lookup(125828), ProductTitle));
-                    Environment.Exit(-1);
+                    Environment.Exit((int)ResourceUpdateResult.Failed);
                 }
 
                 // The grid is initialised before the tables are read, and the tables are read only
@@ -115,7 +116,7 @@ namespace SydaVan.Winforms.Designer.UpdateControls
             catch (Exception ex)
             {
                 CommandHandler.WriteErrorMessage(MessageFormatter2.FormatMessage(StringTable.Lookup(126130), ex.Message));
-                Environment.Exit(-1);
+                Environment.Exit((int)ResourceUpdateResult.Failed);
             }
         }
 
@@ -299,7 +300,7 @@ namespace SydaVan.Winforms.Designer.UpdateControls
                     {
                         // When downloads run unattended, a failed copy ends the whole process with
                         // -1, and later transfers are not awaited.
-                        Environment.Exit(-1);
+                        Environment.Exit((int)ResourceUpdateResult.Failed);
                     }
                 }
                 else
@@ -334,7 +335,7 @@ namespace SydaVan.Winforms.Designer.UpdateControls
                 if (autoDownload)
                 {
                     WriteLog(string.Concat(UpdateErrorFormat, ex.Message));
-                    Environment.Exit(-1);
+                    Environment.Exit((int)ResourceUpdateResult.Failed);
                 }
                 else
                 {

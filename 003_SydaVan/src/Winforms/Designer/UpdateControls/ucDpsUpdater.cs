@@ -9,6 +9,7 @@ using System.ComponentModel;
 using DevComponents.DotNetBar.Controls;
 using DevComponents.DotNetBar;
 using SydaVan.Engine.Dps.Params;
+using SydaVan.LL.UpdateHelper;
 
 
 namespace SydaVan.Winforms.Designer.UpdateControls
@@ -330,7 +331,7 @@ namespace SydaVan.Winforms.Designer.UpdateControls
                     WriteLog(StringTable.Lookup(71167));
                     // Exit code 2 is shared with the load-failure path, so a caller cannot tell
                     // "nothing to do" from "load failed" by the code alone.
-                    Environment.Exit(2);
+                    Environment.Exit((int)ResourceUpdateResult.NoUpdates);
                 }
             }
             catch (System.Exception exception)
@@ -338,7 +339,7 @@ namespace SydaVan.Winforms.Designer.UpdateControls
                 WriteLog(string.Format(StringTable.Lookup(71066), exception.Message));
                 // Any exception while choosing or starting an update ends the process with -1
                 // after logging its message.
-                Environment.Exit(-1);
+                Environment.Exit((int)ResourceUpdateResult.Failed);
             }
         }
 
@@ -373,7 +374,7 @@ namespace SydaVan.Winforms.Designer.UpdateControls
                 if (!System.IO.File.Exists(settingsFile))
                 {
                     MessageBox.Show(string.Format(StringTable.Lookup(71402), settingsFile));
-                    Environment.Exit(-1);
+                    Environment.Exit((int)ResourceUpdateResult.Failed);
                 }
                 else
                 {
@@ -393,7 +394,7 @@ namespace SydaVan.Winforms.Designer.UpdateControls
                     catch (System.Exception exception)
                     {
                         MessageBox.Show(string.Format(StringTable.Lookup(71297), settingsFile, exception.Message));
-                        Environment.Exit(-1);
+                        Environment.Exit((int)ResourceUpdateResult.Failed);
                     }
                 }
 
@@ -420,7 +421,7 @@ namespace SydaVan.Winforms.Designer.UpdateControls
             catch (System.Exception exception)
             {
                 MessageBox.Show(string.Concat(StringTable.Lookup(71187), exception.Message));
-                Environment.Exit(-1);
+                Environment.Exit((int)ResourceUpdateResult.Failed);
             }
 
         }
@@ -466,7 +467,7 @@ namespace SydaVan.Winforms.Designer.UpdateControls
                             if (this.autoDownload)
                             {
                                 WriteLog(string.Format(StringTable.Lookup(124948), exception.Message));
-                                Environment.Exit(-1);
+                                Environment.Exit((int)ResourceUpdateResult.Failed);
                             }
                             else
                             {
