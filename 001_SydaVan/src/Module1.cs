@@ -6,7 +6,7 @@ internal class Module1
 	/// <summary>
 	/// Empty; nothing in these files calls it.
 	/// </summary>
-	private static void bag()
+	private static void DoNothing()
 	{
     }
 }
