@@ -183,7 +183,7 @@ namespace SydaVan.Core.Indexes.File
             const int packageSize=100000;//records at a time
             // The header length is taken off before dividing, so j is the number of whole records
             // in the file. m_activeRecordLength has to be non-zero.
-            int j = (int)(new System.IO.FileInfo(m_fileName).Length - 19) / m_activeRecordLength;
+            int j = (int)(new System.IO.FileInfo(m_fileName).Length - m_headerLength) / m_activeRecordLength;
             int count = 0;
             byte[] bytes = new byte[m_activeRecordLength * packageSize];
             var win32FileIO = Win32FileIO.PageBufferedWinFileIO.ReadForSort(bytes);
