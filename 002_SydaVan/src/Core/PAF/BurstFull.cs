@@ -174,9 +174,9 @@ namespace SydaVan.Core.PAF
         public ReturnAddress GetPAFedAddress()
         {
             ReturnAddress decodedSinglePAF = null;
-            // The index is first checked with the value 50. When that check passes, the first
+            // The index is first checked with m_Perc (50). When that check passes, the first
             // DomesticSub entry becomes the result, and its last known record is loaded.
-            bool checkIndex = IsResultValid(50);
+            bool checkIndex = IsResultValid(m_Perc);
             if (checkIndex)
             {
                 decodedSinglePAF = new ReturnAddress(Results[0], this, m_settings);
