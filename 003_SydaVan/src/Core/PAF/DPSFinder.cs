@@ -247,7 +247,6 @@ namespace SydaVan.Core.PAF
 
         public static string GetCBC(string Postcode, string DPS)
         {
-            string cbc = null;
             // Spaces are removed here as well as in GetCheckDigit, so the returned string holds
             // the postcode with no spaces.
             if (Postcode.Contains(" "))
@@ -255,8 +254,7 @@ namespace SydaVan.Core.PAF
                 Postcode = Postcode.Replace(" ", "");
             }
             char check = GetCheckDigit(Postcode + DPS);
-            cbc = Postcode + DPS + check.ToString();
-            return cbc;
+            return Postcode + DPS + check.ToString();
         }
 
         /// <summary>
@@ -270,22 +268,22 @@ namespace SydaVan.Core.PAF
                 PCandDPS = PCandDPS.Replace(" ", "");
             }
             byte[] bytes = s_CDAlgorithm_Barcode(PCandDPS);
-            int num1 = 0;
-            int num2 = 0;
+            int rowSum = 0;
+            int columnSum = 0;
             int index = 0;
             while (index < bytes.Length)
             {
                 byte b = bytes[index];
                 // Each value 0-35 is split into a row (value / 6) and a column (value % 6), both
                 // 0-5, and each is stored plus one. For 'B' = 11 this adds row 2 and column 6.
-                num1 += (int)b / 6 + 1;
-                num2 += (int)b % 6 + 1;
+                rowSum += (int)b / 6 + 1;
+                columnSum += (int)b % 6 + 1;
                 ++index;
             }
             // Folds the two sums back into one cell of the 6x6 grid, giving 0-35. If the row sum
             // is 13 and the column sum is 20, this gives 6 * (12 % 6) + 19 % 6 = 0 + 1 = 1.
-            int num3 = 6 * ((num1 - 1) % 6) + (num2 - 1) % 6;
-            return s_GetCheckDigit(num3);
+            int cell = 6 * ((rowSum - 1) % 6) + (columnSum - 1) % 6;
+            return s_GetCheckDigit(cell);
         }
 
         /// <summary>
