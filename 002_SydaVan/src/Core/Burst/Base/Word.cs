@@ -478,23 +478,17 @@ namespace SydaVan.Core.Burst.Base
 
         public static bool operator !=(Word lhs, Word rhs)
         {
-            bool result = false;
-            result = !(lhs == rhs);
-            return result;
+            return !(lhs == rhs);
         }
 
         public static bool operator !=(Word lhs, string rhs)
         {
-            bool result = false;
-            result = !(lhs == rhs);
-            return result;
+            return !(lhs == rhs);
         }
 
         public static bool operator !=(string lhs, Word rhs)
         {
-            bool result = false;
-            result = !(lhs == rhs);
-            return result;
+            return !(lhs == rhs);
         }
 
         /// <summary>
@@ -503,9 +497,7 @@ namespace SydaVan.Core.Burst.Base
         /// </summary>
         public override bool Equals(object obj)
         {
-            bool result = false;
-            result = base.Equals(obj);
-            return result;
+            return base.Equals(obj);
         }
 
         public override int GetHashCode()

@@ -77,49 +77,31 @@ namespace SydaVan.Core.Burst.Base {
 			return false;
 		}
 		public static string CamelCase(this string value) {
-			string Result;
-			Result = CamelCaseSB(value).ToString();
-			return Result;
+			return CamelCaseSB(value).ToString();
 		}
 		public static string NameCase(this string words) {
-			string Result;
-			Result = CamelCase(words, 'N', 0);
-			return Result;
+			return CamelCase(words, 'N', 0);
 		}
 		public static string AddressCase(this string words) {
-			string Result;
-			Result = CamelCase(words, 'A', 0);
-			return Result;
+			return CamelCase(words, 'A', 0);
 		}
 		public static string AddressCase(this string words, int startIndex) {
-			string Result;
-			Result = CamelCase(words, 'A', startIndex);
-			return Result;
+			return CamelCase(words, 'A', startIndex);
 		}
 		public static string JobCase(this string words) {
-			string Result;
-			Result = CamelCase(words, 'J', 0);
-			return Result;
+			return CamelCase(words, 'J', 0);
 		}
 		public static string JobCase(this string words, int startIndex) {
-			string Result;
-			Result = CamelCase(words, 'J', startIndex);
-			return Result;
+			return CamelCase(words, 'J', startIndex);
 		}
 		public static string DeptCase(this string words) {
-			string Result;
-			Result = CamelCase(words, 'D', 0);
-			return Result;
+			return CamelCase(words, 'D', 0);
 		}
 		public static string DeptCase(this string words, int startIndex) {
-			string Result;
-			Result = CamelCase(words, 'D', startIndex);
-			return Result;
+			return CamelCase(words, 'D', startIndex);
 		}
 		public static string CompanyCase(this string words) {
-			string Result;
-			Result = words.CompanyCase(0);
-			return Result;
+			return words.CompanyCase(0);
 		}
 		public static string CompanyCase(this string words, int startIndex) {
 			bool test;
@@ -273,7 +255,6 @@ namespace SydaVan.Core.Burst.Base {
 			sb.Length = strLen;
 		}
 		public static string AsInitials(this string value) {
-			string initialsStr;
 			// Each character is followed by one space except the last, so a length of n needs
 			// 2n-1: "JS" becomes "J S". An empty input would make this capacity negative and
 			// throw.
@@ -284,8 +265,7 @@ namespace SydaVan.Core.Burst.Base {
 					sb.Append(' ');
 				}
 			}
-			initialsStr = sb.ToString();
-			return initialsStr;
+			return sb.ToString();
 		}
 
 		public static string FormatUKZIP(this string ZIP, string ZipPattern) {
