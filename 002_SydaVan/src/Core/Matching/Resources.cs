@@ -71,16 +71,12 @@ namespace SydaVan.Core.Matching
 		/// <param name="path">Path.</param>
 		public static bool SetPath (string path)
 		{
-			bool ret = false;
-			
 			// If Deserialize throws, the exception propagates and DefaultStyle keeps its earlier
 			// value, because it is assigned afterwards.
 			MatchRules = new MatchRules (path);
 			DefaultStyle = new Burst.Address.Styling (true);
 			// The method never returns false and reports failure only by throwing.
-			ret = true;
-			
-			return ret;
+			return true;
 		}
 		
 		/// <summary>
@@ -91,14 +87,12 @@ namespace SydaVan.Core.Matching
 		/// <param name="ad2list">Ad2list.</param>
 		public static Fuzzy.MatchType ListMatch (MatchableAddress.Field ad1, List<MatchableAddress.Field> ad2list)
 		{
-			Fuzzy.MatchType ret;
 			// The single field is wrapped in a one-element list so the list rules apply, including
 			// Dangerous for an empty ad2list.
 			List<MatchableAddress.Field> ll = new List<MatchableAddress.Field> (1);
 			ll.Add (ad1);
 
-			ret = ListMatch (ll, ad2list);
-			return ret;
+			return ListMatch (ll, ad2list);
 		}
 		
 		/// <summary>

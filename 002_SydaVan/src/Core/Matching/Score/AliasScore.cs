@@ -127,17 +127,13 @@ namespace SydaVan.Core.Matching.Score
 		/// reusing them must clear the stacks first.
 		/// </summary>
 		public static int AliasScorer(Sentence sen1, Sentence sen2, Sentence.MatchDelegate matchDelegate) {
-			int result = 0;
-
 			sen1.MatchStacks(matchDelegate, DictionaryType.UKAlias, '£');
 			sen2.MatchStacks(matchDelegate, DictionaryType.UKAlias, '£');
 
 			sen1.ApplyAliasStacks(AliasScore.styling);
 			sen2.ApplyAliasStacks(AliasScore.styling);
 
-			result = sen1.ToString(styling).ExactDistance(sen2.ToString(styling));
-
-			return result;
+			return sen1.ToString(styling).ExactDistance(sen2.ToString(styling));
 		}
 
 		public static int InitScorer(string s1, string s2) {
@@ -233,15 +229,12 @@ namespace SydaVan.Core.Matching.Score
 
 		public static string Inits(this string s1, bool useBaseValue = true) {
 			Sentence sen1 = null;
-			string result = null;
 
 			sen1 = s1.ToSentence(Styling.Uppercase);
 
 			sen1.MatchStacks(new Sentence.MatchDelegate(UK.Match.Company), DictionaryType.UKCompanyInfomation, 'C');
 
-			result = sen1.Inits(useBaseValue);
-
-			return result;
+			return sen1.Inits(useBaseValue);
 		}
 
 		/// <summary>
@@ -251,8 +244,6 @@ namespace SydaVan.Core.Matching.Score
 		private static string Inits(this Sentence a, bool b = true) {
 			StringBuilder sb = new StringBuilder(20);
 			bool add;
-
-			string result = null;
 
 			foreach(Word aa in a) {
 				if (b)
@@ -264,9 +255,7 @@ namespace SydaVan.Core.Matching.Score
 					sb.Append(aa.Value[0]);
 			}
 
-			result = sb.ToString().ToUpper();
-
-			return result;
+			return sb.ToString().ToUpper();
 		}
 
 		private static string InitString(this Sentence a) {
