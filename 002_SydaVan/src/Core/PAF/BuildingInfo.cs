@@ -322,14 +322,12 @@ namespace SydaVan.Core.PAF
         private bool ManageQueryComponents(string thisBuilding, string thisBuildingRange, string otherBuilding, string otherBuildingRange)
         {
             int? thisBuildingNumber, thisBuildingRangeEnd, otherBuildingNumber, otherBuildingRangeEnd;
-            bool retVal;
             thisBuildingNumber = QualTFareIdentifierComponent(thisBuilding);
             thisBuildingRangeEnd = QualTFareIdentifierComponent(thisBuildingRange);
             otherBuildingNumber = QualTFareIdentifierComponent(otherBuilding);
             otherBuildingRangeEnd = QualTFareIdentifierComponent(otherBuildingRange);
 
-            retVal = ManageQueryComponents(thisBuildingNumber, thisBuildingRangeEnd, otherBuildingNumber, otherBuildingRangeEnd);
-            return retVal;
+            return ManageQueryComponents(thisBuildingNumber, thisBuildingRangeEnd, otherBuildingNumber, otherBuildingRangeEnd);
         }
 
         /// <summary>

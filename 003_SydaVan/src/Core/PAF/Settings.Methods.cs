@@ -45,11 +45,9 @@ namespace SydaVan.Core.PAF
 
 		public bool GetDisregradableAtOrd(int ord)
 			{
-			bool disregard = false;
 			this.PopWeight();
 			// Same ordering as GetWeightAtOrd; the two PO entries always report true.
-			disregard = weightCache[SETTINGS_CACHE_COUNT - ord - 1].Second;
-			return disregard;
+			return weightCache[SETTINGS_CACHE_COUNT - ord - 1].Second;
 			}
 
 		/// <summary>
@@ -59,11 +57,9 @@ namespace SydaVan.Core.PAF
 		/// <returns>true when the weight at the ordinal is zero</returns>
 		public bool StopAtOrg(int ord)
 			{
-			bool stopAtOrg = false;
 			this.PopWeight();
 			// The two PO entries are never zero, so only ordinals 2 to 7 can return true.
-			stopAtOrg = weightCache[SETTINGS_CACHE_COUNT - ord - 1].First == 0;
-			return stopAtOrg;
+			return weightCache[SETTINGS_CACHE_COUNT - ord - 1].First == 0;
 			}
 
 		internal bool DefaultSettings(string a, string b)

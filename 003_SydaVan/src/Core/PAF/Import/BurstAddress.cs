@@ -486,11 +486,9 @@ namespace SydaVan.Core.PAF.Import
 
         public string GetElement(UKCountry.UKElement ele, bool full = true)
         {
-            string o;
             // The full flag asks for the whole element. When it is false, the element comes back
             // without its identifier.
-            o = this.ukCountry.GetElementData(ele, stylingOptions, full);
-            return o;
+            return this.ukCountry.GetElementData(ele, stylingOptions, full);
         }
 
         public string GetElement(UKCountry.UKSubElement ele)

@@ -36,9 +36,7 @@ namespace SydaVan.Core.PAF.Indexes
                 {
                     this.m_SubBuildingName = this.m_addressItem.AddressStrings.SubBuildingName(this.m_addressItem.LocalityType);
                 }
-                string subBuildingName;
-                subBuildingName = this.m_SubBuildingName;
-                return subBuildingName;
+                return this.m_SubBuildingName;
             }
         }
         public string BuildingName
@@ -51,9 +49,7 @@ namespace SydaVan.Core.PAF.Indexes
                 {
                     this.m_BuildingName = this.m_addressItem.AddressStrings.BuildingName(this.m_addressItem.BuildingNameType);
                 }
-                string buildingName;
-                buildingName = this.m_BuildingName;
-                return buildingName;
+                return this.m_BuildingName;
             }
         }
         public string BuildingNumber
@@ -86,9 +82,7 @@ namespace SydaVan.Core.PAF.Indexes
                 {
                     this.m_DependantThroughfare = this.m_addressItem.PAFHeaderSection.DependantThroughfare(this.m_addressItem.DependentThoroughfareOrDependant);
                 }
-                string dependantThroughfare;
-                dependantThroughfare = this.m_DependantThroughfare;
-                return dependantThroughfare;
+                return this.m_DependantThroughfare;
             }
         }
         public string DependantThroughfareDescriptor
@@ -101,9 +95,7 @@ namespace SydaVan.Core.PAF.Indexes
                 {
                     this.m_DependantThroughfareDescriptor = this.m_addressItem.AddressStrings.ThroughfareDescriptor(this.m_addressItem.DependentDescriptorOrDoubleDependentLocalityID);
                 }
-                string dependantThroughfareDescriptor;
-                dependantThroughfareDescriptor = this.m_DependantThroughfareDescriptor;
-                return dependantThroughfareDescriptor;
+                return this.m_DependantThroughfareDescriptor;
             }
         }
         public string Throughfare
@@ -116,9 +108,7 @@ namespace SydaVan.Core.PAF.Indexes
                     // table as the dependent one, indexed by the major-name code.
                     this.m_Throughfare = this.m_addressItem.PAFHeaderSection.DependantThroughfare(this.m_addressItem.ThoroughfareOrMajorName);
                 }
-                string throughfare;
-                throughfare = this.m_Throughfare;
-                return throughfare;
+                return this.m_Throughfare;
             }
         }
         public string ThroughfareDescriptor
@@ -129,9 +119,7 @@ namespace SydaVan.Core.PAF.Indexes
                 {
                     this.m_ThroughfareDescriptor = this.m_addressItem.AddressStrings.ThroughfareDescriptor(this.m_addressItem.ThorofareDescriptorOrMajorNameDescriptor);
                 }
-                string throughfareDescriptor;
-                throughfareDescriptor = this.m_ThroughfareDescriptor;
-                return throughfareDescriptor;
+                return this.m_ThroughfareDescriptor;
             }
         }
         public IEnumerable<string> ThroughfareAlias

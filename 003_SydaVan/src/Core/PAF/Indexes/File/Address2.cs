@@ -176,11 +176,7 @@ namespace SydaVan.Core.PAF.Indexes.File
 
         public override FileItem Get(int key)
         {
-            AddressItem2 ai;
-
-            ai = AddressItem2.Create(this, key, lite);
-
-            return ai;
+            return AddressItem2.Create(this, key, lite);
         }
 
         public IAddressItem[] Get(SydaVan.Core.Indexes.Sets.IStructuredSet keys, string Outcode = null, string Incode = null)

@@ -69,10 +69,7 @@ namespace SydaVan.Core.PAF.Indexes.File
 		///		 
 		public override FileItem Get(int key)
 		{
-			FileItem item = null;
-			item = new UDPRNItem(this, key);
-
-			return item;
+			return new UDPRNItem(this, key);
 		}
 
 		public override FileStream CreateFile(string sourceDB, string destPath, string password)

@@ -80,9 +80,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
         {
             // Existence is checked only against the outward-plus-inward table, never the main
             // table.
-            bool b = false;
-            b = _oi.Contains(OutCode, InCode);
-            return b;
+            return _oi.Contains(OutCode, InCode);
         }
 
         /// <summary>

@@ -48,10 +48,8 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
         }
         public IStructuredSet GetRaw(string Building, string Town)
         {
-            IStructuredSet set = null;
             // The argument order is town then building, the reverse of this method's parameters.
-            set = GetRaw(m_buildingCommand, Town, Building);
-            return set;
+            return GetRaw(m_buildingCommand, Town, Building);
         }
         public IStructuredSet Get(string Town)
         {
@@ -65,19 +63,15 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
         }
         public IStructuredSet Get(String Building, String Town)
         {
-            IStructuredSet r = null;
             // Both town and building text are collapsed to single spaces and passed through the
             // same normalizer, so they match keys stored the same way; a null Town or Building is
             // not guarded here, unlike the single-argument overload.
             string t = Resources.DB.GetTownSX(Regex.Replace(Town, @"\s+", " ")), p = Resources.DB.GetTownSX(Regex.Replace(StructuredSetBase<TokenRecord>.Clean(Building), @"\s+", " "));
-            r = GetRaw(p, t);
-            return r;
+            return GetRaw(p, t);
         }
         public IStructuredSet Get(string Town, string BuildingNumber, string BuildingName)
         {
-            IStructuredSet r = null;
-            r = Get(Town, BuildingNumber, BuildingName, null);
-            return r;
+            return Get(Town, BuildingNumber, BuildingName, null);
         }
         public IStructuredSet Get(string Town, string BuildingNumber, string BuildingName, string SubBuildingName, int maxresults = -1)
         {
