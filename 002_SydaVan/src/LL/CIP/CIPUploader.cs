@@ -175,16 +175,12 @@ namespace SydaVan.LL.CIP
 
         public bool UploadIt(string sourceDirectory, string SourceFilename, string ftpDestinationFolder, string prefix, string userName, string pwd)
         {
-            var back = false;
-
             // A new GUID is appended to folder and prefix on each call, so repeated uploads never
             // share a destination name.
             var DESTINATION = String.Concat(ftpDestinationFolder, prefix, Guid.NewGuid());
             var EXP_FILE = Path.Combine(sourceDirectory, SourceFilename);
 
-            back = UploadWebDavFile(EXP_FILE, DESTINATION, userName, pwd);
-
-            return back;
+            return UploadWebDavFile(EXP_FILE, DESTINATION, userName, pwd);
         }
     }
 }

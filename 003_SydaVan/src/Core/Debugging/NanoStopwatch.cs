@@ -161,11 +161,7 @@ namespace SydaVan.Core.Debugging
             sb.Append(b);
             sb.Append("\r\n");
 
-            string st;
-
-            st = sb.ToString();
-
-            return st;
+            return sb.ToString();
         }
     }
 }
