@@ -368,13 +368,13 @@ namespace SydaVan.Engine.Dps.Api
                     return DpsExitCode.InvalidCharacterInFileRoot;
                 }
 
-                if ((Utils.ContainsCharacterNotInKnownSetWords(project.Client)))
+                if ((Utils.HasForbiddenCharacter(project.Client)))
                 {
                     ShowUnlicensedMessage((string.Format("Client Description '{0}' contains invalid characters", project.Client)), null);
                     return DpsExitCode.InvalidCharacterInClientDescription;
                 }
 
-                if ((Utils.ContainsCharacterNotInKnownSetWords(project.Id)))
+                if ((Utils.HasForbiddenCharacter(project.Id)))
                 {
                     ShowUnlicensedMessage((string.Format("Project Id {0} contains invalid characters", project.Id)), null);
                     return DpsExitCode.InvalidChacterInProjectId;

@@ -17,10 +17,5 @@ namespace SydaVan.Engine.Dps.Api
         {
             return name != null && (name.IndexOfAny(ForbiddenCharacters) >= 0 || name.Any(char.IsControl));
         }
-
-        /// <summary>
-        /// Client descriptions and project ids are held to the same characters as file names.
-        /// </summary>
-        public static bool ContainsCharacterNotInKnownSetWords(string text) => HasForbiddenCharacter(text);
     }
 }
