@@ -815,13 +815,11 @@ internal sealed class Holder189
 internal sealed class Holder190
 {
     internal static Holder190 Instance;
-    internal static string xua(SydaVan.Core.PAF.BuildingInfo building) => building.Floor;
 }
 
 internal sealed class Holder191
 {
     internal static Holder191 Instance;
-    internal static string xuc(SydaVan.Core.PAF.BuildingInfo building) => building.Block;
 }
 
 internal sealed class Holder192
@@ -1042,8 +1040,6 @@ internal sealed class Holder234
 internal sealed class Holder235
 {
     internal static Holder235 Instance;
-    // Adds a value to a field list as FieldScorer parses it (FullAddress).
-    internal static int xxm(System.Collections.Generic.List<SydaVan.Core.PAF.Score.IField> fields, bool isReference, SydaVan.Core.PAF.Score.FieldType type, SydaVan.Core.PAF.Score.FieldCategory category, string value, string extra, bool alternative, bool optional) => string.IsNullOrEmpty(value) ? 0 : FieldScorer.ParseAddressFields(fields, isReference, type, category, value, extra, alternative, optional);
 }
 
 internal sealed class Holder236
@@ -1831,7 +1827,6 @@ internal sealed class Holder390
 internal sealed class Holder391
 {
     internal static Holder391 Instance;
-    internal static string yjm(SydaVan.Core.PAF.Indexes.FullAddress address) => address.OrganisationName;
 }
 
 internal sealed class Holder392
@@ -1882,13 +1877,11 @@ internal sealed class Holder400
 internal sealed class Holder401
 {
     public static Holder401 Instance;
-    internal static string ykg(SydaVan.Core.PAF.BuildingInfo building) => building.QualTfare;
 }
 
 internal sealed class Holder402
 {
     public static Holder402 Instance;
-    internal static string yki(SydaVan.Core.PAF.BuildingInfo building) => building.QualTfareIdent;
 }
 
 internal sealed class Holder403
@@ -1909,13 +1902,11 @@ internal sealed class Holder405
 internal sealed class Holder406
 {
     internal static Holder406 Instance;
-    internal static SydaVan.Core.PAF.BuildingInfo ykq(SydaVan.Core.PAF.Indexes.FullAddress address) => address.BuildingInfo;
 }
 
 internal sealed class Holder407
 {
     internal static Holder407 Instance;
-    internal static string yks(SydaVan.Core.PAF.Indexes.FullAddress address) => address.DepartmentName;
 }
 
 internal sealed class Holder408

@@ -42,7 +42,7 @@ namespace SydaVan.Core.PAF.Indexes
             {
                 case FieldCategory.Top:
                     {
-                        int added = Holder235.xxm(m_topFields, false, type, category, value, null, isAlternative, false);
+                        int added = FieldScorer.ParseAddressFields(m_topFields, false, type, category, value, null, isAlternative, false);
                         // Only primary, required top fields raise m_RMTopFieldCount; alternative
                         // or optional ones are kept in the list but not counted.
                         bool counts = isAlternative == false && isOptional == false;
@@ -58,10 +58,10 @@ namespace SydaVan.Core.PAF.Indexes
                 case FieldCategory.Town:
                     // Town and county entries are never counted, and the optional flag is not
                     // passed to the helper for any category.
-                    Holder235.xxm(m_townFields, false, type, category, value, null, isAlternative, false);
+                    FieldScorer.ParseAddressFields(m_townFields, false, type, category, value, null, isAlternative, false);
                     break;
                 case FieldCategory.County:
-                    Holder235.xxm(m_countyFields, false, type, category, value, null, isAlternative, false);
+                    FieldScorer.ParseAddressFields(m_countyFields, false, type, category, value, null, isAlternative, false);
                     break;
                 // Only Top, Town and County are accepted; any other category throws.
                 default:
@@ -82,15 +82,15 @@ namespace SydaVan.Core.PAF.Indexes
                 if (isNew)
                 {
                     m_subBuildingFields = SingletonHolder409.wsp();
-                    Holder235.xxm(m_subBuildingFields, false, FieldType.SubBuildingName, FieldCategory.Top, SingletonHolder233.wfb(Holder406.ykq(this)), null, false, false);
-                    Holder235.xxm(m_subBuildingFields, false, FieldType.SubBuildingIdent, FieldCategory.Top, SingletonHolder264.whl(Holder406.ykq(this)), null, false, false);
-                    Holder235.xxm(m_subBuildingFields, false, FieldType.Floor, FieldCategory.Top, Holder190.xua(Holder406.ykq(this)), null, false, false);
-                    Holder235.xxm(m_subBuildingFields, false, FieldType.FloorIdent, FieldCategory.Top, Holder468.ypk(Holder406.ykq(this)), null, false, false);
-                    Holder235.xxm(m_subBuildingFields, false, FieldType.Block, FieldCategory.Top, Holder191.xuc(Holder406.ykq(this)), null, false, false);
-                    Holder235.xxm(m_subBuildingFields, false, FieldType.BlockIdent, FieldCategory.Top, Holder469.ypm(Holder406.ykq(this)), null, false, false);
+                    FieldScorer.ParseAddressFields(m_subBuildingFields, false, FieldType.SubBuildingName, FieldCategory.Top, SingletonHolder233.wfb(this.BuildingInfo), null, false, false);
+                    FieldScorer.ParseAddressFields(m_subBuildingFields, false, FieldType.SubBuildingIdent, FieldCategory.Top, SingletonHolder264.whl(this.BuildingInfo), null, false, false);
+                    FieldScorer.ParseAddressFields(m_subBuildingFields, false, FieldType.Floor, FieldCategory.Top, this.BuildingInfo.Floor, null, false, false);
+                    FieldScorer.ParseAddressFields(m_subBuildingFields, false, FieldType.FloorIdent, FieldCategory.Top, Holder468.ypk(this.BuildingInfo), null, false, false);
+                    FieldScorer.ParseAddressFields(m_subBuildingFields, false, FieldType.Block, FieldCategory.Top, this.BuildingInfo.Block, null, false, false);
+                    FieldScorer.ParseAddressFields(m_subBuildingFields, false, FieldType.BlockIdent, FieldCategory.Top, Holder469.ypm(this.BuildingInfo), null, false, false);
                     // BlockIdent is added twice from two different sources, so either form can
                     // match during scoring.
-                    Holder235.xxm(m_subBuildingFields, false, FieldType.BlockIdent, FieldCategory.Top, Holder470.ypo(Holder406.ykq(this)), null, false, false);
+                    FieldScorer.ParseAddressFields(m_subBuildingFields, false, FieldType.BlockIdent, FieldCategory.Top, Holder470.ypo(this.BuildingInfo), null, false, false);
                 }
                 else
                 {
@@ -137,13 +137,13 @@ namespace SydaVan.Core.PAF.Indexes
                     addName = !isRange;
                     if (addName)
                     {
-                        Holder235.xxm(m_bnameOrgFields, false, FieldType.BuildingName, FieldCategory.Top, SingletonHolder411.wst(SingletonHolder262.whh(Holder406.ykq(this))), null, false, false);
+                        FieldScorer.ParseAddressFields(m_bnameOrgFields, false, FieldType.BuildingName, FieldCategory.Top, SingletonHolder411.wst(SingletonHolder262.whh(this.BuildingInfo)), null, false, false);
                     }
 
-                    Holder235.xxm(m_bnameOrgFields, false, FieldType.BuildingName, FieldCategory.Top, Holder471.ypq(Holder406.ykq(this)), null, false, false);
-                    Holder235.xxm(m_bnameOrgFields, false, FieldType.BuildingIdent, FieldCategory.Top, Holder472.yps(Holder406.ykq(this)), null, false, false);
-                    Holder235.xxm(m_bnameOrgFields, false, FieldType.Organisation, FieldCategory.Top, SingletonHolder366.wph(Holder391.yjm(this)), null, false, false);
-                    Holder235.xxm(m_bnameOrgFields, false, FieldType.Department, FieldCategory.Top, SingletonHolder366.wph(Holder407.yks(this)), null, false, false);
+                    FieldScorer.ParseAddressFields(m_bnameOrgFields, false, FieldType.BuildingName, FieldCategory.Top, Holder471.ypq(this.BuildingInfo), null, false, false);
+                    FieldScorer.ParseAddressFields(m_bnameOrgFields, false, FieldType.BuildingIdent, FieldCategory.Top, Holder472.yps(this.BuildingInfo), null, false, false);
+                    FieldScorer.ParseAddressFields(m_bnameOrgFields, false, FieldType.Organisation, FieldCategory.Top, SingletonHolder366.wph(this.OrganisationName), null, false, false);
+                    FieldScorer.ParseAddressFields(m_bnameOrgFields, false, FieldType.Department, FieldCategory.Top, SingletonHolder366.wph(this.DepartmentName), null, false, false);
                 }
                 else
                 {
@@ -185,12 +185,12 @@ namespace SydaVan.Core.PAF.Indexes
                     addRaw = isRange;
                     if (addRaw)
                     {
-                        Holder235.xxm(m_bnumFields, false, FieldType.BuildingNumber, FieldCategory.Top, Holder465.ype(this), null, false, false);
+                        FieldScorer.ParseAddressFields(m_bnumFields, false, FieldType.BuildingNumber, FieldCategory.Top, Holder465.ype(this), null, false, false);
                     }
 
                     // These two number entries are always added, whether or not a range was found.
-                    Holder235.xxm(m_bnumFields, false, FieldType.BuildingNumber, FieldCategory.Top, SingletonHolder229.wet(Holder406.ykq(this)), null, false, false);
-                    Holder235.xxm(m_bnumFields, false, FieldType.BuildingNumber, FieldCategory.Top, SingletonHolder237.wfj(Holder406.ykq(this)), null, false, false);
+                    FieldScorer.ParseAddressFields(m_bnumFields, false, FieldType.BuildingNumber, FieldCategory.Top, SingletonHolder229.wet(this.BuildingInfo), null, false, false);
+                    FieldScorer.ParseAddressFields(m_bnumFields, false, FieldType.BuildingNumber, FieldCategory.Top, SingletonHolder237.wfj(this.BuildingInfo), null, false, false);
                 }
                 else
                 {
@@ -219,12 +219,12 @@ namespace SydaVan.Core.PAF.Indexes
                 if (isNew)
                 {
                     m_tfareFields = SingletonHolder409.wsp();
-                    Holder235.xxm(m_tfareFields, false, FieldType.TFare, FieldCategory.Top, SingletonHolder374.wpx(Holder406.ykq(this)), null, false, false);
-                    Holder235.xxm(m_tfareFields, false, FieldType.TfareIdent, FieldCategory.Top, SingletonHolder375.wpz(Holder406.ykq(this)), null, false, false);
-                    Holder235.xxm(m_tfareFields, false, FieldType.DepTFare, FieldCategory.Top, Holder401.ykg(Holder406.ykq(this)), null, false, false);
-                    Holder235.xxm(m_tfareFields, false, FieldType.DepTFareIdent, FieldCategory.Top, Holder402.yki(Holder406.ykq(this)), null, false, false);
-                    Holder235.xxm(m_tfareFields, false, FieldType.TFare, FieldCategory.Top, Holder473.ypu(Holder406.ykq(this)), null, false, false);
-                    Holder235.xxm(m_tfareFields, false, FieldType.TfareIdent, FieldCategory.Top, Holder474.ypw(Holder406.ykq(this)), null, false, false);
+                    FieldScorer.ParseAddressFields(m_tfareFields, false, FieldType.TFare, FieldCategory.Top, SingletonHolder374.wpx(this.BuildingInfo), null, false, false);
+                    FieldScorer.ParseAddressFields(m_tfareFields, false, FieldType.TfareIdent, FieldCategory.Top, SingletonHolder375.wpz(this.BuildingInfo), null, false, false);
+                    FieldScorer.ParseAddressFields(m_tfareFields, false, FieldType.DepTFare, FieldCategory.Top, this.BuildingInfo.QualTfare, null, false, false);
+                    FieldScorer.ParseAddressFields(m_tfareFields, false, FieldType.DepTFareIdent, FieldCategory.Top, this.BuildingInfo.QualTfareIdent, null, false, false);
+                    FieldScorer.ParseAddressFields(m_tfareFields, false, FieldType.TFare, FieldCategory.Top, Holder473.ypu(this.BuildingInfo), null, false, false);
+                    FieldScorer.ParseAddressFields(m_tfareFields, false, FieldType.TfareIdent, FieldCategory.Top, Holder474.ypw(this.BuildingInfo), null, false, false);
                     // The interval entries are only added when the interval source is non-null; an
                     // empty array adds nothing.
                     hasIntervals = Holder475.ypy(this) != null;
@@ -236,8 +236,8 @@ namespace SydaVan.Core.PAF.Indexes
                             interval = intervals[index];
                             // Interval entries are passed as alternatives, so under the Top
                             // counting rule below they would not raise the top field count.
-                            Holder235.xxm(m_tfareFields, false, FieldType.TFare, FieldCategory.Top, Holder477.yqc(interval), null, true, false);
-                            Holder235.xxm(m_tfareFields, false, FieldType.TfareIdent, FieldCategory.Top, Holder478.yqe(interval), null, true, false);
+                            FieldScorer.ParseAddressFields(m_tfareFields, false, FieldType.TFare, FieldCategory.Top, Holder477.yqc(interval), null, true, false);
+                            FieldScorer.ParseAddressFields(m_tfareFields, false, FieldType.TfareIdent, FieldCategory.Top, Holder478.yqe(interval), null, true, false);
                         }
                     }
                 }
