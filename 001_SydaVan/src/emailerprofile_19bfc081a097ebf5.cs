@@ -1295,7 +1295,6 @@ internal sealed class Holder285
 internal sealed class Holder286
 {
     public static Holder286 Instance;
-    internal static string ybk(SydaVan.Core.Indexes.Compression.lstring segment) => segment == null ? null : segment.ToString();
 }
 
 internal sealed class Holder287

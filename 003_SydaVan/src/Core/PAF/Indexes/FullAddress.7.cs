@@ -109,7 +109,7 @@ namespace SydaVan.Core.PAF.Indexes
                     if (this.segments.MoveNext())
                     {
                         this.segment = this.segments.Current;
-                        this.current = Holder286.ybk(this.segment);
+                        this.current = this.segment?.ToString();
                         // State 1 marks a pending value; Dispose in this state still releases the
                         // list enumerator.
                         this.state = 1;
@@ -246,7 +246,7 @@ namespace SydaVan.Core.PAF.Indexes
                     if (this.segments.MoveNext())
                     {
                         this.segment = this.segments.Current;
-                        this.current = Holder286.ybk(this.segment);
+                        this.current = this.segment?.ToString();
                         this.state = 1;
                         return true;
                     }
