@@ -1380,8 +1380,6 @@ internal sealed class Holder302
 internal sealed class Holder303
 {
     internal static Holder303 Instance;
-    // A value of the Info table of an index database (Indexes.File.Address).
-    internal static object ycs(System.Data.SQLite.SQLiteConnection connection, string key) => SydaVan.Core.PAF.Indexes.File.SQLiteUtils.GetValue(connection, key);
 }
 
 internal sealed class Holder304

@@ -147,8 +147,8 @@ namespace SydaVan.Core.PAF.Indexes.File
                 int recordsRead = 0;
 
                 /* header */
-                key = (string)Holder303.ycs(sourceConnection, "key");
-                data = (long)Holder303.ycs(sourceConnection, "data");
+                key = (string)SQLiteUtils.GetValue(sourceConnection, "key");
+                data = (long)SQLiteUtils.GetValue(sourceConnection, "data");
                 bw.Write(Convert.ToInt32(key, 10));
                 bw.Write(data);
 
