@@ -1535,8 +1535,6 @@ internal sealed class Holder333
 internal sealed class Holder334
 {
     internal static Holder334 Instance;
-    // The password of the PAF database.
-    internal static string yfc() => SydaVan.Core.PAF.Resources.DB.Password;
 }
 
 internal sealed class Holder335

@@ -1,6 +1,7 @@
 using System;
 using System.Data.SQLite;
 using SydaVan.Core.Indexes.SQLLite;
+using SydaVan.Core.PAF.Resources;
 
 namespace SydaVan.Core.PAF.Indexes.SQLLite
 {
@@ -28,10 +29,10 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
 			{
 				_filename = filename;
 				this.cxn = new SQLiteConnection("Data Source=" + filename + ";Version=3;New=False;Compress=False;Day Mask=4gb", true);
-				bool hasPassword = !string.IsNullOrEmpty(Holder334.yfc());
+				bool hasPassword = !string.IsNullOrEmpty(DB.Password);
 
 				if (hasPassword)
-					this.cxn.SetPassword(Holder334.yfc());
+					this.cxn.SetPassword(DB.Password);
 
 				this.cxn.Open();
 
