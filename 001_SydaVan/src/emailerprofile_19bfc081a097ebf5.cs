@@ -1580,8 +1580,6 @@ internal sealed class Holder342
 internal sealed class Holder343
 {
     public static Holder343 Instance;
-    // Writes a progress line of the single-address processor.
-    internal static void yfu(string message) => System.Diagnostics.Debug.WriteLine(message);
 }
 
 internal sealed class Holder344

@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.Threading;
 using SydaVan.Core.Indexes;
 using NLog;
@@ -56,7 +57,7 @@ namespace SydaVan.Core.PAF.Batch
             // loaded. The lite flag is passed on here as well.
             DBSettings dbserts = SelfHolder388.aaba(PAFDBPath, BurstDBFile, MatchDBPath);
             SelfHolder389.aabc(dbserts, true, lite);
-            Holder343.yfu(StringTable.Lookup(60476));
+            Debug.WriteLine(StringTable.Lookup(60476));
             SelfHolder390.aabe(StringTable.Lookup(60476));
             // The thread handle is kept in loaderThread. This call and the one after it both act
             // on that same thread object.
