@@ -9,37 +9,6 @@ using System.Windows.Forms;
 using SydaVan.Engine.Dps.Params;
 using SydaVan.Winforms.Designer.UpdateControls;
 
-namespace SwiftSortCmd
-{
-    internal static class CommandHandler
-    {
-        public static void WriteErrorMessage(string message) => MessageBox.Show(message);
-    }
-
-    internal static class MessageFormatter2
-    {
-        public static string FormatMessage(string text, string detail) => string.Concat(text, detail);
-    }
-}
-
-namespace SydaVan.SwiftSort.Commands.Processors
-{
-    internal static class XmlConvert
-    {
-        public static DpsSystemSettings ToObjectForDps(string filePath) => DpsSystemSettings.Load(filePath);
-
-        public static string ToStrForDps(DpsSystemSettings settings) => settings.ToString();
-    }
-}
-
-namespace SydaVan.SwiftSort.Updates
-{
-    internal static class Helper
-    {
-        public static int ReviseFilesize(decimal percent) => Convert.ToInt32(percent);
-    }
-}
-
 namespace SydaVan.SwiftSort.DocProcSys
 {
     internal static class ResourceLookup { public static DataTable aiwx(DataTableCollection tables, string name) => tables[name]; }

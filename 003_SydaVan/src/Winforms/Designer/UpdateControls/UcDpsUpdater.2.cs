@@ -11,8 +11,6 @@ using System.IO;
 using System.Threading;
 using SydaVan.Engine.Dps;
 using SydaVan.Engine.Dps.Params;
-using SydaVan.SwiftSort.Commands.Processors;
-using SwiftSortCmd;
 
 namespace SydaVan.Winforms.Designer.UpdateControls
 {
@@ -54,17 +52,17 @@ namespace SydaVan.Winforms.Designer.UpdateControls
                     {
                         // A settings file that exists but cannot be read ends the process at once
                         // rather than falling back to defaults.
-                        settings = XmlConvert.ToObjectForDps(sSettingsFile);
+                        settings = DpsSystemSettings.Load(sSettingsFile);
                     }
                     catch (Exception e)
                     {
-                        CommandHandler.WriteErrorMessage(string.Format(StringTable.Lookup(125811), sSettingsFile, e.Message));
+                        MessageBox.Show(string.Format(StringTable.Lookup(125811), sSettingsFile, e.Message));
                         Environment.Exit(-1);
                     }
                 }
                 else
                 {
-                    CommandHandler.WriteErrorMessage(string.Concat(StringTable.Lookup(125828), ProductTitle));
+                    MessageBox.Show(string.Concat(StringTable.Lookup(125828), ProductTitle));
                     Environment.Exit(-1);
                 }
 
@@ -114,7 +112,7 @@ namespace SydaVan.Winforms.Designer.UpdateControls
             }
             catch (Exception ex)
             {
-                CommandHandler.WriteErrorMessage(MessageFormatter2.FormatMessage(StringTable.Lookup(126130), ex.Message));
+                MessageBox.Show(MessageFormatter2.FormatMessage(StringTable.Lookup(126130), ex.Message));
                 Environment.Exit(-1);
             }
         }
@@ -167,7 +165,7 @@ namespace SydaVan.Winforms.Designer.UpdateControls
 
         private string SerializeSettings()
         {
-            string sUpdateSettingsXmlContent = XmlConvert.ToStrForDps(settings);
+            string sUpdateSettingsXmlContent = settings.ToString();
             return sUpdateSettingsXmlContent;
         }
 
@@ -215,7 +213,7 @@ namespace SydaVan.Winforms.Designer.UpdateControls
 
                 if (hDownloader.Action == DownloadAction.DownloadActionDownload)
                 {
-                    row.Cells[ActionTextColumn].Value = SydaVan.SwiftSort.Updates.Helper.ReviseFilesize(hDownloader.percent);
+                    row.Cells[ActionTextColumn].Value = Convert.ToInt32(hDownloader.percent);
                     return;
                 }
 
@@ -239,7 +237,7 @@ namespace SydaVan.Winforms.Designer.UpdateControls
             }
             catch (Exception ex)
             {
-                CommandHandler.WriteErrorMessage(string.Concat(DownloadErrorFormat, ex.Message));
+                MessageBox.Show(string.Concat(DownloadErrorFormat, ex.Message));
                 return;
             }
         }
@@ -338,7 +336,7 @@ namespace SydaVan.Winforms.Designer.UpdateControls
                 }
                 else
                 {
-                    CommandHandler.WriteErrorMessage(string.Concat(UpdateErrorFormat, ex.Message));
+                    MessageBox.Show(string.Concat(UpdateErrorFormat, ex.Message));
                 }
             }
 
