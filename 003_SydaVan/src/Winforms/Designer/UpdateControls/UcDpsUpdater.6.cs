@@ -1,8 +1,8 @@
 using System;
 using System.Data;
+using System.Drawing;
 using System.Windows.Forms;
 using SydaVan.SwiftSort.Updates;
-using SydaVan.SwiftSort.DocProcSys;
 
 namespace SydaVan.Winforms.Designer.UpdateControls
 {
@@ -16,41 +16,41 @@ namespace SydaVan.Winforms.Designer.UpdateControls
         /// </summary>
         private DataTable BuildUpdateTable(Updates updates)
         {
-            DataTable check = ResourceLookup.aiwx(UpdateSourceResolver.akgh(updates), StringTable.Lookup(130527));
+            DataTable check = updates.Tables[StringTable.Lookup(130527)];
             // The check table's first row is read only when it has at least one row, so an empty
             // or missing table goes on to normal loading.
-            if (check != null && RowCountProvider.uap(TableRowsProvider.uav(check)) > 0)
+            if (check != null && check.Rows.Count > 0)
             {
-                if (StringComparer2.rby(StringNormalizer.qxo(BuilderText.qsw(ChildRowGetter.uaz(RowIndexer.abto(TableRowsProvider.uav(check), 0), 0))), StringTable.Lookup(130531)))
+                if (string.Equals(BuilderText.qsw(check.Rows[0][0]).ToLower(), StringTable.Lookup(130531)))
                 {
                     // The message box appears only in interactive mode; in auto mode the failure
                     // is just logged.
                     if (autoDownload == false)
-                        MessageBoxShower.agkb(StringTable.Lookup(130541), StringTable.Lookup(130379), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
-                    LogWriter2.ajwn(this, StringTable.Lookup(130404));
+                        MessageBox.Show(StringTable.Lookup(130541), StringTable.Lookup(130379), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                    WriteLog(StringTable.Lookup(130404));
                     hasLoadFailed = true;
                     return null;
                 }
             }
-            DataTable result = ResourceLookup.aiwx(UpdateSourceResolver.akgh(updates), DpsTableKey);
+            DataTable result = updates.Tables[DpsTableKey];
             if (result != null)
             {
                 // Each table gets the same column mapping and name column before merging, so
                 // merged rows share one schema.
-                TableColumnMapper.akgl(ColumnCollectionProvider.akgj(result), ColumnMapping);
-                ColumnValueSetter.akgn(this, result, FileTypeColumn, DpsNameColumn);
+                result.Columns.Add(ColumnMapping);
+                ColumnValueSetter.SetForAllRows(this, result, FileTypeColumn, DpsNameColumn);
             }
-            DataTable tableT = ResourceLookup.aiwx(UpdateSourceResolver.akgh(updates), DpsSecondTableKey);
+            DataTable tableT = updates.Tables[DpsSecondTableKey];
             if (tableT != null)
             {
-                TableColumnMapper.akgl(ColumnCollectionProvider.akgj(tableT), ColumnMapping);
-                ColumnValueSetter.akgn(this, tableT, FileTypeColumn, DpsSecondNameColumn);
+                tableT.Columns.Add(ColumnMapping);
+                ColumnValueSetter.SetForAllRows(this, tableT, FileTypeColumn, DpsSecondNameColumn);
             }
-            DataTable tableK = ResourceLookup.aiwx(UpdateSourceResolver.akgh(updates), ThirdTableKey);
+            DataTable tableK = updates.Tables[ThirdTableKey];
             if (tableK != null)
             {
-                TableColumnMapper.akgl(ColumnCollectionProvider.akgj(tableK), ColumnMapping);
-                ColumnValueSetter.akgn(this, tableK, FileTypeColumn, ThirdNameColumn);
+                tableK.Columns.Add(ColumnMapping);
+                ColumnValueSetter.SetForAllRows(this, tableK, FileTypeColumn, ThirdNameColumn);
             }
             // The first table that exists is the base and the later ones merge into it; for
             // example, with only the second and third tables present, the third merges into the
@@ -58,15 +58,15 @@ namespace SydaVan.Winforms.Designer.UpdateControls
             if (result != null)
             {
                 if (tableT != null)
-                    TableMerger.akgp(result, tableT);
+                    result.Merge(tableT);
                 if (tableK != null)
-                    TableMerger.akgp(result, tableK);
+                    result.Merge(tableK);
                 return result;
             }
             else if( tableT != null)
             {
                 if (tableK != null)
-                    TableMerger.akgp(tableT, tableK);
+                    tableT.Merge(tableK);
                 return tableT;
             }
             else if (tableK != null)
@@ -82,21 +82,21 @@ namespace SydaVan.Winforms.Designer.UpdateControls
         /// </summary>
         private void MarkPendingRows()
         {
-            foreach (System.Windows.Forms.DataGridViewRow row in DataGridViewProvider.agfn(updateGrid))
+            foreach (System.Windows.Forms.DataGridViewRow row in updateGrid.Rows)
             {
-                string fileTypeText = BuilderText.qsw(CellValueReader.agin(CellLookup.ajkx(RowCellAccessor.aghd(row), FileTypeColumn)));
+                string fileTypeText = BuilderText.qsw(row.Cells[FileTypeColumn].Value);
                 // The file type cell is parsed into DownloadFileType ignoring case; text that is
                 // not a member throws.
-                DownloadFileType fileType = (DownloadFileType)InstanceHolder018.aead(RuntimeTypeResolver.qmw(typeof(DownloadFileType).TypeHandle), fileTypeText, true);
-                if (StringChecks.qno(FileNameResolver.akad(this, fileType)))
+                DownloadFileType fileType = (DownloadFileType)Enum.Parse(typeof(DownloadFileType), fileTypeText, true);
+                if (StringChecks.qno(GetPathFor(fileType)))
                 {
-                    CellValueWriter.aghv(CellLookup.ajkx(RowCellAccessor.aghd(row), ActionColumn), PendingText);
-                    System.Windows.Forms.DataGridViewCell cell = CellLookup.ajkx(RowCellAccessor.aghd(row), ActionColumn);
+                    row.Cells[ActionColumn].Value = PendingText;
+                    System.Windows.Forms.DataGridViewCell cell = row.Cells[ActionColumn];
                     // A new style is built for each cell so the rows do not share one style
                     // object.
-                    System.Windows.Forms.DataGridViewCellStyle style = CellStyleFactory.agoj();
-                    CellStyleSetter.agnz(style, DefaultStyleProvider.ahgb());
-                    RowStyleApplier.akaf(cell, style);
+                    System.Windows.Forms.DataGridViewCellStyle style = new DataGridViewCellStyle();
+                    style.ForeColor = Color.Red;
+                    cell.Style = style;
                 }
             }
         }
@@ -112,69 +112,69 @@ namespace SydaVan.Winforms.Designer.UpdateControls
                 LocalDownloader downloader = (LocalDownloader)sender;
                 // The id may already have been removed by the progress handler when the row was
                 // cancelled, so it is only removed if it is still there.
-                if (jdb.ajzd(SelectedIds, jgv.akgr(downloader)))
-                    jdc.ajzf(SelectedIds, jgv.akgr(downloader));
+                if (SelectedIds.Contains(downloader.Id))
+                    SelectedIds.Remove(downloader.Id);
                 // When no selected ids remain, every download has ended, so the start, browse and
                 // cancel buttons come back and stop is turned off.
-                if (jdd.ajzh(SelectedIds) == 0)
+                if (SelectedIds.Count == 0)
                 {
-                    SingletonHolder564.xeo(startButton, true);
-                    SingletonHolder564.xeo(stopButton, false);
-                    SingletonHolder564.xeo(browseButton, true);
-                    SingletonHolder564.xeo(cancelButton, true);
-                    jfx.akev(this);
+                    startButton.Enabled = true;
+                    stopButton.Enabled = false;
+                    browseButton.Enabled = true;
+                    cancelButton.Enabled = true;
+                    ApplySortMode(DataGridViewColumnSortMode.Automatic);
                 }
 
-                System.Windows.Forms.DataGridViewRow row = jcv.ajyr(this, jgv.akgr(downloader), updateGrid);
+                System.Windows.Forms.DataGridViewRow row = FindRowByGuid(downloader.Id, updateGrid);
                 // A downloader without a matching grid row cannot report its result, so this
                 // throws and the error goes to the catch below.
                 if (row == null)
-                    throw ExceptionFactory3.raw(AliasBuilder.qmq(MissingDownloaderFormat, (object)jgv.akgr(downloader)));
+                    throw new Exception(string.Concat(MissingDownloaderFormat, (object)downloader.Id));
                 // Order matters: an error is checked first, then cancellation, then an exception
                 // passed as the result; a download is treated as completed only when none of these
                 // apply.
-                if (jdf.ajzl(e) != null)
+                if (e.Error != null)
                 {
-                    CellValueWriter.aghv(CellLookup.ajkx(RowCellAccessor.aghd(row), ColumnSelected), ExceptionDescriber.udt(jdf.ajzl(e)));
+                    row.Cells[ColumnSelected].Value = e.Error.Message;
                 }
-                else if (jdg.ajzn(e) == true)
+                else if (e.Cancelled == true)
                 {
-                    CellValueWriter.aghv(CellLookup.ajkx(RowCellAccessor.aghd(row), ColumnSelected), SuccessText);
+                    row.Cells[ColumnSelected].Value = SuccessText;
                     // The download finished but reported a count above zero, so the row gets the
                     // error colour.
-                    if (jgw.akgt(downloader) > 0)
-                        hkk.agob(ColumnCellProvider.aglx(row), ErrorRowColor);
+                    if (downloader.TotalBytesDownloaded > 0)
+                        row.DefaultCellStyle.BackColor = ErrorRowColor;
                     if (autoDownload == true)
-                        LogWriter2.ajwn(this, AliasBuilder.qmq(StringTable.Lookup(130746), CellValueReader.agin(CellLookup.ajkx(RowCellAccessor.aghd(row), ColumnFileName))));
+                        WriteLog(string.Concat(StringTable.Lookup(130746), row.Cells[ColumnFileName].Value));
                 }
-                else if (jdi.ajzr(e) is System.Exception)
+                else if (e.Result is System.Exception)
                 {
-                    CellValueWriter.aghv(CellLookup.ajkx(RowCellAccessor.aghd(row), ColumnSelected), ExceptionDescriber.udt(jdi.ajzr(e) as System.Exception));
-                    CellValueWriter.aghv(CellLookup.ajkx(RowCellAccessor.aghd(row), ColumnProgress), StringTable.Lookup(130614));
-                    LogWriter2.ajwn(this, StringFormatter.qlm(StringTable.Lookup(130575), iym.ajpz(jgx.akgv(downloader)), ExceptionDescriber.udt(jdi.ajzr(e) as System.Exception)));
-                    // In auto mode a failed file records -1 through InstanceHolder412, the same
-                    // value the catch blocks use.
+                    row.Cells[ColumnSelected].Value = (e.Result as System.Exception).Message;
+                    row.Cells[ColumnProgress].Value = StringTable.Lookup(130614);
+                    WriteLog(string.Format(StringTable.Lookup(130575), downloader.DownloadArgs.SourceFile, (e.Result as System.Exception).Message));
+                    // In auto mode a failed file ends the process with -1, the same exit code the
+                    // catch blocks use.
                     if (autoDownload == true)
-                        InstanceHolder412.afel(-1);
+                        Environment.Exit(-1);
                 }
                 else
                 {
-                    CellValueWriter.aghv(CellLookup.ajkx(RowCellAccessor.aghd(row), ColumnSelected), UnknownActionText);
+                    row.Cells[ColumnSelected].Value = UnknownActionText;
                     // The check box is cleared so a later run does not select this file again.
-                    CellValueWriter.aghv(CellLookup.ajkx(RowCellAccessor.aghd(row), CheckColumn), (object)false);
+                    row.Cells[CheckColumn].Value = (object)false;
                     // The same normalized time goes into the status cell, and a fresh reading is
                     // stored with the update item.
-                    DateTime now = ComputerInfoReader.qli();
-                    now = DateNormalizer.afur(ref now);
-                    CellValueWriter.aghv(CellLookup.ajkx(RowCellAccessor.aghd(row), ColumnStatus), jdk.ajzv(ref now));
-                    jbl.ajvx(updateItems, jbk.ajvv(jgy.akgx(jgx.akgv(downloader)), iym.ajpz(jgx.akgv(downloader)), ComputerInfoReader.qli()));
-                    hkk.agob(ColumnCellProvider.aglx(row), NewRowColor);
-                    CellValueWriter.aghv(CellLookup.ajkx(RowCellAccessor.aghd(row), ColumnProgress), StringTable.Lookup(130614));
-                    LogWriter2.ajwn(this, AliasBuilder.qmq(StringTable.Lookup(130620), iym.ajpz(jgx.akgv(downloader))));
-                    LogWriter2.ajwn(this, AliasBuilder.qmq(StringTable.Lookup(131029), iyp.ajqf(jgx.akgv(downloader))));
+                    DateTime now = DateTime.Now;
+                    now = now.Date;
+                    row.Cells[ColumnStatus].Value = now.ToShortDateString();
+                    updateItems.Add(new UpdateRecord(downloader.DownloadArgs.DestFinalDir, downloader.DownloadArgs.SourceFile, DateTime.Now));
+                    row.DefaultCellStyle.BackColor = NewRowColor;
+                    row.Cells[ColumnProgress].Value = StringTable.Lookup(130614);
+                    WriteLog(string.Concat(StringTable.Lookup(130620), downloader.DownloadArgs.SourceFile));
+                    WriteLog(string.Concat(StringTable.Lookup(131029), downloader.DownloadArgs.DestFinalDir));
                 }
 
-                jcp.ajyf(this);
+                ApplyRowStyles();
             }
             catch (Exception ex)
             {
@@ -182,19 +182,19 @@ namespace SydaVan.Winforms.Designer.UpdateControls
                 // sees the message.
                 if (autoDownload == true)
                 {
-                    LogWriter2.ajwn(this, AliasBuilder.qmq(UpdateErrorFormat, ExceptionDescriber.udt(ex)));
-                    InstanceHolder412.afel(-1);
+                    WriteLog(string.Concat(UpdateErrorFormat, ex.Message));
+                    Environment.Exit(-1);
                 }
                 else
                 {
-                    hcd.afxn(AliasBuilder.qmq(UpdateErrorFormat, ExceptionDescriber.udt(ex)));
+                    MessageBox.Show(string.Concat(UpdateErrorFormat, ex.Message));
                 }
             }
             // Kept outside the try so the panel can still close after a failure once the last
             // selected download ends, if auto mode or the auto check box asks for it.
-            if ((jdd.ajzh(SelectedIds) == 0) && ((autoDownload == true) || (CheckStateReader.afuz(autoCheckBox) == true)))
+            if ((SelectedIds.Count == 0) && ((autoDownload == true) || (autoCheckBox.Checked == true)))
             {
-                hcm.afyf(jgl.akfx(this));
+                FindForm().Close();
             }
         }
 
@@ -207,39 +207,39 @@ namespace SydaVan.Winforms.Designer.UpdateControls
             try
             {
                 LocalDownloader downloader = (LocalDownloader)sender;
-                System.Windows.Forms.DataGridViewRow row = jcv.ajyr(this, jgv.akgr(downloader), updateGrid);
+                System.Windows.Forms.DataGridViewRow row = FindRowByGuid(downloader.Id, updateGrid);
                 if (row == null)
-                    throw ExceptionFactory3.raw(AliasBuilder.qmq(MissingDownloaderFormat, (object)jgv.akgr(downloader)));
+                    throw new Exception(string.Concat(MissingDownloaderFormat, (object)downloader.Id));
                 // A cancelled row stops its downloader and takes its id out of SelectedIds, so the
                 // completed handler does not wait for it.
-                if ((bool)hxt.ahot(row) == true)
+                if ((bool)row.Tag == true)
                 {
-                    jcw.ajyt(downloader);
-                    jgz.akgz(downloader, true);
-                    CellValueWriter.aghv(CellLookup.ajkx(RowCellAccessor.aghd(row), ColumnProgress), StringTable.Lookup(127195));
-                    if (jdb.ajzd(SelectedIds, jgv.akgr(downloader)) == true)
+                    downloader.CancelAsync();
+                    downloader.Cancelled = true;
+                    row.Cells[ColumnProgress].Value = StringTable.Lookup(127195);
+                    if (SelectedIds.Contains(downloader.Id) == true)
                     {
-                        jdc.ajzf(SelectedIds, jgv.akgr(downloader));
+                        SelectedIds.Remove(downloader.Id);
                     }
                 }
                 else
                 {
                     // Actions not listed leave the row as it is.
-                    switch (jha.akhb(downloader))
+                    switch (downloader.Action)
                     {
                         case DownloadAction.DownloadActionDownload:
-                            CellValueWriter.aghv(CellLookup.ajkx(RowCellAccessor.aghd(row), ActionTextColumn), (object)ixh.ajnp(jhb.akhd(downloader)));
+                            row.Cells[ActionTextColumn].Value = (object)Convert.ToInt32(downloader.percent);
                             break;
                         case DownloadAction.DownloadActionUnzip:
                             // During unzip the action column shows the text of the progress
                             // event's value.
-                            CellValueWriter.aghv(CellLookup.ajkx(RowCellAccessor.aghd(row), ActionColumn), BuilderText.qsw(jda.ajzb(e)));
+                            row.Cells[ActionColumn].Value = BuilderText.qsw(e.UserState);
                             break;
                         case DownloadAction.DownloadActionMove:
-                            CellValueWriter.aghv(CellLookup.ajkx(RowCellAccessor.aghd(row), ActionColumn), moveActionText);
+                            row.Cells[ActionColumn].Value = moveActionText;
                             break;
                         case DownloadAction.DownloadActionAllDone:
-                            CellValueWriter.aghv(CellLookup.ajkx(RowCellAccessor.aghd(row), ActionColumn), allDoneActionText);
+                            row.Cells[ActionColumn].Value = allDoneActionText;
                             break;
                     }
                 }
@@ -249,12 +249,12 @@ namespace SydaVan.Winforms.Designer.UpdateControls
             {
                 if (autoDownload == true)
                 {
-                    LogWriter2.ajwn(this, AliasBuilder.qmq(DownloadErrorFormat, ExceptionDescriber.udt(ex)));
-                    InstanceHolder412.afel(-1);
+                    WriteLog(string.Concat(DownloadErrorFormat, ex.Message));
+                    Environment.Exit(-1);
                 }
                 else
                 {
-                    hcd.afxn(AliasBuilder.qmq(DownloadErrorFormat, ExceptionDescriber.udt(ex)));
+                    MessageBox.Show(string.Concat(DownloadErrorFormat, ex.Message));
                 }
             }
 
@@ -267,7 +267,7 @@ namespace SydaVan.Winforms.Designer.UpdateControls
             // components is only disposed when the call comes from Dispose(), not from a
             // finalizer.
             if (disposing && (components != null))
-                EnumeratorDisposer.qnk(components);
+                components.Dispose();
             base.Dispose(disposing);
         }
     }
