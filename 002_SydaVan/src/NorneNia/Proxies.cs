@@ -22,35 +22,6 @@ namespace SydaVan.NorneNia
 {
     public partial class fmMain
     {
-        // Inputs, options and summary (fmMain.2).
-        private static class SingletonHolder2942 { public static List<InputDataFile> sxr(ucDefineInputsDps c) => c.GetInputs(); }
-        private static class SingletonHolder2952 { public static void sxt(UserOptions o, List<InputDataFile> inputs) => o.Inputs = inputs; }
-        private static class SingletonHolder2962 { public static List<InputDataFile> sxv(UserOptions o) => o.Inputs; }
-        private static class SingletonHolder2972 { public static void sxx(OutputTabDPS c, bool clearSelected, List<InputDataFile> inputs) => c.Initialise(clearSelected, inputs); }
-        private static class SingletonHolder2982 { public static void sxz(UserOptions o, ApplicationParams p) => o.Params = p; }
-        private static class SingletonHolder2992 { public static void syb(ucDPSOptions c, ApplicationParams p) => c.ObjectToDisplay(p); }
-        private static class SingletonHolder3002 { public static bool syd(ucDPSOptions c) => c.DisplayOptionsValid(); }
-        private static class SingletonHolder3032 { public static ApplicationParams syj(ucDPSOptions c) => c.DisplayToObject(); }
-        private static class SingletonHolder3042 { public static void syl(fmMain f, ApplicationParams p) => f.ApplyApplicationParams(p); }
-        private static class SingletonHolder3072 { public static bool syr(DpsSystemSettings s) => s.SuppressRunConfirmation; }
-        private static class SingletonHolder3082 { public static void syt(fmMain f) => f.KickOffProcessing(); }
-        private static class SingletonHolder3112 { public static Output syz(UserOptions o) => o.Output; }
-        private static class SingletonHolder3122 { public static void szb(OutputTabDPS c, Output output) => c.DisplayToObject(output); }
-        private static class SingletonHolder3132 { public static bool szd(OutputTabDPS c, Output output) => c.ObjectIsValid(output); }
-        private static class SingletonHolder3142 { public static ApplicationParams szf(UserOptions o) => o.Params; }
-        private static class SingletonHolder3152 { public static List<string> szh(ApplicationParams p) => p.DictionaryHeaders(); }
-        private static class SingletonHolder3162 { public static List<Dictionary<string, string>> szj(ApplicationParams p) => p.ToDictionaries(); }
-        private static class SingletonHolder3172
-        {
-            public static void szl(ucSummary c, List<InputDataFile> inputs, Output output, List<string> headers, List<Dictionary<string, string>> options) =>
-                c.DisplayOptionsSummary(inputs, output, headers, options);
-        }
-        private static class SingletonHolder3182 { public static void szn(fmMain f) => f.ClearResults(); }
-        private static class SingletonHolder3212 { public static bool szt(ucDefineInputsDps c) => c.InputsObjectIsValid(); }
-        private static class SingletonHolder3232 { public static bool szx(fmMain f) => f.PrepareSummary(); }
-        private static class SingletonHolder3252 { public static bool tab(fmMain f) => f.TryStartRun(); }
-        private static class SingletonHolder3292 { public static void taj(CYSALINStatusChangedEventArgs e, bool cancel) => e.Cancelled = cancel; }
-
         // Settings, defaults and the dialogs (fmMain.4).
         private static class SingletonHolder0122 { public static string sbu(string format, object arg) => string.Format(format, arg); }
         private static class SingletonHolder0202 { public static Permissions sck(ILimeLmLicense l) => l.Permissions; }

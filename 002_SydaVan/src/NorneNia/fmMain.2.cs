@@ -73,36 +73,36 @@ namespace SydaVan.NorneNia
 
 		private void SaveOptions()
 		{
-			SingletonHolder2952.sxt(userOptions, SingletonHolder2942.sxr(defineInputsControl));
-			SingletonHolder2972.sxx(outputControl, true, SingletonHolder2962.sxv(userOptions));
+			userOptions.Inputs = defineInputsControl.GetInputs();
+			outputControl.Initialise(true, userOptions.Inputs);
 		}
 
 		private void ApplyApplicationParams(ApplicationParams applicationParams)
 		{
-			SingletonHolder2982.sxz(userOptions, applicationParams);
+			userOptions.Params = applicationParams;
 		}
 
 		private void SetOptionsParams(ApplicationParams applicationParams)
 		{
 			if (applicationParams == null)
 			{
-				SingletonHolder2992.syb(optionsControl, null);
+				optionsControl.ObjectToDisplay(null);
 				return;
 			}
-			SingletonHolder2992.syb(optionsControl, applicationParams);
+			optionsControl.ObjectToDisplay(applicationParams);
 		}
 
 		private bool TryStartRun()
 		{
 			// An invalid options page beeps and returns false without building parameters.
-			if (!SingletonHolder3002.syd(optionsControl))
+			if (!optionsControl.DisplayOptionsValid())
 			{
 				SystemSound systemSound = SystemSounds.Beep;
 				systemSound.Play();
 				return false;
 			}
-			ApplicationParams applicationParams = SingletonHolder3032.syj(optionsControl);
-			SingletonHolder3042.syl(this, applicationParams);
+			ApplicationParams applicationParams = optionsControl.DisplayToObject();
+			ApplyApplicationParams(applicationParams);
 			return true;
 		}
 
@@ -120,16 +120,16 @@ namespace SydaVan.NorneNia
 				SystemSounds.Beep.Play();
 				return;
 			}
-			// This confirmation appears only when syr rejects the current system settings. Any
+			// This confirmation appears only when the system settings do not suppress it. Any
 			// answer but Yes stops here.
-			if (!SingletonHolder3072.syr(systemSettings) && MessageBox.Show(PayloadLoader.GetString(35270), PayloadLoader.GetString(35201), MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
+			if (!systemSettings.SuppressRunConfirmation && MessageBox.Show(PayloadLoader.GetString(35270), PayloadLoader.GetString(35201), MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
 			{
 				return;
 			}
 			// IsBusy is read again because the modal dialog may have stayed open for some time.
 			if (!backgroundWorker.IsBusy)
 			{
-				SingletonHolder3082.syt(this);
+				KickOffProcessing();
 			}
 		}
 
@@ -163,16 +163,16 @@ namespace SydaVan.NorneNia
 
 		private bool PrepareSummary()
 		{
-			SingletonHolder3122.szb(outputControl, SingletonHolder3112.syz(userOptions));
-			// When szd rejects the output settings, the summary is not rebuilt and szn is not
-			// called.
-			if (!SingletonHolder3132.szd(outputControl, SingletonHolder3112.syz(userOptions)))
+			outputControl.DisplayToObject(userOptions.Output);
+			// When ObjectIsValid rejects the output settings, the summary is not rebuilt and
+			// ClearResults is not called.
+			if (!outputControl.ObjectIsValid(userOptions.Output))
 			{
 				SystemSounds.Beep.Play();
 				return false;
 			}
-			SingletonHolder3172.szl(summaryControl, SingletonHolder2962.sxv(userOptions), SingletonHolder3112.syz(userOptions), SingletonHolder3152.szh(SingletonHolder3142.szf(userOptions)), SingletonHolder3162.szj(SingletonHolder3142.szf(userOptions)));
-			SingletonHolder3182.szn(this);
+			summaryControl.DisplayOptionsSummary(userOptions.Inputs, userOptions.Output, userOptions.Params.DictionaryHeaders(), userOptions.Params.ToDictionaries());
+			ClearResults();
 			return true;
 		}
 
@@ -189,16 +189,16 @@ namespace SydaVan.NorneNia
 			// listed here always refuses the change.
 			if (e.OldValue == definePageTab)
 			{
-				if (!SingletonHolder3212.szt(defineInputsControl))
+				if (!defineInputsControl.InputsObjectIsValid())
 				{
 					SystemSounds.Beep.Play();
 					e.Cancel = true;
 				}
 				else if (e.NewValue != reportTab && e.NewValue == optionsTab)
 				{
-					// Entering the options tab needs szx to succeed. When it fails, the report tab
-					// is shown instead.
-					e.Cancel = !SingletonHolder3232.szx(this);
+					// Entering the options tab needs PrepareSummary to succeed. When it fails, the
+					// report tab is shown instead.
+					e.Cancel = !PrepareSummary();
 					if (e.Cancel)
 					{
 						mainTabControl.SelectedTab = reportTab;
@@ -207,10 +207,10 @@ namespace SydaVan.NorneNia
 			}
 			else if (e.OldValue == optionsTab2 && (e.NewValue == reportTab || e.NewValue == optionsTab))
 			{
-				e.Cancel = !SingletonHolder3252.tab(this);
+				e.Cancel = !TryStartRun();
 				if (!e.Cancel && e.NewValue == optionsTab)
 				{
-					e.Cancel = !SingletonHolder3232.szx(this);
+					e.Cancel = !PrepareSummary();
 					if (e.Cancel)
 					{
 						mainTabControl.SelectedTab = reportTab;
@@ -219,7 +219,7 @@ namespace SydaVan.NorneNia
 			}
 			else if (e.OldValue == reportTab && e.NewValue == optionsTab)
 			{
-				e.Cancel = !SingletonHolder3232.szx(this);
+				e.Cancel = !PrepareSummary();
 			}
 			else if (e.OldValue == optionsTab2)
 			{
@@ -279,11 +279,11 @@ namespace SydaVan.NorneNia
 			// Both worker callbacks forward their arguments through ReportProgress, so the UI
 			// handles them on its own thread. The percentage is always 0.
 			backgroundWorker.ReportProgress(0, e);
-			// When a cancel has been requested, each status change passes true to taj along with
-			// the event arguments.
+			// When a cancel has been requested, each status change marks its event arguments as
+			// cancelled.
 			if (backgroundWorker.CancellationPending)
 			{
-				SingletonHolder3292.taj(e, true);
+				e.Cancelled = true;
 			}
 		}
 
