@@ -1,5 +1,7 @@
 using System;
 using System.Drawing;
+using System.IO;
+using System.Reflection;
 using System.Windows.Forms;
 using DevComponents.DotNetBar;
 using SydaVan.Engine.Dps.Params;
@@ -14,66 +16,66 @@ namespace SydaVan.NorneNia
 	{
 		private void OnShowUserInfoClick(object sender, EventArgs e)
 		{
-			string fileName = SingletonHolder3922.tfg(SingletonHolder3902.tfc(this.userOptions), PayloadLoader.GetString(45538));
+			string fileName = Path.ChangeExtension(this.userOptions.OptionsFilePath, PayloadLoader.GetString(45538));
 			// When fileName is null nothing is shown.
 			if (fileName != null)
 			{
-				SingletonHolder3912.tfe(this, fileName, PayloadLoader.GetString(45517));
+				this.OpenFileOrReportError(fileName, PayloadLoader.GetString(45517));
 			}
 		}
 
 		private void OnSaveSettingsClick(object sender, EventArgs e)
 		{
-			DefaultsEditor frmDefaults = SingletonHolder3932.tfi();
-			SingletonHolder3942.tfk(frmDefaults, PayloadLoader.GetString(45400));
-			SingletonHolder3952.tfm(frmDefaults, this.systemSettings);
-			if (DialogResult.OK == SingletonHolder0782.sgx(frmDefaults))
+			DefaultsEditor frmDefaults = new DefaultsEditor();
+			frmDefaults.FormCaption = PayloadLoader.GetString(45400);
+			frmDefaults.SelectedObject = this.systemSettings;
+			if (DialogResult.OK == frmDefaults.ShowDialog())
 			{
 				try
 				{
 					// The edited settings are pushed to the output and input controls before being
 					// saved, so a failed save still leaves the controls using the new values.
-					SingletonHolder2242.ssf(this.outputControl, SingletonHolder2232.ssd(this.systemSettings));
-					SingletonHolder2202.srx(this.defineInputsControl, SingletonHolder2192.srv(this.systemSettings));
+					this.outputControl.DataOutputFolder = this.systemSettings.OutputFolder;
+					this.defineInputsControl.DatabaseFolder = this.systemSettings.PathDatabase;
 
-					if (SingletonHolder2372.stf(SingletonHolder2312.sst(this.systemSettings)))
+					if (this.systemSettings.ContinuousImprovementProgram.Active)
 					{
 						// An empty Guid is replaced with a new value, so a stored empty identifier
 						// does not stay empty once these settings are saved.
-						if (SingletonHolder2392.stj(SingletonHolder2382.sth(SingletonHolder2312.sst(this.systemSettings)), Guid.Empty))
+						if (this.systemSettings.ContinuousImprovementProgram.Id == Guid.Empty)
 						{
-							SingletonHolder2412.stn(SingletonHolder2312.sst(this.systemSettings), SingletonHolder2402.stl());
+							this.systemSettings.ContinuousImprovementProgram.Id = Guid.NewGuid();
 						}
 					}
 					// Saving happens last; an exception here or in any step above lands in the
 					// catch, which shows a message containing dpsFilePath.
-					SingletonHolder2442.stu(this.systemSettings, this.dpsFilePath);
+					this.systemSettings.Save(this.dpsFilePath);
 				}
 				catch
 				{
-					SingletonHolder2552.sur(SingletonHolder0122.sbu(PayloadLoader.GetString(45360), this.dpsFilePath), SingletonHolder3972.tfq(SingletonHolder3962.tfo()), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+					MessageBoxEx.Show(string.Format(PayloadLoader.GetString(45360), this.dpsFilePath), (Assembly.GetEntryAssembly() ?? Assembly.GetExecutingAssembly()).GetName().Name, MessageBoxButtons.OK, MessageBoxIcon.Hand);
 				}
 			}
 		}
 
 		private void OnApplyDefaultsClick(object sender, EventArgs e)
 		{
-			DefaultsEditor frmDefaults = SingletonHolder3932.tfi();
+			DefaultsEditor frmDefaults = new DefaultsEditor();
 
-			SingletonHolder3942.tfk(frmDefaults, PayloadLoader.GetString(45132));
-			SingletonHolder3952.tfm(frmDefaults, this.defaultOptions);
-			if (DialogResult.OK == SingletonHolder0782.sgx(frmDefaults))
+			frmDefaults.FormCaption = PayloadLoader.GetString(45132);
+			frmDefaults.SelectedObject = this.defaultOptions;
+			if (DialogResult.OK == frmDefaults.ShowDialog())
 			{
 				try
 				{
 					// The success message is only shown if saving to optionsFilePath did not
 					// throw.
-					SingletonHolder3982.tfs(this.defaultOptions, this.optionsFilePath);
-					SingletonHolder2552.sur(PayloadLoader.GetString(45148), SingletonHolder3972.tfq(SingletonHolder3962.tfo()), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+					this.defaultOptions.ToXmlFile(this.optionsFilePath);
+					MessageBoxEx.Show(PayloadLoader.GetString(45148), (Assembly.GetEntryAssembly() ?? Assembly.GetExecutingAssembly()).GetName().Name, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 				}
 				catch
 				{
-					SingletonHolder2552.sur(SingletonHolder0122.sbu(PayloadLoader.GetString(46073), this.optionsFilePath), SingletonHolder3972.tfq(SingletonHolder3962.tfo()), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+					MessageBoxEx.Show(string.Format(PayloadLoader.GetString(46073), this.optionsFilePath), (Assembly.GetEntryAssembly() ?? Assembly.GetExecutingAssembly()).GetName().Name, MessageBoxButtons.OK, MessageBoxIcon.Hand);
 				}
 			}
 		}
@@ -81,16 +83,16 @@ namespace SydaVan.NorneNia
 		private void PositionStatusLabel(LabelX label)
 		{
 			this.isCompactLayout = true;
-			SingletonHolder1022.siu(label, this.isCompactLayout);
+			label.Visible = this.isCompactLayout;
 			// The label's x position depends on statusLabel2: it sits at x 250 when the check is
 			// true, otherwise at the left edge, x 6.
-			if (SingletonHolder3992.tfu(this.statusLabel2))
+			if (this.statusLabel2.Visible)
 			{
-				SingletonHolder1162.sjw(label, new System.Drawing.Point(250, 6));
+				label.Location = new System.Drawing.Point(250, 6);
 			}
 			else
 			{
-				SingletonHolder1162.sjw(label, new System.Drawing.Point(6, 6));
+				label.Location = new System.Drawing.Point(6, 6);
 			}
 		}
 
@@ -98,106 +100,106 @@ namespace SydaVan.NorneNia
 		{
 			// The current image is stored before it is replaced, so OnIconSizeClick can put it
 			// back later.
-			this.buttonImage = SingletonHolder4002.tfw((System.Windows.Forms.Button)sender);
-			// Only values 1 to 11 change the image; any other value leaves the button image as it
-			// was.
-			switch (SingletonHolder4022.tga(SingletonHolder0662.sfz(SingletonHolder4012.tfy((System.Windows.Forms.Button)sender))))
+			this.buttonImage = ((System.Windows.Forms.Button)sender).Image;
+			// Only values 1 to 11 change the image (to none: no images ship with the parts); any
+			// other value leaves the button image as it was.
+			switch (Convert.ToInt32(Convert.ToString(((System.Windows.Forms.Button)sender).Tag)))
 			{
 				case 1:
-					SingletonHolder4042.tge((System.Windows.Forms.Button)sender, SingletonHolder4032.tgc());
+					((System.Windows.Forms.Button)sender).Image = null;
 					break;
 				case 2:
-					SingletonHolder4042.tge((System.Windows.Forms.Button)sender, SingletonHolder4052.tgg());
+					((System.Windows.Forms.Button)sender).Image = null;
 					break;
 				case 3:
-					SingletonHolder4042.tge((System.Windows.Forms.Button)sender, SingletonHolder4062.tgi());
+					((System.Windows.Forms.Button)sender).Image = null;
 					break;
 				case 4:
-					SingletonHolder4042.tge((System.Windows.Forms.Button)sender, SingletonHolder4072.tgk());
+					((System.Windows.Forms.Button)sender).Image = null;
 					break;
 				case 5:
-					SingletonHolder4042.tge((System.Windows.Forms.Button)sender, SingletonHolder4082.tgm());
+					((System.Windows.Forms.Button)sender).Image = null;
 					break;
 				case 6:
-					SingletonHolder4042.tge((System.Windows.Forms.Button)sender, SingletonHolder4092.tgo());
+					((System.Windows.Forms.Button)sender).Image = null;
 					break;
 				case 7:
-					SingletonHolder4042.tge((System.Windows.Forms.Button)sender, SingletonHolder4102.tgq());
+					((System.Windows.Forms.Button)sender).Image = null;
 					break;
 				case 8:
-					SingletonHolder4042.tge((System.Windows.Forms.Button)sender, SingletonHolder4112.tgs());
+					((System.Windows.Forms.Button)sender).Image = null;
 					break;
 				case 9:
-					SingletonHolder4042.tge((System.Windows.Forms.Button)sender, SingletonHolder4122.tgu());
+					((System.Windows.Forms.Button)sender).Image = null;
 					break;
 				case 10:
-					SingletonHolder4042.tge((System.Windows.Forms.Button)sender, SingletonHolder4132.tgw());
+					((System.Windows.Forms.Button)sender).Image = null;
 					break;
 				case 11:
-					SingletonHolder4042.tge((System.Windows.Forms.Button)sender, SingletonHolder4142.tgy());
+					((System.Windows.Forms.Button)sender).Image = null;
 					break;
 				default:
 					break;
 			}
-			SingletonHolder1312.sla((System.Windows.Forms.Button)sender, SingletonHolder4152.tha());
-			SingletonHolder0392.sdw((System.Windows.Forms.Button)sender, SingletonHolder4162.thc());
+			((System.Windows.Forms.Button)sender).BackColor = SystemColors.ControlLight;
+			((System.Windows.Forms.Button)sender).FlatAppearance.BorderColor = SystemColors.Highlight;
 		}
 
 		private void OnIconSizeClick(object sender, EventArgs e)
 		{
 			// This restores the image saved by OnIconChooserClick and resets the button to 32 by
 			// 32.
-			SingletonHolder4042.tge((System.Windows.Forms.Button)sender, this.buttonImage);
-			SingletonHolder1312.sla((System.Windows.Forms.Button)sender, SingletonHolder1302.sky());
-			SingletonHolder0392.sdw((System.Windows.Forms.Button)sender, SingletonHolder1302.sky());
-			SingletonHolder1182.ska((System.Windows.Forms.Button)sender, new System.Drawing.Size(32, 32));
+			((System.Windows.Forms.Button)sender).Image = this.buttonImage;
+			((System.Windows.Forms.Button)sender).BackColor = SystemColors.Control;
+			((System.Windows.Forms.Button)sender).FlatAppearance.BorderColor = SystemColors.Control;
+			((System.Windows.Forms.Button)sender).Size = new System.Drawing.Size(32, 32);
 		}
 
 		private void LayoutToolStripButtons()
 		{
 			// The strip is rebuilt in a fixed order: buttons and separators appear in the order
 			// they are added here, so moving a call moves that item on the toolbar.
-			SingletonHolder4182.thg(SingletonHolder4172.the(this.toolStrip));
+			this.toolStrip.Items.Clear();
 			// Index 3 is passed here but CreateToolButton returns early for it, so this loop adds
 			// only buttons 1 and 2 before the first separator.
 			for (int i = 1; 4 > i; ++i)
 			{
-				SingletonHolder4192.thi(this, i);
+				this.CreateToolButton(i);
 			}
 
-			SingletonHolder4202.thk(this, 1, 3);
-			SingletonHolder4192.thi(this, 4);
-			SingletonHolder4202.thk(this, 2, 3);
+			this.AddToolStripSeparator(1, 3);
+			this.CreateToolButton(4);
+			this.AddToolStripSeparator(2, 3);
 			for (int i = 5; 7 > i; ++i)
 			{
-				SingletonHolder4192.thi(this, i);
+				this.CreateToolButton(i);
 			}
 
-			SingletonHolder4202.thk(this, 3, 3);
+			this.AddToolStripSeparator(3, 3);
 			// The fourth separator gets a left margin of 272 instead of 3, which opens a wide gap
 			// between the groups on either side of it.
-			SingletonHolder4202.thk(this, 4, 272);
+			this.AddToolStripSeparator(4, 272);
 			for (int i = 7; 9 > i; ++i)
 			{
-				SingletonHolder4192.thi(this, i);
+				this.CreateToolButton(i);
 			}
 
-			SingletonHolder4202.thk(this, 5, 3);
+			this.AddToolStripSeparator(5, 3);
 			for (int i = 9; 12 > i; ++i)
 			{
-				SingletonHolder4192.thi(this, i);
+				this.CreateToolButton(i);
 			}
 		}
 
 		private void AddToolStripSeparator(int index, int leftMargin)
 		{
-			ToolStripSeparator separator = SingletonHolder4212.thm();
-			SingletonHolder4222.tho(separator, new System.Windows.Forms.Padding(leftMargin, 0, 3, 0));
+			ToolStripSeparator separator = new ToolStripSeparator();
+			separator.Margin = new System.Windows.Forms.Padding(leftMargin, 0, 3, 0);
 			// The separator name is built from its index, so each of the five separators from
 			// LayoutToolStripButtons gets a distinct name.
-			SingletonHolder4232.thq(separator, SingletonHolder0122.sbu(PayloadLoader.GetString(45961), (object)index));
-			SingletonHolder4242.ths(separator, new System.Drawing.Size(6, 47));
-			SingletonHolder4252.thu(SingletonHolder4172.the(this.toolStrip), separator);
+			separator.Name = string.Format(PayloadLoader.GetString(45961), (object)index);
+			separator.Size = new System.Drawing.Size(6, 47);
+			this.toolStrip.Items.Add(separator);
 		}
 
 		private void CreateToolButton(int index)
@@ -209,88 +211,88 @@ namespace SydaVan.NorneNia
 				return;
 			}
 
-			System.Windows.Forms.Button newButton = SingletonHolder4262.thw();
-			SingletonHolder4272.thy(newButton, (object)index);
-			SingletonHolder1182.ska(newButton, new System.Drawing.Size(32, 32));
-			SingletonHolder4282.tia(newButton, FlatStyle.Flat);
-			SingletonHolder1312.sla(newButton, SingletonHolder1302.sky());
-			SingletonHolder0392.sdw(newButton, SingletonHolder1302.sky());
-			SingletonHolder4292.tic(newButton, new System.EventHandler(this.OnIconChooserClick));
-			SingletonHolder430.tie(newButton, new System.EventHandler(this.OnIconSizeClick));
-			SingletonHolder431.tig(this.helpProvider, newButton, HelpNavigator.TopicId);
-			SingletonHolder432.tii(newButton, new System.Windows.Forms.Padding(0, 0, 2, 0));
-			ToolStripControlHost host = SingletonHolder433.tik(newButton);
+			System.Windows.Forms.Button newButton = new System.Windows.Forms.Button();
+			newButton.Tag = (object)index;
+			newButton.Size = new System.Drawing.Size(32, 32);
+			newButton.FlatStyle = FlatStyle.Flat;
+			newButton.BackColor = SystemColors.Control;
+			newButton.FlatAppearance.BorderColor = SystemColors.Control;
+			newButton.MouseEnter += new System.EventHandler(this.OnIconChooserClick);
+			newButton.MouseLeave += new System.EventHandler(this.OnIconSizeClick);
+			this.helpProvider.SetHelpNavigator(newButton, HelpNavigator.TopicId);
+			newButton.Margin = new System.Windows.Forms.Padding(0, 0, 2, 0);
+			ToolStripControlHost host = new ToolStripControlHost(newButton);
 
 			// Index 11 has no case, so its button keeps only the shared settings above and gets no
 			// image, help topic or handler.
 			switch (index)
 			{
 				case 1:
-					SingletonHolder4042.tge(newButton, SingletonHolder434.tim());
-					SingletonHolder435.tio(this.helpProvider, newButton, PayloadLoader.GetString(45890));
-					SingletonHolder436.tir(host, new System.EventHandler(this.ConfirmNewProject));
-					SingletonHolder437.tit(host, PayloadLoader.GetString(45983));
+					newButton.Image = null;
+					this.helpProvider.SetHelpKeyword(newButton, PayloadLoader.GetString(45890));
+					host.Click += new System.EventHandler(this.ConfirmNewProject);
+					host.ToolTipText = PayloadLoader.GetString(45983);
 					break;
 
 				case 2:
-					SingletonHolder4042.tge(newButton, SingletonHolder438.tiv());
-					SingletonHolder435.tio(this.helpProvider, newButton, PayloadLoader.GetString(45908));
-					SingletonHolder436.tir(host, new System.EventHandler(this.OpenOptionsFile));
-					SingletonHolder437.tit(host, PayloadLoader.GetString(45913));
+					newButton.Image = null;
+					this.helpProvider.SetHelpKeyword(newButton, PayloadLoader.GetString(45908));
+					host.Click += new System.EventHandler(this.OpenOptionsFile);
+					host.ToolTipText = PayloadLoader.GetString(45913);
 					break;
 
 				case 4:
-					SingletonHolder4042.tge(newButton, SingletonHolder441.tjb());
-					SingletonHolder435.tio(this.helpProvider, newButton, PayloadLoader.GetString(45845));
-					SingletonHolder436.tir(host, new System.EventHandler(this.ValidateCredentials));
-					SingletonHolder437.tit(host, PayloadLoader.GetString(45781));
+					newButton.Image = null;
+					this.helpProvider.SetHelpKeyword(newButton, PayloadLoader.GetString(45845));
+					host.Click += new System.EventHandler(this.ValidateCredentials);
+					host.ToolTipText = PayloadLoader.GetString(45781);
 					break;
 
 				case 5:
-					SingletonHolder4042.tge(newButton, SingletonHolder442.tjd());
-					SingletonHolder435.tio(this.helpProvider, newButton, PayloadLoader.GetString(45679));
-					SingletonHolder436.tir(host, new System.EventHandler(this.RunInstallerProcess));
-					SingletonHolder437.tit(host, PayloadLoader.GetString(45666));
+					newButton.Image = null;
+					this.helpProvider.SetHelpKeyword(newButton, PayloadLoader.GetString(45679));
+					host.Click += new System.EventHandler(this.RunInstallerProcess);
+					host.ToolTipText = PayloadLoader.GetString(45666);
 					break;
 
 				case 6:
-					SingletonHolder4042.tge(newButton, SingletonHolder443.tjf());
-					SingletonHolder435.tio(this.helpProvider, newButton, PayloadLoader.GetString(45649));
-					SingletonHolder436.tir(host, new System.EventHandler(this.OnCheckUpdatesClick));
-					SingletonHolder437.tit(host, PayloadLoader.GetString(45652));
+					newButton.Image = null;
+					this.helpProvider.SetHelpKeyword(newButton, PayloadLoader.GetString(45649));
+					host.Click += new System.EventHandler(this.OnCheckUpdatesClick);
+					host.ToolTipText = PayloadLoader.GetString(45652);
 					break;
 
 				case 7:
-					SingletonHolder4042.tge(newButton, SingletonHolder444.tjh());
-					SingletonHolder435.tio(this.helpProvider, newButton, PayloadLoader.GetString(45618));
-					SingletonHolder436.tir(host, new System.EventHandler(this.OnApplyDefaultsClick));
-					SingletonHolder437.tit(host, PayloadLoader.GetString(45577));
+					newButton.Image = null;
+					this.helpProvider.SetHelpKeyword(newButton, PayloadLoader.GetString(45618));
+					host.Click += new System.EventHandler(this.OnApplyDefaultsClick);
+					host.ToolTipText = PayloadLoader.GetString(45577);
 					break;
 
 				case 8:
-					SingletonHolder4042.tge(newButton, SingletonHolder445.tjj());
-					SingletonHolder435.tio(this.helpProvider, newButton, PayloadLoader.GetString(45593));
-					SingletonHolder436.tir(host, new System.EventHandler(this.OnSaveSettingsClick));
-					SingletonHolder437.tit(host, PayloadLoader.GetString(45596));
+					newButton.Image = null;
+					this.helpProvider.SetHelpKeyword(newButton, PayloadLoader.GetString(45593));
+					host.Click += new System.EventHandler(this.OnSaveSettingsClick);
+					host.ToolTipText = PayloadLoader.GetString(45596);
 					break;
 
 				case 9:
-					SingletonHolder4042.tge(newButton, SingletonHolder446.tjl());
-					SingletonHolder435.tio(this.helpProvider, newButton, PayloadLoader.GetString(46572));
-					SingletonHolder436.tir(host, new System.EventHandler(this.OnActivateLicenseClick));
-					SingletonHolder437.tit(host, PayloadLoader.GetString(46563));
+					newButton.Image = null;
+					this.helpProvider.SetHelpKeyword(newButton, PayloadLoader.GetString(46572));
+					host.Click += new System.EventHandler(this.OnActivateLicenseClick);
+					host.ToolTipText = PayloadLoader.GetString(46563);
 					break;
 
 				case 10:
-					SingletonHolder4042.tge(newButton, SingletonHolder447.tjn());
-					SingletonHolder435.tio(this.helpProvider, newButton, PayloadLoader.GetString(46585));
-					SingletonHolder436.tir(host, new System.EventHandler(this.OpenHelpPage));
-					SingletonHolder437.tit(host, PayloadLoader.GetString(46588));
+					newButton.Image = null;
+					this.helpProvider.SetHelpKeyword(newButton, PayloadLoader.GetString(46585));
+					host.Click += new System.EventHandler(this.OpenHelpPage);
+					host.ToolTipText = PayloadLoader.GetString(46588);
 					break;
 			}
 			// The host is added after the switch so it goes into the strip with its image, help
 			// and handler already set.
-			SingletonHolder4252.thu(SingletonHolder4172.the(this.toolStrip), host);
+			this.toolStrip.Items.Add(host);
 		}
 
 		private void OnActivateLicenseClick(object sender, EventArgs e)
