@@ -28,19 +28,19 @@ namespace SydaVan.Core.Indexes.Compression
             if (s == null)
                 data = null;
             else
-                data = ByteCompressor.ufl(EncodingProvider.swi(), CompressionOptions.uuz(), StringEncoder.swk(EncodingProvider.swi(), s));
+                data = Encoding.Convert(Encoding.Unicode, Encoding.UTF8, Encoding.Unicode.GetBytes(s));
         }
 
         public override string ToString()
         {
-            return data == null ? null : ByteDecoder.sww(BufferPoolProvider.uqz(), data);
+            return data == null ? null : Encoding.UTF8.GetString(data);
         }
 
-        public static implicit operator string(lstring l) => BuilderText.qsw(l);
+        public static implicit operator string(lstring l) => l?.ToString();
 
-        public static implicit operator lstring(string s) => CompressedStringFactory.uvb(s);
+        public static implicit operator lstring(string s) => new lstring(s);
 
-        public static object Convert(object o) => CompressedStringFactory.uvb(BuilderText.qsw(o));
+        public static object Convert(object o) => new lstring(o?.ToString());
 
         /// <summary>
         /// Dispose only drops the byte reference, and after it the value reads back as null.
@@ -57,12 +57,12 @@ namespace SydaVan.Core.Indexes.Compression
         /// </summary>
         public bool Equals(lstring x, lstring y)
         {
-            return CompressedStringComparer.uvd(x, y);
+            return string.Equals(x?.ToString(), y?.ToString());
         }
 
         public int GetHashCode(lstring obj)
         {
-            return CompressedStringHasher.uvf(obj);
+            return obj.GetHashCode();
         }
         #endregion
     }
