@@ -118,13 +118,13 @@ namespace SydaVan.Core.Indexes
                     // after the increment.
                     if (i++ % 50000 == 0)
                     {
-                        DebugLogger.Write(MessageBuilder.Concat(this._Table, StringTable.Lookup(31017), DbItemIndexer.ToText(ref i)));
+                        Console.WriteLine(string.Concat(this._Table, StringTable.Lookup(31017), i.ToString()));
 
                         var verbose = iSplash!=null;
 
                         if (verbose)
                         {
-                            SplashCloser.Close(iSplash);
+                            iSplash.Update();
                         }
                     }
                 }

@@ -103,8 +103,8 @@ namespace SydaVan.Core.Indexes
 
                 if (b && verbose)
                 {
-                    DebugLogger.qlo($"Loading {m_table} Records [{i:n0} loaded]");
-                    SplashCloser.ufb(iSplash);
+                    Console.WriteLine($"Loading {m_table} Records [{i:n0} loaded]");
+                    iSplash.Update();
                 }
             }
         }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data.Common;
 using System.Data.SQLite;
 using System.Threading;
+using SydaVan.Core.Indexes.Compression;
 using SydaVan.Core.Indexes.Sets;
 using SydaVan.Core.Threading;
 
@@ -367,9 +368,9 @@ namespace SydaVan.Core.Indexes.SQLLite {
 					if (p[i].GetType() == typeof(int))
 						cmd.Parameters.AddWithValue(StringTable.Lookup(29448) + i.ToString(), p[i]);
 					else
-						cmd.Parameters.AddWithValue(StringTable.Lookup(29448) + i.ToString(), ByteArrayConverter.Convert(ByteArrayExtractor.Extract(p[i].ToString(), 6)));
+						cmd.Parameters.AddWithValue(StringTable.Lookup(29448) + i.ToString(), new CompressedString(p[i].ToString(), 6).CompressedValues);
 
-				cmd.Parameters.AddWithValue(StringTable.Lookup(29448) + paramCount.ToString(), ByteArrayConverter.Convert(ByteArrayExtractor.Extract(ids.ToString(), 4)));
+				cmd.Parameters.AddWithValue(StringTable.Lookup(29448) + paramCount.ToString(), new CompressedString(ids.ToString(), 4).CompressedValues);
 			} else {
 				for (int i = 0; i < paramCount; i++)
 					cmd.Parameters.AddWithValue(StringTable.Lookup(29448) + i.ToString(), p[i]);
@@ -401,7 +402,7 @@ namespace SydaVan.Core.Indexes.SQLLite {
 			int paramCount = p.Length;
 			for (int i = 0; i < paramCount; i++) {
 				if (m_useObfuscation && p[i].GetType() == typeof(string))
-					cmd.Parameters[i].Value = ByteArrayConverter.Convert(ByteArrayExtractor.Extract((string)p[i], 6));
+					cmd.Parameters[i].Value = new CompressedString((string)p[i], 6).CompressedValues;
 				else
 					cmd.Parameters[i].Value = p[i];
 			}
@@ -423,7 +424,7 @@ namespace SydaVan.Core.Indexes.SQLLite {
 						if (!m_useCompression && !m_useObfuscation)
 							ret.AddRanges(rs[0].ToString());
 						else
-							ret.AddRanges(UnpackedTextConverter.Convert(ByteArrayUnpacker.Unpack((byte[])rs[0], 4)));
+							ret.AddRanges(new CompressedString((byte[])rs[0], 4).String);
 					}
 
 					ret.UnLock();
@@ -449,7 +450,7 @@ namespace SydaVan.Core.Indexes.SQLLite {
 			int paramCount = p.Length;
 			for (int i = 0; i < paramCount; i++) {
 				if (m_useCompression || m_useObfuscation)
-					cmd.Parameters[i].Value = ByteArrayConverter.Convert(ByteArrayExtractor.Extract(p[i], 6));
+					cmd.Parameters[i].Value = new CompressedString(p[i], 6).CompressedValues;
 				else
 					cmd.Parameters[i].Value = p[i];
 			}
@@ -471,7 +472,7 @@ namespace SydaVan.Core.Indexes.SQLLite {
 						if (!m_useCompression && !m_useObfuscation)
 							ret.AddRanges(rs[0].ToString());
 						else
-							ret.AddRanges(UnpackedTextConverter.Convert(ByteArrayUnpacker.Unpack((byte[])rs[0], 4)));
+							ret.AddRanges(new CompressedString((byte[])rs[0], 4).String);
 					}
 
 					ret.UnLock();

@@ -54,7 +54,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
                 if (hasRecords)
                 {
                     int count = SelfHolder085.RecordCount(DB.CurrentSettings);
-                    s = MessageBuilder.Concat(s, StringTable.Lookup(13142), DbItemIndexer.Text(ref count));
+                    s = string.Concat(s, StringTable.Lookup(13142), DbItemIndexer.Text(ref count));
                 }
                 SelfHolder041.SetInfo(this, s);
             }
@@ -458,7 +458,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
         /// </summary>
         public void CreateTFare(string sourceSQLFile, string SQLPassword, bool CompactDB, RecordNotificationHandler eventHandler, string filter = null)
         {
-            using SQLiteConnection connection = ConnectionFactory3.Create(MessageBuilder.Concat(StringTable.Lookup(14271), sourceSQLFile, StringTable.Lookup(14157)), true);
+            using SQLiteConnection connection = ConnectionFactory3.Create(string.Concat(StringTable.Lookup(14271), sourceSQLFile, StringTable.Lookup(14157)), true);
             bool hasPassword = !StringChecks.IsEmpty(SQLPassword);
             if (hasPassword)
             {
