@@ -233,7 +233,7 @@ namespace SydaVan.Core.PAF
 
             SydaVan.Core.Address.Burst.Formatter.Formatter fo = new SydaVan.Core.Address.Burst.Formatter.Formatter(f, DefaultFormatSettings);
 
-            string res = fo.AddressTops(topOnly);
+            string res = fo.Reformatted(topOnly);
             return res;
 
         }

@@ -52,7 +52,7 @@ namespace SydaVan.Core.Address.Burst.Formatter
             StringBuilder sb = new StringBuilder(200);
             foreach(AddressLine l in Block)
             {
-                sb.Append(MessageFormatter2.FormatMessage(l.ToString(), StringTable.Lookup(27422)));
+                sb.Append(string.Concat(l.ToString(), StringTable.Lookup(27422)));
             }
 
             return sb.ToString();

@@ -184,7 +184,7 @@ namespace SydaVan.Core.Address.Burst.Formatter
         public Formatter(IFullAddress PAFFullAddress, Formatter.Settings settings)
         {
             this.settings = settings;
-            UKRefomatableAddressInputDictionary = PAFFullAddress.ToIUKAddressRefomattable();
+            UKRefomatableAddressInputDictionary = new UkAddressFormatter(PAFFullAddress);
             // Only the UKCountry constructor sets this dictionary; TheAddreess reads it without a
             // check, so it is usable only on that path.
             UKAddressInputDictionary = null;
@@ -220,14 +220,14 @@ namespace SydaVan.Core.Address.Burst.Formatter
             {
                 if (style == Styling.Uppercase)
                 {
-                    foreach (UKSplitJoinLineInformation dctItem in CommonDictionaryCache.GetReversedDictionaryResource(DictionaryType.UKOrganications))
+                    foreach (UKSplitJoinLineInformation dctItem in UKSplitJoinLineInformation.JoinItems)
                     {
                         p = p.Replace(dctItem.SplitToken, dctItem.JoinToken);
                     }
                 }
                 if (style == Styling.Lowercase)
                 {
-                    foreach (UKSplitJoinLineInformation dctItem in CommonDictionaryCache.GetReversedDictionaryResource(DictionaryType.UKOrganicationsLowercase))
+                    foreach (UKSplitJoinLineInformation dctItem in UKSplitJoinLineInformation.JoinItems)
                     {
                         p = p.Replace(dctItem.SplitToken, dctItem.JoinToken);
                     }
@@ -661,7 +661,7 @@ namespace SydaVan.Core.Address.Burst.Formatter
         {
             // A string is wrapped in a new builder that cannot be kept open, so it is always
             // committed as its own line.
-            AddLineToFormattedAddress(str.ToSBuilder(), true);
+            AddLineToFormattedAddress(new StringBuilder(str), true);
         }
 
 
@@ -674,7 +674,7 @@ namespace SydaVan.Core.Address.Burst.Formatter
         {
             // Trailing characters from the string table are trimmed before any length test, so a
             // line holding only those characters counts as empty and is neither added nor spaced.
-            StringBuilderExtensions.TrimEnd(ref thisLine, StringTable.Lookup(28411));
+            SydaVan.Core.Burst.Base.Case.TrimRightChars(ref thisLine, StringTable.Lookup(28411));
 
             if (thisLine.Length > 0)
             {
@@ -682,7 +682,7 @@ namespace SydaVan.Core.Address.Burst.Formatter
                 // character and is not forced is kept open by appending a space, so the next
                 // element joins it. Only a forced line, one ending in that character, or any line
                 // once three exist is committed.
-                if (Lines.Count < 3 && !thisLine[thisLine.Length - 1].SPChar() && !forceNewline)
+                if (Lines.Count < 3 && !char.IsPunctuation(thisLine[thisLine.Length - 1]) && !forceNewline)
                 {
                     thisLine.Append(' ');
                 }

@@ -352,18 +352,18 @@ namespace SydaVan.Core.Address.Burst.Formatter
             int premiseLineRule = 0;
 
             // premise part, null when empty
-            string premise = StringChecks.IsEmpty(PremiseSource.GetRule(this)) ? null : PremiseSource.GetRule(this);
+            string premise = string.IsNullOrEmpty(this.Flat) ? null : this.Flat;
 
             // building part, null when empty
-            string building = StringChecks.IsEmpty(BuildingSource.GetRule(this)) ? null : BuildingSource.GetRule(this);
+            string building = string.IsNullOrEmpty(this.Building) ? null : this.Building;
 
             // throughfare part, null when empty
-            string throughfare = StringChecks.IsEmpty(ThroughfareSource.GetRule(this)) ? null : ThroughfareSource.GetRule(this);
+            string throughfare = string.IsNullOrEmpty(this.BuildingNumber) ? null : this.BuildingNumber;
 
             // The arguments go in the order building, premise, throughfare, matching what the
             // chunk overload passes. Each one is null rather than empty when that part is blank,
             // so the null-only tests in the string overload can tell a part is missing.
-            premiseLineRule = RuleEvaluator.Evaluate(this, building, premise, throughfare);
+            premiseLineRule = GetPremiseElemetRule(building, premise, throughfare);
 
             return premiseLineRule;
         }
@@ -374,7 +374,7 @@ namespace SydaVan.Core.Address.Burst.Formatter
             // The chunks go in as building = BN, premise = SBN and third argument = BNum, the same
             // positions the parameterless overload uses for building, premise and throughfare. A
             // null chunk is passed on as null, which the evaluator treats as an absent part.
-            return RuleEvaluator.Evaluate(stringReformattable, BN == null ? null : ChunkText.GetText(BN), SBN == null ? null : ChunkText.GetText(SBN), BNum == null ? null : ChunkText.GetText(BNum));
+            return stringReformattable.GetPremiseElemetRule(BN == null ? null : BN.Value, SBN == null ? null : SBN.Value, BNum == null ? null : BNum.Value);
         }
 
         public int GetPremiseElemetRule(string BN, string SBN, string BNum)
