@@ -83,19 +83,19 @@ namespace SydaVan.Core.PAF.Resources
             Thread t1, t2, t3, t4;
             t1 = new Thread(delegate ()
             {
-                ams.County = GBA.ToIntervalTree();
+                ams.County = new IntervalTreeSets(GBA);
             });
             t3 = new Thread(delegate ()
             {
-                ams.TownLOC = MultiIndexLoader.InitiateFromStream<int, lstring>(t);
+                ams.TownLOC = new MemoryMultiIndex<int, lstring>(t);
             });
             t4 = new Thread(delegate ()
             {
-                ams.TownPNRREQ = MultiIndexLoader.InitiateFromStream<string, lstring>(u);
+                ams.TownPNRREQ = new MemoryMultiIndex<string, lstring>(u);
             });
             t2 = new Thread(delegate ()
             {
-                ams.Tfare = TGBA.ToIntervalTree();
+                ams.Tfare = new IntervalTreeSets(TGBA);
             });
 
             t1.Start();
@@ -121,7 +121,7 @@ namespace SydaVan.Core.PAF.Resources
             Aliasmapsqlite = new SQLiteConnection("Data Source=" + AliasMapDBFilename, true);
             Aliasmapsqlite.SetPassword(pwd);
             Aliasmapsqlite.Open();
-            Aliasmapsqlite.AttachDatabase(RMDBDBRM.GetRMDBLocationHistory() + RMDBDBFilename + "RMDB");
+            Aliasmapsqlite.AttachDatabase(RoyalMailDatabaseFolder.Get() + RMDBDBFilename + "RMDB");
 
             // Add County index
             ams.County = ams.GetIntervalTree(RMDBLIST.GetCounty(), Aliasmapsqlite, GetCountyInteval);
@@ -135,7 +135,7 @@ namespace SydaVan.Core.PAF.Resources
             // Add Tfare index
             ams.Tfare = ams.GetIntervalTree(PNR.GetTFare(), Aliasmapsqlite, GetTfareInteval);
 
-            SQLLiteConnections.Close(Aliasmapsqlite);
+            Aliasmapsqlite.Close();
             // save to disk
             AliasMapsLUPSerializer.Serialise(filename, ams);
         }

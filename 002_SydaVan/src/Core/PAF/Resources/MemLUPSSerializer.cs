@@ -62,16 +62,16 @@ namespace SydaVan.Core.PAF.Resources
         {
             string MemDBFilename2 = MemDBFilename;
             MemLUPSSerializer mLUPSSerializer = new MemLUPSSerializer();
-            mLUPSSerializer.PrimarySizeLookup = LoadSizeBasedLookups.SerialiseBuildingsLookup(50, RMDBFilename, pwd, "Buildings", "Buildings_data.bin");
-            mLUPSSerializer.SecondarySizeLookup = LoadSizeBasedLookups.SerialiseBuildingsLookup(30, RMDBFilename, pwd, "Streets", "Buildings_data.bin");
-            mLUPSSerializer.TertiarySizeLookup = LoadSizeBasedLookups.SerialiseBuildingsLookup(60, RMDBFilename, pwd, "Thoroughfares", "Buildings_data.bin");
-            mLUPSSerializer.QuaternarySizeLookup = LoadSizeBasedLookups.SerialiseBuildingsLookup(20, RMDBFilename, pwd, "Building_Name", "Buildings_data.bin");
-            mLUPSSerializer.ExtraSizeLookup = LoadSizeBasedLookups.SerialiseBuildingsLookup(2, RMDBFilename, pwd, "DependentStreets", "Buildings_data.bin");
-            mLUPSSerializer.FinalSizeLookup = LoadSizeBasedLookups.SerialiseBuildingsLookup(5, RMDBFilename, pwd, "WelshStreets", "Buildings_data.bin");
-            mLUPSSerializer.SecondaryIntIndex = LoadInMemoryIndex.LoadLocalityIndex(RMDBFilename, pwd, "Postcode_Administrative_area", "Postcode_Administrative_area", new string[1] { "[Rev]" });
-            mLUPSSerializer.PrimaryIntIndex = LoadInMemoryIndex.LoadLocalityIndex(RMDBFilename, pwd, "Locality", string.Empty, new string[1] { "[Rev]" });
-            mLUPSSerializer.LongIndex = LoadInMemoryIndex.LoadIDLookup(MemDBFilename, pwd, "Postcode_index", "[Data]", new string[1] { "[Rev]" });
-            mLUPSSerializer.SecondaryLongIndex = LoadInMemoryIndex.LoadIDLookup(MemDBFilename, pwd, "Department", "[Data]", new string[1] { "[Rev]" });
+            mLUPSSerializer.PrimarySizeLookup = LoadSizeBasedLookups.ReadTable(50, RMDBFilename, pwd, "Buildings", "Buildings_data.bin");
+            mLUPSSerializer.SecondarySizeLookup = LoadSizeBasedLookups.ReadTable(30, RMDBFilename, pwd, "Streets", "Buildings_data.bin");
+            mLUPSSerializer.TertiarySizeLookup = LoadSizeBasedLookups.ReadTable(60, RMDBFilename, pwd, "Thoroughfares", "Buildings_data.bin");
+            mLUPSSerializer.QuaternarySizeLookup = LoadSizeBasedLookups.ReadTable(20, RMDBFilename, pwd, "Building_Name", "Buildings_data.bin");
+            mLUPSSerializer.ExtraSizeLookup = LoadSizeBasedLookups.ReadTable(2, RMDBFilename, pwd, "DependentStreets", "Buildings_data.bin");
+            mLUPSSerializer.FinalSizeLookup = LoadSizeBasedLookups.ReadTable(5, RMDBFilename, pwd, "WelshStreets", "Buildings_data.bin");
+            mLUPSSerializer.SecondaryIntIndex = new MemorySingleIndex<int, lstring>(RMDBFilename, pwd, "Postcode_Administrative_area", "Postcode_Administrative_area", new string[1] { "[Rev]" });
+            mLUPSSerializer.PrimaryIntIndex = new MemorySingleIndex<int, lstring>(RMDBFilename, pwd, "Locality", string.Empty, new string[1] { "[Rev]" });
+            mLUPSSerializer.LongIndex = new MemorySingleIndex<long, lstring>(MemDBFilename, pwd, "Postcode_index", "[Data]", new string[1] { "[Rev]" });
+            mLUPSSerializer.SecondaryLongIndex = new MemorySingleIndex<long, lstring>(MemDBFilename, pwd, "Department", "[Data]", new string[1] { "[Rev]" });
             mLUPSSerializer.POBoxLookup = new POBoxIDLUP(RMDBFilename, pwd);
             mLUPSSerializer.OrganisationLookup = new OrganisationIDLUP(RMDBFilename, pwd);
             mLUPSSerializer.HouseholdCountLookup = new NumberOfHouseholdsIDLUP(RMDBFilename, pwd);
@@ -82,27 +82,27 @@ namespace SydaVan.Core.PAF.Resources
             mLUPSSerializer.PrimaryIntIndex.Compact();
             mLUPSSerializer.LongIndex.Compact();
             mLUPSSerializer.SecondaryLongIndex.Compact();
-            mLUPSSerializer.StringKeyedIndex = LoadInMemoryIndex.LoadPostcodeIndex(MemDBFilename2, pwd, "Postcode_index", "[Rev]", new string[1] { "[Data]" });
+            mLUPSSerializer.StringKeyedIndex = new MemorySingleIndex<string, long>(MemDBFilename2, pwd, "Postcode_index", "[Rev]", new string[1] { "[Data]" });
             mLUPSSerializer.StringKeyedIndex.Compact();
-            mLUPSSerializer.SecondaryStringKeyedIndex = LoadInMemoryIndex.LoadPostcodeIndex(MemDBFilename2, pwd, "Department", "[Rev]", new string[1] { "[Data]" });
+            mLUPSSerializer.SecondaryStringKeyedIndex = new MemorySingleIndex<string, long>(MemDBFilename2, pwd, "Department", "[Rev]", new string[1] { "[Data]" });
             mLUPSSerializer.SecondaryStringKeyedIndex.Compact();
             using (SQLiteConnection sQLiteConnection = new SQLiteConnection(string.Format("Data Source={0}", MemDBFilename), true))
             {
-                if (SqLiteHelper.HasPasswordBeenProvided(pwd))
+                if (!string.IsNullOrEmpty(pwd))
                 {
-                    SqLiteHelper.SetPassword(sQLiteConnection, pwd);
+                    sQLiteConnection.SetPassword(pwd);
                 }
-                SqLiteHelper.OpenConnection(sQLiteConnection);
+                sQLiteConnection.Open();
                 mLUPSSerializer.DataVersion = SqLiteHelper.GetDataFromDatabase<string>(sQLiteConnection, "Select Data from LUPSInfo where Key='version'");
                 mLUPSSerializer.DataTimestamp = SqLiteHelper.GetDataFromDatabase<long>(sQLiteConnection, "Select Data from LUPSInfo where Key='StartDate'");
             }
             mLUPSSerializer.LocalityIndex = new LocalityLookup();
             mLUPSSerializer.LocalityIndex.CreateIndex(RMDBFilename, pwd);
-            DESCryptoServiceProvider dESCryptoServiceProvider = CryptoServiceProviderPool.GetInstance();
+            DESCryptoServiceProvider dESCryptoServiceProvider = new DESCryptoServiceProvider();
             dESCryptoServiceProvider.Key = Encoding.UTF8.GetBytes("11563451");
             dESCryptoServiceProvider.IV = Encoding.UTF8.GetBytes("11563451");
             ICryptoTransform cryptoTransform = dESCryptoServiceProvider.CreateEncryptor();
-            using Stream stream2 = FileManager.GetStream(filename, FileMode.Create);
+            using Stream stream2 = System.IO.File.Open(filename, FileMode.Create);
             using CryptoStream cryptoStream = new CryptoStream(stream2, cryptoTransform, CryptoStreamMode.Write);
             using GZipStream destination = new GZipStream(cryptoStream, CompressionMode.Compress);
             Serializer.Serialize(destination, mLUPSSerializer);
@@ -112,11 +112,11 @@ namespace SydaVan.Core.PAF.Resources
         {
             try
             {
-                DESCryptoServiceProvider dESCryptoServiceProvider = CryptoServiceProviderPool.GetInstance();
+                DESCryptoServiceProvider dESCryptoServiceProvider = new DESCryptoServiceProvider();
                 dESCryptoServiceProvider.Key = Encoding.UTF8.GetBytes("11563451");
                 dESCryptoServiceProvider.IV = Encoding.UTF8.GetBytes("11563451");
                 ICryptoTransform transform = dESCryptoServiceProvider.CreateDecryptor();
-                using (Stream stream = FileManager.GetStream(filename, FileMode.Open, FileAccess.Read, FileShare.Read))
+                using (Stream stream = System.IO.File.Open(filename, FileMode.Open, FileAccess.Read, FileShare.Read))
                 {
                     using (CryptoStream cryptoStream = new CryptoStream(stream, transform, CryptoStreamMode.Read))
                     {
@@ -130,7 +130,7 @@ namespace SydaVan.Core.PAF.Resources
             }
             catch (Exception ex)
             {
-                throw SydaVan.Core.SqlLite.ExceptionManager.DataBaseCreationException(string.Format("Error starting with worker thread.\nFilename:{0}.", filename), ex);
+                throw new Exception(string.Format("Error starting with worker thread.\nFilename:{0}.", filename), ex);
             }
         }
 
@@ -139,25 +139,25 @@ namespace SydaVan.Core.PAF.Resources
             try
             {
                 string text = Path.ChangeExtension(path, ".sqlite");
-                using SQLiteConnection database = SqLiteHelper.GetConnection($"Data Source={text}");
+                using SQLiteConnection database = new SQLiteConnection($"Data Source={text}", true);
                 int i = 0;
                 int num = 0;
                 int num2 = 0;
-                SqLiteHelper.OpenConnection(database);
+                database.Open();
                 int[] array = new int[SqLiteHelper.GetDataFromDatabase<long>(database, "SELECT COUNT(*) FROM Postcode_index_OHost_MLFS")];
                 SQLiteCommand sQLiteCommand = new SQLiteCommand("SELECT Data FROM Postcode_index_OHost_MLFS", database);
                 using SQLiteDataReader reader = sQLiteCommand.ExecuteReader();
                 while (reader.Read())
                 {
-                    i = (int)SqLiteHelper.GetValue(reader, 0);
-                    num = (int)SqLiteHelper.GetValue(reader, 1);
+                    i = (int)reader.GetValue(0);
+                    num = (int)reader.GetValue(1);
                     array[num2++] = (i << 16) + num;
                 }
                 return array;
             }
             catch (Exception ex)
             {
-                throw SydaVan.Core.SqlLite.ExceptionManager.DataBaseCreationException("Error getting postcode lookup.", ex);
+                throw new Exception("Error getting postcode lookup.", ex);
             }
         }
     }

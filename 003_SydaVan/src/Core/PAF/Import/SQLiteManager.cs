@@ -122,7 +122,7 @@ namespace SydaVan.Core.PAF.Import
             int? IDField, int csvStartField, int numberOfFields, int numberOfParams, int? PhoneticStarts, int PhoneticField, PreProcessPhonetic preProcessPhoneticFunction, bool uniqueInsertsOnly = false)
         {
             int records = 0;
-            FixedLengthReader Bulk = SydaVan.Core.PAF.Resources.RoyalMailConnections.OpenConnection(RMFilename, Map, Encoding.GetEncoding(1252));
+            FixedLengthReader Bulk = new FixedLengthReader(RMFilename, Map, Encoding.GetEncoding(1252));
 
             SQLiteConnection sRetVal = new SQLiteConnection("data source=" + SQLFilename, true);
             try
@@ -333,7 +333,7 @@ namespace SydaVan.Core.PAF.Import
             string finalCommand = StringTable.Lookup(59050);
             int records = 0;
 
-            MultiFixedLengthReader Bulk = SydaVan.Core.PAF.Resources.RoyalMailConnections.OpenConnectionMultiFields(AliasFilename, Map, 5, Encoding.GetEncoding(1252));
+            MultiFixedLengthReader Bulk = new MultiFixedLengthReader(AliasFilename, Map, 5, Encoding.GetEncoding(1252));
 
             // Create connection
             SQLiteConnection sRetVal = new SQLiteConnection("data source=" + SQLFilename, true);

@@ -95,6 +95,6 @@ namespace SydaVan.Core.PAF.Resources
             connection = null;
         }
         
-        private void PrepareProgress(ISplash1 iSplash){   if(iSplash != null){   Holder311.Advance(iSplash);}}    
+        private void PrepareProgress(ISplash1 iSplash){   if(iSplash != null){   iSplash.Update();}}    
     }
 }
