@@ -55,30 +55,30 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
                 {
                     word.NumericFormatMatches();
                     // Fallback classification gets the text of the word currently being classified.
-                    country.ClassifyUKPattern(word.Text, word, ClassificationSettings.Current);
+                    country.ClassifyUKPattern(word.Text, word, null);
                 }
 
                 bool found;
-                found = PatternDictionaries.FederativeDictionary(ref word, ref pattern, DictionaryType.UKNumericFormats, true)
-                    || PatternDictionaries.FederativeDictionary(ref word, ref pattern, DictionaryType.UKBuildingInfomation, true)
-                    || PatternDictionaries.FederativeDictionary(ref word, ref pattern, DictionaryType.UKTFareKnownDictionary, true)
-                    || PatternDictionaries.FederativeDictionary(ref word, ref pattern, DictionaryType.UKTFareRightDictionary, true)
-                    || PatternDictionaries.FederativeDictionary(ref word, ref pattern, DictionaryType.UKInstitutionalDictionary, true)
-                    || PatternDictionaries.FederativeDictionary(ref word, ref pattern, DictionaryType.UKIndustrialDictionary, true)
-                    || PatternDictionaries.FederativeDictionary(ref word, ref pattern, DictionaryType.UKTFareLeftDictionary, true)
-                    || PatternDictionaries.FederativeDictionary(ref word, ref pattern, DictionaryType.UKEstateInfomation, true)
-                    || PatternDictionaries.FederativeDictionary(ref word, ref pattern, DictionaryType.UKTown, true)
-                    || PatternDictionaries.FederativeDictionary(ref word, ref pattern, DictionaryType.UKCountyInfomation, true)
-                    || PatternDictionaries.FederativeDictionary(ref word, ref pattern, DictionaryType.UKCompassInfomation, true)
-                    || PatternDictionaries.FederativeDictionary(ref word, ref pattern, DictionaryType.UKDirectionalInfomation, true)
-                    || PatternDictionaries.FederativeDictionary(ref word, ref pattern, DictionaryType.UKTownEndingJoinDictionary, true);
+                found = Country.AddWordStatusToSB(ref word, ref pattern, DictionaryType.UKNumericFormats, true)
+                    || Country.AddWordStatusToSB(ref word, ref pattern, DictionaryType.UKBuildingInfomation, true)
+                    || Country.AddWordStatusToSB(ref word, ref pattern, DictionaryType.UKTFareKnownDictionary, true)
+                    || Country.AddWordStatusToSB(ref word, ref pattern, DictionaryType.UKTFareRightDictionary, true)
+                    || Country.AddWordStatusToSB(ref word, ref pattern, DictionaryType.UKInstitutionalDictionary, true)
+                    || Country.AddWordStatusToSB(ref word, ref pattern, DictionaryType.UKIndustrialDictionary, true)
+                    || Country.AddWordStatusToSB(ref word, ref pattern, DictionaryType.UKTFareLeftDictionary, true)
+                    || Country.AddWordStatusToSB(ref word, ref pattern, DictionaryType.UKEstateInfomation, true)
+                    || Country.AddWordStatusToSB(ref word, ref pattern, DictionaryType.UKTown, true)
+                    || Country.AddWordStatusToSB(ref word, ref pattern, DictionaryType.UKCountyInfomation, true)
+                    || Country.AddWordStatusToSB(ref word, ref pattern, DictionaryType.UKCompassInfomation, true)
+                    || Country.AddWordStatusToSB(ref word, ref pattern, DictionaryType.UKDirectionalInfomation, true)
+                    || Country.AddWordStatusToSB(ref word, ref pattern, DictionaryType.UKTownEndingJoinDictionary, true);
 
                 if (!found)
                 {
                     pattern.Append("X");
                 }
 
-                word = word.Next<Word>();
+                word = word.Next;
                 if (word == null)
                 {
                     break;
@@ -96,22 +96,22 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
         {
             string pattern = s.CalculateUKPattern(country);
 
-            bool found = Serializer.ChurnedOnRoadSerializer.ContainsKey(pattern);
+            bool found = Resources.UKTownFinder.Contains(pattern);
             if (found)
             {
-                UKTownFinderItem item = Serializer.ChurnedOnRoadSerializer[pattern] as UKTownFinderItem;
+                UKTownFinderItem item = (DictionaryDBItem)Resources.UKTownFinder[pattern] as UKTownFinderItem;
 
-                found = item != null && item.RoadIndicator.EqualsNCS("Road");
+                found = item != null && string.Equals(item.RoadIndicator, "Road", StringComparison.OrdinalIgnoreCase);
             }
             return found;
         }
 
         /// <summary>
-        /// Splits with the shared defaults, so the outcome depends on SplitDefaults.
+        /// Splits with the shared defaults, so the outcome depends on the address Split, SplitKeep and SplitAttached sets.
         /// </summary>
         public static bool IsARoad(this string s)
         {
-            Sentence destination = s.PatternDetectSplit(SplitDefaults.Delimiters, SplitDefaults.Options, SplitDefaults.Culture);
+            Sentence destination = new Sentence(s, Address.Resources.Split, Address.Resources.SplitKeep, Address.Resources.SplitAttached);
             bool result; result = destination.IsARoad(null);
             return result;
         }
@@ -130,7 +130,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
             }
 
             Sentence a;
-            a = inRoad.PatternDetectSplit(SplitDefaults.Delimiters, SplitDefaults.Options, SplitDefaults.Culture);
+            a = new Sentence(inRoad, Address.Resources.Split, Address.Resources.SplitKeep, Address.Resources.SplitAttached);
 
             int[] splitPlaces;
             Word current;
@@ -141,15 +141,15 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 
             // A road is recognised only when the pattern is a key in the churned-on-road table and
             // its entry has a road indicator of "Road", compared without case.
-            found = Serializer.ChurnedOnRoadSerializer.ContainsKey(Pattern);
+            found = Resources.UKTownFinder.Contains(Pattern);
             if (!found)
             {
                 return false;
             }
 
-            UKTownFinderItem item = Serializer.ChurnedOnRoadSerializer[Pattern] as UKTownFinderItem;
+            UKTownFinderItem item = (DictionaryDBItem)Resources.UKTownFinder[Pattern] as UKTownFinderItem;
 
-            found = item != null && item.RoadIndicator.EqualsNCS("Road");
+            found = item != null && string.Equals(item.RoadIndicator, "Road", StringComparison.OrdinalIgnoreCase);
 
             if (!found)
             {
@@ -160,7 +160,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
             // and splitPlaces[i] says how many consecutive words that character covers. This
             // reads one pattern character per slot of splitPlaces, skipping the three-character
             // "XXX" written for an unmatched word.
-            int i = 0; int p = 0; current = a.FirstWord<Word>();
+            int i = 0; int p = 0; current = a.FirstWord;
             while (current != null)
             {
                 char code = Pattern[p];
@@ -176,16 +176,16 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
                         case 'r':
                         case 'Q':
                         case 'q':
-                            // Joining with a null first part leaves a leading "##", which TrimEx
+                            // Joining with a null first part leaves a leading "##", which the Trim
                             // is relied on to remove.
-                            ThroughfareDescriptor = string.Join("##", new string[] { ThroughfareDescriptor, current.OriginalText }).TrimEx();
+                            ThroughfareDescriptor = string.Join("##", new string[] { ThroughfareDescriptor, current.OriginalText }).Trim('#', ' ');
                             break;
                         default:
-                            Throughfare = string.Join("##", new string[] { Throughfare, current.OriginalText }).TrimEx();
+                            Throughfare = string.Join("##", new string[] { Throughfare, current.OriginalText }).Trim('#', ' ');
                             break;
                     }
 
-                    current = current.Next<Word>();
+                    current = current.Next;
                     if (current == null)
                     {
                         // Leaving here when the words run out also ends the outer loop, since it
@@ -210,7 +210,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
             StringBuilder pattern = new StringBuilder(3);
             Word current;
 
-            current = sentence.FirstWord<Word>();
+            current = sentence.FirstWord;
 
             int counter = 0;
             bool found = false;
@@ -241,23 +241,23 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
                 // Dictionary order sets precedence. The first dictionary that accepts the word
                 // writes its code, and the rest are skipped because || short-circuits. Numeric
                 // formats come first, so a number is never tagged as a building or a street word.
-                found = PatternDictionaries.FederativeDictionary(ref current, ref pattern, DictionaryType.UKNumericFormats, true)
-                    || PatternDictionaries.FederativeDictionary(ref current, ref pattern, DictionaryType.UKBuildingInfomation, true)
-                    || PatternDictionaries.FederativeDictionary(ref current, ref pattern, DictionaryType.UKTFareKnownDictionary, true)
-                    || (counter > 0 && PatternDictionaries.FederativeDictionary(ref current, ref pattern, DictionaryType.UKTFareRightDictionary, true))
-                    || PatternDictionaries.FederativeDictionary(ref current, ref pattern, DictionaryType.UKIndustrialDictionary, true)
-                    || PatternDictionaries.FederativeDictionary(ref current, ref pattern, DictionaryType.UKInstitutionalDictionary, true)
-                    || PatternDictionaries.FederativeDictionary(ref current, ref pattern, DictionaryType.UKTFareLeftDictionary, true)
-                    || PatternDictionaries.FederativeDictionary(ref current, ref pattern, DictionaryType.UKEstateInfomation, true)
-                    || PatternDictionaries.FederativeDictionary(ref current, ref pattern, DictionaryType.UKCompassInfomation, true)
-                    || PatternDictionaries.FederativeDictionary(ref current, ref pattern, DictionaryType.UKDirectionalInfomation, true);
+                found = Country.AddWordStatusToSB(ref current, ref pattern, DictionaryType.UKNumericFormats, true)
+                    || Country.AddWordStatusToSB(ref current, ref pattern, DictionaryType.UKBuildingInfomation, true)
+                    || Country.AddWordStatusToSB(ref current, ref pattern, DictionaryType.UKTFareKnownDictionary, true)
+                    || (counter > 0 && Country.AddWordStatusToSB(ref current, ref pattern, DictionaryType.UKTFareRightDictionary, true))
+                    || Country.AddWordStatusToSB(ref current, ref pattern, DictionaryType.UKIndustrialDictionary, true)
+                    || Country.AddWordStatusToSB(ref current, ref pattern, DictionaryType.UKInstitutionalDictionary, true)
+                    || Country.AddWordStatusToSB(ref current, ref pattern, DictionaryType.UKTFareLeftDictionary, true)
+                    || Country.AddWordStatusToSB(ref current, ref pattern, DictionaryType.UKEstateInfomation, true)
+                    || Country.AddWordStatusToSB(ref current, ref pattern, DictionaryType.UKCompassInfomation, true)
+                    || Country.AddWordStatusToSB(ref current, ref pattern, DictionaryType.UKDirectionalInfomation, true);
 
                 if (!found)
                 {
                     pattern.Append("X");
                 }
 
-                current = current.Next<Word>();
+                current = current.Next;
                 counter++;
             }
 
@@ -281,7 +281,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
             builder = new StringBuilder(sentence.CountWords());
             rt = new int[sentence.CountWords()];
 
-            current = sentence.FirstWord<Word>();
+            current = sentence.FirstWord;
 
             int position = 0;
             int i = 0;
@@ -298,39 +298,39 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 
                 if (w > 0)
                 {
-                    PatternDictionaries.FederativeDictionary(ref current, ref builder, DictionaryType.UKTFareRightDictionary, true);
+                    Country.AddWordStatusToSB(ref current, ref builder, DictionaryType.UKTFareRightDictionary, true);
                 }
                 else if ((w = current.TFareKnownMatches()) > 0)
                 {
-                    PatternDictionaries.FederativeDictionary(ref current, ref builder, DictionaryType.UKTFareKnownDictionary, true);
+                    Country.AddWordStatusToSB(ref current, ref builder, DictionaryType.UKTFareKnownDictionary, true);
                 }
                 else if ((w = current.BuildingMatches()) > 0)
                 {
-                    PatternDictionaries.FederativeDictionary(ref current, ref builder, DictionaryType.UKBuildingInfomation, true);
+                    Country.AddWordStatusToSB(ref current, ref builder, DictionaryType.UKBuildingInfomation, true);
                 }
                 else if ((w = current.IndustrialMatches()) > 0)
                 {
-                    PatternDictionaries.FederativeDictionary(ref current, ref builder, DictionaryType.UKIndustrialDictionary, true);
+                    Country.AddWordStatusToSB(ref current, ref builder, DictionaryType.UKIndustrialDictionary, true);
                 }
                 else if ((w = current.InstitutionalMatches()) > 0)
                 {
-                    PatternDictionaries.FederativeDictionary(ref current, ref builder, DictionaryType.UKInstitutionalDictionary, true);
+                    Country.AddWordStatusToSB(ref current, ref builder, DictionaryType.UKInstitutionalDictionary, true);
                 }
                 else if ((w = current.EstateMatches()) > 0)
                 {
-                    PatternDictionaries.FederativeDictionary(ref current, ref builder, DictionaryType.UKEstateInfomation, true);
+                    Country.AddWordStatusToSB(ref current, ref builder, DictionaryType.UKEstateInfomation, true);
                 }
                 else if ((w = current.DirectionalMatches()) > 0)
                 {
-                    PatternDictionaries.FederativeDictionary(ref current, ref builder, DictionaryType.UKDirectionalInfomation, true);
+                    Country.AddWordStatusToSB(ref current, ref builder, DictionaryType.UKDirectionalInfomation, true);
                 }
                 else if ((w = current.CompassMatches()) > 0)
                 {
-                    PatternDictionaries.FederativeDictionary(ref current, ref builder, DictionaryType.UKCompassInfomation, true);
+                    Country.AddWordStatusToSB(ref current, ref builder, DictionaryType.UKCompassInfomation, true);
                 }
                 else if ((w = current.TFareLeftMatches()) > 0)
                 {
-                    PatternDictionaries.FederativeDictionary(ref current, ref builder, DictionaryType.UKTFareLeftDictionary, true);
+                    Country.AddWordStatusToSB(ref current, ref builder, DictionaryType.UKTFareLeftDictionary, true);
                 }
                 else
                 {
@@ -340,7 +340,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
                     }
                     if (w > 0)
                     {
-                        PatternDictionaries.FederativeDictionary(ref current, ref builder, DictionaryType.UKNumericFormats, true);
+                        Country.AddWordStatusToSB(ref current, ref builder, DictionaryType.UKNumericFormats, true);
                     }
                     else if (w == 0)
                     {
@@ -352,7 +352,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
                     }
                 }
 
-                current = current.Next<Word>();
+                current = current.Next;
                 // The count is stored after moving to the next word; w still holds the span of the
                 // word just classified.
                 rt[i++] = w;
@@ -382,7 +382,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
         {
             Sentence shopName;
 
-            shopName = sentence.PatternDetectSplit(SplitDefaults.Delimiters, SplitDefaults.Options, SplitDefaults.Culture);
+            shopName = new Sentence(sentence, Address.Resources.Split, Address.Resources.SplitKeep, Address.Resources.SplitAttached);
 
             string rt = shopName.GetUKAddressStringPattern(types, dicts, repeatingPatternRemoval);
             return rt;
@@ -399,7 +399,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
             {
                 throw ExceptionFactory3.Create(StringTable.Lookup(30787));
             }
-            current = sentence.FirstWord<Word>();
+            current = sentence.FirstWord;
 
             StringBuilder shopName = new StringBuilder(50);
 
@@ -412,7 +412,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
                     DictionaryType currentDictionaryType;
                     currentDictionaryType = types[index];
 
-                    int matches = DictionaryMatching.CountMatches(current.Text, current, dicts[index]);
+                    int matches = DictionaryMatching.GetMatchLength(current.Text, current, dicts[index]);
                     // A type counts only if a dictionary hit exists and the classifier then
                     // accepts it. With a hit but no classification, the next dictionary is tried.
                     bool alreadyClassified = matches > 0 && uc.ClassifyUKPattern(ref current, ref shopName, currentDictionaryType);
@@ -431,7 +431,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
                     shopName.Append('?');
                 }
 
-                current = current.Next<Word>();
+                current = current.Next;
             }
 
             string rt = shopName.ToString();

@@ -31,162 +31,162 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 	    	((Address.Word)thisWord).PatternTypeCode = pattern;
 		}
 		public static int Area(Word thisWord) {
-			return PunctuationTokenExtractor.Extract( WordTextAccessor.Get(thisWord), thisWord, AreaTokens.GetPairs(), Resources.PunctuationsSet );
+			return TokenExtractor.MarkMatches(thisWord, Resources.UKAreaDictionary, Resources.PunctuationsSet, Base.Functions.DoNothing, true);
 		}
 		public static int AreaWholeLine(Word thisWord) {
-			return PunctuationLineExtractor.Extract( WordTextAccessor.Get(thisWord), thisWord, AreaTokens.GetPairs(), true, Resources.PunctuationsSet );
+			return TokenExtractor.MarkMatches(thisWord, Resources.UKAreaDictionary, Resources.PunctuationsSet, Base.Functions.DoNothing, false);
 		}
 		
 		public static int BFPOWholeLine(Word thisWord) {
-			return PreProcessTokenExtractor.Extract( WordTextAccessor.Get(thisWord), thisWord, BfpoTokens.GetPairs(), FilterAddressWords, true, false );
+			return TokenExtractor.MarkMatches(thisWord, Resources.UKBFPOFormatsDictionary, null, FilterAddressWords, false);
 		}
 
 		public static int BFPO(Word thisWord) {
-			return PreProcessTokenExtractor.Extract( WordTextAccessor.Get(thisWord), thisWord, BfpoTokens.GetPairs(), FilterAddressWords, false, false );
+			return TokenExtractor.MarkMatches(thisWord, Resources.UKBFPOFormatsDictionary, null, FilterAddressWords, false);
 		}
 		
 		public static int Block(Word thisWord) {
-			return TokenExtractor.Extract( WordTextAccessor.Get(thisWord), thisWord, BlockTokens.GetPairs() );
+			return TokenExtractor.MarkMatches(thisWord, Resources.UKBlockDictionary, null, Base.Functions.DoNothing, true);
 		}
 		
 		public static int Building(Word thisWord) {
-			return TokenExtractor.Extract( WordTextAccessor.Get(thisWord), thisWord, BuildingTokens.GetPairs() );
+			return TokenExtractor.MarkMatches(thisWord, Resources.UKBuildingDictionary, null, Base.Functions.DoNothing, true);
 		}
 		
 		public static int CareOf(Word thisWord) {
-			return TokenExtractor.Extract( WordTextAccessor.Get(thisWord), thisWord, CareOfTokens.GetPairs() );
+			return TokenExtractor.MarkMatches(thisWord, Resources.UKCareOfDictionary, null, Base.Functions.DoNothing, true);
 		}
 		
 		public static int Company(Word thisWord) {
-			return PreProcessTokenExtractor.Extract( WordTextAccessor.Get(thisWord), thisWord, CompanyTokens.GetPairs(), Functions.DoNothing, false, false);
+			return TokenExtractor.MarkMatches(thisWord, Resources.UKCompanyDictionary, null, Functions.DoNothing, false);
 		}
 				
 		public static int CompanyKnown(Word thisWord) {
-			return PreProcessTokenExtractor.Extract( WordTextAccessor.Get(thisWord), thisWord, KnownCompanyTokens.GetPairs(), Functions.DoNothing, false, false);
+			return TokenExtractor.MarkMatches(thisWord, Resources.UKCompanyKnownDictionary, null, Functions.DoNothing, false);
 		}
 		
 		public static int Compass(Word thisWord) {
-			return TokenExtractor.Extract( WordTextAccessor.Get(thisWord), thisWord, CompassTokens.GetPairs() );
+			return TokenExtractor.MarkMatches(thisWord, Resources.UKCompassDictionary, null, Base.Functions.DoNothing, true);
 		}
 		
 		public static int Country(Word thisWord) {
-			return TokenExtractor.Extract( WordTextAccessor.Get(thisWord), thisWord, CountryTokens.GetPairs() );
+			return TokenExtractor.MarkMatches(thisWord, Address.Resources.Country, null, Base.Functions.DoNothing, true);
 		}
 		
 		public static int CountryWholeLine(Word thisWord) {
-			return LineTokenExtractor.Extract( WordTextAccessor.Get(thisWord), thisWord, CountryTokens.GetPairs(), true );
+			return TokenExtractor.MarkMatches(thisWord, Address.Resources.Country, null, Base.Functions.DoNothing, false);
 		}
 
 		public static int County(Word thisWord) {
-			return PunctuationTokenExtractor.Extract( WordTextAccessor.Get(thisWord), thisWord, CountyTokens.GetPairs(), Resources.PunctuationsSet );
+			return TokenExtractor.MarkMatches(thisWord, Resources.UKCountyDictionary, Resources.PunctuationsSet, Base.Functions.DoNothing, true);
 		}
 		
 		public static int CountyWholeLine(Word thisWord) {
-			return PunctuationLineExtractor.Extract( WordTextAccessor.Get(thisWord), thisWord, CountyTokens.GetPairs(), true, Resources.PunctuationsSet );
+			return TokenExtractor.MarkMatches(thisWord, Resources.UKCountyDictionary, Resources.PunctuationsSet, Base.Functions.DoNothing, false);
 		}
 
 		public static int Department(Word thisWord) {
-			return TokenExtractor.Extract( WordTextAccessor.Get(thisWord), thisWord, DepartmentTokens.GetPairs() );
+			return TokenExtractor.MarkMatches(thisWord, Resources.UKDepartmentDictionary, null, Base.Functions.DoNothing, true);
 		}
 		
 		public static int Directional(Word thisWord) {
-			return TokenExtractor.Extract( WordTextAccessor.Get(thisWord), thisWord, DirectionalTokens.GetPairs() );
+			return TokenExtractor.MarkMatches(thisWord, Resources.UKDirectionalDictionary, null, Base.Functions.DoNothing, true);
 		}
 		
 		public static int Estate(Word thisWord) {
-			return TokenExtractor.Extract( WordTextAccessor.Get(thisWord), thisWord, EstateTokens.GetPairs() );
+			return TokenExtractor.MarkMatches(thisWord, Resources.UKEstateDictionary, null, Base.Functions.DoNothing, true);
 		}
 		
 		public static int Flat(Word thisWord) {
-			return TokenExtractor.Extract( WordTextAccessor.Get(thisWord), thisWord, FlatTokens.GetPairs() );
+			return TokenExtractor.MarkMatches(thisWord, Resources.UKFlatDictionary, null, Base.Functions.DoNothing, true);
 		}
 		
 		public static int Room(Word thisWord) {
-			return TokenExtractor.Extract( WordTextAccessor.Get(thisWord), thisWord, RoomTokens.GetPairs() );
+			return TokenExtractor.MarkMatches(thisWord, Resources.UKRoomDictionary, null, Base.Functions.DoNothing, true);
 		}
 		
 		public static int Floor(Word thisWord) {
-			return TokenExtractor.Extract( WordTextAccessor.Get(thisWord), thisWord, FloorTokens.GetPairs() );
+			return TokenExtractor.MarkMatches(thisWord, Resources.UKFloorDictionary, null, Base.Functions.DoNothing, true);
 		}
 		
 		public static int HouseNumber(Word thisWord) {
-			return TokenExtractor.Extract( WordTextAccessor.Get(thisWord), thisWord, HouseNumberTokens.GetPairs() );
+			return TokenExtractor.MarkMatches(thisWord, Resources.UKHouseNumberDictionary, null, Base.Functions.DoNothing, true);
 		}
 		
 		public static int Industrial(Word thisWord) {
-			return TokenExtractor.Extract( WordTextAccessor.Get(thisWord), thisWord, IndustrialTokens.GetPairs() );
+			return TokenExtractor.MarkMatches(thisWord, Resources.UKIndustrialDictionary, null, Base.Functions.DoNothing, true);
 		}
 		
 		public static int And(Word thisWord) {
-			return TokenExtractor.Extract( WordTextAccessor.Get(thisWord), thisWord, AndTokens.GetPairs() );
+			return TokenExtractor.MarkMatches(thisWord, Resources.UKAndDictionary, null, Base.Functions.DoNothing, true);
 		}
 		
 		public static int Institution(Word thisWord) {
-			return TokenExtractor.Extract( WordTextAccessor.Get(thisWord), thisWord, InstitutionTokens.GetPairs() );
+			return TokenExtractor.MarkMatches(thisWord, Resources.UKInstitutionalDictionary, null, Base.Functions.DoNothing, true);
 		}
 		
 		public static int JobTitle(Word thisWord) {
-			return TokenExtractor.Extract( WordTextAccessor.Get(thisWord), thisWord, JobTitleTokens.GetPairs() );
+			return TokenExtractor.MarkMatches(thisWord, Resources.UKJobTitleDictionary, null, Base.Functions.DoNothing, true);
 		}
 		
 		public static int Lettings(Word thisWord) {
-			return TokenExtractor.Extract( WordTextAccessor.Get(thisWord), thisWord, LettingsTokens.GetPairs() );
+			return TokenExtractor.MarkMatches(thisWord, Resources.UKLettingsDictionary, null, Base.Functions.DoNothing, true);
 		}
 		
 		public static int Numerics(Word thisWord) {
-			return PreProcessTokenExtractor.Extract( WordTextAccessor.Get(thisWord), thisWord, NumericTokens.GetPairs(), Functions.FilterNumericPatterns, false, false);
+			return TokenExtractor.MarkMatches(thisWord, Resources.UKNumericFormats, null, Functions.FilterNumericPatterns, false);
 
 		}
 		public static int NumericsAddressEnd(Word thisWord) {
-			return PreProcessTokenExtractor.Extract( WordTextAccessor.Get(thisWord), thisWord, AddressEndNumericTokens.GetPairs(), Functions.FilterNumericPatterns, false, false);
+			return TokenExtractor.MarkMatches(thisWord, Resources.UKNumericFormatsAddressEnd, null, Functions.FilterNumericPatterns, false);
 
 		}
 		
 		public static int POBox(Word thisWord) {
-			return TokenExtractor.Extract( WordTextAccessor.Get(thisWord), thisWord, POBoxTokens.GetPairs() );
+			return TokenExtractor.MarkMatches(thisWord, Resources.UKPOBoxDictionary, null, Base.Functions.DoNothing, true);
 		}
 
 		public static int Province(Word thisWord) {
-			return TokenExtractor.Extract( WordTextAccessor.Get(thisWord), thisWord, ProvinceTokens.GetPairs() );
+			return TokenExtractor.MarkMatches(thisWord, Resources.UKProvinceDictionary, null, Base.Functions.DoNothing, true);
 		}
 		
 		public static int TFareKnown(Word thisWord) {
-			return TokenExtractor.Extract( WordTextAccessor.Get(thisWord), thisWord, KnownThoroughfareTokens.GetPairs() );
+			return TokenExtractor.MarkMatches(thisWord, Resources.UKTFareKnownDictionary, null, Base.Functions.DoNothing, true);
 		}
 		public static int TFareLeft(Word thisWord) {
-			return TokenExtractor.Extract( WordTextAccessor.Get(thisWord), thisWord, LeftThoroughfareTokens.GetPairs() );
+			return TokenExtractor.MarkMatches(thisWord, Resources.UKTFareLeftDictionary, null, Base.Functions.DoNothing, true);
 		}
 		
 		public static int TFareRight(Word thisWord) {
-			return PunctuationTokenExtractor.Extract( WordTextAccessor.Get(thisWord), thisWord, ClockSource.GetPairs(), Resources.PunctuationsSet );
+			return TokenExtractor.MarkMatches(thisWord, Resources.UKTFareRightDictionary, Resources.PunctuationsSet, Base.Functions.DoNothing, true);
 		}
 		
 		public static int TokenClash(Word thisWord) {
-			return TokenExtractor.Extract( WordTextAccessor.Get(thisWord), thisWord, TokenClashTokens.GetPairs() );
+			return TokenExtractor.MarkMatches(thisWord, Resources.UKTokenClashDictionary, null, Base.Functions.DoNothing, true);
 		}
 
 		public static int TokenClashWholeLine(Word thisWord) {
-			return LineTokenExtractor.Extract( WordTextAccessor.Get(thisWord), thisWord, TokenClashTokens.GetPairs(), true );
+			return TokenExtractor.MarkMatches(thisWord, Resources.UKTokenClashDictionary, null, Base.Functions.DoNothing, false);
 		}
 
 		public static int Town(Word thisWord) {
-			return TokenExtractor.Extract( WordTextAccessor.Get(thisWord), thisWord, ResourceDictionaryLoader.GetPairs() );
+			return TokenExtractor.MarkMatches(thisWord, Resources.UKTownDictionary, null, Base.Functions.DoNothing, true);
 		}
 
 		public static int TownWholeLine(Word thisWord) {
-			return LineTokenExtractor.Extract( WordTextAccessor.Get(thisWord), thisWord, ResourceDictionaryLoader.GetPairs(), true );
+			return TokenExtractor.MarkMatches(thisWord, Resources.UKTownDictionary, null, Base.Functions.DoNothing, false);
 		}
 		
 		public static int TraceElement(Word thisWord) {
-			return TokenExtractor.Extract( WordTextAccessor.Get(thisWord), thisWord, TraceElementTokens.GetPairs() );
+			return TokenExtractor.MarkMatches(thisWord, Resources.UKTraceElementDictionary, null, Base.Functions.DoNothing, true);
 		}
 		
 		public static int OrgAlias(Word thisWord) {
-			return TokenExtractor.Extract( WordTextAccessor.Get(thisWord), thisWord, OrgAliasTokens.GetPairs() );
+			return TokenExtractor.MarkMatches(thisWord, Resources.UKOrgAliasDictionary, null, Base.Functions.DoNothing, true);
 		}
 		
 		public static int BuildingAlias(Word thisWord) {
-			return TokenExtractor.Extract( WordTextAccessor.Get(thisWord), thisWord, BuildingAliasTokens.GetPairs() );
+			return TokenExtractor.MarkMatches(thisWord, Resources.UKBuildingAliasDictionary, null, Base.Functions.DoNothing, true);
 		}
 		
 		public static bool Zip(Word thisWord) {
@@ -207,18 +207,18 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 			
 			DictionaryDBItem tr = default(DictionaryDBItem);
 	    	int mode = 0;
-	    	if (MatchLookup.Extract(WordTextAccessor.Get(thisWord), thisWord, PostcodeDeltaTokens.GetPairs(), ref tr, null, FilterPcode, false) > 0) {
+	    	if (thisWord.Sentence.GetMatch(thisWord, Resources.UKZIPTokensDictionary, ref tr, null, FilterPcode, 0, false) > 0) {
 	    		mode = 1;
 	    	} else {
-	    		if (MatchLookup.Extract(WordTextAccessor.Get(thisWord), thisWord, PostcodeDeltaTokens.GetPairs(), ref tr, null, PassThroughText, true) > 0) {
+	    		if (thisWord.Sentence.GetMatch(thisWord, Resources.UKZIPTokensDictionary, ref tr, null, PassThroughText, 0, true) > 0) {
 	    			mode = 2;
 				} else {
 	    			// When noTokens is true, only the delta dictionary is consulted, so a word
 	    			// found only in PostcodeTokens is not treated as a postcode.
-	    			if (!noTokens && MatchLookup.Extract(WordTextAccessor.Get(thisWord), thisWord, PostcodeTokens.GetPairs(), ref tr, null, FilterPcode, false) > 0) {
+	    			if (!noTokens && thisWord.Sentence.GetMatch(thisWord, Resources.UKZIPFormatsDictionary, ref tr, null, FilterPcode, 0, false) > 0) {
 	    				mode = 3;
 					} else {
-		    			if (!noTokens && MatchLookup.Extract(WordTextAccessor.Get(thisWord), thisWord, PostcodeTokens.GetPairs(), ref tr, null, PassThroughText, true) > 0) {
+		    			if (!noTokens && thisWord.Sentence.GetMatch(thisWord, Resources.UKZIPFormatsDictionary, ref tr, null, PassThroughText, 0, true) > 0) {
 		    				mode = 4;
 						}
 					}
@@ -227,25 +227,25 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 	    	
 	    	// A word that also appears in the postcode list dictionary is rejected even after a
 	    	// successful lookup, and no extraction is run for it.
-	    	if (mode > 0 && TokenExtractor.Extract(WordTextAccessor.Get(thisWord), thisWord, PostcodeListTokens.GetPairs()) > 0) {
+	    	if (mode > 0 && TokenExtractor.MarkMatches(thisWord, Resources.UKZIPExceptionDictionary, null, Base.Functions.DoNothing, true) > 0) {
 	    		return false;
 	    	}
 	    		
 		    // Each mode repeats the lookup with the extractor that matches how the text was found:
-		    // filtered text goes through PreProcessTokenExtractor with FilterPcode, raw text
-		    // through LineTokenExtractor. wholeLineOnly only affects this second pass, not the
+		    // filtered text goes through MarkMatches with FilterPcode, raw text through
+		    // MarkMatches with DoNothing. wholeLineOnly only affects this second pass, not the
 		    // detection above.
 		    if (mode == 1) {
-		    	PreProcessTokenExtractor.Extract(WordTextAccessor.Get(thisWord), thisWord, PostcodeDeltaTokens.GetPairs(), FilterPcode, wholeLineOnly, false);
+		    	TokenExtractor.MarkMatches(thisWord, Resources.UKZIPTokensDictionary, null, FilterPcode, false);
 			    returnValue = true;
 		    } else if (mode == 2) {
-		    	LineTokenExtractor.Extract(WordTextAccessor.Get(thisWord), thisWord, PostcodeDeltaTokens.GetPairs(), wholeLineOnly);
+		    	TokenExtractor.MarkMatches(thisWord, Resources.UKZIPTokensDictionary, null, Base.Functions.DoNothing, !wholeLineOnly);
 			    returnValue = true;
 		    } else if (mode == 3) {
-		    	PreProcessTokenExtractor.Extract(WordTextAccessor.Get(thisWord), thisWord, PostcodeTokens.GetPairs(), FilterPcode, wholeLineOnly, false);
+		    	TokenExtractor.MarkMatches(thisWord, Resources.UKZIPFormatsDictionary, null, FilterPcode, false);
 			    returnValue = true;
 		    } else if (mode == 4) {
-		    	LineTokenExtractor.Extract(WordTextAccessor.Get(thisWord), thisWord, PostcodeTokens.GetPairs(), wholeLineOnly);
+		    	TokenExtractor.MarkMatches(thisWord, Resources.UKZIPFormatsDictionary, null, Base.Functions.DoNothing, !wholeLineOnly);
 			    returnValue = true;
 		    }
 	    	
@@ -261,20 +261,20 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 			
 			PostCodeStatus returnValue = PostCodeStatus.None;
 			
-			if (pc != null && FieldValueReader.Read(pc).Length != 0) {
+			if (pc != null && pc.Trim().Length != 0) {
 
 				// Only the word returned by SentenceWordAccessor is tested, so the rating depends
 				// on that single word from the built sentence.
-				var sentence = SentenceFactory.Create(pc, SentenceCulture.Get(), SentenceDictionaries.Get(), SentenceOptions.Get());
-				Word word = SentenceWordAccessor.Get(sentence);
+				var sentence = new Address.Sentence(pc, Address.Resources.Split, Address.Resources.SplitKeep, Address.Resources.SplitAttached);
+				Word word = sentence.FirstWord;
 				
 				// The filtered pattern is tried before the raw text, and the delta check comes
 				// first, so a string matching both dictionaries is rated Full.
-				if ( PreProcessTokenExtractor.Extract( WordTextAccessor.Get(word), word, PostcodeDeltaTokens.GetPairs(), FilterPcode, false, false ) > 0 || LineTokenExtractor.Extract( WordTextAccessor.Get(word), word, PostcodeDeltaTokens.GetPairs(), false ) > 0) {
+				if ( TokenExtractor.MarkMatches(word, Resources.UKZIPTokensDictionary, null, FilterPcode, false) > 0 || TokenExtractor.MarkMatches(word, Resources.UKZIPTokensDictionary, null, Base.Functions.DoNothing, true) > 0) {
 				 
 			    		returnValue = PostCodeStatus.Full;
 
-				} else if ( PreProcessTokenExtractor.Extract( WordTextAccessor.Get(word), word, PostcodeTokens.GetPairs(), FilterPcode, false, false ) > 0 || LineTokenExtractor.Extract( WordTextAccessor.Get(word), word, PostcodeTokens.GetPairs(), false ) > 0) {
+				} else if ( TokenExtractor.MarkMatches(word, Resources.UKZIPFormatsDictionary, null, FilterPcode, false) > 0 || TokenExtractor.MarkMatches(word, Resources.UKZIPFormatsDictionary, null, Base.Functions.DoNothing, true) > 0) {
 						returnValue = PostCodeStatus.Outcode;
 				}
 			}
@@ -305,11 +305,11 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 				// position + offset indexes the character class table, so that table must have
 				// enough entries for the largest index reached, including offset 4 and the +1
 				// lookahead below.
-				if ( CharSetTester.Contains( PostcodeCharacterClasses.Get()[position + offset], c ) ) {
+				if ( Resources.PostCodeAlpha[position + offset] & c ) {
 					result.Append( StringTable.Lookup(26073) );
-				} else if ( position > 2 && position != 6 && CharSetTester.Contains( PostcodeCharacterClasses.Get()[position + offset + 1], c ) ) {
+				} else if ( position > 2 && position != 6 && Resources.PostCodeAlpha[position + offset + 1] & c ) {
 					result.Append( StringTable.Lookup(26073) );
-				} else if ( CharSetTester.Contains( PostcodeCharacters.Get(), c ) ) {
+				} else if ( Resources.PostCodeNumeric & c ) {
 					result.Append( StringTable.Lookup(26085) );
 					// With a three-character input, a first character that falls to the general
 					// set moves later lookups four entries further on, to a separate part of the
@@ -356,9 +356,9 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 				
 				c = text[ index ];
 				
-				if ( CharSetTester.Contains( PostcodeCharacterClasses.Get()[0], c ) ) {
+				if ( Resources.PostCodeAlpha[0] & c ) {
 					result.Append( StringTable.Lookup(26095) );
-				} else if ( CharSetTester.Contains( PostcodeCharacters.Get(), c ) ) {
+				} else if ( Resources.PostCodeNumeric & c ) {
 					result.Append( StringTable.Lookup(26089) );
 				} else {
 					return StringTable.Lookup(26093);
@@ -388,7 +388,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 				
 				// Each replaceable character becomes the same replacement string, and every other
 				// character is copied as is, so the output has one entry per input character.
-				if ( CharSetTester.Contains( ReplaceableCharacters.Get(), c ) ) {
+				if ( Address.Resources.Punctuations & c ) {
 					result.Append( StringTable.Lookup(26101) );
 				} else {
 					result.Append( c );

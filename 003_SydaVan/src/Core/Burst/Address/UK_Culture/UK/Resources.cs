@@ -169,7 +169,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
     /// </summary>
     public static void SetupResources()
     {
-      SQLiteConnection db = ConnectionFactory3.Create(Info.DBPAth, true);
+      SQLiteConnection db = new SQLiteConnection(DB.GetDatasource(), true);
       try
       {
         // Setting the password and opening share one catch, so a wrong password and a missing or
@@ -179,122 +179,122 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
           // The password is applied only when one is configured. It has to be set before the
           // connection is opened for it to take effect.
           if (DB.password != null)
-            ConnectionPasswordSetter.SetPassword(db, DB.password);
-          ConnectionOpener.Open(db);
+            db.SetPassword(DB.password);
+          db.Open();
         }
-        catch (Exception) { throw ExceptionFactory3.Create(MessageFormatter2.FormatMessage(StringTable.Lookup(26103), Info.DBPAth)); }
+        catch (Exception) { throw ExceptionFactory3.Create(MessageFormatter2.FormatMessage(StringTable.Lookup(26103), DB.GetDatasource())); }
         // The basic info row is read first, so a database without it fails before the word lists
         // are loaded.
         LoadBasicResources(db);
         // Most lists share one source and the same last argument, and differ only in their type
         // tag and selector. Each one is loaded into the auxiliary set and then gathered with 3.
-        _UKAreaDictionary = db.LoadResourceDictionary(StringTable.Lookup(26005), DictionaryType.UKAreaInfomation, Address.Resources.AuxiliarySet, StringTable.Lookup(26008), StringTable.Lookup(26021));
+        _UKAreaDictionary = new ResourceDictionary(db, StringTable.Lookup(26005), DictionaryType.UKAreaInfomation, Address.Resources.AuxiliarySet, StringTable.Lookup(26008), StringTable.Lookup(26021));
         _UKAreaDictionary.Gather(3);
-        _UKBlockDictionary = db.LoadResourceDictionary(StringTable.Lookup(26005), DictionaryType.UKBlockInfomation, Address.Resources.AuxiliarySet, StringTable.Lookup(26030), StringTable.Lookup(26021));
+        _UKBlockDictionary = new ResourceDictionary(db, StringTable.Lookup(26005), DictionaryType.UKBlockInfomation, Address.Resources.AuxiliarySet, StringTable.Lookup(26030), StringTable.Lookup(26021));
         _UKBlockDictionary.Gather(3);
-        _UKBuildingDictionary = db.LoadResourceDictionary(StringTable.Lookup(26005), DictionaryType.UKBuildingInfomation, Address.Resources.AuxiliarySet, StringTable.Lookup(26036), StringTable.Lookup(26021));
+        _UKBuildingDictionary = new ResourceDictionary(db, StringTable.Lookup(26005), DictionaryType.UKBuildingInfomation, Address.Resources.AuxiliarySet, StringTable.Lookup(26036), StringTable.Lookup(26021));
         _UKBuildingDictionary.Gather(3);
-        _UKCareOf = db.LoadResourceDictionary(StringTable.Lookup(26005), DictionaryType.UKCareOf, Address.Resources.AuxiliarySet, StringTable.Lookup(26045), StringTable.Lookup(26021));
+        _UKCareOf = new ResourceDictionary(db, StringTable.Lookup(26005), DictionaryType.UKCareOf, Address.Resources.AuxiliarySet, StringTable.Lookup(26045), StringTable.Lookup(26021));
         _UKCareOf.Gather(3);
-        _UKCompanyDictionary = db.LoadResourceDictionary(StringTable.Lookup(26005), DictionaryType.UKCompanyInfomation, Address.Resources.AuxiliarySet, StringTable.Lookup(25924), StringTable.Lookup(26021));
+        _UKCompanyDictionary = new ResourceDictionary(db, StringTable.Lookup(26005), DictionaryType.UKCompanyInfomation, Address.Resources.AuxiliarySet, StringTable.Lookup(25924), StringTable.Lookup(26021));
         _UKCompanyDictionary.Gather(3);
-        _UKCompassDictionary = db.LoadResourceDictionary(StringTable.Lookup(26005), DictionaryType.UKCompassInfomation, Address.Resources.AuxiliarySet, StringTable.Lookup(25973), StringTable.Lookup(26021));
+        _UKCompassDictionary = new ResourceDictionary(db, StringTable.Lookup(26005), DictionaryType.UKCompassInfomation, Address.Resources.AuxiliarySet, StringTable.Lookup(25973), StringTable.Lookup(26021));
         _UKCompassDictionary.Gather(3);
-        _UKCountyDictionary = db.LoadResourceDictionary(StringTable.Lookup(26005), DictionaryType.UKCountyInfomation, Address.Resources.AuxiliarySet, StringTable.Lookup(25981), StringTable.Lookup(26021));
+        _UKCountyDictionary = new ResourceDictionary(db, StringTable.Lookup(26005), DictionaryType.UKCountyInfomation, Address.Resources.AuxiliarySet, StringTable.Lookup(25981), StringTable.Lookup(26021));
         _UKCountyDictionary.Gather(3);
-        _UKDepartmentDictionary = db.LoadResourceDictionary(StringTable.Lookup(26005), DictionaryType.UKDepartmentInfomation, Address.Resources.AuxiliarySet, StringTable.Lookup(25860), StringTable.Lookup(26021));
+        _UKDepartmentDictionary = new ResourceDictionary(db, StringTable.Lookup(26005), DictionaryType.UKDepartmentInfomation, Address.Resources.AuxiliarySet, StringTable.Lookup(25860), StringTable.Lookup(26021));
         _UKDepartmentDictionary.Gather(3);
-        _UKDirectionalDictionary = db.LoadResourceDictionary(StringTable.Lookup(26005), DictionaryType.UKDirectionalInfomation, Address.Resources.AuxiliarySet, StringTable.Lookup(25871), StringTable.Lookup(26021));
+        _UKDirectionalDictionary = new ResourceDictionary(db, StringTable.Lookup(26005), DictionaryType.UKDirectionalInfomation, Address.Resources.AuxiliarySet, StringTable.Lookup(25871), StringTable.Lookup(26021));
         _UKDirectionalDictionary.Gather(3);
-        _UKEstateDictionary = db.LoadResourceDictionary(StringTable.Lookup(26005), DictionaryType.UKEstateInfomation, Address.Resources.AuxiliarySet, StringTable.Lookup(25875), StringTable.Lookup(26021));
+        _UKEstateDictionary = new ResourceDictionary(db, StringTable.Lookup(26005), DictionaryType.UKEstateInfomation, Address.Resources.AuxiliarySet, StringTable.Lookup(25875), StringTable.Lookup(26021));
         _UKEstateDictionary.Gather(3);
-        _UKFlatDictionary = db.LoadResourceDictionary(StringTable.Lookup(26005), DictionaryType.UKFlatInfomation, Address.Resources.AuxiliarySet, StringTable.Lookup(25882), StringTable.Lookup(26021));
+        _UKFlatDictionary = new ResourceDictionary(db, StringTable.Lookup(26005), DictionaryType.UKFlatInfomation, Address.Resources.AuxiliarySet, StringTable.Lookup(25882), StringTable.Lookup(26021));
         _UKFlatDictionary.Gather(3);
-        _UKRoomDictionary = db.LoadResourceDictionary(StringTable.Lookup(26005), DictionaryType.UKRoomInformation, Address.Resources.AuxiliarySet, StringTable.Lookup(25895), StringTable.Lookup(26021));
+        _UKRoomDictionary = new ResourceDictionary(db, StringTable.Lookup(26005), DictionaryType.UKRoomInformation, Address.Resources.AuxiliarySet, StringTable.Lookup(25895), StringTable.Lookup(26021));
         _UKRoomDictionary.Gather(3);
-        _UKFloorDictionary = db.LoadResourceDictionary(StringTable.Lookup(26005), DictionaryType.UKFloorInfomation, Address.Resources.AuxiliarySet, StringTable.Lookup(25900), StringTable.Lookup(26021));
+        _UKFloorDictionary = new ResourceDictionary(db, StringTable.Lookup(26005), DictionaryType.UKFloorInfomation, Address.Resources.AuxiliarySet, StringTable.Lookup(25900), StringTable.Lookup(26021));
         _UKFloorDictionary.Gather(3);
-        _UKHouseNumberDictionary = db.LoadResourceDictionary(StringTable.Lookup(26005), DictionaryType.UKHouseNumberInfomation, Address.Resources.AuxiliarySet, StringTable.Lookup(25911), StringTable.Lookup(26021));
+        _UKHouseNumberDictionary = new ResourceDictionary(db, StringTable.Lookup(26005), DictionaryType.UKHouseNumberInfomation, Address.Resources.AuxiliarySet, StringTable.Lookup(25911), StringTable.Lookup(26021));
         _UKHouseNumberDictionary.Gather(3);
-        _UKIndustrialDictionary = db.LoadResourceDictionary(StringTable.Lookup(26005), DictionaryType.UKIndustrialDictionary, Address.Resources.AuxiliarySet, StringTable.Lookup(26308), StringTable.Lookup(26021));
+        _UKIndustrialDictionary = new ResourceDictionary(db, StringTable.Lookup(26005), DictionaryType.UKIndustrialDictionary, Address.Resources.AuxiliarySet, StringTable.Lookup(26308), StringTable.Lookup(26021));
         _UKIndustrialDictionary.Gather(3);
-        _UKInstitutionalDictionary = db.LoadResourceDictionary(StringTable.Lookup(26005), DictionaryType.UKInstitutionalDictionary, Address.Resources.AuxiliarySet, StringTable.Lookup(26314), StringTable.Lookup(26021));
+        _UKInstitutionalDictionary = new ResourceDictionary(db, StringTable.Lookup(26005), DictionaryType.UKInstitutionalDictionary, Address.Resources.AuxiliarySet, StringTable.Lookup(26314), StringTable.Lookup(26021));
         _UKInstitutionalDictionary.Gather(3);
-        _UKJobTitleDictionary = db.LoadResourceDictionary(StringTable.Lookup(26005), DictionaryType.UKJobTitleDictionary, Address.Resources.AuxiliarySet, StringTable.Lookup(26337), StringTable.Lookup(26021));
+        _UKJobTitleDictionary = new ResourceDictionary(db, StringTable.Lookup(26005), DictionaryType.UKJobTitleDictionary, Address.Resources.AuxiliarySet, StringTable.Lookup(26337), StringTable.Lookup(26021));
         _UKJobTitleDictionary.Gather(3);
-        _UKJoinLinesDictionary = db.LoadResourceDictionary(StringTable.Lookup(26005), DictionaryType.UKJoinLinesDictionary, Address.Resources.AuxiliarySet, StringTable.Lookup(26352), StringTable.Lookup(26021));
+        _UKJoinLinesDictionary = new ResourceDictionary(db, StringTable.Lookup(26005), DictionaryType.UKJoinLinesDictionary, Address.Resources.AuxiliarySet, StringTable.Lookup(26352), StringTable.Lookup(26021));
         _UKJoinLinesDictionary.Gather(3);
-        _UKLettingsDictionary = db.LoadResourceDictionary(StringTable.Lookup(26005), DictionaryType.UKLettingsDictionary, Address.Resources.AuxiliarySet, StringTable.Lookup(26255), StringTable.Lookup(26021));
+        _UKLettingsDictionary = new ResourceDictionary(db, StringTable.Lookup(26005), DictionaryType.UKLettingsDictionary, Address.Resources.AuxiliarySet, StringTable.Lookup(26255), StringTable.Lookup(26021));
         _UKLettingsDictionary.Gather(3);
-        _UKPOBoxDictionary = db.LoadResourceDictionary(StringTable.Lookup(26005), DictionaryType.UKPOBoxDictionary, Address.Resources.AuxiliarySet, StringTable.Lookup(26269), StringTable.Lookup(26021));
+        _UKPOBoxDictionary = new ResourceDictionary(db, StringTable.Lookup(26005), DictionaryType.UKPOBoxDictionary, Address.Resources.AuxiliarySet, StringTable.Lookup(26269), StringTable.Lookup(26021));
         _UKPOBoxDictionary.Gather(3);
-        _UKProvinceDictionary = db.LoadResourceDictionary(StringTable.Lookup(26005), DictionaryType.UKProvinceDictionary, Address.Resources.AuxiliarySet, StringTable.Lookup(26297), StringTable.Lookup(26021));
+        _UKProvinceDictionary = new ResourceDictionary(db, StringTable.Lookup(26005), DictionaryType.UKProvinceDictionary, Address.Resources.AuxiliarySet, StringTable.Lookup(26297), StringTable.Lookup(26021));
         _UKProvinceDictionary.Gather(3);
-        _UKShireEndingsDictionary = db.LoadResourceDictionary(StringTable.Lookup(26005), DictionaryType.UKShireEndingsDictionary, Address.Resources.AuxiliarySet, StringTable.Lookup(26178), StringTable.Lookup(26021));
+        _UKShireEndingsDictionary = new ResourceDictionary(db, StringTable.Lookup(26005), DictionaryType.UKShireEndingsDictionary, Address.Resources.AuxiliarySet, StringTable.Lookup(26178), StringTable.Lookup(26021));
         _UKShireEndingsDictionary.Gather(3);
-        _UKSplitLinesDictionary = db.LoadResourceDictionary(StringTable.Lookup(26005), DictionaryType.UKSplitLinesDictionary, Address.Resources.AuxiliarySet, StringTable.Lookup(26199), StringTable.Lookup(26021));
+        _UKSplitLinesDictionary = new ResourceDictionary(db, StringTable.Lookup(26005), DictionaryType.UKSplitLinesDictionary, Address.Resources.AuxiliarySet, StringTable.Lookup(26199), StringTable.Lookup(26021));
         _UKSplitLinesDictionary.Gather(3);
-        _UKTFareJoinDictionary = db.LoadResourceDictionary(StringTable.Lookup(26005), DictionaryType.UKTFareJoinDictionary, Address.Resources.AuxiliarySet, StringTable.Lookup(26203), StringTable.Lookup(26021));
+        _UKTFareJoinDictionary = new ResourceDictionary(db, StringTable.Lookup(26005), DictionaryType.UKTFareJoinDictionary, Address.Resources.AuxiliarySet, StringTable.Lookup(26203), StringTable.Lookup(26021));
         _UKTFareJoinDictionary.Gather(3);
-        _UKTFareKnownDictionary = db.LoadResourceDictionary(StringTable.Lookup(26005), DictionaryType.UKTFareKnownDictionary, Address.Resources.AuxiliarySet, StringTable.Lookup(26222), StringTable.Lookup(26021));
+        _UKTFareKnownDictionary = new ResourceDictionary(db, StringTable.Lookup(26005), DictionaryType.UKTFareKnownDictionary, Address.Resources.AuxiliarySet, StringTable.Lookup(26222), StringTable.Lookup(26021));
         _UKTFareKnownDictionary.Gather(3);
-        _UKTFareLeftDictionary = db.LoadResourceDictionary(StringTable.Lookup(26005), DictionaryType.UKTFareLeftDictionary, Address.Resources.AuxiliarySet, StringTable.Lookup(26226), StringTable.Lookup(26021));
+        _UKTFareLeftDictionary = new ResourceDictionary(db, StringTable.Lookup(26005), DictionaryType.UKTFareLeftDictionary, Address.Resources.AuxiliarySet, StringTable.Lookup(26226), StringTable.Lookup(26021));
         _UKTFareLeftDictionary.Gather(3);
-        _UKTFareRightDictionary = db.LoadResourceDictionary(StringTable.Lookup(26005), DictionaryType.UKTFareRightDictionary, Address.Resources.AuxiliarySet, StringTable.Lookup(26117), StringTable.Lookup(26021));
+        _UKTFareRightDictionary = new ResourceDictionary(db, StringTable.Lookup(26005), DictionaryType.UKTFareRightDictionary, Address.Resources.AuxiliarySet, StringTable.Lookup(26117), StringTable.Lookup(26021));
         _UKTFareRightDictionary.Gather(3);
-        _UKTokenClashDictionary = db.LoadResourceDictionary(StringTable.Lookup(26005), DictionaryType.UKTokenClashDictionary, Address.Resources.AuxiliarySet, StringTable.Lookup(26121), StringTable.Lookup(26021));
+        _UKTokenClashDictionary = new ResourceDictionary(db, StringTable.Lookup(26005), DictionaryType.UKTokenClashDictionary, Address.Resources.AuxiliarySet, StringTable.Lookup(26121), StringTable.Lookup(26021));
         _UKTokenClashDictionary.Gather(3);
         // The two ending-join dictionaries and UKLevel1 are loaded without a Gather call, unlike
         // their neighbours.
-        _UKTownEndingJoinDictionary = db.LoadResourceDictionary(StringTable.Lookup(26005), DictionaryType.UKTownEndingJoinDictionary, Address.Resources.AuxiliarySet, StringTable.Lookup(26141), StringTable.Lookup(26021));
-        _UKCompanyEndingJoinDictionary = db.LoadResourceDictionary(StringTable.Lookup(26005), DictionaryType.UKCompanyEndingDictionary, Address.Resources.AuxiliarySet, StringTable.Lookup(26145), StringTable.Lookup(26021));
-        _UKTraceElementDictionary = db.LoadResourceDictionary(StringTable.Lookup(26005), DictionaryType.UKTraceElementDictionary, Address.Resources.AuxiliarySet, StringTable.Lookup(26160), StringTable.Lookup(26021));
+        _UKTownEndingJoinDictionary = new ResourceDictionary(db, StringTable.Lookup(26005), DictionaryType.UKTownEndingJoinDictionary, Address.Resources.AuxiliarySet, StringTable.Lookup(26141), StringTable.Lookup(26021));
+        _UKCompanyEndingJoinDictionary = new ResourceDictionary(db, StringTable.Lookup(26005), DictionaryType.UKCompanyEndingDictionary, Address.Resources.AuxiliarySet, StringTable.Lookup(26145), StringTable.Lookup(26021));
+        _UKTraceElementDictionary = new ResourceDictionary(db, StringTable.Lookup(26005), DictionaryType.UKTraceElementDictionary, Address.Resources.AuxiliarySet, StringTable.Lookup(26160), StringTable.Lookup(26021));
         _UKTraceElementDictionary.Gather(3);
-        _UKZIPExceptionDictionary = db.LoadResourceDictionary(StringTable.Lookup(26005), DictionaryType.UKZIPExceptionDictionary, Address.Resources.AuxiliarySet, StringTable.Lookup(26599), StringTable.Lookup(26021));
+        _UKZIPExceptionDictionary = new ResourceDictionary(db, StringTable.Lookup(26005), DictionaryType.UKZIPExceptionDictionary, Address.Resources.AuxiliarySet, StringTable.Lookup(26599), StringTable.Lookup(26021));
         _UKZIPExceptionDictionary.Gather(3);
-        _UKZIPFormatsDictionary = db.LoadResourceDictionary(StringTable.Lookup(26005), DictionaryType.UKZIPFormatsDictionary, Address.Resources.AuxiliarySet, StringTable.Lookup(26613), StringTable.Lookup(26021));
+        _UKZIPFormatsDictionary = new ResourceDictionary(db, StringTable.Lookup(26005), DictionaryType.UKZIPFormatsDictionary, Address.Resources.AuxiliarySet, StringTable.Lookup(26613), StringTable.Lookup(26021));
         _UKZIPFormatsDictionary.Gather(3);
-        _UKBFPOFormatsDictionary = db.LoadResourceDictionary(StringTable.Lookup(26005), DictionaryType.UKBFPO, Address.Resources.AuxiliarySet, StringTable.Lookup(26617), StringTable.Lookup(26021));
+        _UKBFPOFormatsDictionary = new ResourceDictionary(db, StringTable.Lookup(26005), DictionaryType.UKBFPO, Address.Resources.AuxiliarySet, StringTable.Lookup(26617), StringTable.Lookup(26021));
         _UKBFPOFormatsDictionary.Gather(3);
-        _UKZIPTokensDictionary = db.LoadResourceDictionary(StringTable.Lookup(26005), DictionaryType.UKZIPTokensDictionary, Address.Resources.AuxiliarySet, StringTable.Lookup(26543), StringTable.Lookup(26021));
+        _UKZIPTokensDictionary = new ResourceDictionary(db, StringTable.Lookup(26005), DictionaryType.UKZIPTokensDictionary, Address.Resources.AuxiliarySet, StringTable.Lookup(26543), StringTable.Lookup(26021));
         _UKZIPTokensDictionary.Gather(3);
         // Towns have their own loader and are gathered with 2 rather than the 3 used by the word
         // lists above.
-        _UKTownDictionary = db.LoadTowns(StringTable.Lookup(26546), DictionaryType.UKTown, Address.Resources.AuxiliarySet, null);
+        _UKTownDictionary = new ResourceDictionary(db, StringTable.Lookup(26546), DictionaryType.UKTown, Address.Resources.AuxiliarySet, null);
         _UKTownDictionary.Gather(2);
-        _UKLevel1 = db.LoadResourceDictionary(StringTable.Lookup(26553), DictionaryType.UKLevel1);
-        _UKCompanyKnownDictionary = db.LoadResourceDictionary(StringTable.Lookup(25924), DictionaryType.UKCompanyKnown, true);
+        _UKLevel1 = new ResourceDictionary(db, StringTable.Lookup(26553), DictionaryType.UKLevel1);
+        _UKCompanyKnownDictionary = new ResourceDictionary(db, StringTable.Lookup(25924), DictionaryType.UKCompanyKnown, true);
         _UKCompanyKnownDictionary.Gather(3);
         // UKRule and UKRuleParts share the UKRule type tag but come from different sources. One is
         // kept as a dictionary, the other as a list.
-        _UKRule = db.LoadResourceDictionary(StringTable.Lookup(26434), DictionaryType.UKRule, true);
-        _UKRuleParts = db.LoadResourceList(StringTable.Lookup(26442), DictionaryType.UKRule);
+        _UKRule = new ResourceDictionary(db, StringTable.Lookup(26434), DictionaryType.UKRule, true);
+        _UKRuleParts = new ResourceList(db, StringTable.Lookup(26442), DictionaryType.UKRule);
         // The rule parts, join lines and split lines are each sorted with CompareItemsByLength
         // straight after loading, so their order follows item length rather than database order.
         // Code that walks these lists depends on that order.
         _UKRuleParts.Sort(SydaVan.Core.Burst.Base.Functions.CompareItemsByLength);
         // These lists use the same sources and selectors as the join-lines and split-lines
         // dictionaries above, giving a sortable list form alongside the keyed form.
-        _UKJoinLines = db.LoadResourceList(StringTable.Lookup(26005), DictionaryType.UKJoinLinesDictionary, StringTable.Lookup(26352), StringTable.Lookup(26021));
+        _UKJoinLines = new ResourceList(db, StringTable.Lookup(26005), DictionaryType.UKJoinLinesDictionary, StringTable.Lookup(26352), StringTable.Lookup(26021));
         _UKJoinLines.Sort(SydaVan.Core.Burst.Base.Functions.CompareItemsByLength);
-        _UKSplitLines = db.LoadResourceList(StringTable.Lookup(26005), DictionaryType.UKSplitLinesDictionary, StringTable.Lookup(26199), StringTable.Lookup(26021));
+        _UKSplitLines = new ResourceList(db, StringTable.Lookup(26005), DictionaryType.UKSplitLinesDictionary, StringTable.Lookup(26199), StringTable.Lookup(26021));
         _UKSplitLines.Sort(SydaVan.Core.Burst.Base.Functions.CompareItemsByLength);
         // Both numeric-format dictionaries carry the UKNumericFormats tag, and only their sources
         // differ. The second one is used for the address end.
-        _UKNumericFormats = db.LoadResourceDictionary(StringTable.Lookup(26450), DictionaryType.UKNumericFormats);
-        _UKNumericFormatsAddressEnd = db.LoadResourceDictionary(StringTable.Lookup(26480), DictionaryType.UKNumericFormats);
-        _UKC4 = db.LoadResourceDictionary(StringTable.Lookup(30926), DictionaryType.UKC4);
-        _UKTownFinder = db.LoadResourceDictionary(StringTable.Lookup(30953), DictionaryType.UKTownFinder);
+        _UKNumericFormats = new ResourceDictionary(db, StringTable.Lookup(26450), DictionaryType.UKNumericFormats);
+        _UKNumericFormatsAddressEnd = new ResourceDictionary(db, StringTable.Lookup(26480), DictionaryType.UKNumericFormats);
+        _UKC4 = new ResourceDictionary(db, StringTable.Lookup(30926), DictionaryType.UKC4);
+        _UKTownFinder = new ResourceDictionary(db, StringTable.Lookup(30953), DictionaryType.UKTownFinder);
         // The organisation and building alias dictionaries read the same source with the same
         // UKAlias tag and are told apart only by their selector. The building selector is the same
         // one used for UKBuildingDictionary.
-        _UKOrgAliasDictionary = db.LoadResourceDictionary(StringTable.Lookup(30975), DictionaryType.UKAlias, Address.Resources.AuxiliarySet, StringTable.Lookup(30869), StringTable.Lookup(26021));
+        _UKOrgAliasDictionary = new ResourceDictionary(db, StringTable.Lookup(30975), DictionaryType.UKAlias, Address.Resources.AuxiliarySet, StringTable.Lookup(30869), StringTable.Lookup(26021));
         _UKOrgAliasDictionary.Gather(2);
-        _UKBuildingAliasDictionary = db.LoadResourceDictionary(StringTable.Lookup(30975), DictionaryType.UKAlias, Address.Resources.AuxiliarySet, StringTable.Lookup(26036), StringTable.Lookup(26021));
+        _UKBuildingAliasDictionary = new ResourceDictionary(db, StringTable.Lookup(30975), DictionaryType.UKAlias, Address.Resources.AuxiliarySet, StringTable.Lookup(26036), StringTable.Lookup(26021));
         _UKBuildingAliasDictionary.Gather(2);
         // Passing false here differs from the true used for the company-known and rule
         // dictionaries.
-        _UKAndDictionary = db.LoadResourceDictionary(StringTable.Lookup(30791), DictionaryType.UKAnd, false);
+        _UKAndDictionary = new ResourceDictionary(db, StringTable.Lookup(30791), DictionaryType.UKAnd, false);
       }
       finally
       {
@@ -326,20 +326,20 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
     private static void LoadBasicResources(SQLiteConnection db)
     {
       string sql = StringTable.Lookup(31131);
-      SQLiteCommand c = CommandFactory2.Create(sql, db);
-      SQLiteDataReader reader = ReaderFactory.ExecuteReader(c);
+      SQLiteCommand c = new SQLiteCommand(sql, db);
+      SQLiteDataReader reader = c.ExecuteReader();
       try
       {
         // The result of Read is not checked. An empty result makes the column reads below throw,
         // and that lands in the catch.
-        ReaderAdvancer.Read(reader);
+        reader.Read();
         // Every text value goes through BuilderText.Clean before it is stored, so the public
         // properties expose the cleaned text.
-        _Desc = BuilderText.Clean(ColumnReader.GetString(reader, StringTable.Lookup(31046)));
-        _BuildDate = BuilderText.Clean(ColumnReader.GetString(reader, StringTable.Lookup(31093)));
-        _Notice = BuilderText.Clean(ColumnReader.GetString(reader, StringTable.Lookup(31086)));
-        _ExtraInfo = BuilderText.Clean(ColumnReader.GetString(reader, StringTable.Lookup(31076)));
-        _VersionNumber = BuilderText.Clean(ColumnReader.GetString(reader, StringTable.Lookup(31158)));
+        _Desc = BuilderText.Clean(reader[StringTable.Lookup(31046)].ToString());
+        _BuildDate = BuilderText.Clean(reader[StringTable.Lookup(31093)].ToString());
+        _Notice = BuilderText.Clean(reader[StringTable.Lookup(31086)].ToString());
+        _ExtraInfo = BuilderText.Clean(reader[StringTable.Lookup(31076)].ToString());
+        _VersionNumber = BuilderText.Clean(reader[StringTable.Lookup(31158)].ToString());
       }
       catch
       {
@@ -355,7 +355,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
     {
       // The outer loop never repeats: each path returns during its first pass, so this acts as a
       // single void check before the lookup.
-      while (!txt.IsVoid())
+      while (!string.IsNullOrEmpty(txt))
       {
         // The indexer is expected to give null for a missing key rather than throw, because the
         // null case below falls back to the input text.

@@ -200,7 +200,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 							else if (part.IsNumberFormat() > 0)
 							{
 							}
-							else if (IsFindInDictionary(this, s, part, ROLEINFOMATION.Instance) > 0)
+							else if (IsFindInDictionary(this, s, part, Resources.UKJobTitleDictionary) > 0)
 							{
 							}
 
@@ -312,11 +312,11 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 					
 					// The whole role pattern is tried first. Failing that, lines are matched one
 					// by one from the top, stopping at the first line with no rule.
-					bool exists = UKRuleLibrary.Instance.ContainsKey(lookfor);
+					bool exists = Resources.UKRule.ContainsKey(lookfor);
 					
 					if (exists)
 					{
-						UKRuleItem oriRI = (UKRuleItem)UKRuleLibrary.Instance.Find(lookfor).DBItem;
+						UKRuleItem oriRI = (UKRuleItem)Resources.UKRule.Find(lookfor).DBItem;
 						
 						ij += lookfor.Count(x => x == '/') + 1;
 						ruleR.Append(oriRI.ToString() + "-");
@@ -332,11 +332,11 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 						{
 							lookfor = (":role:") + s;
 							
-							bool exists1 = UKRuleLibrary.Instance.ContainsKey(lookfor);
+							bool exists1 = Resources.UKRule.ContainsKey(lookfor);
 							
 							if (exists1)
 							{
-								UKRuleItem ri = (UKRuleItem)UKRuleLibrary.Instance.Find(lookfor).DBItem;
+								UKRuleItem ri = (UKRuleItem)Resources.UKRule.Find(lookfor).DBItem;
 								ij += 1;
 								ruleR.Append(ri.ToString() + "-");
 								ids.Append(s + "-");
@@ -522,7 +522,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 				string token = "Town:ID:" + sR;
 				bool foundI = false;
 
-				if (UKRuleLibrary.Instance.ContainsKey(token))
+				if (Resources.UKRule.ContainsKey(token))
 				{
 					foundI = true;
 				}
@@ -530,7 +530,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 				{
 					token = TownFinder(token);
 					
-					if (UKRuleLibrary.Instance.ContainsKey(token))
+					if (Resources.UKRule.ContainsKey(token))
 					{
 						foundI = true;
 					}
@@ -540,7 +540,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 
 				if (foundI)
 				{
-					UKRuleItem myRuleItem = (UKRuleItem)UKRuleLibrary.Instance.Find(token).DBItem;
+					UKRuleItem myRuleItem = (UKRuleItem)Resources.UKRule.Find(token).DBItem;
 					
 					// A quick match sets both statuses, which skips the whole bottom block search
 					// below.
@@ -646,7 +646,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 								m_addressBottomStartLine = i;
 							}
 							
-							else if (tryt.GetPreviousWord() == null && tryt.GetNextWord() == null && IsFindInDictionary(this, se, tryt, TOWNINFOMATION.Instance) > 0)
+							else if (tryt.GetPreviousWord() == null && tryt.GetNextWord() == null && IsFindInDictionary(this, se, tryt, Resources.UKTownDictionary) > 0)
 							{
 								m_addressBottomStartLine = i;
 								zz++;
@@ -663,7 +663,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 
 							if (townMatch == 0)
 							{
-								townMatch = IsFindInDictionary(this, se, se.FirstWord as Word, TOWNINFOMATION.Instance);
+								townMatch = IsFindInDictionary(this, se, se.FirstWord as Word, Resources.UKTownDictionary);
 							}
 
 							foreach (Word w in se.Words())
@@ -673,9 +673,9 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 									string townKey = w.GetTownKey(this).ToUpper();
 									haveTryTown = false;
 
-									if (UKTownFinderLibrary.Instance.ContainsKey(townKey))
+									if (Resources.UKTownFinder.ContainsKey(townKey))
 									{
-										UKTownFinderItem townItem = (UKTownFinderItem)UKTownFinderLibrary.Instance.Find(townKey).DBItem;
+										UKTownFinderItem townItem = (UKTownFinderItem)Resources.UKTownFinder.Find(townKey).DBItem;
 										string position = townItem.Position;
 
 										if (position == StringTable.Lookup(26087) || position == StringTable.Lookup(26081))
@@ -865,7 +865,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 								else if (w.IsHazard)
 								{
 								}
-								else if (IsFindInDictionary(this, p, w, NAMEINFOMATION.Instance) > 0)
+								else if (IsFindInDictionary(this, p, w, Resources.UKCareOfDictionary) > 0)
 								{
 								}
 								else
@@ -914,7 +914,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 									else if (w.IsCountry() > 0)
 									{
 									}
-									else if (IsFindInDictionary(this, p, w, COUNTRYINFOMATION.Instance) > 0)
+									else if (IsFindInDictionary(this, p, w, SydaVan.Core.Burst.Address.Resources.Country) > 0)
 									{
 									}
 									else

@@ -54,33 +54,33 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
                         // CheckandSet takes the word by ref, so it may move it forward over
                         // several tokens.
                         bool matched =
-                            CountryResources.CheckandSet(ref word, ref pattern, DictionaryType.UKTokenClashDictionary, found) ||
-                            CountryResources.CheckandSet(ref word, ref pattern, DictionaryType.UKPOBoxDictionary, found) ||
-                            CountryResources.CheckandSet(ref word, ref pattern, DictionaryType.UKCareOf, found) ||
-                            CountryResources.CheckandSet(ref word, ref pattern, DictionaryType.UKCompassInfomation, found) ||
-                            CountryResources.CheckandSet(ref word, ref pattern, DictionaryType.UKNumericFormats, found) ||
-                            CountryResources.CheckandSet(ref word, ref pattern, DictionaryType.UKBuildingInfomation, found) ||
-                            CountryResources.CheckandSet(ref word, ref pattern, DictionaryType.UKTFareKnownDictionary, found) ||
-                            CountryResources.CheckandSet(ref word, ref pattern, DictionaryType.UKTFareRightDictionary, found) ||
-                            CountryResources.CheckandSet(ref word, ref pattern, DictionaryType.UKEstateInfomation, found) ||
-                            CountryResources.CheckandSet(ref word, ref pattern, DictionaryType.UKIndustrialDictionary, found) ||
-                            CountryResources.CheckandSet(ref word, ref pattern, DictionaryType.UKInstitutionalDictionary, found) ||
-                            CountryResources.CheckandSet(ref word, ref pattern, DictionaryType.UKTFareLeftDictionary, found) ||
-                            CountryResources.CheckandSet(ref word, ref pattern, DictionaryType.UKDirectionalInfomation, found) ||
-                            CountryResources.CheckandSet(ref word, ref pattern, DictionaryType.UKBlockInfomation, found) ||
-                            CountryResources.CheckandSet(ref word, ref pattern, DictionaryType.UKFlatInfomation, found) ||
-                            CountryResources.CheckandSet(ref word, ref pattern, DictionaryType.UKFloorInfomation, found) ||
-                            CountryResources.CheckandSet(ref word, ref pattern, DictionaryType.UKHouseNumberInfomation, found) ||
-                            CountryResources.CheckandSet(ref word, ref pattern, DictionaryType.UKEstateInfomation, found) ||
-                            CountryResources.CheckandSet(ref word, ref pattern, DictionaryType.UKTFareJoinDictionary, found) ||
-                            CountryResources.CheckandSet(ref word, ref pattern, DictionaryType.UKTown, found) ||
-                            CountryResources.CheckandSet(ref word, ref pattern, DictionaryType.UKProvinceDictionary, found) ||
-                            CountryResources.CheckandSet(ref word, ref pattern, DictionaryType.UKCountyInfomation, found) ||
-                            CountryResources.CheckandSet(ref word, ref pattern, DictionaryType.UKAreaInfomation, found) ||
-                            CountryResources.CheckandSet(ref word, ref pattern, DictionaryType.UKZIPFormatsDictionary, found) ||
-                            CountryResources.CheckandSet(ref word, ref pattern, DictionaryType.UKZIPTokensDictionary, found) ||
-                            CountryResources.CheckandSet(ref word, ref pattern, DictionaryType.Country, found) ||
-                            CountryResources.CheckandSet(ref word, ref pattern, DictionaryType.UKShireEndingsDictionary, found);
+                            AddWordStatusToSB(ref word, ref pattern, DictionaryType.UKTokenClashDictionary, found) ||
+                            AddWordStatusToSB(ref word, ref pattern, DictionaryType.UKPOBoxDictionary, found) ||
+                            AddWordStatusToSB(ref word, ref pattern, DictionaryType.UKCareOf, found) ||
+                            AddWordStatusToSB(ref word, ref pattern, DictionaryType.UKCompassInfomation, found) ||
+                            AddWordStatusToSB(ref word, ref pattern, DictionaryType.UKNumericFormats, found) ||
+                            AddWordStatusToSB(ref word, ref pattern, DictionaryType.UKBuildingInfomation, found) ||
+                            AddWordStatusToSB(ref word, ref pattern, DictionaryType.UKTFareKnownDictionary, found) ||
+                            AddWordStatusToSB(ref word, ref pattern, DictionaryType.UKTFareRightDictionary, found) ||
+                            AddWordStatusToSB(ref word, ref pattern, DictionaryType.UKEstateInfomation, found) ||
+                            AddWordStatusToSB(ref word, ref pattern, DictionaryType.UKIndustrialDictionary, found) ||
+                            AddWordStatusToSB(ref word, ref pattern, DictionaryType.UKInstitutionalDictionary, found) ||
+                            AddWordStatusToSB(ref word, ref pattern, DictionaryType.UKTFareLeftDictionary, found) ||
+                            AddWordStatusToSB(ref word, ref pattern, DictionaryType.UKDirectionalInfomation, found) ||
+                            AddWordStatusToSB(ref word, ref pattern, DictionaryType.UKBlockInfomation, found) ||
+                            AddWordStatusToSB(ref word, ref pattern, DictionaryType.UKFlatInfomation, found) ||
+                            AddWordStatusToSB(ref word, ref pattern, DictionaryType.UKFloorInfomation, found) ||
+                            AddWordStatusToSB(ref word, ref pattern, DictionaryType.UKHouseNumberInfomation, found) ||
+                            AddWordStatusToSB(ref word, ref pattern, DictionaryType.UKEstateInfomation, found) ||
+                            AddWordStatusToSB(ref word, ref pattern, DictionaryType.UKTFareJoinDictionary, found) ||
+                            AddWordStatusToSB(ref word, ref pattern, DictionaryType.UKTown, found) ||
+                            AddWordStatusToSB(ref word, ref pattern, DictionaryType.UKProvinceDictionary, found) ||
+                            AddWordStatusToSB(ref word, ref pattern, DictionaryType.UKCountyInfomation, found) ||
+                            AddWordStatusToSB(ref word, ref pattern, DictionaryType.UKAreaInfomation, found) ||
+                            AddWordStatusToSB(ref word, ref pattern, DictionaryType.UKZIPFormatsDictionary, found) ||
+                            AddWordStatusToSB(ref word, ref pattern, DictionaryType.UKZIPTokensDictionary, found) ||
+                            AddWordStatusToSB(ref word, ref pattern, DictionaryType.Country, found) ||
+                            AddWordStatusToSB(ref word, ref pattern, DictionaryType.UKShireEndingsDictionary, found);
 
                         if (!matched)
                         {
@@ -182,7 +182,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 
                 string template_s = template.ToString();
 
-                foreach (UKRuleItem item in StaticDB.UKRuleGuesses())
+                foreach (UKRuleItem item in Resources.UKRuleParts)
                 {
                     int loca = template_s.IndexOf(UKRuleMaster(item));
                     if (loca != -1)
@@ -217,7 +217,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
                 // generic: "N/N/" becomes "N/X/".
                 for (int i = 0; i < GuessType.Length - 1; i++)
                 {
-                    if (GuessType[i].IsIn(NumericMods))
+                    if (NumericMods & GuessType[i])
                     {
                         for (int j = i + 1; j < GuessType.Length - 1; j++)
                         {
@@ -392,7 +392,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
                 return;
             }
 
-            cut = rule.SubStr(0, rule_loca);
+            cut = rule.Substring(0, rule_loca);
 
             rest = rule.Substring(rule_loca);
 

@@ -31,10 +31,10 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 
 			m_addressTopBlockStartLine = 0;
 			// Until a role rule is found the bottom block starts past the last line.
-			m_addressBottomStartLine = ParagraphLengthReader.szw(address) + 1;
+			m_addressBottomStartLine = address.LineCount + 1;
 			lineRules = new StringBuilder(20);
 
-			while (currentLine <= ParagraphLengthReader.szw(address))
+			while (currentLine <= address.LineCount)
 			{
 				paraSentenceTemp = (Sentence)address[currentLine];
 				// An empty first sentence means there is nothing to break down, so the finalizer
@@ -46,20 +46,20 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 				w = (Word)paraSentenceTemp.getFirst();
 				// A line whose first word starts with a double quote is not matched against the
 				// dictionaries and adds only a line break to the rule.
-				first = WordCharAccessor.teg(w) != '"';
+				first = w.PatternTypeCode != '"';
 				if (first)
 				{
 					while (w != null)
 					{
 						// The dictionaries are tried in this order and the first match wins, so a
 						// word found as a known company is never taken as a job title.
-						allocated = DictionaryMatcher.tmi(this, ref w, ref lineRules, DictionaryType.UKCompanyKnown) ||
-							DictionaryMatcher.tmi(this, ref w, ref lineRules, DictionaryType.UKJobTitleDictionary) ||
-							DictionaryMatcher.tmi(this, ref w, ref lineRules, DictionaryType.UKCompanyInfomation) ||
-							DictionaryMatcher.tmi(this, ref w, ref lineRules, DictionaryType.UKDepartmentInfomation) ||
-							DictionaryMatcher.tmi(this, ref w, ref lineRules, DictionaryType.UKBuildingInfomation) ||
-							DictionaryMatcher.tmi(this, ref w, ref lineRules, DictionaryType.UKTFareRightDictionary) ||
-							DictionaryMatcher.tmi(this, ref w, ref lineRules, DictionaryType.UKNumericFormats);
+						allocated = AddWordStatusToSB(ref w, ref lineRules, DictionaryType.UKCompanyKnown) ||
+							AddWordStatusToSB(ref w, ref lineRules, DictionaryType.UKJobTitleDictionary) ||
+							AddWordStatusToSB(ref w, ref lineRules, DictionaryType.UKCompanyInfomation) ||
+							AddWordStatusToSB(ref w, ref lineRules, DictionaryType.UKDepartmentInfomation) ||
+							AddWordStatusToSB(ref w, ref lineRules, DictionaryType.UKBuildingInfomation) ||
+							AddWordStatusToSB(ref w, ref lineRules, DictionaryType.UKTFareRightDictionary) ||
+							AddWordStatusToSB(ref w, ref lineRules, DictionaryType.UKNumericFormats);
 						if (!allocated)
 						{
 							// Runs of unmatched words collapse into one '?' so that "A??" and "A?"
@@ -81,7 +81,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 			if (lineRules.Length > 0)
 			{
 				// The trailing line break is trimmed so the split gives no empty last line rule.
-				BufferTrimmer.rxj(ref lineRules, '/');
+				Base.Case.TrimRightChars(ref lineRules, '/');
 				lineBreaks = lineRules.ToString().Split(new char[] { '/' });
 				ruleBuilder = new StringBuilder(20);
 				lineAll = new StringBuilder(20);
@@ -93,13 +93,13 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 					ruleKey = MessageFormatter2.FormatMessage(StringTable.Lookup(19853), allocation);
 					// Lines are taken in order only while each line rule has an entry in the rule
 					// table; the first miss ends the role block.
-					if (!AffixMatcher.rkq(ResourceProvider.tmk(), ruleKey))
+					if (!Resources.UKRule.Contains(ruleKey))
 					{
 						break;
 					}
-					ruleItem = (UKRuleItem)DatabaseRuleLoader.rjk(ResourceProvider.tmk(), ruleKey).DBItem;
+					ruleItem = (UKRuleItem)DatabaseRuleLoader.rjk(Resources.UKRule, ruleKey).DBItem;
 					roleLine++;
-					ruleBuilder.Append(RuleItemTextAccessor.tmm(ruleItem));
+					ruleBuilder.Append(ruleItem.Rule);
 					ruleBuilder.Append('/');
 					lineAll.Append(allocation);
 					lineAll.Append('/');
@@ -111,7 +111,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 				m_rolePattern = lineAll.ToString();
 			}
 
-			AddressFinalizer.tlu(this, address, null, false);
+			FinishAddress(address, null);
 		}
 
 		/// <summary>
@@ -163,7 +163,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 				Word word = (Word)((Sentence)address[0]).getFirst();
 				// Fixed slot numbers below are taken relative to this offset, so each stored
 				// match-set value is a constant minus the offset of the first word.
-				int offset = OffsetCalculator.tdq(WordTextAccessor.tdw(word));
+				int offset = word.Sentence.TypeOffset;
 				Word correctRuleWord = null;
 				Element el = null;
 				Element el_last = null;
@@ -191,126 +191,126 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 					{
 							case 'E':
 							case 'e':
-								ElementMatcher.tpy(this, UKElement.JobTitle, DictionaryType.UKJobTitleDictionary, ref el, el_last, ref word, ref correctRuleWord);
+								MatchElement(UKElement.JobTitle, DictionaryType.UKJobTitleDictionary, ref el, el_last, ref word, ref correctRuleWord);
 								break;
 							case 'G':
 							case 'g':
-								ElementMatcher.tpy(this, UKElement.Department, DictionaryType.UKDepartmentInfomation, ref el, el_last, ref word, ref correctRuleWord);
+								MatchElement(UKElement.Department, DictionaryType.UKDepartmentInfomation, ref el, el_last, ref word, ref correctRuleWord);
 								break;
 							case 'A':
 							case 'a':
 								// Slot 142 - offset of the word's array picks the known-company
 								// dictionary when set, else the general company-information
 								// dictionary.
-								ElementMatcher.tpy(this, UKElement.Company, (ParagraphArrayAccessor.shm(word)[142 - offset] != null) ? DictionaryType.UKCompanyKnown : DictionaryType.UKCompanyInfomation, ref el, el_last, ref word, ref correctRuleWord);
+								MatchElement(UKElement.Company, (word.matches[142 - offset] != null) ? DictionaryType.UKCompanyKnown : DictionaryType.UKCompanyInfomation, ref el, el_last, ref word, ref correctRuleWord);
 								break;
 							case '+':
 								// '+' matches a house number on a copy of the word, so the house
 								// match does not move it, then matches the left-hand thoroughfare
 								// from the same word.
 								wordx = word;
-								ElementMatcher.tpy(this, UKElement.House, DictionaryType.UKNumericFormats, ref el, el_last, ref wordx, ref correctRuleWord);
-								ElementMatcher.tpy(this, UKElement.TFare, DictionaryType.UKTFareLeftDictionary, ref el, el_last, ref word, ref correctRuleWord);
+								MatchElement(UKElement.House, DictionaryType.UKNumericFormats, ref el, el_last, ref wordx, ref correctRuleWord);
+								MatchElement(UKElement.TFare, DictionaryType.UKTFareLeftDictionary, ref el, el_last, ref word, ref correctRuleWord);
 								break;
 							case '%':
-								ElementMatcher.tpy(this, UKElement.House, DictionaryType.UKNumericFormats, ref el, el_last, ref word, ref correctRuleWord);
-								ElementArrayAccessor.tkc(this)[5].Add(el);
+								MatchElement(UKElement.House, DictionaryType.UKNumericFormats, ref el, el_last, ref word, ref correctRuleWord);
+								AddressElements[5].Add(el);
 								break;
 							case '!':
-								ElementMatcher.tpy(this, UKElement.Flat, DictionaryType.UKFlatInfomation, ref el, el_last, ref word, ref correctRuleWord);
-								ElementArrayAccessor.tkc(this)[6].Add(el);
+								MatchElement(UKElement.Flat, DictionaryType.UKFlatInfomation, ref el, el_last, ref word, ref correctRuleWord);
+								AddressElements[6].Add(el);
 								break;
 							case 'f':
-								ElementMatcher.tpy(this, UKElement.Flat, DictionaryType.UKFlatInfomation, ref el, el_last, ref word, ref correctRuleWord);
+								MatchElement(UKElement.Flat, DictionaryType.UKFlatInfomation, ref el, el_last, ref word, ref correctRuleWord);
 								if (ruleWord != null)
 								{
 									ruleWord.m_RuleAllocatedActiveMatchSet = 113 - offset;
 								}
 								break;
 							case 'F':
-								ElementMatcher.tpy(this, UKElement.Flat, DictionaryType.UKFlatInfomation, ref el, el_last, ref word, ref correctRuleWord);
+								MatchElement(UKElement.Flat, DictionaryType.UKFlatInfomation, ref el, el_last, ref word, ref correctRuleWord);
 								break;
 							case '1':
-								ElementMatcher.tpy(this, UKElement.Room, DictionaryType.UKRoomInformation, ref el, el_last, ref word, ref correctRuleWord);
+								MatchElement(UKElement.Room, DictionaryType.UKRoomInformation, ref el, el_last, ref word, ref correctRuleWord);
 								ruleWord.m_RuleAllocatedActiveMatchSet = 148 - offset;
 								break;
 							case '2':
-								ElementMatcher.tpy(this, UKElement.Room, DictionaryType.UKRoomInformation, ref el, el_last, ref word, ref correctRuleWord);
+								MatchElement(UKElement.Room, DictionaryType.UKRoomInformation, ref el, el_last, ref word, ref correctRuleWord);
 								break;
 							case 'b':
-								ElementMatcher.tpy(this, UKElement.Building, DictionaryType.UKBuildingInfomation, ref el, el_last, ref word, ref correctRuleWord);
+								MatchElement(UKElement.Building, DictionaryType.UKBuildingInfomation, ref el, el_last, ref word, ref correctRuleWord);
 								ruleWord.m_RuleAllocatedActiveMatchSet = 106 - offset;
 								break;
 							case 'B':
-								ElementMatcher.tpy(this, UKElement.Building, DictionaryType.UKBuildingInfomation, ref el, el_last, ref word, ref correctRuleWord);
+								MatchElement(UKElement.Building, DictionaryType.UKBuildingInfomation, ref el, el_last, ref word, ref correctRuleWord);
 								break;
 							case 'h':
-								ElementMatcher.tpy(this, UKElement.House, DictionaryType.UKNumericFormats, ref el, el_last, ref word, ref correctRuleWord);
+								MatchElement(UKElement.House, DictionaryType.UKNumericFormats, ref el, el_last, ref word, ref correctRuleWord);
 								ruleWord.m_RuleAllocatedActiveMatchSet = 115 - offset;
 								break;
 							case 'H':
-								ElementMatcher.tpy(this, UKElement.House, DictionaryType.UKNumericFormats, ref el, el_last, ref word, ref correctRuleWord);
+								MatchElement(UKElement.House, DictionaryType.UKNumericFormats, ref el, el_last, ref word, ref correctRuleWord);
 								break;
 							case 'J':
 							case 'T':
-								ElementMatcher.tpy(this, UKElement.TFare, DictionaryType.UKTFareKnownDictionary, ref el, el_last, ref word, ref correctRuleWord);
+								MatchElement(UKElement.TFare, DictionaryType.UKTFareKnownDictionary, ref el, el_last, ref word, ref correctRuleWord);
 								break;
 							case '*':
 							case 'j':
 							case 'l':
 							case 't':
-								ElementMatcher.tpy(this, UKElement.TFare, DictionaryType.UKTFareRightDictionary, ref el, el_last, ref word, ref correctRuleWord);
+								MatchElement(UKElement.TFare, DictionaryType.UKTFareRightDictionary, ref el, el_last, ref word, ref correctRuleWord);
 								ruleWord.m_RuleAllocatedActiveMatchSet = 128 - offset;
 								break;
 							case 'q':
-								ElementMatcher.tpy(this, UKElement.QualTFare, DictionaryType.UKTFareRightDictionary, ref el, el_last, ref word, ref correctRuleWord);
+								MatchElement(UKElement.QualTFare, DictionaryType.UKTFareRightDictionary, ref el, el_last, ref word, ref correctRuleWord);
 								break;
 							case 'Q':
-								ElementMatcher.tpy(this, UKElement.QualTFare, DictionaryType.UKTFareKnownDictionary, ref el, el_last, ref word, ref correctRuleWord);
+								MatchElement(UKElement.QualTFare, DictionaryType.UKTFareKnownDictionary, ref el, el_last, ref word, ref correctRuleWord);
 								break;
 							case 'N':
-								ElementMatcher.tpy(this, UKElement.QualifyingHouse, DictionaryType.UKNumericFormats, ref el, el_last, ref word, ref correctRuleWord);
+								MatchElement(UKElement.QualifyingHouse, DictionaryType.UKNumericFormats, ref el, el_last, ref word, ref correctRuleWord);
 								break;
 							case 'p':
-								ElementMatcher.tpy(this, UKElement.POBox, DictionaryType.UKPOBoxDictionary, ref el, el_last, ref word, ref correctRuleWord);
+								MatchElement(UKElement.POBox, DictionaryType.UKPOBoxDictionary, ref el, el_last, ref word, ref correctRuleWord);
 								ruleWord.m_RuleAllocatedActiveMatchSet = 121 - offset;
 								break;
 							case 'P':
-								ElementMatcher.tpy(this, UKElement.POBox, DictionaryType.UKPOBoxDictionary, ref el, el_last, ref word, ref correctRuleWord);
+								MatchElement(UKElement.POBox, DictionaryType.UKPOBoxDictionary, ref el, el_last, ref word, ref correctRuleWord);
 								break;
 							case 'k':
-								ElementMatcher.tpy(this, UKElement.Block, DictionaryType.UKBlockInfomation, ref el, el_last, ref word, ref correctRuleWord);
+								MatchElement(UKElement.Block, DictionaryType.UKBlockInfomation, ref el, el_last, ref word, ref correctRuleWord);
 								ruleWord.m_RuleAllocatedActiveMatchSet = 105 - offset;
 								break;
 							case 'K':
-								ElementMatcher.tpy(this, UKElement.Block, DictionaryType.UKBlockInfomation, ref el, el_last, ref word, ref correctRuleWord);
+								MatchElement(UKElement.Block, DictionaryType.UKBlockInfomation, ref el, el_last, ref word, ref correctRuleWord);
 								break;
 							case 'i':
-								ElementMatcher.tpy(this, UKElement.IndEstate, DictionaryType.UKIndustrialDictionary, ref el, el_last, ref word, ref correctRuleWord);
+								MatchElement(UKElement.IndEstate, DictionaryType.UKIndustrialDictionary, ref el, el_last, ref word, ref correctRuleWord);
 								ruleWord.m_RuleAllocatedActiveMatchSet = 116 - offset;
 								break;
 							case 'I':
-								ElementMatcher.tpy(this, UKElement.IndEstate, DictionaryType.UKIndustrialDictionary, ref el, el_last, ref word, ref correctRuleWord);
+								MatchElement(UKElement.IndEstate, DictionaryType.UKIndustrialDictionary, ref el, el_last, ref word, ref correctRuleWord);
 								break;
 							case 'o':
-								ElementMatcher.tpy(this, UKElement.Floor, DictionaryType.UKFloorInfomation, ref el, el_last, ref word, ref correctRuleWord);
+								MatchElement(UKElement.Floor, DictionaryType.UKFloorInfomation, ref el, el_last, ref word, ref correctRuleWord);
 								ruleWord.m_RuleAllocatedActiveMatchSet = 114 - offset;
 								break;
 							case 'O':
-								ElementMatcher.tpy(this, UKElement.Floor, DictionaryType.UKFloorInfomation, ref el, el_last, ref word, ref correctRuleWord);
+								MatchElement(UKElement.Floor, DictionaryType.UKFloorInfomation, ref el, el_last, ref word, ref correctRuleWord);
 								break;
 							case '>':
-								WordAdvancer2.tpm(this, ref word, false);
+								SkipPatternSet(ref word, false);
 								break;
 							case 'X':
 								// A word whose type code is 'u' is dropped as element 35; any
 								// other word as element 34.
-								dropType = WordCharAccessor.teg(word) == 'u' ? 35 : 34;
-								ElementMatcher.tpy(this, (UKElement)dropType, DictionaryType.None, ref el, el_last, ref word, ref correctRuleWord);
+								dropType = word.PatternTypeCode == 'u' ? 35 : 34;
+								MatchElement((UKElement)dropType, DictionaryType.None, ref el, el_last, ref word, ref correctRuleWord);
 								break;
 							case 'D':
 							case 'd':
-								ElementMatcher.tpy(this, UKElement.Drop, DictionaryType.None, ref el, el_last, ref word, ref correctRuleWord);
+								MatchElement(UKElement.Drop, DictionaryType.None, ref el, el_last, ref word, ref correctRuleWord);
 								break;
 							case 'x':
 								// Noise after a zip, country, area, county or province goes into
@@ -318,60 +318,60 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 								// group; with no town yet it goes to slot 34.
 								if (noiseElement != UKElement.TownNoise && noiseElement != UKElement.Town)
 								{
-									el = ElementFactory.tli(word, DictionaryType.None, (int)noiseElement, null);
-									ElementArrayAccessor.tkc(this)[(int)noiseElement].Add(el);
+									el = word.CreateElement(DictionaryType.None, (int)noiseElement, null);
+									AddressElements[(int)noiseElement].Add(el);
 								}
 								else if (townNoiseElements.Count > 0)
 								{
-									el = ElementFactory.tli(word, DictionaryType.None, 21, null);
+									el = word.CreateElement(DictionaryType.None, 21, null);
 									townNoiseElements[townNoiseElements.Count - 1].Elements.Add(el);
 								}
 								else
 								{
-									el = ElementFactory.tli(word, DictionaryType.None, 34, null);
-									ElementArrayAccessor.tkc(this)[34].Add(el);
+									el = word.CreateElement(DictionaryType.None, 34, null);
+									AddressElements[34].Add(el);
 								}
 								m_completeAddress.Add(el);
 								correctRuleWord = word;
-								WordAdvancer2.tpm(this, ref word, false);
+								SkipPatternSet(ref word, false);
 								break;
 							case 'U':
 							case 'u':
-								ElementMatcher.tpy(this, UKElement.Drop, DictionaryType.None, ref el, el_last, ref word, ref correctRuleWord);
+								MatchElement(UKElement.Drop, DictionaryType.None, ref el, el_last, ref word, ref correctRuleWord);
 								break;
 							case 'M':
 							case 'm':
-								ElementMatcher.tpy(this, UKElement.Town, DictionaryType.UKTown, ref el, el_last, ref word, ref correctRuleWord);
+								MatchElement(UKElement.Town, DictionaryType.UKTown, ref el, el_last, ref word, ref correctRuleWord);
 								ruleWord.m_RuleAllocatedActiveMatchSet = 135 - offset;
-								townNoiseElements.Add(ElementTextAccessor.tqe(el));
+								townNoiseElements.Add(new UKCountry.ElementGroup(el));
 								noiseElement = UKElement.TownNoise;
 								break;
 							case 'Z':
 							case 'z':
-								ElementMatcher.tpy(this, UKElement.ZIP, DictionaryType.UKZIPFormatsDictionary, ref el, el_last, ref word, ref correctRuleWord);
+								MatchElement(UKElement.ZIP, DictionaryType.UKZIPFormatsDictionary, ref el, el_last, ref word, ref correctRuleWord);
 								// Unlike most cases, zip and province tag the word after the
 								// match, not the word the rule letter started on.
 								word.m_RuleAllocatedActiveMatchSet = 133 - offset;
 								noiseElement = UKElement.ZIPNoise;
 								break;
 							case 'C':
-								ElementMatcher.tpy(this, UKElement.Country, DictionaryType.Country, ref el, el_last, ref word, ref correctRuleWord);
+								MatchElement(UKElement.Country, DictionaryType.Country, ref el, el_last, ref word, ref correctRuleWord);
 								ruleWord.m_RuleAllocatedActiveMatchSet = 102 - offset;
 								noiseElement = UKElement.CountryNoise;
 								break;
 							case 'W':
-								ElementMatcher.tpy(this, UKElement.Area, DictionaryType.UKAreaInfomation, ref el, el_last, ref word, ref correctRuleWord);
+								MatchElement(UKElement.Area, DictionaryType.UKAreaInfomation, ref el, el_last, ref word, ref correctRuleWord);
 								noiseElement = UKElement.AreaNoise;
 								ruleWord.m_RuleAllocatedActiveMatchSet = 104 - offset;
 								break;
 							case 'S':
 							case 's':
-								ElementMatcher.tpy(this, UKElement.County, DictionaryType.UKCountyInfomation, ref el, el_last, ref word, ref correctRuleWord);
+								MatchElement(UKElement.County, DictionaryType.UKCountyInfomation, ref el, el_last, ref word, ref correctRuleWord);
 								noiseElement = UKElement.CountyNoise;
 								ruleWord.m_RuleAllocatedActiveMatchSet = 109 - offset;
 								break;
 							case 'V':
-								ElementMatcher.tpy(this, UKElement.Province, DictionaryType.UKProvinceDictionary, ref el, el_last, ref word, ref correctRuleWord);
+								MatchElement(UKElement.Province, DictionaryType.UKProvinceDictionary, ref el, el_last, ref word, ref correctRuleWord);
 								word.m_RuleAllocatedActiveMatchSet = 122 - offset;
 								noiseElement = UKElement.ProvinceNoise;
 								break;
@@ -387,7 +387,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 					// Line breaks use no word, so the word is only moved on for real rule letters.
 					if (ch != '/')
 					{
-						word = WordResetter.tqk(this, word, true);
+						word = NextWord(word, true);
 					}
 				}
 				int groupIndex = 0;
@@ -400,31 +400,31 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 					switch (groupIndex)
 					{
 						case 0:
-							ElementArrayAccessor.tkc(this)[20].Add(townNoiseElements[q].Source);
+							AddressElements[20].Add(townNoiseElements[q].Source);
 							foreach (Element eID in townNoiseElements[q].Elements)
 							{
-								ElementArrayAccessor.tkc(this)[21].Add(eID);
+								AddressElements[21].Add(eID);
 							}
 							break;
 						case 1:
-							ElementArrayAccessor.tkc(this)[18].Add(townNoiseElements[q].Source);
+							AddressElements[18].Add(townNoiseElements[q].Source);
 							foreach (Element eID in townNoiseElements[q].Elements)
 							{
-								ElementArrayAccessor.tkc(this)[19].Add(eID);
+								AddressElements[19].Add(eID);
 							}
 							break;
 						case 2:
-							ElementArrayAccessor.tkc(this)[16].Add(townNoiseElements[q].Source);
+							AddressElements[16].Add(townNoiseElements[q].Source);
 							foreach (Element eID in townNoiseElements[q].Elements)
 							{
-								ElementArrayAccessor.tkc(this)[17].Add(eID);
+								AddressElements[17].Add(eID);
 							}
 							break;
 						default:
-							ElementArrayAccessor.tkc(this)[21].Add(townNoiseElements[q].Source);
+							AddressElements[21].Add(townNoiseElements[q].Source);
 							foreach (Element eID in townNoiseElements[q].Elements)
 							{
-								ElementArrayAccessor.tkc(this)[21].Add(eID);
+								AddressElements[21].Add(eID);
 							}
 							break;
 					}

@@ -138,7 +138,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 							// text, decide whether the NSC form is used.
 							if (style.IsCJK() && IBEXLib.CBex.Instance.TruncatedSearchNSCText(houseRange.Substring(0, houseRange.Length < 10 ? houseRange.Length : 10)))
 							{
-								DeterminedBestPoBoxesFormat(houseRange.NSCString());
+								DeterminedBestPoBoxesFormat(houseRange.Normalize());
 							}
 							else
 							{
@@ -296,7 +296,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 				// Only elements whose code is unchanged by the NSC conversion count toward the
 				// maximum; the rest are included only when full elements are requested, and never
 				// once the maximum is passed.
-				if (el.Expression.ToString() == el.Expression.ToString().NSCString())
+				if (el.Expression.ToString() == el.Expression.ToString().Normalize())
 				{
 					counter++;
 					if (counter > maxelementsForThisType)

@@ -31,7 +31,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 			{
 				case 'Z':
 				case 'z':
-					compound = ele.Text.Condense(' ');
+					compound = Base.Functions.RemoveDuplicates(ele.Text, ' ');
 
 					switch (eleType)
 					{
@@ -104,11 +104,11 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 
 					if ((eleType == UKElement.HouseRange) && (compounds.Length > 1))
 					{
-						return compounds[1].ToNoun();
+						return compounds[1].AddressCase();
 					}
 					else
 					{
-						return ((eleType == UKElement.House) ? compounds[0].ToNoun() : "");
+						return ((eleType == UKElement.House) ? compounds[0].AddressCase() : "");
 					}
 
 				case '!':
@@ -125,11 +125,11 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 
 					if ((eleType == UKElement.HouseRange) && (compounds.Length > 1))
 					{
-						return compounds[1].ToNoun();
+						return compounds[1].AddressCase();
 					}
 					else
 					{
-						return ((eleType == UKElement.House) ? compounds[0].ToNoun() : "");
+						return ((eleType == UKElement.House) ? compounds[0].AddressCase() : "");
 					}
 
 				case '%':
@@ -145,9 +145,9 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 							return compound;
 						}
 
-						// This code reads index 1 for Flat and index 0 otherwise, so Shred is
+						// This code reads index 1 for Flat and index 0 otherwise, so the Split is
 						// relied on to return at least two entries for these units.
-						compounds = compound.Shred();
+						compounds = compound.Split(new[] { ' ' }, 2);
 
 						if (eleType == UKElement.Flat)
 						{
@@ -175,13 +175,13 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 						return compound;
 					}
 
-					compounds = compound.Shred();
+					compounds = compound.Split(new[] { ' ' }, 2);
 
 					// The thoroughfare takes the second shredded part, and the other slots take
 					// the first. It is only re-cased to proper case under CleansedNatural casing.
 					if (eleType == UKElement.TFare)
 					{
-						return (stl.Casing == Styling.CasingType.CleansedNatural) ? compounds[1].ToProper() : compounds[1];
+						return (stl.Casing == Styling.CasingType.CleansedNatural) ? compounds[1].AddressCase() : compounds[1];
 					}
 					else if (eleType != UKElement.HouseRange)
 					{
@@ -235,7 +235,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 			m_lastPCodeStyle = MainStyle;
 			m_lastPCodeElement = elem;
 
-			string pcode = elem.Text.Normalise();
+			string pcode = elem.Text.Replace(" ", "").ToUpper();
 			string myPcodeComponents = "";
 
 			// Extra components are only appended when the element carries an item, and that item

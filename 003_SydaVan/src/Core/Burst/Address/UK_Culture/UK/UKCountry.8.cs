@@ -17,31 +17,31 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
         /// </summary>
         public void FindDBMatches(IFullAddress address)
         {
-            concatIndicator = qu.rbw(address) != null;
+            concatIndicator = address.ConcatenationType != null;
             m_topRuleStatus = TopRuleStatuses.PAF;
             m_bottomRuleStatus = BottomRuleStatuses.PAF;
-            AddressElementWriter.trz(this, rb.rck(address), UKCountry.UKElement.Company, 'A', ' ');
-            AddressElementWriter.trz(this, ra.rci(address), UKCountry.UKElement.Department, 'G', ' ');
-            AddressElementWriter.trz(this, rf.rcq(address), UKCountry.UKElement.House, 'H', ' ');
-            AddressElementWriter.trz(this, rg.rcs(address), UKCountry.UKElement.Building, 'B', ' ');
+            WriteElementText(address.OrganisationName, UKCountry.UKElement.Company, 'A', ' ');
+            WriteElementText(address.DepartmentName, UKCountry.UKElement.Department, 'G', ' ');
+            WriteElementText(address.BuildingNumber, UKCountry.UKElement.House, 'H', ' ');
+            WriteElementText(address.BuildingName, UKCountry.UKElement.Building, 'B', ' ');
             // Flat is the only call here that passes 'F' as the numeric code. Numeric flat words
             // are therefore coded 'F' instead of a blank.
-            AddressElementWriter.trz(this, re.rco(address), UKCountry.UKElement.Flat, 'f', 'F');
+            WriteElementText(address.SubBuildingName, UKCountry.UKElement.Flat, 'f', 'F');
             // Thoroughfare is written twice, with 'T' and then 't', so both values land in the
             // same TFare element list under different codes. Swapping the two calls changes the
             // order of the entries in that list.
-            AddressElementWriter.trz(this, rh.rcu(address), UKCountry.UKElement.TFare, 'T', ' ');
-            AddressElementWriter.trz(this, ri.rcw(address), UKCountry.UKElement.TFare, 't', ' ');
+            WriteElementText(address.Throughfare, UKCountry.UKElement.TFare, 'T', ' ');
+            WriteElementText(address.DependantThroughfare, UKCountry.UKElement.TFare, 't', ' ');
             // Qualified thoroughfare follows the same two-call pattern, with 'Q' and then 'q'.
-            AddressElementWriter.trz(this, rj.rcy(address), UKCountry.UKElement.QualTFare, 'Q', ' ');
-            AddressElementWriter.trz(this, rk.rda(address), UKCountry.UKElement.QualTFare, 'q', ' ');
-            AddressElementWriter.trz(this, rc.rcm(address), UKCountry.UKElement.POBox, 'P', ' ');
+            WriteElementText(address.ThroughfareDescriptor, UKCountry.UKElement.QualTFare, 'Q', ' ');
+            WriteElementText(address.DependantThroughfareDescriptor, UKCountry.UKElement.QualTFare, 'q', ' ');
+            WriteElementText(address.POBoxNumber, UKCountry.UKElement.POBox, 'P', ' ');
             // The three locality levels and the town all share code 'M'. Only the element slot
             // tells them apart.
-            AddressElementWriter.trz(this, rl.rdc(address), UKCountry.UKElement.DDLocality, 'M', ' ');
-            AddressElementWriter.trz(this, rm.rde(address), UKCountry.UKElement.DLocality, 'M', ' ');
-            AddressElementWriter.trz(this, rn.rdg(address), UKCountry.UKElement.Town, 'M', ' ');
-            AddressElementWriter.trz(this, azc.cysalin(address), UKCountry.UKElement.ZIP, 'Z', ' ');
+            WriteElementText(address.DoubleDependantLocality, UKCountry.UKElement.DDLocality, 'M', ' ');
+            WriteElementText(address.DependantLocality, UKCountry.UKElement.DLocality, 'M', ' ');
+            WriteElementText(address.PostTown, UKCountry.UKElement.Town, 'M', ' ');
+            WriteElementText(address.PostCode, UKCountry.UKElement.ZIP, 'Z', ' ');
         }
 
         /// <summary>
@@ -59,15 +59,15 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
                 {
                     if (dck[meaningOffset].Dictionary.DictionaryType == DictionaryType.UKNumericFormats)
                     {
-                        if (WordIdsTester.tje(wd1) > 0)
+                        if (Match.Numerics(wd1) > 0)
                             break;
                     }
                     else if (dck[meaningOffset].Dictionary.DictionaryType == DictionaryType.UKZIPFormatsDictionary)
                     {
-                        if (avy.tls(wd1))
+                        if (Match.Zip(wd1))
                             break;
                     }
-                    else if (ava.tjw(WordTextAccessor.tdw(wd1), wd1, dck[meaningOffset].Dictionary) > 0)
+                    else if (TokenExtractor.MarkMatches(wd1, dck[meaningOffset].Dictionary, null, Base.Functions.DoNothing, true) > 0)
                     {
                         break;
                     }
@@ -80,19 +80,19 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
                 {
                     // A successful lookup can advance wd1 through the ref parameter. The words it
                     // skipped become children of the starting word, collected in the loop below.
-                    if (DictionaryMatcher.tmi(this, ref wd1, ref LUIndex, dck[meaningOffset].DictionaryKind))
+                    if (AddWordStatusToSB(ref wd1, ref LUIndex, dck[meaningOffset].DictionaryKind))
                     {
                         temp.RuleTypeCode = dck[meaningOffset].Separator;
-                        temp.ChildWords = ash.tei();
+                        temp.ChildWords = new List<Word>();
                         itemData = temp;
-                        while (WordChecker.sdf(itemData, null) && WordChecker.sdf(itemData, wd1))
+                        while (itemData != null && itemData != wd1)
                         {
-                            asj.ten(temp.ChildWords, SentenceNextAccessor.szs(itemData));
-                            itemData = SentenceNextAccessor.szs(itemData);
+                            temp.ChildWords.Add(itemData.Next);
+                            itemData = itemData.Next;
                         }
                         // A match that consumed only its own word leaves the list empty. That list
                         // is dropped so ChildWords stays null instead of empty.
-                        if (atm.tgt(temp.ChildWords) == 0)
+                        if (temp.ChildWords.Count == 0)
                         {
                             temp.ChildWords = null;
                         }
@@ -107,7 +107,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
                     if (meaningOffset == end - 1)
                     {
                         wd1.PatternTypeCode = '?';
-                        isExisting = WordComparer.sop(itemData, null);
+                        isExisting = itemData == null;
                         // In a run of unmatched '?' words, the first word becomes the group head.
                         // Each following unmatched word is appended to the head's children.
                         if (isExisting)
@@ -118,35 +118,35 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
                         {
                             if (itemData.ChildWords == null)
                             {
-                                itemData.ChildWords = ash.tei();
+                                itemData.ChildWords = new List<Word>();
                             }
-                            asj.ten(asi.tek(itemData), wd1);
+                            itemData.ChildWords.Add(wd1);
                         }
                     }
                 }
 
-                wd1 = SentenceNextAccessor.szs(wd1);
+                wd1 = wd1.Next;
             }
-            while (WordChecker.sdf(wd1, null));
+            while (wd1 != null);
         }
 
         private void WriteNumber(Nullable<int> value, UKElement element, char code, char numericCode = ' ')
         {
             UKCountry kcc = this;
             // A missing value is passed on as null rather than as an empty string.
-            AddressElementWriter.trz(kcc, NullableHasValue.tsd(ref value) ? value.ToString() : null, element, code, numericCode);
+            kcc.WriteElementText(value.HasValue ? value.ToString() : null, element, code, numericCode);
         }
 
         private void WriteText(string value, UKCountry.UKElement element, char code, char numericCode = ' ')
         {
             // Null or empty input writes nothing and leaves the element list unchanged.
-            if (StringChecks.qno(value))
+            if (string.IsNullOrEmpty(value))
                 return;
 
-            StringBuilder LUIndex = StringBuilderFactory.qsq();
+            StringBuilder LUIndex = new StringBuilder();
             DictionaryType dck;
-            Sentence s = aju.snl(value, arb.tca(), arc.tcc(), ard.tce());
-            Word wd1 = SentenceWordAccessor.sdv(s);
+            Sentence s = new Sentence(value, SydaVan.Core.Burst.Address.Resources.Split, SydaVan.Core.Burst.Address.Resources.SplitKeep, SydaVan.Core.Burst.Address.Resources.SplitAttached);
+            Word wd1 = s.FirstWord;
 
             // Each element type picks its own dictionary rules and the dictionary type recorded on
             // the resulting elements. Numeric-format rules take numericCode, and all other rules
@@ -154,61 +154,61 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
             switch (element)
             {
                 case UKCountry.UKElement.Flat:
-                    DictionaryLookup.tsj(this, ref wd1, ref LUIndex, new DictionaryRule[] { new DictionaryRule(aze.tsf(), DictionaryType.UKBlockInfomation, code), new DictionaryRule(azf.tsh(), DictionaryType.UKFlatInfomation, code), new DictionaryRule(anu.svm(), DictionaryType.UKNumericFormats, numericCode) });
+                    LookUpDictionaries(ref wd1, ref LUIndex, new DictionaryRule[] { new DictionaryRule(Resources.UKBlockDictionary, DictionaryType.UKBlockInfomation, code), new DictionaryRule(Resources.UKFlatDictionary, DictionaryType.UKFlatInfomation, code), new DictionaryRule(Resources.UKNumericFormats, DictionaryType.UKNumericFormats, numericCode) });
                     dck = DictionaryType.UKFlatInfomation;
                     break;
                 case UKCountry.UKElement.Company:
                     dck = DictionaryType.UKCompanyInfomation;
-                    DictionaryLookup.tsj(this, ref wd1, ref LUIndex, new DictionaryRule[] { new DictionaryRule(azo.tsz(), DictionaryType.UKCompanyInfomation, code), new DictionaryRule(azp.ttb(), DictionaryType.UKCompanyKnown, code) });
+                    LookUpDictionaries(ref wd1, ref LUIndex, new DictionaryRule[] { new DictionaryRule(Resources.UKCompanyDictionary, DictionaryType.UKCompanyInfomation, code), new DictionaryRule(Resources.UKCompanyKnownDictionary, DictionaryType.UKCompanyKnown, code) });
                     break;
                 case UKCountry.UKElement.Department:
-                    DictionaryLookup.tsj(this, ref wd1, ref LUIndex, new DictionaryRule[] { new DictionaryRule(azq.ttd(), DictionaryType.UKDepartmentInfomation, code) });
+                    LookUpDictionaries(ref wd1, ref LUIndex, new DictionaryRule[] { new DictionaryRule(Resources.UKDepartmentDictionary, DictionaryType.UKDepartmentInfomation, code) });
                     dck = DictionaryType.UKDepartmentInfomation;
                     break;
                 case UKCountry.UKElement.House:
-                    DictionaryLookup.tsj(this, ref wd1, ref LUIndex, new DictionaryRule[] { new DictionaryRule(azh.tsl(), DictionaryType.UKBuildingInfomation, code), new DictionaryRule(azn.tsx(), DictionaryType.UKHouseNumberInfomation, code), new DictionaryRule(anu.svm(), DictionaryType.UKNumericFormats, numericCode) });
+                    LookUpDictionaries(ref wd1, ref LUIndex, new DictionaryRule[] { new DictionaryRule(Resources.UKBuildingDictionary, DictionaryType.UKBuildingInfomation, code), new DictionaryRule(Resources.UKHouseNumberDictionary, DictionaryType.UKHouseNumberInfomation, code), new DictionaryRule(Resources.UKNumericFormats, DictionaryType.UKNumericFormats, numericCode) });
                     dck = DictionaryType.UKBuildingInfomation;
                     break;
                 case UKCountry.UKElement.Building:
-                    DictionaryLookup.tsj(this, ref wd1, ref LUIndex, new DictionaryRule[] { new DictionaryRule(azh.tsl(), DictionaryType.UKBuildingInfomation, code), new DictionaryRule(anu.svm(), DictionaryType.UKNumericFormats, numericCode) });
+                    LookUpDictionaries(ref wd1, ref LUIndex, new DictionaryRule[] { new DictionaryRule(Resources.UKBuildingDictionary, DictionaryType.UKBuildingInfomation, code), new DictionaryRule(Resources.UKNumericFormats, DictionaryType.UKNumericFormats, numericCode) });
                     dck = DictionaryType.UKBuildingInfomation;
                     break;
                 case UKCountry.UKElement.TFare:
-                    DictionaryLookup.tsj(this, ref wd1, ref LUIndex, new DictionaryRule[] { new DictionaryRule(azi.tsn(), DictionaryType.UKTFareKnownDictionary, code), new DictionaryRule(azj.tsp(), DictionaryType.UKTFareLeftDictionary, code), new DictionaryRule(ClockSource.tsr(), DictionaryType.UKTFareRightDictionary, code) });
+                    LookUpDictionaries(ref wd1, ref LUIndex, new DictionaryRule[] { new DictionaryRule(Resources.UKTFareKnownDictionary, DictionaryType.UKTFareKnownDictionary, code), new DictionaryRule(Resources.UKTFareLeftDictionary, DictionaryType.UKTFareLeftDictionary, code), new DictionaryRule(Resources.UKTFareRightDictionary, DictionaryType.UKTFareRightDictionary, code) });
                     dck = DictionaryType.UKTFareKnownDictionary;
                     break;
                 case UKCountry.UKElement.DDLocality:
                 case UKCountry.UKElement.DLocality:
                 case UKCountry.UKElement.Town:
-                    DictionaryLookup.tsj(this, ref wd1, ref LUIndex, new DictionaryRule[] { new DictionaryRule(ResourceDictionaryLoader.tst(), DictionaryType.UKTown, code) });
+                    LookUpDictionaries(ref wd1, ref LUIndex, new DictionaryRule[] { new DictionaryRule(Resources.UKTownDictionary, DictionaryType.UKTown, code) });
                     dck = DictionaryType.UKTown;
                     break;
                 case UKCountry.UKElement.ZIP:
-                    DictionaryLookup.tsj(this, ref wd1, ref LUIndex, new DictionaryRule[] { new DictionaryRule(azm.tsv(), DictionaryType.UKZIPFormatsDictionary, code) });
+                    LookUpDictionaries(ref wd1, ref LUIndex, new DictionaryRule[] { new DictionaryRule(Resources.UKZIPFormatsDictionary, DictionaryType.UKZIPFormatsDictionary, code) });
                     dck = DictionaryType.UKZIPFormatsDictionary;
                     break;
                 // Element types with no case of their own are recorded as numeric formats.
                 default:
-                    WordIdsTester.tje(wd1);
+                    Match.Numerics(wd1);
                     dck = DictionaryType.UKNumericFormats;
                     break;
             }
 
             // The lookup may have advanced wd1, so it is reset to the first word. Every word of
             // the value then gets its own Element.
-            wd1 = SentenceWordAccessor.sdv(s);
+            wd1 = s.FirstWord;
             // Only the first word gets this code here; the following words keep whatever the
             // lookup assigned.
             wd1.RuleTypeCode = code;
             do
             {
-                Element elm = ElementFactory.tli(wd1, dck, (int)element, null);
-                ElementListAdder.tlk(ElementArrayAccessor.tkc(this)[(int)element], elm);
-                wd1.m_RuleAllocatedActiveMatchSet = (int)dck - OffsetCalculator.tdq(WordTextAccessor.tdw(wd1));
-                WordAdvancer2.tpm(this, ref wd1, false);
-                wd1 = WordResetter.tqk(this, wd1, true);
+                Element elm = wd1.CreateElement(dck, (int)element, null);
+                AddressElements[(int)element].Add(elm);
+                wd1.m_RuleAllocatedActiveMatchSet = (int)dck - wd1.Sentence.TypeOffset;
+                SkipPatternSet(ref wd1, false);
+                wd1 = NextWord(wd1, true);
             }
-            while (WordChecker.sdf(wd1, null));
+            while (wd1 != null);
         }
 
         internal class ElementGroup
@@ -219,7 +219,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
             public ElementGroup(Element source)
             {
                 Source = source;
-                Elements = avc.tka();
+                Elements = new List<Element>();
             }
         }
 

@@ -104,7 +104,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK {
                     sb.Append(' ');
                     // Each element is rendered as the UKElement its ElementType casts to, with the
                     // style passed in.
-                    sb.Append(e.ToString((UKElement)e.ElementType, style, null, false));
+                    sb.Append(FormatElement(e, (UKElement)e.ElementType, style, null, false));
                 }
                 // The guard keeps an empty list from trying to remove a character that is not
                 // there; an empty list gives an empty string.

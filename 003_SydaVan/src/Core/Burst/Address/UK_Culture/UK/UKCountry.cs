@@ -226,7 +226,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
                         {
                             // A returned position above zero counts as a match; zero or less means
                             // this word did not match.
-                            int l1Pos = DictionaryLookup2.Match(sentence, word, Lookup.Credential, ref found);
+                            int l1Pos = sentence.GetMatch(word, Resources.UKLevel1, ref found, null, Base.Functions.DoNothing);
                             if (l1Pos > 0)
                                 return true;
                         }
@@ -266,11 +266,11 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 
                         // A Number match is tried before a Numeric match. The same item variable
                         // is passed by ref to both lookups.
-                        nPos = DictionaryLookup2.Match(Sentence, Sentence.FirstWord, Lookup.Number, ref item);
+                        nPos = Sentence.GetMatch(Sentence.FirstWord, Resources.UKHouseNumberDictionary, ref item, null, Base.Functions.DoNothing);
                         if (nPos > 0)
                             return true;
 
-                        nPos = DictionaryLookup2.Match(Sentence, Sentence.FirstWord, Lookup.Numeric, ref item);
+                        nPos = Sentence.GetMatch(Sentence.FirstWord, Resources.UKNumericFormats, ref item, null, Base.Functions.DoNothing);
                         if (nPos > 0)
                             return true;
 
@@ -282,11 +282,11 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
                             // below will throw.
                             Sentence = Paragrapgh.sentenceAt(Paragrapgh.declaresWords() - 1);
 
-                            nPos = DictionaryLookup2.Match(Sentence, Sentence.FirstWord, Lookup.Number, ref item);
+                            nPos = Sentence.GetMatch(Sentence.FirstWord, Resources.UKHouseNumberDictionary, ref item, null, Base.Functions.DoNothing);
                             if (nPos > 0)
                                 return true;
 
-                            nPos = DictionaryLookup2.Match(Sentence, Sentence.FirstWord, Lookup.Numeric, ref item);
+                            nPos = Sentence.GetMatch(Sentence.FirstWord, Resources.UKNumericFormats, ref item, null, Base.Functions.DoNothing);
                             if (nPos > 0)
                                 return true;
                         }
