@@ -166,8 +166,7 @@ namespace SydaVan.Winforms.Designer.UpdateControls
 
         private string SerializeSettings()
         {
-            string sUpdateSettingsXmlContent = settings.ToString();
-            return sUpdateSettingsXmlContent;
+            return settings.ToString();
         }
 
         private DataGridViewRow FindRowByGuid(Guid guid, DataGridView dgv)
