@@ -240,8 +240,7 @@ namespace SydaVan.Core.Indexes
                 throw new ArgumentOutOfRangeException("keys", "Usare metodo multi-key");
             }
 
-            bool containsKey = _Dict.ContainsKey(keys[0]);
-            return containsKey;
+            return _Dict.ContainsKey(keys[0]);
         }
         public void Commit() { }
 

@@ -16,8 +16,7 @@ namespace SydaVan.Core.Burst.Resources
     public static string GetDatasource()
     {
       // Null until SetPath is called; otherwise an example is "Data Source = x.db".
-      var pathss = null == path ? null : string.Format("{0}{1}", "Data Source = ", path);
-      return pathss;
+      return null == path ? null : string.Format("{0}{1}", "Data Source = ", path);
     }
 
     internal static string password = null;

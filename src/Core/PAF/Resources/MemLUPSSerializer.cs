@@ -122,8 +122,7 @@ namespace SydaVan.Core.PAF.Resources
                     {
                         using (GZipStream gZipStream = new GZipStream(cryptoStream, CompressionMode.Decompress))
                         {
-                            MemLUPSSerializer result = Serializer.Deserialize<MemLUPSSerializer>(gZipStream);
-                            return result;
+                            return Serializer.Deserialize<MemLUPSSerializer>(gZipStream);
                         }
                     }
                 }

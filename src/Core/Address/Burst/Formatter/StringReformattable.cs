@@ -347,10 +347,6 @@ namespace SydaVan.Core.Address.Burst.Formatter
         /// <returns></returns>
         public int GetPremiseElemetRule()
         {
-            // This starting value is always overwritten by the evaluator result before it is
-            // returned.
-            int premiseLineRule = 0;
-
             // premise part, null when empty
             string premise = string.IsNullOrEmpty(this.Flat) ? null : this.Flat;
 
@@ -363,9 +359,7 @@ namespace SydaVan.Core.Address.Burst.Formatter
             // The arguments go in the order building, premise, throughfare, matching what the
             // chunk overload passes. Each one is null rather than empty when that part is blank,
             // so the null-only tests in the string overload can tell a part is missing.
-            premiseLineRule = GetPremiseElemetRule(building, premise, throughfare);
-
-            return premiseLineRule;
+            return GetPremiseElemetRule(building, premise, throughfare);
         }
 
         public int GetPremiseElemetRule(AddressChunk BN, AddressChunk SBN, AddressChunk BNum)
