@@ -212,7 +212,7 @@ namespace SydaVan.NorneNia
 			}
 
 			System.Windows.Forms.Button newButton = new System.Windows.Forms.Button();
-			newButton.Tag = (object)index;
+			newButton.Tag = index;
 			newButton.Size = new System.Drawing.Size(32, 32);
 			newButton.FlatStyle = FlatStyle.Flat;
 			newButton.BackColor = SystemColors.Control;

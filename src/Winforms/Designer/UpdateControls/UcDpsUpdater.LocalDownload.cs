@@ -129,7 +129,7 @@ namespace SydaVan.Winforms.Designer.UpdateControls
                 // A downloader without a matching grid row cannot report its result, so this
                 // throws and the error goes to the catch below.
                 if (row == null)
-                    throw new Exception(string.Concat(MissingDownloaderFormat, (object)downloader.Id));
+                    throw new Exception(string.Concat(MissingDownloaderFormat, downloader.Id));
                 // Order matters: an error is checked first, then cancellation, then an exception
                 // passed as the result; a download is treated as completed only when none of these
                 // apply.
@@ -161,7 +161,7 @@ namespace SydaVan.Winforms.Designer.UpdateControls
                 {
                     row.Cells[ColumnSelected].Value = UnknownActionText;
                     // The check box is cleared so a later run does not select this file again.
-                    row.Cells[CheckColumn].Value = (object)false;
+                    row.Cells[CheckColumn].Value = false;
                     // The same normalized time goes into the status cell, and a fresh reading is
                     // stored with the update item.
                     DateTime now = DateTime.Now;
@@ -209,7 +209,7 @@ namespace SydaVan.Winforms.Designer.UpdateControls
                 LocalDownloader downloader = (LocalDownloader)sender;
                 System.Windows.Forms.DataGridViewRow row = FindRowByGuid(downloader.Id, updateGrid);
                 if (row == null)
-                    throw new Exception(string.Concat(MissingDownloaderFormat, (object)downloader.Id));
+                    throw new Exception(string.Concat(MissingDownloaderFormat, downloader.Id));
                 // A cancelled row stops its downloader and takes its id out of SelectedIds, so the
                 // completed handler does not wait for it.
                 if ((bool)row.Tag == true)
@@ -228,7 +228,7 @@ namespace SydaVan.Winforms.Designer.UpdateControls
                     switch (downloader.Action)
                     {
                         case DownloadAction.DownloadActionDownload:
-                            row.Cells[ActionTextColumn].Value = (object)Convert.ToInt32(downloader.percent);
+                            row.Cells[ActionTextColumn].Value = Convert.ToInt32(downloader.percent);
                             break;
                         case DownloadAction.DownloadActionUnzip:
                             // During unzip the action column shows the text of the progress
