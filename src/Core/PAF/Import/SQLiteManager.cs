@@ -268,7 +268,7 @@ namespace SydaVan.Core.PAF.Import
                                             // and the count is reverted so that ID values stay
                                             // dense. Any other error ends the import and the
                                             // transaction is not committed.
-                                            if (sqlErr.ErrorCode != 19)
+                                            if (sqlErr.ErrorCode != (int)SQLiteErrorCode.Constraint)
                                             {
                                                 throw sqlErr;
                                             }
@@ -457,7 +457,7 @@ namespace SydaVan.Core.PAF.Import
                                 }
                                 catch (System.Data.SQLite.SQLiteException sqlErr)
                                 {
-                                    if (sqlErr.ErrorCode != 19)
+                                    if (sqlErr.ErrorCode != (int)SQLiteErrorCode.Constraint)
                                     {
                                         throw sqlErr;
                                     }
