@@ -369,10 +369,9 @@ namespace SydaVan.Core.PAF.Batch
                 {
                     num = null;
                 }
-                int? num2 = num;
                 // The fallback applies only when num is null. Any count the return address
                 // supplies, including 0, is passed through unchanged.
-                return (num2 != null) ? num2.GetValueOrDefault() : 1;
+                return (num != null) ? num.GetValueOrDefault() : 1;
             }
         }
 
@@ -485,9 +484,8 @@ namespace SydaVan.Core.PAF.Batch
                 {
                     num = default(int?);
                 }
-                int? num3 = num;
                 // -1 is the "no score available" marker written to the output.
-                return (num3 != null) ? num3.GetValueOrDefault() : -1;
+                return (num != null) ? num.GetValueOrDefault() : -1;
             }
         }
 
@@ -514,8 +512,7 @@ namespace SydaVan.Core.PAF.Batch
                 {
                     num = default(int?);
                 }
-                int? num3 = num;
-                return (num3 != null) ? num3.GetValueOrDefault() : -1;
+                return (num != null) ? num.GetValueOrDefault() : -1;
             }
         }
 
@@ -542,8 +539,7 @@ namespace SydaVan.Core.PAF.Batch
                 {
                     num = default(int?);
                 }
-                int? num3 = num;
-                return (num3 != null) ? num3.GetValueOrDefault() : -1;
+                return (num != null) ? num.GetValueOrDefault() : -1;
             }
         }
 
@@ -570,8 +566,7 @@ namespace SydaVan.Core.PAF.Batch
                 {
                     num = default(int?);
                 }
-                int? num3 = num;
-                return (num3 != null) ? num3.GetValueOrDefault() : -1;
+                return (num != null) ? num.GetValueOrDefault() : -1;
             }
         }
 
@@ -598,8 +593,7 @@ namespace SydaVan.Core.PAF.Batch
                 {
                     num = default(int?);
                 }
-                int? num3 = num;
-                return (num3 != null) ? num3.GetValueOrDefault() : -1;
+                return (num != null) ? num.GetValueOrDefault() : -1;
             }
         }
 
@@ -626,8 +620,7 @@ namespace SydaVan.Core.PAF.Batch
                 {
                     num = default(int?);
                 }
-                int? num3 = num;
-                return (num3 != null) ? num3.GetValueOrDefault() : -1;
+                return (num != null) ? num.GetValueOrDefault() : -1;
             }
         }
 
@@ -654,8 +647,7 @@ namespace SydaVan.Core.PAF.Batch
                 {
                     num = default(int?);
                 }
-                int? num3 = num;
-                return (num3 != null) ? num3.GetValueOrDefault() : -1;
+                return (num != null) ? num.GetValueOrDefault() : -1;
             }
         }
 
@@ -685,8 +677,7 @@ namespace SydaVan.Core.PAF.Batch
                 {
                     num = default(int?);
                 }
-                int? num3 = num;
-                return (num3 != null) ? num3.GetValueOrDefault() : -1;
+                return (num != null) ? num.GetValueOrDefault() : -1;
             }
         }
 
@@ -716,8 +707,7 @@ namespace SydaVan.Core.PAF.Batch
                 {
                     num = default(int?);
                 }
-                int? num3 = num;
-                return (num3 != null) ? num3.GetValueOrDefault() : -1;
+                return (num != null) ? num.GetValueOrDefault() : -1;
             }
         }
 
