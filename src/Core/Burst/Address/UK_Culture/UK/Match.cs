@@ -213,8 +213,8 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 	    		if (thisWord.Sentence.GetMatch(thisWord, Resources.UKZIPTokensDictionary, ref tr, null, PassThroughText, 0, true) > 0) {
 	    			mode = 2;
 				} else {
-	    			// When noTokens is true, only the delta dictionary is consulted, so a word
-	    			// found only in PostcodeTokens is not treated as a postcode.
+	    			// When noTokens is true, only UKZIPTokensDictionary is consulted, so a word
+	    			// found only in UKZIPFormatsDictionary is not treated as a postcode.
 	    			if (!noTokens && thisWord.Sentence.GetMatch(thisWord, Resources.UKZIPFormatsDictionary, ref tr, null, FilterPcode, 0, false) > 0) {
 	    				mode = 3;
 					} else {
@@ -263,7 +263,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 			
 			if (pc != null && pc.Trim().Length != 0) {
 
-				// Only the word returned by SentenceWordAccessor is tested, so the rating depends
+				// Only the sentence's first word is tested, so the rating depends
 				// on that single word from the built sentence.
 				var sentence = new Address.Sentence(pc, Address.Resources.Split, Address.Resources.SplitKeep, Address.Resources.SplitAttached);
 				Word word = sentence.FirstWord;
