@@ -104,10 +104,10 @@ internal class AddressMatcher
         {
             var r = new List<MatchableAddress.Field>();
             var s = new List<MatchableAddress.Field>();
-            StaticHolder320.znb(r, sourceAddress.PostTown);
-            StaticHolder320.znb(s, targetAddress.PostTown);
-            StaticHolder314.zmp(r, sourceAddress.BottomExtras);
-            StaticHolder314.zmp(s, targetAddress.BottomExtras);
+            r.AddNN(sourceAddress.PostTown);
+            s.AddNN(targetAddress.PostTown);
+            r.AddNN(sourceAddress.BottomExtras);
+            s.AddNN(targetAddress.BottomExtras);
             var t = StaticHolder321.znd(r, s);
             if (t <= MatchType.Blemished)
             {
@@ -210,14 +210,14 @@ internal class AddressMatcher
     {
         var a = new List<MatchableAddress.Field>();
         var b = new List<MatchableAddress.Field>();
-        StaticHolder320.znb(a, sourceAddress.Organisation);
-        StaticHolder320.znb(b, targetAddress.Organisation);
-        StaticHolder314.zmp(a, sourceAddress.BuildingNameWhole);
-        StaticHolder314.zmp(b, targetAddress.BuildingNameWhole);
+        a.AddNN(sourceAddress.Organisation);
+        b.AddNN(targetAddress.Organisation);
+        a.AddNN(sourceAddress.BuildingNameWhole);
+        b.AddNN(targetAddress.BuildingNameWhole);
         // The department is added to the target side only, so the source's organisation and
         // building name are compared against the target's organisation, building name and
         // department.
-        StaticHolder314.zmp(b, targetAddress.Department);
+        b.AddNN(targetAddress.Department);
         return MatchOrganisationLists(a, b);
     }
 
@@ -231,24 +231,24 @@ internal class AddressMatcher
         {
             return MatchType.Fail;
         }
-        StaticHolder314.zmp(a, sourceAddress.BuildingNumber);
-        StaticHolder314.zmp(b, targetAddress.BuildingNumber);
+        a.AddNN(sourceAddress.BuildingNumber);
+        b.AddNN(targetAddress.BuildingNumber);
         return StaticHolder321.znd(a, b);
     }
 
     public MatchType MatchThroughfare()
     {
         var a = new List<MatchableAddress.Field>();
-        StaticHolder320.znb(a, sourceAddress.ThroughfareWhole);
+        a.AddNN(sourceAddress.ThroughfareWhole);
         var b = new List<MatchableAddress.Field>();
-        StaticHolder320.znb(b, targetAddress.ThroughfareWhole);
+        b.AddNN(targetAddress.ThroughfareWhole);
         var retMT = StaticHolder321.znd(a, b);
         if (retMT <= MatchType.Blemished)
         {
             return retMT;
         }
-        StaticHolder314.zmp(a, sourceAddress.Extras);
-        StaticHolder314.zmp(b, targetAddress.Extras);
+        a.AddNN(sourceAddress.Extras);
+        b.AddNN(targetAddress.Extras);
         var extrasMT = StaticHolder321.znd(a, b);
         // A match once extras are added is remembered, so ThroughfareDescriptor later copies the
         // thoroughfare score.
@@ -263,18 +263,18 @@ internal class AddressMatcher
     {
         var retMT = MatchType.Fail;
         var a = new List<MatchableAddress.Field>();
-        StaticHolder320.znb(a, sourceAddress.Throughfare);
+        a.AddNN(sourceAddress.Throughfare);
         var b = new List<MatchableAddress.Field>();
-        StaticHolder320.znb(b, targetAddress.Throughfare);
+        b.AddNN(targetAddress.Throughfare);
         // The whole building name stands in for the thoroughfare only on a side whose thoroughfare
         // is empty.
         if (sourceAddress.Throughfare.Count == 0)
         {
-            StaticHolder314.zmp(a, sourceAddress.BuildingNameWhole);
+            a.AddNN(sourceAddress.BuildingNameWhole);
         }
         if (targetAddress.Throughfare.Count == 0)
         {
-            StaticHolder314.zmp(b, targetAddress.BuildingNameWhole);
+            b.AddNN(targetAddress.BuildingNameWhole);
         }
         // The comparison runs only when some side gained fields beyond its own thoroughfare.
         // Otherwise the score stays Fail. A score of Blemished or better is capped at Blemished so
@@ -294,13 +294,13 @@ internal class AddressMatcher
     {
         var a = new List<MatchableAddress.Field>();
         var b = new List<MatchableAddress.Field>();
-        StaticHolder314.zmp(a, sourceAddress.BuildingNameWhole);
-        StaticHolder314.zmp(b, targetAddress.BuildingNameWhole);
-        StaticHolder320.znb(a, sourceAddress.DependantLocality);
-        StaticHolder320.znb(b, targetAddress.DependantLocality);
+        a.AddNN(sourceAddress.BuildingNameWhole);
+        b.AddNN(targetAddress.BuildingNameWhole);
+        a.AddNN(sourceAddress.DependantLocality);
+        b.AddNN(targetAddress.DependantLocality);
         // Both locality lists are appended to each side, after that side's building name.
-        StaticHolder320.znb(a, sourceAddress.DependantLocality2);
-        StaticHolder320.znb(b, targetAddress.DependantLocality2);
+        a.AddNN(sourceAddress.DependantLocality2);
+        b.AddNN(targetAddress.DependantLocality2);
         var retMT = StaticHolder321.znd(a, b);
         if (retMT <= MatchType.Blemished)
         {
@@ -314,10 +314,10 @@ internal class AddressMatcher
         var retMT = MatchType.Fail;
         var a = new List<MatchableAddress.Field>();
         var b = new List<MatchableAddress.Field>();
-        StaticHolder320.znb(a, sourceAddress.Throughfare);
-        StaticHolder320.znb(b, targetAddress.Throughfare);
-        StaticHolder320.znb(a, sourceAddress.DependantLocality);
-        StaticHolder320.znb(b, targetAddress.DependantLocality);
+        a.AddNN(sourceAddress.Throughfare);
+        b.AddNN(targetAddress.Throughfare);
+        a.AddNN(sourceAddress.DependantLocality);
+        b.AddNN(targetAddress.DependantLocality);
         if (a.Count > sourceAddress.Throughfare.Count || b.Count > targetAddress.Throughfare.Count)
         {
             retMT = StaticHolder321.znd(a, b);
@@ -333,10 +333,10 @@ internal class AddressMatcher
     {
         var a = new List<MatchableAddress.Field>();
         var b = new List<MatchableAddress.Field>();
-        StaticHolder320.znb(a, sourceAddress.Organisation);
-        StaticHolder320.znb(b, targetAddress.Organisation);
-        StaticHolder320.znb(a, sourceAddress.ThroughfareWhole);
-        StaticHolder320.znb(b, targetAddress.ThroughfareWhole);
+        a.AddNN(sourceAddress.Organisation);
+        b.AddNN(targetAddress.Organisation);
+        a.AddNN(sourceAddress.ThroughfareWhole);
+        b.AddNN(targetAddress.ThroughfareWhole);
         return MatchOrganisationLists(a, b);
     }
 
@@ -344,11 +344,11 @@ internal class AddressMatcher
     {
         var retMT = MatchType.Fail;
         var a = new List<MatchableAddress.Field>();
-        StaticHolder320.znb(a, sourceAddress.ThroughfareWhole);
+        a.AddNN(sourceAddress.ThroughfareWhole);
         var b = new List<MatchableAddress.Field>();
-        StaticHolder320.znb(b, targetAddress.ThroughfareWhole);
-        StaticHolder314.zmp(a, sourceAddress.QThroughfareWhole);
-        StaticHolder314.zmp(b, targetAddress.QThroughfareWhole);
+        b.AddNN(targetAddress.ThroughfareWhole);
+        a.AddNN(sourceAddress.QThroughfareWhole);
+        b.AddNN(targetAddress.QThroughfareWhole);
         if (a.Count > sourceAddress.Throughfare.Count || b.Count > targetAddress.Throughfare.Count)
         {
             retMT = StaticHolder321.znd(a, b);
@@ -373,17 +373,17 @@ internal class AddressMatcher
             return retMT;
         }
         var a = new List<MatchableAddress.Field>();
-        StaticHolder320.znb(a, sourceAddress.ThroughfareDescriptor);
+        a.AddNN(sourceAddress.ThroughfareDescriptor);
         var b = new List<MatchableAddress.Field>();
-        StaticHolder320.znb(b, targetAddress.ThroughfareDescriptor);
+        b.AddNN(targetAddress.ThroughfareDescriptor);
         // Either side having a descriptor loads both addresses' incode data and adds it to both
         // lists.
         if (sourceAddress.ThroughfareDescriptor.Count > 0 || targetAddress.ThroughfareDescriptor.Count > 0)
         {
             StaticHolder340.zop(sourceAddress);
             StaticHolder340.zop(targetAddress);
-            StaticHolder250.zhr(a, sourceAddress.SearchValue);
-            StaticHolder250.zhr(b, targetAddress.SearchValue);
+            a.AddNN(sourceAddress.SearchValue);
+            b.AddNN(targetAddress.SearchValue);
         }
         if (a.Count > sourceAddress.Throughfare.Count || b.Count > targetAddress.Throughfare.Count)
         {
@@ -400,16 +400,16 @@ internal class AddressMatcher
     {
         var retMT = MatchType.Fail;
         var a = new List<MatchableAddress.Field>();
-        StaticHolder320.znb(a, sourceAddress.ThroughfareDescriptor);
+        a.AddNN(sourceAddress.ThroughfareDescriptor);
         var b = new List<MatchableAddress.Field>();
-        StaticHolder320.znb(b, targetAddress.ThroughfareDescriptor);
+        b.AddNN(targetAddress.ThroughfareDescriptor);
         if (sourceAddress.ThroughfareDescriptor.Count == 0)
         {
-            StaticHolder314.zmp(a, sourceAddress.BuildingNameDesc);
+            a.AddNN(sourceAddress.BuildingNameDesc);
         }
         if (targetAddress.ThroughfareDescriptor.Count == 0)
         {
-            StaticHolder314.zmp(b, targetAddress.BuildingNameDesc);
+            b.AddNN(targetAddress.BuildingNameDesc);
         }
         if (a.Count > sourceAddress.Throughfare.Count || b.Count > targetAddress.Throughfare.Count)
         {
@@ -438,11 +438,11 @@ internal class AddressMatcher
             return retMT;
         }
         var a = new List<MatchableAddress.Field>();
-        StaticHolder314.zmp(a, sourceAddress.BuildingName);
+        a.AddNN(sourceAddress.BuildingName);
         var b = new List<MatchableAddress.Field>();
-        StaticHolder314.zmp(b, targetAddress.BuildingName);
-        StaticHolder314.zmp(a, sourceAddress.Extras);
-        StaticHolder314.zmp(b, targetAddress.Extras);
+        b.AddNN(targetAddress.BuildingName);
+        a.AddNN(sourceAddress.Extras);
+        b.AddNN(targetAddress.Extras);
         var extrasMT = StaticHolder321.znd(a, b);
         // The extras score is clamped so it is never better than Blemished, because the extras are
         // not strictly part of the name.
@@ -475,8 +475,8 @@ internal class AddressMatcher
         {
             a = StaticHolder342.zot(sourceAddress.PostTown);
             b = StaticHolder342.zot(targetAddress.PostTown);
-            StaticHolder320.znb(a, sourceAddress.DependantLocality);
-            StaticHolder320.znb(b, targetAddress.DependantLocality);
+            a.AddNN(sourceAddress.DependantLocality);
+            b.AddNN(targetAddress.DependantLocality);
         }
         if (a != null && b != null)
         {
