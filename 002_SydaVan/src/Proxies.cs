@@ -13,7 +13,6 @@ internal static class PermissionsExtensions
 
 // Obfuscator helpers that AddressMatcher calls: list building on MatchableAddress fields and the
 // element comparisons of Matching.Resources and Fuzzy.
-internal static class StaticHolder203 { public static string zeb(SydaVan.Core.Matching.MatchableAddress.Field f) => f; }
 internal static class SelfHolder364 { public static char wra(string s) => string.IsNullOrEmpty(s) ? '\0' : s[0]; }
 internal static class StaticHolder321 { public static SydaVan.Core.Matching.Fuzzy.MatchType znd(System.Collections.Generic.List<SydaVan.Core.Matching.MatchableAddress.Field> a, System.Collections.Generic.List<SydaVan.Core.Matching.MatchableAddress.Field> b) => SydaVan.Core.Matching.Resources.ListMatch(a, b); }
 internal static class StaticHolder334 { public static SydaVan.Core.Matching.Fuzzy.MatchType zod(System.Collections.Generic.List<SydaVan.Core.Matching.MatchableAddress.Field> a, System.Collections.Generic.List<SydaVan.Core.Matching.MatchableAddress.Field> b, SydaVan.Core.Burst.Address.Sentence.MatchDelegate d, bool noInits) => SydaVan.Core.Matching.Resources.CompoundListMatch(a, b, d, noInits); }

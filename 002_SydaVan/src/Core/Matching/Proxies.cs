@@ -12,10 +12,6 @@ namespace SydaVan.Core.Matching
         // A with its punctuation taken literally matches the whole of B.
         public static bool zrl(string a, string b, bool caseSensitive) => Regex.IsMatch(b, "^" + Regex.Escape(a) + "$", caseSensitive ? RegexOptions.None : RegexOptions.IgnoreCase);
     }
-    internal static class Evaluate
-    {
-        public static Fuzzy.MatchType AddressField(string a, string b, bool phonetics) => Fuzzy.FuzzyMatch(a, b, phonetics);
-    }
     internal static class Support
     {
         public static System.Tuple<int, Score.AliasScore.ScoreStatus> Aliasing(string s1, string s2, Sentence.MatchDelegate matchDelegate, bool noInits = true) => Score.AliasScore.CompoundScorer(s1, s2, matchDelegate, noInits);

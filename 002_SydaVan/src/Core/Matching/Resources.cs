@@ -130,13 +130,13 @@ namespace SydaVan.Core.Matching
 
 			foreach (MatchableAddress.Field ms in ad1list)
 			{
-				string s1 = StaticHolder203.zeb (ms);
+				string s1 = ms;
 				
 				Fuzzy.MatchType ltemp;
 				
 				foreach (MatchableAddress.Field ma in ad2list)
 				{
-					ltemp = Evaluate.AddressField (s1, StaticHolder203.zeb (ma), false);
+					ltemp = Fuzzy.FuzzyMatch (s1, (string)ma, false);
 					// The enum is ordered best first, so a lower value is a better match. The best
 					// pair across the two lists is kept, and an Absolute pair ends the search
 					// early.
@@ -192,7 +192,7 @@ namespace SydaVan.Core.Matching
 				{
 					// Same best-of-all-pairs rule as the Field overload: lower is better, and an
 					// Absolute pair returns at once.
-					ltemp = Evaluate.AddressField(ms, ma, false);
+					ltemp = Fuzzy.FuzzyMatch(ms, ma, false);
 					if (ltemp < mr)
 						mr = ltemp;
 					
@@ -234,11 +234,11 @@ namespace SydaVan.Core.Matching
 
 			foreach (MatchableAddress.Field f1 in ad1list)
 			{
-				string s1 = StaticHolder203.zeb (f1);
+				string s1 = f1;
 
 				foreach (MatchableAddress.Field f2 in ad2list)
 				{
-					string s2 = StaticHolder203.zeb (f2);
+					string s2 = f2;
 
 					Tuple<int, AliasScore.ScoreStatus> pairs = Support.Aliasing (s1, s2, matchDelegate,noInits: noInits);
 
