@@ -108,7 +108,7 @@ internal class AddressMatcher
             s.AddNN(targetAddress.PostTown);
             r.AddNN(sourceAddress.BottomExtras);
             s.AddNN(targetAddress.BottomExtras);
-            var t = StaticHolder321.znd(r, s);
+            var t = SydaVan.Core.Matching.Resources.ListMatch(r, s);
             if (t <= MatchType.Blemished)
             {
                 results[11] = MatchType.Blemished;
@@ -154,33 +154,33 @@ internal class AddressMatcher
                 // organisation lists.
                 return MatchOrganisationLists(null, null);
             case MatchElements.Flat:
-                return StaticHolder324.znj(this);
+                return MatchFlat();
             case MatchElements.Block:
-                return StaticHolder325.znl(this);
+                return MatchBlock();
             case MatchElements.House:
-                return StaticHolder326.znn(this);
+                return MatchHouse();
             case MatchElements.BuildingName:
-                return StaticHolder327.znp(this);
+                return MatchBuildingNameAlias();
             case MatchElements.BuildingNameDescriptor:
-                return StaticHolder328.znr(this);
+                return MatchBuildingNameDesc();
             case MatchElements.Throughfare:
-                return StaticHolder329.znt(this);
+                return MatchThroughfare();
             case MatchElements.ThroughfareDescriptor:
-                return StaticHolder330.znv(this);
+                return MatchThroughfareDescriptor();
             case MatchElements.QualTfare:
-                return StaticHolder331.znx(sourceAddress.QThroughfare, targetAddress.QThroughfare, false);
+                return Fuzzy.FuzzyMatch(sourceAddress.QThroughfare, targetAddress.QThroughfare, false);
             case MatchElements.QualTfareDesc:
-                return StaticHolder331.znx(sourceAddress.QThroughfareDescriptor, targetAddress.QThroughfareDescriptor, false);
+                return Fuzzy.FuzzyMatch(sourceAddress.QThroughfareDescriptor, targetAddress.QThroughfareDescriptor, false);
             case MatchElements.DependantLocality:
-                return StaticHolder321.znd(sourceAddress.DependantLocality, targetAddress.DependantLocality);
+                return SydaVan.Core.Matching.Resources.ListMatch(sourceAddress.DependantLocality, targetAddress.DependantLocality);
             case MatchElements.PostTown:
-                return StaticHolder332.znz(this);
+                return MatchPostTownAndLocality();
             case MatchElements.Outcode:
                 return MatchStrings(sourceAddress.Outcode, targetAddress.Outcode);
             case MatchElements.Incode:
                 return MatchStrings(sourceAddress.Incode, targetAddress.Incode);
             case MatchElements.POBox:
-                return StaticHolder215.zez(sourceAddress.POBox, targetAddress.POBox, false);
+                return Fuzzy.FuzzyMatch(sourceAddress.POBox, targetAddress.POBox, false);
             default:
                 return MatchType.Error;
         }
@@ -195,15 +195,15 @@ internal class AddressMatcher
             a = sourceAddress.Organisation;
             b = targetAddress.Organisation;
         }
-        retMT = StaticHolder321.znd(a, b);
+        retMT = SydaVan.Core.Matching.Resources.ListMatch(a, b);
         // A result of Clear or better is returned as is. Only worse scores are retried against the
         // organisation alias table, and the two scores are then combined.
         if (retMT <= MatchType.Clear)
         {
             return retMT;
         }
-        var aliasMT = StaticHolder334.zod(a, b, new SydaVan.Core.Burst.Address.Sentence.MatchDelegate(SydaVan.Core.Burst.Address.UK_Culture.UK.Match.OrgAlias), true);
-        return StaticHolder335.zof(retMT, aliasMT);
+        var aliasMT = SydaVan.Core.Matching.Resources.CompoundListMatch(a, b, new SydaVan.Core.Burst.Address.Sentence.MatchDelegate(SydaVan.Core.Burst.Address.UK_Culture.UK.Match.OrgAlias), true);
+        return Fuzzy.Best(retMT, aliasMT);
     }
 
     public MatchType MatchCompoundAddress()
@@ -233,7 +233,7 @@ internal class AddressMatcher
         }
         a.AddNN(sourceAddress.BuildingNumber);
         b.AddNN(targetAddress.BuildingNumber);
-        return StaticHolder321.znd(a, b);
+        return SydaVan.Core.Matching.Resources.ListMatch(a, b);
     }
 
     public MatchType MatchThroughfare()
@@ -242,21 +242,21 @@ internal class AddressMatcher
         a.AddNN(sourceAddress.ThroughfareWhole);
         var b = new List<MatchableAddress.Field>();
         b.AddNN(targetAddress.ThroughfareWhole);
-        var retMT = StaticHolder321.znd(a, b);
+        var retMT = SydaVan.Core.Matching.Resources.ListMatch(a, b);
         if (retMT <= MatchType.Blemished)
         {
             return retMT;
         }
         a.AddNN(sourceAddress.Extras);
         b.AddNN(targetAddress.Extras);
-        var extrasMT = StaticHolder321.znd(a, b);
+        var extrasMT = SydaVan.Core.Matching.Resources.ListMatch(a, b);
         // A match once extras are added is remembered, so ThroughfareDescriptor later copies the
         // thoroughfare score.
         if (extrasMT <= MatchType.Blemished)
         {
             throughfareMatched = true;
         }
-        return StaticHolder335.zof(retMT, extrasMT);
+        return Fuzzy.Best(retMT, extrasMT);
     }
 
     public MatchType MatchBuildingName()
@@ -281,7 +281,7 @@ internal class AddressMatcher
         // that a combined match never looks exact.
         if (a.Count > sourceAddress.Throughfare.Count || b.Count > targetAddress.Throughfare.Count)
         {
-            retMT = StaticHolder321.znd(a, b);
+            retMT = SydaVan.Core.Matching.Resources.ListMatch(a, b);
         }
         if (retMT <= MatchType.Blemished)
         {
@@ -301,7 +301,7 @@ internal class AddressMatcher
         // Both locality lists are appended to each side, after that side's building name.
         a.AddNN(sourceAddress.DependantLocality2);
         b.AddNN(targetAddress.DependantLocality2);
-        var retMT = StaticHolder321.znd(a, b);
+        var retMT = SydaVan.Core.Matching.Resources.ListMatch(a, b);
         if (retMT <= MatchType.Blemished)
         {
             return MatchType.Blemished;
@@ -320,7 +320,7 @@ internal class AddressMatcher
         b.AddNN(targetAddress.DependantLocality);
         if (a.Count > sourceAddress.Throughfare.Count || b.Count > targetAddress.Throughfare.Count)
         {
-            retMT = StaticHolder321.znd(a, b);
+            retMT = SydaVan.Core.Matching.Resources.ListMatch(a, b);
         }
         if (retMT <= MatchType.Blemished)
         {
@@ -351,7 +351,7 @@ internal class AddressMatcher
         b.AddNN(targetAddress.QThroughfareWhole);
         if (a.Count > sourceAddress.Throughfare.Count || b.Count > targetAddress.Throughfare.Count)
         {
-            retMT = StaticHolder321.znd(a, b);
+            retMT = SydaVan.Core.Matching.Resources.ListMatch(a, b);
         }
         if (retMT <= MatchType.Blemished)
         {
@@ -362,12 +362,12 @@ internal class AddressMatcher
 
     public MatchType MatchThroughfareDescriptor()
     {
-        var retMT = StaticHolder321.znd(sourceAddress.ThroughfareDescriptor, targetAddress.ThroughfareDescriptor);
+        var retMT = SydaVan.Core.Matching.Resources.ListMatch(sourceAddress.ThroughfareDescriptor, targetAddress.ThroughfareDescriptor);
         if (retMT <= MatchType.Blemished)
         {
             return retMT;
         }
-        retMT = StaticHolder335.zof(retMT, StaticHolder321.znd(sourceAddress.ThroughfareWhole, targetAddress.ThroughfareWhole));
+        retMT = Fuzzy.Best(retMT, SydaVan.Core.Matching.Resources.ListMatch(sourceAddress.ThroughfareWhole, targetAddress.ThroughfareWhole));
         if (retMT <= MatchType.Blemished)
         {
             return retMT;
@@ -380,14 +380,14 @@ internal class AddressMatcher
         // lists.
         if (sourceAddress.ThroughfareDescriptor.Count > 0 || targetAddress.ThroughfareDescriptor.Count > 0)
         {
-            StaticHolder340.zop(sourceAddress);
-            StaticHolder340.zop(targetAddress);
+            sourceAddress.ParseDependantLocalities();
+            targetAddress.ParseDependantLocalities();
             a.AddNN(sourceAddress.SearchValue);
             b.AddNN(targetAddress.SearchValue);
         }
         if (a.Count > sourceAddress.Throughfare.Count || b.Count > targetAddress.Throughfare.Count)
         {
-            retMT = StaticHolder335.zof(retMT, StaticHolder321.znd(a, b));
+            retMT = Fuzzy.Best(retMT, SydaVan.Core.Matching.Resources.ListMatch(a, b));
         }
         if (retMT <= MatchType.Blemished)
         {
@@ -413,7 +413,7 @@ internal class AddressMatcher
         }
         if (a.Count > sourceAddress.Throughfare.Count || b.Count > targetAddress.Throughfare.Count)
         {
-            retMT = StaticHolder321.znd(a, b);
+            retMT = SydaVan.Core.Matching.Resources.ListMatch(a, b);
         }
         if (retMT <= MatchType.Blemished)
         {
@@ -424,7 +424,7 @@ internal class AddressMatcher
 
     public MatchType MatchBuildingNameAlias()
     {
-        var retMT = StaticHolder331.znx(sourceAddress.BuildingNameWhole, targetAddress.BuildingNameWhole, false);
+        var retMT = Fuzzy.FuzzyMatch(sourceAddress.BuildingNameWhole, targetAddress.BuildingNameWhole, false);
         // An alias-level match on the whole building name is remembered, so BuildingNameDescriptor
         // later copies the building name score instead of being compared again.
         if (retMT <= MatchType.Blemished)
@@ -432,7 +432,7 @@ internal class AddressMatcher
             buildingNameMatched = true;
             return retMT;
         }
-        retMT = StaticHolder331.znx(sourceAddress.BuildingName, targetAddress.BuildingName, false);
+        retMT = Fuzzy.FuzzyMatch(sourceAddress.BuildingName, targetAddress.BuildingName, false);
         if (retMT <= MatchType.Blemished)
         {
             return retMT;
@@ -443,26 +443,26 @@ internal class AddressMatcher
         b.AddNN(targetAddress.BuildingName);
         a.AddNN(sourceAddress.Extras);
         b.AddNN(targetAddress.Extras);
-        var extrasMT = StaticHolder321.znd(a, b);
+        var extrasMT = SydaVan.Core.Matching.Resources.ListMatch(a, b);
         // The extras score is clamped so it is never better than Blemished, because the extras are
         // not strictly part of the name.
         if (extrasMT < MatchType.Blemished)
         {
             extrasMT = MatchType.Blemished;
         }
-        var aliasMT = StaticHolder334.zod(a, b, new SydaVan.Core.Burst.Address.Sentence.MatchDelegate(SydaVan.Core.Burst.Address.UK_Culture.UK.Match.BuildingAlias), true);
-        retMT = StaticHolder341.zor(retMT, extrasMT, aliasMT);
+        var aliasMT = SydaVan.Core.Matching.Resources.CompoundListMatch(a, b, new SydaVan.Core.Burst.Address.Sentence.MatchDelegate(SydaVan.Core.Burst.Address.UK_Culture.UK.Match.BuildingAlias), true);
+        retMT = Fuzzy.Best(retMT, extrasMT, aliasMT);
         return retMT;
     }
 
     public MatchType MatchBuildingNameDesc()
     {
-        return StaticHolder331.znx(sourceAddress.BuildingNameDesc, targetAddress.BuildingNameDesc, false);
+        return Fuzzy.FuzzyMatch(sourceAddress.BuildingNameDesc, targetAddress.BuildingNameDesc, false);
     }
 
     public MatchType MatchPostTownAndLocality()
     {
-        var retMT = StaticHolder321.znd(sourceAddress.PostTown, targetAddress.PostTown);
+        var retMT = SydaVan.Core.Matching.Resources.ListMatch(sourceAddress.PostTown, targetAddress.PostTown);
         if (retMT <= MatchType.Blemished)
         {
             return retMT;
@@ -473,14 +473,14 @@ internal class AddressMatcher
         // stay null and the post town score stands, then goes through the Blemished cap.
         if (sourceAddress.DependantLocality.Count > 0 || targetAddress.DependantLocality.Count > 0)
         {
-            a = StaticHolder342.zot(sourceAddress.PostTown);
-            b = StaticHolder342.zot(targetAddress.PostTown);
+            a = new List<MatchableAddress.Field>(sourceAddress.PostTown);
+            b = new List<MatchableAddress.Field>(targetAddress.PostTown);
             a.AddNN(sourceAddress.DependantLocality);
             b.AddNN(targetAddress.DependantLocality);
         }
         if (a != null && b != null)
         {
-            retMT = StaticHolder321.znd(a, b);
+            retMT = SydaVan.Core.Matching.Resources.ListMatch(a, b);
         }
         if (retMT <= MatchType.Blemished)
         {
@@ -499,23 +499,23 @@ internal class AddressMatcher
     {
         // Both values empty counts as Clear (nothing to compare). Exactly one empty is Dangerous,
         // because one address has the code and the other does not.
-        if (SingletonHolder459.tkl(a) && SingletonHolder459.tkl(b))
+        if (string.IsNullOrEmpty(a) && string.IsNullOrEmpty(b))
         {
             return MatchType.Clear;
         }
-        if (SingletonHolder459.tkl(a) || SingletonHolder459.tkl(b))
+        if (string.IsNullOrEmpty(a) || string.IsNullOrEmpty(b))
         {
             return MatchType.Dangerous;
         }
-        if (SingletonHolder2702.svv(a, b))
+        if (string.Equals(a, b, StringComparison.OrdinalIgnoreCase))
         {
             return MatchType.Absolute;
         }
         // Zeros are replaced by the letter O on both sides, so a 0/O mix-up still scores
         // NearAbsolute. For example, "SW1A 0AA" and "SW1A OAA" become equal after the swap.
-        string c = SharedInstanceHolder015.xid(a, '0', 'O');
-        string d = SharedInstanceHolder015.xid(b, '0', 'O');
-        if (SingletonHolder2702.svv(c, d))
+        string c = a.Replace('0', 'O');
+        string d = b.Replace('0', 'O');
+        if (string.Equals(c, d, StringComparison.OrdinalIgnoreCase))
         {
             return MatchType.NearAbsolute;
         }
