@@ -88,7 +88,7 @@ internal class AddressMatcher
         // NearAbsolute before the flat/house cross-check runs.
         if (results[3] == MatchType.NearAbsolute && results[1] == MatchType.Dangerous)
         {
-            if ((SelfHolder364.wra(sourceAddress.BuildingNumberRaw) == '%') || (SelfHolder364.wra(targetAddress.BuildingNumberRaw) == '%'))
+            if ((FirstCharacter.OrNul(sourceAddress.BuildingNumberRaw) == '%') || (FirstCharacter.OrNul(targetAddress.BuildingNumberRaw) == '%'))
             {
                 results[1] = MatchType.NearAbsolute;
             }
@@ -223,8 +223,8 @@ internal class AddressMatcher
 
     public MatchType MatchFlatAndBuildingNumber()
     {
-        var a = sourceAddress.FlatWhole.Where(f => SelfHolder364.wra(f) == '#').ToList();
-        var b = targetAddress.FlatWhole.Where(f => SelfHolder364.wra(f) == '#').ToList();
+        var a = sourceAddress.FlatWhole.Where(f => FirstCharacter.OrNul(f) == '#').ToList();
+        var b = targetAddress.FlatWhole.Where(f => FirstCharacter.OrNul(f) == '#').ToList();
         // If neither side has a flat marked '#', there is nothing to join to the building number,
         // so the method scores Fail.
         if (a.Count == 0 && b.Count == 0)

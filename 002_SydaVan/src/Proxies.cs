@@ -11,9 +11,8 @@ internal static class PermissionsExtensions
     public static bool IsEmpty(this Permissions permissions) => permissions == null || string.IsNullOrEmpty(permissions.ProductKey);
 }
 
-// Obfuscator helpers that AddressMatcher calls: list building on MatchableAddress fields and the
-// element comparisons of Matching.Resources and Fuzzy.
-internal static class SelfHolder364 { public static char wra(string s) => string.IsNullOrEmpty(s) ? '\0' : s[0]; }
+// The first character of a text, or '\0' when it is empty: AddressMatcher reads the '%' and '#' markers with it.
+internal static class FirstCharacter { public static char OrNul(string s) => string.IsNullOrEmpty(s) ? '\0' : s[0]; }
 
 // Helper that FieldScorer calls: a building name marked with '%' holds several elements.
 internal static class FieldScorerStrings
