@@ -105,7 +105,7 @@ internal partial class FieldScorer
 				{
 					// An incoming building name that ends in '%' is split. The first element stays
 					// a building name and each later element becomes a sub-building name.
-					string[] parts = value.SplitElements(null, null);
+					string[] parts = value.Split(new[] { '%' }, StringSplitOptions.RemoveEmptyEntries);
 					int index = 0;
 					foreach (string part in parts)
 					{

@@ -73,7 +73,7 @@ namespace SydaVan
                 string s = n.Value;
                 // Every field is rebuilt from its Value, so the result holds new Field objects
                 // carrying only the changed text; the input list is left unchanged.
-                AddNN<MatchableAddress.Field>(retval, new MatchableAddress.Field(s.DropChars(drops).AppendConditional(append)));
+                AddNN<MatchableAddress.Field>(retval, new MatchableAddress.Field(s.DropChars(drops) + append));
             }
             return retval;
         }
@@ -100,7 +100,7 @@ namespace SydaVan
             {
                 // Entries that end up empty after dropping and appending are left out, so the
                 // result can be shorter than the input.
-                retval.AddNN(s.DropChars(drops).AppendConditional(append));
+                retval.AddNN(s.DropChars(drops) + append);
             }
             return retval;
         }
@@ -111,7 +111,7 @@ namespace SydaVan
             var retval = new List<string>(strl.Count());
             foreach (var s in strl)
             {
-                retval.AddNN(s.KeepOnlyChars(drops).AppendConditional(append));
+                retval.AddNN(s.KeepOnlyChars(drops) + append);
             }
             return retval;
         }
@@ -123,7 +123,7 @@ namespace SydaVan
             foreach (var n in strl)
             {
                 string s = n.Value;
-                AddNN<MatchableAddress.Field>(retval, new MatchableAddress.Field(s.KeepOnlyChars(drops).AppendConditional(append)));
+                AddNN<MatchableAddress.Field>(retval, new MatchableAddress.Field(s.KeepOnlyChars(drops) + append));
             }
             return retval;
         }

@@ -72,7 +72,7 @@ namespace SydaVan.Core.PAF.Indexes
     internal static class ParseString
     {
         public static bool Check(string value) => string.IsNullOrEmpty(value);
-        public static string[] Buildings(string value) => value.SplitElements(null, null);
+        public static string[] Buildings(string value) => value.Split(new[] { '%' }, StringSplitOptions.RemoveEmptyEntries);
         public static string Clean(string value) => SQLLite.StructuredSetBase<object>.Clean(value);
         public static string CleanSubBuilding(string value) => Clean(value);
         public static string CleanBuilding(string value) => Clean(value);
