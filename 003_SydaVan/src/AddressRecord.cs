@@ -1,3 +1,4 @@
+using System;
 using System.Data.SQLite;
 
 using SydaVan.Core.Burst.Address;
@@ -63,30 +64,30 @@ internal struct AddressRecord
 	internal AddressRecord(SQLiteDataReader reader, Styling styling)
 	{
 		// Code and Name go through a different conversion than the other text columns.
-		Code = BuilderText.qsw(ColumnReader.twd(reader, StringTable.Lookup(3722)));
-		Name = BuilderText.qsw(ColumnReader.twd(reader, StringTable.Lookup(3747)));
-		Street = SelfHolder249.zqi(ColumnReader.twd(reader, StringTable.Lookup(3684)));
-		City = SelfHolder249.zqi(ColumnReader.twd(reader, StringTable.Lookup(3604)));
-		Region = SelfHolder249.zqi(ColumnReader.twd(reader, StringTable.Lookup(3651)));
-		PostalCode = SelfHolder249.zqi(ColumnReader.twd(reader, StringTable.Lookup(3730)));
-		Country = SelfHolder249.zqi(ColumnReader.twd(reader, StringTable.Lookup(3754)));
-		Phone = SelfHolder249.zqi(ColumnReader.twd(reader, StringTable.Lookup(3642)));
-		Email = SelfHolder249.zqi(ColumnReader.twd(reader, StringTable.Lookup(3381)));
-		Fax = SelfHolder249.zqi(ColumnReader.twd(reader, StringTable.Lookup(3691)));
-		Mobile = SelfHolder249.zqi(ColumnReader.twd(reader, StringTable.Lookup(3339)));
-		Website = SelfHolder249.zqi(ColumnReader.twd(reader, StringTable.Lookup(3667)));
-		Notes = SelfHolder249.zqi(ColumnReader.twd(reader, StringTable.Lookup(3826)));
+		Code = Convert.ToString(reader[StringTable.Lookup(3722)]);
+		Name = Convert.ToString(reader[StringTable.Lookup(3747)]);
+		Street = reader[StringTable.Lookup(3684)].ToString();
+		City = reader[StringTable.Lookup(3604)].ToString();
+		Region = reader[StringTable.Lookup(3651)].ToString();
+		PostalCode = reader[StringTable.Lookup(3730)].ToString();
+		Country = reader[StringTable.Lookup(3754)].ToString();
+		Phone = reader[StringTable.Lookup(3642)].ToString();
+		Email = reader[StringTable.Lookup(3381)].ToString();
+		Fax = reader[StringTable.Lookup(3691)].ToString();
+		Mobile = reader[StringTable.Lookup(3339)].ToString();
+		Website = reader[StringTable.Lookup(3667)].ToString();
+		Notes = reader[StringTable.Lookup(3826)].ToString();
 		// Rank and Sequence are converted to integers from their columns by a separate helper.
-		Rank = SelfHolder250.zqk(ColumnReader.twd(reader, StringTable.Lookup(3718)));
-		Sequence = SelfHolder250.zqk(ColumnReader.twd(reader, StringTable.Lookup(3585)));
+		Rank = Convert.ToInt32(reader[StringTable.Lookup(3718)]);
+		Sequence = Convert.ToInt32(reader[StringTable.Lookup(3585)]);
 		// Notes is wrapped in a format string only when the check on its converted value fails;
 		// otherwise it keeps the converted value.
-		bool flag = !StringChecks.qno(Notes);
+		bool flag = !string.IsNullOrEmpty(Notes);
 		if (flag)
 		{
-			Notes = MessageFormatter2.FormatMessage(StringTable.Lookup(4059), Notes);
+			Notes = string.Format(StringTable.Lookup(4059), Notes);
 		}
 		// Flags is read after Notes is formatted, but it does not depend on Notes.
-		Flags = SelfHolder251.zqm(ColumnReader.twd(reader, StringTable.Lookup(4067)));
+		Flags = Convert.ToInt32(reader[StringTable.Lookup(4067)]);
 	}
 }

@@ -19,15 +19,6 @@ internal static class SingletonHolder494
         new SydaVan.Core.Address.Burst.Formatter.Formatter.Settings(splitLines, joinLines, dropOrg, dropDepartment, dropExtras, allowCountryDrop, allowCountyDrop, allowLocailtyDrop);
 }
 
-// The column readings of AddressRecord: a column's value, as text or as a number.
-internal static class ColumnReader { public static object twd(SQLiteDataReader reader, string column) => reader[column]; }
-internal static class BuilderText { public static string qsw(object value) => System.Convert.ToString(value); }
-internal static class SelfHolder249 { public static string zqi(object value) => value.ToString(); }
-internal static class SelfHolder250 { public static int zqk(object value) => System.Convert.ToInt32(value); }
-internal static class SelfHolder251 { public static int zqm(object value) => System.Convert.ToInt32(value); }
-internal static class StringChecks { public static bool qno(string text) => string.IsNullOrEmpty(text); }
-internal static class MessageFormatter2 { public static string FormatMessage(string format, string value) => string.Format(format, value); }
-
 // The dictionary lookups of NameWordLookups: each forwards to the sentence that holds the word.
 internal static class WordKeyResolver { public static SydaVan.Core.Burst.Base.Sentence Resolve(SydaVan.Core.Burst.Base.Word word) => word.Sentence; }
 internal static class DictionaryLookup2

@@ -114,7 +114,7 @@ namespace SydaVan.Winforms.Designer.UpdateControls
             }
             catch (Exception ex)
             {
-                CommandHandler.WriteErrorMessage(MessageFormatter2.FormatMessage(StringTable.Lookup(126130), ex.Message));
+                CommandHandler.WriteErrorMessage(string.Format(StringTable.Lookup(126130), ex.Message));
                 Environment.Exit(-1);
             }
         }

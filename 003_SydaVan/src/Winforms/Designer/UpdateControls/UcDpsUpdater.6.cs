@@ -21,7 +21,7 @@ namespace SydaVan.Winforms.Designer.UpdateControls
             // or missing table goes on to normal loading.
             if (check != null && RowCountProvider.uap(TableRowsProvider.uav(check)) > 0)
             {
-                if (StringComparer2.rby(StringNormalizer.qxo(BuilderText.qsw(ChildRowGetter.uaz(RowIndexer.abto(TableRowsProvider.uav(check), 0), 0))), StringTable.Lookup(130531)))
+                if (StringComparer2.rby(StringNormalizer.qxo(Convert.ToString(ChildRowGetter.uaz(RowIndexer.abto(TableRowsProvider.uav(check), 0), 0))), StringTable.Lookup(130531)))
                 {
                     // The message box appears only in interactive mode; in auto mode the failure
                     // is just logged.
@@ -84,11 +84,11 @@ namespace SydaVan.Winforms.Designer.UpdateControls
         {
             foreach (System.Windows.Forms.DataGridViewRow row in DataGridViewProvider.agfn(updateGrid))
             {
-                string fileTypeText = BuilderText.qsw(CellValueReader.agin(CellLookup.ajkx(RowCellAccessor.aghd(row), FileTypeColumn)));
+                string fileTypeText = Convert.ToString(CellValueReader.agin(CellLookup.ajkx(RowCellAccessor.aghd(row), FileTypeColumn)));
                 // The file type cell is parsed into DownloadFileType ignoring case; text that is
                 // not a member throws.
                 DownloadFileType fileType = (DownloadFileType)InstanceHolder018.aead(RuntimeTypeResolver.qmw(typeof(DownloadFileType).TypeHandle), fileTypeText, true);
-                if (StringChecks.qno(FileNameResolver.akad(this, fileType)))
+                if (string.IsNullOrEmpty(FileNameResolver.akad(this, fileType)))
                 {
                     CellValueWriter.aghv(CellLookup.ajkx(RowCellAccessor.aghd(row), ActionColumn), PendingText);
                     System.Windows.Forms.DataGridViewCell cell = CellLookup.ajkx(RowCellAccessor.aghd(row), ActionColumn);
@@ -233,7 +233,7 @@ namespace SydaVan.Winforms.Designer.UpdateControls
                         case DownloadAction.DownloadActionUnzip:
                             // During unzip the action column shows the text of the progress
                             // event's value.
-                            CellValueWriter.aghv(CellLookup.ajkx(RowCellAccessor.aghd(row), ActionColumn), BuilderText.qsw(jda.ajzb(e)));
+                            CellValueWriter.aghv(CellLookup.ajkx(RowCellAccessor.aghd(row), ActionColumn), Convert.ToString(jda.ajzb(e)));
                             break;
                         case DownloadAction.DownloadActionMove:
                             CellValueWriter.aghv(CellLookup.ajkx(RowCellAccessor.aghd(row), ActionColumn), moveActionText);
