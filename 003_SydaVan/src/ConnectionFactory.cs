@@ -54,7 +54,7 @@ internal class ConnectionFactory {
     string SQL;
     internal void Open() {
         SQLiteConnection myConn = null; bool final;
-        myConn = ConnectionCreator.Create(this.SQL, this.pragmas, this.statements);
+        myConn = SydaVan.Core.Indexes.SQLLite.Engine.MoveDBToMemory(this.SQL, this.pragmas, this.statements);
         // Subscribers are invoked only when at least one is attached; they receive the fixed
         // command text "Analyze" and the connection just created.
         final = this.myeventb == null;

@@ -6,5 +6,5 @@ internal static class FormatterSettingsHolder
     /// <summary>
     /// Every formatting option is enabled here.
     /// </summary>
-    internal static SydaVan.Core.Address.Burst.Formatter.Formatter.Settings FormatterSettings = SingletonHolder494.wze(true, true, true, true, true, true, true, true);
+    internal static SydaVan.Core.Address.Burst.Formatter.Formatter.Settings FormatterSettings = new SydaVan.Core.Address.Burst.Formatter.Formatter.Settings(true, true, true, true, true, true, true, true);
 }
