@@ -11,56 +11,56 @@ internal static class NameWordLookups {
 		DictionaryDBItem dictionaryItem = default(DictionaryDBItem);
 		// The key is resolved once for the lookup and again for the write; both must yield the
 		// same key for the match to be recorded against it.
-		int result = DictionaryLookup2.Lookup(WordKeyResolver.Resolve(word), word, SearchCriteriaFactory.Create(), ref dictionaryItem);
+		int result = word.Sentence.GetMatch(word, SydaVan.Core.Burst.Name.Resources.And, ref dictionaryItem, null, SydaVan.Core.Burst.Base.Functions.DoNothing);
 		// The result is written even when nothing matched, so the outcome of every attempt is
 		// recorded.
-		DictionaryWriter.Write(WordKeyResolver.Resolve(word), word, DictionaryType.And, dictionaryItem, result);
+		word.Sentence.ApplyDictionaryEntry(word, DictionaryType.And, dictionaryItem, result);
 		return result;
 	}
 	internal static int LookupTitle(Word word) {
 		DictionaryDBItem dictionaryItem = default(DictionaryDBItem);
 		// Title lookup, unlike affix and contentious, takes its context from the shared provider
 		// rather than a new one.
-		int result = ExtendedDictionaryLookup.Lookup(WordKeyResolver.Resolve(word), word, CriteriaFactory.Create(), ref dictionaryItem, ContextProvider.GetContext());
-		DictionaryWriter.Write(WordKeyResolver.Resolve(word), word, DictionaryType.Title, dictionaryItem, result);
+		int result = word.Sentence.GetMatch(word, SydaVan.Core.Burst.Name.Resources.Title, ref dictionaryItem, SydaVan.Core.Burst.Name.Resources.RemovePunctuations, SydaVan.Core.Burst.Base.Functions.DoNothing);
+		word.Sentence.ApplyDictionaryEntry(word, DictionaryType.Title, dictionaryItem, result);
 		return result;
 	}
 	internal static int LookupAffix(Word word) {
 		DictionaryDBItem dictionaryItem = default(DictionaryDBItem);
-		int result = ExtendedDictionaryLookup.Lookup(WordKeyResolver.Resolve(word), word, TitleCriteriaFactory.Create(), ref dictionaryItem, ContextFactory.Create());
-		DictionaryWriter.Write(WordKeyResolver.Resolve(word), word, DictionaryType.Affix, dictionaryItem, result);
+		int result = word.Sentence.GetMatch(word, TitleCriteriaFactory.Create(), ref dictionaryItem, SydaVan.Core.Burst.Name.Resources.Punctuations, SydaVan.Core.Burst.Base.Functions.DoNothing);
+		word.Sentence.ApplyDictionaryEntry(word, DictionaryType.Affix, dictionaryItem, result);
 		return result;
 	}
 	internal static int LookupPreposition(Word word) {
 		DictionaryDBItem dictionaryItem = default(DictionaryDBItem);
-		int result = DictionaryLookup2.Lookup(WordKeyResolver.Resolve(word), word, ResourceFactory.Create(), ref dictionaryItem);
-		DictionaryWriter.Write(WordKeyResolver.Resolve(word), word, DictionaryType.Preposition, dictionaryItem, result);
+		int result = word.Sentence.GetMatch(word, SydaVan.Core.Burst.Name.Resources.Preposition, ref dictionaryItem, null, SydaVan.Core.Burst.Base.Functions.DoNothing);
+		word.Sentence.ApplyDictionaryEntry(word, DictionaryType.Preposition, dictionaryItem, result);
 		return result;
 	}
 	internal static int LookupForename(Word word) {
 		DictionaryDBItem dictionaryItem = default(DictionaryDBItem);
 		// Forename matching takes no pre-processing step and passes false, unlike the other
 		// lookups, and records through its own writer.
-		int result = MatchLookup.Lookup(WordKeyResolver.Resolve(word), word, MatchProcessFactory.Create(), ref dictionaryItem, null, new SydaVan.Core.Burst.Base.Sentence.GetMatchPreProcess(SydaVan.Core.Burst.Base.Functions.DoNothing), false);
-		ForenameLookup.Write(WordKeyResolver.Resolve(word), word, DictionaryType.Forename, dictionaryItem, result, false);
+		int result = word.Sentence.GetMatch(word, SydaVan.Core.Burst.Name.Resources.Forename, ref dictionaryItem, null, new SydaVan.Core.Burst.Base.Sentence.GetMatchPreProcess(SydaVan.Core.Burst.Base.Functions.DoNothing), 0, false);
+		word.Sentence.MarkDictionaryMatches(word, DictionaryType.Forename, dictionaryItem, result, false);
 		return result;
 	}
 	internal static int LookupSurname(Word word) {
 		DictionaryDBItem dictionaryItem = default(DictionaryDBItem);
-		int result = DictionaryLookup2.Lookup(WordKeyResolver.Resolve(word), word, ResourceQueryFactory.Create(), ref dictionaryItem);
-		DictionaryWriter.Write(WordKeyResolver.Resolve(word), word, DictionaryType.Surname, dictionaryItem, result);
+		int result = word.Sentence.GetMatch(word, SydaVan.Core.Burst.Name.Resources.Surname, ref dictionaryItem, null, SydaVan.Core.Burst.Base.Functions.DoNothing);
+		word.Sentence.ApplyDictionaryEntry(word, DictionaryType.Surname, dictionaryItem, result);
 		return result;
 	}
 	internal static int LookupTerritory(Word word) {
 		DictionaryDBItem dictionaryItem = default(DictionaryDBItem);
-		int result = DictionaryLookup2.Lookup(WordKeyResolver.Resolve(word), word, TerritoryCriteriaFactory.Create(), ref dictionaryItem);
-		DictionaryWriter.Write(WordKeyResolver.Resolve(word), word, DictionaryType.Territory, dictionaryItem, result);
+		int result = word.Sentence.GetMatch(word, SydaVan.Core.Burst.Name.Resources.Terrirory, ref dictionaryItem, null, SydaVan.Core.Burst.Base.Functions.DoNothing);
+		word.Sentence.ApplyDictionaryEntry(word, DictionaryType.Territory, dictionaryItem, result);
 		return result;
 	}
 	internal static int LookupContentious(Word word) {
 		DictionaryDBItem dictionaryItem = default(DictionaryDBItem);
-		int result = ExtendedDictionaryLookup.Lookup(WordKeyResolver.Resolve(word), word, ContentiousCriteriaFactory.Create(), ref dictionaryItem, ContextFactory.Create());
-		DictionaryWriter.Write(WordKeyResolver.Resolve(word), word, DictionaryType.Contentious, dictionaryItem, result);
+		int result = word.Sentence.GetMatch(word, SydaVan.Core.Burst.Name.Resources.Contentious, ref dictionaryItem, SydaVan.Core.Burst.Name.Resources.Punctuations, SydaVan.Core.Burst.Base.Functions.DoNothing);
+		word.Sentence.ApplyDictionaryEntry(word, DictionaryType.Contentious, dictionaryItem, result);
 		return result;
 	}
 }
