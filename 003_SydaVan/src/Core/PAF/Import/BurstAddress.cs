@@ -286,7 +286,7 @@ namespace SydaVan.Core.PAF.Import
         {
             // The raw parts are joined into one address string so the UK burst can split it into
             // its standard elements again.
-            string add = Format.AM2PAC(rawOrganisationName, rawBuildingNumber, rawBuildingName, rawSubBuildingName, rawThroughfareName, rawThroughfareDescriptor, rawDependantThroughfareName, rawDependantThroughfareDescriptor, rawPostTown, rawPoBoxNumber, rawOutcode, rawIncode, false);
+            string add = Functions.CompileAddress(rawOrganisationName, rawBuildingNumber, rawBuildingName, rawSubBuildingName, rawThroughfareName, rawThroughfareDescriptor, rawDependantThroughfareName, rawDependantThroughfareDescriptor, rawPostTown, rawPoBoxNumber, rawOutcode, rawIncode, false);
 
             SydaVan.Core.Burst.Address.Burst x = new SydaVan.Core.Burst.Address.Burst(add, SydaVan.Core.Burst.Address.Country.Countrys.UK, this.stylingOptions);
             // Only the first address from the burst is used, so the parse must yield at least one.
@@ -361,17 +361,17 @@ namespace SydaVan.Core.PAF.Import
 
                 // SubBuildingName and SubBuildingNameNoIdent are only assigned here. With no flat,
                 // block or floor, they keep whatever value they had before.
-                SubBuildingNamePK = pr.AN(sqlp.Q(regenericFlat)); SubBuildingName = regenericFlat; SubBuildingNameNoIdent = regenericBlockFlat;
+                SubBuildingNamePK = KeyFilter.AlphanumericAndSpaces(KeyNormaliser.UpperSingleSpaced(regenericFlat)); SubBuildingName = regenericFlat; SubBuildingNameNoIdent = regenericBlockFlat;
             }
             if (!string.IsNullOrEmpty(regenericBuilding))
             {
 
-                BuildingNamePK = pr.AN(sqlp.Q(regenericBuilding));
+                BuildingNamePK = KeyFilter.AlphanumericAndSpaces(KeyNormaliser.UpperSingleSpaced(regenericBuilding));
             }
             if (!string.IsNullOrEmpty(regenericCompanyName))
             {
 
-                OrganisationNamePK = pr.AN(sqlp.Q(regenericCompanyName));
+                OrganisationNamePK = KeyFilter.AlphanumericAndSpaces(KeyNormaliser.UpperSingleSpaced(regenericCompanyName));
             }
 
 
@@ -380,7 +380,7 @@ namespace SydaVan.Core.PAF.Import
 
                 // Name and descriptor are joined with one space before the key is built. With no
                 // descriptor, TrimEnd removes the trailing space so the key matches a bare name.
-                DependantThroughfarePK = pr.AN(sqlp.Q(string.Join(" ", regenericLargerFareBegin, regenericLargerFareEnd).TrimEnd()));
+                DependantThroughfarePK = KeyFilter.AlphanumericAndSpaces(KeyNormaliser.UpperSingleSpaced(string.Join(" ", regenericLargerFareBegin, regenericLargerFareEnd).TrimEnd()));
             }
 
             // The dependant locality key always comes from the raw field, never from the parsed
@@ -388,33 +388,33 @@ namespace SydaVan.Core.PAF.Import
             if (!string.IsNullOrEmpty(rawDependantLocality))
             {
 
-                DependantLocalityPK = pr.AN(sqlp.Q(rawDependantLocality));
+                DependantLocalityPK = KeyFilter.AlphanumericAndSpaces(KeyNormaliser.UpperSingleSpaced(rawDependantLocality));
             }
 
             if (!string.IsNullOrEmpty(regenericThoroughfareEnd))
             {
 
-                TFarePK = pr.AN(sqlp.Q(regenericThoroughfareEnd));
+                TFarePK = KeyFilter.AlphanumericAndSpaces(KeyNormaliser.UpperSingleSpaced(regenericThoroughfareEnd));
             }
             if (!string.IsNullOrEmpty(regenericThoroughfareDescEnd))
             {
 
-                TFareDescPK = pr.AN(sqlp.Q(regenericThoroughfareDescEnd));
+                TFareDescPK = KeyFilter.AlphanumericAndSpaces(KeyNormaliser.UpperSingleSpaced(regenericThoroughfareDescEnd));
             }
             if (!string.IsNullOrEmpty(regenericThoroughfareEnd))
             {
 
-                TFarePK = pr.AN(sqlp.Q(regenericThoroughfareEnd));
+                TFarePK = KeyFilter.AlphanumericAndSpaces(KeyNormaliser.UpperSingleSpaced(regenericThoroughfareEnd));
             }
             if (!string.IsNullOrEmpty(regenericThoroughfareDescEnd))
             {
 
-                TFareDescPK = pr.AN(sqlp.Q(regenericThoroughfareDescEnd));
+                TFareDescPK = KeyFilter.AlphanumericAndSpaces(KeyNormaliser.UpperSingleSpaced(regenericThoroughfareDescEnd));
             }
             if (!string.IsNullOrEmpty(regenericDepLo))
             {
 
-                PostTownPK = pr.AN(sqlp.Q(regenericDepLo));
+                PostTownPK = KeyFilter.AlphanumericAndSpaces(KeyNormaliser.UpperSingleSpaced(regenericDepLo));
             }
 
             // If no thoroughfare key came from the parsed or fallback values, the raw thoroughfare
@@ -423,10 +423,10 @@ namespace SydaVan.Core.PAF.Import
             if (string.IsNullOrEmpty(TFarePK) && !string.IsNullOrEmpty(rawThroughfareName))
             {
 
-                TFarePK = pr.AN(sqlp.Q(rawThroughfareName));
+                TFarePK = KeyFilter.AlphanumericAndSpaces(KeyNormaliser.UpperSingleSpaced(rawThroughfareName));
                 if (!string.IsNullOrEmpty(rawThroughfareDescriptor))
                 {
-                    TFareDescPK = pr.AN(sqlp.Q(rawThroughfareDescriptor));
+                    TFareDescPK = KeyFilter.AlphanumericAndSpaces(KeyNormaliser.UpperSingleSpaced(rawThroughfareDescriptor));
                 }
             }
 
@@ -436,14 +436,14 @@ namespace SydaVan.Core.PAF.Import
             if (string.IsNullOrEmpty(DependantThroughfarePK) && !string.IsNullOrEmpty(rawDependantThroughfareName))
             {
 
-                DependantThroughfarePK = pr.AN(sqlp.Q(string.Join(" ", rawDependantThroughfareName, rawDependantThroughfareDescriptor).TrimEnd()));
+                DependantThroughfarePK = KeyFilter.AlphanumericAndSpaces(KeyNormaliser.UpperSingleSpaced(string.Join(" ", rawDependantThroughfareName, rawDependantThroughfareDescriptor).TrimEnd()));
             }
 
             BuildingNumber = regenericHouse;
 
             if (!string.IsNullOrEmpty(BuildingNumber))
             {
-                this.BuildingNumberPK = pr.AN(sqlp.Q(BuildingNumber));
+                this.BuildingNumberPK = KeyFilter.AlphanumericAndSpaces(KeyNormaliser.UpperSingleSpaced(BuildingNumber));
             }
 
             // A building number beginning with '%' carries a second sub building part. The piece
@@ -454,7 +454,7 @@ namespace SydaVan.Core.PAF.Import
             {
                 string[] parts = FieldValueSplitter.Split(BuildingNumber, null, null);
                 splitRemainder = parts[1];
-                SubBuildingName2PK = pr.AN(sqlp.Q(splitRemainder));
+                SubBuildingName2PK = KeyFilter.AlphanumericAndSpaces(KeyNormaliser.UpperSingleSpaced(splitRemainder));
             }
 
             this.Outcode = rawOutcode;
@@ -496,7 +496,7 @@ namespace SydaVan.Core.PAF.Import
         public string GetElement(UKCountry.UKSubElement ele)
         {
             string o;
-            o = GU.SEle(this.ukCountry, ele, stylingOptions);
+            o = this.ukCountry.GetElementData(ele, stylingOptions);
             return o;
         }
     }

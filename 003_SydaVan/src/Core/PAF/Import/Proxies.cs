@@ -1,42 +1,20 @@
 using System.Text.RegularExpressions;
 using SydaVan.Core.Burst.Address;
-using SydaVan.Core.Burst.Address.UK_Culture.UK;
 
 namespace SydaVan.Core.PAF.Import
 {
-    // Forwarders for the calls in the import's burst of a Royal Mail address, each to the member it stands for.
-
-    /// <summary>One address text from its PAF parts, the form the UK burst reads.</summary>
-    internal static class Format
-    {
-        public static string AM2PAC(string organisationName, string buildingNumber, string buildingName, string subBuildingName, string tfareName, string tfareDesc,
-            string dependantTFareName, string dependantTFareDesc, string postTown, string poBoxNumber, string outcode, string incode, bool topOnly) =>
-            Functions.CompileAddress(organisationName, buildingNumber, buildingName, subBuildingName, tfareName, tfareDesc, dependantTFareName, dependantTFareDesc, postTown, poBoxNumber, outcode, incode, topOnly);
-    }
+    // Helpers of the PAF import: the key texts of the interim table, number ranges and the UK styling.
 
     /// <summary>A key text of the interim table: upper case, single spaces, no outer spaces.</summary>
-    internal static class sqlp
+    internal static class KeyNormaliser
     {
-        public static string Q(string text) => text == null ? null : Regex.Replace(text.Trim().ToUpperInvariant(), @"\s+", " ");
+        public static string UpperSingleSpaced(string text) => text == null ? null : Regex.Replace(text.Trim().ToUpperInvariant(), @"\s+", " ");
     }
 
     /// <summary>A key text kept to letters, digits and spaces.</summary>
-    internal static class pr
+    internal static class KeyFilter
     {
-        public static string AN(string text) => text == null ? null : Regex.Replace(text, @"[^\p{L}\p{N} ]", string.Empty).Trim();
-    }
-
-    /// <summary>A sub element (thoroughfare descriptor …) of a burst UK address.</summary>
-    internal static class GU
-    {
-        public static string SEle(UKCountry country, UKCountry.UKSubElement element, Styling style) => country.GetElementData(element, style);
-    }
-
-    /// <summary>The packed form of an index text: codes of the given width (4: digits and separators, 6: letters).</summary>
-    internal static class ByteArray
-    {
-        public static SydaVan.Core.Indexes.Compression.CompressedString ShiftBytesRight(string text, int bits) => new SydaVan.Core.Indexes.Compression.CompressedString(text ?? string.Empty, bits);
-        public static byte[] ToByteArray(SydaVan.Core.Indexes.Compression.CompressedString packed) => packed.CompressedValues;
+        public static string AlphanumericAndSpaces(string text) => text == null ? null : Regex.Replace(text, @"[^\p{L}\p{N} ]", string.Empty).Trim();
     }
 
     /// <summary>A range of numbers such as "3-6" as its members 3, 4, 5, 6; anything else split on '-'.</summary>

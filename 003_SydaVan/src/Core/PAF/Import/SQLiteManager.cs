@@ -11,6 +11,7 @@ using SydaVan;
 using SydaVan.Core.Burst.Address;
 using SydaVan.Core.Burst.Address.UK_Culture;
 using SydaVan.Core.Burst.Address.UK_Culture.UK;
+using SydaVan.Core.Indexes.Compression;
 using SydaVan.Core.Threading;
 
 namespace SydaVan.Core.PAF.Import
@@ -575,9 +576,9 @@ namespace SydaVan.Core.PAF.Import
                                 // The same width must be used by the code that reads the value
                                 // back.
                                 if (indata.GetDataTypeName(field) == StringTable.Lookup(64179))
-                                    command.Parameters.AddWithValue("Param" + field.ToString(), ByteArray.ToByteArray(ByteArray.ShiftBytesRight(indata[field].ToString(), 4)));
+                                    command.Parameters.AddWithValue("Param" + field.ToString(), new CompressedString(indata[field].ToString(), 4).CompressedValues);
                                 else
-                                    command.Parameters.AddWithValue("Param" + field.ToString(), ByteArray.ToByteArray(ByteArray.ShiftBytesRight(indata[field].ToString(), 6)));
+                                    command.Parameters.AddWithValue("Param" + field.ToString(), new CompressedString(indata[field].ToString(), 6).CompressedValues);
                                 fPos++;
                             }
                             else
@@ -1314,10 +1315,10 @@ namespace SydaVan.Core.PAF.Import
             {
                 // Postcode, key and ID list are packed at width 4, while phonetic is packed at
                 // width 6. The reader must use the same widths.
-                InsCmdLUP.Parameters.AddWithValue(StringTable.Lookup(54131), ByteArray.ToByteArray(ByteArray.ShiftBytesRight(postCode, 4)));
-                InsCmdLUP.Parameters.AddWithValue(StringTable.Lookup(54142), ByteArray.ToByteArray(ByteArray.ShiftBytesRight(keyValue, 4)));
-                InsCmdLUP.Parameters.AddWithValue(StringTable.Lookup(54137), ByteArray.ToByteArray(ByteArray.ShiftBytesRight(phonetic, 6)));
-                InsCmdLUP.Parameters.AddWithValue(StringTable.Lookup(54020), ByteArray.ToByteArray(ByteArray.ShiftBytesRight(ids.ToString(), 4)));
+                InsCmdLUP.Parameters.AddWithValue(StringTable.Lookup(54131), new CompressedString(postCode ?? string.Empty, 4).CompressedValues);
+                InsCmdLUP.Parameters.AddWithValue(StringTable.Lookup(54142), new CompressedString(keyValue ?? string.Empty, 4).CompressedValues);
+                InsCmdLUP.Parameters.AddWithValue(StringTable.Lookup(54137), new CompressedString(phonetic ?? string.Empty, 6).CompressedValues);
+                InsCmdLUP.Parameters.AddWithValue(StringTable.Lookup(54020), new CompressedString(ids.ToString(), 4).CompressedValues);
             }
 
             InsCmdLUP.ExecuteNonQuery();
@@ -1328,9 +1329,9 @@ namespace SydaVan.Core.PAF.Import
             if (compress)
             {
                 // Town, phonetic and phrase text are packed at width 6, and ID lists at width 4.
-                InsCmdLUP.Parameters.AddWithValue(StringTable.Lookup(54475), ByteArray.ToByteArray(ByteArray.ShiftBytesRight(town, 6)));
-                InsCmdLUP.Parameters.AddWithValue(StringTable.Lookup(54073), ByteArray.ToByteArray(ByteArray.ShiftBytesRight(phonetic, 6)));
-                InsCmdLUP.Parameters.AddWithValue(StringTable.Lookup(54472), ByteArray.ToByteArray(ByteArray.ShiftBytesRight(ids.ToString(), 4)));
+                InsCmdLUP.Parameters.AddWithValue(StringTable.Lookup(54475), new CompressedString(town ?? string.Empty, 6).CompressedValues);
+                InsCmdLUP.Parameters.AddWithValue(StringTable.Lookup(54073), new CompressedString(phonetic ?? string.Empty, 6).CompressedValues);
+                InsCmdLUP.Parameters.AddWithValue(StringTable.Lookup(54472), new CompressedString(ids.ToString(), 4).CompressedValues);
             }
             else
             {
@@ -1351,10 +1352,10 @@ namespace SydaVan.Core.PAF.Import
             {
                 // Both name parts and the phonetic code are packed at width 6. The ID list is
                 // packed at width 4.
-                InsCmdLUP.Parameters.AddWithValue(StringTable.Lookup(54530), ByteArray.ToByteArray(ByteArray.ShiftBytesRight(first, 6)));
-                InsCmdLUP.Parameters.AddWithValue(StringTable.Lookup(54294), ByteArray.ToByteArray(ByteArray.ShiftBytesRight(second, 6)));
-                InsCmdLUP.Parameters.AddWithValue(StringTable.Lookup(54613), ByteArray.ToByteArray(ByteArray.ShiftBytesRight(phonetic, 6)));
-                InsCmdLUP.Parameters.AddWithValue(StringTable.Lookup(54646), ByteArray.ToByteArray(ByteArray.ShiftBytesRight(ids.ToString(), 4)));
+                InsCmdLUP.Parameters.AddWithValue(StringTable.Lookup(54530), new CompressedString(first ?? string.Empty, 6).CompressedValues);
+                InsCmdLUP.Parameters.AddWithValue(StringTable.Lookup(54294), new CompressedString(second ?? string.Empty, 6).CompressedValues);
+                InsCmdLUP.Parameters.AddWithValue(StringTable.Lookup(54613), new CompressedString(phonetic ?? string.Empty, 6).CompressedValues);
+                InsCmdLUP.Parameters.AddWithValue(StringTable.Lookup(54646), new CompressedString(ids.ToString(), 4).CompressedValues);
             }
             else
             {
@@ -1374,8 +1375,8 @@ namespace SydaVan.Core.PAF.Import
         {
             if (compress)
             {
-                InsCmdLUP.Parameters.AddWithValue(StringTable.Lookup(43077), ByteArray.ToByteArray(ByteArray.ShiftBytesRight(phrase, 6)));
-                InsCmdLUP.Parameters.AddWithValue(StringTable.Lookup(43166), ByteArray.ToByteArray(ByteArray.ShiftBytesRight(ids.ToString(), 4)));
+                InsCmdLUP.Parameters.AddWithValue(StringTable.Lookup(43077), new CompressedString(phrase ?? string.Empty, 6).CompressedValues);
+                InsCmdLUP.Parameters.AddWithValue(StringTable.Lookup(43166), new CompressedString(ids.ToString(), 4).CompressedValues);
             }
             else
             {
