@@ -86,9 +86,9 @@ namespace SydaVan.Core.PAF.Batch
         [ComVisible(true)]
         public void ReloadDatabases()
         {
-            Shared.CloseDatabases();
-            Shared.LoadMatchRules(Shared.ReadMatchRules(SydaVan.Core.Matching.Resources.MatchRules));
-            Shared.ReopenDatabases();
+            SydaVan.Core.PAF.Resources.Static.CloseDBs();
+            Shared.LoadMatchRules(SydaVan.Core.Matching.Resources.MatchRules);
+            SydaVan.Core.PAF.Resources.Static.Reload(SydaVan.Core.PAF.Resources.Database.LiteMode);
         }
         [ComVisible(true)]
         public int ThreadsUsed()
@@ -134,7 +134,7 @@ namespace SydaVan.Core.PAF.Batch
         [ComVisible(true)]
         public void Finalise()
         {
-            Shared.CloseDatabases();
+            SydaVan.Core.PAF.Resources.Static.CloseDBs();
         }
         public void AddHandler(HeartBeatHandler updateEvent)
         {
@@ -800,7 +800,7 @@ namespace SydaVan.Core.PAF.Batch
         }
         private void LoadInBackground()
         {
-            Shared.LoadBackgroundData();
+            SydaVan.Core.PAF.Resources.Static.SetMatchMethod();
             lock (this)
             {
                 _initialised = true;

@@ -33,7 +33,7 @@ namespace SydaVan.Core.PAF.Batch
         /// Compiled once per instance and reused by every GetPAFS call to split the comma-separated
         /// input into fields.
         /// </summary>
-        private System.Text.RegularExpressions.Regex splitRegex = PatternCompiler.txm(StringTable.Lookup(64118));
+        private System.Text.RegularExpressions.Regex splitRegex = new System.Text.RegularExpressions.Regex(StringTable.Lookup(64118));
 
         #endregion
         public event SingleProcessor.HeartBeatHandler HeartBeat;
@@ -54,14 +54,14 @@ namespace SydaVan.Core.PAF.Batch
             this.useFullAddressBurstMethod = liteUseFullAddressBurstMethod;
             // The three paths are combined into one database settings object before anything is
             // loaded. The lite flag is passed on here as well.
-            DBSettings dbserts = SelfHolder388.aaba(PAFDBPath, BurstDBFile, MatchDBPath);
-            SelfHolder389.aabc(dbserts, true, lite);
+            DBSettings dbserts = Shared.InitialisePAF(PAFDBPath, BurstDBFile, MatchDBPath);
+            Shared.LoadPAFInformationIntoMemory(dbserts, true, lite);
             Holder343.yfu(StringTable.Lookup(60476));
-            SelfHolder390.aabe(StringTable.Lookup(60476));
+            Console.WriteLine(StringTable.Lookup(60476));
             // The thread handle is kept in loaderThread. This call and the one after it both act
             // on that same thread object.
-            this.loaderThread = ThreadStarter.uld(LoadInBackground);
-            ThreadJoiner.ulf(loaderThread);
+            this.loaderThread = ThreadStarter.Start(LoadInBackground);
+            loaderThread.Join();
         }
 
         /// <summary>
@@ -82,7 +82,7 @@ namespace SydaVan.Core.PAF.Batch
         public PAFOutputData GetPAFUsingDefaults(string Company, string Department, string Add1, string Add2, string Add3, string Add4, string Add5, string Add6, string Add7, string Add8, string Add9)
         {
             // Fresh default settings are built on every call here, not shared between calls.
-            return eqn.abao(this, Company, Department, Add1, Add2, Add3, Add4, Add5, Add6, Add7, Add8, Add9, SelfHolder415.aadc(true));
+            return this.GetPAF(Company, Department, Add1, Add2, Add3, Add4, Add5, Add6, Add7, Add8, Add9, SelfHolder415.aadc(true));
         }
 
         /// <summary>
@@ -113,13 +113,13 @@ namespace SydaVan.Core.PAF.Batch
 
             // Runs before the settings are resolved and the lines are combined, the same as in
             // GetPAFS, so both entry points do the same preliminary step on this instance.
-            eqo.abaq(this);
+            this.Update(string.Empty, 0);
 
-            nss = SelfHolder547.aang(PAFsettings);
+            nss = PAFsettings;
 
             // Department and Add1 to Add9 are combined into one outbound value. Company is not
             // part of it and is passed on its own to the matcher.
-            outbound = eqp.abas(new[] {
+            outbound = string.Join(", ", Array.FindAll(new[] {
 						Department,
 						Add1,
 						Add2,
@@ -130,13 +130,13 @@ namespace SydaVan.Core.PAF.Batch
 						Add7,
 						Add8,
 						Add9
-					});
+					}, l => !string.IsNullOrWhiteSpace(l)));
 
             // -1 is passed the same way in GetPAFS. Changing it in one place and not the other
             // would make the two entry points behave differently.
-            bdf = SelfHolder554.aanu(Company, outbound, -1, nss, null, false, null);
+            bdf = new BurstFull(Company, outbound, -1, nss, null, false, null);
 
-            result = eqq.abau(bdf);
+            result = new PAFOutputData(bdf);
             return result;
         }
 
@@ -148,7 +148,7 @@ namespace SydaVan.Core.PAF.Batch
         /// <param name="data">Sets the input data. Input data is not case sensitive.</param>
         public string GetPAFUsingDefaultsS(string data)
         {
-            return eqr.abaw(this, data, SelfHolder415.aadc(true));
+            return this.GetPAFS(data, SelfHolder415.aadc(true));
         }
 
         /// <summary>
@@ -170,11 +170,11 @@ namespace SydaVan.Core.PAF.Batch
             bool bln;
             string result;
 
-            eqo.abaq(this);
+            this.Update(string.Empty, 0);
 
-            nss = SelfHolder547.aang(PAFsettings);
+            nss = PAFsettings;
 
-            bits = PatternMatcher.txx(this.splitRegex, data);
+            bits = this.splitRegex.Split(data);
 
             // The split must give exactly 11 fields, or the call throws before any matching runs.
             // Fewer or extra commas in the input, for example a 10-field line, are rejected here
@@ -188,7 +188,7 @@ namespace SydaVan.Core.PAF.Batch
 
             // Removes at most one leading and one trailing double quote per field, so "High
             // Street" becomes High Street. Inner quotes and doubled quotes are left as they are.
-            // Null fields, and fields for which eqs.abay does not return above zero, are skipped.
+            // Null fields, and fields for which StringLength.OrZero does not return above zero, are skipped.
             for (int i = 0; i < bits.Length; i++)
             {
                 string curVal = bits[i];
@@ -197,21 +197,21 @@ namespace SydaVan.Core.PAF.Batch
                 {
                     lj = false;
                 }
-                else { lj = eqs.abay(curVal) > 0; }
+                else { lj = StringLength.OrZero(curVal) > 0; }
                 if (lj)
                 {
-                    if (CharAccessor.qom(bits[i], 0) == '"') { bits[i] = TextSlicer.txz(bits[i], 0, 1); }
+                    if (bits[i][0] == '"') { bits[i] = bits[i].Remove(0, 1); }
                     // The length is checked again because stripping the leading quote can empty
                     // the field. A field holding just one quote character becomes empty after the
                     // first strip, so the trailing check must not index position -1.
-                    if (StringLength.qoq(bits[i]) > 0 && CharAccessor.qom(bits[i], StringLength.qoq(bits[i]) - 1) == '"') { bits[i] = TextSlicer.txz(bits[i], StringLength.qoq(bits[i]) - 1, 1); }
+                    if (StringLength.OrZero(bits[i]) > 0 && bits[i][StringLength.OrZero(bits[i]) - 1] == '"') { bits[i] = bits[i].Remove(StringLength.OrZero(bits[i]) - 1, 1); }
                 }
             }
 
             // Ten fields, bits[1] to bits[10], form the outbound lines. bits[0] goes separately
             // as the first argument below. This field layout matches GetPAF, which sends Company
             // separately and ten lines as outbound. Keep the two in step when changing either.
-            var outbound = eqp.abas(new[] {bits[1],
+            var outbound = string.Join(", ", Array.FindAll(new[] {bits[1],
 						bits[2],
 						bits[3],
 						bits[4],
@@ -221,13 +221,13 @@ namespace SydaVan.Core.PAF.Batch
 						bits[8],
 						bits[9],
 						bits[10]
-					});
+					}, l => !string.IsNullOrWhiteSpace(l)));
 
             // The same -1, null, false and null trailing arguments are used as in GetPAF, so both
             // entry points match the same way apart from how the input is split.
-            bdf = SelfHolder554.aanu(bits[0], outbound, -1, nss, null, false, null);
+            bdf = new BurstFull(bits[0], outbound, -1, nss, null, false, null);
 
-            pod = eqq.abau(bdf);
+            pod = new PAFOutputData(bdf);
             // A null match result gives a null string back to the caller rather than an empty one.
             result = pod != null ? BuilderText.qsw(pod) : null;
             return result;
@@ -308,11 +308,11 @@ namespace SydaVan.Core.PAF.Batch
             // step.
             Settings nss1 = SelfHolder416.aade(postcodeLUPWeight, tfareLUPWeight, townLUPWeight, organisationLUPWeight, phraseLUPWeight, buildingNumberLUPWeight, postcodeDisregard, tfareDisregard, townDisregard, organisationDisregard, phraseDisregard, buildinNumberDisregard, outcodeScoreWeight, incodeScoreWeight, tfareScoreWeight, townScoreWeight, organisationScoreWeight, buildingScoreNumberWeight, weightScoreThreshold, adjustPostcode, retryOutBoundOnly, matchBuilding, timeoutInMilliSeconds, false, false, false, true, false, false, true, false, false);
 
-            SelfHolder417.aadg(nss1, includeUDPRN);
+            nss1.IncludeUDPRN = includeUDPRN;
 
-            SelfHolder418.aadi(nss1, matchFlatsOnlyOnMR);
+            nss1.MatchFlatsOnlyOnMR = matchFlatsOnlyOnMR;
 
-            SelfHolder419.aadk(nss1, matchFlatsRegardless);
+            nss1.MatchFlatsRegardless = matchFlatsRegardless;
 
             return nss1;
         }
@@ -376,9 +376,9 @@ namespace SydaVan.Core.PAF.Batch
             // being returned. Each call rebuilds the whole object, so every option must be passed
             // again, not just the one being changed.
             savedSettings = SelfHolder416.aade(postcodeLUPWeight, tfareLUPWeight, townLUPWeight, organisationLUPWeight, phraseLUPWeight, buildinNumberLUPWeight, postcodeDisregard, tfareDisregard, townDisregard, organisationDisregard, phraseDisregard, buildinNumberDisregard, outcodeScoreWeight, incodeScoreWeight, tfareScoreWeight, townScoreWeight, organisationScoreWeight, buildingScoreNumberWeight, weightScoreThreshold, adjustPostcode, retryOutBoundOnly, matchBuildingMethod, timeoutInMilliSeconds, false, false, false, true, false, false, true, false, false);
-            SelfHolder417.aadg(savedSettings, includeUDPRN);
-            SelfHolder418.aadi(savedSettings, matchFlatsOnlyOnMR);
-            SelfHolder419.aadk(savedSettings, matchFlatsRegardless);
+            savedSettings.IncludeUDPRN = includeUDPRN;
+            savedSettings.MatchFlatsOnlyOnMR = matchFlatsOnlyOnMR;
+            savedSettings.MatchFlatsRegardless = matchFlatsRegardless;
         }
 
         /// <summary>
@@ -405,12 +405,12 @@ namespace SydaVan.Core.PAF.Batch
                 // forwarded to subscribers. Any other message, or this text under a different job
                 // id, is passed through.
                 iss = JobID == -1 && StringComparer2.rby(msg, StringTable.Lookup(63814));
-                if (!iss) { eqt.abba(HeartBeat, msg, JobID, c); }
+                if (!iss) { HeartBeat?.Invoke(msg, JobID, c); }
             }
             // dataLoaded is copied to a local before testing, so the check works on one consistent
             // value even if the loader thread writes the field meanwhile.
             System.Nullable<bool> loaded = dataLoaded;
-            bool isx = SelfHolder420.aadm(ref loaded) == true ? aub.thx(ref loaded) : false;
+            bool isx = loaded.HasValue == true ? loaded.Value : false;
             if (isx)
             {
                 // The write is taken under the same lock LoadInBackground uses when setting the
@@ -425,7 +425,7 @@ namespace SydaVan.Core.PAF.Batch
         /// </summary>
         public void Update(string msg, int c)
         {
-            eqt.abba(this.HeartBeat, msg, 0, c);
+            this.HeartBeat?.Invoke(msg, 0, c);
         }
 
         public string GetVersion()
@@ -435,15 +435,15 @@ namespace SydaVan.Core.PAF.Batch
 
         private void LoadInBackground()
         {
-            SelfHolder480.aaic();
+            SydaVan.Core.PAF.Resources.Static.SetMatchMethod();
             // This lock pairs with the one in Update. The flag becomes true only after
-            // SelfHolder480.aaic has returned.
+            // Static.SetMatchMethod has returned.
             lock (this)
             {
                 dataLoaded = true;
             }
             // Sent with job id -1 and count -1 after the flag has been set.
-            equ.abbc(this, StringTable.Lookup(64184), -1, -1);
+            this.Update(StringTable.Lookup(64184), -1, -1);
         }
 
         /// <summary>
