@@ -61,7 +61,7 @@ namespace SydaVan.Core.PAF
                 if (_BuildingNumberPattern == UKCountry.UKWordTypes.Undefined)
                 {
                     if (!string.IsNullOrWhiteSpace(_BuildingNumber))
-                        _BuildingNumberPattern = (UKCountry.UKWordTypes)Score.StaticHolder407.ztt(this.BuildingNumber);
+                        _BuildingNumberPattern = (UKCountry.UKWordTypes)Score.PremisesPattern.WordTypeOf(this.BuildingNumber);
                 }
                 return _BuildingNumberPattern;
             }

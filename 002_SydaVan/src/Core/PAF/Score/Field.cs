@@ -27,7 +27,7 @@ namespace SydaVan.Core.PAF.Score {
                     // The result is cached once computed, so a later change to Value does not
                     // refresh it unless the cached pattern is still Undefined, in which case it is
                     // recomputed on every read.
-                    this.mpr = (SydaVan.Core.Burst.Address.UK_Culture.UK.UKCountry.UKWordTypes)StaticHolder407.ztt(this.Value);
+                    this.mpr = (SydaVan.Core.Burst.Address.UK_Culture.UK.UKCountry.UKWordTypes)PremisesPattern.WordTypeOf(this.Value);
                 }
                 return this.mpr;
             }

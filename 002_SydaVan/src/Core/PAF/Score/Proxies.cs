@@ -15,10 +15,10 @@ namespace SydaVan.Core.PAF.Score
         }
     }
 
-    internal static class StaticHolder407
+    internal static class PremisesPattern
     {
         /// <summary>The numeric pattern of a premises text, as the UK burst's word types name it.</summary>
-        public static int ztt(string text)
+        public static int WordTypeOf(string text)
         {
             if (string.IsNullOrEmpty(text)) return (int)W.Undefined;
             string t = text.Trim();

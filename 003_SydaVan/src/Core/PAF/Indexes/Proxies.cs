@@ -137,7 +137,7 @@ namespace SydaVan.Core.PAF.Indexes
     internal static class Holder469 { public static string ypm(BuildingInfo b) => b.BlockIdent; }
     internal static class Holder470 { public static string ypo(BuildingInfo b) => b.Extras; }
     internal static class Holder465 { public static string ype(FullAddress a) => a.BuildingInfo.BuildingNumberRaw; }
-    internal static class SingletonHolder193 { public static char wbz(string text) => (char)StaticHolder407.ztt(text); }
+    internal static class SingletonHolder193 { public static char wbz(string text) => (char)PremisesPattern.WordTypeOf(text); }
     internal static class SingletonHolder262 { public static string whh(BuildingInfo b) => b.BuildingName; }
     internal static class SingletonHolder411
     {
