@@ -1,25 +1,16 @@
-// Obfuscator helpers that the Matching classes call: each forwards to Fuzzy, AliasScore or the framework.
+// Helpers that the Matching classes call: a literal whole-text match, the parts of a postcode and the burst's
+// elements in the styling that matching compares.
 using System.Text.RegularExpressions;
 using SydaVan.Core.Burst.Address;
 using SydaVan.Core.Burst.Address.UK_Culture.UK;
 using E = SydaVan.Core.Burst.Address.UK_Culture.UK.UKCountry.UKElement;
-using SydaVan.Core.Matching.Score;
 
 namespace SydaVan.Core.Matching
 {
-    internal static class StaticHolder377
+    internal static class LiteralPattern
     {
         // A with its punctuation taken literally matches the whole of B.
-        public static bool zrl(string a, string b, bool caseSensitive) => Regex.IsMatch(b, "^" + Regex.Escape(a) + "$", caseSensitive ? RegexOptions.None : RegexOptions.IgnoreCase);
-    }
-    internal static class Support
-    {
-        public static System.Tuple<int, Score.AliasScore.ScoreStatus> Aliasing(string s1, string s2, Sentence.MatchDelegate matchDelegate, bool noInits = true) => Score.AliasScore.CompoundScorer(s1, s2, matchDelegate, noInits);
-        public static int AliasScore(string s1, string s2, int distance) => s1.GetScorePercentage(s2, distance);
-    }
-    internal static class StringExtensions
-    {
-        public static string T(this string s) => s.Trim();
+        public static bool MatchesWhole(string a, string b, bool caseSensitive) => Regex.IsMatch(b, "^" + Regex.Escape(a) + "$", caseSensitive ? RegexOptions.None : RegexOptions.IgnoreCase);
     }
     internal static class UKOutcodeIncode
     {

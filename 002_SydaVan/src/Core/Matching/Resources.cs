@@ -32,10 +32,10 @@ namespace SydaVan.Core.Matching
 				return false;
 			}
 			// Either string must be longer than 2 and a must hold one of RegexCharacters, or else
-			// b holds one at any length. Only then is the comparison handed to zrl.
+			// b holds one at any length. Only then is the comparison handed to LiteralPattern.MatchesWhole.
 			if (((a.Length > 2 || b.Length > 2) && a.IndexOfAny (RegexCharacters) > -1) || b.IndexOfAny (RegexCharacters) > -1)
 			{
-				return StaticHolder377.zrl (a, b, false);
+				return LiteralPattern.MatchesWhole (a, b, false);
 			}
 			return false;
 		}
@@ -240,7 +240,7 @@ namespace SydaVan.Core.Matching
 				{
 					string s2 = f2;
 
-					Tuple<int, AliasScore.ScoreStatus> pairs = Support.Aliasing (s1, s2, matchDelegate,noInits: noInits);
+					Tuple<int, AliasScore.ScoreStatus> pairs = AliasScore.CompoundScorer (s1, s2, matchDelegate,noInits: noInits);
 
 					// A zero score ends the search on the first such pair. Its status alone
 					// decides the result, and an unlisted status gives Error.
@@ -279,7 +279,7 @@ namespace SydaVan.Core.Matching
 				// The bands are [0,35) Hazardous, [35,65) Dangerous, [65,90) Blemished and
 				// [90,100) NearAbsolute. A score of 72 gives Blemished, and 100 or more gives
 				// Fail.
-				int score = Support.AliasScore (low1, low2, lowScore.Item1);
+				int score = low1.GetScorePercentage (low2, lowScore.Item1);
 				if (score < 35)
 				{
 					ret = Fuzzy.MatchType.Hazardous;

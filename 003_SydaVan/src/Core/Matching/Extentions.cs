@@ -6,14 +6,14 @@ namespace SydaVan.Core.Matching
     {
         public static void AddNN(this List<MatchableAddress.Field> t, string add)
         {
-            if (!string.IsNullOrEmpty(add)) t.Add(add.T());
+            if (!string.IsNullOrEmpty(add)) t.Add(add.Trim());
         }
 
         public static void AddNN(this List<MatchableAddress.Field> t, MatchableAddress.Field f)
         {
             // Null fields, ignored fields and fields with an empty value add nothing; otherwise
             // only the value, passed through T(), is added.
-            if (f != null && !f.Ignored && !string.IsNullOrEmpty(f.Value)) t.Add(f.Value.T());
+            if (f != null && !f.Ignored && !string.IsNullOrEmpty(f.Value)) t.Add(f.Value.Trim());
         }
 
         public static bool AddNN(this List<MatchableAddress.Field> listDest, IEnumerable<MatchableAddress.Field> listSource)
@@ -37,7 +37,7 @@ namespace SydaVan.Core.Matching
             int before = listDest.Count;
             foreach (string s in listSource)
             {
-                listDest.Add(s.T());
+                listDest.Add(s.Trim());
             }
 
             return (listDest.Count > before);
