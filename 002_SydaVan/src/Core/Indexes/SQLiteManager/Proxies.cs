@@ -3,13 +3,11 @@ using System.Data.SQLite;
 namespace SydaVan.Core.Indexes.SQLiteManager
 {
     /// <summary>
-    /// Forwarders for the calls in SQLiteTable, each to the framework call it stands for.
+    /// Helpers of SQLiteTable: a table's name quoted for SQL, and the single value a query reads.
     /// </summary>
     internal static class SQLiteBuilder
     {
         public static string QuoteIdentifier(SQLiteTable table) => "\"" + table.Name.Replace("\"", "\"\"") + "\"";
-
-        public static SQLiteConnection Builder(SQLiteMaster master) => master.Database.SQLiteConnection;
 
         public static object GetScalar(string sql, SQLiteConnection connection)
         {

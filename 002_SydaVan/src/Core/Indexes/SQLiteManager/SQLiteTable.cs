@@ -159,7 +159,7 @@ namespace SydaVan.Core.Indexes.SQLiteManager
                 query = (query + " ORDER BY " + orderdBy);
             }
 
-            dataAdapter = new SQLiteDataAdapter(query, SQLiteBuilder.Builder(sqliteMaster));
+            dataAdapter = new SQLiteDataAdapter(query, sqliteMaster.Database.SQLiteConnection);
             DataTable table = new DataTable();
             // The whole result set is loaded into memory at once.
             dataAdapter.Fill(table);
@@ -257,14 +257,14 @@ namespace SydaVan.Core.Indexes.SQLiteManager
             // later are not reflected in Count or Pages.
             if ((rowCount == -1L))
             { // query count
-                rowCount = ((long)(Convert.ToInt32(SQLiteBuilder.GetScalar(string.Format(COUNTSQL, SQLiteBuilder.QuoteIdentifier(this)), SQLiteBuilder.Builder(sqliteMaster)))));
+                rowCount = ((long)(Convert.ToInt32(SQLiteBuilder.GetScalar(string.Format(COUNTSQL, SQLiteBuilder.QuoteIdentifier(this)), sqliteMaster.Database.SQLiteConnection))));
                 // This is integer division, so a partial last page is not counted. For example,
                 // 1200 rows with a pageSize of 500 gives 2.
                 pageCount = (rowCount / pageSize);
             }
             string query = string.Format(SELECTSQL, SQLiteBuilder.QuoteIdentifier(this), offset, orderdBy, pageSize);
 
-            dataAdapter = new SQLiteDataAdapter(query, SQLiteBuilder.Builder(sqliteMaster));
+            dataAdapter = new SQLiteDataAdapter(query, sqliteMaster.Database.SQLiteConnection);
             var commandBuilder = new SQLiteCommandBuilder(dataAdapter);
             DataTable table;
             try
