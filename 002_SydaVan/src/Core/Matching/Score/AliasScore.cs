@@ -230,7 +230,7 @@ namespace SydaVan.Core.Matching.Score
 			lengthCheck = a.Length < 2 || b.Length < 2;
 
 			if (!lengthCheck)
-				result = MatchingUtilities.Levenshtein(a, b);
+				result = LevenshteinDistance.Assess(a, b) <= 1;
 
 			return result;
 		}

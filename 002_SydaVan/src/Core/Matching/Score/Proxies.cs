@@ -1,4 +1,5 @@
-// Obfuscator helpers that AliasScore calls: distances from LevenshteinDistance, sentences of the address burst.
+// Helpers that AliasScore calls: distances from LevenshteinDistance, sentences of the address burst, and
+// the check that two names are one company.
 using SydaVan.Core.Burst.Address;
 using SydaVan.Core.Burst.Resources;
 
@@ -35,9 +36,5 @@ namespace SydaVan.Core.Matching.Score
             }
             return sb.ToString();
         }
-    }
-    internal static class MatchingUtilities
-    {
-        public static bool Levenshtein(string a, string b) => LevenshteinDistance.Assess(a, b) <= 1;
     }
 }
