@@ -88,11 +88,11 @@ namespace SydaVan.Core.PAF.Indexes
                             this.state = -1;
                             // A null owner part yields an empty listing and never opens a list
                             // enumerator.
-                            if (Holder508.ysm(this.owner) == null)
+                            if (this.owner.Alias == null)
                             {
                                 return false;
                             }
-                            this.segments = Holder485.yqs(Holder508.ysm(this.owner)).GetEnumerator();
+                            this.segments = this.owner.Alias.PostTownLOCAlias.GetEnumerator();
                             // State -3 is set only after the list enumerator exists, so Dispose
                             // never releases one that was never opened.
                             this.state = -3;
@@ -226,11 +226,11 @@ namespace SydaVan.Core.PAF.Indexes
                         case 0:
                             this.state = -1;
                             // A null owner part yields nothing, as in the post town alias listing.
-                            if (Holder508.ysm(this.owner) == null)
+                            if (this.owner.Alias == null)
                             {
                                 return false;
                             }
-                            this.segments = Holder489.yra(Holder508.ysm(this.owner)).GetEnumerator();
+                            this.segments = this.owner.Alias.PostTownPNRREQAlias.GetEnumerator();
                             // State -3 is entered only once the list enumerator is open, which
                             // Dispose relies on.
                             this.state = -3;

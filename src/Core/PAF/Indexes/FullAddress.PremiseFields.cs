@@ -81,16 +81,16 @@ namespace SydaVan.Core.PAF.Indexes
                 bool isNew = m_subBuildingFields == null;
                 if (isNew)
                 {
-                    m_subBuildingFields = SingletonHolder409.wsp();
-                    Holder235.xxm(m_subBuildingFields, false, FieldType.SubBuildingName, FieldCategory.Top, SingletonHolder233.wfb(Holder406.ykq(this)), null, false, false);
-                    Holder235.xxm(m_subBuildingFields, false, FieldType.SubBuildingIdent, FieldCategory.Top, SingletonHolder264.whl(Holder406.ykq(this)), null, false, false);
+                    m_subBuildingFields = new List<IField>();
+                    Holder235.xxm(m_subBuildingFields, false, FieldType.SubBuildingName, FieldCategory.Top, Holder406.ykq(this).SubBuildingName, null, false, false);
+                    Holder235.xxm(m_subBuildingFields, false, FieldType.SubBuildingIdent, FieldCategory.Top, Holder406.ykq(this).SubBuildingIdent, null, false, false);
                     Holder235.xxm(m_subBuildingFields, false, FieldType.Floor, FieldCategory.Top, Holder190.xua(Holder406.ykq(this)), null, false, false);
-                    Holder235.xxm(m_subBuildingFields, false, FieldType.FloorIdent, FieldCategory.Top, Holder468.ypk(Holder406.ykq(this)), null, false, false);
+                    Holder235.xxm(m_subBuildingFields, false, FieldType.FloorIdent, FieldCategory.Top, Holder406.ykq(this).FloorIdent, null, false, false);
                     Holder235.xxm(m_subBuildingFields, false, FieldType.Block, FieldCategory.Top, Holder191.xuc(Holder406.ykq(this)), null, false, false);
-                    Holder235.xxm(m_subBuildingFields, false, FieldType.BlockIdent, FieldCategory.Top, Holder469.ypm(Holder406.ykq(this)), null, false, false);
+                    Holder235.xxm(m_subBuildingFields, false, FieldType.BlockIdent, FieldCategory.Top, Holder406.ykq(this).BlockIdent, null, false, false);
                     // BlockIdent is added twice from two different sources, so either form can
                     // match during scoring.
-                    Holder235.xxm(m_subBuildingFields, false, FieldType.BlockIdent, FieldCategory.Top, Holder470.ypo(Holder406.ykq(this)), null, false, false);
+                    Holder235.xxm(m_subBuildingFields, false, FieldType.BlockIdent, FieldCategory.Top, Holder406.ykq(this).Extras, null, false, false);
                 }
                 else
                 {
@@ -98,7 +98,7 @@ namespace SydaVan.Core.PAF.Indexes
                     // scoring a previous candidate is cleared before reuse.
                     foreach (IField @field in m_subBuildingFields)
                     {
-                        SingletonHolder419.wtj(@field, false);
+                        @field.Matched = false;
                     }
                 }
 
@@ -120,13 +120,13 @@ namespace SydaVan.Core.PAF.Indexes
                 if (isNew)
                 {
                     bool hasRangeMarker, addName;
-                    m_bnameOrgFields = SingletonHolder409.wsp();
+                    m_bnameOrgFields = new List<IField>();
                     isRange = false;
                     // A range is detected only when the value is non-empty, contains a hyphen and
                     // the helper returns '~' for it; all three must hold.
-                    hasRangeMarker = !StringChecks.qno(Holder465.ype(this))
-                        && Holder465.ype(this).Contains('-')
-                        && SingletonHolder193.wbz(Holder465.ype(this)) == '~';
+                    hasRangeMarker = !StringChecks.qno(this.BuildingInfo.BuildingNumberRaw)
+                        && this.BuildingInfo.BuildingNumberRaw.Contains('-')
+                        && (char)StaticHolder407.ztt(this.BuildingInfo.BuildingNumberRaw) == '~';
                     if (hasRangeMarker)
                     {
                         isRange = true;
@@ -137,19 +137,19 @@ namespace SydaVan.Core.PAF.Indexes
                     addName = !isRange;
                     if (addName)
                     {
-                        Holder235.xxm(m_bnameOrgFields, false, FieldType.BuildingName, FieldCategory.Top, SingletonHolder411.wst(SingletonHolder262.whh(Holder406.ykq(this))), null, false, false);
+                        Holder235.xxm(m_bnameOrgFields, false, FieldType.BuildingName, FieldCategory.Top, IndexKeys.NormaliseBuilding(Holder406.ykq(this).BuildingName), null, false, false);
                     }
 
-                    Holder235.xxm(m_bnameOrgFields, false, FieldType.BuildingName, FieldCategory.Top, Holder471.ypq(Holder406.ykq(this)), null, false, false);
-                    Holder235.xxm(m_bnameOrgFields, false, FieldType.BuildingIdent, FieldCategory.Top, Holder472.yps(Holder406.ykq(this)), null, false, false);
-                    Holder235.xxm(m_bnameOrgFields, false, FieldType.Organisation, FieldCategory.Top, SingletonHolder366.wph(Holder391.yjm(this)), null, false, false);
-                    Holder235.xxm(m_bnameOrgFields, false, FieldType.Department, FieldCategory.Top, SingletonHolder366.wph(Holder407.yks(this)), null, false, false);
+                    Holder235.xxm(m_bnameOrgFields, false, FieldType.BuildingName, FieldCategory.Top, Holder406.ykq(this).BuildingNameWhole, null, false, false);
+                    Holder235.xxm(m_bnameOrgFields, false, FieldType.BuildingIdent, FieldCategory.Top, Holder406.ykq(this).BuildingIdent, null, false, false);
+                    Holder235.xxm(m_bnameOrgFields, false, FieldType.Organisation, FieldCategory.Top, Holder391.yjm(this)?.Trim(), null, false, false);
+                    Holder235.xxm(m_bnameOrgFields, false, FieldType.Department, FieldCategory.Top, Holder407.yks(this)?.Trim(), null, false, false);
                 }
                 else
                 {
                     foreach (IField @field in m_bnameOrgFields)
                     {
-                        SingletonHolder419.wtj(@field, false);
+                        @field.Matched = false;
                     }
                 }
 
@@ -169,11 +169,11 @@ namespace SydaVan.Core.PAF.Indexes
                 if (isNew)
                 {
                     bool hasRangeMarker, addRaw;
-                    m_bnumFields = SingletonHolder409.wsp();
+                    m_bnumFields = new List<IField>();
                     isRange = false;
-                    hasRangeMarker = !StringChecks.qno(Holder465.ype(this))
-                        && Holder465.ype(this).Contains('-')
-                        && SingletonHolder193.wbz(Holder465.ype(this)) == '~';
+                    hasRangeMarker = !StringChecks.qno(this.BuildingInfo.BuildingNumberRaw)
+                        && this.BuildingInfo.BuildingNumberRaw.Contains('-')
+                        && (char)StaticHolder407.ztt(this.BuildingInfo.BuildingNumberRaw) == '~';
                     if (hasRangeMarker)
                     {
                         isRange = true;
@@ -185,18 +185,18 @@ namespace SydaVan.Core.PAF.Indexes
                     addRaw = isRange;
                     if (addRaw)
                     {
-                        Holder235.xxm(m_bnumFields, false, FieldType.BuildingNumber, FieldCategory.Top, Holder465.ype(this), null, false, false);
+                        Holder235.xxm(m_bnumFields, false, FieldType.BuildingNumber, FieldCategory.Top, this.BuildingInfo.BuildingNumberRaw, null, false, false);
                     }
 
                     // These two number entries are always added, whether or not a range was found.
-                    Holder235.xxm(m_bnumFields, false, FieldType.BuildingNumber, FieldCategory.Top, SingletonHolder229.wet(Holder406.ykq(this)), null, false, false);
-                    Holder235.xxm(m_bnumFields, false, FieldType.BuildingNumber, FieldCategory.Top, SingletonHolder237.wfj(Holder406.ykq(this)), null, false, false);
+                    Holder235.xxm(m_bnumFields, false, FieldType.BuildingNumber, FieldCategory.Top, Holder406.ykq(this).BuildingNumber, null, false, false);
+                    Holder235.xxm(m_bnumFields, false, FieldType.BuildingNumber, FieldCategory.Top, Holder406.ykq(this).BuildingNumberRange, null, false, false);
                 }
                 else
                 {
                     foreach (IField @field in m_bnumFields)
                     {
-                        SingletonHolder419.wtj(@field, false);
+                        @field.Matched = false;
                     }
                 }
 
@@ -218,26 +218,26 @@ namespace SydaVan.Core.PAF.Indexes
                 bool isNew = m_tfareFields == null;
                 if (isNew)
                 {
-                    m_tfareFields = SingletonHolder409.wsp();
-                    Holder235.xxm(m_tfareFields, false, FieldType.TFare, FieldCategory.Top, SingletonHolder374.wpx(Holder406.ykq(this)), null, false, false);
-                    Holder235.xxm(m_tfareFields, false, FieldType.TfareIdent, FieldCategory.Top, SingletonHolder375.wpz(Holder406.ykq(this)), null, false, false);
+                    m_tfareFields = new List<IField>();
+                    Holder235.xxm(m_tfareFields, false, FieldType.TFare, FieldCategory.Top, Holder406.ykq(this).Throughfare, null, false, false);
+                    Holder235.xxm(m_tfareFields, false, FieldType.TfareIdent, FieldCategory.Top, Holder406.ykq(this).ThroughfareDescriptor, null, false, false);
                     Holder235.xxm(m_tfareFields, false, FieldType.DepTFare, FieldCategory.Top, Holder401.ykg(Holder406.ykq(this)), null, false, false);
                     Holder235.xxm(m_tfareFields, false, FieldType.DepTFareIdent, FieldCategory.Top, Holder402.yki(Holder406.ykq(this)), null, false, false);
-                    Holder235.xxm(m_tfareFields, false, FieldType.TFare, FieldCategory.Top, Holder473.ypu(Holder406.ykq(this)), null, false, false);
-                    Holder235.xxm(m_tfareFields, false, FieldType.TfareIdent, FieldCategory.Top, Holder474.ypw(Holder406.ykq(this)), null, false, false);
+                    Holder235.xxm(m_tfareFields, false, FieldType.TFare, FieldCategory.Top, Holder406.ykq(this).IndEstate, null, false, false);
+                    Holder235.xxm(m_tfareFields, false, FieldType.TfareIdent, FieldCategory.Top, Holder406.ykq(this).IndEstateIdent, null, false, false);
                     // The interval entries are only added when the interval source is non-null; an
                     // empty array adds nothing.
-                    hasIntervals = Holder475.ypy(this) != null;
+                    hasIntervals = this.Alias != null;
                     if (true == hasIntervals)
                     {
-                        intervals = Holder476.yqa(Holder475.ypy(this));
+                        intervals = this.Alias.ThroughfareAlias;
                         for (index = 0; index < intervals.Length; index++)
                         {
                             interval = intervals[index];
                             // Interval entries are passed as alternatives, so under the Top
                             // counting rule below they would not raise the top field count.
-                            Holder235.xxm(m_tfareFields, false, FieldType.TFare, FieldCategory.Top, Holder477.yqc(interval), null, true, false);
-                            Holder235.xxm(m_tfareFields, false, FieldType.TfareIdent, FieldCategory.Top, Holder478.yqe(interval), null, true, false);
+                            Holder235.xxm(m_tfareFields, false, FieldType.TFare, FieldCategory.Top, interval.Throughfare, null, true, false);
+                            Holder235.xxm(m_tfareFields, false, FieldType.TfareIdent, FieldCategory.Top, interval.ThroughfareDescriptor, null, true, false);
                         }
                     }
                 }
@@ -245,7 +245,7 @@ namespace SydaVan.Core.PAF.Indexes
                 {
                     foreach (IField @field in m_tfareFields)
                     {
-                        SingletonHolder419.wtj(@field, false);
+                        @field.Matched = false;
                     }
                 }
 

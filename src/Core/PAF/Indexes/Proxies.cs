@@ -127,19 +127,7 @@ namespace SydaVan.Core.PAF.Indexes
         public static string Unspace(this lstring text) => text == null ? null : text.ToString().Replace(" ", string.Empty);
     }
 
-
-    // The field lists of FullAddress: each forwarder reads one part of the address or its building.
-    internal static class SingletonHolder409 { public static List<IField> wsp() => new List<IField>(); }
-    internal static class SingletonHolder419 { public static void wtj(IField field, bool matched) => field.Matched = matched; }
-    internal static class SingletonHolder233 { public static string wfb(BuildingInfo b) => b.SubBuildingName; }
-    internal static class SingletonHolder264 { public static string whl(BuildingInfo b) => b.SubBuildingIdent; }
-    internal static class Holder468 { public static string ypk(BuildingInfo b) => b.FloorIdent; }
-    internal static class Holder469 { public static string ypm(BuildingInfo b) => b.BlockIdent; }
-    internal static class Holder470 { public static string ypo(BuildingInfo b) => b.Extras; }
-    internal static class Holder465 { public static string ype(FullAddress a) => a.BuildingInfo.BuildingNumberRaw; }
-    internal static class SingletonHolder193 { public static char wbz(string text) => (char)StaticHolder407.ztt(text); }
-    internal static class SingletonHolder262 { public static string whh(BuildingInfo b) => b.BuildingName; }
-    internal static class SingletonHolder411
+    internal static class IndexKeys
     {
         /// <summary>A building name as the indexes key it: upper case, punctuation dropped, single spaces.</summary>
         public static string NormaliseBuilding(string name)
@@ -150,24 +138,7 @@ namespace SydaVan.Core.PAF.Indexes
                 if (char.IsLetterOrDigit(c) || c == ' ') sb.Append(c);
             return string.Join(" ", sb.ToString().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries));
         }
-        public static string wst(string name) => NormaliseBuilding(name);
     }
-    internal static class Holder471 { public static string ypq(BuildingInfo b) => b.BuildingNameWhole; }
-    internal static class Holder472 { public static string yps(BuildingInfo b) => b.BuildingIdent; }
-    internal static class SingletonHolder366 { public static string wph(string text) => text == null ? null : text.Trim(); }
-    internal static class SingletonHolder229 { public static string wet(BuildingInfo b) => b.BuildingNumber; }
-    internal static class SingletonHolder237 { public static string wfj(BuildingInfo b) => b.BuildingNumberRange; }
-    internal static class SingletonHolder374 { public static string wpx(BuildingInfo b) => b.Throughfare; }
-    internal static class SingletonHolder375 { public static string wpz(BuildingInfo b) => b.ThroughfareDescriptor; }
-    internal static class Holder473 { public static string ypu(BuildingInfo b) => b.IndEstate; }
-    internal static class Holder474 { public static string ypw(BuildingInfo b) => b.IndEstateIdent; }
-    internal static class Holder475 { public static FullAddress.AliasInfo ypy(FullAddress a) => a.Alias; }
-    internal static class Holder476 { public static TfareInterval[] yqa(FullAddress.AliasInfo alias) => alias.ThroughfareAlias; }
-    internal static class Holder477 { public static string yqc(TfareInterval interval) => interval.Throughfare; }
-    internal static class Holder478 { public static string yqe(TfareInterval interval) => interval.ThroughfareDescriptor; }
-    internal static class Holder508 { public static FullAddress.AliasInfo ysm(FullAddress a) => a.Alias; }
-    internal static class Holder485 { public static List<lstring> yqs(FullAddress.AliasInfo alias) => alias.PostTownLOCAlias; }
-    internal static class Holder489 { public static List<lstring> yra(FullAddress.AliasInfo alias) => alias.PostTownPNRREQAlias; }
 }
 
 namespace SydaVan.LL.Memory

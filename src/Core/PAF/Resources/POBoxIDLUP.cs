@@ -86,7 +86,7 @@ namespace SydaVan.Core.PAF.Resources
         internal static bool Setting(ref Settings settings, Key key) => Switches.Contains(key);
         internal static long TimeThreshold(ref Settings settings) => settings.TimeoutInMilliSeconds;
         /// <summary>A town name as the town index keys it: upper case, single spaces, no punctuation.</summary>
-        internal static string GetTownSX(string town) => SydaVan.Core.PAF.Indexes.SingletonHolder411.NormaliseBuilding(town);
+        internal static string GetTownSX(string town) => SydaVan.Core.PAF.Indexes.IndexKeys.NormaliseBuilding(town);
 
         private static string dbPath;
         private static string dbPassword;

@@ -75,7 +75,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
             {
                 // The name is lower-cased and its punctuation normalised before lookup, so
                 // differently cased or punctuated spellings find the same records.
-                string cty = SingletonHolder411.NormaliseBuilding(Town).ToLower();
+                string cty = IndexKeys.NormaliseBuilding(Town).ToLower();
                 return GetRaw(cty);
             }
 

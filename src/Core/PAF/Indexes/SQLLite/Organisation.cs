@@ -135,7 +135,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
 
             // The phrase is upper-cased invariantly before Removal, so phrases differing only in
             // letter case share one cache entry.
-            var header = SingletonHolder411.NormaliseBuilding(Phrase.ToUpperInvariant());
+            var header = IndexKeys.NormaliseBuilding(Phrase.ToUpperInvariant());
 
             return getCached(header);
 

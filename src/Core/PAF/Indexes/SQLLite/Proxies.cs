@@ -63,7 +63,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
     internal static class ListFactory2 { public static System.Collections.Generic.List<string> Create() => new System.Collections.Generic.List<string>(); }
     internal static class ListHelper { public static void Add(System.Collections.Generic.List<string> list, string value) { if (!string.IsNullOrEmpty(value)) list.Add(value); } }
     internal static class StringListCounter { public static int Count(System.Collections.Generic.List<string> list) => list.Count; }
-    internal static class Holder537 { public static string NormaliseSubBuilding(string name) => SingletonHolder411.NormaliseBuilding(name); }
+    internal static class Holder537 { public static string NormaliseSubBuilding(string name) => IndexKeys.NormaliseBuilding(name); }
     internal static class ConnectionFactory3 { public static System.Data.SQLite.SQLiteConnection Create(string connectionString, bool parseViaFramework) => new System.Data.SQLite.SQLiteConnection(connectionString, parseViaFramework); }
     internal static class ConnectionPasswordSetter { public static void SetPassword(System.Data.SQLite.SQLiteConnection connection, string password) => connection.SetPassword(password); }
     internal static class ConnectionOpener { public static void Open(System.Data.SQLite.SQLiteConnection connection) => connection.Open(); }

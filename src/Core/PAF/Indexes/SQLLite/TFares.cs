@@ -196,7 +196,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
                 string tFareDescKey = SelfHolder046.ToKey(PostcodeFormatter.Format(TFareDesc));
                 // The building is normalised before keying, the same as for building names in the
                 // five-argument Get.
-                string buildKey = SelfHolder046.ToKey(PostcodeFormatter.Format(SingletonHolder411.NormaliseBuilding(Building)));
+                string buildKey = SelfHolder046.ToKey(PostcodeFormatter.Format(IndexKeys.NormaliseBuilding(Building)));
                 result = SetLookup.Execute(this, _query_2, new string[]
                 {
                     tFareKey, tFareDescKey,buildKey
@@ -260,11 +260,11 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
                 }
                 if (BuildingName != null)
                 {
-                    ListHelper.Add(buildingKeys, SelfHolder046.ToKey(PostcodeFormatter.Format(SingletonHolder411.NormaliseBuilding(BuildingName))));
+                    ListHelper.Add(buildingKeys, SelfHolder046.ToKey(PostcodeFormatter.Format(IndexKeys.NormaliseBuilding(BuildingName))));
                 }
                 if (SubBuildingName != null)
                 {
-                    ListHelper.Add(buildingKeys, SelfHolder046.ToKey(PostcodeFormatter.Format(SingletonHolder411.NormaliseBuilding(SubBuildingName))));
+                    ListHelper.Add(buildingKeys, SelfHolder046.ToKey(PostcodeFormatter.Format(IndexKeys.NormaliseBuilding(SubBuildingName))));
                 }
 
                 IStructuredSet structuredSet = null;
@@ -421,7 +421,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
                 }
                 if (BuildingName != null)
                 {
-                    nameSet = SelfHolder118.GetRaw(this, SelfHolder046.ToKey(PostcodeFormatter.Format(SingletonHolder411.NormaliseBuilding(BuildingName))), tFareKey, tFareDescKey);
+                    nameSet = SelfHolder118.GetRaw(this, SelfHolder046.ToKey(PostcodeFormatter.Format(IndexKeys.NormaliseBuilding(BuildingName))), tFareKey, tFareDescKey);
                 }
                 if (SubBuildingName != null)
                 {
