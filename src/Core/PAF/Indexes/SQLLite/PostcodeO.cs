@@ -23,7 +23,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
             m_engine = engine;
             m_useCompression = false;
             m_useObfuscation = obfuscate;
-            SelfHolder091.SetSettings(this, new Settings(true));
+            this.ChangeSettings(new Settings(true));
        }
         #endregion
 
@@ -52,7 +52,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
 
             // Null and empty input also give null, so callers must treat null as "no records" for
             // any of these cases.
-            return SetKeyLookup.Get(this, this.m_outCodeCommand, outCodeId);
+            return this.Get(this.m_outCodeCommand, outCodeId);
         }
         #endregion
 
@@ -62,7 +62,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
             // Left empty, so results from this index follow no extra ordering.
             string orderBy = "";
 
-            this.m_outCodeCommand = SelfHolder044.CreateCommand(this, StringTable.Lookup(12390), AliasBuilder.Concat(StringTable.Lookup(12395), orderBy), 1, StructuredSetType.IntervalTree);
+            this.m_outCodeCommand = this.AddCommand(StringTable.Lookup(12390), AliasBuilder.Concat(StringTable.Lookup(12395), orderBy), 1, StructuredSetType.IntervalTree);
         }
         #endregion
 
@@ -90,7 +90,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
                 select = filter;
             }
 
-            SelfHolder092.CreateIndex(this, sourceSQLFile, SQLPassword, AliasBuilder.Concat(StringTable.Lookup(12754), select), StringTable.Lookup(12725), eventHandler, new string[] { StringTable.Lookup(12614) });
+            this.CreateIndexData(sourceSQLFile, SQLPassword, AliasBuilder.Concat(StringTable.Lookup(12754), select), StringTable.Lookup(12725), eventHandler, new string[] { StringTable.Lookup(12614) });
         }
         #endregion
     }

@@ -23,7 +23,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
             m_engine = engine;
             m_useCompression = false;
             m_useObfuscation = obfuscate;
-            SelfHolder093.SetSettings(this, new Settings(true));
+            this.ChangeSettings(new Settings(true));
         }
         #endregion
 
@@ -52,7 +52,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
                 return null;
             }
 
-            return SetKeyLookup.Get(this, m_postcodeCommand, outCodeId, inCodeId);
+            return this.Get(m_postcodeCommand, outCodeId, inCodeId);
         }
         #endregion
 
@@ -116,8 +116,8 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
                 orderBy = MessageFormatter2.FormatMessage(StringTable.Lookup(12616), DbItemIndexer.ToText(ref sortLevel));
             }
 
-            this.m_postcodeCommand = SelfHolder044.CreateCommand(this, StringTable.Lookup(12624), AliasBuilder.Concat(StringTable.Lookup(12643), orderBy), 2, StructuredSetType.IntervalTree);
-            this.m_containsCommand = SelfHolder044.CreateCommand(this, StringTable.Lookup(12599), StringTable.Lookup(13001), 2, StructuredSetType.Ordered);
+            this.m_postcodeCommand = this.AddCommand(StringTable.Lookup(12624), AliasBuilder.Concat(StringTable.Lookup(12643), orderBy), 2, StructuredSetType.IntervalTree);
+            this.m_containsCommand = this.AddCommand(StringTable.Lookup(12599), StringTable.Lookup(13001), 2, StructuredSetType.Ordered);
         }
         #endregion
 
@@ -137,7 +137,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
             }
 
             // Unlike PostcodeO, two names are passed here, one per part of the postcode key.
-            SelfHolder092.CreateIndex(this, sourceSQLFile, SQLPassword, AliasBuilder.Concat(StringTable.Lookup(12890), select), StringTable.Lookup(13257), eventHandler, new string[] { StringTable.Lookup(13280), StringTable.Lookup(13290) });
+            this.CreateIndexData(sourceSQLFile, SQLPassword, AliasBuilder.Concat(StringTable.Lookup(12890), select), StringTable.Lookup(13257), eventHandler, new string[] { StringTable.Lookup(13280), StringTable.Lookup(13290) });
         }
         #endregion
     }

@@ -15,14 +15,6 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
         /// <summary>The street name under which a town's own row sorts before its streets.</summary>
         public const string TownSortOrder = "";
     }
-
-    // The commands of IndexBase as the indexes call them.
-    internal static class SelfHolder044 { public static IndexBase.CommandAndSet CreateCommand(IndexBase index, string id, string sql, int paramCount, StructuredSetType type) => index.AddCommand(id, sql, paramCount, type); }
-    internal static class SelfHolder092 { public static void CreateIndex(IndexBase index, string sourceFile, string password, string sql, string indexName, IndexBase.RecordNotificationHandler handler, string[] columns) => index.CreateIndexData(sourceFile, password, sql, indexName, handler, columns); }
-    internal static class SetLookup { public static IStructuredSet Execute(IndexBase index, IndexBase.CommandAndSet command, string[] values) => index.Get(command, values); }
-    internal static class SetKeyLookup { public static IStructuredSet Get(IndexBase index, IndexBase.CommandAndSet command, params object[] values) => index.Get(command, values); }
-    internal static class SelfHolder091 { public static void SetSettings(IPAFIndex index, IPAFSettings settings) => index.ChangeSettings(settings); }
-    internal static class SelfHolder093 { public static void SetSettings(IPAFIndex index, IPAFSettings settings) => index.ChangeSettings(settings); }
     internal static class AliasBuilder
     {
         public static string Concat(string a, string b) => a + b;
@@ -50,13 +42,8 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
     internal static class SelfHolder085 { public static int RecordCount(DBSettings settings) => settings.PAFVersion; }
     internal static class SelfHolder041 { public static void SetInfo(IndexBase index, string info) => System.Diagnostics.Trace.WriteLine(info); }
     internal static class SelfHolder112 { public static int GetLimit(IPAFSettings settings) => ((Settings)settings).MaxTFares; }
-    internal static class SelfHolder113 { public static IStructuredSet FindCached(IndexBase index, string[] keys) => index.FindCached(keys); }
     internal static class SelfHolder046 { public static string ToKey(string text) => text == null ? null : text.Replace(" ", string.Empty); }
     internal static class PostcodeFormatter { public static string Format(string text) => text == null ? null : text.Trim().ToUpperInvariant(); }
-    internal static class SelfHolder114 { public static IStructuredSet GetRaw(TFares index, string tfare) => index.GetRaw(tfare); }
-    internal static class SelfHolder115 { public static IStructuredSet GetRaw(TFares index, string tfare, string descriptor) => index.GetRaw(tfare, descriptor); }
-    internal static class SelfHolder116 { public static IStructuredSet Get(TFares index, string tfare, string descriptor, string number, string name, string subBuilding) => index.Get(tfare, descriptor, number, name, subBuilding); }
-    internal static class SelfHolder118 { public static IStructuredSet GetRaw(TFares index, string building, string tfare, string descriptor) => index.GetRaw(building, tfare, descriptor); }
     internal static class SelfHolder119 { public static IStructuredSet Intersect(IStructuredSet a, IStructuredSet b) => a == null ? b : b == null ? a : a.Intersection(b); }
     internal static class SelfHolder117 { public static string ItemAt(System.Collections.Generic.List<string> list, int index) => list[index]; }
     internal static class StringLength { public static int Length(string text) => text.Length; }
@@ -69,9 +56,6 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
     internal static class ConnectionOpener { public static void Open(System.Data.SQLite.SQLiteConnection connection) => connection.Open(); }
     internal static class CommandFactory2 { public static System.Data.SQLite.SQLiteCommand Create(string sql, System.Data.SQLite.SQLiteConnection connection) => new System.Data.SQLite.SQLiteCommand(sql, connection); }
     internal static class ReaderFactory { public static System.Data.SQLite.SQLiteDataReader Execute(System.Data.SQLite.SQLiteCommand command) => command.ExecuteReader(); }
-    internal static class HandlerRegistrar { public static void Register(IndexBase index, IndexBase.RecordNotificationHandler handler) => index.recordNotificationHandler += handler; }
-    internal static class WarningLogger { public static void Import(IndexBase index, System.Data.Common.DbDataReader reader, string indexName, string[] columns) => index.CreateIndexData(reader, indexName, columns); }
-    internal static class SelfHolder082 { public static void CreateIndex(IndexBase index, string table, string indexName, string[] columns) => index.CreateIndex(table, indexName, columns); }
     internal static class StringFormatter { public static string Build(string a, string b, string c) => a + b + c; }
     internal static class CountyDescriptionFormatter { public static string Compose(params string[] parts) => string.Concat(parts); }
     internal static class AddressTextNormaliser { public static string Replace(string text, string from, string to) => text.Replace(from, to); }

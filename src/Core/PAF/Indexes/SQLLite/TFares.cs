@@ -78,14 +78,14 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
             // The integer passed with each query is its parameter count, and every Execute call
             // must pass exactly that many keys. Queries 0 to 4 take 1, 2, 3, 4 and 5 keys. Queries
             // 5 to 7 take 2, 3 and 4 keys, as 1 to 4 do but without the descriptor key.
-            this._query_1 = SelfHolder044.CreateCommand(this, StringTable.Lookup(13167), AliasBuilder.Append(StringTable.Lookup(13177), limitClause), 2, StructuredSetType.IntervalTree);
-            this._query_0 = SelfHolder044.CreateCommand(this, StringTable.Lookup(13454), AliasBuilder.Append(StringTable.Lookup(13463), limitClause), 1, StructuredSetType.IntervalTree);
-            this._query_2 = SelfHolder044.CreateCommand(this, StringTable.Lookup(13378), AliasBuilder.Append(StringTable.Lookup(13412), limitClause), 3, StructuredSetType.Ordered);
-            this._query_3 = SelfHolder044.CreateCommand(this, StringTable.Lookup(13746), AliasBuilder.Append(StringTable.Lookup(13660), limitClause), 4, StructuredSetType.Ordered);
-            this._query_4 = SelfHolder044.CreateCommand(this, StringTable.Lookup(13347), AliasBuilder.Append(StringTable.Lookup(13781), limitClause), 5, StructuredSetType.Ordered);
-            this._query_5 = SelfHolder044.CreateCommand(this, StringTable.Lookup(13510), AliasBuilder.Append(StringTable.Lookup(13527), limitClause), 2, StructuredSetType.Ordered);
-            this._query_6 = SelfHolder044.CreateCommand(this, StringTable.Lookup(13611), AliasBuilder.Append(StringTable.Lookup(14028), limitClause), 3, StructuredSetType.Ordered);
-            this._query_7 = SelfHolder044.CreateCommand(this, StringTable.Lookup(13973), AliasBuilder.Append(StringTable.Lookup(14000), limitClause), 4, StructuredSetType.Ordered);
+            this._query_1 = this.AddCommand(StringTable.Lookup(13167), AliasBuilder.Append(StringTable.Lookup(13177), limitClause), 2, StructuredSetType.IntervalTree);
+            this._query_0 = this.AddCommand(StringTable.Lookup(13454), AliasBuilder.Append(StringTable.Lookup(13463), limitClause), 1, StructuredSetType.IntervalTree);
+            this._query_2 = this.AddCommand(StringTable.Lookup(13378), AliasBuilder.Append(StringTable.Lookup(13412), limitClause), 3, StructuredSetType.Ordered);
+            this._query_3 = this.AddCommand(StringTable.Lookup(13746), AliasBuilder.Append(StringTable.Lookup(13660), limitClause), 4, StructuredSetType.Ordered);
+            this._query_4 = this.AddCommand(StringTable.Lookup(13347), AliasBuilder.Append(StringTable.Lookup(13781), limitClause), 5, StructuredSetType.Ordered);
+            this._query_5 = this.AddCommand(StringTable.Lookup(13510), AliasBuilder.Append(StringTable.Lookup(13527), limitClause), 2, StructuredSetType.Ordered);
+            this._query_6 = this.AddCommand(StringTable.Lookup(13611), AliasBuilder.Append(StringTable.Lookup(14028), limitClause), 3, StructuredSetType.Ordered);
+            this._query_7 = this.AddCommand(StringTable.Lookup(13973), AliasBuilder.Append(StringTable.Lookup(14000), limitClause), 4, StructuredSetType.Ordered);
         }
 
         /// <summary>
@@ -97,7 +97,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
             bool flag = !StringChecks.IsEmpty(TFareKey);
             if (flag)
             {
-                result = SetLookup.Execute(this, this._query_0, new string[]
+                result = this.Get(this._query_0, new string[]
                 {
                     TFareKey
                 });
@@ -115,7 +115,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
             bool flag = !StringChecks.IsEmpty(TFareKey);
             if (flag)
             {
-                IStructuredSet structuredSet = SelfHolder113.FindCached(this, new string[]
+                IStructuredSet structuredSet = this.FindCached(new string[]
                 {
                     TFareKey,
                     TFareDescKey
@@ -124,7 +124,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
                 bool flag2 = structuredSet == null;
                 if (flag2)
                 {
-                    structuredSet = SetLookup.Execute(this, this._query_1, new string[]
+                    structuredSet = this.Get(this._query_1, new string[]
                     {
                         TFareKey,
                         TFareDescKey
@@ -146,7 +146,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
             bool flag = !StringChecks.IsEmpty(TFareKey);
             if (flag)
             {
-                result = SetLookup.Execute(this, this._query_2, new string[]
+                result = this.Get(this._query_2, new string[]
                 {
                      TFareKey,
                     TFareDescKey,BuildingKey
@@ -167,7 +167,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
                 // Inputs are formatted and then keyed so they compare the same way as the stored
                 // keys.
                 string tFareKey = SelfHolder046.ToKey(PostcodeFormatter.Format(TFare));
-                result = SelfHolder114.GetRaw(this, tFareKey);
+                result = this.GetRaw(tFareKey);
             }
 
             return result; 
@@ -180,7 +180,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
             {
                 string tFareKey = SelfHolder046.ToKey(PostcodeFormatter.Format(TFare));
                 string tFareDescKey = SelfHolder046.ToKey(PostcodeFormatter.Format(TFareDesc));
-                result = SelfHolder115.GetRaw(this, tFareKey, tFareDescKey);
+                result = this.GetRaw(tFareKey, tFareDescKey);
             }
             return result;
 
@@ -197,7 +197,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
                 // The building is normalised before keying, the same as for building names in the
                 // five-argument Get.
                 string buildKey = SelfHolder046.ToKey(PostcodeFormatter.Format(IndexKeys.NormaliseBuilding(Building)));
-                result = SetLookup.Execute(this, _query_2, new string[]
+                result = this.Get(_query_2, new string[]
                 {
                     tFareKey, tFareDescKey,buildKey
                 });
@@ -207,7 +207,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
         }
         public IStructuredSet Get(string TFare, string TfareDescriptor, string BuildingNumber, string BuildingName)
         {
-            return SelfHolder116.Get(this, TFare, TfareDescriptor, BuildingNumber, BuildingName, null);
+            return this.Get(TFare, TfareDescriptor, BuildingNumber, BuildingName, null);
         }
         /// <summary>
         /// Empty strings are turned into null so that "" and null mean the same thing below. A null
@@ -277,7 +277,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
                     case 1:
                         if (StringChecks.IsEmpty(tFareDescKey))
                         {
-                            structuredSet = SetLookup.Execute(this, this._query_5, new string[]
+                            structuredSet = this.Get(this._query_5, new string[]
                             {
                                 tFareKey,
                                 SelfHolder117.ItemAt(buildingKeys, 0)
@@ -285,7 +285,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
                         }
                         else
                         {
-                            structuredSet = SetLookup.Execute(this, this._query_2, new string[]
+                            structuredSet = this.Get(this._query_2, new string[]
                             {
                                 tFareKey,
                                 tFareDescKey,
@@ -296,7 +296,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
                     case 2:
                         if (StringChecks.IsEmpty(tFareDescKey))
                         {
-                            structuredSet = SetLookup.Execute(this, this._query_6, new string[]
+                            structuredSet = this.Get(this._query_6, new string[]
                             {
                                 tFareKey,
                                 SelfHolder117.ItemAt(buildingKeys, 0),
@@ -305,7 +305,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
                         }
                         else
                         {
-                            structuredSet = SetLookup.Execute(this, this._query_3, new string[]
+                            structuredSet = this.Get(this._query_3, new string[]
                             {
                                 tFareKey,
                                 tFareDescKey,
@@ -317,7 +317,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
                     case 3:
                         if (StringChecks.IsEmpty(tFareDescKey))
                         {
-                            structuredSet = SetLookup.Execute(this, this._query_7, new string[]
+                            structuredSet = this.Get(this._query_7, new string[]
                             {
                                 tFareKey,
                                 SelfHolder117.ItemAt(buildingKeys, 0),
@@ -327,7 +327,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
                         }
                         else
                         {
-                            structuredSet = SetLookup.Execute(this, this._query_4, new string[]
+                            structuredSet = this.Get(this._query_4, new string[]
                             {
                                 tFareKey,
                                 tFareDescKey,
@@ -349,11 +349,11 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
             }
             else if (StringChecks.IsEmpty(TfareDescriptor))
             {
-                found = SelfHolder114.GetRaw(this, tFareKey);
+                found = this.GetRaw(tFareKey);
             }
             else
             {
-                found = SelfHolder115.GetRaw(this, tFareKey, tFareDescKey);
+                found = this.GetRaw(tFareKey, tFareDescKey);
             }
 
             IStructuredSet result;
@@ -365,7 +365,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
             bool retry = found == null && !StringChecks.IsEmpty(tFareDescKey);
             if (retry)
             {
-                result = SelfHolder116.Get(this, StringJoiner.Join(StringTable.Lookup(14305), new string[]
+                result = this.Get(StringJoiner.Join(StringTable.Lookup(14305), new string[]
                 {
                     TFare,
                     TfareDescriptor
@@ -417,17 +417,17 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
             {
                 if (BuildingNumber != null)
                 {
-                    numberSet = SelfHolder118.GetRaw(this, BuildingNumber, tFareKey, tFareDescKey);
+                    numberSet = this.GetRaw(BuildingNumber, tFareKey, tFareDescKey);
                 }
                 if (BuildingName != null)
                 {
-                    nameSet = SelfHolder118.GetRaw(this, SelfHolder046.ToKey(PostcodeFormatter.Format(IndexKeys.NormaliseBuilding(BuildingName))), tFareKey, tFareDescKey);
+                    nameSet = this.GetRaw(SelfHolder046.ToKey(PostcodeFormatter.Format(IndexKeys.NormaliseBuilding(BuildingName))), tFareKey, tFareDescKey);
                 }
                 if (SubBuildingName != null)
                 {
                     // Sub-buildings use their own normaliser here, whereas the five-argument Get
                     // uses the building one.
-                    subBuildingSet = SelfHolder118.GetRaw(this, SelfHolder046.ToKey(PostcodeFormatter.Format(Holder537.NormaliseSubBuilding(SubBuildingName))), tFareKey, tFareDescKey);
+                    subBuildingSet = this.GetRaw(SelfHolder046.ToKey(PostcodeFormatter.Format(Holder537.NormaliseSubBuilding(SubBuildingName))), tFareKey, tFareDescKey);
                 }
 
                 // Number and name results are intersected first. The sub-building then narrows
@@ -443,11 +443,11 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
             }
             else if (NameEqualityChecker.Differ(TfareDescriptor, ""))
             {
-                result = SelfHolder115.GetRaw(this, tFareKey, tFareDescKey);
+                result = this.GetRaw(tFareKey, tFareDescKey);
             }
             else
             {
-                result = SelfHolder114.GetRaw(this, tFareKey);
+                result = this.GetRaw(tFareKey);
             }
             return result;
         }
@@ -480,15 +480,15 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
             {
                 using SQLiteCommand compactCommand = CommandFactory2.Create(StringTable.Lookup(14196), connection);
                 using SQLiteDataReader reader = ReaderFactory.Execute(compactCommand);
-                // The handler is registered before Import so that it receives record notifications
+                // The handler is registered before CreateIndexData so that it receives record notifications
                 // from the start of the read.
-                HandlerRegistrar.Register(this, eventHandler);
-                WarningLogger.Import(this, reader, StringTable.Lookup(14175), new string[]
+                this.recordNotificationHandler += eventHandler;
+                this.CreateIndexData(reader, StringTable.Lookup(14175), new string[]
                 {
                     StringTable.Lookup(14175),
                     StringTable.Lookup(14178)
                 });
-                SelfHolder082.CreateIndex(this, StringTable.Lookup(14175), StringTable.Lookup(14181), new string[]
+                this.CreateIndex(StringTable.Lookup(14175), StringTable.Lookup(14181), new string[]
                 {
                     StringTable.Lookup(14175),
                     StringTable.Lookup(14178)
@@ -505,16 +505,16 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
                 this._incAlias ? MessageFormatter2.FormatMessage(StringTable.Lookup(3327), AddressTextNormaliser.Replace(selection, StringTable.Lookup(3274), StringTable.Lookup(3207))) : null,
                 StringTable.Lookup(3219)), connection);
             using SQLiteDataReader dataReader = ReaderFactory.Execute(command);
-            HandlerRegistrar.Register(this, eventHandler);
+            this.recordNotificationHandler += eventHandler;
             // This path imports a third column that the compact path does not have, and its index
             // uses a different column set.
-            WarningLogger.Import(this, dataReader, StringTable.Lookup(14175), new string[]
+            this.CreateIndexData(dataReader, StringTable.Lookup(14175), new string[]
             {
                 StringTable.Lookup(14175),
                 StringTable.Lookup(14178),
                 StringTable.Lookup(3166)
             });
-            SelfHolder082.CreateIndex(this, StringTable.Lookup(14175), StringTable.Lookup(3104), new string[]
+            this.CreateIndex(StringTable.Lookup(14175), StringTable.Lookup(3104), new string[]
             {
                 StringTable.Lookup(14175),
                 StringTable.Lookup(3166)
