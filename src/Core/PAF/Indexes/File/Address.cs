@@ -155,7 +155,7 @@ namespace SydaVan.Core.PAF.Indexes.File
                 SQLiteDataReader rdr = cmd.ExecuteReader();
                 while (rdr.Read())
                 {
-                    var item = AddressItemFactory.Create(rdr);
+                    var item = new AddressItem(rdr);
                     item.EnableCompact(bw, m_compact);
 
                     recordsRead++;

@@ -1,10 +1,8 @@
-// Helpers that the PAF file indexes call and that no part holds.
+// A helper that the PAF file indexes call and that no part holds.
 using System.Data.SQLite;
 
 namespace SydaVan.Core.PAF.Indexes.File
 {
-    internal static class AddressItemFactory { public static AddressItem Create(SQLiteDataReader r) => new AddressItem(r); }
-
     /// <summary>
     /// A value an import database keeps under a key (version, record count). Nothing in the project
     /// names the table and columns it is kept in, so no query is made and there is no value.

@@ -93,10 +93,10 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
             // executing must happen under one lock, or two threads could mix their ids.
             lock (thisLock)
             {
-                ParameterValueSetter.SetValue(SqlParameterLocator.GetAt(CommandConverter.GetParameters(m_containsCommand.Command), 0), outCodeId);
-                ParameterValueSetter.SetValue(SqlParameterLocator.GetAt(CommandConverter.GetParameters(m_containsCommand.Command), 1), inCodeId);
+                m_containsCommand.Command.Parameters[0].Value = outCodeId;
+                m_containsCommand.Command.Parameters[1].Value = inCodeId;
 
-                count = (long)SqlScalarExecutor.ExecuteScalar(m_containsCommand.Command);
+                count = (long)m_containsCommand.Command.ExecuteScalar();
             }
 
             // Exactly one matching row counts as present; zero, or more than one, gives false.

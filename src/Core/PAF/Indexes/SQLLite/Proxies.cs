@@ -22,10 +22,6 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
     }
     internal static class SingletonHolder485 { public static SydaVan.Core.Indexes.MemorySingleIndex<string, long> GetInstance() => Static.OutcodeStringLUP; }
     internal static class SingletonHolder486 { public static SydaVan.Core.Indexes.MemorySingleIndex<string, long> GetInstance() => Static.IncodeStringLUP; }
-    internal static class CommandConverter { public static System.Data.SQLite.SQLiteParameterCollection GetParameters(System.Data.SQLite.SQLiteCommand command) => command.Parameters; }
-    internal static class SqlParameterLocator { public static System.Data.SQLite.SQLiteParameter GetAt(System.Data.SQLite.SQLiteParameterCollection parameters, int index) => parameters[index]; }
-    internal static class ParameterValueSetter { public static void SetValue(System.Data.SQLite.SQLiteParameter parameter, object value) => parameter.Value = value; }
-    internal static class SqlScalarExecutor { public static object ExecuteScalar(System.Data.SQLite.SQLiteCommand command) => command.ExecuteScalar(); }
     internal static class SelfHolder081
     {
         public static int GetSortLevel(IPAFSettings settings) => settings == null ? 0 : settings.PAFVersion;
@@ -51,11 +47,6 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
     internal static class ListHelper { public static void Add(System.Collections.Generic.List<string> list, string value) { if (!string.IsNullOrEmpty(value)) list.Add(value); } }
     internal static class StringListCounter { public static int Count(System.Collections.Generic.List<string> list) => list.Count; }
     internal static class Holder537 { public static string NormaliseSubBuilding(string name) => IndexKeys.NormaliseBuilding(name); }
-    internal static class ConnectionFactory3 { public static System.Data.SQLite.SQLiteConnection Create(string connectionString, bool parseViaFramework) => new System.Data.SQLite.SQLiteConnection(connectionString, parseViaFramework); }
-    internal static class ConnectionPasswordSetter { public static void SetPassword(System.Data.SQLite.SQLiteConnection connection, string password) => connection.SetPassword(password); }
-    internal static class ConnectionOpener { public static void Open(System.Data.SQLite.SQLiteConnection connection) => connection.Open(); }
-    internal static class CommandFactory2 { public static System.Data.SQLite.SQLiteCommand Create(string sql, System.Data.SQLite.SQLiteConnection connection) => new System.Data.SQLite.SQLiteCommand(sql, connection); }
-    internal static class ReaderFactory { public static System.Data.SQLite.SQLiteDataReader Execute(System.Data.SQLite.SQLiteCommand command) => command.ExecuteReader(); }
     internal static class StringFormatter { public static string Build(string a, string b, string c) => a + b + c; }
     internal static class CountyDescriptionFormatter { public static string Compose(params string[] parts) => string.Concat(parts); }
     internal static class AddressTextNormaliser { public static string Replace(string text, string from, string to) => text.Replace(from, to); }

@@ -458,13 +458,13 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
         /// </summary>
         public void CreateTFare(string sourceSQLFile, string SQLPassword, bool CompactDB, RecordNotificationHandler eventHandler, string filter = null)
         {
-            using SQLiteConnection connection = ConnectionFactory3.Create(MessageBuilder.Concat(StringTable.Lookup(14271), sourceSQLFile, StringTable.Lookup(14157)), true);
+            using SQLiteConnection connection = new SQLiteConnection(MessageBuilder.Concat(StringTable.Lookup(14271), sourceSQLFile, StringTable.Lookup(14157)), true);
             bool hasPassword = !StringChecks.IsEmpty(SQLPassword);
             if (hasPassword)
             {
-                ConnectionPasswordSetter.SetPassword(connection, SQLPassword);
+                connection.SetPassword(SQLPassword);
             }
-            ConnectionOpener.Open(connection);
+            connection.Open();
 
             // A non-null filter replaces the default where clause entirely, and is not added to
             // it.
@@ -478,8 +478,8 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
             // effect on it. It returns early with its own index definition.
             if (CompactDB)
             {
-                using SQLiteCommand compactCommand = CommandFactory2.Create(StringTable.Lookup(14196), connection);
-                using SQLiteDataReader reader = ReaderFactory.Execute(compactCommand);
+                using SQLiteCommand compactCommand = new SQLiteCommand(StringTable.Lookup(14196), connection);
+                using SQLiteDataReader reader = compactCommand.ExecuteReader();
                 // The handler is registered before CreateIndexData so that it receives record notifications
                 // from the start of the read.
                 this.recordNotificationHandler += eventHandler;
@@ -499,12 +499,12 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
             string selection = StringFormatter.Build(StringTable.Lookup(2271), whereClause, StringTable.Lookup(3274));
             // The alias selection is included only when incAlias was set at construction.
             // Otherwise null is passed in its place.
-            using SQLiteCommand command = CommandFactory2.Create(CountyDescriptionFormatter.Compose(
+            using SQLiteCommand command = new SQLiteCommand(CountyDescriptionFormatter.Compose(
                 StringTable.Lookup(3282),
                 AddressTextNormaliser.Replace(selection, StringTable.Lookup(3274), StringTable.Lookup(3307)),
                 this._incAlias ? MessageFormatter2.FormatMessage(StringTable.Lookup(3327), AddressTextNormaliser.Replace(selection, StringTable.Lookup(3274), StringTable.Lookup(3207))) : null,
                 StringTable.Lookup(3219)), connection);
-            using SQLiteDataReader dataReader = ReaderFactory.Execute(command);
+            using SQLiteDataReader dataReader = command.ExecuteReader();
             this.recordNotificationHandler += eventHandler;
             // This path imports a third column that the compact path does not have, and its index
             // uses a different column set.
