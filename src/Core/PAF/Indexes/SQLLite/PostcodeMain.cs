@@ -70,13 +70,13 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
 
             // An unknown outward code, or a lookup that throws, leaves outCode at -1. The query
             // still runs with that value instead of failing.
-            try { outCode = (int)PAFIndexer.getPAFPostcodesOutCodeDict().GetFirst(OutCode); } catch { }
+            try { outCode = (int)Static.OutcodeStringLUP.GetFirst(OutCode); } catch { }
 
             int inCode = -1;
 
             // A null inward code skips the lookup, so the query falls back to matching on the
             // outward code only.
-            try { if(InCode!=null) inCode = (int)PAFIndexer.getPAFPostcodesInCodeDict().GetFirst(InCode); } catch { }
+            try { if(InCode!=null) inCode = (int)Static.IncodeStringLUP.GetFirst(InCode); } catch { }
 
             if (subBuilding)
             {
@@ -103,34 +103,34 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
         /// </summary>
         public IStructuredSet Get(string OutCode, string Incode, string BuildingNumber, string BuildingName, string SubBuildingName)
         {
-            if (Utils.IsNullOrWhiteSpace(OutCode))
+            if (string.IsNullOrWhiteSpace(OutCode))
                 return null;
 
             IStructuredSet BuildingNumberSet = null, BuildingNameSet = null, SubBuildingNameSet = null;
 
-            if(Utils.IsNullOrWhiteSpace(BuildingNumber))
+            if(string.IsNullOrWhiteSpace(BuildingNumber))
                 BuildingNumber = null;
-            if (Utils.IsNullOrWhiteSpace(BuildingName))
+            if (string.IsNullOrWhiteSpace(BuildingName))
                 BuildingName = null;
-            if (Utils.IsNullOrWhiteSpace(SubBuildingName))
+            if (string.IsNullOrWhiteSpace(SubBuildingName))
                 SubBuildingName = null;
-            if (Utils.IsNullOrWhiteSpace(Incode))
+            if (string.IsNullOrWhiteSpace(Incode))
                 Incode = null;
 
             IStructuredSet results = null;
 
             // The sub-building set is joined into the OR only when a number or name is also
             // present.
-            if (!Utils.IsNullOrWhiteSpace(BuildingNumber) || !Utils.IsNullOrWhiteSpace(BuildingName))
+            if (!string.IsNullOrWhiteSpace(BuildingNumber) || !string.IsNullOrWhiteSpace(BuildingName))
             {
-                if (!Utils.IsNullOrWhiteSpace(BuildingNumber))
-                    BuildingNumberSet = GetB(Utils.TrimStart(TermParser.SafeParsename(BuildingNumber)), OutCode, Incode);
+                if (!string.IsNullOrWhiteSpace(BuildingNumber))
+                    BuildingNumberSet = GetB(BuildingNumber?.Trim().ToUpperInvariant().TrimStart(), OutCode, Incode);
 
                 if (BuildingName != null)
-                    BuildingNameSet = GetB(Utils.TrimStart(TermParser.SafeParsename(BuildingName)), OutCode, Incode);
+                    BuildingNameSet = GetB(BuildingName?.Trim().ToUpperInvariant().TrimStart(), OutCode, Incode);
 
                 if (SubBuildingName != null)
-                    SubBuildingNameSet = GetB(Utils.TrimStart(TermParser.SafeParsename(SubBuildingName)), OutCode, Incode, true);
+                    SubBuildingNameSet = GetB(SubBuildingName?.Trim().ToUpperInvariant().TrimStart(), OutCode, Incode, true);
 
                 // Combines the number, name and sub-building matches with OR, so a record that
                 // matches any one of them is returned.
@@ -140,7 +140,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
             {
                 // On its own, a sub-building name is looked up like a building name, without the
                 // sub-building flag.
-                results = GetB(Utils.TrimStart(TermParser.SafeParsename(SubBuildingName)), OutCode, Incode);
+                results = GetB(SubBuildingName?.Trim().ToUpperInvariant().TrimStart(), OutCode, Incode);
             }
 
             return results;
@@ -209,7 +209,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
             using (SQLiteConnection sourceCon = new SQLiteConnection("Data Source=" + sourceSQLFile + ";Read Only=True;Pooling=False;Compress=True;Cache Size=10000;", true))
             {
                 // A password is applied only when it is not blank.
-                if (!Utils.IsNullOrWhiteSpace(SQLPassword))
+                if (!string.IsNullOrWhiteSpace(SQLPassword))
                     sourceCon.SetPassword(SQLPassword);
 
                 sourceCon.Open();

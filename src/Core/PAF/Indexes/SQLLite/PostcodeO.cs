@@ -1,6 +1,7 @@
 using SydaVan.Core.Indexes.Compression;
 using SydaVan.Core.Indexes.Sets;
 using SydaVan.Core.Indexes.SQLLite;
+using SydaVan.Core.PAF.Resources;
 using System.Data.SQLite;
 using System.Linq;
 
@@ -41,7 +42,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
 
             try
             {
-                outCodeId = (int)SingletonHolder485.GetInstance().GetFirst(OutCode);
+                outCodeId = (int)Static.OutcodeStringLUP.GetFirst(OutCode);
             }
             catch { }
 
@@ -62,7 +63,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
             // Left empty, so results from this index follow no extra ordering.
             string orderBy = "";
 
-            this.m_outCodeCommand = this.AddCommand(StringTable.Lookup(12390), AliasBuilder.Concat(StringTable.Lookup(12395), orderBy), 1, StructuredSetType.IntervalTree);
+            this.m_outCodeCommand = this.AddCommand(StringTable.Lookup(12390), StringTable.Lookup(12395) + orderBy, 1, StructuredSetType.IntervalTree);
         }
         #endregion
 
@@ -90,7 +91,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
                 select = filter;
             }
 
-            this.CreateIndexData(sourceSQLFile, SQLPassword, AliasBuilder.Concat(StringTable.Lookup(12754), select), StringTable.Lookup(12725), eventHandler, new string[] { StringTable.Lookup(12614) });
+            this.CreateIndexData(sourceSQLFile, SQLPassword, StringTable.Lookup(12754) + select, StringTable.Lookup(12725), eventHandler, new string[] { StringTable.Lookup(12614) });
         }
         #endregion
     }

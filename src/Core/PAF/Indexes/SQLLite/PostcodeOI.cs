@@ -1,6 +1,7 @@
 using SydaVan.Core.Indexes.Compression;
 using SydaVan.Core.Indexes.Sets;
 using SydaVan.Core.Indexes.SQLLite;
+using SydaVan.Core.PAF.Resources;
 using System.Data.SQLite;
 using System.Linq;
 
@@ -35,13 +36,13 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
 
             try
             {
-                outCodeId = (int)SingletonHolder485.GetInstance().GetFirst(OutCode);
+                outCodeId = (int)Static.OutcodeStringLUP.GetFirst(OutCode);
             }
             catch { }
 
             try
             {
-                inCodeId = (int)SingletonHolder486.GetInstance().GetFirst(InCode);
+                inCodeId = (int)Static.IncodeStringLUP.GetFirst(InCode);
             }
             catch { }
 
@@ -71,7 +72,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
             // instead of throwing.
             try
             {
-                outCodeId = (int)SingletonHolder485.GetInstance().GetFirst(OutCode);
+                outCodeId = (int)Static.OutcodeStringLUP.GetFirst(OutCode);
             }
             catch
             {
@@ -80,7 +81,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
 
             try
             {
-                inCodeId = (int)SingletonHolder486.GetInstance().GetFirst(InCode);
+                inCodeId = (int)Static.IncodeStringLUP.GetFirst(InCode);
             }
             catch
             {
@@ -113,10 +114,10 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
             if (SelfHolder081.GetSortLevel(settings) > 0)
             {
                 int sortLevel = SelfHolder081.GetSortLevel(settings);
-                orderBy = MessageFormatter2.FormatMessage(StringTable.Lookup(12616), DbItemIndexer.ToText(ref sortLevel));
+                orderBy = MessageFormatter2.FormatMessage(StringTable.Lookup(12616), sortLevel.ToString());
             }
 
-            this.m_postcodeCommand = this.AddCommand(StringTable.Lookup(12624), AliasBuilder.Concat(StringTable.Lookup(12643), orderBy), 2, StructuredSetType.IntervalTree);
+            this.m_postcodeCommand = this.AddCommand(StringTable.Lookup(12624), StringTable.Lookup(12643) + orderBy, 2, StructuredSetType.IntervalTree);
             this.m_containsCommand = this.AddCommand(StringTable.Lookup(12599), StringTable.Lookup(13001), 2, StructuredSetType.Ordered);
         }
         #endregion
@@ -137,7 +138,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
             }
 
             // Unlike PostcodeO, two names are passed here, one per part of the postcode key.
-            this.CreateIndexData(sourceSQLFile, SQLPassword, AliasBuilder.Concat(StringTable.Lookup(12890), select), StringTable.Lookup(13257), eventHandler, new string[] { StringTable.Lookup(13280), StringTable.Lookup(13290) });
+            this.CreateIndexData(sourceSQLFile, SQLPassword, StringTable.Lookup(12890) + select, StringTable.Lookup(13257), eventHandler, new string[] { StringTable.Lookup(13280), StringTable.Lookup(13290) });
         }
         #endregion
     }

@@ -15,52 +15,12 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
         /// <summary>The street name under which a town's own row sorts before its streets.</summary>
         public const string TownSortOrder = "";
     }
-    internal static class AliasBuilder
-    {
-        public static string Concat(string a, string b) => a + b;
-        public static string Append(string a, string b) => a + b;
-    }
-    internal static class SingletonHolder485 { public static SydaVan.Core.Indexes.MemorySingleIndex<string, long> GetInstance() => Static.OutcodeStringLUP; }
-    internal static class SingletonHolder486 { public static SydaVan.Core.Indexes.MemorySingleIndex<string, long> GetInstance() => Static.IncodeStringLUP; }
     internal static class SelfHolder081
     {
         public static int GetSortLevel(IPAFSettings settings) => settings == null ? 0 : settings.PAFVersion;
-        public static int GetLimitValue(IPAFSettings settings) => ((Settings)settings).MaxTFares;
     }
-    internal static class DbItemIndexer
-    {
-        public static string ToText(ref int value) => value.ToString();
-        public static string Text(object value) => value == null ? null : value.ToString();
-        public static string Text(ref int value) => value.ToString();
-    }
-
-    internal static class SelfHolder111 { public static bool IsReady(DBSettings settings) => settings.HasTables; }
-    internal static class SelfHolder085 { public static int RecordCount(DBSettings settings) => settings.PAFVersion; }
-    internal static class SelfHolder041 { public static void SetInfo(IndexBase index, string info) => System.Diagnostics.Trace.WriteLine(info); }
-    internal static class SelfHolder112 { public static int GetLimit(IPAFSettings settings) => ((Settings)settings).MaxTFares; }
-    internal static class SelfHolder046 { public static string ToKey(string text) => text == null ? null : text.Replace(" ", string.Empty); }
-    internal static class PostcodeFormatter { public static string Format(string text) => text == null ? null : text.Trim().ToUpperInvariant(); }
     internal static class SelfHolder119 { public static IStructuredSet Intersect(IStructuredSet a, IStructuredSet b) => a == null ? b : b == null ? a : a.Intersection(b); }
-    internal static class SelfHolder117 { public static string ItemAt(System.Collections.Generic.List<string> list, int index) => list[index]; }
-    internal static class StringLength { public static int Length(string text) => text.Length; }
-    internal static class ListFactory2 { public static System.Collections.Generic.List<string> Create() => new System.Collections.Generic.List<string>(); }
     internal static class ListHelper { public static void Add(System.Collections.Generic.List<string> list, string value) { if (!string.IsNullOrEmpty(value)) list.Add(value); } }
-    internal static class StringListCounter { public static int Count(System.Collections.Generic.List<string> list) => list.Count; }
-    internal static class Holder537 { public static string NormaliseSubBuilding(string name) => IndexKeys.NormaliseBuilding(name); }
-    internal static class StringFormatter { public static string Build(string a, string b, string c) => a + b + c; }
-    internal static class CountyDescriptionFormatter { public static string Compose(params string[] parts) => string.Concat(parts); }
-    internal static class AddressTextNormaliser { public static string Replace(string text, string from, string to) => text.Replace(from, to); }
-    internal static class Utils
-    {
-        public static bool IsNullOrWhiteSpace(string text) => string.IsNullOrWhiteSpace(text);
-        public static string TrimStart(string text) => text == null ? null : text.TrimStart();
-    }
-    internal static class TermParser { public static string SafeParsename(string name) => name == null ? null : name.Trim().ToUpperInvariant(); }
-    internal static class PAFIndexer
-    {
-        public static SydaVan.Core.Indexes.MemorySingleIndex<string, long> getPAFPostcodesOutCodeDict() => Static.OutcodeStringLUP;
-        public static SydaVan.Core.Indexes.MemorySingleIndex<string, long> getPAFPostcodesInCodeDict() => Static.IncodeStringLUP;
-    }
     internal static class SetBuilder
     {
         public static bool IsNullOrEmpty(IStructuredSet set) => set == null || set.Count == 0;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
+using System.Diagnostics;
 using System.IO;
 using System.Windows.Forms;
 using System.Data.SQLite;
@@ -44,19 +45,19 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
             this.ChangeSettings(new Settings(true));
             bool ready = DB.CurrentSettings != null
                 && SingletonHolder280.IsValidDatabase(DB.CurrentSettings)
-                && SelfHolder111.IsReady(DB.CurrentSettings);
+                && DB.CurrentSettings.HasTables;
             if (ready)
             {
                 string s = StringTable.Lookup(13307);
                 // The record count is appended to the info text only when it is above zero, so an
                 // empty index shows the base text alone.
-                bool hasRecords = SelfHolder085.RecordCount(DB.CurrentSettings) > 0;
+                bool hasRecords = DB.CurrentSettings.PAFVersion > 0;
                 if (hasRecords)
                 {
-                    int count = SelfHolder085.RecordCount(DB.CurrentSettings);
-                    s = MessageBuilder.Concat(s, StringTable.Lookup(13142), DbItemIndexer.Text(ref count));
+                    int count = DB.CurrentSettings.PAFVersion;
+                    s = MessageBuilder.Concat(s, StringTable.Lookup(13142), count.ToString());
                 }
-                SelfHolder041.SetInfo(this, s);
+                Trace.WriteLine(s);
             }
         }
 
@@ -69,23 +70,23 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
             string limitClause = "";
             // When the limit is zero or below, the clause stays empty and the queries run
             // unbounded.
-            bool hasLimit = SelfHolder112.GetLimit(settings) > 0;
+            bool hasLimit = ((Settings)settings).MaxTFares > 0;
             if (hasLimit)
             {
-                int limit = SelfHolder081.GetLimitValue(settings);
-                limitClause = MessageFormatter2.FormatMessage(StringTable.Lookup(13159), DbItemIndexer.Text(ref limit));
+                int limit = ((Settings)settings).MaxTFares;
+                limitClause = MessageFormatter2.FormatMessage(StringTable.Lookup(13159), limit.ToString());
             }
             // The integer passed with each query is its parameter count, and every Execute call
             // must pass exactly that many keys. Queries 0 to 4 take 1, 2, 3, 4 and 5 keys. Queries
             // 5 to 7 take 2, 3 and 4 keys, as 1 to 4 do but without the descriptor key.
-            this._query_1 = this.AddCommand(StringTable.Lookup(13167), AliasBuilder.Append(StringTable.Lookup(13177), limitClause), 2, StructuredSetType.IntervalTree);
-            this._query_0 = this.AddCommand(StringTable.Lookup(13454), AliasBuilder.Append(StringTable.Lookup(13463), limitClause), 1, StructuredSetType.IntervalTree);
-            this._query_2 = this.AddCommand(StringTable.Lookup(13378), AliasBuilder.Append(StringTable.Lookup(13412), limitClause), 3, StructuredSetType.Ordered);
-            this._query_3 = this.AddCommand(StringTable.Lookup(13746), AliasBuilder.Append(StringTable.Lookup(13660), limitClause), 4, StructuredSetType.Ordered);
-            this._query_4 = this.AddCommand(StringTable.Lookup(13347), AliasBuilder.Append(StringTable.Lookup(13781), limitClause), 5, StructuredSetType.Ordered);
-            this._query_5 = this.AddCommand(StringTable.Lookup(13510), AliasBuilder.Append(StringTable.Lookup(13527), limitClause), 2, StructuredSetType.Ordered);
-            this._query_6 = this.AddCommand(StringTable.Lookup(13611), AliasBuilder.Append(StringTable.Lookup(14028), limitClause), 3, StructuredSetType.Ordered);
-            this._query_7 = this.AddCommand(StringTable.Lookup(13973), AliasBuilder.Append(StringTable.Lookup(14000), limitClause), 4, StructuredSetType.Ordered);
+            this._query_1 = this.AddCommand(StringTable.Lookup(13167), StringTable.Lookup(13177) + limitClause, 2, StructuredSetType.IntervalTree);
+            this._query_0 = this.AddCommand(StringTable.Lookup(13454), StringTable.Lookup(13463) + limitClause, 1, StructuredSetType.IntervalTree);
+            this._query_2 = this.AddCommand(StringTable.Lookup(13378), StringTable.Lookup(13412) + limitClause, 3, StructuredSetType.Ordered);
+            this._query_3 = this.AddCommand(StringTable.Lookup(13746), StringTable.Lookup(13660) + limitClause, 4, StructuredSetType.Ordered);
+            this._query_4 = this.AddCommand(StringTable.Lookup(13347), StringTable.Lookup(13781) + limitClause, 5, StructuredSetType.Ordered);
+            this._query_5 = this.AddCommand(StringTable.Lookup(13510), StringTable.Lookup(13527) + limitClause, 2, StructuredSetType.Ordered);
+            this._query_6 = this.AddCommand(StringTable.Lookup(13611), StringTable.Lookup(14028) + limitClause, 3, StructuredSetType.Ordered);
+            this._query_7 = this.AddCommand(StringTable.Lookup(13973), StringTable.Lookup(14000) + limitClause, 4, StructuredSetType.Ordered);
         }
 
         /// <summary>
@@ -166,7 +167,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
             {
                 // Inputs are formatted and then keyed so they compare the same way as the stored
                 // keys.
-                string tFareKey = SelfHolder046.ToKey(PostcodeFormatter.Format(TFare));
+                string tFareKey = TFare?.Trim().ToUpperInvariant().Replace(" ", string.Empty);
                 result = this.GetRaw(tFareKey);
             }
 
@@ -178,8 +179,8 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
             bool flag = !StringChecks.IsEmpty(TFare);
             if (flag)
             {
-                string tFareKey = SelfHolder046.ToKey(PostcodeFormatter.Format(TFare));
-                string tFareDescKey = SelfHolder046.ToKey(PostcodeFormatter.Format(TFareDesc));
+                string tFareKey = TFare?.Trim().ToUpperInvariant().Replace(" ", string.Empty);
+                string tFareDescKey = TFareDesc?.Trim().ToUpperInvariant().Replace(" ", string.Empty);
                 result = this.GetRaw(tFareKey, tFareDescKey);
             }
             return result;
@@ -192,11 +193,11 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
             bool flag = !StringChecks.IsEmpty(TFare);
             if (flag)
             {
-                string tFareKey = SelfHolder046.ToKey(PostcodeFormatter.Format(TFare));
-                string tFareDescKey = SelfHolder046.ToKey(PostcodeFormatter.Format(TFareDesc));
+                string tFareKey = TFare?.Trim().ToUpperInvariant().Replace(" ", string.Empty);
+                string tFareDescKey = TFareDesc?.Trim().ToUpperInvariant().Replace(" ", string.Empty);
                 // The building is normalised before keying, the same as for building names in the
                 // five-argument Get.
-                string buildKey = SelfHolder046.ToKey(PostcodeFormatter.Format(IndexKeys.NormaliseBuilding(Building)));
+                string buildKey = IndexKeys.NormaliseBuilding(Building)?.Trim().ToUpperInvariant().Replace(" ", string.Empty);
                 result = this.Get(_query_2, new string[]
                 {
                     tFareKey, tFareDescKey,buildKey
@@ -220,17 +221,17 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
                 return null;
             }
 
-            if (BuildingNumber != null && StringLength.Length(BuildingNumber) == 0)
+            if (BuildingNumber != null && BuildingNumber.Length == 0)
             {
                 BuildingNumber = null;
             }
 
-            if (BuildingName != null && StringLength.Length(BuildingName) == 0)
+            if (BuildingName != null && BuildingName.Length == 0)
             {
                 BuildingName = null;
             }
 
-            if (SubBuildingName != null && StringLength.Length(SubBuildingName) == 0)
+            if (SubBuildingName != null && SubBuildingName.Length == 0)
             {
                 SubBuildingName = null;
             }
@@ -240,8 +241,8 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
                 TfareDescriptor = "";
             }
 
-            string tFareKey = SelfHolder046.ToKey(PostcodeFormatter.Format(TFare));
-            string tFareDescKey = SelfHolder046.ToKey(PostcodeFormatter.Format(TfareDescriptor));
+            string tFareKey = TFare?.Trim().ToUpperInvariant().Replace(" ", string.Empty);
+            string tFareDescKey = TfareDescriptor?.Trim().ToUpperInvariant().Replace(" ", string.Empty);
             IStructuredSet found = null;
 
             // A sub-building on its own never narrows the search. It is used only when a number or
@@ -251,7 +252,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
             {
                 // Keys go in a fixed order: number, then name, then sub-building. The queries bind
                 // them in that order, so changing it would match the wrong columns.
-                List<string> buildingKeys = ListFactory2.Create();
+                List<string> buildingKeys = new List<string>();
                 if (BuildingNumber != null)
                 {
                     // The building number is added as given, without normalising or keying, unlike
@@ -260,11 +261,11 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
                 }
                 if (BuildingName != null)
                 {
-                    ListHelper.Add(buildingKeys, SelfHolder046.ToKey(PostcodeFormatter.Format(IndexKeys.NormaliseBuilding(BuildingName))));
+                    ListHelper.Add(buildingKeys, IndexKeys.NormaliseBuilding(BuildingName)?.Trim().ToUpperInvariant().Replace(" ", string.Empty));
                 }
                 if (SubBuildingName != null)
                 {
-                    ListHelper.Add(buildingKeys, SelfHolder046.ToKey(PostcodeFormatter.Format(IndexKeys.NormaliseBuilding(SubBuildingName))));
+                    ListHelper.Add(buildingKeys, IndexKeys.NormaliseBuilding(SubBuildingName)?.Trim().ToUpperInvariant().Replace(" ", string.Empty));
                 }
 
                 IStructuredSet structuredSet = null;
@@ -272,7 +273,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
                 // key. Each count has a pair of queries, one with the descriptor and one without.
                 // For example, a number plus a name with no descriptor gives 2 keys and query 6,
                 // called with 3 parameters.
-                switch (StringListCounter.Count(buildingKeys))
+                switch (buildingKeys.Count)
                 {
                     case 1:
                         if (StringChecks.IsEmpty(tFareDescKey))
@@ -280,7 +281,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
                             structuredSet = this.Get(this._query_5, new string[]
                             {
                                 tFareKey,
-                                SelfHolder117.ItemAt(buildingKeys, 0)
+                                buildingKeys[0]
                             });
                         }
                         else
@@ -289,7 +290,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
                             {
                                 tFareKey,
                                 tFareDescKey,
-                                SelfHolder117.ItemAt(buildingKeys, 0)
+                                buildingKeys[0]
                             });
                         }
                         break;
@@ -299,8 +300,8 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
                             structuredSet = this.Get(this._query_6, new string[]
                             {
                                 tFareKey,
-                                SelfHolder117.ItemAt(buildingKeys, 0),
-                                SelfHolder117.ItemAt(buildingKeys, 1)
+                                buildingKeys[0],
+                                buildingKeys[1]
                             });
                         }
                         else
@@ -309,8 +310,8 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
                             {
                                 tFareKey,
                                 tFareDescKey,
-                                SelfHolder117.ItemAt(buildingKeys, 0),
-                                SelfHolder117.ItemAt(buildingKeys, 1)
+                                buildingKeys[0],
+                                buildingKeys[1]
                             });
                         }
                         break;
@@ -320,9 +321,9 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
                             structuredSet = this.Get(this._query_7, new string[]
                             {
                                 tFareKey,
-                                SelfHolder117.ItemAt(buildingKeys, 0),
-                                SelfHolder117.ItemAt(buildingKeys, 1),
-                                SelfHolder117.ItemAt(buildingKeys, 2)
+                                buildingKeys[0],
+                                buildingKeys[1],
+                                buildingKeys[2]
                             });
                         }
                         else
@@ -331,9 +332,9 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
                             {
                                 tFareKey,
                                 tFareDescKey,
-                                SelfHolder117.ItemAt(buildingKeys, 0),
-                                SelfHolder117.ItemAt(buildingKeys, 1),
-                                SelfHolder117.ItemAt(buildingKeys, 2)
+                                buildingKeys[0],
+                                buildingKeys[1],
+                                buildingKeys[2]
                             });
                         }
                         break;
@@ -383,7 +384,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
         /// </summary>
         public IStructuredSet Get(string TFare, string TfareDescriptor, string Town, string BuildingNumber, string BuildingName, string SubBuildingName)
         {
-            if (TFare == null || StringLength.Length(TFare) == 0)
+            if (TFare == null || TFare.Length == 0)
             {
                 return null;
             }
@@ -392,20 +393,20 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
             IStructuredSet numberSet = null;
             IStructuredSet subBuildingSet = null;
 
-            if (BuildingName != null && StringLength.Length(BuildingName) == 0)
+            if (BuildingName != null && BuildingName.Length == 0)
             {
                 BuildingName = null;
             }
 
-            if (SubBuildingName != null && StringLength.Length(SubBuildingName) == 0)
+            if (SubBuildingName != null && SubBuildingName.Length == 0)
             {
                 SubBuildingName = null;
             }
 
-            string tFareKey = SelfHolder046.ToKey(PostcodeFormatter.Format(TFare));
+            string tFareKey = TFare?.Trim().ToUpperInvariant().Replace(" ", string.Empty);
             // The descriptor key is taken before a null descriptor is replaced by "", so the key
             // comes from the original value.
-            string tFareDescKey = SelfHolder046.ToKey(PostcodeFormatter.Format(TfareDescriptor));
+            string tFareDescKey = TfareDescriptor?.Trim().ToUpperInvariant().Replace(" ", string.Empty);
             IStructuredSet result = null;
             if (TfareDescriptor == null)
             {
@@ -421,13 +422,13 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
                 }
                 if (BuildingName != null)
                 {
-                    nameSet = this.GetRaw(SelfHolder046.ToKey(PostcodeFormatter.Format(IndexKeys.NormaliseBuilding(BuildingName))), tFareKey, tFareDescKey);
+                    nameSet = this.GetRaw(IndexKeys.NormaliseBuilding(BuildingName)?.Trim().ToUpperInvariant().Replace(" ", string.Empty), tFareKey, tFareDescKey);
                 }
                 if (SubBuildingName != null)
                 {
                     // Sub-buildings use their own normaliser here, whereas the five-argument Get
                     // uses the building one.
-                    subBuildingSet = this.GetRaw(SelfHolder046.ToKey(PostcodeFormatter.Format(Holder537.NormaliseSubBuilding(SubBuildingName))), tFareKey, tFareDescKey);
+                    subBuildingSet = this.GetRaw(IndexKeys.NormaliseBuilding(SubBuildingName)?.Trim().ToUpperInvariant().Replace(" ", string.Empty), tFareKey, tFareDescKey);
                 }
 
                 // Number and name results are intersected first. The sub-building then narrows
@@ -496,13 +497,13 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
                 return;
             }
 
-            string selection = StringFormatter.Build(StringTable.Lookup(2271), whereClause, StringTable.Lookup(3274));
+            string selection = StringTable.Lookup(2271) + whereClause + StringTable.Lookup(3274);
             // The alias selection is included only when incAlias was set at construction.
             // Otherwise null is passed in its place.
-            using SQLiteCommand command = new SQLiteCommand(CountyDescriptionFormatter.Compose(
+            using SQLiteCommand command = new SQLiteCommand(string.Concat(
                 StringTable.Lookup(3282),
-                AddressTextNormaliser.Replace(selection, StringTable.Lookup(3274), StringTable.Lookup(3307)),
-                this._incAlias ? MessageFormatter2.FormatMessage(StringTable.Lookup(3327), AddressTextNormaliser.Replace(selection, StringTable.Lookup(3274), StringTable.Lookup(3207))) : null,
+                selection.Replace(StringTable.Lookup(3274), StringTable.Lookup(3307)),
+                this._incAlias ? MessageFormatter2.FormatMessage(StringTable.Lookup(3327), selection.Replace(StringTable.Lookup(3274), StringTable.Lookup(3207))) : null,
                 StringTable.Lookup(3219)), connection);
             using SQLiteDataReader dataReader = command.ExecuteReader();
             this.recordNotificationHandler += eventHandler;
