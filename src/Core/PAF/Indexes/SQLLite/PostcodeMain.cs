@@ -162,9 +162,9 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
             IStructuredSet newSet = setType == StructuredSetType.Ordered ?
                 (IStructuredSet)new OrderedSet() : new IntervalTreeSets();
 
-            newSet.Clear();
+            newSet.Lock();
 
-            using (var e = a.GetEnumeratorI())
+            using (var e = a.GetPoints().GetEnumerator())
                 while (e.MoveNext())
                 {
                     int val = e.Current;
@@ -175,7 +175,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
                 }
 
             // The new set is finalised before it is returned, so callers receive a completed set.
-            newSet.Finalise();
+            newSet.UnLock();
             return newSet;
         }
 
