@@ -26,7 +26,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
             // otherwise the county starts empty.
             if (SydaVan.Core.PAF.Resources.DB.CurrentSettings != null
                 && SingletonHolder280.IsValidDatabase(SydaVan.Core.PAF.Resources.DB.CurrentSettings)
-                && SelfHolder040.VerifyDatabase(SydaVan.Core.PAF.Resources.DB.CurrentSettings))
+                && DatabaseFile.Exists(SydaVan.Core.PAF.Resources.DB.CurrentSettings))
                 LoadIndex(StringTable.Lookup(11404));
         }
 

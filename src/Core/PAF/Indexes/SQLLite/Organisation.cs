@@ -36,16 +36,16 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
 
             // The title is set only when current settings exist, are valid and the database
             // exists; otherwise Title keeps the base value.
-            if ((Resources.DB.CurrentSettings != null) && SingletonHolder280.IsValidDatabase(Resources.DB.CurrentSettings) && SelfHolder049.DatabaseExists(Resources.DB.CurrentSettings))
+            if ((Resources.DB.CurrentSettings != null) && SingletonHolder280.IsValidDatabase(Resources.DB.CurrentSettings) && DatabaseFile.Exists(Resources.DB.CurrentSettings))
             {
 
                 var DBTitle = "Organisation";
-                if (SelfHolder050.DatabaseCount(Resources.DB.CurrentSettings) > 0)
+                if (DatabaseFile.Count(Resources.DB.CurrentSettings) > 0)
                 {
 
                     // A database count of 3 gives the title "Organisation 3"; a count of zero
                     // leaves plain "Organisation".
-                    DBTitle = String.Concat(DBTitle, " ", SelfHolder050.DatabaseCount(Resources.DB.CurrentSettings));
+                    DBTitle = String.Concat(DBTitle, " ", DatabaseFile.Count(Resources.DB.CurrentSettings));
 
                 }
 

@@ -111,9 +111,9 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
             string orderBy = "";
 
             // A sort level of zero or less adds no ordering clause.
-            if (SelfHolder081.GetSortLevel(settings) > 0)
+            if (IndexSettings.GetSortLevel(settings) > 0)
             {
-                int sortLevel = SelfHolder081.GetSortLevel(settings);
+                int sortLevel = IndexSettings.GetSortLevel(settings);
                 orderBy = MessageFormatter2.FormatMessage(StringTable.Lookup(12616), sortLevel.ToString());
             }
 

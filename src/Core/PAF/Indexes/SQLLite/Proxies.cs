@@ -7,19 +7,20 @@ using SydaVan.Core.PAF.Resources;
 
 namespace SydaVan.Core.PAF.Indexes.SQLLite
 {
-    internal static class SelfHolder040 { public static bool VerifyDatabase(DBSettings settings) => settings != null && System.IO.File.Exists(settings.DBPath); }
-    internal static class SelfHolder049 { public static bool DatabaseExists(DBSettings settings) => settings != null && System.IO.File.Exists(settings.DBPath); }
-    internal static class SelfHolder050 { public static int DatabaseCount(DBSettings settings) => settings == null || string.IsNullOrEmpty(settings.DBPath) ? 0 : 1; }
+    internal static class DatabaseFile
+    {
+        public static bool Exists(DBSettings settings) => settings != null && System.IO.File.Exists(settings.DBPath);
+        public static int Count(DBSettings settings) => settings == null || string.IsNullOrEmpty(settings.DBPath) ? 0 : 1;
+    }
     internal static class CommonSchema
     {
         /// <summary>The street name under which a town's own row sorts before its streets.</summary>
         public const string TownSortOrder = "";
     }
-    internal static class SelfHolder081
+    internal static class IndexSettings
     {
         public static int GetSortLevel(IPAFSettings settings) => settings == null ? 0 : settings.PAFVersion;
     }
-    internal static class SelfHolder119 { public static IStructuredSet Intersect(IStructuredSet a, IStructuredSet b) => a == null ? b : b == null ? a : a.Intersection(b); }
     internal static class ListHelper { public static void Add(System.Collections.Generic.List<string> list, string value) { if (!string.IsNullOrEmpty(value)) list.Add(value); } }
     internal static class SetBuilder
     {
@@ -32,7 +33,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
             return result;
         }
     }
-    internal static class StructuredSetManager { public static IStructuredSet And(IStructuredSet a, IStructuredSet b) => SelfHolder119.Intersect(a, b); }
+    internal static class StructuredSetManager { public static IStructuredSet And(IStructuredSet a, IStructuredSet b) => a == null ? b : b == null ? a : a.Intersection(b); }
     /// <summary>The sets of an index kept in memory, by key.</summary>
     public class DictSets : System.Collections.Generic.Dictionary<string, IStructuredSet> { }
     internal class TokenRecord { }
@@ -40,12 +41,6 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
     {
         /// <summary>A building or town text without punctuation and outer spaces.</summary>
         public static string Clean(string text) => text == null ? null : System.Text.RegularExpressions.Regex.Replace(text, @"[^\w\s]", string.Empty).Trim();
-    }
-    internal static class StructuredSetExtensions
-    {
-        public static void Clear(this IStructuredSet set) => set.Lock();
-        public static void Finalise(this IStructuredSet set) => set.UnLock();
-        public static System.Collections.Generic.IEnumerator<int> GetEnumeratorI(this IStructuredSet set) => set.GetPoints().GetEnumerator();
     }
     internal static class PAFSettingsExtensions
     {

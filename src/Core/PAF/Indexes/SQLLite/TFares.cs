@@ -434,8 +434,8 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
                 // Number and name results are intersected first. The sub-building then narrows
                 // that result only when the narrowed set is non-empty, so a sub-building that
                 // matches nothing never empties the result.
-                result = SelfHolder119.Intersect(numberSet, nameSet);
-                IStructuredSet narrowed = SelfHolder119.Intersect(result, subBuildingSet);
+                result = StructuredSetManager.And(numberSet, nameSet);
+                IStructuredSet narrowed = StructuredSetManager.And(result, subBuildingSet);
                 bool flag = narrowed != null && KeySetCounter.Count(narrowed) > 0;
                 if (flag)
                 {
