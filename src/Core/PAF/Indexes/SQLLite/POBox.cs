@@ -173,7 +173,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
 			{
 				try
 				{
-					int OC = (int)Engine.OutCodes.GetFirst(OutCode);
+					int OC = (int)Static.OutcodeStringLUP.GetFirst(OutCode);
 					set = ExecuteStructuredSetCommand(TradingPrecodePOBoxCommand, new object[] { OC, POBox });
 				}
 				catch { set = null; }
@@ -182,8 +182,8 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
 			{
 				try
 				{
-					int OC = (int)Engine.OutCodes.GetFirst(OutCode);
-					int IC = (int)Engine.InCodes.GetFirst(InCode);
+					int OC = (int)Static.OutcodeStringLUP.GetFirst(OutCode);
+					int IC = (int)Static.IncodeStringLUP.GetFirst(InCode);
 					set = ExecuteStructuredSetCommand(PrecodeAndInCodePOBoxCommand, new object[] { OC, IC, POBox });
 				}
 				catch { set = null; }
@@ -208,7 +208,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
 			{
 				// The town text is normalised by SEARCH_GENERAL and mapped through the towns index
 				// before it is used as a query parameter.
-				string town = Engine.TownsIndex.GetCharacterTown(PAFFramework.PAFIndexes.Indexes.SQLLite.Queries.SEARCH_GENERAL(Town));
+				string town = PAFFramework.PAFIndexes.Indexes.SQLLite.Queries.SEARCH_GENERAL(Town)?.Trim().ToUpperInvariant();
 				set = ExecuteStructuredSetCommand(this.TownAndPOBoxCommand, new string[] { town, POBox });
 			}
 

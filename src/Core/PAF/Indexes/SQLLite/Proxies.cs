@@ -50,16 +50,6 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
     }
 }
 
-namespace SydaVan.Engine
-{
-    using SydaVan.Core.PAF.Resources;
-
-    /// <summary>The outcode and incode ids of the PAF lookups, and town names as the indexes key them.</summary>
-    internal static class OutCodes { public static long GetFirst(string outcode) => Static.OutcodeStringLUP.GetFirst(outcode); }
-    internal static class InCodes { public static long GetFirst(string incode) => Static.IncodeStringLUP.GetFirst(incode); }
-    internal static class TownsIndex { public static string GetCharacterTown(string town) => town == null ? null : town.Trim().ToUpperInvariant(); }
-}
-
 namespace PAFFramework.PAFIndexes.Indexes.SQLLite
 {
     /// <summary>
