@@ -92,13 +92,13 @@ namespace SydaVan.Core.PAF.Indexes
 				string[] obj = new string[]
 				{
 					StringTable.Lookup(21177),
-					(ListExtensions.Join(
+					(string.Join(
 						StringTable.Lookup(21101),
 						this.PostTownLOCAlias
 							.Select<lstring, string>(a => a.ToString())
 					)
 					+ StringTable.Lookup(21101)
-					+ ListExtensions.Join(
+					+ string.Join(
 						StringTable.Lookup(21101),
 						this.PostTownPNRREQAlias
 							.Select<lstring, string>(a => a.ToString())

@@ -1,4 +1,5 @@
 using NLog;
+using SydaVan.Core.PAF.Resources;
 using SydaVan.Core.PAF.Score;
 using SydaVan.LL.SortMessages;
 using System;
@@ -16,11 +17,11 @@ namespace SydaVan.Core.PAF.Indexes
                 {
                     // Without an OI record, an empty parsed record is cached so later reads do not
                     // retry. DepartmentName then returns whatever that empty record yields.
-                    this.OrganisationIndex = this.m_addressItem.HasOIRecord() ? this.m_addressItem.GetOIRecord() : PAFRecordOI.ParseString(null, null, null);
+                    this.OrganisationIndex = this.m_addressItem.HasOIRecord() ? this.m_addressItem.GetOIRecord() : new Tuple<string, string, string>(null, null, null);
                 }
                 if (this.OrganisationIndex != null)
                 {
-                    return this.OrganisationIndex.DepartmentName();
+                    return this.OrganisationIndex.Item3;
                 }
                 return null;
             }
@@ -218,7 +219,7 @@ namespace SydaVan.Core.PAF.Indexes
                     // all three.
                     if (this.m_localityItem == null)
                     {
-                        this.m_localityItem = LL.Memory.PAF.GetLocalityLookup().GetFirst(new int[]
+                        this.m_localityItem = Static.LocalityLUP.GetFirst(new int[]
                         {
                             (int)this.m_addressItem.DoubleDependentLocalityID
                         });
@@ -241,7 +242,7 @@ namespace SydaVan.Core.PAF.Indexes
                 {
                     if (this.m_localityItem == null)
                     {
-                        this.m_localityItem = LL.Memory.PAF.GetLocalityLookup().GetFirst(new int[]
+                        this.m_localityItem = Static.LocalityLUP.GetFirst(new int[]
                         {
                             (int)this.m_addressItem.DoubleDependentLocalityID
                         });
@@ -250,10 +251,10 @@ namespace SydaVan.Core.PAF.Indexes
                     // one. Otherwise the property returns null.
                     if (this.m_localityItem.DependantLocalityID > 0 && this.m_DependantLocality == null)
                     {
-                        this.m_DependantLocality = Main.SiftHelper(LL.Memory.PAF.GetDependentLocalityLookup().GetFirst(new int[]
+                        this.m_DependantLocality = Static.DependantLocality.GetFirst(new int[]
                         {
                             this.m_localityItem.DependantLocalityID
-                        }));
+                        })?.ToString();
                     }
                     result = this.m_DependantLocality;
                 }
@@ -273,7 +274,7 @@ namespace SydaVan.Core.PAF.Indexes
                 {
                     if (this.m_localityItem == null)
                     {
-                        this.m_localityItem = LL.Memory.PAF.GetLocalityLookup().GetFirst(new int[]
+                        this.m_localityItem = Static.LocalityLUP.GetFirst(new int[]
                         {
                             (int)this.m_addressItem.DoubleDependentLocalityID
                         });
@@ -282,10 +283,10 @@ namespace SydaVan.Core.PAF.Indexes
                     // over the post-town lookup runs once per instance.
                     if (this.m_PostTown == null)
                     {
-                        this.m_PostTown = Main.SiftHelper(LL.Memory.PAF.GetPostTownLookup().GetFirst(new int[]
+                        this.m_PostTown = Static.PostTownIDLUP.GetFirst(new int[]
                         {
                             this.m_localityItem.PostTownID
-                        }));
+                        })?.ToString();
                     }
                     result = this.m_PostTown;
                 }
@@ -322,7 +323,7 @@ namespace SydaVan.Core.PAF.Indexes
             {
                 if (this.m_POBoxNumber == null)
                 {
-                    string poBoxNumber = PAFRecordOI.FormatPOBoxNumber(LL.Memory.PAF.GetPoBoxLookup(), GetPOBoxItem());
+                    string poBoxNumber = PAFRecordOI.FormatPOBoxNumber(Static.POBoxNumberIDLUP, GetPOBoxItem());
                     if (poBoxNumber == null)
                     {
                         // A null from the formatter is stored as "" so the null check above treats

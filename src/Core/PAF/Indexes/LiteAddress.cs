@@ -79,7 +79,7 @@ namespace SydaVan.Core.PAF.Indexes {
                 // A lookup of zero or below means there is no sub-building. The cache then stays
                 // null, so the check runs again on every call.
                 if (subBuildingNameCache == null && addressItem.m_iSubBuildingLookup > 0)
-                    subBuildingNameCache = Files.SubBuildingNameDAT.GetString(addressItem.m_iSubBuildingLookup);
+                    subBuildingNameCache = Static.SubBuildingNameIDLUP.GetFirst(addressItem.m_iSubBuildingLookup);
                 return subBuildingNameCache;
             }
         }
@@ -89,7 +89,7 @@ namespace SydaVan.Core.PAF.Indexes {
                 // A hash of zero or below means there is no building name. Nothing is read, and
                 // the property returns null.
                 if (buildingNameCache == null && addressItem.m_iBuildingHash > 0)
-                    buildingNameCache = Files.BuildingNameDAT.GetString(addressItem.m_iBuildingHash);
+                    buildingNameCache = Static.BuildingNameIDLUP.GetFirst(addressItem.m_iBuildingHash);
                 return buildingNameCache;
             }
         }
@@ -107,7 +107,7 @@ namespace SydaVan.Core.PAF.Indexes {
                 // The outcode is read from the shared file once per instance and then served from
                 // the cache.
                 if (outcodeCache == null) {
-                    outcodeCache = Files.OutCodes.GetFirst(addressItem.m_iOutOffsetByte).Value;
+                    outcodeCache = Static.OutcodeIDLUP.GetFirst(addressItem.m_iOutOffsetByte).Value;
                 }
                 return outcodeCache;
             }
@@ -117,7 +117,7 @@ namespace SydaVan.Core.PAF.Indexes {
             get {
                 if (incodeCache == null) {
                     // The incode is cached the same way as the outcode, from its own offset.
-                    incodeCache = Files.InCodes.GetFirst(addressItem.m_iInOffsetByte).Value;
+                    incodeCache = Static.IncodeIDLUP.GetFirst(addressItem.m_iInOffsetByte).Value;
                 }
                 return incodeCache;
             }
@@ -175,12 +175,12 @@ namespace SydaVan.Core.PAF.Indexes {
         }
 
         /// <summary>
-        /// Nothing is added when ParseString.Check(value) is true. When value2 is given, the two
+        /// Nothing is added when string.IsNullOrEmpty(value) is true. When value2 is given, the two
         /// parts are joined with one space and trimmed, so "12" and "A" give "12 A". In both
         /// branches only the Top category reaches topFieldList, and other categories are dropped.
         /// </summary>
         private void AddFieldInformation(FieldCategory category, FieldType type, String value, String value2) {
-            if (!ParseString.Check(value)) {
+            if (!string.IsNullOrEmpty(value)) {
                 if (value2 == null) {
                     if (category == FieldCategory.Top) {
                         // Building names that start with "%" or contain "][" hold several nested
@@ -188,7 +188,7 @@ namespace SydaVan.Core.PAF.Indexes {
                         if (type == FieldType.BuildingName &&
                             (value.StartsWith("%") || value.Contains("]["))) {
                             // Some buildings like [of[the[7 Sisters]]]
-                            String[] values = ParseString.Buildings(value);
+                            String[] values = value.SplitElements(null, null);
                             Int32 count = 0;
                             Int32 i = 0;
                             while (i < values.Length) {
@@ -280,9 +280,9 @@ namespace SydaVan.Core.PAF.Indexes {
 
             AddFieldInformation(FieldCategory.Top, FieldType.Organisation, ParseString.Clean(OrganisationName));
             AddFieldInformation(FieldCategory.Top, FieldType.Department, ParseString.Clean(DepartmentName));
-            AddFieldInformation(FieldCategory.Top, FieldType.SubBuildingName, ParseString.CleanSubBuilding(SubBuildingName));
+            AddFieldInformation(FieldCategory.Top, FieldType.SubBuildingName, ParseString.Clean(SubBuildingName));
 
-            AddFieldInformation(FieldCategory.Top, FieldType.BuildingName, ParseString.CleanBuilding(BuildingName));
+            AddFieldInformation(FieldCategory.Top, FieldType.BuildingName, ParseString.Clean(BuildingName));
             AddFieldInformation(FieldCategory.Top, FieldType.BuildingNumber, BuildingNumber);
         }
 

@@ -315,7 +315,7 @@ namespace SydaVan.Core.PAF.Indexes
 
         internal Buffer.BufferItem GetBufferItem(int index)
         {
-            Buffer.BufferItem Out = BuildingBuffer.Read(index);
+            Buffer.BufferItem Out = BuildingBuffer.Get(index);
 
             return Out;
         }

@@ -53,42 +53,16 @@ namespace SydaVan.Core.PAF.Indexes
         public static void Info(string message) => NLog.LogManager.GetCurrentClassLogger().Info(message);
     }
 
-    internal static class BufferExtensions
-    {
-        public static SydaVan.Core.Indexes.File.Buffer.BufferItem Read(this SydaVan.Core.Indexes.File.Buffer buffer, int id) => buffer.Get(id);
-    }
-
-    /// <summary>The lookups LiteAddress reads its texts from (those Resources.Static loads).</summary>
-    internal static class Files
-    {
-        public static SizeBasedLookup SubBuildingNameDAT => Static.SubBuildingNameIDLUP;
-        public static SizeBasedLookup BuildingNameDAT => Static.BuildingNameIDLUP;
-        public static MemorySingleIndex<long, lstring> OutCodes => Static.OutcodeIDLUP;
-        public static MemorySingleIndex<long, lstring> InCodes => Static.IncodeIDLUP;
-        public static string GetString(this SizeBasedLookup lookup, int id) => lookup.GetFirst(id);
-    }
-
-    /// <summary>The checks and clean-ups of LiteAddress's field texts.</summary>
+    /// <summary>The clean-up of LiteAddress's field texts.</summary>
     internal static class ParseString
     {
-        public static bool Check(string value) => string.IsNullOrEmpty(value);
-        public static string[] Buildings(string value) => value.SplitElements(null, null);
         public static string Clean(string value) => SQLLite.StructuredSetBase<object>.Clean(value);
-        public static string CleanSubBuilding(string value) => Clean(value);
-        public static string CleanBuilding(string value) => Clean(value);
     }
 
-    /// <summary>The organisation record of an address: key, name and department.</summary>
+    /// <summary>The PO box number of an address, read from the PO box lookup.</summary>
     internal static class PAFRecordOI
     {
-        public static Tuple<string, string, string> ParseString(string key, string name, string department) => new Tuple<string, string, string>(key, name, department);
-        public static string DepartmentName(this Tuple<string, string, string> record) => record.Item3;
         public static string FormatPOBoxNumber(POBoxIDLUP lookup, int id) => id == 0 || lookup == null ? null : lookup.Get(id);
-    }
-
-    internal static class Main
-    {
-        public static string SiftHelper(lstring text) => text == null ? null : text.ToString();
     }
 
     internal static class PAFUtilities
@@ -116,11 +90,6 @@ namespace SydaVan.Core.PAF.Indexes
         public const string NOT_FOUND = null;
     }
 
-    internal static class ListExtensions
-    {
-        public static string Join(string separator, IEnumerable<string> values) => string.Join(separator, values);
-    }
-
     internal static class TextExtensions
     {
         public static string Unspace(this string text) => text == null ? null : text.Replace(" ", string.Empty);
@@ -138,19 +107,5 @@ namespace SydaVan.Core.PAF.Indexes
                 if (char.IsLetterOrDigit(c) || c == ' ') sb.Append(c);
             return string.Join(" ", sb.ToString().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries));
         }
-    }
-}
-
-namespace SydaVan.LL.Memory
-{
-    using SydaVan.Core.PAF.Resources;
-
-    /// <summary>The PAF lookups held in memory, as FullAddress reads them.</summary>
-    internal static class PAF
-    {
-        public static SydaVan.Core.PAF.Indexes.LocalityLookup GetLocalityLookup() => Static.LocalityLUP;
-        public static SydaVan.Core.Indexes.MemorySingleIndex<int, SydaVan.Core.Indexes.Compression.lstring> GetDependentLocalityLookup() => Static.DependantLocality;
-        public static SydaVan.Core.Indexes.MemorySingleIndex<int, SydaVan.Core.Indexes.Compression.lstring> GetPostTownLookup() => Static.PostTownIDLUP;
-        public static POBoxIDLUP GetPoBoxLookup() => Static.POBoxNumberIDLUP;
     }
 }
