@@ -1,5 +1,6 @@
-// Helpers that FullAddress and its pieces call and that no part holds: the texts behind an address
-// record's ids (through the PAF lookups that Resources.Static loads) and the obfuscator's forwarders.
+// Helpers that FullAddress, LiteAddress and the address files call and that no part holds: the texts
+// behind an address record's ids (through the PAF lookups that Resources.Static loads), the packing of
+// those ids, the data paths and the clean-up and index keys of the address texts.
 using System;
 using System.Collections.Generic;
 using System.Linq;

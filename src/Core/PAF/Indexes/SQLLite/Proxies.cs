@@ -1,5 +1,5 @@
-// Forwarders for the obfuscator's helper classes that the PAF SQLite indexes call: the database
-// checks on the current settings and the commands of IndexBase under the names the indexes use.
+// Helpers that the PAF SQLite indexes call and that no part holds: the database file checks on the
+// current settings, the settings and set operations the indexes use, and the PO box index's SQL.
 using System;
 using SydaVan.Core.Indexes.Sets;
 using SydaVan.Core.Indexes.SQLLite;
