@@ -1,5 +1,6 @@
-// Helpers that FullAddress and its pieces call and that no part holds: the texts behind an address
-// record's ids (through the PAF lookups that Resources.Static loads) and the obfuscator's forwarders.
+// Helpers that FullAddress, LiteAddress and the address files call and that no part holds: the texts
+// behind an address record's ids (through the PAF lookups that Resources.Static loads), the packing of
+// those ids, the data paths and the clean-up and index keys of the address texts.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -53,42 +54,16 @@ namespace SydaVan.Core.PAF.Indexes
         public static void Info(string message) => NLog.LogManager.GetCurrentClassLogger().Info(message);
     }
 
-    internal static class BufferExtensions
-    {
-        public static SydaVan.Core.Indexes.File.Buffer.BufferItem Read(this SydaVan.Core.Indexes.File.Buffer buffer, int id) => buffer.Get(id);
-    }
-
-    /// <summary>The lookups LiteAddress reads its texts from (those Resources.Static loads).</summary>
-    internal static class Files
-    {
-        public static SizeBasedLookup SubBuildingNameDAT => Static.SubBuildingNameIDLUP;
-        public static SizeBasedLookup BuildingNameDAT => Static.BuildingNameIDLUP;
-        public static MemorySingleIndex<long, lstring> OutCodes => Static.OutcodeIDLUP;
-        public static MemorySingleIndex<long, lstring> InCodes => Static.IncodeIDLUP;
-        public static string GetString(this SizeBasedLookup lookup, int id) => lookup.GetFirst(id);
-    }
-
-    /// <summary>The checks and clean-ups of LiteAddress's field texts.</summary>
+    /// <summary>The clean-up of LiteAddress's field texts.</summary>
     internal static class ParseString
     {
-        public static bool Check(string value) => string.IsNullOrEmpty(value);
-        public static string[] Buildings(string value) => value.SplitElements(null, null);
         public static string Clean(string value) => SQLLite.StructuredSetBase<object>.Clean(value);
-        public static string CleanSubBuilding(string value) => Clean(value);
-        public static string CleanBuilding(string value) => Clean(value);
     }
 
-    /// <summary>The organisation record of an address: key, name and department.</summary>
+    /// <summary>The PO box number of an address, read from the PO box lookup.</summary>
     internal static class PAFRecordOI
     {
-        public static Tuple<string, string, string> ParseString(string key, string name, string department) => new Tuple<string, string, string>(key, name, department);
-        public static string DepartmentName(this Tuple<string, string, string> record) => record.Item3;
         public static string FormatPOBoxNumber(POBoxIDLUP lookup, int id) => id == 0 || lookup == null ? null : lookup.Get(id);
-    }
-
-    internal static class Main
-    {
-        public static string SiftHelper(lstring text) => text == null ? null : text.ToString();
     }
 
     internal static class PAFUtilities
@@ -116,30 +91,13 @@ namespace SydaVan.Core.PAF.Indexes
         public const string NOT_FOUND = null;
     }
 
-    internal static class ListExtensions
-    {
-        public static string Join(string separator, IEnumerable<string> values) => string.Join(separator, values);
-    }
-
     internal static class TextExtensions
     {
         public static string Unspace(this string text) => text == null ? null : text.Replace(" ", string.Empty);
         public static string Unspace(this lstring text) => text == null ? null : text.ToString().Replace(" ", string.Empty);
     }
 
-
-    // The field lists of FullAddress: each forwarder reads one part of the address or its building.
-    internal static class SingletonHolder409 { public static List<IField> wsp() => new List<IField>(); }
-    internal static class SingletonHolder419 { public static void wtj(IField field, bool matched) => field.Matched = matched; }
-    internal static class SingletonHolder233 { public static string wfb(BuildingInfo b) => b.SubBuildingName; }
-    internal static class SingletonHolder264 { public static string whl(BuildingInfo b) => b.SubBuildingIdent; }
-    internal static class Holder468 { public static string ypk(BuildingInfo b) => b.FloorIdent; }
-    internal static class Holder469 { public static string ypm(BuildingInfo b) => b.BlockIdent; }
-    internal static class Holder470 { public static string ypo(BuildingInfo b) => b.Extras; }
-    internal static class Holder465 { public static string ype(FullAddress a) => a.BuildingInfo.BuildingNumberRaw; }
-    internal static class SingletonHolder193 { public static char wbz(string text) => (char)StaticHolder407.ztt(text); }
-    internal static class SingletonHolder262 { public static string whh(BuildingInfo b) => b.BuildingName; }
-    internal static class SingletonHolder411
+    internal static class IndexKeys
     {
         /// <summary>A building name as the indexes key it: upper case, punctuation dropped, single spaces.</summary>
         public static string NormaliseBuilding(string name)
@@ -150,36 +108,5 @@ namespace SydaVan.Core.PAF.Indexes
                 if (char.IsLetterOrDigit(c) || c == ' ') sb.Append(c);
             return string.Join(" ", sb.ToString().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries));
         }
-        public static string wst(string name) => NormaliseBuilding(name);
-    }
-    internal static class Holder471 { public static string ypq(BuildingInfo b) => b.BuildingNameWhole; }
-    internal static class Holder472 { public static string yps(BuildingInfo b) => b.BuildingIdent; }
-    internal static class SingletonHolder366 { public static string wph(string text) => text == null ? null : text.Trim(); }
-    internal static class SingletonHolder229 { public static string wet(BuildingInfo b) => b.BuildingNumber; }
-    internal static class SingletonHolder237 { public static string wfj(BuildingInfo b) => b.BuildingNumberRange; }
-    internal static class SingletonHolder374 { public static string wpx(BuildingInfo b) => b.Throughfare; }
-    internal static class SingletonHolder375 { public static string wpz(BuildingInfo b) => b.ThroughfareDescriptor; }
-    internal static class Holder473 { public static string ypu(BuildingInfo b) => b.IndEstate; }
-    internal static class Holder474 { public static string ypw(BuildingInfo b) => b.IndEstateIdent; }
-    internal static class Holder475 { public static FullAddress.AliasInfo ypy(FullAddress a) => a.Alias; }
-    internal static class Holder476 { public static TfareInterval[] yqa(FullAddress.AliasInfo alias) => alias.ThroughfareAlias; }
-    internal static class Holder477 { public static string yqc(TfareInterval interval) => interval.Throughfare; }
-    internal static class Holder478 { public static string yqe(TfareInterval interval) => interval.ThroughfareDescriptor; }
-    internal static class Holder508 { public static FullAddress.AliasInfo ysm(FullAddress a) => a.Alias; }
-    internal static class Holder485 { public static List<lstring> yqs(FullAddress.AliasInfo alias) => alias.PostTownLOCAlias; }
-    internal static class Holder489 { public static List<lstring> yra(FullAddress.AliasInfo alias) => alias.PostTownPNRREQAlias; }
-}
-
-namespace SydaVan.LL.Memory
-{
-    using SydaVan.Core.PAF.Resources;
-
-    /// <summary>The PAF lookups held in memory, as FullAddress reads them.</summary>
-    internal static class PAF
-    {
-        public static SydaVan.Core.PAF.Indexes.LocalityLookup GetLocalityLookup() => Static.LocalityLUP;
-        public static SydaVan.Core.Indexes.MemorySingleIndex<int, SydaVan.Core.Indexes.Compression.lstring> GetDependentLocalityLookup() => Static.DependantLocality;
-        public static SydaVan.Core.Indexes.MemorySingleIndex<int, SydaVan.Core.Indexes.Compression.lstring> GetPostTownLookup() => Static.PostTownIDLUP;
-        public static POBoxIDLUP GetPoBoxLookup() => Static.POBoxNumberIDLUP;
     }
 }

@@ -1,6 +1,7 @@
 using SydaVan.Core.Indexes.Compression;
 using SydaVan.Core.Indexes.Sets;
 using SydaVan.Core.Indexes.SQLLite;
+using SydaVan.Core.PAF.Resources;
 using System.Data.SQLite;
 using System.Linq;
 
@@ -23,7 +24,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
             m_engine = engine;
             m_useCompression = false;
             m_useObfuscation = obfuscate;
-            SelfHolder093.SetSettings(this, new Settings(true));
+            this.ChangeSettings(new Settings(true));
         }
         #endregion
 
@@ -35,13 +36,13 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
 
             try
             {
-                outCodeId = (int)SingletonHolder485.GetInstance().GetFirst(OutCode);
+                outCodeId = (int)Static.OutcodeStringLUP.GetFirst(OutCode);
             }
             catch { }
 
             try
             {
-                inCodeId = (int)SingletonHolder486.GetInstance().GetFirst(InCode);
+                inCodeId = (int)Static.IncodeStringLUP.GetFirst(InCode);
             }
             catch { }
 
@@ -52,7 +53,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
                 return null;
             }
 
-            return SetKeyLookup.Get(this, m_postcodeCommand, outCodeId, inCodeId);
+            return this.Get(m_postcodeCommand, outCodeId, inCodeId);
         }
         #endregion
 
@@ -71,7 +72,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
             // instead of throwing.
             try
             {
-                outCodeId = (int)SingletonHolder485.GetInstance().GetFirst(OutCode);
+                outCodeId = (int)Static.OutcodeStringLUP.GetFirst(OutCode);
             }
             catch
             {
@@ -80,7 +81,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
 
             try
             {
-                inCodeId = (int)SingletonHolder486.GetInstance().GetFirst(InCode);
+                inCodeId = (int)Static.IncodeStringLUP.GetFirst(InCode);
             }
             catch
             {
@@ -93,10 +94,10 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
             // executing must happen under one lock, or two threads could mix their ids.
             lock (thisLock)
             {
-                ParameterValueSetter.SetValue(SqlParameterLocator.GetAt(CommandConverter.GetParameters(m_containsCommand.Command), 0), outCodeId);
-                ParameterValueSetter.SetValue(SqlParameterLocator.GetAt(CommandConverter.GetParameters(m_containsCommand.Command), 1), inCodeId);
+                m_containsCommand.Command.Parameters[0].Value = outCodeId;
+                m_containsCommand.Command.Parameters[1].Value = inCodeId;
 
-                count = (long)SqlScalarExecutor.ExecuteScalar(m_containsCommand.Command);
+                count = (long)m_containsCommand.Command.ExecuteScalar();
             }
 
             // Exactly one matching row counts as present; zero, or more than one, gives false.
@@ -110,14 +111,14 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
             string orderBy = "";
 
             // A sort level of zero or less adds no ordering clause.
-            if (SelfHolder081.GetSortLevel(settings) > 0)
+            if (IndexSettings.GetSortLevel(settings) > 0)
             {
-                int sortLevel = SelfHolder081.GetSortLevel(settings);
-                orderBy = MessageFormatter2.FormatMessage(StringTable.Lookup(12616), DbItemIndexer.ToText(ref sortLevel));
+                int sortLevel = IndexSettings.GetSortLevel(settings);
+                orderBy = MessageFormatter2.FormatMessage(StringTable.Lookup(12616), sortLevel.ToString());
             }
 
-            this.m_postcodeCommand = SelfHolder044.CreateCommand(this, StringTable.Lookup(12624), AliasBuilder.Concat(StringTable.Lookup(12643), orderBy), 2, StructuredSetType.IntervalTree);
-            this.m_containsCommand = SelfHolder044.CreateCommand(this, StringTable.Lookup(12599), StringTable.Lookup(13001), 2, StructuredSetType.Ordered);
+            this.m_postcodeCommand = this.AddCommand(StringTable.Lookup(12624), StringTable.Lookup(12643) + orderBy, 2, StructuredSetType.IntervalTree);
+            this.m_containsCommand = this.AddCommand(StringTable.Lookup(12599), StringTable.Lookup(13001), 2, StructuredSetType.Ordered);
         }
         #endregion
 
@@ -137,7 +138,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
             }
 
             // Unlike PostcodeO, two names are passed here, one per part of the postcode key.
-            SelfHolder092.CreateIndex(this, sourceSQLFile, SQLPassword, AliasBuilder.Concat(StringTable.Lookup(12890), select), StringTable.Lookup(13257), eventHandler, new string[] { StringTable.Lookup(13280), StringTable.Lookup(13290) });
+            this.CreateIndexData(sourceSQLFile, SQLPassword, StringTable.Lookup(12890) + select, StringTable.Lookup(13257), eventHandler, new string[] { StringTable.Lookup(13280), StringTable.Lookup(13290) });
         }
         #endregion
     }
