@@ -258,30 +258,30 @@ namespace SydaVan.Core.PAF
             Paragraph addressMapping = new Paragraph(addressText, PayloadLoader.GetString(52289), SydaVan.Core.Burst.Address.Resources.SecondarySplit, SydaVan.Core.Burst.Address.Resources.Split, SydaVan.Core.Burst.Address.Resources.SplitKeep, SydaVan.Core.Burst.Address.Resources.SplitAttached, Engine);
             Style = style;
             Engine.SetParagraph(addressMapping);
-            Engine.Burst(addressMapping, false);
+            Engine.FindDBMatches(addressMapping, null, false);
 
-            string extras = Engine.GetRaw(UKCountry.UKElement.Extras, Style, true, -1, false);
-            string flat = Engine.GetRaw(UKCountry.UKElement.Flat, Style, false, -1, false);
-            string house = Engine.GetRaw(UKCountry.UKElement.House, Style, false, -1, false);
-            BuildingNumberRaw = Engine.GetRaw(UKCountry.UKElement.House, Style, false, -1, true);
-            string houseRange = Engine.GetRaw(UKCountry.UKElement.HouseRange, Style, false, -1, false);
-            string flatIdent = Engine.GetIdentifier(UKCountry.UKSubElement.FlatIdentifier, Style);
-            string block = Engine.GetRaw(UKCountry.UKElement.Block, Style, false, -1, false);
-            string blockIdent = Engine.GetIdentifier(UKCountry.UKSubElement.BlockIdentifier, Style);
-            string floor = Engine.GetRaw(UKCountry.UKElement.Floor, Style, false, -1, false);
-            string floorIdent = Engine.GetIdentifier(UKCountry.UKSubElement.FloorIdentifier, Style);
-            string buildingWhole = Engine.GetRaw(UKCountry.UKElement.Building, Style, true, -1, false);
-            BuildingName = buildingName = Engine.GetRaw(UKCountry.UKElement.Building, Style, false, -1, false);
-            string buildingIdent = Engine.GetIdentifier(UKCountry.UKSubElement.BuildingIdentifier, Style);
-            string tfare = Engine.GetRaw(UKCountry.UKElement.TFare, Style, false, -1, false);
-            string tfareIdent = Engine.GetIdentifier(UKCountry.UKSubElement.TFareIdentifier, Style);
-            string tfareWhole = Engine.GetRaw(UKCountry.UKElement.TFare, Style, true, -1, false);
-            string qualTfare = Engine.GetRaw(UKCountry.UKElement.QualTFare, Style, false, -1, false);
-            string qualTfareIdent = Engine.GetIdentifier(UKCountry.UKSubElement.QualTFareIdentifier, Style);
-            string qualTfareWhole = Engine.GetRaw(UKCountry.UKElement.QualTFare, Style, true, -1, false);
-            _IndEstate = Engine.GetRaw(UKCountry.UKElement.IndEstate, Style, false, -1, false);
-            _IndEstateIdent = Engine.GetIdentifier(UKCountry.UKSubElement.IndEstateIdentifier, Style);
-            _IndEstateWhole = Engine.GetRaw(UKCountry.UKElement.IndEstate, Style, true, -1, false);
+            string extras = Engine.GetElementData(UKCountry.UKElement.Extras, Style, true, -1, false);
+            string flat = Engine.GetElementData(UKCountry.UKElement.Flat, Style, false, -1, false);
+            string house = Engine.GetElementData(UKCountry.UKElement.House, Style, false, -1, false);
+            BuildingNumberRaw = Engine.GetElementData(UKCountry.UKElement.House, Style, false, -1, true);
+            string houseRange = Engine.GetElementData(UKCountry.UKElement.HouseRange, Style, false, -1, false);
+            string flatIdent = Engine.GetElementData(UKCountry.UKSubElement.FlatIdentifier, Style);
+            string block = Engine.GetElementData(UKCountry.UKElement.Block, Style, false, -1, false);
+            string blockIdent = Engine.GetElementData(UKCountry.UKSubElement.BlockIdentifier, Style);
+            string floor = Engine.GetElementData(UKCountry.UKElement.Floor, Style, false, -1, false);
+            string floorIdent = Engine.GetElementData(UKCountry.UKSubElement.FloorIdentifier, Style);
+            string buildingWhole = Engine.GetElementData(UKCountry.UKElement.Building, Style, true, -1, false);
+            BuildingName = buildingName = Engine.GetElementData(UKCountry.UKElement.Building, Style, false, -1, false);
+            string buildingIdent = Engine.GetElementData(UKCountry.UKSubElement.BuildingIdentifier, Style);
+            string tfare = Engine.GetElementData(UKCountry.UKElement.TFare, Style, false, -1, false);
+            string tfareIdent = Engine.GetElementData(UKCountry.UKSubElement.TFareIdentifier, Style);
+            string tfareWhole = Engine.GetElementData(UKCountry.UKElement.TFare, Style, true, -1, false);
+            string qualTfare = Engine.GetElementData(UKCountry.UKElement.QualTFare, Style, false, -1, false);
+            string qualTfareIdent = Engine.GetElementData(UKCountry.UKSubElement.QualTFareIdentifier, Style);
+            string qualTfareWhole = Engine.GetElementData(UKCountry.UKElement.QualTFare, Style, true, -1, false);
+            _IndEstate = Engine.GetElementData(UKCountry.UKElement.IndEstate, Style, false, -1, false);
+            _IndEstateIdent = Engine.GetElementData(UKCountry.UKSubElement.IndEstateIdentifier, Style);
+            _IndEstateWhole = Engine.GetElementData(UKCountry.UKElement.IndEstate, Style, true, -1, false);
             Outcode = outcode;
             Incode = incode;
 
@@ -297,7 +297,7 @@ namespace SydaVan.Core.PAF
             // sub-building.
             SetSubBuilding(flat, flatIdent);
             SetSubBuilding(block, blockIdent);
-            SubBuildingNameWhole = Engine.GetRaw(UKCountry.UKElement.Flat, Style, true, -1, false);
+            SubBuildingNameWhole = Engine.GetElementData(UKCountry.UKElement.Flat, Style, true, -1, false);
             // The first call fills the main thoroughfare if it is blank. The second then lands in
             // the qualifying (dependent) thoroughfare fields.
             ManageTFare(tfare, tfareIdent, tfareWhole);
@@ -570,24 +570,24 @@ namespace SydaVan.Core.PAF
             Engine = new UKCountry();
             Paragraph addressMapping = new Paragraph(address, PayloadLoader.GetString(53213), SydaVan.Core.Burst.Address.Resources.SecondarySplit, SydaVan.Core.Burst.Address.Resources.Split, SydaVan.Core.Burst.Address.Resources.SplitKeep, SydaVan.Core.Burst.Address.Resources.SplitAttached, Engine);
             Engine.SetParagraph(addressMapping);
-            Engine.Burst(addressMapping, false);
+            Engine.FindDBMatches(addressMapping, null, false);
 
-            string extras = Engine.GetRaw(UKCountry.UKElement.Extras, Style, true, -1, false);
-            string flat = Engine.GetRaw(UKCountry.UKElement.Flat, Style, false, 0, false);
-            string house = Engine.GetRaw(UKCountry.UKElement.House, Style, false, -1, false);
-            string houseRange = Engine.GetRaw(UKCountry.UKElement.HouseRange, Style, false, -1, false);
-            BuildingNumberRaw = Engine.GetRaw(UKCountry.UKElement.House, Style, false, -1, true);
-            string flatIdent = Engine.GetIdentifier(UKCountry.UKSubElement.FlatIdentifier, Style);
-            string block = Engine.GetRaw(UKCountry.UKElement.Block, Style, false, -1, false);
-            string blockIdent = Engine.GetIdentifier(UKCountry.UKSubElement.BlockIdentifier, Style);
-            string floor = Engine.GetRaw(UKCountry.UKElement.Floor, Style, false, -1, false);
-            string floorIdent = Engine.GetIdentifier(UKCountry.UKSubElement.FloorIdentifier, Style);
-            string buildingWhole = Engine.GetRaw(UKCountry.UKElement.Building, Style, true, -1, false);
-            string building = Engine.GetRaw(UKCountry.UKElement.Building, Style, false, -1, false);
-            string buildingIdent = Engine.GetIdentifier(UKCountry.UKSubElement.BuildingIdentifier, Style);
-            string tfare = Engine.GetRaw(UKCountry.UKElement.TFare, Style, false, -1, false);
-            string tfareIdent = Engine.GetIdentifier(UKCountry.UKSubElement.TFareIdentifier, Style);
-            string tfareWhole = Engine.GetRaw(UKCountry.UKElement.TFare, Style, true, -1, false);
+            string extras = Engine.GetElementData(UKCountry.UKElement.Extras, Style, true, -1, false);
+            string flat = Engine.GetElementData(UKCountry.UKElement.Flat, Style, false, 0, false);
+            string house = Engine.GetElementData(UKCountry.UKElement.House, Style, false, -1, false);
+            string houseRange = Engine.GetElementData(UKCountry.UKElement.HouseRange, Style, false, -1, false);
+            BuildingNumberRaw = Engine.GetElementData(UKCountry.UKElement.House, Style, false, -1, true);
+            string flatIdent = Engine.GetElementData(UKCountry.UKSubElement.FlatIdentifier, Style);
+            string block = Engine.GetElementData(UKCountry.UKElement.Block, Style, false, -1, false);
+            string blockIdent = Engine.GetElementData(UKCountry.UKSubElement.BlockIdentifier, Style);
+            string floor = Engine.GetElementData(UKCountry.UKElement.Floor, Style, false, -1, false);
+            string floorIdent = Engine.GetElementData(UKCountry.UKSubElement.FloorIdentifier, Style);
+            string buildingWhole = Engine.GetElementData(UKCountry.UKElement.Building, Style, true, -1, false);
+            string building = Engine.GetElementData(UKCountry.UKElement.Building, Style, false, -1, false);
+            string buildingIdent = Engine.GetElementData(UKCountry.UKSubElement.BuildingIdentifier, Style);
+            string tfare = Engine.GetElementData(UKCountry.UKElement.TFare, Style, false, -1, false);
+            string tfareIdent = Engine.GetElementData(UKCountry.UKSubElement.TFareIdentifier, Style);
+            string tfareWhole = Engine.GetElementData(UKCountry.UKElement.TFare, Style, true, -1, false);
 
             // For this one pattern and rule combination the engine's building and thoroughfare
             // come out in each other's places. All three forms are swapped back before they are
@@ -600,16 +600,16 @@ namespace SydaVan.Core.PAF
                 GenericExtentions.Swap<string>(ref buildingIdent, ref tfareIdent);
             }
 
-            string qualTfare = Engine.GetRaw(UKCountry.UKElement.QualTFare, Style, false, -1, false);
-            string qualTfareIdent = Engine.GetIdentifier(UKCountry.UKSubElement.QualTFareIdentifier, Style);
-            string qualTfareWhole = Engine.GetRaw(UKCountry.UKElement.QualTFare, Style, true, -1, false);
-            _IndEstate = Engine.GetRaw(UKCountry.UKElement.IndEstate, Style, false, -1, false);
-            _IndEstateIdent = Engine.GetIdentifier(UKCountry.UKSubElement.IndEstateIdentifier, Style);
-            _IndEstateWhole = Engine.GetRaw(UKCountry.UKElement.IndEstate, Style, true, -1, false);
-            OrganisationWhole = Engine.GetRaw(UKCountry.UKElement.Company, Style, true, -1, false);
-            string outcode = Engine.GetRaw(UKCountry.UKElement.ZIP_Part1, Style, true, -1, false);
-            string incode = Engine.GetRaw(UKCountry.UKElement.ZIP_Part2, Style, true, -1, false);
-            BottomExtras = Engine.GetRaw(UKCountry.UKElement.BottomExtras, Style, true, -1, false);
+            string qualTfare = Engine.GetElementData(UKCountry.UKElement.QualTFare, Style, false, -1, false);
+            string qualTfareIdent = Engine.GetElementData(UKCountry.UKSubElement.QualTFareIdentifier, Style);
+            string qualTfareWhole = Engine.GetElementData(UKCountry.UKElement.QualTFare, Style, true, -1, false);
+            _IndEstate = Engine.GetElementData(UKCountry.UKElement.IndEstate, Style, false, -1, false);
+            _IndEstateIdent = Engine.GetElementData(UKCountry.UKSubElement.IndEstateIdentifier, Style);
+            _IndEstateWhole = Engine.GetElementData(UKCountry.UKElement.IndEstate, Style, true, -1, false);
+            OrganisationWhole = Engine.GetElementData(UKCountry.UKElement.Company, Style, true, -1, false);
+            string outcode = Engine.GetElementData(UKCountry.UKElement.ZIP_Part1, Style, true, -1, false);
+            string incode = Engine.GetElementData(UKCountry.UKElement.ZIP_Part2, Style, true, -1, false);
+            BottomExtras = Engine.GetElementData(UKCountry.UKElement.BottomExtras, Style, true, -1, false);
 
             if (moveToFlat)
             {
@@ -642,7 +642,7 @@ namespace SydaVan.Core.PAF
             // Unlike the constructor, only the flat is offered as the sub-building here. The block
             // goes only to Block and BlockIdent.
             SetSubBuilding(flat, flatIdent);
-            SubBuildingNameWhole = Engine.GetRaw(UKCountry.UKElement.Flat, Style, true, -1, false);
+            SubBuildingNameWhole = Engine.GetElementData(UKCountry.UKElement.Flat, Style, true, -1, false);
             ManageTFare(tfare, tfareIdent, tfareWhole);
             ManageTFare(qualTfare, qualTfareIdent, qualTfareWhole);
             Block = block;

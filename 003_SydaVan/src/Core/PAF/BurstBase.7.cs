@@ -192,7 +192,7 @@ namespace SydaVan.Core.PAF
 			if (!m_dropOrg)
 			{
 				if (Organisation == null || Organisation.IsEmpty())
-					m_organisation = m_burstAddress.Product(UKCountry.UKElement.Company, m_style).ToTitleCase();
+					m_organisation = m_burstAddress.GetElementData(UKCountry.UKElement.Company, m_style, true).ToTitleCase();
 				else
 				{
 					CompanyInfo _co = new CompanyInfo(Organisation, null, m_style);
@@ -206,42 +206,42 @@ namespace SydaVan.Core.PAF
 
 
 
-			string _buildingNumber = m_burstAddress.Product(UKCountry.UKElement.House, m_style, false);
-			BuildingNumberRaw = m_burstAddress.Product(UKCountry.UKElement.House, m_style, false, -1, true);
+			string _buildingNumber = m_burstAddress.GetElementData(UKCountry.UKElement.House, m_style, false);
+			BuildingNumberRaw = m_burstAddress.GetElementData(UKCountry.UKElement.House, m_style, false, -1, true);
 
 
-			m_buildingNameWhole = m_burstAddress.Product(UKCountry.UKElement.Building, m_style);
-			m_buildingName = m_burstAddress.Product(UKCountry.UKElement.Building, m_style, false);
-			m_buildingNameIdentifier = m_burstAddress.Product(UKCountry.UKSubElement.BuildingIdentifier, m_style);
+			m_buildingNameWhole = m_burstAddress.GetElementData(UKCountry.UKElement.Building, m_style, true);
+			m_buildingName = m_burstAddress.GetElementData(UKCountry.UKElement.Building, m_style, false);
+			m_buildingNameIdentifier = m_burstAddress.GetElementData(UKCountry.UKSubElement.BuildingIdentifier, m_style);
 
 
 			m_buildingNumber = _buildingNumber;
-			m_buildingRange = m_burstAddress.Product(UKCountry.UKElement.HouseRange, m_style, false);
+			m_buildingRange = m_burstAddress.GetElementData(UKCountry.UKElement.HouseRange, m_style, false);
 
-			m_subBuildingName = m_burstAddress.Product(UKCountry.UKElement.Flat, m_style, false, 0);
-			m_subBuildingIdentifier = m_burstAddress.Product(UKCountry.UKSubElement.FlatIdentifier, m_style);
+			m_subBuildingName = m_burstAddress.GetElementData(UKCountry.UKElement.Flat, m_style, false, 0);
+			m_subBuildingIdentifier = m_burstAddress.GetElementData(UKCountry.UKSubElement.FlatIdentifier, m_style);
 			// With no flat given, the block is used as the sub-building.
 			if (m_subBuildingName.IsEmpty() && m_subBuildingIdentifier.IsEmpty())
 			{
-				m_subBuildingName = m_burstAddress.Product(UKCountry.UKElement.Block, m_style, false, 0);
-				m_subBuildingNameWhole = m_burstAddress.Product(UKCountry.UKElement.Block, m_style, true, 0);
-				m_subBuildingIdentifier = m_burstAddress.Product(UKCountry.UKSubElement.BlockIdentifier, m_style);
+				m_subBuildingName = m_burstAddress.GetElementData(UKCountry.UKElement.Block, m_style, false, 0);
+				m_subBuildingNameWhole = m_burstAddress.GetElementData(UKCountry.UKElement.Block, m_style, true, 0);
+				m_subBuildingIdentifier = m_burstAddress.GetElementData(UKCountry.UKSubElement.BlockIdentifier, m_style);
 			}
 			else
-				m_subBuildingNameWhole = m_burstAddress.Product(UKCountry.UKElement.Flat, m_style, true, 0);
+				m_subBuildingNameWhole = m_burstAddress.GetElementData(UKCountry.UKElement.Flat, m_style, true, 0);
 
 
-			m_Floor = m_burstAddress.Product(UKCountry.UKElement.Floor, m_style, false);
+			m_Floor = m_burstAddress.GetElementData(UKCountry.UKElement.Floor, m_style, false);
 
-			m_FloorIdentifier = m_burstAddress.Product(UKCountry.UKSubElement.FloorIdentifier, m_style);
+			m_FloorIdentifier = m_burstAddress.GetElementData(UKCountry.UKSubElement.FloorIdentifier, m_style);
 
 
-			m_Block = m_burstAddress.Product(UKCountry.UKElement.Block, m_style, false);
-			m_BlockIdentifier = m_burstAddress.Product(UKCountry.UKSubElement.BlockIdentifier, m_style);
+			m_Block = m_burstAddress.GetElementData(UKCountry.UKElement.Block, m_style, false);
+			m_BlockIdentifier = m_burstAddress.GetElementData(UKCountry.UKSubElement.BlockIdentifier, m_style);
 			// A house range stands in for the sub-building when none was found.
 			if (m_subBuildingName.IsEmpty())
 			{
-				string _buildingRange = m_burstAddress.Product(UKCountry.UKElement.HouseRange, m_style, false);
+				string _buildingRange = m_burstAddress.GetElementData(UKCountry.UKElement.HouseRange, m_style, false);
 				if (!_buildingRange.IsEmpty())
 					m_subBuildingName = _buildingRange;
 
@@ -249,36 +249,36 @@ namespace SydaVan.Core.PAF
 
 
 
-			m_tFare = m_burstAddress.Product(UKCountry.UKElement.TFare, m_style, false);
-			m_tFareDesc = m_burstAddress.Product(UKCountry.UKSubElement.TFareIdentifier, m_style);
-			m_tFareFull = m_burstAddress.Product(UKCountry.UKElement.TFare, m_style);
-			m_originalTFareDesc = m_burstAddress.Product(UKCountry.UKSubElement.TFareIdentifier, _style);
+			m_tFare = m_burstAddress.GetElementData(UKCountry.UKElement.TFare, m_style, false);
+			m_tFareDesc = m_burstAddress.GetElementData(UKCountry.UKSubElement.TFareIdentifier, m_style);
+			m_tFareFull = m_burstAddress.GetElementData(UKCountry.UKElement.TFare, m_style, true);
+			m_originalTFareDesc = m_burstAddress.GetElementData(UKCountry.UKSubElement.TFareIdentifier, _style);
 
-			m_deptTFare = m_burstAddress.Product(UKCountry.UKElement.QualTFare, m_style, false);
-			m_deptTFareDesc = m_burstAddress.Product(UKCountry.UKSubElement.QualTFareIdentifier, m_style);
-			m_deptTFareFull = m_burstAddress.Product(UKCountry.UKElement.QualTFare, m_style);
+			m_deptTFare = m_burstAddress.GetElementData(UKCountry.UKElement.QualTFare, m_style, false);
+			m_deptTFareDesc = m_burstAddress.GetElementData(UKCountry.UKSubElement.QualTFareIdentifier, m_style);
+			m_deptTFareFull = m_burstAddress.GetElementData(UKCountry.UKElement.QualTFare, m_style, true);
 
 
-			m_indEstate = m_burstAddress.Product(UKCountry.UKElement.IndEstate, m_style, false);
-			m_indEstateDesc = m_burstAddress.Product(UKCountry.UKSubElement.IndEstateIdentifier, m_style);
-			m_indEstateFull = m_burstAddress.Product(UKCountry.UKElement.IndEstate, m_style);
+			m_indEstate = m_burstAddress.GetElementData(UKCountry.UKElement.IndEstate, m_style, false);
+			m_indEstateDesc = m_burstAddress.GetElementData(UKCountry.UKSubElement.IndEstateIdentifier, m_style);
+			m_indEstateFull = m_burstAddress.GetElementData(UKCountry.UKElement.IndEstate, m_style, true);
 
-			m_dDLocality = m_burstAddress.Product(UKCountry.UKElement.DDLocality, m_style);
-			m_dLocality = m_burstAddress.Product(UKCountry.UKElement.DLocality, m_style);
-			m_town = m_burstAddress.Product(UKCountry.UKElement.Town, m_style, false);
-			m_originalTown = m_burstAddress.Product(UKCountry.UKElement.Town, _style, false);
+			m_dDLocality = m_burstAddress.GetElementData(UKCountry.UKElement.DDLocality, m_style, true);
+			m_dLocality = m_burstAddress.GetElementData(UKCountry.UKElement.DLocality, m_style, true);
+			m_town = m_burstAddress.GetElementData(UKCountry.UKElement.Town, m_style, false);
+			m_originalTown = m_burstAddress.GetElementData(UKCountry.UKElement.Town, _style, false);
 
-			m_outcode = m_burstAddress.Product(UKCountry.UKElement.ZIP_Part1, m_style, false);
-			m_incode = m_burstAddress.Product(UKCountry.UKElement.ZIP_Part2, m_style, false);
+			m_outcode = m_burstAddress.GetElementData(UKCountry.UKElement.ZIP_Part1, m_style, false);
+			m_incode = m_burstAddress.GetElementData(UKCountry.UKElement.ZIP_Part2, m_style, false);
 
-			m_extras = m_burstAddress.Product(UKCountry.UKElement.Extras, m_style, false);
+			m_extras = m_burstAddress.GetElementData(UKCountry.UKElement.Extras, m_style, false);
 			if (!m_extras.IsEmpty())
 				SetGeographies(m_extras);
 
 
-			m_poBox = m_burstAddress.Product(UKCountry.UKElement.POBox, m_style, false);
+			m_poBox = m_burstAddress.GetElementData(UKCountry.UKElement.POBox, m_style, false);
 
-			m_county = m_burstAddress.Product(UKCountry.UKElement.County, m_style, false);
+			m_county = m_burstAddress.GetElementData(UKCountry.UKElement.County, m_style, false);
 			#endregion
 
 			// With no PO box, building name, building number or sub-building, the extras text is

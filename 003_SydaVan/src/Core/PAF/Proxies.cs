@@ -30,24 +30,15 @@ namespace SydaVan.Core.Addresses
 
 namespace SydaVan.Core.PAF
 {
-    /// <summary>The UK burst's elements as the PAF classes read them.</summary>
-    internal static class UKCountryElements
+    /// <summary>What the burst does with a paragraph made for the UK country.</summary>
+    internal static class UKCountryParagraphs
     {
-        public static string GetRaw(this UKCountry country, UKCountry.UKElement element, Styling style, bool whole, int position, bool noSplit) => country.GetElementData(element, style, whole, position, noSplit);
-        public static string Product(this UKCountry country, UKCountry.UKElement element, Styling style, bool whole = true, int position = -1, bool noSplit = false) => country.GetElementData(element, style, whole, position, noSplit);
-        public static string GetIdentifier(this UKCountry country, UKCountry.UKSubElement element, Styling style) => country.GetElementData(element, style);
-        public static string Product(this UKCountry country, UKCountry.UKSubElement element, Styling style) => country.GetElementData(element, style);
         /// <summary>Readies a paragraph made for this country, as the burst does after making it.</summary>
         public static void SetParagraph(this UKCountry country, Paragraph paragraph)
         {
             paragraph.CountHazardousSentences();
             paragraph.ResolveCountrySelection();
         }
-        public static void Burst(this UKCountry country, Paragraph paragraph, bool assumeClean) => country.FindDBMatches(paragraph, null, assumeClean);
-        public static string GetElementAsString(this UKCountry country, UKCountry.UKElement element, Styling style, bool whole) => country.GetElementData(element, style, whole, -1, false);
-        public static string GetSubElementAsString(this UKCountry country, UKCountry.UKSubElement element, Styling style) => country.GetElementData(element, style);
-        public static void Load(this UKCountry country, Paragraph paragraph) => country.SetParagraph(paragraph);
-        public static void Write(this UKCountry country, Paragraph paragraph, bool assumeClean) => country.Burst(paragraph, assumeClean);
     }
 
     /// <summary>A paragraph of address text for a country, split by the address sets (TopInfo).</summary>
@@ -154,7 +145,7 @@ namespace SydaVan.Core.PAF
                 addCompanies, overwriteCompanies, removeCompanies, matchFlatsOnlyOnMR, matchFlatsRegardless, includeUDPRN);
     }
     internal static class SingletonHolder086 { public static void aamx(UKCountry c, Paragraph p) => c.SetParagraph(p); }
-    internal static class StaticHolder422 { public static void zux(UKCountry c, Paragraph p, bool assumeClean) => c.Burst(p, assumeClean); }
+    internal static class StaticHolder422 { public static void zux(UKCountry c, Paragraph p, bool assumeClean) => c.FindDBMatches(p, null, assumeClean); }
     internal static class StaticHolder257 { public static string zif(UKCountry c, UKCountry.UKElement e, Styling s, bool whole, int position, bool noSplit) => c.GetElementData(e, s, whole, position, noSplit); }
     internal static class SingletonHolder257 { public static string Strip(string text, char[] separators) => text == null ? null : string.Concat(text.Where(c => Array.IndexOf(separators ?? new char[0], c) < 0 && c != '%')); }
 

@@ -226,37 +226,37 @@ namespace SydaVan.Core.PAF
 
             // Load must come before Write and before any GetElementAsString call, because the
             // element reads below depend on the paragraph being loaded into the theme.
-            theme.Load(paragraph);
-            theme.Write(paragraph, false);
+            theme.SetParagraph(paragraph);
+            theme.FindDBMatches(paragraph, null, false);
 
-            string extra = theme.GetElementAsString(UK_Culture.UK.UKCountry.UKElement.Extras, tempStyle, true);
+            string extra = theme.GetElementData(UK_Culture.UK.UKCountry.UKElement.Extras, tempStyle, true);
 
-            string flat = theme.GetElementAsString(UK_Culture.UK.UKCountry.UKElement.Flat, tempStyle, false);
+            string flat = theme.GetElementData(UK_Culture.UK.UKCountry.UKElement.Flat, tempStyle, false);
 
-            string sbname = theme.GetElementAsString(UK_Culture.UK.UKCountry.UKElement.House, tempStyle, false);
+            string sbname = theme.GetElementData(UK_Culture.UK.UKCountry.UKElement.House, tempStyle, false);
 
-            string BuildingNoRange = theme.GetElementAsString(UK_Culture.UK.UKCountry.UKElement.HouseRange, style, false);
+            string BuildingNoRange = theme.GetElementData(UK_Culture.UK.UKCountry.UKElement.HouseRange, style, false);
 
-            string flatIdent = theme.GetSubElementAsString(UK_Culture.UK.UKCountry.UKSubElement.FlatIdentifier, tempStyle);
+            string flatIdent = theme.GetElementData(UK_Culture.UK.UKCountry.UKSubElement.FlatIdentifier, tempStyle);
 
-            string blk = theme.GetElementAsString(UK_Culture.UK.UKCountry.UKElement.Block, tempStyle, false);
+            string blk = theme.GetElementData(UK_Culture.UK.UKCountry.UKElement.Block, tempStyle, false);
 
-            string blockIdent = theme.GetSubElementAsString(UK_Culture.UK.UKCountry.UKSubElement.BlockIdentifier, tempStyle);
+            string blockIdent = theme.GetElementData(UK_Culture.UK.UKCountry.UKSubElement.BlockIdentifier, tempStyle);
 
-            string flr = theme.GetElementAsString(UK_Culture.UK.UKCountry.UKElement.Floor, tempStyle, false);
+            string flr = theme.GetElementData(UK_Culture.UK.UKCountry.UKElement.Floor, tempStyle, false);
 
-            string flrIdent = theme.GetSubElementAsString(UK_Culture.UK.UKCountry.UKSubElement.FloorIdentifier, tempStyle);
+            string flrIdent = theme.GetElementData(UK_Culture.UK.UKCountry.UKSubElement.FloorIdentifier, tempStyle);
 
-            string BuildingNo = theme.GetElementAsString(UK_Culture.UK.UKCountry.UKElement.Building, style, true);
+            string BuildingNo = theme.GetElementData(UK_Culture.UK.UKCountry.UKElement.Building, style, true);
 
-            string BuildingId = theme.GetSubElementAsString(UK_Culture.UK.UKCountry.UKSubElement.BuildingIdentifier, style);
+            string BuildingId = theme.GetElementData(UK_Culture.UK.UKCountry.UKSubElement.BuildingIdentifier, style);
 
-            string TFare = theme.GetElementAsString(UK_Culture.UK.UKCountry.UKElement.TFare, tempStyle, false);
-            string TFareIdent = theme.GetSubElementAsString(UK_Culture.UK.UKCountry.UKSubElement.TFareIdentifier, tempStyle);
-            string TFareFull = theme.GetElementAsString(UK_Culture.UK.UKCountry.UKElement.TFare, tempStyle, true);
-            string qualtfare = theme.GetElementAsString(UK_Culture.UK.UKCountry.UKElement.QualTFare, tempStyle, false);
-            string qualTFareIdent = theme.GetSubElementAsString(UK_Culture.UK.UKCountry.UKSubElement.QualTFareIdentifier, tempStyle);
-            string qualTFareFull = theme.GetElementAsString(UK_Culture.UK.UKCountry.UKElement.QualTFare, tempStyle, true);
+            string TFare = theme.GetElementData(UK_Culture.UK.UKCountry.UKElement.TFare, tempStyle, false);
+            string TFareIdent = theme.GetElementData(UK_Culture.UK.UKCountry.UKSubElement.TFareIdentifier, tempStyle);
+            string TFareFull = theme.GetElementData(UK_Culture.UK.UKCountry.UKElement.TFare, tempStyle, true);
+            string qualtfare = theme.GetElementData(UK_Culture.UK.UKCountry.UKElement.QualTFare, tempStyle, false);
+            string qualTFareIdent = theme.GetElementData(UK_Culture.UK.UKCountry.UKSubElement.QualTFareIdentifier, tempStyle);
+            string qualTFareFull = theme.GetElementData(UK_Culture.UK.UKCountry.UKElement.QualTFare, tempStyle, true);
 
             this.Outcode = outcode;
             this.Incode = incode;
@@ -273,7 +273,7 @@ namespace SydaVan.Core.PAF
             SetSubBuildingInformation(blk, blockIdent);
             // Read with the flag set to true, unlike the flat name above, which is read with it
             // set to false.
-            this.SubBuildingWhole = theme.GetElementAsString(UK_Culture.UK.UKCountry.UKElement.Flat, tempStyle, true);
+            this.SubBuildingWhole = theme.GetElementData(UK_Culture.UK.UKCountry.UKElement.Flat, tempStyle, true);
             SetTfareInformation(TFare, TFareIdent, TFareFull);
             SetTfareInformation(qualtfare, qualTFareIdent, qualTFareFull);
             this.Block = blk;
@@ -352,28 +352,28 @@ namespace SydaVan.Core.PAF
 
             Paragraph p = Parser.Parse(compiled, StringTable.Lookup(16953), Parser.DefaultTokens(), Parser.DefaultSeparators(), Parser.DefaultAbbreviations(), Parser.DefaultExceptions(), _theme);
 
-            _theme.Load(p);
-            _theme.Write(p, false);
+            _theme.SetParagraph(p);
+            _theme.FindDBMatches(p, null, false);
 
-            string extra = _theme.GetElementAsString(UK_Culture.UK.UKCountry.UKElement.Extras, _style, true);
-            string flat = _theme.GetElementAsString(UK_Culture.UK.UKCountry.UKElement.Flat, _style, false);
-            string house = _theme.GetElementAsString(UK_Culture.UK.UKCountry.UKElement.House, _style, false);
-            string range = _theme.GetElementAsString(UK_Culture.UK.UKCountry.UKElement.HouseRange, _style, false);
-            string flatIdent = _theme.GetSubElementAsString(UK_Culture.UK.UKCountry.UKSubElement.FlatIdentifier, _style);
-            string blk = _theme.GetElementAsString(UK_Culture.UK.UKCountry.UKElement.Block, _style, false);
-            string blockIdent = _theme.GetSubElementAsString(UK_Culture.UK.UKCountry.UKSubElement.BlockIdentifier, _style);
-            string flr = _theme.GetElementAsString(UK_Culture.UK.UKCountry.UKElement.Floor, _style, false);
-            string flrIdent = _theme.GetSubElementAsString(UK_Culture.UK.UKCountry.UKSubElement.FloorIdentifier, _style);
-            string buildingNo = _theme.GetElementAsString(UK_Culture.UK.UKCountry.UKElement.Building, _style, true);
-            string buildingId = _theme.GetSubElementAsString(UK_Culture.UK.UKCountry.UKSubElement.BuildingIdentifier, _style);
-            string tfare = _theme.GetElementAsString(UK_Culture.UK.UKCountry.UKElement.TFare, _style, false);
-            string tfareIdent = _theme.GetSubElementAsString(UK_Culture.UK.UKCountry.UKSubElement.TFareIdentifier, _style);
-            string tfareFull = _theme.GetElementAsString(UK_Culture.UK.UKCountry.UKElement.TFare, _style, true);
-            string qualTfare = _theme.GetElementAsString(UK_Culture.UK.UKCountry.UKElement.QualTFare, _style, false);
-            string qualTFareIdent = _theme.GetSubElementAsString(UK_Culture.UK.UKCountry.UKSubElement.QualTFareIdentifier, _style);
-            string qualTfareFull = _theme.GetElementAsString(UK_Culture.UK.UKCountry.UKElement.QualTFare, _style, true);
-            string outcode = _theme.GetElementAsString(UK_Culture.UK.UKCountry.UKElement.ZIP_Part1, _style, true);
-            string incode = _theme.GetElementAsString(UK_Culture.UK.UKCountry.UKElement.ZIP_Part2, _style, true);
+            string extra = _theme.GetElementData(UK_Culture.UK.UKCountry.UKElement.Extras, _style, true);
+            string flat = _theme.GetElementData(UK_Culture.UK.UKCountry.UKElement.Flat, _style, false);
+            string house = _theme.GetElementData(UK_Culture.UK.UKCountry.UKElement.House, _style, false);
+            string range = _theme.GetElementData(UK_Culture.UK.UKCountry.UKElement.HouseRange, _style, false);
+            string flatIdent = _theme.GetElementData(UK_Culture.UK.UKCountry.UKSubElement.FlatIdentifier, _style);
+            string blk = _theme.GetElementData(UK_Culture.UK.UKCountry.UKElement.Block, _style, false);
+            string blockIdent = _theme.GetElementData(UK_Culture.UK.UKCountry.UKSubElement.BlockIdentifier, _style);
+            string flr = _theme.GetElementData(UK_Culture.UK.UKCountry.UKElement.Floor, _style, false);
+            string flrIdent = _theme.GetElementData(UK_Culture.UK.UKCountry.UKSubElement.FloorIdentifier, _style);
+            string buildingNo = _theme.GetElementData(UK_Culture.UK.UKCountry.UKElement.Building, _style, true);
+            string buildingId = _theme.GetElementData(UK_Culture.UK.UKCountry.UKSubElement.BuildingIdentifier, _style);
+            string tfare = _theme.GetElementData(UK_Culture.UK.UKCountry.UKElement.TFare, _style, false);
+            string tfareIdent = _theme.GetElementData(UK_Culture.UK.UKCountry.UKSubElement.TFareIdentifier, _style);
+            string tfareFull = _theme.GetElementData(UK_Culture.UK.UKCountry.UKElement.TFare, _style, true);
+            string qualTfare = _theme.GetElementData(UK_Culture.UK.UKCountry.UKElement.QualTFare, _style, false);
+            string qualTFareIdent = _theme.GetElementData(UK_Culture.UK.UKCountry.UKSubElement.QualTFareIdentifier, _style);
+            string qualTfareFull = _theme.GetElementData(UK_Culture.UK.UKCountry.UKElement.QualTFare, _style, true);
+            string outcode = _theme.GetElementData(UK_Culture.UK.UKCountry.UKElement.ZIP_Part1, _style, true);
+            string incode = _theme.GetElementData(UK_Culture.UK.UKCountry.UKElement.ZIP_Part2, _style, true);
 
             // With mergeFlat set, a house or extra element is promoted to the flat name when the
             // parse found no flat, so a lone name is treated as a sub-building. The house element
@@ -402,7 +402,7 @@ namespace SydaVan.Core.PAF
             this.BuildingIdent = buildingId;
             SetSubBuildingInformation(flat, flatIdent);
             SetSubBuildingInformation(blk, blockIdent);
-            this.SubBuildingWhole = _theme.GetElementAsString(UK_Culture.UK.UKCountry.UKElement.Flat, _style, true);
+            this.SubBuildingWhole = _theme.GetElementData(UK_Culture.UK.UKCountry.UKElement.Flat, _style, true);
             SetTfareInformation(tfare, tfareIdent, tfareFull);
             SetTfareInformation(qualTfare, qualTFareIdent, qualTfareFull);
             this.Block = blk;
