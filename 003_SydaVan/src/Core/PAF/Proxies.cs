@@ -41,35 +41,6 @@ namespace SydaVan.Core.PAF
         }
     }
 
-    /// <summary>A paragraph of address text for a country, split by the address sets (TopInfo).</summary>
-    internal static class Parser
-    {
-        public static SydaVan.Core.Burst.Resources.Set DefaultTokens() => SydaVan.Core.Burst.Address.Resources.SecondarySplit;
-        public static SydaVan.Core.Burst.Resources.Set DefaultSeparators() => SydaVan.Core.Burst.Address.Resources.Split;
-        public static SydaVan.Core.Burst.Resources.Set DefaultAbbreviations() => SydaVan.Core.Burst.Address.Resources.SplitKeep;
-        public static SydaVan.Core.Burst.Resources.Set DefaultExceptions() => SydaVan.Core.Burst.Address.Resources.SplitAttached;
-        public static Paragraph Parse(string text, string lineSplit, SydaVan.Core.Burst.Resources.Set secondarySplit, SydaVan.Core.Burst.Resources.Set split, SydaVan.Core.Burst.Resources.Set keep, SydaVan.Core.Burst.Resources.Set attached, UKCountry country) =>
-            new Paragraph(text, lineSplit, secondarySplit, split, keep, attached, country);
-    }
-
-    /// <summary>The parts of a PAF record that TopInfo reads, and the address it compiles from them.</summary>
-    internal static class CoreClasses
-    {
-        internal static class PAF
-        {
-            public static string ExtractBuildingNumber(FullAddress address) => address.BuildingNumber;
-            public static string ExtractBuildingName(FullAddress address) => address.BuildingName;
-            public static string ExtractSubBuildingName(FullAddress address) => address.SubBuildingName;
-            public static string ExtractThroughfare(FullAddress address) => address.Throughfare;
-            public static string ExtractThroughfareIdent(FullAddress address) => address.ThroughfareDescriptor;
-            public static string ExtractOutcode(FullAddress address) => address.Outcode;
-            public static string ExtractIncode(FullAddress address) => address.Incode;
-            public static string CompileAddress(string organisationName, string buildingNumber, string buildingName, string subBuildingName, string tfareName, string tfareDesc,
-                string dependantTFareName, string dependantTFareDesc, string postTown, string poBoxNumber, string outcode, string incode, bool topOnly) =>
-                Functions.CompileAddress(organisationName, buildingNumber, buildingName, subBuildingName, tfareName, tfareDesc, dependantTFareName, dependantTFareDesc, postTown, poBoxNumber, outcode, incode, topOnly);
-        }
-    }
-
     /// <summary>Building numbers and ranges as PAF writes them ("10", "10A", "10-14").</summary>
     internal static class BuildingNumbers
     {

@@ -149,13 +149,13 @@ namespace SydaVan.Core.PAF
         /// <param name="addr">a PAF Top record.</param>
         public TopInfo(PAF.Indexes.FullAddress addr, Burst.Address.Styling style) :
             this(
-                CoreClasses.PAF.ExtractBuildingNumber(addr),
-                CoreClasses.PAF.ExtractBuildingName(addr),
-                CoreClasses.PAF.ExtractSubBuildingName(addr),
-                CoreClasses.PAF.ExtractThroughfare(addr),
-                CoreClasses.PAF.ExtractThroughfareIdent(addr),
-                CoreClasses.PAF.ExtractOutcode(addr),
-                CoreClasses.PAF.ExtractIncode(addr),
+                addr.BuildingNumber,
+                addr.BuildingName,
+                addr.SubBuildingName,
+                addr.Throughfare,
+                addr.ThroughfareDescriptor,
+                addr.Outcode,
+                addr.Incode,
                 style
               )
         { }
@@ -213,7 +213,7 @@ namespace SydaVan.Core.PAF
         {
             // The address is rebuilt into a single string from its parts and parsed again, so the
             // parser's element split can be used instead of the raw fields.
-            string compiled = CoreClasses.PAF.CompileAddress(null, buildingNumber, buildingName, subBuildingName, TF, TFI, null, null, null, null, null, null, true);
+            string compiled = Functions.CompileAddress(null, buildingNumber, buildingName, subBuildingName, TF, TFI, null, null, null, null, null, null, true);
 
             Styling tempStyle = style;
 
@@ -222,7 +222,7 @@ namespace SydaVan.Core.PAF
             _style = tempStyle;
             _theme = theme;
 
-            Paragraph paragraph = Parser.Parse(compiled, StringTable.Lookup(17053), Parser.DefaultTokens(), Parser.DefaultSeparators(), Parser.DefaultAbbreviations(), Parser.DefaultExceptions(), theme);
+            Paragraph paragraph = new Paragraph(compiled, StringTable.Lookup(17053), SydaVan.Core.Burst.Address.Resources.SecondarySplit, SydaVan.Core.Burst.Address.Resources.Split, SydaVan.Core.Burst.Address.Resources.SplitKeep, SydaVan.Core.Burst.Address.Resources.SplitAttached, theme);
 
             // Load must come before Write and before any GetElementAsString call, because the
             // element reads below depend on the paragraph being loaded into the theme.
@@ -350,7 +350,7 @@ namespace SydaVan.Core.PAF
 
             _theme = UK_Culture.UK.UKCountry.Instance();
 
-            Paragraph p = Parser.Parse(compiled, StringTable.Lookup(16953), Parser.DefaultTokens(), Parser.DefaultSeparators(), Parser.DefaultAbbreviations(), Parser.DefaultExceptions(), _theme);
+            Paragraph p = new Paragraph(compiled, StringTable.Lookup(16953), SydaVan.Core.Burst.Address.Resources.SecondarySplit, SydaVan.Core.Burst.Address.Resources.Split, SydaVan.Core.Burst.Address.Resources.SplitKeep, SydaVan.Core.Burst.Address.Resources.SplitAttached, _theme);
 
             _theme.SetParagraph(p);
             _theme.FindDBMatches(p, null, false);
