@@ -34,7 +34,7 @@ namespace SydaVan.Core.PAF
         public string Incode { get; set; }
 
         public CompanyInfo(FullAddress addr, Styling style)
-            : this(SingletonHolder079.aamj(addr), SingletonHolder080.aaml(addr), style)
+            : this(addr.OrganisationName, addr.DepartmentName, style)
         {
         }
 
@@ -77,21 +77,21 @@ namespace SydaVan.Core.PAF
             }
 
             // A new country object is taken on every call, so each text is parsed on its own.
-            this.country = SelfHolder400.wtu();
-            Paragraph vi = SelfHolder416.wva(d, "", SelfHolder412.wus(), SelfHolder413.wuu(), SelfHolder414.wuw(), SelfHolder415.wuy(), this.country);
-            SingletonHolder086.aamx(this.country, vi);
-            StaticHolder422.zux(this.country, vi, false);
+            this.country = new UKCountry();
+            Paragraph vi = new Paragraph(d, "", SydaVan.Core.Burst.Address.Resources.SecondarySplit, SydaVan.Core.Burst.Address.Resources.Split, SydaVan.Core.Burst.Address.Resources.SplitKeep, SydaVan.Core.Burst.Address.Resources.SplitAttached, this.country);
+            this.country.SetParagraph(vi);
+            this.country.FindDBMatches(vi, null, false);
 
             // Only fields that are still empty are filled, so across repeated calls the first
             // value found is kept.
             if (string.IsNullOrEmpty(this.OrganisationName))
             {
-                this.OrganisationName = StaticHolder257.zif(this.country, UKCountry.UKElement.Company, this.style, false, -1, false);
+                this.OrganisationName = this.country.GetElementData(UKCountry.UKElement.Company, this.style, false, -1, false);
             }
 
             if (string.IsNullOrEmpty(this.DepartmantName))
             {
-                this.DepartmantName = StaticHolder257.zif(this.country, UKCountry.UKElement.Department, this.style, false, -1, false);
+                this.DepartmantName = this.country.GetElementData(UKCountry.UKElement.Department, this.style, false, -1, false);
             }
         }
 

@@ -90,46 +90,7 @@ namespace SydaVan.Core.PAF
     }
 
     // CompanyInfo: the organisation and department of a text, read by a burst of their own.
-    internal static class SingletonHolder079 { public static string aamj(FullAddress a) => a.OrganisationName; }
-    internal static class SingletonHolder080 { public static string aaml(FullAddress a) => a.DepartmentName; }
-    internal static class SelfHolder400 { public static UKCountry wtu() => new UKCountry(); }
-    internal static class SelfHolder412 { public static SydaVan.Core.Burst.Resources.Set wus() => SydaVan.Core.Burst.Address.Resources.SecondarySplit; }
-    internal static class SelfHolder413 { public static SydaVan.Core.Burst.Resources.Set wuu() => SydaVan.Core.Burst.Address.Resources.Split; }
-    internal static class SelfHolder414 { public static SydaVan.Core.Burst.Resources.Set wuw() => SydaVan.Core.Burst.Address.Resources.SplitKeep; }
-    internal static class SelfHolder415
-    {
-        public static SydaVan.Core.Burst.Resources.Set wuy() => SydaVan.Core.Burst.Address.Resources.SplitAttached;
-        public static SydaVan.Core.PAF.Batch.Settings aadc(bool loadDefaults) => new SydaVan.Core.PAF.Batch.Settings(loadDefaults);
-    }
-    internal static class SelfHolder416
-    {
-        public static Paragraph wva(string text, string lineSplit, SydaVan.Core.Burst.Resources.Set secondary, SydaVan.Core.Burst.Resources.Set split, SydaVan.Core.Burst.Resources.Set keep, SydaVan.Core.Burst.Resources.Set attached, UKCountry country)
-            => new Paragraph(text, lineSplit, secondary, split, keep, attached, country);
-        public static SydaVan.Core.PAF.Batch.Settings aade(byte postcodeLUPWeight, byte tfareLUPWeight, byte townLUPWeight, byte organisationLUPWeight, byte phraseLUPWeight, byte buildingNumberLUPWeight,
-            bool postcodeDisregard, bool tfareDisregard, bool townDisregard, bool organisationDisregard, bool phraseDisregard, bool buildingNumberDisregard,
-            byte outcodeScoreWeight, byte incodeScoreWeight, byte tfareScoreWeight, byte townScoreWeight, byte organisationScoreWeight, byte buildingScoreNumberWeight,
-            int weightScoreThreshold, bool adjustPostcode, bool retryOutBoundOnly, SydaVan.Core.PAF.Batch.Settings.MatchBuildings matchBuilding, int timeoutInMilliSeconds,
-            bool adjustPartialMatches, bool addBackCounties, bool retainHouseNames, bool addCompanies, bool overwriteCompanies, bool removeCompanies, bool matchFlatsOnlyOnMR, bool matchFlatsRegardless, bool includeUDPRN)
-            => new SydaVan.Core.PAF.Batch.Settings(postcodeLUPWeight, tfareLUPWeight, townLUPWeight, organisationLUPWeight, phraseLUPWeight, buildingNumberLUPWeight, postcodeDisregard, tfareDisregard,
-                townDisregard, organisationDisregard, phraseDisregard, buildingNumberDisregard, outcodeScoreWeight, incodeScoreWeight, tfareScoreWeight, townScoreWeight, organisationScoreWeight,
-                buildingScoreNumberWeight, weightScoreThreshold, adjustPostcode, retryOutBoundOnly, matchBuilding, timeoutInMilliSeconds, adjustPartialMatches, addBackCounties, retainHouseNames,
-                addCompanies, overwriteCompanies, removeCompanies, matchFlatsOnlyOnMR, matchFlatsRegardless, includeUDPRN);
-    }
-    internal static class SingletonHolder086 { public static void aamx(UKCountry c, Paragraph p) => c.SetParagraph(p); }
-    internal static class StaticHolder422 { public static void zux(UKCountry c, Paragraph p, bool assumeClean) => c.FindDBMatches(p, null, assumeClean); }
-    internal static class StaticHolder257 { public static string zif(UKCountry c, UKCountry.UKElement e, Styling s, bool whole, int position, bool noSplit) => c.GetElementData(e, s, whole, position, noSplit); }
     internal static class SingletonHolder257 { public static string Strip(string text, char[] separators) => text == null ? null : string.Concat(text.Where(c => Array.IndexOf(separators ?? new char[0], c) < 0 && c != '%')); }
-
-    // ReturnAddress: what the incoming address adds back to the PAF one.
-    internal static class CountyExtractor { public static string aeyc(ReturnAddress a) => a.County; }
-    internal static class HouseNameExtractor { public static string aeye(ReturnAddress a) => a.HouseName; }
-    internal static class InstanceHolder076 { public static int ubm(string s) => s.Length; }
-    internal static class SingletonHolder175 { public static bool aatt(ref Settings s) => s.AddBackCounties; }
-    internal static class SingletonHolder176 { public static bool aatv(ref Settings s) => s.RetainHouseNames; }
-    internal static class SingletonHolder323 { public static BurstBase abfd(BurstBase b) => b; }
-    internal static class CountyFormatter { public static string aeyg(BurstBase b) => b.m_county; }
-    internal static class StaticHolder256 { public static string zid(BurstBase b) => b.m_buildingNameWhole; }
-    internal static class StaticHolder485 { public static SydaVan.Core.PAF.Score.IAddressScorer zzt(FullAddress a) => a.Score; }
 
     // BurstBase and BurstFull: the incoming address's texts, its field lists, the PAF lookups and
     // the indexes of the engine, under the names the burst classes call.

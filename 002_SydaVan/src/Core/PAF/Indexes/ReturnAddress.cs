@@ -18,10 +18,10 @@ namespace SydaVan.Core.PAF.Indexes
 		{
 			get
 			{
-				string county = CountyExtractor.aeyc(this);
+				string county = this.County;
 				// Counts as reinserted only when a county exists and its computed value is above
 				// zero; a null county means false.
-				bool result = county != null && InstanceHolder076.ubm(CountyExtractor.aeyc(this)) > 0;
+				bool result = county != null && this.County.Length > 0;
 				return result;
 			}
 		}
@@ -30,8 +30,8 @@ namespace SydaVan.Core.PAF.Indexes
 		{
 			get
 			{
-				string houseName = HouseNameExtractor.aeye(this);
-				bool result = houseName != null && InstanceHolder076.ubm(HouseNameExtractor.aeye(this)) > 0;
+				string houseName = this.HouseName;
+				bool result = houseName != null && this.HouseName.Length > 0;
 				return result;
 			}
 		}
@@ -42,9 +42,9 @@ namespace SydaVan.Core.PAF.Indexes
 			{
 				// Returns null when the settings check fails, so callers must handle a missing
 				// county.
-				if (SingletonHolder175.aatt(ref m_oSettings))
+				if (m_oSettings.AddBackCounties)
 				{
-					return CountyFormatter.aeyg(SingletonHolder323.abfd(m_oBurstSource));
+					return m_oBurstSource.m_county;
 				}
 				return null;
 			}
@@ -54,9 +54,9 @@ namespace SydaVan.Core.PAF.Indexes
 		{
 			get
 			{
-				if (SingletonHolder176.aatv(ref m_oSettings))
+				if (m_oSettings.RetainHouseNames)
 				{
-					return StaticHolder256.zid(SingletonHolder323.abfd(m_oBurstSource));
+					return m_oBurstSource.m_buildingNameWhole;
 				}
 				return null;
 			}
@@ -66,7 +66,7 @@ namespace SydaVan.Core.PAF.Indexes
 			: base(fa)
 		{
 			m_faOriginal = fa;
-			m_Score = StaticHolder485.zzt(fa);
+			m_Score = fa.Score;
 			m_oSettings = settings;
 			m_oBurstSource = burstFull;
 		}

@@ -82,7 +82,7 @@ namespace SydaVan.Core.PAF.Batch
         public PAFOutputData GetPAFUsingDefaults(string Company, string Department, string Add1, string Add2, string Add3, string Add4, string Add5, string Add6, string Add7, string Add8, string Add9)
         {
             // Fresh default settings are built on every call here, not shared between calls.
-            return eqn.abao(this, Company, Department, Add1, Add2, Add3, Add4, Add5, Add6, Add7, Add8, Add9, SelfHolder415.aadc(true));
+            return eqn.abao(this, Company, Department, Add1, Add2, Add3, Add4, Add5, Add6, Add7, Add8, Add9, new Settings(true));
         }
 
         /// <summary>
@@ -148,7 +148,7 @@ namespace SydaVan.Core.PAF.Batch
         /// <param name="data">Sets the input data. Input data is not case sensitive.</param>
         public string GetPAFUsingDefaultsS(string data)
         {
-            return eqr.abaw(this, data, SelfHolder415.aadc(true));
+            return eqr.abaw(this, data, new Settings(true));
         }
 
         /// <summary>
@@ -242,7 +242,7 @@ namespace SydaVan.Core.PAF.Batch
         {
             // Each call returns a new object built with the same argument as GetPAFUsingDefaults,
             // so callers can change it without affecting other calls.
-            Settings nss = SelfHolder415.aadc(true);
+            Settings nss = new Settings(true);
 
             return nss;
         }
@@ -306,7 +306,7 @@ namespace SydaVan.Core.PAF.Batch
             // callers can set (UDPRN, flats on MR, flats regardless) are applied afterwards
             // through their own setters. The same sequence appears in SetSettings, so keep both in
             // step.
-            Settings nss1 = SelfHolder416.aade(postcodeLUPWeight, tfareLUPWeight, townLUPWeight, organisationLUPWeight, phraseLUPWeight, buildingNumberLUPWeight, postcodeDisregard, tfareDisregard, townDisregard, organisationDisregard, phraseDisregard, buildinNumberDisregard, outcodeScoreWeight, incodeScoreWeight, tfareScoreWeight, townScoreWeight, organisationScoreWeight, buildingScoreNumberWeight, weightScoreThreshold, adjustPostcode, retryOutBoundOnly, matchBuilding, timeoutInMilliSeconds, false, false, false, true, false, false, true, false, false);
+            Settings nss1 = new Settings(postcodeLUPWeight, tfareLUPWeight, townLUPWeight, organisationLUPWeight, phraseLUPWeight, buildingNumberLUPWeight, postcodeDisregard, tfareDisregard, townDisregard, organisationDisregard, phraseDisregard, buildinNumberDisregard, outcodeScoreWeight, incodeScoreWeight, tfareScoreWeight, townScoreWeight, organisationScoreWeight, buildingScoreNumberWeight, weightScoreThreshold, adjustPostcode, retryOutBoundOnly, matchBuilding, timeoutInMilliSeconds, false, false, false, true, false, false, true, false, false);
 
             SelfHolder417.aadg(nss1, includeUDPRN);
 
@@ -375,7 +375,7 @@ namespace SydaVan.Core.PAF.Batch
             // Same construction as GetSettings, but the result replaces savedSettings instead of
             // being returned. Each call rebuilds the whole object, so every option must be passed
             // again, not just the one being changed.
-            savedSettings = SelfHolder416.aade(postcodeLUPWeight, tfareLUPWeight, townLUPWeight, organisationLUPWeight, phraseLUPWeight, buildinNumberLUPWeight, postcodeDisregard, tfareDisregard, townDisregard, organisationDisregard, phraseDisregard, buildinNumberDisregard, outcodeScoreWeight, incodeScoreWeight, tfareScoreWeight, townScoreWeight, organisationScoreWeight, buildingScoreNumberWeight, weightScoreThreshold, adjustPostcode, retryOutBoundOnly, matchBuildingMethod, timeoutInMilliSeconds, false, false, false, true, false, false, true, false, false);
+            savedSettings = new Settings(postcodeLUPWeight, tfareLUPWeight, townLUPWeight, organisationLUPWeight, phraseLUPWeight, buildinNumberLUPWeight, postcodeDisregard, tfareDisregard, townDisregard, organisationDisregard, phraseDisregard, buildinNumberDisregard, outcodeScoreWeight, incodeScoreWeight, tfareScoreWeight, townScoreWeight, organisationScoreWeight, buildingScoreNumberWeight, weightScoreThreshold, adjustPostcode, retryOutBoundOnly, matchBuildingMethod, timeoutInMilliSeconds, false, false, false, true, false, false, true, false, false);
             SelfHolder417.aadg(savedSettings, includeUDPRN);
             SelfHolder418.aadi(savedSettings, matchFlatsOnlyOnMR);
             SelfHolder419.aadk(savedSettings, matchFlatsRegardless);
