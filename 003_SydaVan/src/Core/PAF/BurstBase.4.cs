@@ -113,10 +113,10 @@ namespace SydaVan.Core.PAF
         public BurstBase(string Organisation, string BuildingName, string BuildingNumber, string TFare, string TFareDesc, string Town, string Outcode, string Incode, int maxResults, Settings settings, Styling style, NanoStopwatch sw = null, bool timeBreakDown = false)
         {
             m_settings = settings;
-            m_engine = PAFProvider.DBInit();
+            m_engine = Static.PAFEngine;
             // PostCodeHelper.PostCodeFare receives this instance before m_tFare, m_town and the
             // postcode fields below are assigned.
-            m_matchableAddress = new MatchableAddress(Outcode, Incode, BuildingNumber, BuildingName, null, null, Organisation, PostCodeHelper.PostCodeFare(this));
+            m_matchableAddress = new MatchableAddress(Outcode, Incode, BuildingNumber, BuildingName, null, null, Organisation, this.m_poBox);
             m_tFare = TFare;
             m_tFareDesc = TFareDesc;
             m_town = Town;
@@ -142,11 +142,11 @@ namespace SydaVan.Core.PAF
             m_style = style;
             m_preferWelsh = PreferWelsh;
             m_dropOrg = dropOrg;
-            m_engine = pengine == null ? PAFProvider.DBInit() : pengine;
+            m_engine = pengine == null ? Static.PAFEngine : pengine;
             if (!dropOrg)
                 m_organisation = Organisation;
             m_poBox = POBox;
-            m_matchableAddress = new MatchableAddress(Outcode, Incode, BuildingNumber, BuildingName, SubBuildingName, null, m_organisation, PostCodeHelper.PostCodeFare(this));
+            m_matchableAddress = new MatchableAddress(Outcode, Incode, BuildingNumber, BuildingName, SubBuildingName, null, m_organisation, this.m_poBox);
             m_outcode = (Outcode == null ? null : Outcode.AtomicStringCopy().AtomicSpaceLessTrimLowerCopy());
             m_incode = (Incode == null ? null : Incode.AtomicStringCopy().AtomicSpaceLessTrimLowerCopy());
             m_buildingNameWhole = (BuildingName == null ? null : BuildingName.AtomicStringCopy());
@@ -163,7 +163,7 @@ namespace SydaVan.Core.PAF
             // With no engine passed in, this instance opens its own database engine; otherwise it
             // shares the caller's engine.
             bool block = (pengine == null);
-            m_engine = block ? PAFProvider.DBInit() : pengine;
+            m_engine = block ? Static.PAFEngine : pengine;
             m_lite = true;
 
             m_debug = debug;

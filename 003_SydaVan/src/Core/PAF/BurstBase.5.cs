@@ -52,16 +52,16 @@ namespace SydaVan.Core.PAF
             int y = m;
             while (y < n)
             {
-                Weight ai = SingletonHolder288.wjh(ref m_settings, y);
+                Weight ai = m_settings.GetWeightAtOrd(y);
 
-                if (SingletonHolder290.wjl(ref m_settings, y))
+                if (m_settings.StopAtOrg(y))
                     break;
 
                 // Bit (weight - 1) of a selects the slot. For example, weight 3 gives 2^2 = 4, so
                 // the slot runs only when a has the 4 bit set, or when a is any.
-                if (a == ByteCode.Maximum || ((int)PowerCalculator.uuv(2d, (int)ai - 1) & (int)a) > 0)
+                if (a == ByteCode.Maximum || ((int)Math.Pow(2d, (int)ai - 1) & (int)a) > 0)
                 {
-                    if (SingletonHolder290.wjl(ref m_settings, y))
+                    if (m_settings.StopAtOrg(y))
                         break;
 
                     // Candidates already enabled are reused instead of being queried again.
@@ -79,7 +79,7 @@ namespace SydaVan.Core.PAF
                     }
                     else
                     {
-                        c = SingletonHolder292.wjp(ac, b[y].StructuredSet, ref o);
+                        c = Set.Distil(ac, b[y].StructuredSet, ref o);
                         db = false;
                     }
 
@@ -91,7 +91,7 @@ namespace SydaVan.Core.PAF
                     // An empty or null merge result falls back to the set from before this slot,
                     // but only when that check passes for y. Otherwise the walk may end on the
                     // empty set.
-                    if ((c == null || KeySetCounter.uob(c) == 0) && SingletonHolder295.wjv(SingletonHolder294.wjt(SingletonHolder259.whb()), y))
+                    if ((c == null || KeySetCounter.uob(c) == 0) && new Settings(true).GetDisregradableAtOrd(y))
                         c = ac;
 
                     // An empty non-null set cannot be narrowed further, so the walk stops.
@@ -116,7 +116,7 @@ namespace SydaVan.Core.PAF
         {
             bool b;
 
-            if (SingletonHolder296.wjx(ref m_settings))
+            if (m_settings.TownLUPWeight > 0)
             {
                 b = true;
             }
@@ -143,8 +143,8 @@ namespace SydaVan.Core.PAF
             }
             else
             {
-                g = SingletonHolder297.wjz(c, a, StringComparison.CurrentCultureIgnoreCase) &&
-                    SingletonHolder297.wjz(e, b, StringComparison.CurrentCultureIgnoreCase);
+                g = string.Equals(c, a, StringComparison.CurrentCultureIgnoreCase) &&
+                    string.Equals(e, b, StringComparison.CurrentCultureIgnoreCase);
             }
 
             return g;
@@ -184,11 +184,11 @@ namespace SydaVan.Core.PAF
         private AddressCandidate BuildCandidate(int a, ref bool b, ref bool c, bool e)
         {
 
-            AddressCandidate f = SingletonHolder277.wil();
+            AddressCandidate f = new AddressCandidate();
 
-            Weight i = SingletonHolder288.wjh(ref this.m_settings, a);
+            Weight i = this.m_settings.GetWeightAtOrd(a);
 
-            bool l = SingletonHolder289.wjj(ref this.m_settings, a);
+            bool l = this.m_settings.GetDisregradableAtOrd(a);
 
             Weight m = i;
 
@@ -198,20 +198,20 @@ namespace SydaVan.Core.PAF
             {
                 case Weight.POPostcode:
                     {
-                        f.StructuredSet = SingletonHolder299.wkd(SingletonHolder298.wkb(this.m_engine), this.m_outcode, this.m_incode, this.m_poBox);
+                        f.StructuredSet = this.m_engine.POBox.GetPC(this.m_outcode, this.m_incode, this.m_poBox);
                         f.Enabled = true;
                         break;
                     }
                 case Weight.POTown:
                     {
-                        f.StructuredSet = SingletonHolder300.wkf(SingletonHolder298.wkb(this.m_engine), this.m_town, this.m_poBox);
+                        f.StructuredSet = this.m_engine.POBox.GetTown(this.m_town, this.m_poBox);
                         f.Enabled = true;
                         break;
                     }
                 case Weight.Postcode:
                     {
 
-                        f.StructuredSet = SingletonHolder302.wkj(SingletonHolder301.wkh(this.m_engine), this.m_outcode, this.m_incode, this.m_buildingNumber, this.m_buildingNameWhole, this.m_subBuildingName);
+                        f.StructuredSet = this.m_engine.PostCodes.Get(this.m_outcode, this.m_incode, this.m_buildingNumber, this.m_buildingNameWhole, this.m_subBuildingName);
 
                         // Flags are set only from the detailed lookup. Results from the broader
                         // fallbacks below never set them.
@@ -232,12 +232,12 @@ namespace SydaVan.Core.PAF
                         // the set is still null and that setting allows it.
                         if (f.StructuredSet == null || KeySetCounter.uob(f.StructuredSet) == 0)
                         {
-                            f.StructuredSet = SingletonHolder303.wkl(SingletonHolder301.wkh(this.m_engine), this.m_outcode, this.m_incode);
+                            f.StructuredSet = this.m_engine.PostCodes.Get(this.m_outcode, this.m_incode);
                         }
 
-                        if (f.StructuredSet == null && SingletonHolder304.wkn(ref this.m_settings))
+                        if (f.StructuredSet == null && this.m_settings.RetryOutboundOnly)
                         {
-                            f.StructuredSet = SingletonHolder305.wkp(SingletonHolder301.wkh(this.m_engine), this.m_outcode, this.m_buildingNumber, this.m_buildingNameWhole, this.m_subBuildingName);
+                            f.StructuredSet = this.m_engine.PostCodes.GetO(this.m_outcode, this.m_buildingNumber, this.m_buildingNameWhole, this.m_subBuildingName);
                         }
                         // When l holds, an empty set becomes null, so the caller treats the slot
                         // as giving no set instead of an empty one.
@@ -272,10 +272,10 @@ namespace SydaVan.Core.PAF
 
                         if (r)
                         {
-                            n = SingletonHolder307.wkt(SingletonHolder306.wkr(this.m_engine), p, o, this.m_buildingNumber, this.m_subBuildingName);
+                            n = this.m_engine.TFares.Get(p, o, this.m_buildingNumber, this.m_subBuildingName);
                         }
 
-                        f.StructuredSet = SingletonHolder307.wkt(SingletonHolder306.wkr(this.m_engine), this.m_tFare, this.m_tFareDesc, this.m_buildingNumber, this.m_buildingNameWhole);
+                        f.StructuredSet = this.m_engine.TFares.Get(this.m_tFare, this.m_tFareDesc, this.m_buildingNumber, this.m_buildingNameWhole);
 
                         if (n != null)
                         {
@@ -290,7 +290,7 @@ namespace SydaVan.Core.PAF
                         }
                         else if (f.StructuredSet == null || KeySetCounter.uob(f.StructuredSet) == 0)
                         {
-                            f.StructuredSet = SingletonHolder308.wkv(SingletonHolder306.wkr(this.m_engine), this.m_tFare, this.m_tFareDesc);
+                            f.StructuredSet = this.m_engine.TFares.Get(this.m_tFare, this.m_tFareDesc);
                         }
 
                         if (l == true && f.StructuredSet != null && KeySetCounter.uob(f.StructuredSet) == 0)
@@ -306,7 +306,7 @@ namespace SydaVan.Core.PAF
                         {
                             // The 10000 is passed through to the town lookup. Skipped entirely
                             // once a postcode hit has set c.
-                            f.StructuredSet = SingletonHolder310.wkz(SingletonHolder309.wkx(this.m_engine), this.m_town, this.m_buildingNumber, this.m_buildingNameWhole, this.m_subBuildingName, 10000);
+                            f.StructuredSet = this.m_engine.Towns.Get(this.m_town, this.m_buildingNumber, this.m_buildingNameWhole, this.m_subBuildingName, 10000);
 
                         }
                         if ((l == true && f.StructuredSet != null && KeySetCounter.uob(f.StructuredSet) == 0))
@@ -319,7 +319,7 @@ namespace SydaVan.Core.PAF
                 case Weight.Organisation:
                     {
 
-                        f.StructuredSet = SingletonHolder312.wld(SingletonHolder311.wlb(this.m_engine), this.m_organisation);
+                        f.StructuredSet = this.m_engine.Organisations.Get(this.m_organisation);
 
                         if ((l == true && f.StructuredSet != null && KeySetCounter.uob(f.StructuredSet) == 0))
                         {
@@ -340,11 +340,11 @@ namespace SydaVan.Core.PAF
                             // instead.
                             if (this.m_buildingNumber != null)
                             {
-                                f.StructuredSet = SingletonHolder312.wld(SingletonHolder311.wlb(this.m_engine), BuilderText.qsw(this.m_buildingNumber));
+                                f.StructuredSet = this.m_engine.Organisations.Get(BuilderText.qsw(this.m_buildingNumber));
                             }
                             else
                             {
-                                f.StructuredSet = SingletonHolder312.wld(SingletonHolder311.wlb(this.m_engine), this.m_buildingNameWhole);
+                                f.StructuredSet = this.m_engine.Organisations.Get(this.m_buildingNameWhole);
                             }
                         }
 

@@ -171,7 +171,7 @@ namespace SydaVan.Core.PAF
 			m_settings = settings;
 
 			if (pengine == null)
-				m_engine = SQLiteConnections.ConnAddress();
+				m_engine = Resources.Static.PAFEngine;
 			else
 				m_engine = pengine;
 

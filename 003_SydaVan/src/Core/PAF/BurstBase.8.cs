@@ -89,16 +89,16 @@ namespace SydaVan.Core.PAF
                     FullAddress add;
                     filtered = new LDictionary<int, FullAddress>(burst.Count());
                     bool Track = (Resources.DB.Setting(ref m_settings, Resources.Key.TRACK_ADDRESS_FILTER));
-                    IAddressItem[] burstIndexesArray = StructSet.GetArray(Factory.Instance(), burst, null, null);
+                    IAddressItem[] burstIndexesArray = StructSet.GetArray(Resources.Static.PAFAddress, burst, null, null);
                     // A limit of zero or less means no limit; otherwise at most limit items are
                     // read from the burst.
                     for (; i < burstIndexesArray.Length && (limit <= 0 || i < limit); i++)
                     {
                         iaddr = burstIndexesArray[i];
-                        add = AddressHelper.IndexToFull(iaddr, true, m_lite);
+                        add = new FullAddress(iaddr, true, m_lite);
                         // With tracking off every address is kept; with it on, only those
                         // ShouldKeep accepts for this burst's filter key.
-                        if ((!Track) || (DataBase.ShouldKeep(ref m_settings, add.PostCode, PostCode)))
+                        if ((!Track) || (string.Equals(add.PostCode, PostCode, StringComparison.OrdinalIgnoreCase)))
                         {
                             filtered.Add(iaddr.Index(), add);
                         }
@@ -167,7 +167,7 @@ namespace SydaVan.Core.PAF
 
         private void ComputeScore(SydaVan.Core.PAF.Indexes.FullAddress address)
         {
-            address.m_Score = AddressHelper.FillAndScore(address, this);
+            address.m_Score = new AddressScorer(address, this, this.Settings);
         }
 
         #endregion

@@ -138,7 +138,7 @@ namespace SydaVan.Core.PAF
             {
                 if (fieldCollection.Count == 0)
                 {
-                    r = FieldBase.Create(category, fieldType, value, false, false, 0);
+                    r = new Field(category, fieldType, value, false, false, 0);
                 }
                 else
                 {
@@ -149,7 +149,7 @@ namespace SydaVan.Core.PAF
                     // the list is still added again.
                     if ((fieldType != p.Type) || (String.Compare(value, p.Value, true) != 0))
                     {
-                        r = FieldBase.Create(category, fieldType, value, false, false, 0);
+                        r = new Field(category, fieldType, value, false, false, 0);
                     }
                 }
             }
@@ -158,7 +158,7 @@ namespace SydaVan.Core.PAF
                 // When a source value is given, both values are joined and the duplicate check is
                 // bypassed, so the joined field is always added.
                 string s = string.Join(StringTable.Lookup(19983), new string[] { value, sourceValue }).Trim(' ');
-                r = FieldBase.Create(category, fieldType, s, false, false, 0);
+                r = new Field(category, fieldType, s, false, false, 0);
             }
 
             if (r != null)

@@ -164,7 +164,6 @@ namespace SydaVan.Core.PAF
             return string.Compare(a, b, StringComparison.OrdinalIgnoreCase);
         }
     }
-    internal static class PowerCalculator { public static double uuv(double x, int y) => Math.Pow(x, y); }
     internal static class KeySetCounter
     {
         public static int uob(IStructuredSet set) => set == null ? 0 : set.Count;
@@ -174,57 +173,24 @@ namespace SydaVan.Core.PAF
     internal static class NanoStopwatchLogger { public static void Log(SydaVan.Core.Debugging.NanoStopwatch sw, string text) { if (sw != null) sw.Lap(text); } }
 
     // The settings a burst reads slot by slot.
-    internal static class SingletonHolder288 { public static Weight wjh(ref Settings s, int ord) => s.GetWeightAtOrd(ord); }
-    internal static class SingletonHolder289 { public static bool wjj(ref Settings s, int ord) => s.GetDisregradableAtOrd(ord); }
-    internal static class SingletonHolder290 { public static bool wjl(ref Settings s, int ord) => s.StopAtOrg(ord); }
-    internal static class SingletonHolder296 { public static bool wjx(ref Settings s) => s.TownLUPWeight > 0; }
-    internal static class SingletonHolder259 { public static Settings whb() => new Settings(true); }
-    internal static class SingletonHolder294 { public static Settings wjt(Settings s) => s; }
-    internal static class SingletonHolder295 { public static bool wjv(Settings s, int ord) => s.GetDisregradableAtOrd(ord); }
-    internal static class SingletonHolder292 { public static IStructuredSet wjp(IStructuredSet a, IStructuredSet b, ref IStructuredSet difference) => Set.Distil(a, b, ref difference); }
-    internal static class SingletonHolder297 { public static bool wjz(string a, string b, StringComparison comparison) => string.Equals(a, b, comparison); }
-    internal static class SingletonHolder277 { public static BurstBase.AddressCandidate wil() => new BurstBase.AddressCandidate(); }
     internal static class SingletonHolder429 { public static string Invoke(IStructuredSet set) => set == null ? string.Empty : set.ToString(); }
     internal static class SingletonHolder280 { public static bool IsValidDatabase(DBSettings settings) => settings != null; }
 
     // The engine's indexes and their lookups.
-    internal static class PAFProvider { public static PAFEngine DBInit() => Static.PAFEngine; }
-    internal static class SQLiteConnections { public static PAFEngine ConnAddress() => Static.PAFEngine; }
-    internal static class PostCodeHelper { public static string PostCodeFare(BurstBase b) => b.m_poBox; }
-    internal static class SingletonHolder298 { public static POBox wkb(PAFEngine e) => e.POBox; }
-    internal static class SingletonHolder299 { public static IStructuredSet wkd(POBox index, string outcode, string incode, string poBox) => index.GetPC(outcode, incode, poBox); }
-    internal static class SingletonHolder300 { public static IStructuredSet wkf(POBox index, string town, string poBox) => index.GetTown(town, poBox); }
-    internal static class SingletonHolder301 { public static Postcodes wkh(PAFEngine e) => e.PostCodes; }
-    internal static class SingletonHolder302 { public static IStructuredSet wkj(Postcodes index, string outcode, string incode, string number, string name, string subBuilding) => index.Get(outcode, incode, number, name, subBuilding); }
-    internal static class SingletonHolder303 { public static IStructuredSet wkl(Postcodes index, string outcode, string incode) => index.Get(outcode, incode); }
-    internal static class SingletonHolder305 { public static IStructuredSet wkp(Postcodes index, string outcode, string number, string name, string subBuilding) => index.GetO(outcode, number, name, subBuilding); }
-    internal static class SingletonHolder304 { public static bool wkn(ref Settings s) => s.RetryOutboundOnly; }
-    internal static class SingletonHolder306 { public static TFares wkr(PAFEngine e) => e.TFares; }
-    internal static class SingletonHolder307 { public static IStructuredSet wkt(TFares index, string tfare, string descriptor, string number, string name) => index.Get(tfare, descriptor, number, name); }
-    internal static class SingletonHolder308 { public static IStructuredSet wkv(TFares index, string tfare, string descriptor) => index.Get(tfare, descriptor); }
-    internal static class SingletonHolder309 { public static Towns wkx(PAFEngine e) => e.Towns; }
-    internal static class SingletonHolder310 { public static IStructuredSet wkz(Towns index, string town, string number, string name, string subBuilding, int maxResults) => index.Get(town, number, name, subBuilding, maxResults); }
-    internal static class SingletonHolder311 { public static Organisation wlb(PAFEngine e) => e.Organisations; }
-    internal static class SingletonHolder312 { public static IStructuredSet wld(Organisation index, string phrase) => index.Get(phrase); }
 
     // The addresses a burst gathers: read from the address store and scored against the burst.
-    internal static class Factory { public static IAddress Instance() => Static.PAFAddress; }
     internal static class StructSet { public static IAddressItem[] GetArray(IAddress store, IStructuredSet ids, string outcode, string incode) => store == null || ids == null ? new IAddressItem[0] : store.Get(ids, outcode, incode); }
     internal static class AddressHelper
     {
-        public static FullAddress IndexToFull(IAddressItem item, bool incAlias, bool lite) => new FullAddress(item, incAlias, lite);
         public static void AddScore(LDictionary<int, FullAddress> addresses, int id)
         {
             if (addresses.ContainsKey(id) || Static.PAFAddress == null) return;
             IAddressItem[] items = Static.PAFAddress.Get(new OrderedSet(new[] { id }));
             if (items.Length > 0) addresses.Add(id, new FullAddress(items[0]));
         }
-        public static IAddressScorer FillAndScore(FullAddress address, BurstBase burst) => new AddressScorer(address, burst, burst.Settings);
     }
-    internal static class DataBase { public static bool ShouldKeep(ref Settings s, string addressKey, string burstKey) => string.Equals(addressKey, burstKey, StringComparison.OrdinalIgnoreCase); }
 
     // The scored fields of a burst.
-    internal static class FieldBase { public static IField Create(FieldCategory category, FieldType type, string value, bool alias, bool joined, int joinedCount) => new Field(category, type, value, alias, joined, joinedCount); }
     internal static class Pools
     {
         public static List<IField> ListOfIField => new List<IField>();
