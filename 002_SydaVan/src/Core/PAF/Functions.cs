@@ -8,14 +8,14 @@ namespace SydaVan.Core.PAF
         public static bool IsPostcodeValid(string OutCode, string InCode)
         {
             // The lookup tables must be loaded before any postcode can be checked.
-            if (PostCodeList.PostcodeLists == null)
+            if (Resources.Static.ValidPCLUP == null)
             {
                 throw new System.ArgumentOutOfRangeException(PayloadLoader.GetString(53059));
             }
 
-            int outnum = (int)PostCodeList.OutCodeIndex.GetFirst(new string[] { OutCode });
+            int outnum = (int)Resources.Static.OutcodeStringLUP.GetFirst(new string[] { OutCode });
 
-            int innum = (int)PostCodeList.InCodeIndex.GetFirst(new string[] { InCode });
+            int innum = (int)Resources.Static.IncodeStringLUP.GetFirst(new string[] { InCode });
 
             // Packs the outcode index into the high 16 bits and the incode index into the low 16,
             // e.g. outnum 3 and innum 5 give 196613. Two pairs only collide if innum reaches 65536
@@ -24,7 +24,7 @@ namespace SydaVan.Core.PAF
 
             // A binary search, so PostcodeLists must be sorted ascending by this packed value; a
             // non-negative result means the pair was found.
-            var res = SydaVan.Core.Extentions.ArrayExtentions.MyBinarySearch<int, int>(PostCodeList.PostcodeLists, hashcode, -1, -1) >= 0;
+            var res = SydaVan.Core.Extentions.ArrayExtentions.MyBinarySearch<int, int>(Resources.Static.ValidPCLUP, hashcode, -1, -1) >= 0;
 
             return res;
         }

@@ -28,7 +28,7 @@ namespace SydaVan.Core.PAF
             // the loop body never runs.
             int m = 0;
             int n = this.lookupDepth;
-            bool x = StringChecks.qno(this.m_poBox);
+            bool x = string.IsNullOrEmpty(this.m_poBox);
 
             if (x)
                 m = 2;
@@ -123,7 +123,7 @@ namespace SydaVan.Core.PAF
             else
             {
                 // Town search is used unless qno holds for both m_tFare and m_town.
-                b = !(StringChecks.qno(this.m_tFare) && StringChecks.qno(this.m_town));
+                b = !(string.IsNullOrEmpty(this.m_tFare) && string.IsNullOrEmpty(this.m_town));
             }
 
             return b;
@@ -134,7 +134,7 @@ namespace SydaVan.Core.PAF
         {
             // When qno holds for both a and b, the parts count as equal without comparing c or e.
             // Otherwise both pairs must match, ignoring case under the current culture.
-            bool f = (StringChecks.qno(a) && StringChecks.qno(b));
+            bool f = (string.IsNullOrEmpty(a) && string.IsNullOrEmpty(b));
             bool g;
 
             if (f)
@@ -154,7 +154,7 @@ namespace SydaVan.Core.PAF
         {
             string[] c = null, e = null;
             // Only a is checked here. b is split regardless.
-            bool f = StringChecks.qno(a);
+            bool f = string.IsNullOrEmpty(a);
 
             if (f)
             {
@@ -171,7 +171,7 @@ namespace SydaVan.Core.PAF
 
             // Only the first token of each side is compared. The result is true when rby returns
             // false for them.
-            bool g = !StringComparer2.rby(c[0], e[0]);
+            bool g = !string.Equals(c[0], e[0], StringComparison.OrdinalIgnoreCase);
 
             return g;
         }
@@ -259,11 +259,11 @@ namespace SydaVan.Core.PAF
                         // A second lookup runs only when qno holds for m_tFare,
                         // m_buildingNameWhole fails qno and passes the syg check, and
                         // m_buildingNameIdentifier fails qno.
-                        if (StringChecks.qno(this.m_tFare) && !StringChecks.qno(this.m_buildingNameWhole) && CharReader2.syg(this.m_buildingNameWhole) == ' ')
+                        if (string.IsNullOrEmpty(this.m_tFare) && !string.IsNullOrEmpty(this.m_buildingNameWhole) && CharReader2.syg(this.m_buildingNameWhole) == ' ')
                         {
                             o = this.m_buildingNameIdentifier;
 
-                            if (!StringChecks.qno(o))
+                            if (!string.IsNullOrEmpty(o))
                             {
                                 p = this.m_buildingName;
                                 r = true;

@@ -72,7 +72,7 @@ namespace SydaVan.Core.PAF
 						}
 					}
 
-					if (StringComparer2.AreSame(_previous.PAFKey, _fa.PAFKey))
+					if (string.Equals(_previous.PAFKey, _fa.PAFKey, StringComparison.OrdinalIgnoreCase))
 					{
 						// Both candidates share a match key, so exactly one is dropped. This one
 						// drops the entry with the higher Language value; the line below drops the

@@ -35,16 +35,16 @@ namespace SydaVan.Core.PAF
         /// </summary>
         private bool AssignIfBlank(ref string field, string value)
         {
-            bool r = (StrMan.IsEmpty(field));
+            bool r = (string.IsNullOrWhiteSpace(field));
             if (r)
             {
-                if (!(StrMan.IsEmpty(value)))
+                if (!(string.IsNullOrWhiteSpace(value)))
                 {
                     field = value;
                 }
                 return false;
             }
-            return !(StrMan.IsEmpty(value));
+            return !(string.IsNullOrWhiteSpace(value));
         }
 
         private bool MatchesAddress(SydaVan.Core.PAF.Indexes.FullAddress address)

@@ -19,8 +19,8 @@ namespace SydaVan.Core.PAF
         /// True when either the sub-building identifier or the sub-building name is non-empty per
         /// StringChecks.qno; false only when both are.
         /// </summary>
-        protected internal bool m_subBuildingInfoPresent { get { return (!StringChecks.qno(this.m_subBuildingIdentifier) ||
-                !StringChecks.qno(this.m_subBuildingName)); } }
+        protected internal bool m_subBuildingInfoPresent { get { return (!string.IsNullOrEmpty(this.m_subBuildingIdentifier) ||
+                !string.IsNullOrEmpty(this.m_subBuildingName)); } }
 
         public bool TimedOut { get { return m_timedOut; } }
 
@@ -78,7 +78,7 @@ namespace SydaVan.Core.PAF
                 // Undefined.
                 if (incomingPostcodeState == IncomingPostcodeState.Undefined)
                 {
-                    if (StringChecks.qno(m_outcode) && StringChecks.qno(m_incode))
+                    if (string.IsNullOrEmpty(m_outcode) && string.IsNullOrEmpty(m_incode))
                     {
                         incomingPostcodeState = IncomingPostcodeState.None;
                     }
@@ -87,7 +87,7 @@ namespace SydaVan.Core.PAF
                         // Reached only when at least one part is present. A missing incode gives
                         // OutboundOnly even if the outcode is also unusable. Any non-empty incode
                         // gives Full, even when the outcode is empty.
-                        if (StringChecks.qno(m_incode))
+                        if (string.IsNullOrEmpty(m_incode))
                         {
                             incomingPostcodeState = IncomingPostcodeState.OutboundOnly;
                         }

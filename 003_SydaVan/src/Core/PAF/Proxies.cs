@@ -82,12 +82,6 @@ namespace SydaVan.Core.PAF
             Functions.CompileAddress(organisation, buildingNumber, buildingName, subBuildingName, tfare, tfareDescriptor, dependantTfare, dependantTfareDescriptor, postTown, poBoxNumber, outcode, incode, topOnly);
     }
 
-    internal static class StringChecks
-    {
-        public static bool qno(string text) => string.IsNullOrEmpty(text);
-        public static bool IsNullOrEmpty(string text) => string.IsNullOrEmpty(text);
-        public static bool IsEmpty(string text) => string.IsNullOrEmpty(text);
-    }
 
     // CompanyInfo: the organisation and department of a text, read by a burst of their own.
     internal static class SingletonHolder257 { public static string Strip(string text, char[] separators) => text == null ? null : string.Concat(text.Where(c => Array.IndexOf(separators ?? new char[0], c) < 0 && c != '%')); }
@@ -126,22 +120,11 @@ namespace SydaVan.Core.PAF
         public static string[] suu(string text, char[] separators, string[] exclude) => (text ?? string.Empty).Split(separators ?? new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
         public static string[] Split(string text, char[] separators, string[] exclude) => suu(text, separators, exclude);
     }
-    internal static class StringComparer2
-    {
-        public static bool rby(string a, string b) => string.Equals(a, b, StringComparison.OrdinalIgnoreCase);
-        public static bool AreSame(string a, string b) => string.Equals(a, b, StringComparison.OrdinalIgnoreCase);
-        public static bool AreEqual(string a, string b) => string.Equals(a, b, StringComparison.OrdinalIgnoreCase);
-    }
     internal static class StrMan
     {
         public static bool AreEqual(string a, string b) => string.Equals(a ?? string.Empty, b ?? string.Empty, StringComparison.OrdinalIgnoreCase);
-        public static bool IsEmpty(string text) => string.IsNullOrWhiteSpace(text);
     }
     // UDPRN: the unique delivery point reference of an address, read from the UDPRN file index.
-    internal static class SingletonHolder431 { public static SydaVan.Core.PAF.Indexes.File.UDPRN Invoke() => Static.UDPRN; }
-    internal static class SingletonHolder432 { public static SydaVan.Core.PAF.Indexes.File.UDPRNItem Invoke(SydaVan.Core.PAF.Indexes.File.UDPRN index, int id) => (SydaVan.Core.PAF.Indexes.File.UDPRNItem)index.Get(id); }
-    internal static class FullAddressGenerator { public static int GetUDPRN(FullAddress address) => address.ID; }
-    internal static class SingletonHolder434 { public static int Invoke(int id) => UDPRN.GetUDPRN(id); }
     internal static class NameEqualityChecker
     {
         public static bool Check(string town, string originalTown) => !string.IsNullOrEmpty(originalTown) && !string.Equals(town, originalTown, StringComparison.OrdinalIgnoreCase);
@@ -249,14 +232,6 @@ namespace SydaVan.Core.PAF
         public static bool IsValid(string outcode, string incode) => outcode != null && incode != null && Outcode.IsMatch(outcode.Trim()) && Incode.IsMatch(incode.Trim());
     }
 
-    internal static class MessageFormatter2 { public static string FormatMessage(string text, string detail) => string.Concat(text, detail); }
-    internal static class ExceptionFactory3
-    {
-        public static Exception raw(string message) => new Exception(message);
-        public static Exception Create(string message) => new Exception(message);
-    }
-    internal static class ExceptionWrapper { public static Exception WrapException(string message, Exception inner) => new Exception(message, inner); }
-    internal static class IOTools { public static string GetApplicationDirectory() => AppDomain.CurrentDomain.BaseDirectory; }
 
     /// <summary>The folders the PAF and burst data are read from and worked in.</summary>
     internal static class SBSSettings
@@ -264,10 +239,7 @@ namespace SydaVan.Core.PAF
         public static string DataPath { get; set; }
         public static string KeyPath { get; set; }
         public static string WorkPath { get; set; }
-        public static void SBSv7(string burstFile) => SydaVan.Core.Burst.Resources.DB.SetPath(burstFile);
     }
-    internal static class FileStore { public static bool IsLoaded => DB.IsLoaded; }
-    internal static class LUPSCache { public static void Clear() => Static.ClearLookups(); }
 
     /// <summary>The splash window that loading reports to, when the program shows one.</summary>
     internal static class SmallStatic { public static SydaVan.Core.PAF.Resources.ISplash1 Splash { get; set; } }
@@ -288,20 +260,7 @@ namespace SydaVan.Core.PAF
         }
     }
 
-    internal static class SQLHelpers
-    {
-        public static System.Data.SQLite.SQLiteConnection GetSQLiteConnection(string connectionString, bool parseViaFramework) => new System.Data.SQLite.SQLiteConnection(connectionString, parseViaFramework);
-        public static void OpenSQLiteConnection(System.Data.SQLite.SQLiteConnection connection) => connection.Open();
-        public static System.Data.SQLite.SQLiteCommand GetSQLiteCommand(string sql, System.Data.SQLite.SQLiteConnection connection) => new System.Data.SQLite.SQLiteCommand(sql, connection);
-    }
 
-    /// <summary>The postcode lookups that Functions.IsPostcodeValid reads, as Static loads them.</summary>
-    internal static class PostCodeList
-    {
-        public static int[] PostcodeLists => Static.ValidPCLUP;
-        public static MemorySingleIndex<string, long> OutCodeIndex => Static.OutcodeStringLUP;
-        public static MemorySingleIndex<string, long> InCodeIndex => Static.IncodeStringLUP;
-    }
 
     internal static class PAFBase
     {

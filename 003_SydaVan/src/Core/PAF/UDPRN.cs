@@ -11,7 +11,7 @@ namespace SydaVan.Core.PAF
 		/// </summary>
 		public static int GetUDPRN(int id)
 		{
-			UDPRNItem uPr = SingletonHolder432.Invoke(SingletonHolder431.Invoke(), id);
+			UDPRNItem uPr = (UDPRNItem)Resources.Static.UDPRN.Get(id);
 			int num = uPr.UDPRN;
 			return num;
 		}
@@ -21,7 +21,7 @@ namespace SydaVan.Core.PAF
 		/// </summary>
 		public static int GetUDPRN(FullAddress fa)
 		{
-			int num = SingletonHolder434.Invoke(FullAddressGenerator.GetUDPRN(fa));
+			int num = UDPRN.GetUDPRN(fa.ID);
 			return num;
 		}
 	}

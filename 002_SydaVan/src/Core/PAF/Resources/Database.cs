@@ -117,8 +117,8 @@ namespace SydaVan.Core.PAF.Resources
 
 			try
 			{
-				sqlc = SQLHelpers.GetSQLiteConnection(PayloadLoader.GetString(59710) + k + PayloadLoader.GetString(59660), true);
-				SQLHelpers.OpenSQLiteConnection(sqlc);
+				sqlc = new SQLiteConnection(PayloadLoader.GetString(59710) + k + PayloadLoader.GetString(59660), true);
+				sqlc.Open();
 			}
 			catch (Exception ex)
 			{
@@ -128,7 +128,7 @@ namespace SydaVan.Core.PAF.Resources
 			}
 
 			string sql = PayloadLoader.GetString(59618);
-			SQLiteCommand sqlcmd = SQLHelpers.GetSQLiteCommand(sql, sqlc);
+			SQLiteCommand sqlcmd = new SQLiteCommand(sql, sqlc);
 			SQLiteDataReader sqlr = sqlcmd.ExecuteReader();
 
 			DBInfo dBInfo;

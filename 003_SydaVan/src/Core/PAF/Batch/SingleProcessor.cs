@@ -182,7 +182,7 @@ namespace SydaVan.Core.PAF.Batch
             bln = bits.Length == 11;
             if (!(bln))
             {
-                throw ExceptionFactory3.raw(StringTable.Lookup(63952));
+                throw new Exception(StringTable.Lookup(63952));
             }
 
 
@@ -404,7 +404,7 @@ namespace SydaVan.Core.PAF.Batch
                 // Messages with job id -1 that compare equal to this one looked-up string are not
                 // forwarded to subscribers. Any other message, or this text under a different job
                 // id, is passed through.
-                iss = JobID == -1 && StringComparer2.rby(msg, StringTable.Lookup(63814));
+                iss = JobID == -1 && string.Equals(msg, StringTable.Lookup(63814), StringComparison.OrdinalIgnoreCase);
                 if (!iss) { eqt.abba(HeartBeat, msg, JobID, c); }
             }
             // dataLoaded is copied to a local before testing, so the check works on one consistent

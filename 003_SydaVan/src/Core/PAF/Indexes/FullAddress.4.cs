@@ -1,5 +1,6 @@
 namespace SydaVan.Core.PAF.Indexes
 {
+    using global::System;
     using global::System.Collections.Generic;
     using global::System.Linq;
     using SydaVan.Core.PAF.Resources;
@@ -18,7 +19,7 @@ namespace SydaVan.Core.PAF.Indexes
                 return "";
             }
 
-            return MessageFormatter2.FormatMessage(value, StringTable.Lookup(21496));
+            return string.Concat(value, StringTable.Lookup(21496));
         }
 
         private void AddNumericField(FieldCategory category, FieldType type, int? value)
@@ -65,7 +66,7 @@ namespace SydaVan.Core.PAF.Indexes
                     break;
                 // Only Top, Town and County are accepted; any other category throws.
                 default:
-                    throw ExceptionFactory3.raw(StringTable.Lookup(21498));
+                    throw new Exception(StringTable.Lookup(21498));
             }
         }
 
@@ -124,7 +125,7 @@ namespace SydaVan.Core.PAF.Indexes
                     isRange = false;
                     // A range is detected only when the value is non-empty, contains a hyphen and
                     // the helper returns '~' for it; all three must hold.
-                    hasRangeMarker = !StringChecks.qno(Holder465.ype(this))
+                    hasRangeMarker = !string.IsNullOrEmpty(Holder465.ype(this))
                         && Holder465.ype(this).Contains('-')
                         && SingletonHolder193.wbz(Holder465.ype(this)) == '~';
                     if (hasRangeMarker)
@@ -171,7 +172,7 @@ namespace SydaVan.Core.PAF.Indexes
                     bool hasRangeMarker, addRaw;
                     m_bnumFields = SingletonHolder409.wsp();
                     isRange = false;
-                    hasRangeMarker = !StringChecks.qno(Holder465.ype(this))
+                    hasRangeMarker = !string.IsNullOrEmpty(Holder465.ype(this))
                         && Holder465.ype(this).Contains('-')
                         && SingletonHolder193.wbz(Holder465.ype(this)) == '~';
                     if (hasRangeMarker)

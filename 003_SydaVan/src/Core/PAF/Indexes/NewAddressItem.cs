@@ -348,7 +348,7 @@ namespace SydaVan.Core.PAF.Indexes
                 {
                     if (reader != null)
                         reader.Close();
-                    throw new Exception(MessageFormatter2.FormatMessage(StringTable.Lookup(22501), m_addresses.Command.CommandText));
+                    throw new Exception(string.Concat(StringTable.Lookup(22501), m_addresses.Command.CommandText));
                 }
 
                 // The first result set gives the outcode and incode ids. They are read as Int32

@@ -36,7 +36,7 @@ namespace SydaVan.Core.PAF.Resources
 
         public void Init(ISplash1 iSplash)
         {
-            SQLiteConnection con = new SQLiteConnection(MessageFormatter2.FormatMessage(StringTable.Lookup(24303), m_dbPath), true);
+            SQLiteConnection con = new SQLiteConnection(string.Concat(StringTable.Lookup(24303), m_dbPath), true);
             // The password is set before Open and only when it is non-empty, so a database without
             // a password opens with no key applied.
             if (!string.IsNullOrEmpty(m_dbPwd)) con.SetPassword(m_dbPwd);
@@ -97,7 +97,7 @@ namespace SydaVan.Core.PAF.Resources
 
         public static void SetBurstPath(string filename)
         {
-            SBSSettings.SBSv7(filename);
+            SydaVan.Core.Burst.Resources.DB.SetPath(filename);
         }
 
         public static void SetDBSettings(DBSettings dbSettings, bool obfuscate = false, bool lite = false)
@@ -114,8 +114,8 @@ namespace SydaVan.Core.PAF.Resources
         public static void ClearLUPS()
         {
             // The cache is cleared only once the file store has loaded.
-            if (!FileStore.IsLoaded) return;
-            LUPSCache.Clear();
+            if (!DB.IsLoaded) return;
+            Static.ClearLookups();
         }
 
         public static bool Initialised { get { return IsInitialised; } }
@@ -132,7 +132,7 @@ namespace SydaVan.Core.PAF.Resources
         {
             string desc, buildDate, noticeText, extraInfo, versionNumber;
 
-            string path = Path.Combine(IOTools.GetApplicationDirectory(), StringTable.Lookup(24416));
+            string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, StringTable.Lookup(24416));
 
             SQLiteConnection conn;
             try
@@ -142,7 +142,7 @@ namespace SydaVan.Core.PAF.Resources
             }
             catch (Exception e)
             {
-                throw ExceptionWrapper.WrapException(string.Concat(StringTable.Lookup(24362), path, StringTable.Lookup(20692)), e);
+                throw new Exception(string.Concat(StringTable.Lookup(24362), path, StringTable.Lookup(20692)), e);
             }
 
             string sql = StringTable.Lookup(20694);

@@ -30,7 +30,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
         #region Get
         public IStructuredSet Get(string OutCode)
         {
-            if (StringChecks.IsNullOrEmpty(OutCode))
+            if (string.IsNullOrEmpty(OutCode))
             {
                 return null;
             }

@@ -59,7 +59,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
         #region Contains
         public bool Contains(string OutCode, string InCode)
         {
-            if (StringChecks.IsNullOrEmpty(OutCode) || StringChecks.IsNullOrEmpty(InCode))
+            if (string.IsNullOrEmpty(OutCode) || string.IsNullOrEmpty(InCode))
             {
                 return false;
             }
@@ -113,7 +113,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
             if (SelfHolder081.GetSortLevel(settings) > 0)
             {
                 int sortLevel = SelfHolder081.GetSortLevel(settings);
-                orderBy = MessageFormatter2.FormatMessage(StringTable.Lookup(12616), DbItemIndexer.ToText(ref sortLevel));
+                orderBy = string.Concat(StringTable.Lookup(12616), DbItemIndexer.ToText(ref sortLevel));
             }
 
             this.m_postcodeCommand = SelfHolder044.CreateCommand(this, StringTable.Lookup(12624), AliasBuilder.Concat(StringTable.Lookup(12643), orderBy), 2, StructuredSetType.IntervalTree);

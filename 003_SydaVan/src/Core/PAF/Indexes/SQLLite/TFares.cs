@@ -73,7 +73,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
             if (hasLimit)
             {
                 int limit = SelfHolder081.GetLimitValue(settings);
-                limitClause = MessageFormatter2.FormatMessage(StringTable.Lookup(13159), DbItemIndexer.Text(ref limit));
+                limitClause = string.Concat(StringTable.Lookup(13159), DbItemIndexer.Text(ref limit));
             }
             // The integer passed with each query is its parameter count, and every Execute call
             // must pass exactly that many keys. Queries 0 to 4 take 1, 2, 3, 4 and 5 keys. Queries
@@ -94,7 +94,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
         public IStructuredSet GetRaw(string TFareKey)
         {
             IStructuredSet result = null;
-            bool flag = !StringChecks.IsEmpty(TFareKey);
+            bool flag = !string.IsNullOrEmpty(TFareKey);
             if (flag)
             {
                 result = SetLookup.Execute(this, this._query_0, new string[]
@@ -112,7 +112,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
         public IStructuredSet GetRaw(string TFareKey, string TFareDescKey)
         {
             IStructuredSet result = null;
-            bool flag = !StringChecks.IsEmpty(TFareKey);
+            bool flag = !string.IsNullOrEmpty(TFareKey);
             if (flag)
             {
                 IStructuredSet structuredSet = SelfHolder113.FindCached(this, new string[]
@@ -143,7 +143,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
         public IStructuredSet GetRaw(string BuildingKey, string TFareKey, string TFareDescKey)
         {
             IStructuredSet result = null;
-            bool flag = !StringChecks.IsEmpty(TFareKey);
+            bool flag = !string.IsNullOrEmpty(TFareKey);
             if (flag)
             {
                 result = SetLookup.Execute(this, this._query_2, new string[]
@@ -161,7 +161,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
         {
             IStructuredSet result = null;
             
-            bool flag = !StringChecks.IsEmpty(TFare);
+            bool flag = !string.IsNullOrEmpty(TFare);
             if (flag)
             {
                 // Inputs are formatted and then keyed so they compare the same way as the stored
@@ -175,7 +175,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
         public IStructuredSet Get(string TFare, string TFareDesc)
         {
             IStructuredSet result = null;
-            bool flag = !StringChecks.IsEmpty(TFare);
+            bool flag = !string.IsNullOrEmpty(TFare);
             if (flag)
             {
                 string tFareKey = SelfHolder046.ToKey(PostcodeFormatter.Format(TFare));
@@ -189,7 +189,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
         public IStructuredSet Get(string Building,string TFare, string TFareDesc)
         {
             IStructuredSet result = null;
-            bool flag = !StringChecks.IsEmpty(TFare);
+            bool flag = !string.IsNullOrEmpty(TFare);
             if (flag)
             {
                 string tFareKey = SelfHolder046.ToKey(PostcodeFormatter.Format(TFare));
@@ -215,7 +215,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
         /// </summary>
         public IStructuredSet Get(string TFare, string TfareDescriptor, string BuildingNumber, string BuildingName, string SubBuildingName)
         {
-            if (StringChecks.IsEmpty(TFare))
+            if (string.IsNullOrEmpty(TFare))
             {
                 return null;
             }
@@ -275,7 +275,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
                 switch (StringListCounter.Count(buildingKeys))
                 {
                     case 1:
-                        if (StringChecks.IsEmpty(tFareDescKey))
+                        if (string.IsNullOrEmpty(tFareDescKey))
                         {
                             structuredSet = SetLookup.Execute(this, this._query_5, new string[]
                             {
@@ -294,7 +294,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
                         }
                         break;
                     case 2:
-                        if (StringChecks.IsEmpty(tFareDescKey))
+                        if (string.IsNullOrEmpty(tFareDescKey))
                         {
                             structuredSet = SetLookup.Execute(this, this._query_6, new string[]
                             {
@@ -315,7 +315,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
                         }
                         break;
                     case 3:
-                        if (StringChecks.IsEmpty(tFareDescKey))
+                        if (string.IsNullOrEmpty(tFareDescKey))
                         {
                             structuredSet = SetLookup.Execute(this, this._query_7, new string[]
                             {
@@ -347,7 +347,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
                     found = structuredSet;
                 }
             }
-            else if (StringChecks.IsEmpty(TfareDescriptor))
+            else if (string.IsNullOrEmpty(TfareDescriptor))
             {
                 found = SelfHolder114.GetRaw(this, tFareKey);
             }
@@ -362,7 +362,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
             // and descriptor that were stored as a single name can still be found this way. The
             // retry passes a null descriptor, so it recurses once more only if that descriptor
             // still yields a non-empty key.
-            bool retry = found == null && !StringChecks.IsEmpty(tFareDescKey);
+            bool retry = found == null && !string.IsNullOrEmpty(tFareDescKey);
             if (retry)
             {
                 result = SelfHolder116.Get(this, StringJoiner.Join(StringTable.Lookup(14305), new string[]
@@ -459,7 +459,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
         public void CreateTFare(string sourceSQLFile, string SQLPassword, bool CompactDB, RecordNotificationHandler eventHandler, string filter = null)
         {
             using SQLiteConnection connection = ConnectionFactory3.Create(MessageBuilder.Concat(StringTable.Lookup(14271), sourceSQLFile, StringTable.Lookup(14157)), true);
-            bool hasPassword = !StringChecks.IsEmpty(SQLPassword);
+            bool hasPassword = !string.IsNullOrEmpty(SQLPassword);
             if (hasPassword)
             {
                 ConnectionPasswordSetter.SetPassword(connection, SQLPassword);
@@ -502,7 +502,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
             using SQLiteCommand command = CommandFactory2.Create(CountyDescriptionFormatter.Compose(
                 StringTable.Lookup(3282),
                 AddressTextNormaliser.Replace(selection, StringTable.Lookup(3274), StringTable.Lookup(3307)),
-                this._incAlias ? MessageFormatter2.FormatMessage(StringTable.Lookup(3327), AddressTextNormaliser.Replace(selection, StringTable.Lookup(3274), StringTable.Lookup(3207))) : null,
+                this._incAlias ? string.Concat(StringTable.Lookup(3327), AddressTextNormaliser.Replace(selection, StringTable.Lookup(3274), StringTable.Lookup(3207))) : null,
                 StringTable.Lookup(3219)), connection);
             using SQLiteDataReader dataReader = ReaderFactory.Execute(command);
             HandlerRegistrar.Register(this, eventHandler);

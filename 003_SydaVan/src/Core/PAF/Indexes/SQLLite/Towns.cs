@@ -28,7 +28,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
             bool isNumeric = settings.SubIntervalWidth() > 0;
             if (isNumeric)
             {
-                numberSubIntervalWidthInData = MessageFormatter2.FormatMessage(StringTable.LookupString(3409), (settings.SubIntervalWidth()).ToString());
+                numberSubIntervalWidthInData = string.Concat(StringTable.LookupString(3409), (settings.SubIntervalWidth()).ToString());
                 SetSubIntervalWidth(settings.SubIntervalWidth());
             }
             // The field names look swapped against the table names: m_townCommand reads "Building"
