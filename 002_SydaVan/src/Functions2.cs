@@ -27,7 +27,7 @@ namespace SydaVan
             bool retval = false;
             // Empty strings are skipped as well as null ones, unlike the generic overload, which
             // skips only null.
-            if (val.IsEmpty()) return retval;
+            if (string.IsNullOrEmpty(val)) return retval;
             retval = true;
             list.Add(val);
             return retval;
@@ -61,7 +61,7 @@ namespace SydaVan
             // Split on the drop characters and rejoin with nothing between, so every occurrence is
             // removed; e.g. "AB-12 3".DropChars('-',' ') gives "AB123". An empty or null input is
             // returned unchanged.
-            return (str.IsEmpty()? str: string.Join(string.Empty, str.Split(drops, StringSplitOptions.None)));
+            return (string.IsNullOrEmpty(str)? str: string.Join(string.Empty, str.Split(drops, StringSplitOptions.None)));
         }
 
         public static List<MatchableAddress.Field> DropChars(this List<MatchableAddress.Field> strl, string append = null, params char[] drops)
@@ -81,7 +81,7 @@ namespace SydaVan
 
         public static string DropChars(this string str, string drops)
         {
-            return (str.IsEmpty() ? str : str.DropChars(drops.ToCharArray()));
+            return (string.IsNullOrEmpty(str) ? str : str.DropChars(drops.ToCharArray()));
         }
         /// <summary>
         /// Apply Drop operation to Values of a List, i.e. drop characters from Strings within the List
@@ -137,7 +137,7 @@ namespace SydaVan
         {
             // An empty or null input is returned unchanged.
             var retval = str;
-            if (!str.IsEmpty())
+            if (!string.IsNullOrEmpty(str))
             {
                 var sb = new StringBuilder(str.Length);
                 for (int l = 0; l < str.Length; l++)

@@ -253,7 +253,7 @@ namespace SydaVan.Core.PAF
         /// </summary>
         public BuildingInfo(string buildingNumber, string buildingName, string subBuildingName, string Throughfare, string throughfareDescriptor, string outcode, string incode, Styling style, bool force = false, string forcedRule = null)
         {
-            string addressText = BuildingNumbers.Compose(null, buildingNumber, buildingName, subBuildingName, Throughfare, throughfareDescriptor, null, null, null, null, null, null, true);
+            string addressText = Functions.CompileAddress(null, buildingNumber, buildingName, subBuildingName, Throughfare, throughfareDescriptor, null, null, null, null, null, null, true);
             Engine = new UKCountry();
             Paragraph addressMapping = new Paragraph(addressText, PayloadLoader.GetString(52289), SydaVan.Core.Burst.Address.Resources.SecondarySplit, SydaVan.Core.Burst.Address.Resources.Split, SydaVan.Core.Burst.Address.Resources.SplitKeep, SydaVan.Core.Burst.Address.Resources.SplitAttached, Engine);
             Style = style;

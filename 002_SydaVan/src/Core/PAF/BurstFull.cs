@@ -88,7 +88,7 @@ namespace SydaVan.Core.PAF
             m_departmentName = DepartmentName.DefaultIfNullOrWhiteSpace();
             m_subBuildingName = SubBuildingName.DefaultIfNullOrWhiteSpace();
 
-            if(!m_subBuildingName.IsNullEmptyOrWhitespace())
+            if(!string.IsNullOrWhiteSpace(m_subBuildingName))
             {
                 m_subBuildingNameWhole = m_subBuildingName;
             }
@@ -127,9 +127,9 @@ namespace SydaVan.Core.PAF
             m_deptTFareDesc = DeptTFareDesc.DefaultIfNullOrWhiteSpace().CapitaliseRomanNumeral();
             m_tFare = TFare.DefaultIfNullOrWhiteSpace();
             m_tFareDesc = TFareDesc.DefaultIfNullOrWhiteSpace().CapitaliseRomanNumeral();
-            m_dLocality = DLocality.DefaultIfNullOrWhiteSpace().CapitaliseEachWord();
-            m_dDLocality = DDLocality.DefaultIfNullOrWhiteSpace().CapitaliseEachWord();
-            m_town = Town.DefaultIfNullOrWhiteSpace().CapitaliseEachWord();
+            m_dLocality = DLocality.DefaultIfNullOrWhiteSpace().ToTitleCase();
+            m_dDLocality = DDLocality.DefaultIfNullOrWhiteSpace().ToTitleCase();
+            m_town = Town.DefaultIfNullOrWhiteSpace().ToTitleCase();
             m_outcode = Outcode.DefaultIfNullOrWhiteSpace().ToUpper();
             m_incode = Incode.DefaultIfNullOrWhiteSpace().ToUpper();
             m_poBox = POBox.DefaultIfNullOrWhiteSpace();
@@ -191,7 +191,7 @@ namespace SydaVan.Core.PAF
                 {
                     LoadLastKnown(RetDADataFull.GetLastKnownFromAddress(Results[0]));
                 }
-                else if (Rejected != null && RetDADataFull.Count(Rejected) > 0 && string.Compare(Rejected[0].GetReturnTPF(), this.GetReturnTPF()) == 0 && string.Compare(Rejected[0].GetReturnOPF(), this.GetReturnOPF()) == 0)
+                else if (Rejected != null && RetDADataFull.Count(Rejected) > 0 && string.Compare(Rejected[0].ThroughfareFull, this.TFareFull) == 0 && string.Compare(Rejected[0].OrganisationName, this.OrganisationName) == 0)
                 {
                     LoadLastKnown(RetDADataFull.GetLastKnownFromAddress(Rejected[0]));
                 }

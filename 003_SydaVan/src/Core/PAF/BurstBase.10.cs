@@ -80,12 +80,12 @@ namespace SydaVan.Core.PAF
                         // The whole name scores only when at least one of its parts also exists.
                         // With one part present the count is 1 and concat portability is 1; with
                         // both present it is 2.
-                        bname.SetScorable(fieldCt > 0);
-                        bname.SetConcatPortability(fieldCt);
+                        bname.Joined = fieldCt > 0;
+                        bname.JoinedCount = fieldCt;
                         IField[] iArray = {bname, bnix, bid};
                         // bname, bnix and bid are grouped as concatenation partners even when bnix
                         // or bid is null, so the group may hold null entries.
-                        iArray.SetConcatGroup();
+                        Field.Link(iArray);
                     }
                     m_orgFields.AddField(this, FieldCategory.Top, FieldType.Organisation, OrganisationName);
                     m_orgFields.AddField(this, FieldCategory.Top, FieldType.Department, DepartmentName);
@@ -98,7 +98,7 @@ namespace SydaVan.Core.PAF
                     // source values after first access are not picked up.
                     foreach (IField f in m_orgFields)
                     {
-                        f.Reset(false);
+                        f.Matched = false;
                     }
                 }
 
@@ -123,7 +123,7 @@ namespace SydaVan.Core.PAF
                 {
                     foreach (IField f in m_bnumFields)
                     {
-                        f.Reset(false);
+                        f.Matched = false;
                     }
                 }
 
@@ -175,10 +175,10 @@ namespace SydaVan.Core.PAF
                         // As in BnameOrgFields, the organisation-as-thoroughfare field scores only
                         // if building name or identifier was added. One companion gives a
                         // portability of 1, both give 2.
-                        tf.SetScorable(fieldCt > 0);
-                        tf.SetConcatPortability(fieldCt);
+                        tf.Joined = fieldCt > 0;
+                        tf.JoinedCount = fieldCt;
                         IField[] iArray = { tf, bname, bident };
-                        iArray.SetConcatGroup();
+                        Field.Link(iArray);
                     }
 
                     m_tfareFields.AddField(this,
@@ -205,7 +205,7 @@ namespace SydaVan.Core.PAF
                 {
                     foreach (IField f in m_tfareFields)
                     {
-                        f.Reset(false);
+                        f.Matched = false;
                     }
                 }
 

@@ -5,7 +5,6 @@ using SydaVan.Core.Matching;
 using SydaVan.Core.PAF.Indexes;
 using SydaVan.Core.PAF.Resources;
 using SydaVan.Core.PAF.Score;
-using _Fields = SydaVan.Core.Addresses.Fields;
 using FieldType = SydaVan.Core.PAF.Score.FieldType;
 using FieldCategory = SydaVan.Core.PAF.Score.FieldCategory;
 using SydaVan.Core.PAF.Indexes.File;
@@ -22,16 +21,16 @@ namespace SydaVan.Core.PAF
 				// of rebuilding it.
 				if (this.m_subBuildingFields == null)
 				{
-					this.m_subBuildingFields = Pools.ListOfIField;
+					this.m_subBuildingFields = new List<IField>();
 					// Sub-building parts go in a fixed order, all under the Top category, so name,
 					// identifiers, floor, block and extras are scored as one group.
-					FieldsHelper.AddField(this, this.m_subBuildingFields, FieldCategory.Top, FieldType.SubBuildingName, _Fields.FormatName(this, true));
-					FieldsHelper.AddField(this, this.m_subBuildingFields, FieldCategory.Top, FieldType.SubBuildingIdent, this.m_subBuildingIdentifier);
-					FieldsHelper.AddField(this, this.m_subBuildingFields, FieldCategory.Top, FieldType.Floor, this.m_Floor);
-					FieldsHelper.AddField(this, this.m_subBuildingFields, FieldCategory.Top, FieldType.FloorIdent, this.m_FloorIdentifier);
-					FieldsHelper.AddField(this, this.m_subBuildingFields, FieldCategory.Top, FieldType.Block, this.m_Block);
-					FieldsHelper.AddField(this, this.m_subBuildingFields, FieldCategory.Top, FieldType.BlockIdent, this.m_BlockIdentifier);
-					FieldsHelper.AddField(this, this.m_subBuildingFields, FieldCategory.Top, FieldType.Extras, this.m_extras);
+					this.m_subBuildingFields.AddField(this, FieldCategory.Top, FieldType.SubBuildingName, this.SubBuildingName(true));
+					this.m_subBuildingFields.AddField(this, FieldCategory.Top, FieldType.SubBuildingIdent, this.m_subBuildingIdentifier);
+					this.m_subBuildingFields.AddField(this, FieldCategory.Top, FieldType.Floor, this.m_Floor);
+					this.m_subBuildingFields.AddField(this, FieldCategory.Top, FieldType.FloorIdent, this.m_FloorIdentifier);
+					this.m_subBuildingFields.AddField(this, FieldCategory.Top, FieldType.Block, this.m_Block);
+					this.m_subBuildingFields.AddField(this, FieldCategory.Top, FieldType.BlockIdent, this.m_BlockIdentifier);
+					this.m_subBuildingFields.AddField(this, FieldCategory.Top, FieldType.Extras, this.m_extras);
 				}
 				else
 				{
@@ -39,7 +38,7 @@ namespace SydaVan.Core.PAF
 					// with false before the list is returned again.
 					foreach (IField current in this.m_subBuildingFields)
 					{
-						Pools.ReturnT(current, false);
+						current.Matched = false;
 					}
 				}
 				return this.m_subBuildingFields;
@@ -52,28 +51,28 @@ namespace SydaVan.Core.PAF
 			{
 				if (this.m_townFields == null)
 				{
-					this.m_townFields = Pools.ListOfIField;
+					this.m_townFields = new List<IField>();
 					// Every town value gets its hyphen characters replaced by the same lookup
 					// string before it is added, so hyphenated and plain spellings are compared
 					// alike.
-					FieldsHelper.AddField(this, this.m_townFields, FieldCategory.Town, FieldType.Extras, CharSetRemover.Replace(this.m_extras, FieldSubs.HypensSet, StringTable.Lookup(20400)));
-					FieldsHelper.AddField(this, this.m_townFields, FieldCategory.Town, FieldType.Town, CharSetRemover.Replace(this.m_dLocality, FieldSubs.HypensSet, StringTable.Lookup(20400)));
-					FieldsHelper.AddField(this, this.m_townFields, FieldCategory.Town, FieldType.Town, CharSetRemover.Replace(this.m_town, FieldSubs.HypensSet, StringTable.Lookup(20400)));
+					this.m_townFields.AddField(this, FieldCategory.Town, FieldType.Extras, this.m_extras.Replace(FieldSubs.HypensSet, StringTable.Lookup(20400)));
+					this.m_townFields.AddField(this, FieldCategory.Town, FieldType.Town, this.m_dLocality.Replace(FieldSubs.HypensSet, StringTable.Lookup(20400)));
+					this.m_townFields.AddField(this, FieldCategory.Town, FieldType.Town, this.m_town.Replace(FieldSubs.HypensSet, StringTable.Lookup(20400)));
 					// The original town is added as an extra Town field only when
 					// NameEqualityChecker.Check on the current and original town returns true.
 					if (NameEqualityChecker.Check(this.m_town, this.m_originalTown))
 					{
-						FieldsHelper.AddField(this, this.m_townFields, FieldCategory.Town, FieldType.Town, CharSetRemover.Replace(this.m_originalTown, FieldSubs.HypensSet, StringTable.Lookup(20400)));
+						this.m_townFields.AddField(this, FieldCategory.Town, FieldType.Town, this.m_originalTown.Replace(FieldSubs.HypensSet, StringTable.Lookup(20400)));
 					}
 					// County is also scored within the Town category here, besides having its own
 					// CountyFields list.
-					FieldsHelper.AddField(this, this.m_townFields, FieldCategory.Town, FieldType.County, CharSetRemover.Replace(this.m_county, FieldSubs.HypensSet, StringTable.Lookup(20400)));
+					this.m_townFields.AddField(this, FieldCategory.Town, FieldType.County, this.m_county.Replace(FieldSubs.HypensSet, StringTable.Lookup(20400)));
 				}
 				else
 				{
 					foreach (IField current in this.m_townFields)
 					{
-						Pools.ReturnT(current, false);
+						current.Matched = false;
 					}
 				}
 				return this.m_townFields;
@@ -86,16 +85,16 @@ namespace SydaVan.Core.PAF
 			{
 				if (this.m_countyFields == null)
 				{
-					this.m_countyFields = Pools.ListOfIField;
+					this.m_countyFields = new List<IField>();
 					// This uses a different replacement string for hyphens than the town fields
 					// do.
-					FieldsHelper.AddField(this, this.m_countyFields, FieldCategory.Town, FieldType.County, CharSetRemover.Replace(this.m_county, FieldSubs.HypensSet, StringTable.Lookup(20315)));
+					this.m_countyFields.AddField(this, FieldCategory.Town, FieldType.County, this.m_county.Replace(FieldSubs.HypensSet, StringTable.Lookup(20315)));
 				}
 				else
 				{
 					foreach (IField current in this.m_countyFields)
 					{
-						Pools.ReturnT(current, false);
+						current.Matched = false;
 					}
 				}
 				return this.m_countyFields;
@@ -112,7 +111,7 @@ namespace SydaVan.Core.PAF
 				// Outcode and incode are joined with a lookup separator, so for example parts
 				// "AB1" and "2CD" give one postcode value.
 				string[] parts = new string[] { this.m_outcode, this.m_incode };
-				IField result = _Fields.AddField(FieldCategory.Postcode, FieldType.Postcode, FieldValueReader.Read(StringJoiner.Join(StringTable.Lookup(20231), parts)), false, false, 0);
+				IField result = new Field(FieldCategory.Postcode, FieldType.Postcode, FieldValueReader.Read(StringJoiner.Join(StringTable.Lookup(20231), parts)), false, false, 0);
 				return result;
 			}
 		}

@@ -121,9 +121,9 @@ namespace SydaVan.Core.PAF
             m_tFareDesc = TFareDesc;
             m_town = Town;
             // Postcode halves are stored lower-case with spaces removed, and null is kept as null.
-            m_outcode = (Outcode == null ? null : Outcode.AtomicStringCopy().AtomicSpaceLessTrimLowerCopy());
-            m_incode = (Incode == null ? null : Incode.AtomicStringCopy().AtomicSpaceLessTrimLowerCopy());
-            m_buildingNameWhole = (BuildingName == null ? null : BuildingName.AtomicStringCopy());
+            m_outcode = (Outcode == null ? null : string.Copy(Outcode).Replace(" ", string.Empty).Trim().ToLowerInvariant());
+            m_incode = (Incode == null ? null : string.Copy(Incode).Replace(" ", string.Empty).Trim().ToLowerInvariant());
+            m_buildingNameWhole = (BuildingName == null ? null : string.Copy(BuildingName));
             m_buildingNumber = BuildingNumber;
             m_organisation = Organisation;
             // The sub-building name is seeded from the organisation value, not from a sub-building
@@ -147,9 +147,9 @@ namespace SydaVan.Core.PAF
                 m_organisation = Organisation;
             m_poBox = POBox;
             m_matchableAddress = new MatchableAddress(Outcode, Incode, BuildingNumber, BuildingName, SubBuildingName, null, m_organisation, this.m_poBox);
-            m_outcode = (Outcode == null ? null : Outcode.AtomicStringCopy().AtomicSpaceLessTrimLowerCopy());
-            m_incode = (Incode == null ? null : Incode.AtomicStringCopy().AtomicSpaceLessTrimLowerCopy());
-            m_buildingNameWhole = (BuildingName == null ? null : BuildingName.AtomicStringCopy());
+            m_outcode = (Outcode == null ? null : string.Copy(Outcode).Replace(" ", string.Empty).Trim().ToLowerInvariant());
+            m_incode = (Incode == null ? null : string.Copy(Incode).Replace(" ", string.Empty).Trim().ToLowerInvariant());
+            m_buildingNameWhole = (BuildingName == null ? null : string.Copy(BuildingName));
             m_buildingNumber = BuildingNumber;
             m_subBuildingName = m_subBuildingNameWhole = SubBuildingName;
             GetPAFAddressWeighted(sw != null, maxResults, sw, timeBreakDown);
@@ -180,7 +180,7 @@ namespace SydaVan.Core.PAF
                 // exception's stack text.
                 countryFailed = true;
 
-                countryError = e.StackToString();
+                countryError = e.ToString();
                 return;
             }
         }
@@ -193,7 +193,7 @@ namespace SydaVan.Core.PAF
             try
             {
                 // Free text is always burst as a UK address.
-                Burst.Address.Burst burstAddress = address.Burst(Country.Countrys.UK, style);
+                Burst.Address.Burst burstAddress = new Burst.Address.Burst(address, Country.Countrys.UK, style);
 
                 GoBurst(burstAddress, maxResults, settings, sw, timeBreakDown, null);
 
@@ -205,7 +205,7 @@ namespace SydaVan.Core.PAF
             {
                 countryFailed = true;
 
-                countryError = e.StackToString();
+                countryError = e.ToString();
                 return;
             }
         }

@@ -30,7 +30,7 @@ namespace SydaVan.Core.PAF
 
 			// With no building number, building name, sub-building or thoroughfare in the input,
 			// there is nothing to tell candidates apart, so the list is left unfiltered.
-			if (m_buildingNumber.IsEmpty() && m_buildingNameWhole.IsEmpty() && m_subBuildingName.IsEmpty() && m_tFare.IsEmpty() && m_tFareDesc.IsEmpty())
+			if (string.IsNullOrEmpty(m_buildingNumber) && string.IsNullOrEmpty(m_buildingNameWhole) && string.IsNullOrEmpty(m_subBuildingName) && string.IsNullOrEmpty(m_tFare) && string.IsNullOrEmpty(m_tFareDesc))
 				return;
 
 			List<int> _removeList = new List<int>(results.Count);
@@ -191,7 +191,7 @@ namespace SydaVan.Core.PAF
 			m_matchableAddress.Organisation.AddNN(Organisation.MakeMatchable());
 			if (!m_dropOrg)
 			{
-				if (Organisation == null || Organisation.IsEmpty())
+				if (Organisation == null || string.IsNullOrEmpty(Organisation))
 					m_organisation = m_burstAddress.GetElementData(UKCountry.UKElement.Company, m_style, true).ToTitleCase();
 				else
 				{
@@ -221,7 +221,7 @@ namespace SydaVan.Core.PAF
 			m_subBuildingName = m_burstAddress.GetElementData(UKCountry.UKElement.Flat, m_style, false, 0);
 			m_subBuildingIdentifier = m_burstAddress.GetElementData(UKCountry.UKSubElement.FlatIdentifier, m_style);
 			// With no flat given, the block is used as the sub-building.
-			if (m_subBuildingName.IsEmpty() && m_subBuildingIdentifier.IsEmpty())
+			if (string.IsNullOrEmpty(m_subBuildingName) && string.IsNullOrEmpty(m_subBuildingIdentifier))
 			{
 				m_subBuildingName = m_burstAddress.GetElementData(UKCountry.UKElement.Block, m_style, false, 0);
 				m_subBuildingNameWhole = m_burstAddress.GetElementData(UKCountry.UKElement.Block, m_style, true, 0);
@@ -239,10 +239,10 @@ namespace SydaVan.Core.PAF
 			m_Block = m_burstAddress.GetElementData(UKCountry.UKElement.Block, m_style, false);
 			m_BlockIdentifier = m_burstAddress.GetElementData(UKCountry.UKSubElement.BlockIdentifier, m_style);
 			// A house range stands in for the sub-building when none was found.
-			if (m_subBuildingName.IsEmpty())
+			if (string.IsNullOrEmpty(m_subBuildingName))
 			{
 				string _buildingRange = m_burstAddress.GetElementData(UKCountry.UKElement.HouseRange, m_style, false);
-				if (!_buildingRange.IsEmpty())
+				if (!string.IsNullOrEmpty(_buildingRange))
 					m_subBuildingName = _buildingRange;
 
 			}
@@ -272,7 +272,7 @@ namespace SydaVan.Core.PAF
 			m_incode = m_burstAddress.GetElementData(UKCountry.UKElement.ZIP_Part2, m_style, false);
 
 			m_extras = m_burstAddress.GetElementData(UKCountry.UKElement.Extras, m_style, false);
-			if (!m_extras.IsEmpty())
+			if (!string.IsNullOrEmpty(m_extras))
 				SetGeographies(m_extras);
 
 
@@ -283,8 +283,8 @@ namespace SydaVan.Core.PAF
 
 			// With no PO box, building name, building number or sub-building, the extras text is
 			// tried as the building name so the lookup still has something at building level.
-			if ((m_poBox == null || m_poBox.IsEmpty()) && (m_buildingNameWhole == null || m_buildingNameWhole.IsEmpty()) && m_buildingNumber == null &&
-				(m_subBuildingName == null || m_subBuildingName.IsEmpty()))
+			if ((m_poBox == null || string.IsNullOrEmpty(m_poBox)) && (m_buildingNameWhole == null || string.IsNullOrEmpty(m_buildingNameWhole)) && m_buildingNumber == null &&
+				(m_subBuildingName == null || string.IsNullOrEmpty(m_subBuildingName)))
 				m_buildingNameWhole = m_extras;
 
 			GetPAFAddressWeighted( sw != null, maxResults, sw, timeBreakDown);

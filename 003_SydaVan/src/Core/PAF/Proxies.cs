@@ -17,17 +17,6 @@ using SydaVan.Core.PAF.Indexes.SQLLite;
 using SydaVan.Core.PAF.Resources;
 using SydaVan.Core.PAF.Score;
 
-namespace SydaVan.Core.Addresses
-{
-    using SydaVan.Core.PAF.Score;
-
-    internal static class Fields
-    {
-        public static string FormatName(BurstBase b, bool clean) { return b.SubBuildingName(clean); }
-        public static IField AddField(FieldCategory category, FieldType type, string value, bool alias, bool joined, int joinedCount) => new Field(category, type, value, alias, joined, joinedCount);
-    }
-}
-
 namespace SydaVan.Core.PAF
 {
     /// <summary>What the burst does with a paragraph made for the UK country.</summary>
@@ -77,9 +66,6 @@ namespace SydaVan.Core.PAF
             return n.Value >= Math.Min(from, to) && n.Value <= Math.Max(from, to);
         }
 
-        public static string Compose(string organisation, string buildingNumber, string buildingName, string subBuildingName, string tfare, string tfareDescriptor,
-            string dependantTfare, string dependantTfareDescriptor, string postTown, string poBoxNumber, string outcode, string incode, bool topOnly) =>
-            Functions.CompileAddress(organisation, buildingNumber, buildingName, subBuildingName, tfare, tfareDescriptor, dependantTfare, dependantTfareDescriptor, postTown, poBoxNumber, outcode, incode, topOnly);
     }
 
 
@@ -90,9 +76,6 @@ namespace SydaVan.Core.PAF
     // the indexes of the engine, under the names the burst classes call.
     internal static class PAFStrings
     {
-        public static bool IsEmpty(this string text) => string.IsNullOrEmpty(text);
-        public static string AtomicStringCopy(this string text) => string.Copy(text);
-        public static string AtomicSpaceLessTrimLowerCopy(this string text) => text.Replace(" ", string.Empty).Trim().ToLowerInvariant();
         public static string MakeMatchable(this string text) => text == null ? null : text.Trim().ToUpperInvariant();
         public static string ToTitleCase(this string text) => text == null ? null : CultureInfo.CurrentCulture.TextInfo.ToTitleCase(text.ToLower());
         public static string StripPunct(this string text) => text == null ? null : string.Concat(text.Where(c => char.IsLetterOrDigit(c) || char.IsWhiteSpace(c)));
@@ -105,11 +88,8 @@ namespace SydaVan.Core.PAF
             foreach (char c in text) { if (set.Contains(c)) sb.Append(with); else sb.Append(c); }
             return sb.ToString();
         }
-        public static SydaVan.Core.Burst.Address.Burst Burst(this string text, Country.Countrys country, Styling style) => new SydaVan.Core.Burst.Address.Burst(text, country, style);
-        public static string StackToString(this Exception e) => e.ToString();
         public static bool IncodeMatch(this MatchableAddress address, string incode) => !string.IsNullOrEmpty(incode) && string.Equals(address.Incode, incode, StringComparison.OrdinalIgnoreCase);
     }
-    internal static class CharSetRemover { public static string Replace(string text, SydaVan.Core.Burst.Resources.Set set, string with) => text.Replace(set, with); }
     internal static class FieldValueReader
     {
         public static string qqa(string postcode) => postcode == null ? null : postcode.Trim().ToUpperInvariant();
@@ -174,12 +154,6 @@ namespace SydaVan.Core.PAF
     }
 
     // The scored fields of a burst.
-    internal static class Pools
-    {
-        public static List<IField> ListOfIField => new List<IField>();
-        public static void ReturnT(IField field, bool matched) => field.Matched = matched;
-    }
-    internal static class FieldsHelper { public static IField AddField(BurstBase owner, List<IField> fields, FieldCategory category, FieldType type, string value) => fields.AddField(owner, category, type, value); }
     internal static class FieldListExtensions
     {
         /// <summary>Adds a field for a non-empty value and returns it; an empty value adds nothing.</summary>
@@ -190,10 +164,6 @@ namespace SydaVan.Core.PAF
             fields.Add(field);
             return field;
         }
-        public static void SetScorable(this IField field, bool scorable) => field.Joined = scorable;
-        public static void SetConcatPortability(this IField field, int count) => field.JoinedCount = count;
-        public static void SetConcatGroup(this IField[] fields) => Field.Link(fields);
-        public static void Reset(this IField field, bool matched) => field.Matched = matched;
     }
 
     internal class AddressTypeMismatchException : Exception
@@ -209,14 +179,8 @@ namespace SydaVan.Core.PAF
     internal static class ParameterStrings
     {
         public static string DefaultIfNullOrWhiteSpace(this string text) => string.IsNullOrWhiteSpace(text) ? null : text.Trim();
-        public static bool IsNullEmptyOrWhitespace(this string text) => string.IsNullOrWhiteSpace(text);
-        public static string CapitaliseEachWord(this string text) => text.ToTitleCase();
         /// <summary>Roman numerals (a word of I, V, X, L only) in upper case, the rest as given.</summary>
         public static string CapitaliseRomanNumeral(this string text) => text == null ? null : Regex.Replace(text, @"\b[IVXLivxl]+\b", m => m.Value.ToUpperInvariant());
-        public static string GetReturnTPF(this FullAddress address) => address.ThroughfareFull;
-        public static string GetReturnOPF(this FullAddress address) => address.OrganisationName;
-        public static string GetReturnTPF(this BurstBase burst) => burst.TFareFull;
-        public static string GetReturnOPF(this BurstBase burst) => burst.OrganisationName;
     }
     internal static class RetDADataFull
     {
