@@ -111,7 +111,7 @@ namespace SydaVan.Core.PAF
 				// Outcode and incode are joined with a lookup separator, so for example parts
 				// "AB1" and "2CD" give one postcode value.
 				string[] parts = new string[] { this.m_outcode, this.m_incode };
-				IField result = new Field(FieldCategory.Postcode, FieldType.Postcode, FieldValueReader.Read(StringJoiner.Join(StringTable.Lookup(20231), parts)), false, false, 0);
+				IField result = new Field(FieldCategory.Postcode, FieldType.Postcode, PostcodeText.TrimToUpper(StringJoiner.Join(StringTable.Lookup(20231), parts)), false, false, 0);
 				return result;
 			}
 		}
@@ -123,7 +123,7 @@ namespace SydaVan.Core.PAF
 
 			public override string ToString()
 			{
-				return SingletonHolder429.Invoke(this.StructuredSet);
+				return StructuredSetText.ToText(this.StructuredSet);
 			}
 		}
 

@@ -58,7 +58,7 @@ namespace SydaVan.Core.PAF
                 // stored name unchanged.
                 bool secondct = c == '%';
                 if (secondct)
-                    return SingletonHolder257.Strip(m_subBuildingName, FieldSubs.separatorChars);
+                    return SeparatorStripper.Strip(m_subBuildingName, FieldSubs.separatorChars);
             }
 
             return m_subBuildingName;

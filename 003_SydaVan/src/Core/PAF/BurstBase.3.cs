@@ -95,7 +95,7 @@ namespace SydaVan.Core.PAF
                     // Built once on first read and cached; later changes to m_outcode or m_incode
                     // are not picked up. The single space separates the parts, so outcode "AB1"
                     // and incode "2CD" give "AB1 2CD" before FieldValueReader.qqa is applied.
-                    m_postCode = FieldValueReader.qqa(String.Concat(m_outcode, " ", m_incode));
+                    m_postCode = PostcodeText.TrimToUpper(String.Concat(m_outcode, " ", m_incode));
                 }
 
                 return m_postCode;

@@ -316,7 +316,7 @@ namespace SydaVan.Core.PAF
             if (debug)
                 sw.Lap(StringTable.Lookup(19867));
 
-            SingletonHolder280.IsValidDatabase(DB.CurrentSettings);
+            DatabaseSettingsCheck.IsValidDatabase(DB.CurrentSettings);
 
             postcodeChecked = IsPostcode();
 

@@ -91,11 +91,11 @@ namespace SydaVan.Core.PAF
                     // An empty or null merge result falls back to the set from before this slot,
                     // but only when that check passes for y. Otherwise the walk may end on the
                     // empty set.
-                    if ((c == null || KeySetCounter.uob(c) == 0) && new Settings(true).GetDisregradableAtOrd(y))
+                    if ((c == null || KeySetCounter.Count(c) == 0) && new Settings(true).GetDisregradableAtOrd(y))
                         c = ac;
 
                     // An empty non-null set cannot be narrowed further, so the walk stops.
-                    if (c != null && KeySetCounter.uob(c) == 0)
+                    if (c != null && KeySetCounter.Count(c) == 0)
                         break;
                 }
 
@@ -161,8 +161,8 @@ namespace SydaVan.Core.PAF
                 return false;
             }
 
-            c = FieldValueSplitter.suu(a, null, null);
-            e = FieldValueSplitter.suu(b, null, null);
+            c = FieldValueSplitter.Split(a, null, null);
+            e = FieldValueSplitter.Split(b, null, null);
 
             if (c.Length < 1 || e.Length < 1)
             {
@@ -217,11 +217,11 @@ namespace SydaVan.Core.PAF
                         // fallbacks below never set them.
                         if (f.StructuredSet != null)
                         {
-                            if (KeySetCounter.uob(f.StructuredSet) > 0 && e == true)
+                            if (KeySetCounter.Count(f.StructuredSet) > 0 && e == true)
                             {
                                 b = c = true;
                             }
-                            else if (KeySetCounter.uob(f.StructuredSet) > 0)
+                            else if (KeySetCounter.Count(f.StructuredSet) > 0)
                             {
                                 c = true;
                             }
@@ -230,7 +230,7 @@ namespace SydaVan.Core.PAF
                         // The fallbacks widen step by step: first the full postcode alone, then
                         // the outcode with building details. The outcode fallback runs only when
                         // the set is still null and that setting allows it.
-                        if (f.StructuredSet == null || KeySetCounter.uob(f.StructuredSet) == 0)
+                        if (f.StructuredSet == null || KeySetCounter.Count(f.StructuredSet) == 0)
                         {
                             f.StructuredSet = this.m_engine.PostCodes.Get(this.m_outcode, this.m_incode);
                         }
@@ -241,7 +241,7 @@ namespace SydaVan.Core.PAF
                         }
                         // When l holds, an empty set becomes null, so the caller treats the slot
                         // as giving no set instead of an empty one.
-                        if ((l && (f.StructuredSet != null && KeySetCounter.uob(f.StructuredSet) == 0)))
+                        if ((l && (f.StructuredSet != null && KeySetCounter.Count(f.StructuredSet) == 0)))
                         {
                             f.StructuredSet = null;
                         }
@@ -259,7 +259,7 @@ namespace SydaVan.Core.PAF
                         // A second lookup runs only when qno holds for m_tFare,
                         // m_buildingNameWhole fails qno and passes the syg check, and
                         // m_buildingNameIdentifier fails qno.
-                        if (string.IsNullOrEmpty(this.m_tFare) && !string.IsNullOrEmpty(this.m_buildingNameWhole) && CharReader2.syg(this.m_buildingNameWhole) == ' ')
+                        if (string.IsNullOrEmpty(this.m_tFare) && !string.IsNullOrEmpty(this.m_buildingNameWhole) && TextEnds.LastChar(this.m_buildingNameWhole) == ' ')
                         {
                             o = this.m_buildingNameIdentifier;
 
@@ -281,19 +281,19 @@ namespace SydaVan.Core.PAF
                         {
                             // The two thoroughfare results are combined. If the main lookup gave
                             // null, the secondary set alone is used.
-                            f.StructuredSet = f.StructuredSet != null ? btr.vhl(f.StructuredSet, n) : n;
+                            f.StructuredSet = f.StructuredSet != null ? StructuredSets.Union(f.StructuredSet, n) : n;
                         }
 
-                        if (f.StructuredSet != null && KeySetCounter.uob(f.StructuredSet) > 0 && e == true)
+                        if (f.StructuredSet != null && KeySetCounter.Count(f.StructuredSet) > 0 && e == true)
                         {
                             b = true;
                         }
-                        else if (f.StructuredSet == null || KeySetCounter.uob(f.StructuredSet) == 0)
+                        else if (f.StructuredSet == null || KeySetCounter.Count(f.StructuredSet) == 0)
                         {
                             f.StructuredSet = this.m_engine.TFares.Get(this.m_tFare, this.m_tFareDesc);
                         }
 
-                        if (l == true && f.StructuredSet != null && KeySetCounter.uob(f.StructuredSet) == 0)
+                        if (l == true && f.StructuredSet != null && KeySetCounter.Count(f.StructuredSet) == 0)
                         {
                             f.StructuredSet = null;
                         }
@@ -309,7 +309,7 @@ namespace SydaVan.Core.PAF
                             f.StructuredSet = this.m_engine.Towns.Get(this.m_town, this.m_buildingNumber, this.m_buildingNameWhole, this.m_subBuildingName, 10000);
 
                         }
-                        if ((l == true && f.StructuredSet != null && KeySetCounter.uob(f.StructuredSet) == 0))
+                        if ((l == true && f.StructuredSet != null && KeySetCounter.Count(f.StructuredSet) == 0))
                         {
                             f.StructuredSet = null;
                         }
@@ -321,7 +321,7 @@ namespace SydaVan.Core.PAF
 
                         f.StructuredSet = this.m_engine.Organisations.Get(this.m_organisation);
 
-                        if ((l == true && f.StructuredSet != null && KeySetCounter.uob(f.StructuredSet) == 0))
+                        if ((l == true && f.StructuredSet != null && KeySetCounter.Count(f.StructuredSet) == 0))
                         {
                             f.StructuredSet = null;
                         }
@@ -340,7 +340,7 @@ namespace SydaVan.Core.PAF
                             // instead.
                             if (this.m_buildingNumber != null)
                             {
-                                f.StructuredSet = this.m_engine.Organisations.Get(BuilderText.qsw(this.m_buildingNumber));
+                                f.StructuredSet = this.m_engine.Organisations.Get(NullSafeText.Trim(this.m_buildingNumber));
                             }
                             else
                             {
@@ -348,7 +348,7 @@ namespace SydaVan.Core.PAF
                             }
                         }
 
-                        if (l && f.StructuredSet != null && KeySetCounter.uob(f.StructuredSet) == 0)
+                        if (l && f.StructuredSet != null && KeySetCounter.Count(f.StructuredSet) == 0)
                         {
                             f.StructuredSet = null;
                         }

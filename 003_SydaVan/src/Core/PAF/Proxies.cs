@@ -70,7 +70,7 @@ namespace SydaVan.Core.PAF
 
 
     // CompanyInfo: the organisation and department of a text, read by a burst of their own.
-    internal static class SingletonHolder257 { public static string Strip(string text, char[] separators) => text == null ? null : string.Concat(text.Where(c => Array.IndexOf(separators ?? new char[0], c) < 0 && c != '%')); }
+    internal static class SeparatorStripper { public static string Strip(string text, char[] separators) => text == null ? null : string.Concat(text.Where(c => Array.IndexOf(separators ?? new char[0], c) < 0 && c != '%')); }
 
     // BurstBase and BurstFull: the incoming address's texts, its field lists, the PAF lookups and
     // the indexes of the engine, under the names the burst classes call.
@@ -90,15 +90,13 @@ namespace SydaVan.Core.PAF
         }
         public static bool IncodeMatch(this MatchableAddress address, string incode) => !string.IsNullOrEmpty(incode) && string.Equals(address.Incode, incode, StringComparison.OrdinalIgnoreCase);
     }
-    internal static class FieldValueReader
+    internal static class PostcodeText
     {
-        public static string qqa(string postcode) => postcode == null ? null : postcode.Trim().ToUpperInvariant();
-        public static string Read(string text) => qqa(text);
+        public static string TrimToUpper(string postcode) => postcode == null ? null : postcode.Trim().ToUpperInvariant();
     }
     internal static class FieldValueSplitter
     {
-        public static string[] suu(string text, char[] separators, string[] exclude) => (text ?? string.Empty).Split(separators ?? new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-        public static string[] Split(string text, char[] separators, string[] exclude) => suu(text, separators, exclude);
+        public static string[] Split(string text, char[] separators, string[] exclude) => (text ?? string.Empty).Split(separators ?? new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
     }
     internal static class StrMan
     {
@@ -110,12 +108,12 @@ namespace SydaVan.Core.PAF
         public static bool Check(string town, string originalTown) => !string.IsNullOrEmpty(originalTown) && !string.Equals(town, originalTown, StringComparison.OrdinalIgnoreCase);
         public static bool Differ(string a, string b) => !string.Equals(a ?? string.Empty, b ?? string.Empty, StringComparison.OrdinalIgnoreCase);
     }
-    internal static class CharReader2 { public static char syg(string text) => string.IsNullOrEmpty(text) ? '\0' : text[text.Length - 1]; }
+    internal static class TextEnds { public static char LastChar(string text) => string.IsNullOrEmpty(text) ? '\0' : text[text.Length - 1]; }
     internal static class StringJoiner { public static string Join(string separator, string[] parts) => string.Join(separator, parts.Where(p => !string.IsNullOrEmpty(p))); }
-    internal static class BuilderText
+    internal static class NullSafeText
     {
-        public static string qsw(string number) => number == null ? null : number.Trim();
-        public static string qsw(object value) => value == null ? null : value.ToString();
+        public static string Trim(string number) => number == null ? null : number.Trim();
+        public static string ToText(object value) => value == null ? null : value.ToString();
     }
     internal static class StringExtensions
     {
@@ -129,15 +127,14 @@ namespace SydaVan.Core.PAF
     }
     internal static class KeySetCounter
     {
-        public static int uob(IStructuredSet set) => set == null ? 0 : set.Count;
-        public static int Count(IStructuredSet set) => uob(set);
+        public static int Count(IStructuredSet set) => set == null ? 0 : set.Count;
     }
-    internal static class btr { public static IStructuredSet vhl(IStructuredSet a, IStructuredSet b) => b == null ? a : a.Union(b); }
+    internal static class StructuredSets { public static IStructuredSet Union(IStructuredSet a, IStructuredSet b) => b == null ? a : a.Union(b); }
     internal static class NanoStopwatchLogger { public static void Log(SydaVan.Core.Debugging.NanoStopwatch sw, string text) { if (sw != null) sw.Lap(text); } }
 
     // The settings a burst reads slot by slot.
-    internal static class SingletonHolder429 { public static string Invoke(IStructuredSet set) => set == null ? string.Empty : set.ToString(); }
-    internal static class SingletonHolder280 { public static bool IsValidDatabase(DBSettings settings) => settings != null; }
+    internal static class StructuredSetText { public static string ToText(IStructuredSet set) => set == null ? string.Empty : set.ToString(); }
+    internal static class DatabaseSettingsCheck { public static bool IsValidDatabase(DBSettings settings) => settings != null; }
 
     // The engine's indexes and their lookups.
 

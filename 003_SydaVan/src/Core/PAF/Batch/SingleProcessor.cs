@@ -229,7 +229,7 @@ namespace SydaVan.Core.PAF.Batch
 
             pod = eqq.abau(bdf);
             // A null match result gives a null string back to the caller rather than an empty one.
-            result = pod != null ? BuilderText.qsw(pod) : null;
+            result = pod != null ? NullSafeText.ToText(pod) : null;
             return result;
         }
 

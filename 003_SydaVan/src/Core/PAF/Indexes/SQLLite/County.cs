@@ -25,7 +25,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
             // The index is loaded only when current database settings exist and pass both checks;
             // otherwise the county starts empty.
             if (SydaVan.Core.PAF.Resources.DB.CurrentSettings != null
-                && SingletonHolder280.IsValidDatabase(SydaVan.Core.PAF.Resources.DB.CurrentSettings)
+                && DatabaseSettingsCheck.IsValidDatabase(SydaVan.Core.PAF.Resources.DB.CurrentSettings)
                 && SelfHolder040.VerifyDatabase(SydaVan.Core.PAF.Resources.DB.CurrentSettings))
                 LoadIndex(StringTable.Lookup(11404));
         }

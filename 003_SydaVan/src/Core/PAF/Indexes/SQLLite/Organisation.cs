@@ -36,7 +36,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
 
             // The title is set only when current settings exist, are valid and the database
             // exists; otherwise Title keeps the base value.
-            if ((Resources.DB.CurrentSettings != null) && SingletonHolder280.IsValidDatabase(Resources.DB.CurrentSettings) && SelfHolder049.DatabaseExists(Resources.DB.CurrentSettings))
+            if ((Resources.DB.CurrentSettings != null) && DatabaseSettingsCheck.IsValidDatabase(Resources.DB.CurrentSettings) && SelfHolder049.DatabaseExists(Resources.DB.CurrentSettings))
             {
 
                 var DBTitle = "Organisation";

@@ -30,7 +30,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
 
 			// Loading is skipped unless a valid database with tables is current, leaving the index
 			// empty but usable for later creation.
-			if ((DB.CurrentSettings != null) && SingletonHolder280.IsValidDatabase(DB.CurrentSettings) && DB.CurrentSettings.HasTables)
+			if ((DB.CurrentSettings != null) && DatabaseSettingsCheck.IsValidDatabase(DB.CurrentSettings) && DB.CurrentSettings.HasTables)
 			{
 				string Query = StringTable.Lookup(11085);
 				// A PAFVersion of zero or less adds no version suffix, so the unversioned table is

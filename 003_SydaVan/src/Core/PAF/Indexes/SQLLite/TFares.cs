@@ -43,7 +43,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
             this._incAlias = incAlias;
             this.ChangeSettings(new Settings(true));
             bool ready = DB.CurrentSettings != null
-                && SingletonHolder280.IsValidDatabase(DB.CurrentSettings)
+                && DatabaseSettingsCheck.IsValidDatabase(DB.CurrentSettings)
                 && SelfHolder111.IsReady(DB.CurrentSettings);
             if (ready)
             {

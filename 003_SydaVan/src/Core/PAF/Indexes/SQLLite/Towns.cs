@@ -15,7 +15,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
             m_useCompression = false;
             m_useObfuscation = obfuscate;
             ChangeSettings(settings);
-            if (Resources.DB.CurrentSettings != null && SingletonHolder280.IsValidDatabase(Resources.DB.CurrentSettings) && SelfHolder040.VerifyDatabase(Resources.DB.CurrentSettings))
+            if (Resources.DB.CurrentSettings != null && DatabaseSettingsCheck.IsValidDatabase(Resources.DB.CurrentSettings) && SelfHolder040.VerifyDatabase(Resources.DB.CurrentSettings))
                 SetupObfuscation(this, StringTable.LookupString(3518));
         }
         CommandAndSet m_townCommand;
