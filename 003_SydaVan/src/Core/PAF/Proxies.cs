@@ -1,5 +1,5 @@
-// Forwarders for the obfuscator's helper classes that the PAF classes (BurstBase, BurstFull, DPSFinder,
-// BuildingInfo, CompanyInfo …) call, and the UK burst's element reads under the names they use.
+// Helpers that the PAF classes (BurstBase, BurstFull, BuildingInfo, DPSFinder, TopInfo …) call: building numbers,
+// the burst's texts, key sets and fields, and the folders the PAF data is read from.
 using System;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -65,15 +65,11 @@ namespace SydaVan.Core.PAF
             int from = int.Parse(m.Groups[1].Value), to = int.Parse(m.Groups[2].Value);
             return n.Value >= Math.Min(from, to) && n.Value <= Math.Max(from, to);
         }
-
     }
 
-
-    // CompanyInfo: the organisation and department of a text, read by a burst of their own.
     internal static class SeparatorStripper { public static string Strip(string text, char[] separators) => text == null ? null : string.Concat(text.Where(c => Array.IndexOf(separators ?? new char[0], c) < 0 && c != '%')); }
 
-    // BurstBase and BurstFull: the incoming address's texts, its field lists, the PAF lookups and
-    // the indexes of the engine, under the names the burst classes call.
+    // BurstBase: the incoming address's texts and the key sets of its lookups.
     internal static class PAFStrings
     {
         public static string MakeMatchable(this string text) => text == null ? null : text.Trim().ToUpperInvariant();
@@ -102,7 +98,6 @@ namespace SydaVan.Core.PAF
     {
         public static bool AreEqual(string a, string b) => string.Equals(a ?? string.Empty, b ?? string.Empty, StringComparison.OrdinalIgnoreCase);
     }
-    // UDPRN: the unique delivery point reference of an address, read from the UDPRN file index.
     internal static class NameEqualityChecker
     {
         public static bool Check(string town, string originalTown) => !string.IsNullOrEmpty(originalTown) && !string.Equals(town, originalTown, StringComparison.OrdinalIgnoreCase);
@@ -132,13 +127,10 @@ namespace SydaVan.Core.PAF
     internal static class StructuredSets { public static IStructuredSet Union(IStructuredSet a, IStructuredSet b) => b == null ? a : a.Union(b); }
     internal static class NanoStopwatchLogger { public static void Log(SydaVan.Core.Debugging.NanoStopwatch sw, string text) { if (sw != null) sw.Lap(text); } }
 
-    // The settings a burst reads slot by slot.
     internal static class StructuredSetText { public static string ToText(IStructuredSet set) => set == null ? string.Empty : set.ToString(); }
     internal static class DatabaseSettingsCheck { public static bool IsValidDatabase(DBSettings settings) => settings != null; }
 
-    // The engine's indexes and their lookups.
-
-    // The addresses a burst gathers: read from the address store and scored against the burst.
+    // The addresses a burst gathers, read from the address store.
     internal static class StructSet { public static IAddressItem[] GetArray(IAddress store, IStructuredSet ids, string outcode, string incode) => store == null || ids == null ? new IAddressItem[0] : store.Get(ids, outcode, incode); }
     internal static class AddressHelper
     {
@@ -193,7 +185,6 @@ namespace SydaVan.Core.PAF
         public static bool IsValid(string outcode, string incode) => outcode != null && incode != null && Outcode.IsMatch(outcode.Trim()) && Incode.IsMatch(incode.Trim());
     }
 
-
     /// <summary>The folders the PAF and burst data are read from and worked in.</summary>
     internal static class SBSSettings
     {
@@ -220,8 +211,6 @@ namespace SydaVan.Core.PAF
             }
         }
     }
-
-
 
     internal static class PAFBase
     {
