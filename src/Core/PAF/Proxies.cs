@@ -1,5 +1,5 @@
-// Forwarders for the obfuscator's helper classes that the PAF classes (BurstBase, BurstFull, DPSFinder,
-// BuildingInfo, CompanyInfo …) call, and the UK burst's element reads under the names they use.
+// Helpers that the PAF classes (BurstBase, BurstFull, BuildingInfo, DPSFinder, TopInfo …) call: building numbers,
+// the burst's texts, key sets and fields, and the folders the PAF data is read from.
 using System;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -17,65 +17,16 @@ using SydaVan.Core.PAF.Indexes.SQLLite;
 using SydaVan.Core.PAF.Resources;
 using SydaVan.Core.PAF.Score;
 
-namespace SydaVan.Core.Addresses
-{
-    using SydaVan.Core.PAF.Score;
-
-    internal static class Fields
-    {
-        public static string FormatName(BurstBase b, bool clean) { return b.SubBuildingName(clean); }
-        public static IField AddField(FieldCategory category, FieldType type, string value, bool alias, bool joined, int joinedCount) => new Field(category, type, value, alias, joined, joinedCount);
-    }
-}
-
 namespace SydaVan.Core.PAF
 {
-    /// <summary>The UK burst's elements as the PAF classes read them.</summary>
-    internal static class UKCountryElements
+    /// <summary>What the burst does with a paragraph made for the UK country.</summary>
+    internal static class UKCountryParagraphs
     {
-        public static string GetRaw(this UKCountry country, UKCountry.UKElement element, Styling style, bool whole, int position, bool noSplit) => country.GetElementData(element, style, whole, position, noSplit);
-        public static string Product(this UKCountry country, UKCountry.UKElement element, Styling style, bool whole = true, int position = -1, bool noSplit = false) => country.GetElementData(element, style, whole, position, noSplit);
-        public static string GetIdentifier(this UKCountry country, UKCountry.UKSubElement element, Styling style) => country.GetElementData(element, style);
-        public static string Product(this UKCountry country, UKCountry.UKSubElement element, Styling style) => country.GetElementData(element, style);
         /// <summary>Readies a paragraph made for this country, as the burst does after making it.</summary>
         public static void SetParagraph(this UKCountry country, Paragraph paragraph)
         {
             paragraph.CountHazardousSentences();
             paragraph.ResolveCountrySelection();
-        }
-        public static void Burst(this UKCountry country, Paragraph paragraph, bool assumeClean) => country.FindDBMatches(paragraph, null, assumeClean);
-        public static string GetElementAsString(this UKCountry country, UKCountry.UKElement element, Styling style, bool whole) => country.GetElementData(element, style, whole, -1, false);
-        public static string GetSubElementAsString(this UKCountry country, UKCountry.UKSubElement element, Styling style) => country.GetElementData(element, style);
-        public static void Load(this UKCountry country, Paragraph paragraph) => country.SetParagraph(paragraph);
-        public static void Write(this UKCountry country, Paragraph paragraph, bool assumeClean) => country.Burst(paragraph, assumeClean);
-    }
-
-    /// <summary>A paragraph of address text for a country, split by the address sets (TopInfo).</summary>
-    internal static class Parser
-    {
-        public static SydaVan.Core.Burst.Resources.Set DefaultTokens() => SydaVan.Core.Burst.Address.Resources.SecondarySplit;
-        public static SydaVan.Core.Burst.Resources.Set DefaultSeparators() => SydaVan.Core.Burst.Address.Resources.Split;
-        public static SydaVan.Core.Burst.Resources.Set DefaultAbbreviations() => SydaVan.Core.Burst.Address.Resources.SplitKeep;
-        public static SydaVan.Core.Burst.Resources.Set DefaultExceptions() => SydaVan.Core.Burst.Address.Resources.SplitAttached;
-        public static Paragraph Parse(string text, string lineSplit, SydaVan.Core.Burst.Resources.Set secondarySplit, SydaVan.Core.Burst.Resources.Set split, SydaVan.Core.Burst.Resources.Set keep, SydaVan.Core.Burst.Resources.Set attached, UKCountry country) =>
-            new Paragraph(text, lineSplit, secondarySplit, split, keep, attached, country);
-    }
-
-    /// <summary>The parts of a PAF record that TopInfo reads, and the address it compiles from them.</summary>
-    internal static class CoreClasses
-    {
-        internal static class PAF
-        {
-            public static string ExtractBuildingNumber(FullAddress address) => address.BuildingNumber;
-            public static string ExtractBuildingName(FullAddress address) => address.BuildingName;
-            public static string ExtractSubBuildingName(FullAddress address) => address.SubBuildingName;
-            public static string ExtractThroughfare(FullAddress address) => address.Throughfare;
-            public static string ExtractThroughfareIdent(FullAddress address) => address.ThroughfareDescriptor;
-            public static string ExtractOutcode(FullAddress address) => address.Outcode;
-            public static string ExtractIncode(FullAddress address) => address.Incode;
-            public static string CompileAddress(string organisationName, string buildingNumber, string buildingName, string subBuildingName, string tfareName, string tfareDesc,
-                string dependantTFareName, string dependantTFareDesc, string postTown, string poBoxNumber, string outcode, string incode, bool topOnly) =>
-                Functions.CompileAddress(organisationName, buildingNumber, buildingName, subBuildingName, tfareName, tfareDesc, dependantTFareName, dependantTFareDesc, postTown, poBoxNumber, outcode, incode, topOnly);
         }
     }
 
@@ -114,68 +65,13 @@ namespace SydaVan.Core.PAF
             int from = int.Parse(m.Groups[1].Value), to = int.Parse(m.Groups[2].Value);
             return n.Value >= Math.Min(from, to) && n.Value <= Math.Max(from, to);
         }
-
-        public static string Compose(string organisation, string buildingNumber, string buildingName, string subBuildingName, string tfare, string tfareDescriptor,
-            string dependantTfare, string dependantTfareDescriptor, string postTown, string poBoxNumber, string outcode, string incode, bool topOnly) =>
-            Functions.CompileAddress(organisation, buildingNumber, buildingName, subBuildingName, tfare, tfareDescriptor, dependantTfare, dependantTfareDescriptor, postTown, poBoxNumber, outcode, incode, topOnly);
     }
 
-    internal static class StringChecks
-    {
-        public static bool qno(string text) => string.IsNullOrEmpty(text);
-        public static bool IsNullOrEmpty(string text) => string.IsNullOrEmpty(text);
-        public static bool IsEmpty(string text) => string.IsNullOrEmpty(text);
-    }
+    internal static class SeparatorStripper { public static string Strip(string text, char[] separators) => text == null ? null : string.Concat(text.Where(c => Array.IndexOf(separators ?? new char[0], c) < 0 && c != '%')); }
 
-    // CompanyInfo: the organisation and department of a text, read by a burst of their own.
-    internal static class SingletonHolder079 { public static string aamj(FullAddress a) => a.OrganisationName; }
-    internal static class SingletonHolder080 { public static string aaml(FullAddress a) => a.DepartmentName; }
-    internal static class SelfHolder400 { public static UKCountry wtu() => new UKCountry(); }
-    internal static class SelfHolder412 { public static SydaVan.Core.Burst.Resources.Set wus() => SydaVan.Core.Burst.Address.Resources.SecondarySplit; }
-    internal static class SelfHolder413 { public static SydaVan.Core.Burst.Resources.Set wuu() => SydaVan.Core.Burst.Address.Resources.Split; }
-    internal static class SelfHolder414 { public static SydaVan.Core.Burst.Resources.Set wuw() => SydaVan.Core.Burst.Address.Resources.SplitKeep; }
-    internal static class SelfHolder415
-    {
-        public static SydaVan.Core.Burst.Resources.Set wuy() => SydaVan.Core.Burst.Address.Resources.SplitAttached;
-        public static SydaVan.Core.PAF.Batch.Settings aadc(bool loadDefaults) => new SydaVan.Core.PAF.Batch.Settings(loadDefaults);
-    }
-    internal static class SelfHolder416
-    {
-        public static Paragraph wva(string text, string lineSplit, SydaVan.Core.Burst.Resources.Set secondary, SydaVan.Core.Burst.Resources.Set split, SydaVan.Core.Burst.Resources.Set keep, SydaVan.Core.Burst.Resources.Set attached, UKCountry country)
-            => new Paragraph(text, lineSplit, secondary, split, keep, attached, country);
-        public static SydaVan.Core.PAF.Batch.Settings aade(byte postcodeLUPWeight, byte tfareLUPWeight, byte townLUPWeight, byte organisationLUPWeight, byte phraseLUPWeight, byte buildingNumberLUPWeight,
-            bool postcodeDisregard, bool tfareDisregard, bool townDisregard, bool organisationDisregard, bool phraseDisregard, bool buildingNumberDisregard,
-            byte outcodeScoreWeight, byte incodeScoreWeight, byte tfareScoreWeight, byte townScoreWeight, byte organisationScoreWeight, byte buildingScoreNumberWeight,
-            int weightScoreThreshold, bool adjustPostcode, bool retryOutBoundOnly, SydaVan.Core.PAF.Batch.Settings.MatchBuildings matchBuilding, int timeoutInMilliSeconds,
-            bool adjustPartialMatches, bool addBackCounties, bool retainHouseNames, bool addCompanies, bool overwriteCompanies, bool removeCompanies, bool matchFlatsOnlyOnMR, bool matchFlatsRegardless, bool includeUDPRN)
-            => new SydaVan.Core.PAF.Batch.Settings(postcodeLUPWeight, tfareLUPWeight, townLUPWeight, organisationLUPWeight, phraseLUPWeight, buildingNumberLUPWeight, postcodeDisregard, tfareDisregard,
-                townDisregard, organisationDisregard, phraseDisregard, buildingNumberDisregard, outcodeScoreWeight, incodeScoreWeight, tfareScoreWeight, townScoreWeight, organisationScoreWeight,
-                buildingScoreNumberWeight, weightScoreThreshold, adjustPostcode, retryOutBoundOnly, matchBuilding, timeoutInMilliSeconds, adjustPartialMatches, addBackCounties, retainHouseNames,
-                addCompanies, overwriteCompanies, removeCompanies, matchFlatsOnlyOnMR, matchFlatsRegardless, includeUDPRN);
-    }
-    internal static class SingletonHolder086 { public static void aamx(UKCountry c, Paragraph p) => c.SetParagraph(p); }
-    internal static class StaticHolder422 { public static void zux(UKCountry c, Paragraph p, bool assumeClean) => c.Burst(p, assumeClean); }
-    internal static class StaticHolder257 { public static string zif(UKCountry c, UKCountry.UKElement e, Styling s, bool whole, int position, bool noSplit) => c.GetElementData(e, s, whole, position, noSplit); }
-    internal static class SingletonHolder257 { public static string Strip(string text, char[] separators) => text == null ? null : string.Concat(text.Where(c => Array.IndexOf(separators ?? new char[0], c) < 0 && c != '%')); }
-
-    // ReturnAddress: what the incoming address adds back to the PAF one.
-    internal static class CountyExtractor { public static string aeyc(ReturnAddress a) => a.County; }
-    internal static class HouseNameExtractor { public static string aeye(ReturnAddress a) => a.HouseName; }
-    internal static class InstanceHolder076 { public static int ubm(string s) => s.Length; }
-    internal static class SingletonHolder175 { public static bool aatt(ref Settings s) => s.AddBackCounties; }
-    internal static class SingletonHolder176 { public static bool aatv(ref Settings s) => s.RetainHouseNames; }
-    internal static class SingletonHolder323 { public static BurstBase abfd(BurstBase b) => b; }
-    internal static class CountyFormatter { public static string aeyg(BurstBase b) => b.m_county; }
-    internal static class StaticHolder256 { public static string zid(BurstBase b) => b.m_buildingNameWhole; }
-    internal static class StaticHolder485 { public static SydaVan.Core.PAF.Score.IAddressScorer zzt(FullAddress a) => a.Score; }
-
-    // BurstBase and BurstFull: the incoming address's texts, its field lists, the PAF lookups and
-    // the indexes of the engine, under the names the burst classes call.
+    // BurstBase: the incoming address's texts and the key sets of its lookups.
     internal static class PAFStrings
     {
-        public static bool IsEmpty(this string text) => string.IsNullOrEmpty(text);
-        public static string AtomicStringCopy(this string text) => string.Copy(text);
-        public static string AtomicSpaceLessTrimLowerCopy(this string text) => text.Replace(" ", string.Empty).Trim().ToLowerInvariant();
         public static string MakeMatchable(this string text) => text == null ? null : text.Trim().ToUpperInvariant();
         public static string ToTitleCase(this string text) => text == null ? null : CultureInfo.CurrentCulture.TextInfo.ToTitleCase(text.ToLower());
         public static string StripPunct(this string text) => text == null ? null : string.Concat(text.Where(c => char.IsLetterOrDigit(c) || char.IsWhiteSpace(c)));
@@ -188,48 +84,31 @@ namespace SydaVan.Core.PAF
             foreach (char c in text) { if (set.Contains(c)) sb.Append(with); else sb.Append(c); }
             return sb.ToString();
         }
-        public static SydaVan.Core.Burst.Address.Burst Burst(this string text, Country.Countrys country, Styling style) => new SydaVan.Core.Burst.Address.Burst(text, country, style);
-        public static string StackToString(this Exception e) => e.ToString();
         public static bool IncodeMatch(this MatchableAddress address, string incode) => !string.IsNullOrEmpty(incode) && string.Equals(address.Incode, incode, StringComparison.OrdinalIgnoreCase);
     }
-    internal static class CharSetRemover { public static string Replace(string text, SydaVan.Core.Burst.Resources.Set set, string with) => text.Replace(set, with); }
-    internal static class FieldValueReader
+    internal static class PostcodeText
     {
-        public static string qqa(string postcode) => postcode == null ? null : postcode.Trim().ToUpperInvariant();
-        public static string Read(string text) => qqa(text);
+        public static string TrimToUpper(string postcode) => postcode == null ? null : postcode.Trim().ToUpperInvariant();
     }
     internal static class FieldValueSplitter
     {
-        public static string[] suu(string text, char[] separators, string[] exclude) => (text ?? string.Empty).Split(separators ?? new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-        public static string[] Split(string text, char[] separators, string[] exclude) => suu(text, separators, exclude);
-    }
-    internal static class StringComparer2
-    {
-        public static bool rby(string a, string b) => string.Equals(a, b, StringComparison.OrdinalIgnoreCase);
-        public static bool AreSame(string a, string b) => string.Equals(a, b, StringComparison.OrdinalIgnoreCase);
-        public static bool AreEqual(string a, string b) => string.Equals(a, b, StringComparison.OrdinalIgnoreCase);
+        public static string[] Split(string text, char[] separators, string[] exclude) => (text ?? string.Empty).Split(separators ?? new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
     }
     internal static class StrMan
     {
         public static bool AreEqual(string a, string b) => string.Equals(a ?? string.Empty, b ?? string.Empty, StringComparison.OrdinalIgnoreCase);
-        public static bool IsEmpty(string text) => string.IsNullOrWhiteSpace(text);
     }
-    // UDPRN: the unique delivery point reference of an address, read from the UDPRN file index.
-    internal static class SingletonHolder431 { public static SydaVan.Core.PAF.Indexes.File.UDPRN Invoke() => Static.UDPRN; }
-    internal static class SingletonHolder432 { public static SydaVan.Core.PAF.Indexes.File.UDPRNItem Invoke(SydaVan.Core.PAF.Indexes.File.UDPRN index, int id) => (SydaVan.Core.PAF.Indexes.File.UDPRNItem)index.Get(id); }
-    internal static class FullAddressGenerator { public static int GetUDPRN(FullAddress address) => address.ID; }
-    internal static class SingletonHolder434 { public static int Invoke(int id) => UDPRN.GetUDPRN(id); }
     internal static class NameEqualityChecker
     {
         public static bool Check(string town, string originalTown) => !string.IsNullOrEmpty(originalTown) && !string.Equals(town, originalTown, StringComparison.OrdinalIgnoreCase);
         public static bool Differ(string a, string b) => !string.Equals(a ?? string.Empty, b ?? string.Empty, StringComparison.OrdinalIgnoreCase);
     }
-    internal static class CharReader2 { public static char syg(string text) => string.IsNullOrEmpty(text) ? '\0' : text[text.Length - 1]; }
+    internal static class TextEnds { public static char LastChar(string text) => string.IsNullOrEmpty(text) ? '\0' : text[text.Length - 1]; }
     internal static class StringJoiner { public static string Join(string separator, string[] parts) => string.Join(separator, parts.Where(p => !string.IsNullOrEmpty(p))); }
-    internal static class BuilderText
+    internal static class NullSafeText
     {
-        public static string qsw(string number) => number == null ? null : number.Trim();
-        public static string qsw(object value) => value == null ? null : value.ToString();
+        public static string Trim(string number) => number == null ? null : number.Trim();
+        public static string ToText(object value) => value == null ? null : value.ToString();
     }
     internal static class StringExtensions
     {
@@ -241,73 +120,29 @@ namespace SydaVan.Core.PAF
             return string.Compare(a, b, StringComparison.OrdinalIgnoreCase);
         }
     }
-    internal static class PowerCalculator { public static double uuv(double x, int y) => Math.Pow(x, y); }
     internal static class KeySetCounter
     {
-        public static int uob(IStructuredSet set) => set == null ? 0 : set.Count;
-        public static int Count(IStructuredSet set) => uob(set);
+        public static int Count(IStructuredSet set) => set == null ? 0 : set.Count;
     }
-    internal static class btr { public static IStructuredSet vhl(IStructuredSet a, IStructuredSet b) => b == null ? a : a.Union(b); }
+    internal static class StructuredSets { public static IStructuredSet Union(IStructuredSet a, IStructuredSet b) => b == null ? a : a.Union(b); }
     internal static class NanoStopwatchLogger { public static void Log(SydaVan.Core.Debugging.NanoStopwatch sw, string text) { if (sw != null) sw.Lap(text); } }
 
-    // The settings a burst reads slot by slot.
-    internal static class SingletonHolder288 { public static Weight wjh(ref Settings s, int ord) => s.GetWeightAtOrd(ord); }
-    internal static class SingletonHolder289 { public static bool wjj(ref Settings s, int ord) => s.GetDisregradableAtOrd(ord); }
-    internal static class SingletonHolder290 { public static bool wjl(ref Settings s, int ord) => s.StopAtOrg(ord); }
-    internal static class SingletonHolder296 { public static bool wjx(ref Settings s) => s.TownLUPWeight > 0; }
-    internal static class SingletonHolder259 { public static Settings whb() => new Settings(true); }
-    internal static class SingletonHolder294 { public static Settings wjt(Settings s) => s; }
-    internal static class SingletonHolder295 { public static bool wjv(Settings s, int ord) => s.GetDisregradableAtOrd(ord); }
-    internal static class SingletonHolder292 { public static IStructuredSet wjp(IStructuredSet a, IStructuredSet b, ref IStructuredSet difference) => Set.Distil(a, b, ref difference); }
-    internal static class SingletonHolder297 { public static bool wjz(string a, string b, StringComparison comparison) => string.Equals(a, b, comparison); }
-    internal static class SingletonHolder277 { public static BurstBase.AddressCandidate wil() => new BurstBase.AddressCandidate(); }
-    internal static class SingletonHolder429 { public static string Invoke(IStructuredSet set) => set == null ? string.Empty : set.ToString(); }
-    internal static class SingletonHolder280 { public static bool IsValidDatabase(DBSettings settings) => settings != null; }
+    internal static class StructuredSetText { public static string ToText(IStructuredSet set) => set == null ? string.Empty : set.ToString(); }
+    internal static class DatabaseSettingsCheck { public static bool IsValidDatabase(DBSettings settings) => settings != null; }
 
-    // The engine's indexes and their lookups.
-    internal static class PAFProvider { public static PAFEngine DBInit() => Static.PAFEngine; }
-    internal static class SQLiteConnections { public static PAFEngine ConnAddress() => Static.PAFEngine; }
-    internal static class PostCodeHelper { public static string PostCodeFare(BurstBase b) => b.m_poBox; }
-    internal static class SingletonHolder298 { public static POBox wkb(PAFEngine e) => e.POBox; }
-    internal static class SingletonHolder299 { public static IStructuredSet wkd(POBox index, string outcode, string incode, string poBox) => index.GetPC(outcode, incode, poBox); }
-    internal static class SingletonHolder300 { public static IStructuredSet wkf(POBox index, string town, string poBox) => index.GetTown(town, poBox); }
-    internal static class SingletonHolder301 { public static Postcodes wkh(PAFEngine e) => e.PostCodes; }
-    internal static class SingletonHolder302 { public static IStructuredSet wkj(Postcodes index, string outcode, string incode, string number, string name, string subBuilding) => index.Get(outcode, incode, number, name, subBuilding); }
-    internal static class SingletonHolder303 { public static IStructuredSet wkl(Postcodes index, string outcode, string incode) => index.Get(outcode, incode); }
-    internal static class SingletonHolder305 { public static IStructuredSet wkp(Postcodes index, string outcode, string number, string name, string subBuilding) => index.GetO(outcode, number, name, subBuilding); }
-    internal static class SingletonHolder304 { public static bool wkn(ref Settings s) => s.RetryOutboundOnly; }
-    internal static class SingletonHolder306 { public static TFares wkr(PAFEngine e) => e.TFares; }
-    internal static class SingletonHolder307 { public static IStructuredSet wkt(TFares index, string tfare, string descriptor, string number, string name) => index.Get(tfare, descriptor, number, name); }
-    internal static class SingletonHolder308 { public static IStructuredSet wkv(TFares index, string tfare, string descriptor) => index.Get(tfare, descriptor); }
-    internal static class SingletonHolder309 { public static Towns wkx(PAFEngine e) => e.Towns; }
-    internal static class SingletonHolder310 { public static IStructuredSet wkz(Towns index, string town, string number, string name, string subBuilding, int maxResults) => index.Get(town, number, name, subBuilding, maxResults); }
-    internal static class SingletonHolder311 { public static Organisation wlb(PAFEngine e) => e.Organisations; }
-    internal static class SingletonHolder312 { public static IStructuredSet wld(Organisation index, string phrase) => index.Get(phrase); }
-
-    // The addresses a burst gathers: read from the address store and scored against the burst.
-    internal static class Factory { public static IAddress Instance() => Static.PAFAddress; }
+    // The addresses a burst gathers, read from the address store.
     internal static class StructSet { public static IAddressItem[] GetArray(IAddress store, IStructuredSet ids, string outcode, string incode) => store == null || ids == null ? new IAddressItem[0] : store.Get(ids, outcode, incode); }
     internal static class AddressHelper
     {
-        public static FullAddress IndexToFull(IAddressItem item, bool incAlias, bool lite) => new FullAddress(item, incAlias, lite);
         public static void AddScore(LDictionary<int, FullAddress> addresses, int id)
         {
             if (addresses.ContainsKey(id) || Static.PAFAddress == null) return;
             IAddressItem[] items = Static.PAFAddress.Get(new OrderedSet(new[] { id }));
             if (items.Length > 0) addresses.Add(id, new FullAddress(items[0]));
         }
-        public static IAddressScorer FillAndScore(FullAddress address, BurstBase burst) => new AddressScorer(address, burst, burst.Settings);
     }
-    internal static class DataBase { public static bool ShouldKeep(ref Settings s, string addressKey, string burstKey) => string.Equals(addressKey, burstKey, StringComparison.OrdinalIgnoreCase); }
 
     // The scored fields of a burst.
-    internal static class FieldBase { public static IField Create(FieldCategory category, FieldType type, string value, bool alias, bool joined, int joinedCount) => new Field(category, type, value, alias, joined, joinedCount); }
-    internal static class Pools
-    {
-        public static List<IField> ListOfIField => new List<IField>();
-        public static void ReturnT(IField field, bool matched) => field.Matched = matched;
-    }
-    internal static class FieldsHelper { public static IField AddField(BurstBase owner, List<IField> fields, FieldCategory category, FieldType type, string value) => fields.AddField(owner, category, type, value); }
     internal static class FieldListExtensions
     {
         /// <summary>Adds a field for a non-empty value and returns it; an empty value adds nothing.</summary>
@@ -318,10 +153,6 @@ namespace SydaVan.Core.PAF
             fields.Add(field);
             return field;
         }
-        public static void SetScorable(this IField field, bool scorable) => field.Joined = scorable;
-        public static void SetConcatPortability(this IField field, int count) => field.JoinedCount = count;
-        public static void SetConcatGroup(this IField[] fields) => Field.Link(fields);
-        public static void Reset(this IField field, bool matched) => field.Matched = matched;
     }
 
     internal class AddressTypeMismatchException : Exception
@@ -337,14 +168,8 @@ namespace SydaVan.Core.PAF
     internal static class ParameterStrings
     {
         public static string DefaultIfNullOrWhiteSpace(this string text) => string.IsNullOrWhiteSpace(text) ? null : text.Trim();
-        public static bool IsNullEmptyOrWhitespace(this string text) => string.IsNullOrWhiteSpace(text);
-        public static string CapitaliseEachWord(this string text) => text.ToTitleCase();
         /// <summary>Roman numerals (a word of I, V, X, L only) in upper case, the rest as given.</summary>
         public static string CapitaliseRomanNumeral(this string text) => text == null ? null : Regex.Replace(text, @"\b[IVXLivxl]+\b", m => m.Value.ToUpperInvariant());
-        public static string GetReturnTPF(this FullAddress address) => address.ThroughfareFull;
-        public static string GetReturnOPF(this FullAddress address) => address.OrganisationName;
-        public static string GetReturnTPF(this BurstBase burst) => burst.TFareFull;
-        public static string GetReturnOPF(this BurstBase burst) => burst.OrganisationName;
     }
     internal static class RetDADataFull
     {
@@ -360,25 +185,13 @@ namespace SydaVan.Core.PAF
         public static bool IsValid(string outcode, string incode) => outcode != null && incode != null && Outcode.IsMatch(outcode.Trim()) && Incode.IsMatch(incode.Trim());
     }
 
-    internal static class MessageFormatter2 { public static string FormatMessage(string text, string detail) => string.Concat(text, detail); }
-    internal static class ExceptionFactory3
-    {
-        public static Exception raw(string message) => new Exception(message);
-        public static Exception Create(string message) => new Exception(message);
-    }
-    internal static class ExceptionWrapper { public static Exception WrapException(string message, Exception inner) => new Exception(message, inner); }
-    internal static class IOTools { public static string GetApplicationDirectory() => AppDomain.CurrentDomain.BaseDirectory; }
-
     /// <summary>The folders the PAF and burst data are read from and worked in.</summary>
     internal static class SBSSettings
     {
         public static string DataPath { get; set; }
         public static string KeyPath { get; set; }
         public static string WorkPath { get; set; }
-        public static void SBSv7(string burstFile) => SydaVan.Core.Burst.Resources.DB.SetPath(burstFile);
     }
-    internal static class FileStore { public static bool IsLoaded => DB.IsLoaded; }
-    internal static class LUPSCache { public static void Clear() => Static.ClearLookups(); }
 
     /// <summary>The splash window that loading reports to, when the program shows one.</summary>
     internal static class SmallStatic { public static SydaVan.Core.PAF.Resources.ISplash1 Splash { get; set; } }
@@ -397,21 +210,6 @@ namespace SydaVan.Core.PAF
                 }
             }
         }
-    }
-
-    internal static class SQLHelpers
-    {
-        public static System.Data.SQLite.SQLiteConnection GetSQLiteConnection(string connectionString, bool parseViaFramework) => new System.Data.SQLite.SQLiteConnection(connectionString, parseViaFramework);
-        public static void OpenSQLiteConnection(System.Data.SQLite.SQLiteConnection connection) => connection.Open();
-        public static System.Data.SQLite.SQLiteCommand GetSQLiteCommand(string sql, System.Data.SQLite.SQLiteConnection connection) => new System.Data.SQLite.SQLiteCommand(sql, connection);
-    }
-
-    /// <summary>The postcode lookups that Functions.IsPostcodeValid reads, as Static loads them.</summary>
-    internal static class PostCodeList
-    {
-        public static int[] PostcodeLists => Static.ValidPCLUP;
-        public static MemorySingleIndex<string, long> OutCodeIndex => Static.OutcodeStringLUP;
-        public static MemorySingleIndex<string, long> InCodeIndex => Static.IncodeStringLUP;
     }
 
     internal static class PAFBase

@@ -60,7 +60,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
         #region Contains
         public bool Contains(string OutCode, string InCode)
         {
-            if (StringChecks.IsNullOrEmpty(OutCode) || StringChecks.IsNullOrEmpty(InCode))
+            if (string.IsNullOrEmpty(OutCode) || string.IsNullOrEmpty(InCode))
             {
                 return false;
             }
@@ -114,7 +114,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
             if (IndexSettings.GetSortLevel(settings) > 0)
             {
                 int sortLevel = IndexSettings.GetSortLevel(settings);
-                orderBy = MessageFormatter2.FormatMessage(StringTable.Lookup(12616), sortLevel.ToString());
+                orderBy = string.Concat(StringTable.Lookup(12616), sortLevel.ToString());
             }
 
             this.m_postcodeCommand = this.AddCommand(StringTable.Lookup(12624), StringTable.Lookup(12643) + orderBy, 2, StructuredSetType.IntervalTree);

@@ -15,7 +15,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
             m_useCompression = false;
             m_useObfuscation = obfuscate;
             ChangeSettings(settings);
-            if (Resources.DB.CurrentSettings != null && SingletonHolder280.IsValidDatabase(Resources.DB.CurrentSettings) && DatabaseFile.Exists(Resources.DB.CurrentSettings))
+            if (Resources.DB.CurrentSettings != null && DatabaseSettingsCheck.IsValidDatabase(Resources.DB.CurrentSettings) && DatabaseFile.Exists(Resources.DB.CurrentSettings))
                 SetupObfuscation(this, StringTable.LookupString(3518));
         }
         CommandAndSet m_townCommand;
@@ -28,7 +28,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
             bool isNumeric = settings.SubIntervalWidth() > 0;
             if (isNumeric)
             {
-                numberSubIntervalWidthInData = MessageFormatter2.FormatMessage(StringTable.LookupString(3409), (settings.SubIntervalWidth()).ToString());
+                numberSubIntervalWidthInData = string.Concat(StringTable.LookupString(3409), (settings.SubIntervalWidth()).ToString());
                 SetSubIntervalWidth(settings.SubIntervalWidth());
             }
             // The field names look swapped against the table names: m_townCommand reads "Building"
