@@ -94,7 +94,7 @@ namespace SydaVan.Core.PAF
                 {
                     // Built once on first read and cached; later changes to m_outcode or m_incode
                     // are not picked up. The single space separates the parts, so outcode "AB1"
-                    // and incode "2CD" give "AB1 2CD" before FieldValueReader.qqa is applied.
+                    // and incode "2CD" give "AB1 2CD" before PostcodeText.TrimToUpper is applied.
                     m_postCode = PostcodeText.TrimToUpper(String.Concat(m_outcode, " ", m_incode));
                 }
 

@@ -17,7 +17,7 @@ namespace SydaVan.Core.PAF
 
         /// <summary>
         /// True when either the sub-building identifier or the sub-building name is non-empty per
-        /// StringChecks.qno; false only when both are.
+        /// string.IsNullOrEmpty; false only when both are.
         /// </summary>
         protected internal bool m_subBuildingInfoPresent { get { return (!string.IsNullOrEmpty(this.m_subBuildingIdentifier) ||
                 !string.IsNullOrEmpty(this.m_subBuildingName)); } }
