@@ -113,17 +113,17 @@ namespace SydaVan.Core.PAF
         public BurstBase(string Organisation, string BuildingName, string BuildingNumber, string TFare, string TFareDesc, string Town, string Outcode, string Incode, int maxResults, Settings settings, Styling style, NanoStopwatch sw = null, bool timeBreakDown = false)
         {
             m_settings = settings;
-            m_engine = PAFProvider.DBInit();
+            m_engine = Static.PAFEngine;
             // PostCodeHelper.PostCodeFare receives this instance before m_tFare, m_town and the
             // postcode fields below are assigned.
-            m_matchableAddress = new MatchableAddress(Outcode, Incode, BuildingNumber, BuildingName, null, null, Organisation, PostCodeHelper.PostCodeFare(this));
+            m_matchableAddress = new MatchableAddress(Outcode, Incode, BuildingNumber, BuildingName, null, null, Organisation, this.m_poBox);
             m_tFare = TFare;
             m_tFareDesc = TFareDesc;
             m_town = Town;
             // Postcode halves are stored lower-case with spaces removed, and null is kept as null.
-            m_outcode = (Outcode == null ? null : Outcode.AtomicStringCopy().AtomicSpaceLessTrimLowerCopy());
-            m_incode = (Incode == null ? null : Incode.AtomicStringCopy().AtomicSpaceLessTrimLowerCopy());
-            m_buildingNameWhole = (BuildingName == null ? null : BuildingName.AtomicStringCopy());
+            m_outcode = (Outcode == null ? null : string.Copy(Outcode).Replace(" ", string.Empty).Trim().ToLowerInvariant());
+            m_incode = (Incode == null ? null : string.Copy(Incode).Replace(" ", string.Empty).Trim().ToLowerInvariant());
+            m_buildingNameWhole = (BuildingName == null ? null : string.Copy(BuildingName));
             m_buildingNumber = BuildingNumber;
             m_organisation = Organisation;
             // The sub-building name is seeded from the organisation value, not from a sub-building
@@ -142,14 +142,14 @@ namespace SydaVan.Core.PAF
             m_style = style;
             m_preferWelsh = PreferWelsh;
             m_dropOrg = dropOrg;
-            m_engine = pengine == null ? PAFProvider.DBInit() : pengine;
+            m_engine = pengine == null ? Static.PAFEngine : pengine;
             if (!dropOrg)
                 m_organisation = Organisation;
             m_poBox = POBox;
-            m_matchableAddress = new MatchableAddress(Outcode, Incode, BuildingNumber, BuildingName, SubBuildingName, null, m_organisation, PostCodeHelper.PostCodeFare(this));
-            m_outcode = (Outcode == null ? null : Outcode.AtomicStringCopy().AtomicSpaceLessTrimLowerCopy());
-            m_incode = (Incode == null ? null : Incode.AtomicStringCopy().AtomicSpaceLessTrimLowerCopy());
-            m_buildingNameWhole = (BuildingName == null ? null : BuildingName.AtomicStringCopy());
+            m_matchableAddress = new MatchableAddress(Outcode, Incode, BuildingNumber, BuildingName, SubBuildingName, null, m_organisation, this.m_poBox);
+            m_outcode = (Outcode == null ? null : string.Copy(Outcode).Replace(" ", string.Empty).Trim().ToLowerInvariant());
+            m_incode = (Incode == null ? null : string.Copy(Incode).Replace(" ", string.Empty).Trim().ToLowerInvariant());
+            m_buildingNameWhole = (BuildingName == null ? null : string.Copy(BuildingName));
             m_buildingNumber = BuildingNumber;
             m_subBuildingName = m_subBuildingNameWhole = SubBuildingName;
             GetPAFAddressWeighted(sw != null, maxResults, sw, timeBreakDown);
@@ -163,7 +163,7 @@ namespace SydaVan.Core.PAF
             // With no engine passed in, this instance opens its own database engine; otherwise it
             // shares the caller's engine.
             bool block = (pengine == null);
-            m_engine = block ? PAFProvider.DBInit() : pengine;
+            m_engine = block ? Static.PAFEngine : pengine;
             m_lite = true;
 
             m_debug = debug;
@@ -180,7 +180,7 @@ namespace SydaVan.Core.PAF
                 // exception's stack text.
                 countryFailed = true;
 
-                countryError = e.StackToString();
+                countryError = e.ToString();
                 return;
             }
         }
@@ -193,7 +193,7 @@ namespace SydaVan.Core.PAF
             try
             {
                 // Free text is always burst as a UK address.
-                Burst.Address.Burst burstAddress = address.Burst(Country.Countrys.UK, style);
+                Burst.Address.Burst burstAddress = new Burst.Address.Burst(address, Country.Countrys.UK, style);
 
                 GoBurst(burstAddress, maxResults, settings, sw, timeBreakDown, null);
 
@@ -205,7 +205,7 @@ namespace SydaVan.Core.PAF
             {
                 countryFailed = true;
 
-                countryError = e.StackToString();
+                countryError = e.ToString();
                 return;
             }
         }
@@ -316,7 +316,7 @@ namespace SydaVan.Core.PAF
             if (debug)
                 sw.Lap(StringTable.Lookup(19867));
 
-            SingletonHolder280.IsValidDatabase(DB.CurrentSettings);
+            DatabaseSettingsCheck.IsValidDatabase(DB.CurrentSettings);
 
             postcodeChecked = IsPostcode();
 

@@ -44,7 +44,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
             this._incAlias = incAlias;
             this.ChangeSettings(new Settings(true));
             bool ready = DB.CurrentSettings != null
-                && SingletonHolder280.IsValidDatabase(DB.CurrentSettings)
+                && DatabaseSettingsCheck.IsValidDatabase(DB.CurrentSettings)
                 && DB.CurrentSettings.HasTables;
             if (ready)
             {
@@ -74,7 +74,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
             if (hasLimit)
             {
                 int limit = ((Settings)settings).MaxTFares;
-                limitClause = MessageFormatter2.FormatMessage(StringTable.Lookup(13159), limit.ToString());
+                limitClause = string.Concat(StringTable.Lookup(13159), limit.ToString());
             }
             // The integer passed with each query is its parameter count, and every Execute call
             // must pass exactly that many keys. Queries 0 to 4 take 1, 2, 3, 4 and 5 keys. Queries
@@ -95,7 +95,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
         public IStructuredSet GetRaw(string TFareKey)
         {
             IStructuredSet result = null;
-            bool flag = !StringChecks.IsEmpty(TFareKey);
+            bool flag = !string.IsNullOrEmpty(TFareKey);
             if (flag)
             {
                 result = this.Get(this._query_0, new string[]
@@ -113,7 +113,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
         public IStructuredSet GetRaw(string TFareKey, string TFareDescKey)
         {
             IStructuredSet result = null;
-            bool flag = !StringChecks.IsEmpty(TFareKey);
+            bool flag = !string.IsNullOrEmpty(TFareKey);
             if (flag)
             {
                 IStructuredSet structuredSet = this.FindCached(new string[]
@@ -144,7 +144,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
         public IStructuredSet GetRaw(string BuildingKey, string TFareKey, string TFareDescKey)
         {
             IStructuredSet result = null;
-            bool flag = !StringChecks.IsEmpty(TFareKey);
+            bool flag = !string.IsNullOrEmpty(TFareKey);
             if (flag)
             {
                 result = this.Get(this._query_2, new string[]
@@ -162,7 +162,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
         {
             IStructuredSet result = null;
             
-            bool flag = !StringChecks.IsEmpty(TFare);
+            bool flag = !string.IsNullOrEmpty(TFare);
             if (flag)
             {
                 // Inputs are formatted and then keyed so they compare the same way as the stored
@@ -176,7 +176,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
         public IStructuredSet Get(string TFare, string TFareDesc)
         {
             IStructuredSet result = null;
-            bool flag = !StringChecks.IsEmpty(TFare);
+            bool flag = !string.IsNullOrEmpty(TFare);
             if (flag)
             {
                 string tFareKey = TFare?.Trim().ToUpperInvariant().Replace(" ", string.Empty);
@@ -190,7 +190,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
         public IStructuredSet Get(string Building,string TFare, string TFareDesc)
         {
             IStructuredSet result = null;
-            bool flag = !StringChecks.IsEmpty(TFare);
+            bool flag = !string.IsNullOrEmpty(TFare);
             if (flag)
             {
                 string tFareKey = TFare?.Trim().ToUpperInvariant().Replace(" ", string.Empty);
@@ -216,7 +216,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
         /// </summary>
         public IStructuredSet Get(string TFare, string TfareDescriptor, string BuildingNumber, string BuildingName, string SubBuildingName)
         {
-            if (StringChecks.IsEmpty(TFare))
+            if (string.IsNullOrEmpty(TFare))
             {
                 return null;
             }
@@ -276,7 +276,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
                 switch (buildingKeys.Count)
                 {
                     case 1:
-                        if (StringChecks.IsEmpty(tFareDescKey))
+                        if (string.IsNullOrEmpty(tFareDescKey))
                         {
                             structuredSet = this.Get(this._query_5, new string[]
                             {
@@ -295,7 +295,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
                         }
                         break;
                     case 2:
-                        if (StringChecks.IsEmpty(tFareDescKey))
+                        if (string.IsNullOrEmpty(tFareDescKey))
                         {
                             structuredSet = this.Get(this._query_6, new string[]
                             {
@@ -316,7 +316,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
                         }
                         break;
                     case 3:
-                        if (StringChecks.IsEmpty(tFareDescKey))
+                        if (string.IsNullOrEmpty(tFareDescKey))
                         {
                             structuredSet = this.Get(this._query_7, new string[]
                             {
@@ -348,7 +348,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
                     found = structuredSet;
                 }
             }
-            else if (StringChecks.IsEmpty(TfareDescriptor))
+            else if (string.IsNullOrEmpty(TfareDescriptor))
             {
                 found = this.GetRaw(tFareKey);
             }
@@ -363,7 +363,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
             // and descriptor that were stored as a single name can still be found this way. The
             // retry passes a null descriptor, so it recurses once more only if that descriptor
             // still yields a non-empty key.
-            bool retry = found == null && !StringChecks.IsEmpty(tFareDescKey);
+            bool retry = found == null && !string.IsNullOrEmpty(tFareDescKey);
             if (retry)
             {
                 result = this.Get(StringJoiner.Join(StringTable.Lookup(14305), new string[]
@@ -460,7 +460,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
         public void CreateTFare(string sourceSQLFile, string SQLPassword, bool CompactDB, RecordNotificationHandler eventHandler, string filter = null)
         {
             using SQLiteConnection connection = new SQLiteConnection(string.Concat(StringTable.Lookup(14271), sourceSQLFile, StringTable.Lookup(14157)), true);
-            bool hasPassword = !StringChecks.IsEmpty(SQLPassword);
+            bool hasPassword = !string.IsNullOrEmpty(SQLPassword);
             if (hasPassword)
             {
                 connection.SetPassword(SQLPassword);
@@ -503,7 +503,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
             using SQLiteCommand command = new SQLiteCommand(string.Concat(
                 StringTable.Lookup(3282),
                 selection.Replace(StringTable.Lookup(3274), StringTable.Lookup(3307)),
-                this._incAlias ? MessageFormatter2.FormatMessage(StringTable.Lookup(3327), selection.Replace(StringTable.Lookup(3274), StringTable.Lookup(3207))) : null,
+                this._incAlias ? string.Concat(StringTable.Lookup(3327), selection.Replace(StringTable.Lookup(3274), StringTable.Lookup(3207))) : null,
                 StringTable.Lookup(3219)), connection);
             using SQLiteDataReader dataReader = command.ExecuteReader();
             this.recordNotificationHandler += eventHandler;
