@@ -1,12 +1,12 @@
 // Helpers that the Core batch classes call and that no part holds: the PAF, burst and match
-// databases opened for a run, and small text helpers.
+// databases opened for a run, the loader thread and small text helpers.
 using System;
 using SydaVan.Core.Matching;
 using SydaVan.Core.PAF.Resources;
 
 namespace SydaVan.Core.PAF.Batch
 {
-    /// <summary>The databases a batch run works on: set up, loaded, closed and reopened.</summary>
+    /// <summary>The databases a batch run works on: set up and loaded, with the match rules and the text of a load error.</summary>
     internal static class Shared
     {
         public static DBSettings InitialisePAF(string pafPath, string burstFile, string matchPath)
