@@ -28,7 +28,7 @@ namespace SydaVan.Core.PAF
             // the loop body never runs.
             int m = 0;
             int n = this.lookupDepth;
-            bool x = StringChecks.qno(this.m_poBox);
+            bool x = string.IsNullOrEmpty(this.m_poBox);
 
             if (x)
                 m = 2;
@@ -52,16 +52,16 @@ namespace SydaVan.Core.PAF
             int y = m;
             while (y < n)
             {
-                Weight ai = SingletonHolder288.wjh(ref m_settings, y);
+                Weight ai = m_settings.GetWeightAtOrd(y);
 
-                if (SingletonHolder290.wjl(ref m_settings, y))
+                if (m_settings.StopAtOrg(y))
                     break;
 
                 // Bit (weight - 1) of a selects the slot. For example, weight 3 gives 2^2 = 4, so
                 // the slot runs only when a has the 4 bit set, or when a is any.
-                if (a == ByteCode.Maximum || ((int)PowerCalculator.uuv(2d, (int)ai - 1) & (int)a) > 0)
+                if (a == ByteCode.Maximum || ((int)Math.Pow(2d, (int)ai - 1) & (int)a) > 0)
                 {
-                    if (SingletonHolder290.wjl(ref m_settings, y))
+                    if (m_settings.StopAtOrg(y))
                         break;
 
                     // Candidates already enabled are reused instead of being queried again.
@@ -79,7 +79,7 @@ namespace SydaVan.Core.PAF
                     }
                     else
                     {
-                        c = SingletonHolder292.wjp(ac, b[y].StructuredSet, ref o);
+                        c = Set.Distil(ac, b[y].StructuredSet, ref o);
                         db = false;
                     }
 
@@ -91,11 +91,11 @@ namespace SydaVan.Core.PAF
                     // An empty or null merge result falls back to the set from before this slot,
                     // but only when that check passes for y. Otherwise the walk may end on the
                     // empty set.
-                    if ((c == null || KeySetCounter.uob(c) == 0) && SingletonHolder295.wjv(SingletonHolder294.wjt(SingletonHolder259.whb()), y))
+                    if ((c == null || KeySetCounter.Count(c) == 0) && new Settings(true).GetDisregradableAtOrd(y))
                         c = ac;
 
                     // An empty non-null set cannot be narrowed further, so the walk stops.
-                    if (c != null && KeySetCounter.uob(c) == 0)
+                    if (c != null && KeySetCounter.Count(c) == 0)
                         break;
                 }
 
@@ -116,14 +116,14 @@ namespace SydaVan.Core.PAF
         {
             bool b;
 
-            if (SingletonHolder296.wjx(ref m_settings))
+            if (m_settings.TownLUPWeight > 0)
             {
                 b = true;
             }
             else
             {
                 // Town search is used unless qno holds for both m_tFare and m_town.
-                b = !(StringChecks.qno(this.m_tFare) && StringChecks.qno(this.m_town));
+                b = !(string.IsNullOrEmpty(this.m_tFare) && string.IsNullOrEmpty(this.m_town));
             }
 
             return b;
@@ -134,7 +134,7 @@ namespace SydaVan.Core.PAF
         {
             // When qno holds for both a and b, the parts count as equal without comparing c or e.
             // Otherwise both pairs must match, ignoring case under the current culture.
-            bool f = (StringChecks.qno(a) && StringChecks.qno(b));
+            bool f = (string.IsNullOrEmpty(a) && string.IsNullOrEmpty(b));
             bool g;
 
             if (f)
@@ -143,8 +143,8 @@ namespace SydaVan.Core.PAF
             }
             else
             {
-                g = SingletonHolder297.wjz(c, a, StringComparison.CurrentCultureIgnoreCase) &&
-                    SingletonHolder297.wjz(e, b, StringComparison.CurrentCultureIgnoreCase);
+                g = string.Equals(c, a, StringComparison.CurrentCultureIgnoreCase) &&
+                    string.Equals(e, b, StringComparison.CurrentCultureIgnoreCase);
             }
 
             return g;
@@ -154,15 +154,15 @@ namespace SydaVan.Core.PAF
         {
             string[] c = null, e = null;
             // Only a is checked here. b is split regardless.
-            bool f = StringChecks.qno(a);
+            bool f = string.IsNullOrEmpty(a);
 
             if (f)
             {
                 return false;
             }
 
-            c = FieldValueSplitter.suu(a, null, null);
-            e = FieldValueSplitter.suu(b, null, null);
+            c = FieldValueSplitter.Split(a, null, null);
+            e = FieldValueSplitter.Split(b, null, null);
 
             if (c.Length < 1 || e.Length < 1)
             {
@@ -171,7 +171,7 @@ namespace SydaVan.Core.PAF
 
             // Only the first token of each side is compared. The result is true when rby returns
             // false for them.
-            bool g = !StringComparer2.rby(c[0], e[0]);
+            bool g = !string.Equals(c[0], e[0], StringComparison.OrdinalIgnoreCase);
 
             return g;
         }
@@ -184,11 +184,11 @@ namespace SydaVan.Core.PAF
         private AddressCandidate BuildCandidate(int a, ref bool b, ref bool c, bool e)
         {
 
-            AddressCandidate f = SingletonHolder277.wil();
+            AddressCandidate f = new AddressCandidate();
 
-            Weight i = SingletonHolder288.wjh(ref this.m_settings, a);
+            Weight i = this.m_settings.GetWeightAtOrd(a);
 
-            bool l = SingletonHolder289.wjj(ref this.m_settings, a);
+            bool l = this.m_settings.GetDisregradableAtOrd(a);
 
             Weight m = i;
 
@@ -198,30 +198,30 @@ namespace SydaVan.Core.PAF
             {
                 case Weight.POPostcode:
                     {
-                        f.StructuredSet = SingletonHolder299.wkd(SingletonHolder298.wkb(this.m_engine), this.m_outcode, this.m_incode, this.m_poBox);
+                        f.StructuredSet = this.m_engine.POBox.GetPC(this.m_outcode, this.m_incode, this.m_poBox);
                         f.Enabled = true;
                         break;
                     }
                 case Weight.POTown:
                     {
-                        f.StructuredSet = SingletonHolder300.wkf(SingletonHolder298.wkb(this.m_engine), this.m_town, this.m_poBox);
+                        f.StructuredSet = this.m_engine.POBox.GetTown(this.m_town, this.m_poBox);
                         f.Enabled = true;
                         break;
                     }
                 case Weight.Postcode:
                     {
 
-                        f.StructuredSet = SingletonHolder302.wkj(SingletonHolder301.wkh(this.m_engine), this.m_outcode, this.m_incode, this.m_buildingNumber, this.m_buildingNameWhole, this.m_subBuildingName);
+                        f.StructuredSet = this.m_engine.PostCodes.Get(this.m_outcode, this.m_incode, this.m_buildingNumber, this.m_buildingNameWhole, this.m_subBuildingName);
 
                         // Flags are set only from the detailed lookup. Results from the broader
                         // fallbacks below never set them.
                         if (f.StructuredSet != null)
                         {
-                            if (KeySetCounter.uob(f.StructuredSet) > 0 && e == true)
+                            if (KeySetCounter.Count(f.StructuredSet) > 0 && e == true)
                             {
                                 b = c = true;
                             }
-                            else if (KeySetCounter.uob(f.StructuredSet) > 0)
+                            else if (KeySetCounter.Count(f.StructuredSet) > 0)
                             {
                                 c = true;
                             }
@@ -230,18 +230,18 @@ namespace SydaVan.Core.PAF
                         // The fallbacks widen step by step: first the full postcode alone, then
                         // the outcode with building details. The outcode fallback runs only when
                         // the set is still null and that setting allows it.
-                        if (f.StructuredSet == null || KeySetCounter.uob(f.StructuredSet) == 0)
+                        if (f.StructuredSet == null || KeySetCounter.Count(f.StructuredSet) == 0)
                         {
-                            f.StructuredSet = SingletonHolder303.wkl(SingletonHolder301.wkh(this.m_engine), this.m_outcode, this.m_incode);
+                            f.StructuredSet = this.m_engine.PostCodes.Get(this.m_outcode, this.m_incode);
                         }
 
-                        if (f.StructuredSet == null && SingletonHolder304.wkn(ref this.m_settings))
+                        if (f.StructuredSet == null && this.m_settings.RetryOutboundOnly)
                         {
-                            f.StructuredSet = SingletonHolder305.wkp(SingletonHolder301.wkh(this.m_engine), this.m_outcode, this.m_buildingNumber, this.m_buildingNameWhole, this.m_subBuildingName);
+                            f.StructuredSet = this.m_engine.PostCodes.GetO(this.m_outcode, this.m_buildingNumber, this.m_buildingNameWhole, this.m_subBuildingName);
                         }
                         // When l holds, an empty set becomes null, so the caller treats the slot
                         // as giving no set instead of an empty one.
-                        if ((l && (f.StructuredSet != null && KeySetCounter.uob(f.StructuredSet) == 0)))
+                        if ((l && (f.StructuredSet != null && KeySetCounter.Count(f.StructuredSet) == 0)))
                         {
                             f.StructuredSet = null;
                         }
@@ -259,11 +259,11 @@ namespace SydaVan.Core.PAF
                         // A second lookup runs only when qno holds for m_tFare,
                         // m_buildingNameWhole fails qno and passes the syg check, and
                         // m_buildingNameIdentifier fails qno.
-                        if (StringChecks.qno(this.m_tFare) && !StringChecks.qno(this.m_buildingNameWhole) && CharReader2.syg(this.m_buildingNameWhole) == ' ')
+                        if (string.IsNullOrEmpty(this.m_tFare) && !string.IsNullOrEmpty(this.m_buildingNameWhole) && TextEnds.LastChar(this.m_buildingNameWhole) == ' ')
                         {
                             o = this.m_buildingNameIdentifier;
 
-                            if (!StringChecks.qno(o))
+                            if (!string.IsNullOrEmpty(o))
                             {
                                 p = this.m_buildingName;
                                 r = true;
@@ -272,28 +272,28 @@ namespace SydaVan.Core.PAF
 
                         if (r)
                         {
-                            n = SingletonHolder307.wkt(SingletonHolder306.wkr(this.m_engine), p, o, this.m_buildingNumber, this.m_subBuildingName);
+                            n = this.m_engine.TFares.Get(p, o, this.m_buildingNumber, this.m_subBuildingName);
                         }
 
-                        f.StructuredSet = SingletonHolder307.wkt(SingletonHolder306.wkr(this.m_engine), this.m_tFare, this.m_tFareDesc, this.m_buildingNumber, this.m_buildingNameWhole);
+                        f.StructuredSet = this.m_engine.TFares.Get(this.m_tFare, this.m_tFareDesc, this.m_buildingNumber, this.m_buildingNameWhole);
 
                         if (n != null)
                         {
                             // The two thoroughfare results are combined. If the main lookup gave
                             // null, the secondary set alone is used.
-                            f.StructuredSet = f.StructuredSet != null ? btr.vhl(f.StructuredSet, n) : n;
+                            f.StructuredSet = f.StructuredSet != null ? StructuredSets.Union(f.StructuredSet, n) : n;
                         }
 
-                        if (f.StructuredSet != null && KeySetCounter.uob(f.StructuredSet) > 0 && e == true)
+                        if (f.StructuredSet != null && KeySetCounter.Count(f.StructuredSet) > 0 && e == true)
                         {
                             b = true;
                         }
-                        else if (f.StructuredSet == null || KeySetCounter.uob(f.StructuredSet) == 0)
+                        else if (f.StructuredSet == null || KeySetCounter.Count(f.StructuredSet) == 0)
                         {
-                            f.StructuredSet = SingletonHolder308.wkv(SingletonHolder306.wkr(this.m_engine), this.m_tFare, this.m_tFareDesc);
+                            f.StructuredSet = this.m_engine.TFares.Get(this.m_tFare, this.m_tFareDesc);
                         }
 
-                        if (l == true && f.StructuredSet != null && KeySetCounter.uob(f.StructuredSet) == 0)
+                        if (l == true && f.StructuredSet != null && KeySetCounter.Count(f.StructuredSet) == 0)
                         {
                             f.StructuredSet = null;
                         }
@@ -306,10 +306,10 @@ namespace SydaVan.Core.PAF
                         {
                             // The 10000 is passed through to the town lookup. Skipped entirely
                             // once a postcode hit has set c.
-                            f.StructuredSet = SingletonHolder310.wkz(SingletonHolder309.wkx(this.m_engine), this.m_town, this.m_buildingNumber, this.m_buildingNameWhole, this.m_subBuildingName, 10000);
+                            f.StructuredSet = this.m_engine.Towns.Get(this.m_town, this.m_buildingNumber, this.m_buildingNameWhole, this.m_subBuildingName, 10000);
 
                         }
-                        if ((l == true && f.StructuredSet != null && KeySetCounter.uob(f.StructuredSet) == 0))
+                        if ((l == true && f.StructuredSet != null && KeySetCounter.Count(f.StructuredSet) == 0))
                         {
                             f.StructuredSet = null;
                         }
@@ -319,9 +319,9 @@ namespace SydaVan.Core.PAF
                 case Weight.Organisation:
                     {
 
-                        f.StructuredSet = SingletonHolder312.wld(SingletonHolder311.wlb(this.m_engine), this.m_organisation);
+                        f.StructuredSet = this.m_engine.Organisations.Get(this.m_organisation);
 
-                        if ((l == true && f.StructuredSet != null && KeySetCounter.uob(f.StructuredSet) == 0))
+                        if ((l == true && f.StructuredSet != null && KeySetCounter.Count(f.StructuredSet) == 0))
                         {
                             f.StructuredSet = null;
                         }
@@ -340,15 +340,15 @@ namespace SydaVan.Core.PAF
                             // instead.
                             if (this.m_buildingNumber != null)
                             {
-                                f.StructuredSet = SingletonHolder312.wld(SingletonHolder311.wlb(this.m_engine), BuilderText.qsw(this.m_buildingNumber));
+                                f.StructuredSet = this.m_engine.Organisations.Get(NullSafeText.Trim(this.m_buildingNumber));
                             }
                             else
                             {
-                                f.StructuredSet = SingletonHolder312.wld(SingletonHolder311.wlb(this.m_engine), this.m_buildingNameWhole);
+                                f.StructuredSet = this.m_engine.Organisations.Get(this.m_buildingNameWhole);
                             }
                         }
 
-                        if (l && f.StructuredSet != null && KeySetCounter.uob(f.StructuredSet) == 0)
+                        if (l && f.StructuredSet != null && KeySetCounter.Count(f.StructuredSet) == 0)
                         {
                             f.StructuredSet = null;
                         }

@@ -315,7 +315,7 @@ namespace SydaVan.Core.PAF.Indexes
 
         internal Buffer.BufferItem GetBufferItem(int index)
         {
-            return BuildingBuffer.Read(index);
+            return BuildingBuffer.Get(index);
         }
 
         /// <summary>

@@ -113,7 +113,7 @@ namespace SydaVan.Winforms.Designer.UpdateControls
             }
             catch (Exception ex)
             {
-                MessageBox.Show(MessageFormatter2.FormatMessage(StringTable.Lookup(126130), ex.Message));
+                MessageBox.Show(string.Format(StringTable.Lookup(126130), ex.Message));
                 Environment.Exit((int)ResourceUpdateResult.Failed);
             }
         }

@@ -21,7 +21,7 @@ namespace SydaVan.Winforms.Designer.UpdateControls
             // or missing table goes on to normal loading.
             if (check != null && check.Rows.Count > 0)
             {
-                if (string.Equals(BuilderText.qsw(check.Rows[0][0]).ToLower(), StringTable.Lookup(130531)))
+                if (string.Equals(Convert.ToString(check.Rows[0][0]).ToLower(), StringTable.Lookup(130531)))
                 {
                     // The message box appears only in interactive mode; in auto mode the failure
                     // is just logged.
@@ -84,11 +84,11 @@ namespace SydaVan.Winforms.Designer.UpdateControls
         {
             foreach (System.Windows.Forms.DataGridViewRow row in updateGrid.Rows)
             {
-                string fileTypeText = BuilderText.qsw(row.Cells[FileTypeColumn].Value);
+                string fileTypeText = Convert.ToString(row.Cells[FileTypeColumn].Value);
                 // The file type cell is parsed into DownloadFileType ignoring case; text that is
                 // not a member throws.
                 DownloadFileType fileType = (DownloadFileType)Enum.Parse(typeof(DownloadFileType), fileTypeText, true);
-                if (StringChecks.qno(GetPathFor(fileType)))
+                if (string.IsNullOrEmpty(GetPathFor(fileType)))
                 {
                     row.Cells[ActionColumn].Value = PendingText;
                     System.Windows.Forms.DataGridViewCell cell = row.Cells[ActionColumn];
@@ -233,7 +233,7 @@ namespace SydaVan.Winforms.Designer.UpdateControls
                         case DownloadAction.DownloadActionUnzip:
                             // During unzip the action column shows the text of the progress
                             // event's value.
-                            row.Cells[ActionColumn].Value = BuilderText.qsw(e.UserState);
+                            row.Cells[ActionColumn].Value = Convert.ToString(e.UserState);
                             break;
                         case DownloadAction.DownloadActionMove:
                             row.Cells[ActionColumn].Value = moveActionText;

@@ -25,8 +25,8 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
             // The index is loaded only when current database settings exist and pass both checks;
             // otherwise the county starts empty.
             if (SydaVan.Core.PAF.Resources.DB.CurrentSettings != null
-                && SingletonHolder280.IsValidDatabase(SydaVan.Core.PAF.Resources.DB.CurrentSettings)
-                && SelfHolder040.VerifyDatabase(SydaVan.Core.PAF.Resources.DB.CurrentSettings))
+                && DatabaseSettingsCheck.IsValidDatabase(SydaVan.Core.PAF.Resources.DB.CurrentSettings)
+                && DatabaseFile.Exists(SydaVan.Core.PAF.Resources.DB.CurrentSettings))
                 LoadIndex(StringTable.Lookup(11404));
         }
 
@@ -75,7 +75,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
             {
                 // The name is lower-cased and its punctuation normalised before lookup, so
                 // differently cased or punctuated spellings find the same records.
-                string cty = SingletonHolder411.NormaliseBuilding(Town).ToLower();
+                string cty = IndexKeys.NormaliseBuilding(Town).ToLower();
                 return GetRaw(cty);
             }
 

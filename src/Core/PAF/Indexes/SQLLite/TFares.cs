@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
+using System.Diagnostics;
 using System.IO;
 using System.Windows.Forms;
 using System.Data.SQLite;
@@ -43,20 +44,20 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
             this._incAlias = incAlias;
             this.ChangeSettings(new Settings(true));
             bool ready = DB.CurrentSettings != null
-                && SingletonHolder280.IsValidDatabase(DB.CurrentSettings)
-                && SelfHolder111.IsReady(DB.CurrentSettings);
+                && DatabaseSettingsCheck.IsValidDatabase(DB.CurrentSettings)
+                && DB.CurrentSettings.HasTables;
             if (ready)
             {
                 string s = StringTable.Lookup(13307);
                 // The record count is appended to the info text only when it is above zero, so an
                 // empty index shows the base text alone.
-                bool hasRecords = SelfHolder085.RecordCount(DB.CurrentSettings) > 0;
+                bool hasRecords = DB.CurrentSettings.PAFVersion > 0;
                 if (hasRecords)
                 {
-                    int count = SelfHolder085.RecordCount(DB.CurrentSettings);
-                    s = string.Concat(s, StringTable.Lookup(13142), DbItemIndexer.Text(ref count));
+                    int count = DB.CurrentSettings.PAFVersion;
+                    s = string.Concat(s, StringTable.Lookup(13142), count.ToString());
                 }
-                SelfHolder041.SetInfo(this, s);
+                Trace.WriteLine(s);
             }
         }
 
@@ -69,23 +70,23 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
             string limitClause = "";
             // When the limit is zero or below, the clause stays empty and the queries run
             // unbounded.
-            bool hasLimit = SelfHolder112.GetLimit(settings) > 0;
+            bool hasLimit = ((Settings)settings).MaxTFares > 0;
             if (hasLimit)
             {
-                int limit = SelfHolder081.GetLimitValue(settings);
-                limitClause = MessageFormatter2.FormatMessage(StringTable.Lookup(13159), DbItemIndexer.Text(ref limit));
+                int limit = ((Settings)settings).MaxTFares;
+                limitClause = string.Concat(StringTable.Lookup(13159), limit.ToString());
             }
             // The integer passed with each query is its parameter count, and every Execute call
             // must pass exactly that many keys. Queries 0 to 4 take 1, 2, 3, 4 and 5 keys. Queries
             // 5 to 7 take 2, 3 and 4 keys, as 1 to 4 do but without the descriptor key.
-            this._query_1 = SelfHolder044.CreateCommand(this, StringTable.Lookup(13167), AliasBuilder.Append(StringTable.Lookup(13177), limitClause), 2, StructuredSetType.IntervalTree);
-            this._query_0 = SelfHolder044.CreateCommand(this, StringTable.Lookup(13454), AliasBuilder.Append(StringTable.Lookup(13463), limitClause), 1, StructuredSetType.IntervalTree);
-            this._query_2 = SelfHolder044.CreateCommand(this, StringTable.Lookup(13378), AliasBuilder.Append(StringTable.Lookup(13412), limitClause), 3, StructuredSetType.Ordered);
-            this._query_3 = SelfHolder044.CreateCommand(this, StringTable.Lookup(13746), AliasBuilder.Append(StringTable.Lookup(13660), limitClause), 4, StructuredSetType.Ordered);
-            this._query_4 = SelfHolder044.CreateCommand(this, StringTable.Lookup(13347), AliasBuilder.Append(StringTable.Lookup(13781), limitClause), 5, StructuredSetType.Ordered);
-            this._query_5 = SelfHolder044.CreateCommand(this, StringTable.Lookup(13510), AliasBuilder.Append(StringTable.Lookup(13527), limitClause), 2, StructuredSetType.Ordered);
-            this._query_6 = SelfHolder044.CreateCommand(this, StringTable.Lookup(13611), AliasBuilder.Append(StringTable.Lookup(14028), limitClause), 3, StructuredSetType.Ordered);
-            this._query_7 = SelfHolder044.CreateCommand(this, StringTable.Lookup(13973), AliasBuilder.Append(StringTable.Lookup(14000), limitClause), 4, StructuredSetType.Ordered);
+            this._query_1 = this.AddCommand(StringTable.Lookup(13167), StringTable.Lookup(13177) + limitClause, 2, StructuredSetType.IntervalTree);
+            this._query_0 = this.AddCommand(StringTable.Lookup(13454), StringTable.Lookup(13463) + limitClause, 1, StructuredSetType.IntervalTree);
+            this._query_2 = this.AddCommand(StringTable.Lookup(13378), StringTable.Lookup(13412) + limitClause, 3, StructuredSetType.Ordered);
+            this._query_3 = this.AddCommand(StringTable.Lookup(13746), StringTable.Lookup(13660) + limitClause, 4, StructuredSetType.Ordered);
+            this._query_4 = this.AddCommand(StringTable.Lookup(13347), StringTable.Lookup(13781) + limitClause, 5, StructuredSetType.Ordered);
+            this._query_5 = this.AddCommand(StringTable.Lookup(13510), StringTable.Lookup(13527) + limitClause, 2, StructuredSetType.Ordered);
+            this._query_6 = this.AddCommand(StringTable.Lookup(13611), StringTable.Lookup(14028) + limitClause, 3, StructuredSetType.Ordered);
+            this._query_7 = this.AddCommand(StringTable.Lookup(13973), StringTable.Lookup(14000) + limitClause, 4, StructuredSetType.Ordered);
         }
 
         /// <summary>
@@ -94,10 +95,10 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
         public IStructuredSet GetRaw(string TFareKey)
         {
             IStructuredSet result = null;
-            bool flag = !StringChecks.IsEmpty(TFareKey);
+            bool flag = !string.IsNullOrEmpty(TFareKey);
             if (flag)
             {
-                result = SetLookup.Execute(this, this._query_0, new string[]
+                result = this.Get(this._query_0, new string[]
                 {
                     TFareKey
                 });
@@ -112,10 +113,10 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
         public IStructuredSet GetRaw(string TFareKey, string TFareDescKey)
         {
             IStructuredSet result = null;
-            bool flag = !StringChecks.IsEmpty(TFareKey);
+            bool flag = !string.IsNullOrEmpty(TFareKey);
             if (flag)
             {
-                IStructuredSet structuredSet = SelfHolder113.FindCached(this, new string[]
+                IStructuredSet structuredSet = this.FindCached(new string[]
                 {
                     TFareKey,
                     TFareDescKey
@@ -124,7 +125,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
                 bool flag2 = structuredSet == null;
                 if (flag2)
                 {
-                    structuredSet = SetLookup.Execute(this, this._query_1, new string[]
+                    structuredSet = this.Get(this._query_1, new string[]
                     {
                         TFareKey,
                         TFareDescKey
@@ -143,10 +144,10 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
         public IStructuredSet GetRaw(string BuildingKey, string TFareKey, string TFareDescKey)
         {
             IStructuredSet result = null;
-            bool flag = !StringChecks.IsEmpty(TFareKey);
+            bool flag = !string.IsNullOrEmpty(TFareKey);
             if (flag)
             {
-                result = SetLookup.Execute(this, this._query_2, new string[]
+                result = this.Get(this._query_2, new string[]
                 {
                      TFareKey,
                     TFareDescKey,BuildingKey
@@ -161,13 +162,13 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
         {
             IStructuredSet result = null;
             
-            bool flag = !StringChecks.IsEmpty(TFare);
+            bool flag = !string.IsNullOrEmpty(TFare);
             if (flag)
             {
                 // Inputs are formatted and then keyed so they compare the same way as the stored
                 // keys.
-                string tFareKey = SelfHolder046.ToKey(PostcodeFormatter.Format(TFare));
-                result = SelfHolder114.GetRaw(this, tFareKey);
+                string tFareKey = TFare?.Trim().ToUpperInvariant().Replace(" ", string.Empty);
+                result = this.GetRaw(tFareKey);
             }
 
             return result; 
@@ -175,12 +176,12 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
         public IStructuredSet Get(string TFare, string TFareDesc)
         {
             IStructuredSet result = null;
-            bool flag = !StringChecks.IsEmpty(TFare);
+            bool flag = !string.IsNullOrEmpty(TFare);
             if (flag)
             {
-                string tFareKey = SelfHolder046.ToKey(PostcodeFormatter.Format(TFare));
-                string tFareDescKey = SelfHolder046.ToKey(PostcodeFormatter.Format(TFareDesc));
-                result = SelfHolder115.GetRaw(this, tFareKey, tFareDescKey);
+                string tFareKey = TFare?.Trim().ToUpperInvariant().Replace(" ", string.Empty);
+                string tFareDescKey = TFareDesc?.Trim().ToUpperInvariant().Replace(" ", string.Empty);
+                result = this.GetRaw(tFareKey, tFareDescKey);
             }
             return result;
 
@@ -189,15 +190,15 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
         public IStructuredSet Get(string Building,string TFare, string TFareDesc)
         {
             IStructuredSet result = null;
-            bool flag = !StringChecks.IsEmpty(TFare);
+            bool flag = !string.IsNullOrEmpty(TFare);
             if (flag)
             {
-                string tFareKey = SelfHolder046.ToKey(PostcodeFormatter.Format(TFare));
-                string tFareDescKey = SelfHolder046.ToKey(PostcodeFormatter.Format(TFareDesc));
+                string tFareKey = TFare?.Trim().ToUpperInvariant().Replace(" ", string.Empty);
+                string tFareDescKey = TFareDesc?.Trim().ToUpperInvariant().Replace(" ", string.Empty);
                 // The building is normalised before keying, the same as for building names in the
                 // five-argument Get.
-                string buildKey = SelfHolder046.ToKey(PostcodeFormatter.Format(SingletonHolder411.NormaliseBuilding(Building)));
-                result = SetLookup.Execute(this, _query_2, new string[]
+                string buildKey = IndexKeys.NormaliseBuilding(Building)?.Trim().ToUpperInvariant().Replace(" ", string.Empty);
+                result = this.Get(_query_2, new string[]
                 {
                     tFareKey, tFareDescKey,buildKey
                 });
@@ -207,7 +208,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
         }
         public IStructuredSet Get(string TFare, string TfareDescriptor, string BuildingNumber, string BuildingName)
         {
-            return SelfHolder116.Get(this, TFare, TfareDescriptor, BuildingNumber, BuildingName, null);
+            return this.Get(TFare, TfareDescriptor, BuildingNumber, BuildingName, null);
         }
         /// <summary>
         /// Empty strings are turned into null so that "" and null mean the same thing below. A null
@@ -215,22 +216,22 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
         /// </summary>
         public IStructuredSet Get(string TFare, string TfareDescriptor, string BuildingNumber, string BuildingName, string SubBuildingName)
         {
-            if (StringChecks.IsEmpty(TFare))
+            if (string.IsNullOrEmpty(TFare))
             {
                 return null;
             }
 
-            if (BuildingNumber != null && StringLength.Length(BuildingNumber) == 0)
+            if (BuildingNumber != null && BuildingNumber.Length == 0)
             {
                 BuildingNumber = null;
             }
 
-            if (BuildingName != null && StringLength.Length(BuildingName) == 0)
+            if (BuildingName != null && BuildingName.Length == 0)
             {
                 BuildingName = null;
             }
 
-            if (SubBuildingName != null && StringLength.Length(SubBuildingName) == 0)
+            if (SubBuildingName != null && SubBuildingName.Length == 0)
             {
                 SubBuildingName = null;
             }
@@ -240,8 +241,8 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
                 TfareDescriptor = "";
             }
 
-            string tFareKey = SelfHolder046.ToKey(PostcodeFormatter.Format(TFare));
-            string tFareDescKey = SelfHolder046.ToKey(PostcodeFormatter.Format(TfareDescriptor));
+            string tFareKey = TFare?.Trim().ToUpperInvariant().Replace(" ", string.Empty);
+            string tFareDescKey = TfareDescriptor?.Trim().ToUpperInvariant().Replace(" ", string.Empty);
             IStructuredSet found = null;
 
             // A sub-building on its own never narrows the search. It is used only when a number or
@@ -251,7 +252,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
             {
                 // Keys go in a fixed order: number, then name, then sub-building. The queries bind
                 // them in that order, so changing it would match the wrong columns.
-                List<string> buildingKeys = ListFactory2.Create();
+                List<string> buildingKeys = new List<string>();
                 if (BuildingNumber != null)
                 {
                     // The building number is added as given, without normalising or keying, unlike
@@ -260,11 +261,11 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
                 }
                 if (BuildingName != null)
                 {
-                    ListHelper.Add(buildingKeys, SelfHolder046.ToKey(PostcodeFormatter.Format(SingletonHolder411.NormaliseBuilding(BuildingName))));
+                    ListHelper.Add(buildingKeys, IndexKeys.NormaliseBuilding(BuildingName)?.Trim().ToUpperInvariant().Replace(" ", string.Empty));
                 }
                 if (SubBuildingName != null)
                 {
-                    ListHelper.Add(buildingKeys, SelfHolder046.ToKey(PostcodeFormatter.Format(SingletonHolder411.NormaliseBuilding(SubBuildingName))));
+                    ListHelper.Add(buildingKeys, IndexKeys.NormaliseBuilding(SubBuildingName)?.Trim().ToUpperInvariant().Replace(" ", string.Empty));
                 }
 
                 IStructuredSet structuredSet = null;
@@ -272,68 +273,68 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
                 // key. Each count has a pair of queries, one with the descriptor and one without.
                 // For example, a number plus a name with no descriptor gives 2 keys and query 6,
                 // called with 3 parameters.
-                switch (StringListCounter.Count(buildingKeys))
+                switch (buildingKeys.Count)
                 {
                     case 1:
-                        if (StringChecks.IsEmpty(tFareDescKey))
+                        if (string.IsNullOrEmpty(tFareDescKey))
                         {
-                            structuredSet = SetLookup.Execute(this, this._query_5, new string[]
+                            structuredSet = this.Get(this._query_5, new string[]
                             {
                                 tFareKey,
-                                SelfHolder117.ItemAt(buildingKeys, 0)
+                                buildingKeys[0]
                             });
                         }
                         else
                         {
-                            structuredSet = SetLookup.Execute(this, this._query_2, new string[]
+                            structuredSet = this.Get(this._query_2, new string[]
                             {
                                 tFareKey,
                                 tFareDescKey,
-                                SelfHolder117.ItemAt(buildingKeys, 0)
+                                buildingKeys[0]
                             });
                         }
                         break;
                     case 2:
-                        if (StringChecks.IsEmpty(tFareDescKey))
+                        if (string.IsNullOrEmpty(tFareDescKey))
                         {
-                            structuredSet = SetLookup.Execute(this, this._query_6, new string[]
+                            structuredSet = this.Get(this._query_6, new string[]
                             {
                                 tFareKey,
-                                SelfHolder117.ItemAt(buildingKeys, 0),
-                                SelfHolder117.ItemAt(buildingKeys, 1)
+                                buildingKeys[0],
+                                buildingKeys[1]
                             });
                         }
                         else
                         {
-                            structuredSet = SetLookup.Execute(this, this._query_3, new string[]
+                            structuredSet = this.Get(this._query_3, new string[]
                             {
                                 tFareKey,
                                 tFareDescKey,
-                                SelfHolder117.ItemAt(buildingKeys, 0),
-                                SelfHolder117.ItemAt(buildingKeys, 1)
+                                buildingKeys[0],
+                                buildingKeys[1]
                             });
                         }
                         break;
                     case 3:
-                        if (StringChecks.IsEmpty(tFareDescKey))
+                        if (string.IsNullOrEmpty(tFareDescKey))
                         {
-                            structuredSet = SetLookup.Execute(this, this._query_7, new string[]
+                            structuredSet = this.Get(this._query_7, new string[]
                             {
                                 tFareKey,
-                                SelfHolder117.ItemAt(buildingKeys, 0),
-                                SelfHolder117.ItemAt(buildingKeys, 1),
-                                SelfHolder117.ItemAt(buildingKeys, 2)
+                                buildingKeys[0],
+                                buildingKeys[1],
+                                buildingKeys[2]
                             });
                         }
                         else
                         {
-                            structuredSet = SetLookup.Execute(this, this._query_4, new string[]
+                            structuredSet = this.Get(this._query_4, new string[]
                             {
                                 tFareKey,
                                 tFareDescKey,
-                                SelfHolder117.ItemAt(buildingKeys, 0),
-                                SelfHolder117.ItemAt(buildingKeys, 1),
-                                SelfHolder117.ItemAt(buildingKeys, 2)
+                                buildingKeys[0],
+                                buildingKeys[1],
+                                buildingKeys[2]
                             });
                         }
                         break;
@@ -347,13 +348,13 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
                     found = structuredSet;
                 }
             }
-            else if (StringChecks.IsEmpty(TfareDescriptor))
+            else if (string.IsNullOrEmpty(TfareDescriptor))
             {
-                found = SelfHolder114.GetRaw(this, tFareKey);
+                found = this.GetRaw(tFareKey);
             }
             else
             {
-                found = SelfHolder115.GetRaw(this, tFareKey, tFareDescKey);
+                found = this.GetRaw(tFareKey, tFareDescKey);
             }
 
             IStructuredSet result;
@@ -362,10 +363,10 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
             // and descriptor that were stored as a single name can still be found this way. The
             // retry passes a null descriptor, so it recurses once more only if that descriptor
             // still yields a non-empty key.
-            bool retry = found == null && !StringChecks.IsEmpty(tFareDescKey);
+            bool retry = found == null && !string.IsNullOrEmpty(tFareDescKey);
             if (retry)
             {
-                result = SelfHolder116.Get(this, StringJoiner.Join(StringTable.Lookup(14305), new string[]
+                result = this.Get(StringJoiner.Join(StringTable.Lookup(14305), new string[]
                 {
                     TFare,
                     TfareDescriptor
@@ -383,7 +384,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
         /// </summary>
         public IStructuredSet Get(string TFare, string TfareDescriptor, string Town, string BuildingNumber, string BuildingName, string SubBuildingName)
         {
-            if (TFare == null || StringLength.Length(TFare) == 0)
+            if (TFare == null || TFare.Length == 0)
             {
                 return null;
             }
@@ -392,20 +393,20 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
             IStructuredSet numberSet = null;
             IStructuredSet subBuildingSet = null;
 
-            if (BuildingName != null && StringLength.Length(BuildingName) == 0)
+            if (BuildingName != null && BuildingName.Length == 0)
             {
                 BuildingName = null;
             }
 
-            if (SubBuildingName != null && StringLength.Length(SubBuildingName) == 0)
+            if (SubBuildingName != null && SubBuildingName.Length == 0)
             {
                 SubBuildingName = null;
             }
 
-            string tFareKey = SelfHolder046.ToKey(PostcodeFormatter.Format(TFare));
+            string tFareKey = TFare?.Trim().ToUpperInvariant().Replace(" ", string.Empty);
             // The descriptor key is taken before a null descriptor is replaced by "", so the key
             // comes from the original value.
-            string tFareDescKey = SelfHolder046.ToKey(PostcodeFormatter.Format(TfareDescriptor));
+            string tFareDescKey = TfareDescriptor?.Trim().ToUpperInvariant().Replace(" ", string.Empty);
             IStructuredSet result = null;
             if (TfareDescriptor == null)
             {
@@ -417,24 +418,24 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
             {
                 if (BuildingNumber != null)
                 {
-                    numberSet = SelfHolder118.GetRaw(this, BuildingNumber, tFareKey, tFareDescKey);
+                    numberSet = this.GetRaw(BuildingNumber, tFareKey, tFareDescKey);
                 }
                 if (BuildingName != null)
                 {
-                    nameSet = SelfHolder118.GetRaw(this, SelfHolder046.ToKey(PostcodeFormatter.Format(SingletonHolder411.NormaliseBuilding(BuildingName))), tFareKey, tFareDescKey);
+                    nameSet = this.GetRaw(IndexKeys.NormaliseBuilding(BuildingName)?.Trim().ToUpperInvariant().Replace(" ", string.Empty), tFareKey, tFareDescKey);
                 }
                 if (SubBuildingName != null)
                 {
                     // Sub-buildings use their own normaliser here, whereas the five-argument Get
                     // uses the building one.
-                    subBuildingSet = SelfHolder118.GetRaw(this, SelfHolder046.ToKey(PostcodeFormatter.Format(Holder537.NormaliseSubBuilding(SubBuildingName))), tFareKey, tFareDescKey);
+                    subBuildingSet = this.GetRaw(IndexKeys.NormaliseBuilding(SubBuildingName)?.Trim().ToUpperInvariant().Replace(" ", string.Empty), tFareKey, tFareDescKey);
                 }
 
                 // Number and name results are intersected first. The sub-building then narrows
                 // that result only when the narrowed set is non-empty, so a sub-building that
                 // matches nothing never empties the result.
-                result = SelfHolder119.Intersect(numberSet, nameSet);
-                IStructuredSet narrowed = SelfHolder119.Intersect(result, subBuildingSet);
+                result = StructuredSetManager.And(numberSet, nameSet);
+                IStructuredSet narrowed = StructuredSetManager.And(result, subBuildingSet);
                 bool flag = narrowed != null && KeySetCounter.Count(narrowed) > 0;
                 if (flag)
                 {
@@ -443,11 +444,11 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
             }
             else if (NameEqualityChecker.Differ(TfareDescriptor, ""))
             {
-                result = SelfHolder115.GetRaw(this, tFareKey, tFareDescKey);
+                result = this.GetRaw(tFareKey, tFareDescKey);
             }
             else
             {
-                result = SelfHolder114.GetRaw(this, tFareKey);
+                result = this.GetRaw(tFareKey);
             }
             return result;
         }
@@ -458,13 +459,13 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
         /// </summary>
         public void CreateTFare(string sourceSQLFile, string SQLPassword, bool CompactDB, RecordNotificationHandler eventHandler, string filter = null)
         {
-            using SQLiteConnection connection = ConnectionFactory3.Create(string.Concat(StringTable.Lookup(14271), sourceSQLFile, StringTable.Lookup(14157)), true);
-            bool hasPassword = !StringChecks.IsEmpty(SQLPassword);
+            using SQLiteConnection connection = new SQLiteConnection(string.Concat(StringTable.Lookup(14271), sourceSQLFile, StringTable.Lookup(14157)), true);
+            bool hasPassword = !string.IsNullOrEmpty(SQLPassword);
             if (hasPassword)
             {
-                ConnectionPasswordSetter.SetPassword(connection, SQLPassword);
+                connection.SetPassword(SQLPassword);
             }
-            ConnectionOpener.Open(connection);
+            connection.Open();
 
             // A non-null filter replaces the default where clause entirely, and is not added to
             // it.
@@ -478,17 +479,17 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
             // effect on it. It returns early with its own index definition.
             if (CompactDB)
             {
-                using SQLiteCommand compactCommand = CommandFactory2.Create(StringTable.Lookup(14196), connection);
-                using SQLiteDataReader reader = ReaderFactory.Execute(compactCommand);
-                // The handler is registered before Import so that it receives record notifications
+                using SQLiteCommand compactCommand = new SQLiteCommand(StringTable.Lookup(14196), connection);
+                using SQLiteDataReader reader = compactCommand.ExecuteReader();
+                // The handler is registered before CreateIndexData so that it receives record notifications
                 // from the start of the read.
-                HandlerRegistrar.Register(this, eventHandler);
-                WarningLogger.Import(this, reader, StringTable.Lookup(14175), new string[]
+                this.recordNotificationHandler += eventHandler;
+                this.CreateIndexData(reader, StringTable.Lookup(14175), new string[]
                 {
                     StringTable.Lookup(14175),
                     StringTable.Lookup(14178)
                 });
-                SelfHolder082.CreateIndex(this, StringTable.Lookup(14175), StringTable.Lookup(14181), new string[]
+                this.CreateIndex(StringTable.Lookup(14175), StringTable.Lookup(14181), new string[]
                 {
                     StringTable.Lookup(14175),
                     StringTable.Lookup(14178)
@@ -496,25 +497,25 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
                 return;
             }
 
-            string selection = StringFormatter.Build(StringTable.Lookup(2271), whereClause, StringTable.Lookup(3274));
+            string selection = StringTable.Lookup(2271) + whereClause + StringTable.Lookup(3274);
             // The alias selection is included only when incAlias was set at construction.
             // Otherwise null is passed in its place.
-            using SQLiteCommand command = CommandFactory2.Create(CountyDescriptionFormatter.Compose(
+            using SQLiteCommand command = new SQLiteCommand(string.Concat(
                 StringTable.Lookup(3282),
-                AddressTextNormaliser.Replace(selection, StringTable.Lookup(3274), StringTable.Lookup(3307)),
-                this._incAlias ? MessageFormatter2.FormatMessage(StringTable.Lookup(3327), AddressTextNormaliser.Replace(selection, StringTable.Lookup(3274), StringTable.Lookup(3207))) : null,
+                selection.Replace(StringTable.Lookup(3274), StringTable.Lookup(3307)),
+                this._incAlias ? string.Concat(StringTable.Lookup(3327), selection.Replace(StringTable.Lookup(3274), StringTable.Lookup(3207))) : null,
                 StringTable.Lookup(3219)), connection);
-            using SQLiteDataReader dataReader = ReaderFactory.Execute(command);
-            HandlerRegistrar.Register(this, eventHandler);
+            using SQLiteDataReader dataReader = command.ExecuteReader();
+            this.recordNotificationHandler += eventHandler;
             // This path imports a third column that the compact path does not have, and its index
             // uses a different column set.
-            WarningLogger.Import(this, dataReader, StringTable.Lookup(14175), new string[]
+            this.CreateIndexData(dataReader, StringTable.Lookup(14175), new string[]
             {
                 StringTable.Lookup(14175),
                 StringTable.Lookup(14178),
                 StringTable.Lookup(3166)
             });
-            SelfHolder082.CreateIndex(this, StringTable.Lookup(14175), StringTable.Lookup(3104), new string[]
+            this.CreateIndex(StringTable.Lookup(14175), StringTable.Lookup(3104), new string[]
             {
                 StringTable.Lookup(14175),
                 StringTable.Lookup(3166)
