@@ -169,11 +169,9 @@ namespace SydaVan.Core.PAF
                 return false;
             }
 
-            // Only the first token of each side is compared. The result is true when rby returns
-            // false for them.
-            bool g = !string.Equals(c[0], e[0], StringComparison.OrdinalIgnoreCase);
-
-            return g;
+            // Only the first token of each side is compared. The result is true when they differ,
+            // ignoring case.
+            return !string.Equals(c[0], e[0], StringComparison.OrdinalIgnoreCase);
         }
 
         /// <summary>

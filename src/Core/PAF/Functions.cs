@@ -22,11 +22,9 @@ namespace SydaVan.Core.PAF
             // or more.
             var hashcode = (outnum << 16) + innum;
 
-            // A binary search, so PostcodeLists must be sorted ascending by this packed value; a
+            // A binary search, so ValidPCLUP must be sorted ascending by this packed value; a
             // non-negative result means the pair was found.
-            var res = SydaVan.Core.Extentions.ArrayExtentions.MyBinarySearch<int, int>(Resources.Static.ValidPCLUP, hashcode, -1, -1) >= 0;
-
-            return res;
+            return SydaVan.Core.Extentions.ArrayExtentions.MyBinarySearch<int, int>(Resources.Static.ValidPCLUP, hashcode, -1, -1) >= 0;
         }
 
         public static bool IsNumeric(this string input)

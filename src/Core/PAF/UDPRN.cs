@@ -20,8 +20,7 @@ namespace SydaVan.Core.PAF
 		/// </summary>
 		public static int GetUDPRN(FullAddress fa)
 		{
-			int num = UDPRN.GetUDPRN(fa.ID);
-			return num;
+			return UDPRN.GetUDPRN(fa.ID);
 		}
 	}
 }

@@ -110,7 +110,6 @@ namespace SydaVan.Core.PAF.Batch
             Settings nss;
             string outbound;
             BurstFull bdf;
-            PAFOutputData result;
 
             // Runs before the settings are resolved and the lines are combined, the same as in
             // GetPAFS, so both entry points do the same preliminary step on this instance.
@@ -137,8 +136,7 @@ namespace SydaVan.Core.PAF.Batch
             // would make the two entry points behave differently.
             bdf = new BurstFull(Company, outbound, -1, nss, null, false, null);
 
-            result = new PAFOutputData(bdf);
-            return result;
+            return new PAFOutputData(bdf);
         }
 
         /// <summary>
@@ -243,9 +241,7 @@ namespace SydaVan.Core.PAF.Batch
         {
             // Each call returns a new object built with the same argument as GetPAFUsingDefaults,
             // so callers can change it without affecting other calls.
-            Settings nss = new Settings(true);
-
-            return nss;
+            return new Settings(true);
         }
 
         /// <summary>

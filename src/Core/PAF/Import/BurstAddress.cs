@@ -493,9 +493,7 @@ namespace SydaVan.Core.PAF.Import
 
         public string GetElement(UKCountry.UKSubElement ele)
         {
-            string o;
-            o = this.ukCountry.GetElementData(ele, stylingOptions);
-            return o;
+            return this.ukCountry.GetElementData(ele, stylingOptions);
         }
     }
 }

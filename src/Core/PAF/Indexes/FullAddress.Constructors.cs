@@ -102,8 +102,7 @@ namespace SydaVan.Core.PAF.Indexes
                 // Joins outcode and incode with one space. If either is null, string.Format leaves
                 // its place empty, so the result is a leading or trailing space rather than an
                 // exception.
-                string Value = string.Format("{0} {1}", this.Outcode, this.Incode);
-                return Value;
+                return string.Format("{0} {1}", this.Outcode, this.Incode);
             }
 
         }

@@ -21,8 +21,7 @@ namespace SydaVan.Core.PAF.Indexes
 				string county = this.County;
 				// Counts as reinserted only when a county exists and its computed value is above
 				// zero; a null county means false.
-				bool result = county != null && this.County.Length > 0;
-				return result;
+				return county != null && this.County.Length > 0;
 			}
 		}
 
@@ -31,8 +30,7 @@ namespace SydaVan.Core.PAF.Indexes
 			get
 			{
 				string houseName = this.HouseName;
-				bool result = houseName != null && this.HouseName.Length > 0;
-				return result;
+				return houseName != null && this.HouseName.Length > 0;
 			}
 		}
 
