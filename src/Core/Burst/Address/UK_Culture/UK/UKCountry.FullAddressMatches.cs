@@ -48,41 +48,41 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
         /// Walks every word from wd1 to the end of the sentence. wd1 must not be null on entry,
         /// because the do-while body runs before any null check.
         /// </summary>
-        private void ApplyDictionaries(ref Word wd1, ref StringBuilder LUIndex, params DictionaryRule[] dck)
+        private void ApplyDictionaries(ref Word wd1, ref StringBuilder LUIndex, params DictionaryRule[] rules)
         {
             bool isExisting = false;
-            int end = dck.Length;
+            int end = rules.Length;
             Word itemData = null;
             do
             {
                 for (int meaningOffset = 0; meaningOffset < end; meaningOffset++)
                 {
-                    if (dck[meaningOffset].Dictionary.DictionaryType == DictionaryType.UKNumericFormats)
+                    if (rules[meaningOffset].Dictionary.DictionaryType == DictionaryType.UKNumericFormats)
                     {
                         if (Match.Numerics(wd1) > 0)
                             break;
                     }
-                    else if (dck[meaningOffset].Dictionary.DictionaryType == DictionaryType.UKZIPFormatsDictionary)
+                    else if (rules[meaningOffset].Dictionary.DictionaryType == DictionaryType.UKZIPFormatsDictionary)
                     {
                         if (Match.Zip(wd1))
                             break;
                     }
-                    else if (TokenExtractor.MarkMatches(wd1, dck[meaningOffset].Dictionary, null, Base.Functions.DoNothing, true) > 0)
+                    else if (TokenExtractor.MarkMatches(wd1, rules[meaningOffset].Dictionary, null, Base.Functions.DoNothing, true) > 0)
                     {
                         break;
                     }
                 }
 
                 Word temp = wd1;
-                // The first rule whose lookup succeeds wins, so the order of dck sets priority. A
+                // The first rule whose lookup succeeds wins, so the order of rules sets priority. A
                 // word matching several dictionaries gets the earliest rule's separator.
                 for (int meaningOffset = 0; meaningOffset < end; meaningOffset++)
                 {
                     // A successful lookup can advance wd1 through the ref parameter. The words it
                     // skipped become children of the starting word, collected in the loop below.
-                    if (AddWordStatusToSB(ref wd1, ref LUIndex, dck[meaningOffset].DictionaryKind))
+                    if (AddWordStatusToSB(ref wd1, ref LUIndex, rules[meaningOffset].DictionaryKind))
                     {
-                        temp.RuleTypeCode = dck[meaningOffset].Separator;
+                        temp.RuleTypeCode = rules[meaningOffset].Separator;
                         temp.ChildWords = new List<Word>();
                         itemData = temp;
                         while (itemData != null && itemData != wd1)
@@ -132,9 +132,8 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 
         private void WriteNumber(Nullable<int> value, UKElement element, char code, char numericCode = ' ')
         {
-            UKCountry kcc = this;
             // A missing value is passed on as null rather than as an empty string.
-            kcc.WriteElementText(value.HasValue ? value.ToString() : null, element, code, numericCode);
+            this.WriteElementText(value.HasValue ? value.ToString() : null, element, code, numericCode);
         }
 
         private void WriteText(string value, UKCountry.UKElement element, char code, char numericCode = ' ')
@@ -144,7 +143,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
                 return;
 
             StringBuilder LUIndex = new StringBuilder();
-            DictionaryType dck;
+            DictionaryType dictionaryType;
             Sentence s = new Sentence(value, SydaVan.Core.Burst.Address.Resources.Split, SydaVan.Core.Burst.Address.Resources.SplitKeep, SydaVan.Core.Burst.Address.Resources.SplitAttached);
             Word wd1 = s.FirstWord;
 
@@ -155,42 +154,42 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
             {
                 case UKCountry.UKElement.Flat:
                     LookUpDictionaries(ref wd1, ref LUIndex, new DictionaryRule[] { new DictionaryRule(Resources.UKBlockDictionary, DictionaryType.UKBlockInfomation, code), new DictionaryRule(Resources.UKFlatDictionary, DictionaryType.UKFlatInfomation, code), new DictionaryRule(Resources.UKNumericFormats, DictionaryType.UKNumericFormats, numericCode) });
-                    dck = DictionaryType.UKFlatInfomation;
+                    dictionaryType = DictionaryType.UKFlatInfomation;
                     break;
                 case UKCountry.UKElement.Company:
-                    dck = DictionaryType.UKCompanyInfomation;
+                    dictionaryType = DictionaryType.UKCompanyInfomation;
                     LookUpDictionaries(ref wd1, ref LUIndex, new DictionaryRule[] { new DictionaryRule(Resources.UKCompanyDictionary, DictionaryType.UKCompanyInfomation, code), new DictionaryRule(Resources.UKCompanyKnownDictionary, DictionaryType.UKCompanyKnown, code) });
                     break;
                 case UKCountry.UKElement.Department:
                     LookUpDictionaries(ref wd1, ref LUIndex, new DictionaryRule[] { new DictionaryRule(Resources.UKDepartmentDictionary, DictionaryType.UKDepartmentInfomation, code) });
-                    dck = DictionaryType.UKDepartmentInfomation;
+                    dictionaryType = DictionaryType.UKDepartmentInfomation;
                     break;
                 case UKCountry.UKElement.House:
                     LookUpDictionaries(ref wd1, ref LUIndex, new DictionaryRule[] { new DictionaryRule(Resources.UKBuildingDictionary, DictionaryType.UKBuildingInfomation, code), new DictionaryRule(Resources.UKHouseNumberDictionary, DictionaryType.UKHouseNumberInfomation, code), new DictionaryRule(Resources.UKNumericFormats, DictionaryType.UKNumericFormats, numericCode) });
-                    dck = DictionaryType.UKBuildingInfomation;
+                    dictionaryType = DictionaryType.UKBuildingInfomation;
                     break;
                 case UKCountry.UKElement.Building:
                     LookUpDictionaries(ref wd1, ref LUIndex, new DictionaryRule[] { new DictionaryRule(Resources.UKBuildingDictionary, DictionaryType.UKBuildingInfomation, code), new DictionaryRule(Resources.UKNumericFormats, DictionaryType.UKNumericFormats, numericCode) });
-                    dck = DictionaryType.UKBuildingInfomation;
+                    dictionaryType = DictionaryType.UKBuildingInfomation;
                     break;
                 case UKCountry.UKElement.TFare:
                     LookUpDictionaries(ref wd1, ref LUIndex, new DictionaryRule[] { new DictionaryRule(Resources.UKTFareKnownDictionary, DictionaryType.UKTFareKnownDictionary, code), new DictionaryRule(Resources.UKTFareLeftDictionary, DictionaryType.UKTFareLeftDictionary, code), new DictionaryRule(Resources.UKTFareRightDictionary, DictionaryType.UKTFareRightDictionary, code) });
-                    dck = DictionaryType.UKTFareKnownDictionary;
+                    dictionaryType = DictionaryType.UKTFareKnownDictionary;
                     break;
                 case UKCountry.UKElement.DDLocality:
                 case UKCountry.UKElement.DLocality:
                 case UKCountry.UKElement.Town:
                     LookUpDictionaries(ref wd1, ref LUIndex, new DictionaryRule[] { new DictionaryRule(Resources.UKTownDictionary, DictionaryType.UKTown, code) });
-                    dck = DictionaryType.UKTown;
+                    dictionaryType = DictionaryType.UKTown;
                     break;
                 case UKCountry.UKElement.ZIP:
                     LookUpDictionaries(ref wd1, ref LUIndex, new DictionaryRule[] { new DictionaryRule(Resources.UKZIPFormatsDictionary, DictionaryType.UKZIPFormatsDictionary, code) });
-                    dck = DictionaryType.UKZIPFormatsDictionary;
+                    dictionaryType = DictionaryType.UKZIPFormatsDictionary;
                     break;
                 // Element types with no case of their own are recorded as numeric formats.
                 default:
                     Match.Numerics(wd1);
-                    dck = DictionaryType.UKNumericFormats;
+                    dictionaryType = DictionaryType.UKNumericFormats;
                     break;
             }
 
@@ -202,9 +201,9 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
             wd1.RuleTypeCode = code;
             do
             {
-                Element elm = wd1.CreateElement(dck, (int)element, null);
+                Element elm = wd1.CreateElement(dictionaryType, (int)element, null);
                 AddressElements[(int)element].Add(elm);
-                wd1.m_RuleAllocatedActiveMatchSet = (int)dck - wd1.Sentence.TypeOffset;
+                wd1.m_RuleAllocatedActiveMatchSet = (int)dictionaryType - wd1.Sentence.TypeOffset;
                 SkipPatternSet(ref wd1, false);
                 wd1 = NextWord(wd1, true);
             }
