@@ -107,15 +107,15 @@ namespace SydaVan.Core.PAF.Batch
         /// <returns></returns>
         public PAFOutputData GetPAF(string Company, string Department, string Add1, string Add2, string Add3, string Add4, string Add5, string Add6, string Add7, string Add8, string Add9, Settings PAFsettings)
         {
-            Settings nss;
+            Settings settings;
             string outbound;
-            BurstFull bdf;
+            BurstFull burst;
 
             // Runs before the settings are resolved and the lines are combined, the same as in
             // GetPAFS, so both entry points do the same preliminary step on this instance.
             this.Update(string.Empty, 0);
 
-            nss = PAFsettings;
+            settings = PAFsettings;
 
             // Department and Add1 to Add9 are combined into one outbound value. Company is not
             // part of it and is passed on its own to the matcher.
@@ -134,9 +134,9 @@ namespace SydaVan.Core.PAF.Batch
 
             // -1 is passed the same way in GetPAFS. Changing it in one place and not the other
             // would make the two entry points behave differently.
-            bdf = new BurstFull(Company, outbound, -1, nss, null, false, null);
+            burst = new BurstFull(Company, outbound, -1, settings, null, false, null);
 
-            return new PAFOutputData(bdf);
+            return new PAFOutputData(burst);
         }
 
         /// <summary>
@@ -162,24 +162,23 @@ namespace SydaVan.Core.PAF.Batch
         /// <returns></returns>
         public string GetPAFS(string data, Settings PAFsettings)
         {
-            Settings nss;
+            Settings settings;
             string[] bits;
-            BurstFull bdf;
-            PAFOutputData pod;
-            bool bln;
-            string result;
+            BurstFull burst;
+            PAFOutputData output;
+            bool hasElevenFields;
 
             this.Update(string.Empty, 0);
 
-            nss = PAFsettings;
+            settings = PAFsettings;
 
             bits = this.splitRegex.Split(data);
 
             // The split must give exactly 11 fields, or the call throws before any matching runs.
             // Fewer or extra commas in the input, for example a 10-field line, are rejected here
             // rather than padded or truncated.
-            bln = bits.Length == 11;
-            if (!(bln))
+            hasElevenFields = bits.Length == 11;
+            if (!(hasElevenFields))
             {
                 throw new Exception(StringTable.Lookup(63952));
             }
@@ -191,13 +190,13 @@ namespace SydaVan.Core.PAF.Batch
             for (int i = 0; i < bits.Length; i++)
             {
                 string curVal = bits[i];
-                bool lj;
+                bool hasText;
                 if (curVal == null)
                 {
-                    lj = false;
+                    hasText = false;
                 }
-                else { lj = StringLength.OrZero(curVal) > 0; }
-                if (lj)
+                else { hasText = StringLength.OrZero(curVal) > 0; }
+                if (hasText)
                 {
                     if (bits[i][0] == '"') { bits[i] = bits[i].Remove(0, 1); }
                     // The length is checked again because stripping the leading quote can empty
@@ -224,12 +223,11 @@ namespace SydaVan.Core.PAF.Batch
 
             // The same -1, null, false and null trailing arguments are used as in GetPAF, so both
             // entry points match the same way apart from how the input is split.
-            bdf = new BurstFull(bits[0], outbound, -1, nss, null, false, null);
+            burst = new BurstFull(bits[0], outbound, -1, settings, null, false, null);
 
-            pod = new PAFOutputData(bdf);
+            output = new PAFOutputData(burst);
             // A null match result gives a null string back to the caller rather than an empty one.
-            result = pod != null ? NullSafeText.ToText(pod) : null;
-            return result;
+            return output != null ? NullSafeText.ToText(output) : null;
         }
 
         /// <summary>
@@ -407,8 +405,8 @@ namespace SydaVan.Core.PAF.Batch
             // dataLoaded is copied to a local before testing, so the check works on one consistent
             // value even if the loader thread writes the field meanwhile.
             System.Nullable<bool> loaded = dataLoaded;
-            bool isx = loaded.HasValue == true ? loaded.Value : false;
-            if (isx)
+            bool isLoaded = loaded.HasValue == true ? loaded.Value : false;
+            if (isLoaded)
             {
                 // The write is taken under the same lock LoadInBackground uses when setting the
                 // flag to true, so the two writers cannot interleave.
