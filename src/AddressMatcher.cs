@@ -24,9 +24,7 @@ internal class AddressMatcher
     {
         // Fifteen slots, one per MatchElements value from 0 to 14. An element past that range
         // falls to the default case and scores Error.
-        var mts = new MatchType[15];
-
-        results = mts;
+        results = new MatchType[15];
         for (var i = 0; i < 15; i++)
         {
             MatchElements me = (MatchElements)i;
