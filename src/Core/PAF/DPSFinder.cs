@@ -337,8 +337,8 @@ namespace SydaVan.Core.PAF
             {
                 bOrganisationDefault();
             }
-            List<FullAddress> lfa = PAFBurst.Results;
-            if (lfa == null || lfa.Count == 0)
+            List<FullAddress> results = PAFBurst.Results;
+            if (results == null || results.Count == 0)
             {
                 if (!bUseSettings)
                 {
@@ -348,7 +348,7 @@ namespace SydaVan.Core.PAF
                 MatchStatus = MatchState.NoMatch;
                 return null;
             }
-            if (lfa.Count > 1)
+            if (results.Count > 1)
             {
                 // -1 and null are passed as they stand. On success the chosen address is expected
                 // at index 0 of ListOfFullAddresses.

@@ -572,8 +572,8 @@ namespace SydaVan.Core.PAF.Batch
 			BurstBase burstAddress = dps.PAFBurst;
 			// An IsEligible value of true is counted under Ineligible, and false under Eligible.
 			// Keep this mapping in step with the BurstFull overload, which uses the same one.
-			bool eli = burstAddress.IsPostcode();
-			if (eli)
+			bool isPostcode = burstAddress.IsPostcode();
+			if (isPostcode)
 				Ineligible++;
 			else
 				Eligible++;
@@ -581,10 +581,10 @@ namespace SydaVan.Core.PAF.Batch
 			// Matched?
 			try
 			{
-				string clif = dps.CBC;
+				string cbc = dps.CBC;
 				// A null or empty IHC means no match. Returning here skips the partial and full
 				// checks.
-				if (string.IsNullOrEmpty(clif))
+				if (string.IsNullOrEmpty(cbc))
 				{
 					MatchNone++;
 					return;
@@ -592,7 +592,7 @@ namespace SydaVan.Core.PAF.Batch
 
 				// The "1: " prefix marks a partial match. Any other non-empty IHC counts as a full
 				// match.
-				if (clif.StartsWith("1: "))
+				if (cbc.StartsWith("1: "))
 					MatchPartial++;
 				else
 					MatchFull++;

@@ -40,32 +40,32 @@ namespace SydaVan.Core.PAF.Indexes
         internal void PopulateFields()
         {
             m_topFields = new List<IField>();
-            BuildingInfo tinf = this.BuildingInfo;
+            BuildingInfo buildingInfo = this.BuildingInfo;
 
             AddField(FieldCategory.Top, FieldType.POBox, this.POBoxNumber, false, false);
             AddField(FieldCategory.Top, FieldType.Organisation, this.OrganisationName, false, false);
             AddField(FieldCategory.Top, FieldType.Department, this.DepartmentName, false, false);
-            AddField(FieldCategory.Top, FieldType.SubBuildingName, tinf.SubBuildingName, false, false);
-            AddField(FieldCategory.Top, FieldType.SubBuildingIdent, tinf.SubBuildingIdent, false, false);
-            AddField(FieldCategory.Top, FieldType.BuildingName, tinf.BuildingName, false, false);
-            AddField(FieldCategory.Top, FieldType.BuildingIdent, tinf.BuildingIdent, false, false);            
-            AddField(FieldCategory.Top, FieldType.BuildingNumber, tinf.BuildingNumber, false, false);            
-            AddField(FieldCategory.Top, FieldType.BuildingRange, tinf.BuildingNumberRange, false, false);
-            AddField(FieldCategory.Top, FieldType.RangeIdent, tinf.RangeIdent, false, false);
-            AddField(FieldCategory.Top, FieldType.FloorIdent, tinf.FloorIdent, false, false);            
-            AddField(FieldCategory.Top, FieldType.UnitIdent, tinf.UnitIdent, false, false);
-            AddField(FieldCategory.Top, FieldType.BlockIdent, tinf.BlockIdent, false, false);
-            AddField(FieldCategory.Top, FieldType.TFare, tinf.Throughfare, false, false);           
-            AddField(FieldCategory.Top, FieldType.TfareIdent, tinf.ThroughfareDescriptor, false, false);
-            AddField(FieldCategory.Top, FieldType.DepTFare, tinf.QualTfare, false, false);
-            AddField(FieldCategory.Top, FieldType.DepTFareIdent, tinf.QualTfareIdent, false, false);            
+            AddField(FieldCategory.Top, FieldType.SubBuildingName, buildingInfo.SubBuildingName, false, false);
+            AddField(FieldCategory.Top, FieldType.SubBuildingIdent, buildingInfo.SubBuildingIdent, false, false);
+            AddField(FieldCategory.Top, FieldType.BuildingName, buildingInfo.BuildingName, false, false);
+            AddField(FieldCategory.Top, FieldType.BuildingIdent, buildingInfo.BuildingIdent, false, false);            
+            AddField(FieldCategory.Top, FieldType.BuildingNumber, buildingInfo.BuildingNumber, false, false);            
+            AddField(FieldCategory.Top, FieldType.BuildingRange, buildingInfo.BuildingNumberRange, false, false);
+            AddField(FieldCategory.Top, FieldType.RangeIdent, buildingInfo.RangeIdent, false, false);
+            AddField(FieldCategory.Top, FieldType.FloorIdent, buildingInfo.FloorIdent, false, false);            
+            AddField(FieldCategory.Top, FieldType.UnitIdent, buildingInfo.UnitIdent, false, false);
+            AddField(FieldCategory.Top, FieldType.BlockIdent, buildingInfo.BlockIdent, false, false);
+            AddField(FieldCategory.Top, FieldType.TFare, buildingInfo.Throughfare, false, false);           
+            AddField(FieldCategory.Top, FieldType.TfareIdent, buildingInfo.ThroughfareDescriptor, false, false);
+            AddField(FieldCategory.Top, FieldType.DepTFare, buildingInfo.QualTfare, false, false);
+            AddField(FieldCategory.Top, FieldType.DepTFareIdent, buildingInfo.QualTfareIdent, false, false);            
 
             // A combined "street:building" value is added only when both parts are non-empty, as
             // the same text under both the BuildingName and TFare types so either kind of match
             // can hit it.
-            if (!string.IsNullOrEmpty(tinf.BuildingName) && !string.IsNullOrEmpty(tinf.Throughfare))
+            if (!string.IsNullOrEmpty(buildingInfo.BuildingName) && !string.IsNullOrEmpty(buildingInfo.Throughfare))
             {
-                var t = tinf.Throughfare + ":" + m_buildingInfo.BuildingName;
+                var t = buildingInfo.Throughfare + ":" + m_buildingInfo.BuildingName;
                 AddField(FieldCategory.Top, FieldType.BuildingName, t, false, true);
                 AddField(FieldCategory.Top, FieldType.TFare, t, false, true);
             }
