@@ -6,10 +6,10 @@ namespace SydaVan.Core.Burst.Name {
     public partial class Burst {
 
         private bool ContainsTitledWord(Sentence sentence) {
-            IEnumerator<Word> words = SentenceWordSource.sat(sentence);
+            IEnumerator<Word> words = sentence.GetEnumerator();
             try {
-                while (EnumeratorHelper.qni(words)) {
-                    Word word = WordCursor.sav(words);
+                while (words.MoveNext()) {
+                    Word word = words.Current;
                     TitleItem title = TitleLookup.sax(word);
                     if (title == null) {
                         continue;

@@ -8,9 +8,6 @@ using SydaVan.Core.Burst.Resources;
 
 namespace SydaVan.Core.Burst.Name
 {
-    internal static class SentenceWordSource { public static IEnumerator<Word> sat(Sentence sentence) => sentence.GetEnumerator(); }
-    internal static class EnumeratorHelper { public static bool qni(IEnumerator<Word> words) => words.MoveNext(); }
-    internal static class WordCursor { public static Word sav(IEnumerator<Word> words) => words.Current; }
     internal static class TitleLookup { public static TitleItem sax(Word word) => word.Title; }
     internal static class InformationLookup { public static string rpd(TitleInformationItem information) => information == null ? null : information.Status; }
     internal static class StringLength { public static int qoq(string text) => text.Length; }
