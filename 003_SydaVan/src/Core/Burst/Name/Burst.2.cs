@@ -75,9 +75,9 @@ namespace SydaVan.Core.Burst.Name
 		public Burst(string Title, string Forename, string Surname, string Affix, Styling style)
 			: this(style)
 		{
-			Title = SafeString.SafeTrim(Title);
-			Forename = SafeString.SafeTrim(Forename);
-			Surname = SafeString.SafeTrim(Surname);
+			Title = Title == null ? "" : Title.Trim();
+			Forename = Forename == null ? "" : Forename.Trim();
+			Surname = Surname == null ? "" : Surname.Trim();
 			Sentence s = new Sentence(Title, Forename, Surname, Affix, DelProportionalTokens.ShallowCopy(), Word.ShallowCopy(), EFlags.ShallowCopy());
 			s.useDictionary = true;
 			// Fall back to parsing without the dictionary when title and forename are both empty,

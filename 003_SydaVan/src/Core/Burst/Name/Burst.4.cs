@@ -15,12 +15,12 @@ namespace SydaVan.Core.Burst.Name {
                         continue;
                     }
                     string information = InformationLookup.rpd(title.Information);
-                    if (information == null || StringLength.qoq(information) <= 0) {
+                    if (information == null || information.Length <= 0) {
                         continue;
                     }
                     // Only information whose first character is '2' or '3' counts as a titled
                     // word; empty or missing information is skipped.
-                    if (CharAccessor.qom(information, 0) == '2' || CharAccessor.qom(information, 0) == '3') {
+                    if (information[0] == '2' || information[0] == '3') {
                         return true;
                     }
                 }

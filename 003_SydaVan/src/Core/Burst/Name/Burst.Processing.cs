@@ -37,7 +37,7 @@ namespace SydaVan.Core.Burst.Name
                 }
                 // The element text is cleaned before matching; the raw text is still used for a
                 // fallback item below.
-                string text = AddressTextNormaliser.Replace(CharFromInt.GetText(element), StringTable.Lookup(25372), "");
+                string text = CharFromInt.GetText(element).Replace(StringTable.Lookup(25372), "");
                 if (AffixMatcher.IsMatch(TitleCriteriaFactory.Create(), text))
                 {
                     affixes.Add((AffixItem)DatabaseRuleLoader.Load(TitleCriteriaFactory.Create(), text).DBItem);

@@ -10,8 +10,6 @@ namespace SydaVan.Core.Burst.Name
 {
     internal static class TitleLookup { public static TitleItem sax(Word word) => word.Title; }
     internal static class InformationLookup { public static string rpd(TitleInformationItem information) => information == null ? null : information.Status; }
-    internal static class StringLength { public static int qoq(string text) => text.Length; }
-    internal static class CharAccessor { public static char qom(string text, int index) => text[index]; }
     internal static class SentenceFinalizer { public static int saz(Sentence sentence) => sentence.FindNoise(); }
     internal static class SentenceReset { public static int sbb(Sentence sentence) => sentence.FindAnds(); }
     internal static class SentenceMarker { public static int sbd(Sentence sentence, Set subSplit) => sentence.FindHazards(subSplit); }
@@ -34,7 +32,6 @@ namespace SydaVan.Core.Burst.Name
     internal static class AffixAccessor { public static List<Element> Get(Burst burst) => burst.Affixes; }
     internal static class CanFormatName { public static bool IsCurrent(ref Burst.FormattedName name, Styling style, int personIndex) => name.MatchesStyling(style, personIndex); }
     internal static class ElementItem { public static DictionaryDBItem Get(Element element) => element.MatchedResource; }
-    internal static class AddressTextNormaliser { public static string Replace(string text, string oldValue, string newValue) => text.Replace(oldValue, newValue); }
     internal static class CharFromInt { public static string GetText(Element element) => element.BaseValue; }
     internal static class TitleCriteriaFactory { public static ResourceDictionary Create() => Resources.Affix; }
     internal static class AffixMatcher { public static bool IsMatch(ResourceDictionary dictionary, string text) => dictionary.ContainsItem(text); }
@@ -49,7 +46,6 @@ namespace SydaVan.Core.Burst.Name
     internal static class JointGreetingBuilder { public static string Build(Burst burst, Styling style, bool useTitleText) => burst.BuildJointSalutation(style, useTitleText); }
     internal static class BurstClearer { public static void Clear(Burst burst) => burst.ResetState(); }
     internal static class DefaultsApplier { public static void Apply(Base.Styling style) => style.SetDefaults(); }
-    internal static class SafeString { public static string SafeTrim(string text) => text == null ? "" : text.Trim(); }
     internal static class DelProportionalTokens { public static Set ShallowCopy() => Resources.Split; }
     internal static class EFlags { public static Set ShallowCopy() => Resources.SplitAttached; }
     internal static class ArgumentErrors { public static Exception OutOfRange(string paramName, string message) => new ArgumentOutOfRangeException(paramName, message); }
