@@ -45,11 +45,11 @@ namespace SydaVan.Core.Burst.Name {
         private int CompareWords(Word first, Word second) {
             int firstSpan = ElementSpanGetter.sbh(first);
             // Words are ordered by span first and by word break only when the spans are equal.
-            int result = PointComparer.sbj(ref firstSpan, ElementSpanGetter.sbh(second));
+            int result = firstSpan.CompareTo(ElementSpanGetter.sbh(second));
             if (result != 0) {
                 return result;
             }
-            return global::StringComparer.sbn(WordBreakGetter.sbl(first), WordBreakGetter.sbl(second));
+            return string.CompareOrdinal(WordBreakGetter.sbl(first), WordBreakGetter.sbl(second));
         }
 
         private int CompareAffixes(AffixItem first, AffixItem second) {
@@ -60,7 +60,7 @@ namespace SydaVan.Core.Burst.Name {
             if (second == null) {
                 return 1;
             }
-            return global::StringComparer.sbn(AffixKeyReader.sbp(first), AffixKeyReader.sbp(second));
+            return string.CompareOrdinal(AffixKeyReader.sbp(first), AffixKeyReader.sbp(second));
         }
 
         private int CompareTitles(Word first, Word second) {
@@ -79,7 +79,7 @@ namespace SydaVan.Core.Burst.Name {
             if (secondInformation == null) {
                 return 1;
             }
-            return global::StringComparer.sbn(InformationLookup.rpd(firstInformation), InformationLookup.rpd(secondInformation));
+            return string.CompareOrdinal(InformationLookup.rpd(firstInformation), InformationLookup.rpd(secondInformation));
         }
 
         private void AppendText(string text, ref StringBuilder builder) {
@@ -120,7 +120,7 @@ namespace SydaVan.Core.Burst.Name {
             }
             // The new item replaces the current entry only when the current text sorts after the
             // new one, so the entry that sorts lowest is kept.
-            if (global::StringComparer.sbn(AffixTextReader.sbv(ItemAccessor.ruh(SocialStatusItems, PersonIndex)), AffixTextReader.sbv(item)) > 0) {
+            if (string.CompareOrdinal(AffixTextReader.sbv(ItemAccessor.ruh(SocialStatusItems, PersonIndex)), AffixTextReader.sbv(item)) > 0) {
                 SocStatSorter.sbx(SocialStatusItems, PersonIndex);
                 SocStatAdder.sbt(SocialStatusItems, item);
             }

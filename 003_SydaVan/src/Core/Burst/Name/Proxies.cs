@@ -16,7 +16,6 @@ namespace SydaVan.Core.Burst.Name
     internal static class SentenceBuilder2 { public static int sbf(Sentence sentence) => sentence.FindDBMatches(); }
     internal static class SentenceInitializer { public static void rvl(Burst burst, Sentence sentence, string text) => burst.Initialise(sentence, text); }
     internal static class ElementSpanGetter { public static int sbh(Word word) => word.extent; }
-    internal static class PointComparer { public static int sbj(ref int first, int second) => first.CompareTo(second); }
     internal static class WordBreakGetter { public static string sbl(Word word) => word.Value; }
     internal static class AffixKeyReader { public static string sbp(AffixItem item) => item.Value; }
     internal static class BufferAppender { public static void ryv(ref StringBuilder builder, string text) => builder.Append(text); }
@@ -58,12 +57,4 @@ namespace SydaVan.Core.Burst.Name
     internal static class ResourceLoaderConnection { public static ResourceDictionary rox(System.Data.SQLite.SQLiteConnection connection, string table, DictionaryType type) => new ResourceDictionary(connection, table, type); }
     internal static class agi { public static ResourceDictionary sgm(System.Data.SQLite.SQLiteConnection connection, string table, DictionaryType type, Set split, Set keep) => new ResourceDictionary(connection, table, type, split, keep); }
     internal static class agj { public static TitlesDictionary sgo(System.Data.SQLite.SQLiteConnection connection, string titlesTable, string titlesInformationTable) => new TitlesDictionary(connection, titlesTable, titlesInformationTable); }
-}
-
-/// <summary>
-/// Ordinal comparison of two texts (Name.Burst sorts words, affixes and titles with it).
-/// </summary>
-internal static class StringComparer
-{
-    public static int sbn(string first, string second) => string.CompareOrdinal(first, second);
 }
