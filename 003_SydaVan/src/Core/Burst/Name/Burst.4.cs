@@ -83,8 +83,8 @@ namespace SydaVan.Core.Burst.Name {
         }
 
         private void AppendText(string text, ref StringBuilder builder) {
-            BufferAppender.ryv(ref builder, text);
-            CharAppender.qve(builder, ' ');
+            builder.Append(text);
+            builder.Append(' ');
         }
 
         private void SetGender(char gender) {
@@ -92,11 +92,11 @@ namespace SydaVan.Core.Burst.Name {
             if (gender == ' ') {
                 return;
             }
-            if (GenderAccessor.run(GenderStatuses, PersonIndex) == GenderStatus.Unknown) {
+            if (GenderStatuses[PersonIndex] == GenderStatus.Unknown) {
                 // The character is cast straight to the enum; a failure while writing it is
                 // swallowed, so the status stays Unknown.
                 try {
-                    GenderStatusWriter.sbr(GenderStatuses, PersonIndex, (GenderStatus)gender);
+                    GenderStatuses[PersonIndex] = (GenderStatus)gender;
                 } catch {
                 }
                 return;
@@ -104,15 +104,15 @@ namespace SydaVan.Core.Burst.Name {
             // The stored status is compared to the raw character, so a known status only holds if
             // its enum value equals that character's code; any other gender marks the person as a
             // contradiction.
-            if ((int)GenderAccessor.run(GenderStatuses, PersonIndex) != gender) {
-                GenderStatusWriter.sbr(GenderStatuses, PersonIndex, GenderStatus.Contradiction);
+            if ((int)GenderStatuses[PersonIndex] != gender) {
+                GenderStatuses[PersonIndex] = GenderStatus.Contradiction;
             }
         }
 
         private void AddSocStat(SocStatItem item) {
             // When no entry exists yet at PersonIndex, the item is appended instead of compared.
-            if (PersonIndex >= CountHelper.ruf(SocialStatusItems) && item != null) {
-                SocStatAdder.sbt(SocialStatusItems, item);
+            if (PersonIndex >= SocialStatusItems.Count && item != null) {
+                SocialStatusItems.Add(item);
                 return;
             }
             if (item == null) {
@@ -120,9 +120,9 @@ namespace SydaVan.Core.Burst.Name {
             }
             // The new item replaces the current entry only when the current text sorts after the
             // new one, so the entry that sorts lowest is kept.
-            if (string.CompareOrdinal(AffixTextReader.sbv(ItemAccessor.ruh(SocialStatusItems, PersonIndex)), AffixTextReader.sbv(item)) > 0) {
-                SocStatSorter.sbx(SocialStatusItems, PersonIndex);
-                SocStatAdder.sbt(SocialStatusItems, item);
+            if (string.CompareOrdinal(AffixTextReader.sbv(SocialStatusItems[PersonIndex]), AffixTextReader.sbv(item)) > 0) {
+                SocialStatusItems.RemoveAt(PersonIndex);
+                SocialStatusItems.Add(item);
             }
         }
     }

@@ -18,15 +18,7 @@ namespace SydaVan.Core.Burst.Name
     internal static class ElementSpanGetter { public static int sbh(Word word) => word.extent; }
     internal static class WordBreakGetter { public static string sbl(Word word) => word.Value; }
     internal static class AffixKeyReader { public static string sbp(AffixItem item) => item.Value; }
-    internal static class BufferAppender { public static void ryv(ref StringBuilder builder, string text) => builder.Append(text); }
-    internal static class CharAppender { public static void qve(StringBuilder builder, char c) => builder.Append(c); }
-    internal static class GenderAccessor { public static Burst.GenderStatus run(List<Burst.GenderStatus> statuses, int index) => statuses[index]; }
-    internal static class GenderStatusWriter { public static void sbr(List<Burst.GenderStatus> statuses, int index, Burst.GenderStatus status) => statuses[index] = status; }
-    internal static class CountHelper { public static int ruf(List<SocStatItem> items) => items.Count; }
-    internal static class SocStatAdder { public static void sbt(List<SocStatItem> items, SocStatItem item) => items.Add(item); }
-    internal static class ItemAccessor { public static SocStatItem ruh(List<SocStatItem> items, int index) => items[index]; }
     internal static class AffixTextReader { public static string sbv(SocStatItem item) => item.Value; }
-    internal static class SocStatSorter { public static void sbx(List<SocStatItem> items, int index) => items.RemoveAt(index); }
     internal static class ElementBuilder { public static string Build(Burst burst, List<Element> elements) => burst.ExtractSegment(elements); }
     internal static class AffixAccessor { public static List<Element> Get(Burst burst) => burst.Affixes; }
     internal static class CanFormatName { public static bool IsCurrent(ref Burst.FormattedName name, Styling style, int personIndex) => name.MatchesStyling(style, personIndex); }
