@@ -244,7 +244,7 @@ namespace SydaVan.Core.Burst.Name
                 }
                 else
                 {
-                    throw ArgumentErrors.OutOfRange(StringTable.Lookup(24704), StringTable.Lookup(24752));
+                    throw new ArgumentOutOfRangeException(StringTable.Lookup(24704), StringTable.Lookup(24752));
                 }
             }
         }

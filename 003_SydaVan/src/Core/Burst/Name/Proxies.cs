@@ -39,9 +39,7 @@ namespace SydaVan.Core.Burst.Name
     internal static class DefaultsApplier { public static void Apply(Base.Styling style) => style.SetDefaults(); }
     internal static class DelProportionalTokens { public static Set ShallowCopy() => Resources.Split; }
     internal static class EFlags { public static Set ShallowCopy() => Resources.SplitAttached; }
-    internal static class ArgumentErrors { public static Exception OutOfRange(string paramName, string message) => new ArgumentOutOfRangeException(paramName, message); }
     internal static class rv { public static Set rdw(string chars) => new Set(chars); }
-    internal static class ErrorLogger { public static void sgk(string message) => System.Diagnostics.Trace.WriteLine(message); }
     internal static class zd { public static string rsd() => SydaVan.Core.Burst.Resources.DB.GetDatasource(); }
     internal static class ConnectionFactory3 { public static System.Data.SQLite.SQLiteConnection rsf(string connectionString, bool parseViaFramework) => new System.Data.SQLite.SQLiteConnection(connectionString, parseViaFramework); }
     internal static class ConnectionPasswordSetter { public static void rsh(System.Data.SQLite.SQLiteConnection connection, string password) => connection.SetPassword(password); }

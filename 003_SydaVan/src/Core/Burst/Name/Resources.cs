@@ -280,7 +280,7 @@ namespace SydaVan.Core.Burst.Name
       noSpaceWordBoundaries = rv.rdw(StringTable.Lookup(24693));
       // Logged before the connection is created, so the entry is written even if opening the
       // database fails.
-      ErrorLogger.sgk(StringTable.Lookup(24653));
+      System.Diagnostics.Trace.WriteLine(StringTable.Lookup(24653));
       SQLiteConnection sQLiteConnection = ConnectionFactory3.rsf(zd.rsd(), true);
       try
       {
