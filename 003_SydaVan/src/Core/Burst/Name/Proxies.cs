@@ -40,10 +40,6 @@ namespace SydaVan.Core.Burst.Name
     internal static class DelProportionalTokens { public static Set ShallowCopy() => Resources.Split; }
     internal static class EFlags { public static Set ShallowCopy() => Resources.SplitAttached; }
     internal static class rv { public static Set rdw(string chars) => new Set(chars); }
-    internal static class zd { public static string rsd() => SydaVan.Core.Burst.Resources.DB.GetDatasource(); }
-    internal static class ConnectionFactory3 { public static System.Data.SQLite.SQLiteConnection rsf(string connectionString, bool parseViaFramework) => new System.Data.SQLite.SQLiteConnection(connectionString, parseViaFramework); }
-    internal static class ConnectionPasswordSetter { public static void rsh(System.Data.SQLite.SQLiteConnection connection, string password) => connection.SetPassword(password); }
-    internal static class ConnectionOpener { public static void rsj(System.Data.SQLite.SQLiteConnection connection) => connection.Open(); }
     internal static class ResourceLoaderConnection { public static ResourceDictionary rox(System.Data.SQLite.SQLiteConnection connection, string table, DictionaryType type) => new ResourceDictionary(connection, table, type); }
     internal static class agi { public static ResourceDictionary sgm(System.Data.SQLite.SQLiteConnection connection, string table, DictionaryType type, Set split, Set keep) => new ResourceDictionary(connection, table, type, split, keep); }
     internal static class agj { public static TitlesDictionary sgo(System.Data.SQLite.SQLiteConnection connection, string titlesTable, string titlesInformationTable) => new TitlesDictionary(connection, titlesTable, titlesInformationTable); }

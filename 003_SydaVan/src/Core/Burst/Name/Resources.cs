@@ -281,7 +281,7 @@ namespace SydaVan.Core.Burst.Name
       // Logged before the connection is created, so the entry is written even if opening the
       // database fails.
       System.Diagnostics.Trace.WriteLine(StringTable.Lookup(24653));
-      SQLiteConnection sQLiteConnection = ConnectionFactory3.rsf(zd.rsd(), true);
+      SQLiteConnection sQLiteConnection = new SQLiteConnection(DB.GetDatasource(), true);
       try
       {
         try
@@ -290,15 +290,15 @@ namespace SydaVan.Core.Burst.Name
           // file without one.
           if (SydaVan.Core.Burst.Resources.DB.password != null)
           {
-            ConnectionPasswordSetter.rsh(sQLiteConnection, SydaVan.Core.Burst.Resources.DB.password);
+            sQLiteConnection.SetPassword(SydaVan.Core.Burst.Resources.DB.password);
           }
-          ConnectionOpener.rsj(sQLiteConnection);
+          sQLiteConnection.Open();
         }
         catch (Exception inner)
         {
           // The open failure is rethrown with the database path in the message; the original
           // exception is kept as the inner exception.
-          throw ExceptionWrapper.WrapException(MessageFormatter2.FormatMessage(StringTable.Lookup(24690), zd.rsd()), inner);
+          throw ExceptionWrapper.WrapException(MessageFormatter2.FormatMessage(StringTable.Lookup(24690), DB.GetDatasource()), inner);
         }
         // Every dictionary is read over this one open connection, so all loads must stay inside
         // this try block, ahead of the finally that releases it.
