@@ -39,8 +39,4 @@ namespace SydaVan.Core.Burst.Name
     internal static class DefaultsApplier { public static void Apply(Base.Styling style) => style.SetDefaults(); }
     internal static class DelProportionalTokens { public static Set ShallowCopy() => Resources.Split; }
     internal static class EFlags { public static Set ShallowCopy() => Resources.SplitAttached; }
-    internal static class rv { public static Set rdw(string chars) => new Set(chars); }
-    internal static class ResourceLoaderConnection { public static ResourceDictionary rox(System.Data.SQLite.SQLiteConnection connection, string table, DictionaryType type) => new ResourceDictionary(connection, table, type); }
-    internal static class agi { public static ResourceDictionary sgm(System.Data.SQLite.SQLiteConnection connection, string table, DictionaryType type, Set split, Set keep) => new ResourceDictionary(connection, table, type, split, keep); }
-    internal static class agj { public static TitlesDictionary sgo(System.Data.SQLite.SQLiteConnection connection, string titlesTable, string titlesInformationTable) => new TitlesDictionary(connection, titlesTable, titlesInformationTable); }
 }

@@ -266,18 +266,18 @@ namespace SydaVan.Core.Burst.Name
       Set forenameSet;
       // Vowels and phonetic vowels are built from the same lookup, so they start out as two
       // separate sets with the same content.
-      vowels = rv.rdw(StringTable.Lookup(24677));
-      phoneticVowels = rv.rdw(StringTable.Lookup(24677));
-      punctuations = rv.rdw(StringTable.Lookup(24767));
-      removePunctuations = rv.rdw(StringTable.Lookup(24823));
-      smallRomanNumerals = rv.rdw(StringTable.Lookup(24659));
-      split = rv.rdw(StringTable.Lookup(24682));
+      vowels = new Set(StringTable.Lookup(24677));
+      phoneticVowels = new Set(StringTable.Lookup(24677));
+      punctuations = new Set(StringTable.Lookup(24767));
+      removePunctuations = new Set(StringTable.Lookup(24823));
+      smallRomanNumerals = new Set(StringTable.Lookup(24659));
+      split = new Set(StringTable.Lookup(24682));
       // This set is passed only to the forename loader below and is not kept in a field after
       // construction.
-      forenameSet = rv.rdw(StringTable.Lookup(24657));
-      splitKeep = rv.rdw(StringTable.Lookup(24756));
-      splitAttached = rv.rdw(StringTable.Lookup(24666));
-      noSpaceWordBoundaries = rv.rdw(StringTable.Lookup(24693));
+      forenameSet = new Set(StringTable.Lookup(24657));
+      splitKeep = new Set(StringTable.Lookup(24756));
+      splitAttached = new Set(StringTable.Lookup(24666));
+      noSpaceWordBoundaries = new Set(StringTable.Lookup(24693));
       // Logged before the connection is created, so the entry is written even if opening the
       // database fails.
       System.Diagnostics.Trace.WriteLine(StringTable.Lookup(24653));
@@ -302,24 +302,24 @@ namespace SydaVan.Core.Burst.Name
         }
         // Every dictionary is read over this one open connection, so all loads must stay inside
         // this try block, ahead of the finally that releases it.
-        stylingDictionary = ResourceLoaderConnection.rox(sQLiteConnection, StringTable.Lookup(25026), DictionaryType.Styling);
-        socialStatusDictionary = ResourceLoaderConnection.rox(sQLiteConnection, StringTable.Lookup(24901), DictionaryType.SocStat);
+        stylingDictionary = new ResourceDictionary(sQLiteConnection, StringTable.Lookup(25026), DictionaryType.Styling);
+        socialStatusDictionary = new ResourceDictionary(sQLiteConnection, StringTable.Lookup(24901), DictionaryType.SocStat);
         // Forenames use a separate loader that also gets the forename set and the split-keep set,
         // so the character sets above must be built first.
-        forenameDictionary = agi.sgm(sQLiteConnection, StringTable.Lookup(25020), DictionaryType.Forename, forenameSet, splitKeep);
-        affixDictionary = ResourceLoaderConnection.rox(sQLiteConnection, StringTable.Lookup(24973), DictionaryType.Affix);
-        missSpellDictionary = ResourceLoaderConnection.rox(sQLiteConnection, StringTable.Lookup(25034), DictionaryType.MissSpell);
-        noiseDictionary = ResourceLoaderConnection.rox(sQLiteConnection, StringTable.Lookup(25079), DictionaryType.Noise);
-        andDictionary = ResourceLoaderConnection.rox(sQLiteConnection, StringTable.Lookup(25013), DictionaryType.And);
-        prepositionDictionary = ResourceLoaderConnection.rox(sQLiteConnection, StringTable.Lookup(25083), DictionaryType.Preposition);
-        contentiousDictionary = ResourceLoaderConnection.rox(sQLiteConnection, StringTable.Lookup(24993), DictionaryType.Contentious);
+        forenameDictionary = new ResourceDictionary(sQLiteConnection, StringTable.Lookup(25020), DictionaryType.Forename, forenameSet, splitKeep);
+        affixDictionary = new ResourceDictionary(sQLiteConnection, StringTable.Lookup(24973), DictionaryType.Affix);
+        missSpellDictionary = new ResourceDictionary(sQLiteConnection, StringTable.Lookup(25034), DictionaryType.MissSpell);
+        noiseDictionary = new ResourceDictionary(sQLiteConnection, StringTable.Lookup(25079), DictionaryType.Noise);
+        andDictionary = new ResourceDictionary(sQLiteConnection, StringTable.Lookup(25013), DictionaryType.And);
+        prepositionDictionary = new ResourceDictionary(sQLiteConnection, StringTable.Lookup(25083), DictionaryType.Preposition);
+        contentiousDictionary = new ResourceDictionary(sQLiteConnection, StringTable.Lookup(24993), DictionaryType.Contentious);
         // Titles are read from two lookups into a TitlesDictionary rather than through the generic
         // loader.
-        titleDictionary = agj.sgo(sQLiteConnection, StringTable.Lookup(24971), StringTable.Lookup(24978));
-        territoryDictionary = ResourceLoaderConnection.rox(sQLiteConnection, StringTable.Lookup(24960), DictionaryType.Territory);
-        surnameDictionary = ResourceLoaderConnection.rox(sQLiteConnection, StringTable.Lookup(25043), DictionaryType.Surname);
-        nameBaseDictionary = ResourceLoaderConnection.rox(sQLiteConnection, StringTable.Lookup(25070), DictionaryType.NameBase);
-        salutRulesDictionary = ResourceLoaderConnection.rox(sQLiteConnection, StringTable.Lookup(25051), DictionaryType.SalutRules);
+        titleDictionary = new TitlesDictionary(sQLiteConnection, StringTable.Lookup(24971), StringTable.Lookup(24978));
+        territoryDictionary = new ResourceDictionary(sQLiteConnection, StringTable.Lookup(24960), DictionaryType.Territory);
+        surnameDictionary = new ResourceDictionary(sQLiteConnection, StringTable.Lookup(25043), DictionaryType.Surname);
+        nameBaseDictionary = new ResourceDictionary(sQLiteConnection, StringTable.Lookup(25070), DictionaryType.NameBase);
+        salutRulesDictionary = new ResourceDictionary(sQLiteConnection, StringTable.Lookup(25051), DictionaryType.SalutRules);
       }
       finally
       {
