@@ -35,11 +35,11 @@ namespace SydaVan.Core.Burst.Name {
 
         private void ProcessSentence(Sentence sentence, string text) {
             sentence.pattern = "";
-            SentenceFinalizer.saz(sentence);
-            SentenceReset.sbb(sentence);
-            SentenceMarker.sbd(sentence, null);
-            SentenceBuilder2.sbf(sentence);
-            SentenceInitializer.rvl(this, sentence, text);
+            sentence.FindNoise();
+            sentence.FindAnds();
+            sentence.FindHazards(null);
+            sentence.FindDBMatches();
+            this.Initialise(sentence, text);
         }
 
         private int CompareWords(Word first, Word second) {

@@ -10,11 +10,6 @@ namespace SydaVan.Core.Burst.Name
 {
     internal static class TitleLookup { public static TitleItem sax(Word word) => word.Title; }
     internal static class InformationLookup { public static string rpd(TitleInformationItem information) => information == null ? null : information.Status; }
-    internal static class SentenceFinalizer { public static int saz(Sentence sentence) => sentence.FindNoise(); }
-    internal static class SentenceReset { public static int sbb(Sentence sentence) => sentence.FindAnds(); }
-    internal static class SentenceMarker { public static int sbd(Sentence sentence, Set subSplit) => sentence.FindHazards(subSplit); }
-    internal static class SentenceBuilder2 { public static int sbf(Sentence sentence) => sentence.FindDBMatches(); }
-    internal static class SentenceInitializer { public static void rvl(Burst burst, Sentence sentence, string text) => burst.Initialise(sentence, text); }
     internal static class ElementSpanGetter { public static int sbh(Word word) => word.extent; }
     internal static class WordBreakGetter { public static string sbl(Word word) => word.Value; }
     internal static class AffixKeyReader { public static string sbp(AffixItem item) => item.Value; }
