@@ -10,11 +10,11 @@ namespace SydaVan.Core.Burst.Name {
             try {
                 while (words.MoveNext()) {
                     Word word = words.Current;
-                    TitleItem title = TitleLookup.sax(word);
+                    TitleItem title = word.Title;
                     if (title == null) {
                         continue;
                     }
-                    string information = InformationLookup.rpd(title.Information);
+                    string information = title.Information == null ? null : title.Information.Status;
                     if (information == null || information.Length <= 0) {
                         continue;
                     }
@@ -43,13 +43,13 @@ namespace SydaVan.Core.Burst.Name {
         }
 
         private int CompareWords(Word first, Word second) {
-            int firstSpan = ElementSpanGetter.sbh(first);
+            int firstSpan = first.extent;
             // Words are ordered by span first and by word break only when the spans are equal.
-            int result = firstSpan.CompareTo(ElementSpanGetter.sbh(second));
+            int result = firstSpan.CompareTo(second.extent);
             if (result != 0) {
                 return result;
             }
-            return string.CompareOrdinal(WordBreakGetter.sbl(first), WordBreakGetter.sbl(second));
+            return string.CompareOrdinal(first.Value, second.Value);
         }
 
         private int CompareAffixes(AffixItem first, AffixItem second) {
@@ -60,17 +60,17 @@ namespace SydaVan.Core.Burst.Name {
             if (second == null) {
                 return 1;
             }
-            return string.CompareOrdinal(AffixKeyReader.sbp(first), AffixKeyReader.sbp(second));
+            return string.CompareOrdinal(first.Value, second.Value);
         }
 
         private int CompareTitles(Word first, Word second) {
             TitleInformationItem firstInformation = null;
             TitleInformationItem secondInformation = null;
-            if (TitleLookup.sax(first) != null && TitleLookup.sax(first).Information != null) {
-                firstInformation = TitleLookup.sax(first).Information;
+            if (first.Title != null && first.Title.Information != null) {
+                firstInformation = first.Title.Information;
             }
-            if (TitleLookup.sax(second) != null && TitleLookup.sax(second).Information != null) {
-                secondInformation = TitleLookup.sax(second).Information;
+            if (second.Title != null && second.Title.Information != null) {
+                secondInformation = second.Title.Information;
             }
             // Words without title information sort first.
             if (firstInformation == null) {
@@ -79,7 +79,7 @@ namespace SydaVan.Core.Burst.Name {
             if (secondInformation == null) {
                 return 1;
             }
-            return string.CompareOrdinal(InformationLookup.rpd(firstInformation), InformationLookup.rpd(secondInformation));
+            return string.CompareOrdinal(firstInformation.Status, secondInformation.Status);
         }
 
         private void AppendText(string text, ref StringBuilder builder) {
@@ -120,7 +120,7 @@ namespace SydaVan.Core.Burst.Name {
             }
             // The new item replaces the current entry only when the current text sorts after the
             // new one, so the entry that sorts lowest is kept.
-            if (string.CompareOrdinal(AffixTextReader.sbv(SocialStatusItems[PersonIndex]), AffixTextReader.sbv(item)) > 0) {
+            if (string.CompareOrdinal(SocialStatusItems[PersonIndex].Value, item.Value) > 0) {
                 SocialStatusItems.RemoveAt(PersonIndex);
                 SocialStatusItems.Add(item);
             }

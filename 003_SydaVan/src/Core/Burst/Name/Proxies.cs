@@ -8,12 +8,6 @@ using SydaVan.Core.Burst.Resources;
 
 namespace SydaVan.Core.Burst.Name
 {
-    internal static class TitleLookup { public static TitleItem sax(Word word) => word.Title; }
-    internal static class InformationLookup { public static string rpd(TitleInformationItem information) => information == null ? null : information.Status; }
-    internal static class ElementSpanGetter { public static int sbh(Word word) => word.extent; }
-    internal static class WordBreakGetter { public static string sbl(Word word) => word.Value; }
-    internal static class AffixKeyReader { public static string sbp(AffixItem item) => item.Value; }
-    internal static class AffixTextReader { public static string sbv(SocStatItem item) => item.Value; }
     internal static class ElementBuilder { public static string Build(Burst burst, List<Element> elements) => burst.ExtractSegment(elements); }
     internal static class AffixAccessor { public static List<Element> Get(Burst burst) => burst.Affixes; }
     internal static class CanFormatName { public static bool IsCurrent(ref Burst.FormattedName name, Styling style, int personIndex) => name.MatchesStyling(style, personIndex); }
