@@ -13,20 +13,20 @@ namespace SydaVan.Core.Burst.Name
             // elements as built.
             if (style.Casing == Styling.CasingType.AsSupplied)
             {
-                return ElementBuilder.Build(this, AffixAccessor.Get(this));
+                return this.ExtractSegment(this.Affixes);
             }
-            // A cached result is reused when CanFormatName reports it is current for this style
+            // A cached result is reused when MatchesStyling reports it is current for this style
             // and PersonIndex; otherwise it is rebuilt, and stored at the end unless the parameter
             // asks to drop military affixes when the style does not.
             bool dropMilitary = style.DropMillitaryConnections || dropMilitaryConnections;
-            if (dropMilitary == style.DropMillitaryConnections && CanFormatName.IsCurrent(ref this.AffixFormatter, style, this.PersonIndex))
+            if (dropMilitary == style.DropMillitaryConnections && this.AffixFormatter.MatchesStyling(style, this.PersonIndex))
             {
                 return this.AffixFormatter.Text;
             }
 
             StringBuilder builder = new StringBuilder(20);
             List<AffixItem> affixes = new List<AffixItem>();
-            foreach (Element element in AffixAccessor.Get(this))
+            foreach (Element element in this.Affixes)
             {
                 // Elements already linked to a dictionary item are used as they are, with no text
                 // matching.
@@ -95,9 +95,9 @@ namespace SydaVan.Core.Burst.Name
 
         public string GetGeneration(Styling style)
         {
-            if (GenerationAccessor.Get(this) != null)
+            if (this.Generation != null)
             {
-                return DictionaryLookup.FormName(GenerationAccessor.Get(this), DictionaryType.Surname, style);
+                return DictionaryLookup.FormName(this.Generation, DictionaryType.Surname, style);
             }
             return null;
         }
@@ -135,10 +135,10 @@ namespace SydaVan.Core.Burst.Name
                 // and null is returned.
                 if (title != null && style.Casing != Styling.CasingType.AsSupplied)
                 {
-                    if (!CanFormatName.IsCurrent(ref this.SalutationFormatter, style, this.PersonIndex))
+                    if (!this.SalutationFormatter.MatchesStyling(style, this.PersonIndex))
                     {
                         string text = ItemTypeReader.GetSalutation(title);
-                        this.SalutationFormatter = new FormattedName(GenderResolver.Apply(this, text, style, ignoreGenderConflict), style, this.PersonIndex);
+                        this.SalutationFormatter = new FormattedName(this.ApplyPattern(text, style, ignoreGenderConflict), style, this.PersonIndex);
                     }
                     return this.SalutationFormatter.Text;
                 }
@@ -146,8 +146,8 @@ namespace SydaVan.Core.Burst.Name
             }
 
             // The joint greeting is rebuilt on every call and is not cached.
-            string joint = JointGreetingBuilder.Build(this, style, false);
-            return GenderResolver.Apply(this, joint, style, ignoreGenderConflict);
+            string joint = this.BuildJointSalutation(style, false);
+            return this.ApplyPattern(joint, style, ignoreGenderConflict);
         }
 
         public string GetTalk(Styling style)
@@ -167,10 +167,10 @@ namespace SydaVan.Core.Burst.Name
                 }
                 if (title != null && style.Casing != Styling.CasingType.AsSupplied)
                 {
-                    if (!CanFormatName.IsCurrent(ref this.TalkFormatter, style, this.PersonIndex))
+                    if (!this.TalkFormatter.MatchesStyling(style, this.PersonIndex))
                     {
                         string text = TitleTextReader2.GetTalk(title);
-                        this.TalkFormatter = new FormattedName(GenderResolver.Apply(this, text, style, ignoreGenderConflict), style, this.PersonIndex);
+                        this.TalkFormatter = new FormattedName(this.ApplyPattern(text, style, ignoreGenderConflict), style, this.PersonIndex);
                     }
                     return this.TalkFormatter.Text;
                 }
@@ -178,12 +178,12 @@ namespace SydaVan.Core.Burst.Name
             }
 
             // The true argument selects the informal greeting form; GetSalutation passes false.
-            string joint = JointGreetingBuilder.Build(this, style, true);
-            return GenderResolver.Apply(this, joint, style, ignoreGenderConflict);
+            string joint = this.BuildJointSalutation(style, true);
+            return this.ApplyPattern(joint, style, ignoreGenderConflict);
         }
 
         /// <summary>
-        /// New lists replace any earlier ones before BurstClearer runs, so older references no
+        /// New lists replace any earlier ones before ResetState runs, so older references no
         /// longer see later changes.
         /// </summary>
         private void CreateCollections()
@@ -200,7 +200,7 @@ namespace SydaVan.Core.Burst.Name
             this.Alternates = new List<Element>();
             this.GenderStatuses = new List<GenderStatus>();
             this.MaritalStatuses = new List<MaritalStatus>();
-            BurstClearer.Clear(this);
+            this.ResetState();
         }
 
         /// <summary>

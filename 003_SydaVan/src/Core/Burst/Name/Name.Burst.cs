@@ -136,8 +136,8 @@ namespace SydaVan.Core.Burst.Name
                 return s;
 
             // flagThree caches the result per style and holder. The text is rebuilt only when
-            // CanFormatName reports the cache cannot be reused.
-            if (!CanFormatName.IsCurrent(ref flagThree, style, PersonIndex))
+            // MatchesStyling reports the cache cannot be reused.
+            if (!flagThree.MatchesStyling(style, PersonIndex))
             {
                 if (style.Casing == Styling.CasingType.AsSupplied)
                 {
@@ -193,7 +193,7 @@ namespace SydaVan.Core.Burst.Name
                 return s;
 
             // flagFour is the per-style, per-holder cache for the single forename.
-            if (!CanFormatName.IsCurrent(ref flagFour, style, PersonIndex))
+            if (!flagFour.MatchesStyling(style, PersonIndex))
             {
                 if (Name.Count > 0)
                 {
@@ -245,7 +245,7 @@ namespace SydaVan.Core.Burst.Name
             if (!String.IsNullOrEmpty(s))
                 return s;
 
-            if (!CanFormatName.IsCurrent(ref flagFive, style, PersonIndex))
+            if (!flagFive.MatchesStyling(style, PersonIndex))
             {
                 StringBuilder forenameInitials = new StringBuilder(20);
                 int count = 0;

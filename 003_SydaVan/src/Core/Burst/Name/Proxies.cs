@@ -8,9 +8,6 @@ using SydaVan.Core.Burst.Resources;
 
 namespace SydaVan.Core.Burst.Name
 {
-    internal static class ElementBuilder { public static string Build(Burst burst, List<Element> elements) => burst.ExtractSegment(elements); }
-    internal static class AffixAccessor { public static List<Element> Get(Burst burst) => burst.Affixes; }
-    internal static class CanFormatName { public static bool IsCurrent(ref Burst.FormattedName name, Styling style, int personIndex) => name.MatchesStyling(style, personIndex); }
     internal static class ElementItem { public static DictionaryDBItem Get(Element element) => element.MatchedResource; }
     internal static class CharFromInt { public static string GetText(Element element) => element.BaseValue; }
     internal static class TitleCriteriaFactory { public static ResourceDictionary Create() => Resources.Affix; }
@@ -18,14 +15,9 @@ namespace SydaVan.Core.Burst.Name
     internal static class AffixItemFactory { public static AffixItem Create(string[] fields) => new AffixItem(fields); }
     internal static class AffixCategoryReader { public static string GetCategory(AffixItem item) => item.Merit; }
     internal static class ResourceTextSource { public static string GetText(AffixItem item) => item.Tidied; }
-    internal static class GenerationAccessor { public static Element Get(Burst burst) => burst.Generation; }
     internal static class DictionaryLookup { public static string FormName(Element element, DictionaryType type, Styling style) => element.GetValue(type, style); }
     internal static class ItemTypeReader { public static string GetSalutation(TitleInformationItem item) => item.SalStyle; }
     internal static class TitleTextReader2 { public static string GetTalk(TitleInformationItem item) => item.TalkStyle; }
-    internal static class GenderResolver { public static string Apply(Burst burst, string pattern, Styling style, bool force) => burst.ApplyPattern(pattern, style, force); }
-    internal static class JointGreetingBuilder { public static string Build(Burst burst, Styling style, bool useTitleText) => burst.BuildJointSalutation(style, useTitleText); }
-    internal static class BurstClearer { public static void Clear(Burst burst) => burst.ResetState(); }
-    internal static class DefaultsApplier { public static void Apply(Base.Styling style) => style.SetDefaults(); }
     internal static class DelProportionalTokens { public static Set ShallowCopy() => Resources.Split; }
     internal static class EFlags { public static Set ShallowCopy() => Resources.SplitAttached; }
 }

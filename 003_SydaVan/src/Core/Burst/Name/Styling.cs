@@ -30,7 +30,7 @@ namespace SydaVan.Core.Burst.Name {
 		/// precedence.
 		/// </summary>
 		public void SetDefaults() {
-			DefaultsApplier.Apply(this);
+			base.SetDefaults();
 			ForenameStyling = Styling.ForenameStylingType.FullNames;
 			SalutationStyle = Styling.SalutationAndTalkStyleType.Individual;
 			DropMillitaryConnections = false;
