@@ -30,15 +30,15 @@ namespace SydaVan.Core.Burst.Name
             {
                 // Elements already linked to a dictionary item are used as they are, with no text
                 // matching.
-                if (ElementItem.Get(element) != null)
+                if (element.MatchedResource != null)
                 {
-                    affixes.Add((AffixItem)ElementItem.Get(element));
+                    affixes.Add((AffixItem)element.MatchedResource);
                     continue;
                 }
                 // The element text is cleaned before matching; the raw text is still used for a
                 // fallback item below.
-                string text = CharFromInt.GetText(element).Replace(StringTable.Lookup(25372), "");
-                if (AffixMatcher.IsMatch(TitleCriteriaFactory.Create(), text))
+                string text = element.BaseValue.Replace(StringTable.Lookup(25372), "");
+                if (TitleCriteriaFactory.Create().ContainsItem(text))
                 {
                     affixes.Add((AffixItem)DatabaseRuleLoader.Load(TitleCriteriaFactory.Create(), text).DBItem);
                     continue;
@@ -48,8 +48,8 @@ namespace SydaVan.Core.Burst.Name
                 string[] fields = new string[]
                 {
                     StringTable.Lookup(25383),
-                    CharFromInt.GetText(element),
-                    CharFromInt.GetText(element),
+                    element.BaseValue,
+                    element.BaseValue,
                     StringTable.Lookup(25377),
                     StringTable.Lookup(25389),
                     "",
@@ -57,7 +57,7 @@ namespace SydaVan.Core.Burst.Name
                     "",
                     StringTable.Lookup(25391)
                 };
-                affixes.Add(AffixItemFactory.Create(fields));
+                affixes.Add(new AffixItem(fields));
             }
 
             // Sorting happens before military affixes are dropped, so the kept affixes stay in
@@ -65,17 +65,17 @@ namespace SydaVan.Core.Burst.Name
             affixes.Sort(new System.Comparison<AffixItem>(this.CompareAffixes));
             foreach (AffixItem affix in affixes)
             {
-                if (dropMilitary && StringComparer2.Matches(AffixCategoryReader.GetCategory(affix), StringTable.Lookup(25799)))
+                if (dropMilitary && StringComparer2.Matches(affix.Merit, StringTable.Lookup(25799)))
                 {
                     continue;
                 }
                 if (style.Casing == Styling.CasingType.CleansedNatural)
                 {
-                    builder.Append(ResourceTextSource.GetText(affix));
+                    builder.Append(affix.Tidied);
                 }
                 else
                 {
-                    builder.Append(StringNormalizer.Normalize(ResourceTextSource.GetText(affix)));
+                    builder.Append(StringNormalizer.Normalize(affix.Tidied));
                 }
                 builder.Append(' ');
             }
@@ -97,7 +97,7 @@ namespace SydaVan.Core.Burst.Name
         {
             if (this.Generation != null)
             {
-                return DictionaryLookup.FormName(this.Generation, DictionaryType.Surname, style);
+                return this.Generation.GetValue(DictionaryType.Surname, style);
             }
             return null;
         }
@@ -109,7 +109,7 @@ namespace SydaVan.Core.Burst.Name
             {
                 return null;
             }
-            return DictionaryLookup.FormName(this.AndOthers[this.PersonIndex], DictionaryType.None, style);
+            return this.AndOthers[this.PersonIndex].GetValue(DictionaryType.None, style);
         }
 
         public string GetSalutation(Styling style)
@@ -137,7 +137,7 @@ namespace SydaVan.Core.Burst.Name
                 {
                     if (!this.SalutationFormatter.MatchesStyling(style, this.PersonIndex))
                     {
-                        string text = ItemTypeReader.GetSalutation(title);
+                        string text = title.SalStyle;
                         this.SalutationFormatter = new FormattedName(this.ApplyPattern(text, style, ignoreGenderConflict), style, this.PersonIndex);
                     }
                     return this.SalutationFormatter.Text;
@@ -169,7 +169,7 @@ namespace SydaVan.Core.Burst.Name
                 {
                     if (!this.TalkFormatter.MatchesStyling(style, this.PersonIndex))
                     {
-                        string text = TitleTextReader2.GetTalk(title);
+                        string text = title.TalkStyle;
                         this.TalkFormatter = new FormattedName(this.ApplyPattern(text, style, ignoreGenderConflict), style, this.PersonIndex);
                     }
                     return this.TalkFormatter.Text;
