@@ -27,7 +27,7 @@ internal static class NameWordLookups {
 	}
 	internal static int LookupAffix(Word word) {
 		DictionaryDBItem dictionaryItem = default(DictionaryDBItem);
-		int result = ExtendedDictionaryLookup.Lookup(WordKeyResolver.Resolve(word), word, TitleCriteriaFactory.Create(), ref dictionaryItem, ContextFactory.Create());
+		int result = ExtendedDictionaryLookup.Lookup(WordKeyResolver.Resolve(word), word, SydaVan.Core.Burst.Name.Resources.Affix, ref dictionaryItem, ContextFactory.Create());
 		DictionaryWriter.Write(WordKeyResolver.Resolve(word), word, DictionaryType.Affix, dictionaryItem, result);
 		return result;
 	}

@@ -68,7 +68,7 @@ namespace SydaVan.Core.Burst.Name
 		{
 			// Shallow copies of the shared token and flag sets are passed, so the sentence works
 			// on its own lists.
-			Sentence sentence = new Sentence(person, DelProportionalTokens.ShallowCopy(), Word.ShallowCopy(), EFlags.ShallowCopy());
+			Sentence sentence = new Sentence(person, Resources.Split, Word.ShallowCopy(), Resources.SplitAttached);
 			ProcessSentence(sentence, rule);
 		}
 
@@ -78,7 +78,7 @@ namespace SydaVan.Core.Burst.Name
 			Title = Title == null ? "" : Title.Trim();
 			Forename = Forename == null ? "" : Forename.Trim();
 			Surname = Surname == null ? "" : Surname.Trim();
-			Sentence s = new Sentence(Title, Forename, Surname, Affix, DelProportionalTokens.ShallowCopy(), Word.ShallowCopy(), EFlags.ShallowCopy());
+			Sentence s = new Sentence(Title, Forename, Surname, Affix, Resources.Split, Word.ShallowCopy(), Resources.SplitAttached);
 			s.useDictionary = true;
 			// Fall back to parsing without the dictionary when title and forename are both empty,
 			// the surname is empty, any forename or surname count is zero-valued, the proportion

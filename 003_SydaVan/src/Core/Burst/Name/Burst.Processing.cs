@@ -38,9 +38,9 @@ namespace SydaVan.Core.Burst.Name
                 // The element text is cleaned before matching; the raw text is still used for a
                 // fallback item below.
                 string text = element.BaseValue.Replace(StringTable.Lookup(25372), "");
-                if (TitleCriteriaFactory.Create().ContainsItem(text))
+                if (Resources.Affix.ContainsItem(text))
                 {
-                    affixes.Add((AffixItem)DatabaseRuleLoader.Load(TitleCriteriaFactory.Create(), text).DBItem);
+                    affixes.Add((AffixItem)DatabaseRuleLoader.Load(Resources.Affix, text).DBItem);
                     continue;
                 }
                 // An affix with no dictionary match still gets an item built from its own text, so
