@@ -9,7 +9,6 @@ using SydaVan.Core.Burst.Resources;
 
 namespace SydaVan.Core.Burst
 {
-    internal static class StringArrayJoiner { public static string rjs(string[] parts) => string.Concat(parts); }
     internal static class ItemLoader { public static DictionaryDBItem Load(DictionaryDBItemMatch match) => match; }
     internal static class ItemNameProvider { public static string rma(DictionaryDBItem item) => item.Value; }
     internal static class xu { public static string rpl(CountryItem item) => item.Styles; }
@@ -44,7 +43,6 @@ namespace SydaVan.Core.Burst
         public static bool Matches(string a, string b) => string.Equals(a, b);
     }
     internal static class Str { public static bool Equals(string a, string b) => string.Equals(a, b); }
-    internal static class MessageFormatter2 { public static string FormatMessage(string text, string detail) => string.Concat(text, detail); }
     internal static class NaturalCaser { public static string ToNaturalCase(string text) => text.CamelCase(); }
     internal static class GlobalFunctions
     {

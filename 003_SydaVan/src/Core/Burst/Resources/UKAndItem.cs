@@ -12,6 +12,6 @@ namespace SydaVan.Core.Burst.Resources
             ValueNaturalCased = NaturalCaser.ToNaturalCase(Value);
         }
 
-        public override string ToString() => MessageFormatter2.FormatMessage(Value, StringTable.Lookup(28587));
+        public override string ToString() => string.Concat(Value, StringTable.Lookup(28587));
     }
 }

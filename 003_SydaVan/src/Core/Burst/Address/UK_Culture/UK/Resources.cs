@@ -182,7 +182,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
             ConnectionPasswordSetter.SetPassword(db, DB.password);
           ConnectionOpener.Open(db);
         }
-        catch (Exception) { throw ExceptionFactory3.Create(MessageFormatter2.FormatMessage(StringTable.Lookup(26103), Info.DBPAth)); }
+        catch (Exception) { throw ExceptionFactory3.Create(string.Concat(StringTable.Lookup(26103), Info.DBPAth)); }
         // The basic info row is read first, so a database without it fails before the word lists
         // are loaded.
         LoadBasicResources(db);

@@ -90,7 +90,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 				for (int r = 0; r < allocations.Length; r++)
 				{
 					allocation = allocations[r];
-					ruleKey = MessageFormatter2.FormatMessage(StringTable.Lookup(19853), allocation);
+					ruleKey = string.Concat(StringTable.Lookup(19853), allocation);
 					// Lines are taken in order only while each line rule has an entry in the rule
 					// table; the first miss ends the role block.
 					if (!AffixMatcher.rkq(ResourceProvider.tmk(), ruleKey))
