@@ -26,12 +26,6 @@ namespace SydaVan.Core.Burst
         public static string Normalize(string text) => text.NameCase();
     }
     internal static class WordNameResolver { public static string rme(string text) => text.CamelCase(); }
-    internal static class StringNormalizer
-    {
-        public static string qxo(string text) => text.ToUpper();
-        public static string ToUpper(string text) => text.ToUpper();
-        public static string Normalize(string text) => text.ToUpper();
-    }
     internal static class BuilderText
     {
         public static string qsw(DictionaryDBItem item) => item.Value;

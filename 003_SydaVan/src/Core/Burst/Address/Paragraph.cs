@@ -145,7 +145,7 @@ namespace SydaVan.Core.Burst.Address
 					// Trace items carry a country number, not a country. The number is normalised
 					// and looked up in the English country list.
 					if(c.DictionaryType == DictionaryType.UKCountryTraceElement || c.DictionaryType == DictionaryType.UKCountryTracePostcode)
-						return (CountryItem)Resources.Country[StringNormalizer.Normalize(((CountryTraceElementItem)item).CountryNumber)];
+						return (CountryItem)Resources.Country[((CountryTraceElementItem)item).CountryNumber.ToUpper()];
 					return (CountryItem)item;
 				}
 			}

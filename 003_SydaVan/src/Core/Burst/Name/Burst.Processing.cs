@@ -75,7 +75,7 @@ namespace SydaVan.Core.Burst.Name
                 }
                 else
                 {
-                    builder.Append(StringNormalizer.Normalize(affix.Tidied));
+                    builder.Append(affix.Tidied.ToUpper());
                 }
                 builder.Append(' ');
             }

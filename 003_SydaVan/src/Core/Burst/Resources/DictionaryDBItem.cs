@@ -186,7 +186,7 @@ namespace SydaVan.Core.Burst.Resources
 			}
 			// The upper-cased form is built for every dictionary type, whichever branch produced
 			// the natural-cased form.
-			ValueUpperCased = StringNormalizer.qxo(ItemNameProvider.rma(this));
+			ValueUpperCased = ItemNameProvider.rma(this).ToUpper();
 
 		}
 		

@@ -27,7 +27,7 @@ namespace SydaVan.Core.Burst.Resources
             base(fields, 1, 5, DictionaryType.Title)
         {
             // Both cased forms of the base are computed once here, not on each property read.
-            baseUpperCased = StringNormalizer.ToUpper(Base);
+            baseUpperCased = Base.ToUpper();
             baseNaturalCased = NameNormalizer.Normalize(Base);
         }
 
