@@ -31,12 +31,6 @@ namespace SydaVan.Core.Burst
         public static string qsw(DictionaryDBItem item) => item.Value;
         public static string Clean(string text) => text == null ? null : text.Trim();
     }
-    internal static class StringComparer2
-    {
-        public static bool AreEqual(string a, string b) => string.Equals(a, b);
-        public static bool Matches(string a, string b) => string.Equals(a, b);
-    }
-    internal static class Str { public static bool Equals(string a, string b) => string.Equals(a, b); }
     internal static class NaturalCaser { public static string ToNaturalCase(string text) => text.CamelCase(); }
     internal static class GlobalFunctions
     {

@@ -65,7 +65,7 @@ namespace SydaVan.Core.Burst.Name
             affixes.Sort(new System.Comparison<AffixItem>(this.CompareAffixes));
             foreach (AffixItem affix in affixes)
             {
-                if (dropMilitary && StringComparer2.Matches(affix.Merit, StringTable.Lookup(25799)))
+                if (dropMilitary && string.Equals(affix.Merit, StringTable.Lookup(25799)))
                 {
                     continue;
                 }

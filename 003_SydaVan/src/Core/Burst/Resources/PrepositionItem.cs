@@ -30,7 +30,7 @@ namespace SydaVan.Core.Burst.Resources
             {
                 // Each flag is true only when its field matches the looked-up marker text; any
                 // other value, including an empty one, reads as false.
-                return StringComparer2.AreEqual(Fields[3], StringTable.Lookup(27944));
+                return string.Equals(Fields[3], StringTable.Lookup(27944));
             }
         }
 
@@ -38,7 +38,7 @@ namespace SydaVan.Core.Burst.Resources
         {
             get
             {
-                return StringComparer2.AreEqual(Fields[4], StringTable.Lookup(27958));
+                return string.Equals(Fields[4], StringTable.Lookup(27958));
             }
         }
 
@@ -46,7 +46,7 @@ namespace SydaVan.Core.Burst.Resources
         {
             get
             {
-                return StringComparer2.AreEqual(Fields[5], StringTable.Lookup(27952));
+                return string.Equals(Fields[5], StringTable.Lookup(27952));
             }
         }
 
@@ -54,7 +54,7 @@ namespace SydaVan.Core.Burst.Resources
         {
             get
             {
-                return StringComparer2.AreEqual(Fields[6], StringTable.Lookup(28400));
+                return string.Equals(Fields[6], StringTable.Lookup(28400));
             }
         }
 

@@ -456,7 +456,7 @@ namespace SydaVan.Core.Burst.Resources
                     // A null filter loads every row. Otherwise a row is kept only when the field
                     // at fieldNumberToFilter equals the filter. A row with too few fields throws
                     // IndexOutOfRangeException.
-                    if ((filter == null) || Str.Equals(Fields[fieldNumberToFilter], filter))
+                    if ((filter == null) || string.Equals(Fields[fieldNumberToFilter], filter))
                     {
                         DictionaryDBItem dbItem = CreateDBItem(Fields);
 
