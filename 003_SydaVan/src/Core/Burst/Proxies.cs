@@ -13,7 +13,6 @@ namespace SydaVan.Core.Burst
     internal static class ItemNameProvider { public static string rma(DictionaryDBItem item) => item.Value; }
     internal static class xu { public static string rpl(CountryItem item) => item.Styles; }
     internal static class xv { public static string rpn(CountryItem item) => item.Code; }
-    internal static class CharCodeConverter { public static int rly(string text) => int.Parse(text); }
     internal static class ExceptionFactory3
     {
         public static Exception raw(string message) => new ArgumentException(message);

@@ -25,7 +25,7 @@ namespace SydaVan.Core.Burst.Resources
 			get	
 			{
 				// The ID is always taken from the first field, whatever the key position.
-				return CharCodeConverter.rly(Fields[0]);
+				return int.Parse(Fields[0]);
 			}
 		}
 
