@@ -13,11 +13,6 @@ namespace SydaVan.Core.Burst
     internal static class ItemNameProvider { public static string rma(DictionaryDBItem item) => item.Value; }
     internal static class xu { public static string rpl(CountryItem item) => item.Styles; }
     internal static class xv { public static string rpn(CountryItem item) => item.Code; }
-    internal static class ExceptionFactory3
-    {
-        public static Exception raw(string message) => new ArgumentException(message);
-        public static Exception Create(string message) => new ArgumentException(message);
-    }
     internal static class vn { public static ResourceDictionary rky(DictionaryType type) => new ResourceDictionary(type); }
     internal static class NameNormalizer
     {
@@ -120,7 +115,6 @@ namespace SydaVan.Core.Burst
         }
     }
 
-    internal static class ExceptionWrapper { public static Exception WrapException(string message, Exception inner) => new Exception(message, inner); }
     internal static class EnumeratorDisposer
     {
         public static void qnk(IDisposable disposable) => disposable.Dispose();

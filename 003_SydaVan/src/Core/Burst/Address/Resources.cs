@@ -134,7 +134,7 @@ namespace SydaVan.Core.Burst.Address
                 {
                     // Open failures are rethrown with the connection string in the message and the
                     // original exception kept as the inner one.
-                    throw ExceptionWrapper.WrapException(string.Concat(StringTable.Lookup(25569), KeyFile2.ConnectionString), ex);
+                    throw new Exception(string.Concat(StringTable.Lookup(25569), KeyFile2.ConnectionString), ex);
                 }
                 m_Country = ResourceDictionary.Load(cMono, StringTable.Lookup(25484), DictionaryType.Country);
                 // Prepare must run before Get, since the dependency dictionary is taken from the

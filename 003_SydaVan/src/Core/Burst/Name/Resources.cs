@@ -298,7 +298,7 @@ namespace SydaVan.Core.Burst.Name
         {
           // The open failure is rethrown with the database path in the message; the original
           // exception is kept as the inner exception.
-          throw ExceptionWrapper.WrapException(string.Concat(StringTable.Lookup(24690), DB.GetDatasource()), inner);
+          throw new Exception(string.Concat(StringTable.Lookup(24690), DB.GetDatasource()), inner);
         }
         // Every dictionary is read over this one open connection, so all loads must stay inside
         // this try block, ahead of the finally that releases it.
@@ -343,7 +343,7 @@ namespace SydaVan.Core.Burst.Name
       {
         // Any failure to find either title entry is wrapped with its own message and stops type
         // initialisation.
-        throw ExceptionWrapper.WrapException(StringTable.Lookup(24913), innerException);
+        throw new Exception(StringTable.Lookup(24913), innerException);
       }
     }
   }

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO.Compression;
 using System.Linq;
@@ -162,7 +163,7 @@ namespace SydaVan.Core.Burst.Resources
 		{
 			if( fields.Length != fieldsLength )
 			{
-				throw ExceptionFactory3.raw(StringTable.Lookup(28043));
+				throw new ArgumentException(StringTable.Lookup(28043));
 			}
 			
 			// Fields, type and key position must all be set here, because the cased-form calls

@@ -397,7 +397,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
             // length.
             if (types.Length != dicts.Length)
             {
-                throw ExceptionFactory3.Create(StringTable.Lookup(30787));
+                throw new ArgumentException(StringTable.Lookup(30787));
             }
             current = sentence.FirstWord<Word>();
 

@@ -182,7 +182,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
             ConnectionPasswordSetter.SetPassword(db, DB.password);
           ConnectionOpener.Open(db);
         }
-        catch (Exception) { throw ExceptionFactory3.Create(string.Concat(StringTable.Lookup(26103), Info.DBPAth)); }
+        catch (Exception) { throw new ArgumentException(string.Concat(StringTable.Lookup(26103), Info.DBPAth)); }
         // The basic info row is read first, so a database without it fails before the word lists
         // are loaded.
         LoadBasicResources(db);
@@ -343,7 +343,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
       }
       catch
       {
-        throw ExceptionFactory3.Create(StringTable.Lookup(31103));
+        throw new ArgumentException(StringTable.Lookup(31103));
       }
     }
 

@@ -381,7 +381,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 							// An unknown rule letter throws with the letter and the whole rule, so
 							// every new letter in the rule tables needs a case here.
 							default:
-								throw ExceptionFactory3.raw(string.Concat(new string[] { StringTable.Lookup(20052), ch.ToString(), StringTable.Lookup(20071), CBrule, StringTable.Lookup(20074) }));
+								throw new ArgumentException(string.Concat(new string[] { StringTable.Lookup(20052), ch.ToString(), StringTable.Lookup(20071), CBrule, StringTable.Lookup(20074) }));
 					}
 					el_last = el;
 					// Line breaks use no word, so the word is only moved on for real rule letters.
