@@ -115,11 +115,6 @@ namespace SydaVan.Core.Burst
         }
     }
 
-    internal static class EnumeratorDisposer
-    {
-        public static void qnk(IDisposable disposable) => disposable.Dispose();
-        public static void Dispose(IDisposable disposable) => disposable.Dispose();
-    }
     internal static class StringBuilderExtensions
     {
         public static void TrimEnd(ref StringBuilder builder, char c) => Case.TrimRightChars(ref builder, c);

@@ -27,7 +27,7 @@ namespace SydaVan.Core.Burst.Name {
             } finally {
                 // The enumerator is disposed even when the loop returns early.
                 if (words != null) {
-                    EnumeratorDisposer.qnk(words);
+                    words.Dispose();
                 }
             }
             return false;

@@ -327,7 +327,7 @@ namespace SydaVan.Core.Burst.Name
         // later dictionaries null.
         if (sQLiteConnection != null)
         {
-          EnumeratorDisposer.qnk(sQLiteConnection);
+          sQLiteConnection.Dispose();
         }
       }
       // Runs after the connection is released, because it reads only from the title dictionary

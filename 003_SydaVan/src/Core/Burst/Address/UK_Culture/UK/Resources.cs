@@ -301,7 +301,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
         // The connection is disposed on every path, including after a failed open, so a failed
         // load does not leave the database file held open.
         if (db != null)
-          EnumeratorDisposer.Dispose(db);
+          db.Dispose();
       }
       // The array holds seven sets, one for each index. Indexes 4, 5 and 6 are built from the same
       // string, so those positions accept the same characters.
