@@ -9,7 +9,6 @@ using SydaVan.Core.Burst.Resources;
 
 namespace SydaVan.Core.Burst
 {
-    internal static class ItemLoader { public static DictionaryDBItem Load(DictionaryDBItemMatch match) => match; }
     internal static class ItemNameProvider { public static string rma(DictionaryDBItem item) => item.Value; }
     internal static class xu { public static string rpl(CountryItem item) => item.Styles; }
     internal static class xv { public static string rpn(CountryItem item) => item.Code; }

@@ -83,9 +83,9 @@ namespace SydaVan.Core.Burst.Name
         {
             get
             {
-                // Each property reads a fixed slot of matches and casts the loaded item, so a slot
+                // Each property reads a fixed slot of matches and casts the item it holds, so a slot
                 // must always hold the dictionary type its property expects, or the cast throws.
-                return (ForenameItem)ItemLoader.Load(matches[3]);
+                return (ForenameItem)matches[3];
             }
         }
 
@@ -93,7 +93,7 @@ namespace SydaVan.Core.Burst.Name
         {
             get
             {
-                return (HazardItem)ItemLoader.Load(matches[0]);
+                return (HazardItem)matches[0];
             }
         }
 
@@ -101,7 +101,7 @@ namespace SydaVan.Core.Burst.Name
         {
             get
             {
-                return (NoiseItem)ItemLoader.Load(matches[4]);
+                return (NoiseItem)matches[4];
             }
         }
 
@@ -109,7 +109,7 @@ namespace SydaVan.Core.Burst.Name
         {
             get
             {
-                return (AndItem)ItemLoader.Load(matches[5]);
+                return (AndItem)matches[5];
             }
         }
 
@@ -117,7 +117,7 @@ namespace SydaVan.Core.Burst.Name
         {
             get
             {
-                return (TitleItem)ItemLoader.Load(matches[6]);
+                return (TitleItem)matches[6];
             }
         }
 
@@ -125,7 +125,7 @@ namespace SydaVan.Core.Burst.Name
         {
             get
             {
-                return (AffixItem)ItemLoader.Load(matches[2]);
+                return (AffixItem)matches[2];
             }
         }
 
@@ -133,7 +133,7 @@ namespace SydaVan.Core.Burst.Name
         {
             get
             {
-                return (PrepositionItem)ItemLoader.Load(matches[8]);
+                return (PrepositionItem)matches[8];
             }
         }
 
@@ -141,7 +141,7 @@ namespace SydaVan.Core.Burst.Name
         {
             get
             {
-                return (TerritoryItem)ItemLoader.Load(matches[9]);
+                return (TerritoryItem)matches[9];
             }
         }
 
@@ -149,7 +149,7 @@ namespace SydaVan.Core.Burst.Name
         {
             get
             {
-                return (SurnameItem)ItemLoader.Load(matches[10]);
+                return (SurnameItem)matches[10];
             }
         }
 
@@ -157,7 +157,7 @@ namespace SydaVan.Core.Burst.Name
         {
             get
             {
-                return (ContentiousItem)ItemLoader.Load(matches[11]);
+                return (ContentiousItem)matches[11];
             }
         }
 
@@ -422,7 +422,7 @@ namespace SydaVan.Core.Burst.Name
                         word,
                         searchWord,
                         this.OffsetInSentence,
-                        ItemLoader.Load(matches[8]));
+                        matches[8]);
                 }
                 else
                 {
@@ -430,7 +430,7 @@ namespace SydaVan.Core.Burst.Name
                         word,
                         searchWord,
                         this.OffsetInSentence,
-                        ItemLoader.Load(matches[10]));
+                        matches[10]);
                 }
             }
             else if (type != DictionaryType.None)
@@ -443,7 +443,7 @@ namespace SydaVan.Core.Burst.Name
                     word,
                     searchWord,
                     this.OffsetInSentence,
-                    ItemLoader.Load(matches[convertedResourceType]));
+                    matches[convertedResourceType]);
             }
             else
             {
