@@ -9,9 +9,6 @@ using SydaVan.Core.Burst.Resources;
 
 namespace SydaVan.Core.Burst
 {
-    internal static class ItemNameProvider { public static string rma(DictionaryDBItem item) => item.Value; }
-    internal static class xu { public static string rpl(CountryItem item) => item.Styles; }
-    internal static class xv { public static string rpn(CountryItem item) => item.Code; }
     internal static class vn { public static ResourceDictionary rky(DictionaryType type) => new ResourceDictionary(type); }
     internal static class NameNormalizer
     {
@@ -21,7 +18,6 @@ namespace SydaVan.Core.Burst
     internal static class WordNameResolver { public static string rme(string text) => text.CamelCase(); }
     internal static class BuilderText
     {
-        public static string qsw(DictionaryDBItem item) => item.Value;
         public static string Clean(string text) => text == null ? null : text.Trim();
     }
     internal static class NaturalCaser { public static string ToNaturalCase(string text) => text.CamelCase(); }

@@ -35,7 +35,7 @@ namespace SydaVan.Core.Burst.Resources
 
         public override string ToString()
         {
-            return string.Concat(new string[] { ItemNameProvider.rma(this), "\t", xu.rpl(this), "\t", xv.rpn(this) });
+            return string.Concat(new string[] { this.Value, "\t", this.Styles, "\t", this.Code });
         }
     }
 }

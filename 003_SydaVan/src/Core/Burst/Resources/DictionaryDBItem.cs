@@ -179,15 +179,15 @@ namespace SydaVan.Core.Burst.Resources
 			// dictionary type goes through the word resolver.
 			if( type == DictionaryType.Forename || type == DictionaryType.Territory || type == DictionaryType.Surname)
 			{
-				ValueNaturalCased = NameNormalizer.rmc(ItemNameProvider.rma(this));
+				ValueNaturalCased = NameNormalizer.rmc(this.Value);
 			}
 			else
 			{
-				ValueNaturalCased = WordNameResolver.rme(ItemNameProvider.rma(this));
+				ValueNaturalCased = WordNameResolver.rme(this.Value);
 			}
 			// The upper-cased form is built for every dictionary type, whichever branch produced
 			// the natural-cased form.
-			ValueUpperCased = ItemNameProvider.rma(this).ToUpper();
+			ValueUpperCased = this.Value.ToUpper();
 
 		}
 		
@@ -215,7 +215,7 @@ namespace SydaVan.Core.Burst.Resources
 			// A null item converts to a null string instead of throwing.
 			if( item != null )
 			{
-				return BuilderText.qsw(item);
+				return item.Value;
 			}
 			return null;
 		}
