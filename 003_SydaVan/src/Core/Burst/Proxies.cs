@@ -9,7 +9,6 @@ using SydaVan.Core.Burst.Resources;
 
 namespace SydaVan.Core.Burst
 {
-    internal static class vn { public static ResourceDictionary rky(DictionaryType type) => new ResourceDictionary(type); }
     internal static class NameNormalizer
     {
         public static string rmc(string text) => text.NameCase();
@@ -27,10 +26,6 @@ namespace SydaVan.Core.Burst
         public static string Left(string text, int length) => text.Substring(0, length);
     }
     internal static class ExceptionStrings { public const string TooShort = "A split or join entry must have two characters."; }
-    internal static class StringMatchRuleItem
-    {
-        public static DictionaryDBItem CreateFromSQLTable(string[] fields, int keyPosition, int fieldsLength, DictionaryType type) => new DictionaryDBItem(fields, keyPosition, fieldsLength, type);
-    }
     internal static class ContextProvider { public static ResourceDictionary GetCurrent() => Name.Resources.Contentious; }
     internal static class SurnamePrefixMatcher { public static bool IsDefinite(ResourceDictionary dictionary, string word) => dictionary != null && dictionary.Contains(word); }
 

@@ -173,7 +173,7 @@ namespace SydaVan.Core.Burst.Resources
 			_FieldsLength = fieldsLength;
 			_KeyPosition = keyPosition;
 			// Runs before the cased forms are built, so it cannot depend on them.
-			NextItems = vn.rky(type);
+			NextItems = new ResourceDictionary(type);
 			
 			// Forename, Territory and Surname values go through the name normaliser; every other
 			// dictionary type goes through the word resolver.

@@ -350,7 +350,7 @@ namespace SydaVan.Core.Burst.Resources
                 case DictionaryType.UKAnd:
                     // The two numbers passed in pick the fields StringMatchRuleItem reads. UKAnd
                     // and UKC4 pass 1 and 3, while UKLevel1 passes 1 and 2.
-                    ret = StringMatchRuleItem.CreateFromSQLTable(Fields, 1, 3, DictionaryType);
+                    ret = new DictionaryDBItem(Fields, 1, 3, DictionaryType);
                     ret.addressToken = '⋅';
                     break;
 
@@ -363,7 +363,7 @@ namespace SydaVan.Core.Burst.Resources
                     break;
 
                 case DictionaryType.UKLevel1:
-                    ret = StringMatchRuleItem.CreateFromSQLTable(Fields, 1, 2, DictionaryType);
+                    ret = new DictionaryDBItem(Fields, 1, 2, DictionaryType);
                     break;
 
                 case DictionaryType.UKCountryTraceElement:
@@ -376,7 +376,7 @@ namespace SydaVan.Core.Burst.Resources
                     break;
 
                 case DictionaryType.UKC4:
-                    ret = StringMatchRuleItem.CreateFromSQLTable(Fields, 1, 3, DictionaryType);
+                    ret = new DictionaryDBItem(Fields, 1, 3, DictionaryType);
                     break;
 
                 case DictionaryType.UKCompanyKnown:
