@@ -9,17 +9,10 @@ using SydaVan.Core.Burst.Resources;
 
 namespace SydaVan.Core.Burst
 {
-    internal static class NameNormalizer
-    {
-        public static string rmc(string text) => text.NameCase();
-        public static string Normalize(string text) => text.NameCase();
-    }
-    internal static class WordNameResolver { public static string rme(string text) => text.CamelCase(); }
     internal static class BuilderText
     {
         public static string Clean(string text) => text == null ? null : text.Trim();
     }
-    internal static class NaturalCaser { public static string ToNaturalCase(string text) => text.CamelCase(); }
     internal static class GlobalFunctions
     {
         public static string Right(string text, int length) => text.Substring(text.Length - length);

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO.Compression;
 using System.Linq;
 using static SydaVan.Core.Burst.Name.Word;
+using SydaVan.Core.Burst.Base;
 using SydaVan.Core.Burst.Resources;
 using SydaVan.Core.PAF.Indexes;
 
@@ -179,11 +180,11 @@ namespace SydaVan.Core.Burst.Resources
 			// dictionary type goes through the word resolver.
 			if( type == DictionaryType.Forename || type == DictionaryType.Territory || type == DictionaryType.Surname)
 			{
-				ValueNaturalCased = NameNormalizer.rmc(this.Value);
+				ValueNaturalCased = this.Value.NameCase();
 			}
 			else
 			{
-				ValueNaturalCased = WordNameResolver.rme(this.Value);
+				ValueNaturalCased = this.Value.CamelCase();
 			}
 			// The upper-cased form is built for every dictionary type, whichever branch produced
 			// the natural-cased form.

@@ -1,5 +1,6 @@
 using System.Linq;
 using SydaVan.Core.Burst.Name;
+using SydaVan.Core.Burst.Base;
 
 namespace SydaVan.Core.Burst.Resources
 {
@@ -28,7 +29,7 @@ namespace SydaVan.Core.Burst.Resources
         {
             // Both cased forms of the base are computed once here, not on each property read.
             baseUpperCased = Base.ToUpper();
-            baseNaturalCased = NameNormalizer.Normalize(Base);
+            baseNaturalCased = Base.NameCase();
         }
 
         public override string ToString()

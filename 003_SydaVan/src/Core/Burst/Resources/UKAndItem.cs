@@ -1,3 +1,5 @@
+using SydaVan.Core.Burst.Base;
+
 namespace SydaVan.Core.Burst.Resources
 {
     public class UKAndItem : DictionaryDBItem
@@ -9,7 +11,7 @@ namespace SydaVan.Core.Burst.Resources
             addressToken = 'M';
             // The natural-cased form is computed once here, from the value column the base
             // constructor has already stored.
-            ValueNaturalCased = NaturalCaser.ToNaturalCase(Value);
+            ValueNaturalCased = Value.CamelCase();
         }
 
         public override string ToString() => string.Concat(Value, StringTable.Lookup(28587));
