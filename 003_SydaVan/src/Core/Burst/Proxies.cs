@@ -124,10 +124,7 @@ namespace SydaVan.Core.Burst
         public static bool ContainsAny(this string text, Set set) => set & text;
         public static bool IsExisting(this string text, Set set) => set & text;
         public static string RemoveDuplicates(this string text, char character) => Functions.RemoveDuplicates(text, character);
-        public static string NormalizedNameCase(this string text) => text.NameCase();
-        public static string ResolvedWordCase(this string text) => text.CamelCase();
         public static WordMatch Match(this ResourceDictionary dictionary, string key) => dictionary[key];
         public static WordMatch Index(this List<WordMatch> items, int index) => items[index];
-        public static string ToNaturalCase(this string text) => text.CamelCase();
     }
 }

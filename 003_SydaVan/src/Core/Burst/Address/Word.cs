@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using SydaVan.Core.Burst.Base;
 
 namespace SydaVan.Core.Burst.Address {
     /// <summary>
@@ -250,7 +251,7 @@ namespace SydaVan.Core.Burst.Address {
                 return b.ToString().ToUpper();
             }
 
-            return b.ToString().ToNaturalCase();
+            return b.ToString().CamelCase();
         }
 
         internal string GetCasedText(Styling Styling) {

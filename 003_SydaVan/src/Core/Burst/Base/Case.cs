@@ -355,9 +355,9 @@ namespace SydaVan.Core.Burst.Base {
 							returnName = w.MatchSets[(int)type].BaseItem.ValueUpperCased;
 						}
 					} else if (type == DictionaryType.Surname || type == DictionaryType.Territory) {
-						returnName = natural ? w.Text.NormalizedNameCase() : w.Text.ToUpper();
+						returnName = natural ? w.Text.NameCase() : w.Text.ToUpper();
 					} else {
-						returnName = natural ? w.Text.ResolvedWordCase() : w.Text.ToUpper();
+						returnName = natural ? w.Text.CamelCase() : w.Text.ToUpper();
 					}
 					break;
 				default:

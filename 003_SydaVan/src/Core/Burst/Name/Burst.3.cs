@@ -192,7 +192,7 @@ namespace SydaVan.Core.Burst.Name
 						// In the cleansed casings, a title known to the dictionary uses its stored
 						// text, and an unknown one is recased from the raw input.
 						case Styling.CasingType.AsSupplied: finalList.Append(element.Crude); break;  // Leave the title as baked !!
-						case Styling.CasingType.CleansedNatural: if (titleItem != null) { finalList.Append(titleItem.TitleText); } else { finalList.Append(element.Crude.ToNaturalCase()); } break;  // Make sure it's natural cased.
+						case Styling.CasingType.CleansedNatural: if (titleItem != null) { finalList.Append(titleItem.TitleText); } else { finalList.Append(element.Crude.CamelCase()); } break;  // Make sure it's natural cased.
 						case Styling.CasingType.CleansedUpper: if (titleItem != null) { finalList.Append(titleItem.UpperText); } else { finalList.Append(element.Crude.ToUpper()); } break; // Any errors should give uppercase - highlight them - some relevant due to obtuse codes.
 					}
 				}
