@@ -49,7 +49,7 @@ namespace SydaVan.Core.Burst.Resources
 				if(splitFile	==false)
 				{
 					// Join entries swap the two characters, for example "AB" gives "BA".
-					replaceValue  = GlobalFunctions.Right(ValueUpperCased,1)+GlobalFunctions.Left(ValueUpperCased,1);
+					replaceValue  = ValueUpperCased.Substring(ValueUpperCased.Length - 1)+ValueUpperCased.Substring(0, 1);
 
 				}
 				else
