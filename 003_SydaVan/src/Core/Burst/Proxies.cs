@@ -13,7 +13,6 @@ namespace SydaVan.Core.Burst
     {
         public static string Clean(string text) => text == null ? null : text.Trim();
     }
-    internal static class ExceptionStrings { public const string TooShort = "A split or join entry must have two characters."; }
     internal static class ContextProvider { public static ResourceDictionary GetCurrent() => Name.Resources.Contentious; }
     internal static class SurnamePrefixMatcher { public static bool IsDefinite(ResourceDictionary dictionary, string word) => dictionary != null && dictionary.Contains(word); }
 

@@ -42,7 +42,7 @@ namespace SydaVan.Core.Burst.Resources
 			// end.
 			if(ValueUpperCased.Length!=2)
 			{
-				throw new Exception(ExceptionStrings.TooShort);			
+				throw new Exception("A split or join entry must have two characters.");			
 			}
 			else
 			{
