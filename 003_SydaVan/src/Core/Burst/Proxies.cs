@@ -13,8 +13,6 @@ namespace SydaVan.Core.Burst
     {
         public static string Clean(string text) => text == null ? null : text.Trim();
     }
-    internal static class ContextProvider { public static ResourceDictionary GetCurrent() => Name.Resources.Contentious; }
-    internal static class SurnamePrefixMatcher { public static bool IsDefinite(ResourceDictionary dictionary, string word) => dictionary != null && dictionary.Contains(word); }
 
     internal static class Character
     {

@@ -72,9 +72,9 @@ namespace SydaVan.Core.Burst.Resources
 
             if (Surname)
             {
-                // The definite check depends on the current context, so the same row may classify
-                // differently under another context.
-                if (SurnamePrefixMatcher.IsDefinite(ContextProvider.GetCurrent(), Value))
+                // The prefix is definite only when the contentious dictionary is loaded and holds
+                // the word.
+                if (Name.Resources.Contentious != null && Name.Resources.Contentious.Contains(Value))
                 {
                     wordType = WordTypes.DefinateSurnamePrefix;
                 }
