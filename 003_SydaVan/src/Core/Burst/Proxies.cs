@@ -26,21 +26,6 @@ namespace SydaVan.Core.Burst
         public static bool IsPunctuation(Base.Word word) => word.IsPunctuation;
         public class BavException : Exception { public BavException(string message, Exception inner) : base(message, inner) { } }
     }
-    internal static class ResourceDictionaries { public static ResourceDictionary MissSpellings => Resources.Resources.MissSpell; }
-    internal static class ResourceSets
-    {
-        public static Set Split => Name.Resources.Split;
-        public static Set Keep => Name.Resources.SplitKeep;
-        public static Set Attached => Name.Resources.SplitAttached;
-    }
-    internal static class BASE18n
-    {
-        internal static class Matching { internal static class English { internal static class Address { public static HazardsDictionary AddressResourceDictionary() => Resources.Resources.Hazard; } } }
-    }
-    internal static class Host
-    {
-        internal static class Application { internal static class English { internal static class Address { public static Set Exclusions() => Character.Punctuation; } } }
-    }
     internal static class ListEngine { public static string BavToString(Base.Sentence sentence) => string.Join(" ", sentence.Select(w => w.Value)); }
     internal static class Cnvrt { public static string ToString(string text) => text; }
     internal static class Words

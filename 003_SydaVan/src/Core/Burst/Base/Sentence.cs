@@ -641,12 +641,12 @@ namespace SydaVan.Core.Burst.Base
             for (int index = 0; index < Length; index++)
             {
                 Word thisWord = this[index];
-                if (ResourceDictionaries.MissSpellings.ContainsKey(thisWord.Value))
+                if (Resources.Resources.MissSpell.ContainsKey(thisWord.Value))
                 {
-                    MissSpellItem missSpelling = (MissSpellItem)ResourceDictionaries.MissSpellings[thisWord.Value].DBItem;
+                    MissSpellItem missSpelling = (MissSpellItem)Resources.Resources.MissSpell[thisWord.Value].DBItem;
                     // The correction is split with the same sets as the input, so one misspelling
                     // can expand into several words.
-                    Sentence correction = new Sentence(missSpelling.CorrectedValue, ResourceSets.Split, ResourceSets.Keep, ResourceSets.Attached);
+                    Sentence correction = new Sentence(missSpelling.CorrectedValue, Name.Resources.Split, Name.Resources.SplitKeep, Name.Resources.SplitAttached);
                     int wordCount = 0;
                     foreach (Word correctedWord in correction)
                     {
@@ -712,7 +712,7 @@ namespace SydaVan.Core.Burst.Base
                     thisWord = wordEnum.Current;
                     // The status stays NotChecked until this method runs. Characters in the
                     // exclusion set are ignored when matching hazards.
-                    dictionaryMatchLength = MatchWordInSet(thisWord, BASE18n.Matching.English.Address.AddressResourceDictionary(), out dictionaryItem, Host.Application.English.Address.Exclusions());
+                    dictionaryMatchLength = MatchWordInSet(thisWord, Resources.Resources.Hazard, out dictionaryItem, Character.Punctuation);
                     if (dictionaryMatchLength > 0)
                     {
                         ApplyDictionaryEntry(thisWord, DictionaryType.Hazards, dictionaryItem, dictionaryMatchLength);
@@ -733,7 +733,7 @@ namespace SydaVan.Core.Burst.Base
                         // Exceptions are only searched when at least one hazard was found. Because
                         // hazard slots always overwrite, an exception match replaces the hazard
                         // match on those words.
-                        exceptionMatchLength = MatchWordInDictionary(thisWord, BASE18n.Matching.English.Address.AddressResourceDictionary().Exceptions, out dictionaryItem);
+                        exceptionMatchLength = MatchWordInDictionary(thisWord, Resources.Resources.Hazard.Exceptions, out dictionaryItem);
                         if (exceptionMatchLength > 0)
                         {
                             ApplyDictionaryEntry(thisWord, DictionaryType.Hazards, dictionaryItem, exceptionMatchLength);
