@@ -33,17 +33,8 @@ namespace SydaVan.Core.Burst
         public static List<WordMatch> BaseWords(string text, Set split, Set keep, Set attached) => Functions.StringSplit(text, split, keep, attached).Select(w => new WordMatch(w.Value, DictionaryType.None)).ToList();
     }
     internal static class IBlckFrm { public const string Space = ", "; }
-    internal static class CharSet { public static Set Alpha() => Resources.Resources.Alphas; }
-    internal static class NumericSet { public static Set Digits() => Resources.Resources.Numerics; }
-    internal static class NumericEquivalentSet { public static Set Chars() => Resources.Resources.NumericsEquivalent; }
-    internal static class NumericRangeSet { public static Set Chars() => Resources.Resources.NumericsFlats; }
     internal static class DictionaryResource { public static ResourceDictionary Locations => Address.UK_Culture.UK.Resources.UKNumericFormats; }
     internal static class CharReader2 { public static char PatternOf(string text) => Functions.GetUKNumericPattern(text); }
-    internal static class NameCaseData
-    {
-        public static ResourceDictionary CompanyEndingsSet => Resources.Resources.TLD;
-        public static Set PunctuationSet => Name.Resources.Punctuations;
-    }
 
     internal static class DatabaseRuleLoader
     {

@@ -129,7 +129,7 @@ namespace SydaVan.Core.Burst.Base {
 			// lowers the whole text.
 			j = words.IndexOf('.');
 			test = j != -1;
-			if (test && NameCaseData.CompanyEndingsSet.ContainsEntryAt(words, j)) {
+			if (test && Resources.Resources.TLD.ContainsEntryAt(words, j)) {
 				Result = words.ToLower();
 			} else {
 				Result = CamelCase(words, 'C', startIndex);
@@ -212,12 +212,12 @@ namespace SydaVan.Core.Burst.Base {
 		public static void SBAdd(ref StringBuilder sb, string thisWord) {
 			// A leading punctuation mark first strips trailing copies of itself and of the
 			// looked-up characters from the buffer, so repeats do not pile up.
-			if (NameCaseData.PunctuationSet.Contains(thisWord[0])) {
+			if (Name.Resources.Punctuations.Contains(thisWord[0])) {
 				TrimRightChars(ref sb, StringTable.Lookup(25251) + thisWord[0]);
 			}
 			// Single-character words keep the spaces before them; longer words are joined straight
 			// onto preceding punctuation.
-			if (thisWord.Length > 1 && NameCaseData.PunctuationSet.Contains(RightMostNonSpace(ref sb))) {
+			if (thisWord.Length > 1 && Name.Resources.Punctuations.Contains(RightMostNonSpace(ref sb))) {
 				TrimRightChars(ref sb, ' ');
 			}
 			sb.Append(thisWord);

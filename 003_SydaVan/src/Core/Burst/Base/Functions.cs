@@ -154,16 +154,16 @@ namespace SydaVan.Core.Burst.Base
                 while (pos < str.Length && pos >= 0)
                 {
                     searchChar = str[pos];
-                    if (isFirst && CharSet.Alpha().Contains(searchChar))
+                    if (isFirst && Resources.Resources.Alphas.Contains(searchChar))
                     {
                         foundAlpha = true;
                     }
-                    else if (foundAlpha && !CharSet.Alpha().Contains(searchChar))
+                    else if (foundAlpha && !Resources.Resources.Alphas.Contains(searchChar))
                     {
                         result = pos + (fromRight ? 1 : 0);
                         break;
                     }
-                    else if (!foundAlpha && !NumericSet.Digits().Contains(searchChar))
+                    else if (!foundAlpha && !Resources.Resources.Numerics.Contains(searchChar))
                     {
                         result = pos + (fromRight ? 1 : 0);
                         break;
@@ -187,11 +187,11 @@ namespace SydaVan.Core.Burst.Base
 
             if (alphaSet == null)
             {
-                alphaSet = CharSet.Alpha();
+                alphaSet = Resources.Resources.Alphas;
             }
             if (numericSet == null)
             {
-                numericSet = NumericSet.Digits();
+                numericSet = Resources.Resources.Numerics;
             }
 
             if (String.IsNullOrEmpty(str))
@@ -297,7 +297,7 @@ namespace SydaVan.Core.Burst.Base
 
         public static bool NumericsEquivalentOnly(string str)
         {
-            return CountInSet(str, NumericSet.Digits()) == str.Length;
+            return CountInSet(str, Resources.Resources.Numerics) == str.Length;
         }
 
         public static bool NumericsEquivalentOnly(StringBuilder sb)
@@ -307,7 +307,7 @@ namespace SydaVan.Core.Burst.Base
 
         public static bool NumericsEquivalentOnly(StringBuilder sb, int Length)
         {
-            return CountInSet(sb, NumericEquivalentSet.Chars()) == Length;
+            return CountInSet(sb, Resources.Resources.NumericsEquivalent) == Length;
         }
 
         public static int? ExtractNumeric(string str)
@@ -320,7 +320,7 @@ namespace SydaVan.Core.Burst.Base
             if (string.IsNullOrEmpty(str))
                 return null;
 
-            toDo = SplitOnAlphaCharChange(str, null, NumericRangeSet.Chars());
+            toDo = SplitOnAlphaCharChange(str, null, Resources.Resources.NumericsFlats);
             while (pos < toDo.Length)
             {
                 toProcess = toDo[pos].Trim(new char[] { '-', '/' });
@@ -646,7 +646,7 @@ namespace SydaVan.Core.Burst.Base
             if (inStr.Length == 1)
             {
                 c = inStr[0];
-                if (NumericSet.Digits().Contains(c))
+                if (Resources.Resources.Numerics.Contains(c))
                 {
                     return StringTable.Lookup(25411);
                 }
@@ -666,7 +666,7 @@ namespace SydaVan.Core.Burst.Base
                 {
                     return StringTable.Lookup(25469);
                 }
-                if (CharSet.Alpha().Contains(c))
+                if (Resources.Resources.Alphas.Contains(c))
                 {
                     return StringTable.Lookup(25465);
                 }
@@ -681,7 +681,7 @@ namespace SydaVan.Core.Burst.Base
             for (i = 0; i < inStr.Length; i++)
             {
                 c = inStr[i];
-                if (NumericSet.Digits().Contains(c))
+                if (Resources.Resources.Numerics.Contains(c))
                 {
                     if (!foundNumeric && !foundAlpha)
                     {
@@ -707,9 +707,9 @@ namespace SydaVan.Core.Burst.Base
                     foundNumeric = true;
                     foundAlpha = false;
                 }
-                else if (CharSet.Alpha().Contains(c))
+                else if (Resources.Resources.Alphas.Contains(c))
                 {
-                    if ((c == 'F' || c == 'f') && foundNumeric && (i < inStr.Length - 1 && NumericSet.Digits().Contains(inStr[i + 1])))
+                    if ((c == 'F' || c == 'f') && foundNumeric && (i < inStr.Length - 1 && Resources.Resources.Numerics.Contains(inStr[i + 1])))
                     {
                         sb.Append(StringTable.Lookup(25345));
                         foundNumeric = false;
