@@ -23,7 +23,6 @@ namespace SydaVan.Core.Burst
     }
     internal static class BavUtils
     {
-        public static bool IsPunctuation(Base.Word word) => word.IsPunctuation;
         public class BavException : Exception { public BavException(string message, Exception inner) : base(message, inner) { } }
     }
     internal static class ListEngine { public static string BavToString(Base.Sentence sentence) => string.Join(" ", sentence.Select(w => w.Value)); }

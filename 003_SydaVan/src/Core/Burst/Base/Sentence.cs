@@ -531,7 +531,7 @@ namespace SydaVan.Core.Burst.Base
                     }
                     origWord = origWord.Next;
                     //In flex mode punctuation does not count towards the length
-                    if (WordCounter == Length - 1 || (origWord != null && !BavUtils.IsPunctuation(origWord)) || !flexMode)
+                    if (WordCounter == Length - 1 || (origWord != null && !origWord.IsPunctuation) || !flexMode)
                     {
                         WordCounter++;
                     }
@@ -789,7 +789,7 @@ namespace SydaVan.Core.Burst.Base
             {
                 // With SkipSmallPunctuationWords set, punctuation words are passed over but the
                 // chain is still followed through them.
-                if ((!this.SkipSmallPunctuationWords) || ((this.SkipSmallPunctuationWords) && !BavUtils.IsPunctuation(first)))
+                if ((!this.SkipSmallPunctuationWords) || ((this.SkipSmallPunctuationWords) && !first.IsPunctuation))
                     yield return first;
                 first = first.Next;
             }
