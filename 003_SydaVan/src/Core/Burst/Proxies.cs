@@ -25,7 +25,6 @@ namespace SydaVan.Core.Burst
     {
         public class BavException : Exception { public BavException(string message, Exception inner) : base(message, inner) { } }
     }
-    internal static class ListEngine { public static string BavToString(Base.Sentence sentence) => string.Join(" ", sentence.Select(w => w.Value)); }
     internal static class Cnvrt { public static string ToString(string text) => text; }
     internal static class Words
     {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text;
 using SydaVan.Core.Burst.Resources;
 
@@ -804,7 +805,7 @@ namespace SydaVan.Core.Burst.Base
         /// <returns></returns>
         public override string ToString()
         {
-            return ListEngine.BavToString(this);
+            return string.Join(" ", this.Select(w => w.Value));
         }
     }
 }
