@@ -26,11 +26,6 @@ namespace SydaVan.Core.Burst
         public class BavException : Exception { public BavException(string message, Exception inner) : base(message, inner) { } }
     }
     internal static class Cnvrt { public static string ToString(string text) => text; }
-    internal static class Words
-    {
-        public static List<WordMatch> BaseWords(string text, Set split, Set keep, Set attached) => Functions.StringSplit(text, split, keep, attached).Select(w => new WordMatch(w.Value, DictionaryType.None)).ToList();
-    }
-    internal static class IBlckFrm { public const string Space = ", "; }
     internal static class DictionaryResource { public static ResourceDictionary Locations => Address.UK_Culture.UK.Resources.UKNumericFormats; }
     internal static class CharReader2 { public static char PatternOf(string text) => Functions.GetUKNumericPattern(text); }
 

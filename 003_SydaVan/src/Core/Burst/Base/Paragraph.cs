@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text;
 
 using SydaVan.Core.Burst.Resources;
@@ -65,7 +66,7 @@ public class Paragraph : IEnumerable<Sentence>
 			bool b = Cnvrt.ToString(li).IsExisting(SecondaryLineSplit);
 			if (b)
 			{
-				List<WordMatch> words = Words.BaseWords(li, SecondaryLineSplit, null, null);
+				List<WordMatch> words = Functions.StringSplit(li, SecondaryLineSplit, null, null).Select(w => new WordMatch(w.Value, DictionaryType.None)).ToList();
 				foreach (WordMatch word in words)
 				{
 					Sentence s;
@@ -204,10 +205,10 @@ public class Paragraph : IEnumerable<Sentence>
 	public override string ToString()
 	{
 		StringBuilder sb = new StringBuilder(100);
-		// Every sentence gets a separator appended, then two characters are removed from the end,
-		// so the result assumes IBlckFrm.Space is two characters long.
+		// Every sentence gets ", " appended, then the last two characters are removed from the
+		// end.
 		foreach (Sentence sent in m_baseSentence)
-			sb.Append(sent + IBlckFrm.Space);
+			sb.Append(sent + ", ");
 
 		// Remove trailing space
 		if (sb.Length > 2)
