@@ -27,7 +27,6 @@ namespace SydaVan.Core.Burst
     }
     internal static class Cnvrt { public static string ToString(string text) => text; }
     internal static class DictionaryResource { public static ResourceDictionary Locations => Address.UK_Culture.UK.Resources.UKNumericFormats; }
-    internal static class CharReader2 { public static char PatternOf(string text) => Functions.GetUKNumericPattern(text); }
 
     internal static class DatabaseRuleLoader
     {

@@ -536,8 +536,8 @@ namespace SydaVan.Core.Burst.Base
 
         private static IEnumerable<string> ExpandPatternPair(string firstText, string secondText, bool extraStripped = false)
         {
-            char firstPattern = CharReader2.PatternOf(firstText);
-            char secondPattern = CharReader2.PatternOf(secondText);
+            char firstPattern = GetUKNumericPattern(firstText);
+            char secondPattern = GetUKNumericPattern(secondText);
 
             if (firstPattern == '#' && secondPattern == '#')
             {
