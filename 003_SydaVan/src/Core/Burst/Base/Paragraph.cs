@@ -63,7 +63,7 @@ public class Paragraph : IEnumerable<Sentence>
 			li = Lines[outer];
 			// A line holding a secondary split character becomes one sentence per word; otherwise
 			// the whole line is one sentence.
-			bool b = Cnvrt.ToString(li).IsExisting(SecondaryLineSplit);
+			bool b = SecondaryLineSplit & li;
 			if (b)
 			{
 				List<WordMatch> words = Functions.StringSplit(li, SecondaryLineSplit, null, null).Select(w => new WordMatch(w.Value, DictionaryType.None)).ToList();
