@@ -25,7 +25,6 @@ namespace SydaVan.Core.Burst
     {
         public class BavException : Exception { public BavException(string message, Exception inner) : base(message, inner) { } }
     }
-    internal static class DictionaryResource { public static ResourceDictionary Locations => Address.UK_Culture.UK.Resources.UKNumericFormats; }
 
     internal static class DatabaseRuleLoader
     {
@@ -82,7 +81,6 @@ namespace SydaVan.Core.Burst
         public static string NormalisedExpand(this string text) => text.Trim();
         public static bool ContainsAny(this string text, Set set) => set & text;
         public static string RemoveDuplicates(this string text, char character) => Functions.RemoveDuplicates(text, character);
-        public static WordMatch Match(this ResourceDictionary dictionary, string key) => dictionary[key];
         public static WordMatch Index(this List<WordMatch> items, int index) => items[index];
     }
 }

@@ -438,7 +438,7 @@ namespace SydaVan.Core.Burst.Base
         public static char GetUKNumericPattern(string word)
         {
             string data = word;
-            SydaVan.Core.Burst.Resources.WordMatch thisWord = DictionaryResource.Locations.Match(data);
+            SydaVan.Core.Burst.Resources.WordMatch thisWord = Address.UK_Culture.UK.Resources.UKNumericFormats[data];
             char thisChar = '\0';
 
             if (thisWord == null || thisWord.DBItem == null)
