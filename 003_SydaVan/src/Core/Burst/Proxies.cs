@@ -76,11 +76,4 @@ namespace SydaVan.Core.Burst
         public static bool HasNoSpace(StringBuilder builder) => builder.ToString().IndexOf(' ') < 0;
     }
 
-    internal static class StringExtensions
-    {
-        public static string NormalisedExpand(this string text) => text.Trim();
-        public static bool ContainsAny(this string text, Set set) => set & text;
-        public static string RemoveDuplicates(this string text, char character) => Functions.RemoveDuplicates(text, character);
-        public static WordMatch Index(this List<WordMatch> items, int index) => items[index];
-    }
 }

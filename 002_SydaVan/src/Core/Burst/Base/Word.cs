@@ -260,7 +260,7 @@ namespace SydaVan.Core.Burst.Base
         {
             get
             {
-                return Value.ContainsAny(Character.Punctuation);
+                return Character.Punctuation & Value;
             }
         }
 
@@ -360,7 +360,7 @@ namespace SydaVan.Core.Burst.Base
             string separator = Sentence.Text.Substring(BaseIndex + Length, NextBase.BaseIndex - (BaseIndex + Length));
             if (removeDuplicates != '\0')
             {
-                return separator.RemoveDuplicates(removeDuplicates);
+                return Functions.RemoveDuplicates(separator, removeDuplicates);
             }
             return separator;
         }

@@ -117,7 +117,7 @@ namespace SydaVan.Core.Burst.Name
             var output = (string)null;
             for (int index = 0; index < SalutRules.Items.Count; index++)
             {
-                aSal = (SalutRulesItem)SalutRules.Items.Index(index).DBItem;
+                aSal = (SalutRulesItem)SalutRules.Items[index].DBItem;
 
                 // A non-negative Index rewrites only that title's trigger text, and only before
                 // the combined output is first built, since later rules edit the output instead.

@@ -630,7 +630,7 @@ namespace SydaVan.Core.Burst.Resources
             // The field may hold several keys separated by commas. Each one becomes a further
             // entry that points to the same item. An empty field, after NormalisedExpand, adds
             // nothing.
-            if (wm.DBItem != null && wm.DBItem.Fields[fieldNumberToSplitAndIndex].NormalisedExpand().Length > 0)
+            if (wm.DBItem != null && wm.DBItem.Fields[fieldNumberToSplitAndIndex].Trim().Length > 0)
             {
                 string[] keys = wm.DBItem.Fields[fieldNumberToSplitAndIndex].Split(new char[] { ',' });
 
@@ -692,7 +692,7 @@ namespace SydaVan.Core.Burst.Resources
 
         public bool ContainsItem(string Key)
         {
-            bool Contains = (this.GetItem(Key.NormalisedExpand()) != null);
+            bool Contains = (this.GetItem(Key.Trim()) != null);
 
             return Contains;
         }
