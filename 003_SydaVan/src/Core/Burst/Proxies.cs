@@ -28,8 +28,6 @@ namespace SydaVan.Core.Burst
 
     internal static class DatabaseRuleLoader
     {
-        public static WordMatch rjk(ResourceDictionary dictionary, string key) => dictionary[key];
-        public static WordMatch Load(ResourceDictionary dictionary, string key) => dictionary[key];
 
         /// <summary>
         /// A dotted name (".com", "example.co.uk") looked up label by label, as the dictionary

@@ -40,7 +40,7 @@ namespace SydaVan.Core.Burst.Name
                 string text = element.BaseValue.Replace(StringTable.Lookup(25372), "");
                 if (Resources.Affix.ContainsItem(text))
                 {
-                    affixes.Add((AffixItem)DatabaseRuleLoader.Load(Resources.Affix, text).DBItem);
+                    affixes.Add((AffixItem)Resources.Affix[text].DBItem);
                     continue;
                 }
                 // An affix with no dictionary match still gets an item built from its own text, so

@@ -336,8 +336,8 @@ namespace SydaVan.Core.Burst.Name
       {
         // The lookup result is cast to TitleItem; an entry that is missing or of another type ends
         // up in the catch below.
-        titleInformation = ((TitleItem)DatabaseRuleLoader.rjk(titleDictionary, StringTable.Lookup(24909)).DBItem).Information;
-        alternateTitleInformation = ((TitleItem)DatabaseRuleLoader.rjk(titleDictionary, StringTable.Lookup(24918)).DBItem).Information;
+        titleInformation = ((TitleItem)titleDictionary[StringTable.Lookup(24909)].DBItem).Information;
+        alternateTitleInformation = ((TitleItem)titleDictionary[StringTable.Lookup(24918)].DBItem).Information;
       }
       catch (Exception innerException)
       {

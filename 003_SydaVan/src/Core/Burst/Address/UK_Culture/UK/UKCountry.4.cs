@@ -97,7 +97,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 					{
 						break;
 					}
-					ruleItem = (UKRuleItem)DatabaseRuleLoader.rjk(ResourceProvider.tmk(), ruleKey).DBItem;
+					ruleItem = (UKRuleItem)ResourceProvider.tmk()[ruleKey].DBItem;
 					roleLine++;
 					ruleBuilder.Append(RuleItemTextAccessor.tmm(ruleItem));
 					ruleBuilder.Append('/');
