@@ -56,8 +56,6 @@ namespace SydaVan.Core.Burst
 
     internal static class StringBuilderExtensions
     {
-        public static void TrimEnd(ref StringBuilder builder, char c) => Case.TrimRightChars(ref builder, c);
-        public static void TrimEnd(ref StringBuilder builder, string chars) => Case.TrimRightChars(ref builder, chars);
 
         /// <summary>
         /// Removes the given characters from both ends.
@@ -70,8 +68,6 @@ namespace SydaVan.Core.Burst
                 start++;
             builder.Remove(0, start);
         }
-
-        public static bool HasNoSpace(StringBuilder builder) => builder.ToString().IndexOf(' ') < 0;
     }
 
 }

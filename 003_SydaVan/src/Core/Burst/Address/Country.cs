@@ -453,7 +453,7 @@ namespace SydaVan.Core.Burst.Address
                 // space is appended and the builder is not cleared, so the next text joins it on
                 // one line. forceNewline turns this off.
                 if (m_formattedAddress.Count < 3
-                    && StringBuilderExtensions.HasNoSpace(thisLine)
+                    && thisLine.ToString().IndexOf(' ') < 0
                     && !forceNewline)
                 {
                     thisLine.Append(' ');

@@ -168,7 +168,7 @@ namespace SydaVan.Core.Burst.Address {
 
             // Removes the space the last child's spacer may have left, so the styled value carries
             // no trailing blank.
-            StringBuilderExtensions.TrimEnd(ref m_Buff, ' ');
+            Case.TrimRightChars(ref m_Buff, ' ');
 
             string UpperBuffer;
 
@@ -235,7 +235,7 @@ namespace SydaVan.Core.Burst.Address {
                 Scanner = Scanner.Next;
             } while (Scanner != null && Scanner.Symbol == '=');
 
-            StringBuilderExtensions.TrimEnd(ref b, ' ');
+            Case.TrimRightChars(ref b, ' ');
 
             // Scanned is written only when the caller passed a non-null reference, so
             // GetTextUntilBreak, which passes null, never learns where the collection stopped.
