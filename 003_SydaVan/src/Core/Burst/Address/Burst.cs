@@ -91,11 +91,11 @@ namespace SydaVan.Core.Burst.Address
                 // Extra items must move into the country element bag before polishing, so the
                 // polish step can see them.
                 para.TransferAdditionalItemsToCountryElementBag();
-                BurstE.PolishAddressElements(para.CountryObject, para, forcedRule);
+                para.CountryObject.FindDBMatches(para, forcedRule);
                 // Style is applied after polishing and before post-processing so the final address
                 // lines use it.
                 para.CountryObject.Style = m_Style;
-                BurstE.PostProcessAddressLines(this, para);
+                this.Address = para;
                 m_CountryObject = para.CountryObject;
             }
             catch (Exception ex)

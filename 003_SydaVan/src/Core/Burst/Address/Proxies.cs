@@ -22,9 +22,7 @@ namespace SydaVan.Core.Burst.Address
             return paragraph;
         }
 
-        public static void PolishAddressElements(Country country, Paragraph paragraph, string forcedRule) => country.FindDBMatches(paragraph, forcedRule);
 
-        public static void PostProcessAddressLines(Burst burst, Paragraph paragraph) => burst.Address = paragraph;
     }
     internal static class UKAddressBuilder { public static void PopulateBurstCountry(UKCountry country, SydaVan.Core.PAF.Indexes.IFullAddress address) => country.FindDBMatches(address); }
     internal static class FranceCountry { public static Country GetBaseCountry() => new Western_Europe_Culture.France(); }
