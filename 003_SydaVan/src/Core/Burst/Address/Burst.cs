@@ -76,7 +76,7 @@ namespace SydaVan.Core.Burst.Address
                     ctryObject = UKCountry.GetBaseCountry();
                     break;
                 case Country.Countrys.France:
-                    ctryObject = FranceCountry.GetBaseCountry();
+                    ctryObject = new Western_Europe_Culture.France();
                     break;
                 default:
                     throw new CountryException(StringTable.Lookup(25429), defaultCountry.ToString(), this);
@@ -125,7 +125,7 @@ namespace SydaVan.Core.Burst.Address
             baseCountry = UKCountry.GetBaseCountry();
             baseCountry.Style = style;
 
-            UKAddressBuilder.PopulateBurstCountry(baseCountry, PAFaddress);
+            baseCountry.FindDBMatches(PAFaddress);
 
             m_CountryObject = baseCountry;
         }

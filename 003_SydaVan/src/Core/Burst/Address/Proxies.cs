@@ -24,8 +24,6 @@ namespace SydaVan.Core.Burst.Address
 
 
     }
-    internal static class UKAddressBuilder { public static void PopulateBurstCountry(UKCountry country, SydaVan.Core.PAF.Indexes.IFullAddress address) => country.FindDBMatches(address); }
-    internal static class FranceCountry { public static Country GetBaseCountry() => new Western_Europe_Culture.France(); }
     internal static class CountryFactory
     {
         public static Country CreateUnitedKingdom() => UKCountry.GetBaseCountry();
