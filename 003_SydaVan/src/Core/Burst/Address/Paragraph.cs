@@ -266,15 +266,15 @@ namespace SydaVan.Core.Burst.Address
 			Country r;
 			if(n == StringTable.Lookup(25544))
 			{
-				r = CountryFactory.CreateUnitedKingdom();
+				r = UK_Culture.UK.UKCountry.GetBaseCountry();
 			}
 			else if(n == StringTable.Lookup(25547))
 			{
-				r = CountryFactory.CreateNorthenIreland();
+				r = UK_Culture.UK.UKCountry.GetBaseCountry();
 			}
 			else
 			{
-				r = CountryFactory.CreateInternational();
+				r = new Default_Culture.Country();
 			}
 			return r;
 		}

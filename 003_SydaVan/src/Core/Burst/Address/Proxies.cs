@@ -24,12 +24,6 @@ namespace SydaVan.Core.Burst.Address
 
 
     }
-    internal static class CountryFactory
-    {
-        public static Country CreateUnitedKingdom() => UKCountry.GetBaseCountry();
-        public static Country CreateNorthenIreland() => UKCountry.GetBaseCountry();
-        public static Country CreateInternational() => new Default_Culture.Country();
-    }
     internal static class KeyFile2 { public static string ConnectionString => DB.GetDatasource(); }
     internal static class DbMatchFinder { public static void FindMatches(Country country, Paragraph address, string forcedRule) => country.FindDBMatches(address, forcedRule, false); }
     internal static class RuleMatchFinder { public static void FindMatches(Country country, Paragraph address, string forcedRule, bool assumeClean) => country.FindDBMatches(address, forcedRule, assumeClean); }
