@@ -24,7 +24,6 @@ namespace SydaVan.Core.Burst.Address
 
 
     }
-    internal static class KeyFile2 { public static string ConnectionString => DB.GetDatasource(); }
     internal static class DbMatchFinder { public static void FindMatches(Country country, Paragraph address, string forcedRule) => country.FindDBMatches(address, forcedRule, false); }
     internal static class RuleMatchFinder { public static void FindMatches(Country country, Paragraph address, string forcedRule, bool assumeClean) => country.FindDBMatches(address, forcedRule, assumeClean); }
     internal static class CharSetRemover { public static string Remove(string text, Set set, string replace) => Base.Functions.DropChars(text, set, replace); }

@@ -118,7 +118,7 @@ namespace SydaVan.Core.Burst.Address
             m_SecondarySplit = Set.FromBase64String(StringTable.Lookup(25575));
             AuxiliarySet = Set.FromBase64String(StringTable.Lookup(25561));
             PunctuationsSet = Set.FromBase64String(StringTable.Lookup(25559));
-            using (System.Data.SQLite.SQLiteConnection cMono = new System.Data.SQLite.SQLiteConnection(KeyFile2.ConnectionString, true))
+            using (System.Data.SQLite.SQLiteConnection cMono = new System.Data.SQLite.SQLiteConnection(DB.GetDatasource(), true))
             {
                 try
                 {
@@ -134,7 +134,7 @@ namespace SydaVan.Core.Burst.Address
                 {
                     // Open failures are rethrown with the connection string in the message and the
                     // original exception kept as the inner one.
-                    throw new Exception(string.Concat(StringTable.Lookup(25569), KeyFile2.ConnectionString), ex);
+                    throw new Exception(string.Concat(StringTable.Lookup(25569), DB.GetDatasource()), ex);
                 }
                 m_Country = ResourceDictionary.Load(cMono, StringTable.Lookup(25484), DictionaryType.Country);
                 // Prepare must run before Get, since the dependency dictionary is taken from the
