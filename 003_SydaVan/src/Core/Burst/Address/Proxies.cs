@@ -24,8 +24,6 @@ namespace SydaVan.Core.Burst.Address
 
 
     }
-    internal static class DbMatchFinder { public static void FindMatches(Country country, Paragraph address, string forcedRule) => country.FindDBMatches(address, forcedRule, false); }
-    internal static class RuleMatchFinder { public static void FindMatches(Country country, Paragraph address, string forcedRule, bool assumeClean) => country.FindDBMatches(address, forcedRule, assumeClean); }
     internal static class CharSetRemover { public static string Remove(string text, Set set, string replace) => Base.Functions.DropChars(text, set, replace); }
     internal static class WordLink { public static void ter(Base.Sentence sentence, int typeOffset) => sentence.TypeOffset = typeOffset; }
     internal static class DictionaryOffsets { public static int tex(Base.Sentence sentence) => sentence.TypeOffset; }

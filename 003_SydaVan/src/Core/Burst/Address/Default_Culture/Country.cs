@@ -20,11 +20,11 @@ public class Country : Address.Country
 	}
 	public override void FindDBMatches(Paragraph address)
 	{
-        DbMatchFinder.FindMatches(this, address, null);
+        this.FindDBMatches(address, null, false);
     }
 	public override void FindDBMatches(Paragraph address, string forcedRule)
 	{
-        RuleMatchFinder.FindMatches(this, address, forcedRule, false);
+        this.FindDBMatches(address, forcedRule, false);
     }
 	/// <summary>
 	/// Only records the paragraph and resets block positions; unlike the other overloads it starts
