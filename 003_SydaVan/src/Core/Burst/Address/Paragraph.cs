@@ -313,7 +313,7 @@ namespace SydaVan.Core.Burst.Address
 				foreach(Word w in s)
 				{
 					// Single-character words are kept even when they are pure punctuation.
-					if(w.Length > 1 && CharSetRemover.Remove(w.Text, Resources.PunctuationsSet, null) == "")
+					if(w.Length > 1 && Functions.DropChars(w.Text, Resources.PunctuationsSet, null) == "")
 					{
 						w.Remove();
 					}

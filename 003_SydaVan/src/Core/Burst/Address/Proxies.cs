@@ -24,7 +24,6 @@ namespace SydaVan.Core.Burst.Address
 
 
     }
-    internal static class CharSetRemover { public static string Remove(string text, Set set, string replace) => Base.Functions.DropChars(text, set, replace); }
     internal static class WordLink { public static void ter(Base.Sentence sentence, int typeOffset) => sentence.TypeOffset = typeOffset; }
     internal static class DictionaryOffsets { public static int tex(Base.Sentence sentence) => sentence.TypeOffset; }
     internal static class WordAdjuster { public static void tez(Base.Sentence sentence) => sentence.RemoveDuplicateAdjecentWords(); }
