@@ -318,7 +318,7 @@ namespace SydaVan.Core.Burst.Address
                 // part counts as an ending.
                 if (matched && thisWord.Length != match.Key.Length)
                 {
-                    SentenceRole.SetExtent(sentence, thisWord, dictionary.DictionaryType, match, length);
+                    sentence.ApplyDictionaryEntry(thisWord, dictionary.DictionaryType, match, length);
                     addLengh = length;
                     break;
                 }

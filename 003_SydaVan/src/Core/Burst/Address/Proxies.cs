@@ -24,11 +24,6 @@ namespace SydaVan.Core.Burst.Address
 
 
     }
-    internal static class WordLink { public static void ter(Base.Sentence sentence, int typeOffset) => sentence.TypeOffset = typeOffset; }
-    internal static class DictionaryOffsets { public static int tex(Base.Sentence sentence) => sentence.TypeOffset; }
-    internal static class WordAdjuster { public static void tez(Base.Sentence sentence) => sentence.RemoveDuplicateAdjecentWords(); }
-    internal static class WordRemover { public static void srq(Base.Word word) => word.Remove(); }
-    internal static class SentenceRole { public static void SetExtent(Base.Sentence sentence, Base.Word word, DictionaryType type, DictionaryDBItem item, int length) => sentence.ApplyDictionaryEntry(word, type, item, length); }
     internal static class IBEXLib
     {
         internal class CBex

@@ -16,7 +16,7 @@ namespace SydaVan.Core.Burst.Address
 
         public Sentence(string Sentence, Set split, Set keep, Set attached) : base (Sentence, split, keep, attached)
         {
-            WordLink.ter(this, 100);
+            this.TypeOffset = 100;
         }
 
         internal int DictionaryOffset => TypeOffset;
@@ -119,7 +119,7 @@ namespace SydaVan.Core.Burst.Address
                 word.PatternTypeCode = token;
                 word.RuleTypeCode = token;
                 if (current > 0)
-                    word.m_RuleAllocatedActiveMatchSet = (int)dictType - DictionaryOffsets.tex(this);
+                    word.m_RuleAllocatedActiveMatchSet = (int)dictType - this.TypeOffset;
 
                 // A match of n words tags the first word and marks the next n - 1 words with ' ',
                 // so the outer loop resumes after the whole match; a count of 0 or 1 moves on one
@@ -140,10 +140,10 @@ namespace SydaVan.Core.Burst.Address
         {
             string previous;
 
-            // Without a style the comparison is left to WordAdjuster.tez over the whole sentence.
+            // Without a style the comparison is left to the base class over the whole sentence.
             if (style == null)
             {
-                WordAdjuster.tez(this);
+                base.RemoveDuplicateAdjecentWords();
                 return;
             }
 
@@ -163,7 +163,7 @@ namespace SydaVan.Core.Burst.Address
                 if (text == previous
                         && cur.Length > 1)
                 {
-                    WordRemover.srq(cur);
+                    cur.Remove();
                 }
                 else
                     previous = text;
