@@ -24,18 +24,6 @@ namespace SydaVan.Core.Burst.Address
 
 
     }
-    internal static class IBEXLib
-    {
-        internal class CBex
-        {
-            public static readonly CBex Instance = new CBex();
-
-            /// <summary>
-            /// Whether the text holds characters of the CJK ranges.
-            /// </summary>
-            public bool TruncatedSearchNSCText(string text) => text.Any(c => c >= '\u2E80');
-        }
-    }
 
     internal static class AddressStringExtensions
     {

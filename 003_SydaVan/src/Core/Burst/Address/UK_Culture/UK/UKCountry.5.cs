@@ -135,8 +135,9 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 
 							string houseRange = GetStringFromElementTextList(element, DictionaryType.UKTown, style).Trim();
 							// In CJK styling only the first ten characters, or fewer for a shorter
-							// text, decide whether the NSC form is used.
-							if (style.IsCJK() && IBEXLib.CBex.Instance.TruncatedSearchNSCText(houseRange.Substring(0, houseRange.Length < 10 ? houseRange.Length : 10)))
+							// text, decide whether the NSC form is used: any character of the CJK
+							// ranges (from U+2E80) selects it.
+							if (style.IsCJK() && houseRange.Substring(0, houseRange.Length < 10 ? houseRange.Length : 10).Any(c => c >= '\u2E80'))
 							{
 								DeterminedBestPoBoxesFormat(houseRange.NSCString());
 							}
