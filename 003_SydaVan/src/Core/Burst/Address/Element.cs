@@ -138,7 +138,7 @@ namespace SydaVan.Core.Burst.Address
             // Only CleansedUpper reaches here. A Casing value other than AsSupplied, CleansedUpper
             // or CleansedNatural skips the block above and returns the empty result passed through
             // ConvertCase.
-            return result.ConvertCase();
+            return result.ToUpper();
         }
 
         public string GetStytalisedValue(Styling style, bool ignoreDrops)
@@ -160,7 +160,7 @@ namespace SydaVan.Core.Burst.Address
                 }
                 else if (style.Casing == Styling.CasingType.CleansedUpper)
                 {
-                    result = this.NaturalValue.ConvertCase();
+                    result = this.NaturalValue.ToUpper();
                 }
                 else if (style.Casing == Styling.CasingType.CleansedNatural)
                 {

@@ -85,7 +85,7 @@ namespace SydaVan.Core.Burst.Address
 				{
 					if(n.Length > minLength && pred(n))
 					{
-						int i = n.GetMatch().End(true);
+						int i = n.GetMatch().BaseDBItem.Value.Length;
 						n.Split<Word>(i);
 						count++;
 					}

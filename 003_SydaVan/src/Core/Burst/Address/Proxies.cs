@@ -27,16 +27,10 @@ namespace SydaVan.Core.Burst.Address
 
     internal static class AddressStringExtensions
     {
-        public static string ConvertCase(this string text) => text.ToUpper();
         public static string Capitalise(this string text, CountryItem country) => text.AddressCase();
         public static string Title(this string text, CountryItem country) => text.AddressCase();
         public static string TitleGeographic(this string text, CountryItem country) => text.AddressCase();
         public static string TitleEntityName(this string text, CountryItem country) => text.CompanyCase();
-        public static string TitleCompany(this string text) => text.CompanyCase();
-        public static string TitleDepartment(this string text) => text.DeptCase();
-        public static string TitleJobTitle(this string text) => text.JobCase();
-        public static string FormatZIP(this string text, string zipFormat) => text.FormatUKZIP(zipFormat);
-        public static int End(this DictionaryDBItemMatch match, bool inCharacters) => match.BaseDBItem.Value.Length;
     }
 }
 

@@ -424,13 +424,13 @@ namespace SydaVan.Core.Burst.Address {
             switch (type) {
             case SydaVan.Core.Burst.Resources.DictionaryType.UKCompanyInfomation:
             case SydaVan.Core.Burst.Resources.DictionaryType.UKCompanyKnown:
-                CountryStr = this.GetTextUntilBreak().TitleCompany();
+                CountryStr = this.GetTextUntilBreak().CompanyCase();
                 break;
             case SydaVan.Core.Burst.Resources.DictionaryType.UKDepartmentInfomation:
-                CountryStr = this.GetTextUntilBreak().TitleDepartment();
+                CountryStr = this.GetTextUntilBreak().DeptCase();
                 break;
             case SydaVan.Core.Burst.Resources.DictionaryType.UKJobTitleDictionary:
-                CountryStr = this.GetTextUntilBreak().TitleJobTitle();
+                CountryStr = this.GetTextUntilBreak().JobCase();
                 break;
             case SydaVan.Core.Burst.Resources.DictionaryType.UKZIPFormatsDictionary:
                 string ZIPFormat = "";
@@ -441,7 +441,7 @@ namespace SydaVan.Core.Burst.Address {
                     ZIPFormat = ((SydaVan.Core.Burst.Resources.CountrySpecificInfomationItem)this.matches[(Int32)type - this.Sentence.DictionaryOffset].DictionaryItem).ZIPFormat;
                 }
 
-                CountryStr = this.GetTextUntilBreak().FormatZIP(ZIPFormat);
+                CountryStr = this.GetTextUntilBreak().FormatUKZIP(ZIPFormat);
                 break;
             case SydaVan.Core.Burst.Resources.DictionaryType.UKNumericFormats:
                 CountryStr = this.GetTextUntilBreak().ToUpper();
