@@ -9,9 +9,9 @@ using SydaVan.Core.Burst.Resources;
 
 namespace SydaVan.Core.Burst
 {
-    internal static class BuilderText
+    internal static class NullSafeText
     {
-        public static string Clean(string text) => text == null ? null : text.Trim();
+        public static string Trim(string text) => text == null ? null : text.Trim();
     }
 
     internal static class Character

@@ -333,13 +333,13 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
         // The result of Read is not checked. An empty result makes the column reads below throw,
         // and that lands in the catch.
         ReaderAdvancer.Read(reader);
-        // Every text value goes through BuilderText.Clean before it is stored, so the public
+        // Every text value goes through NullSafeText.Trim before it is stored, so the public
         // properties expose the cleaned text.
-        _Desc = BuilderText.Clean(ColumnReader.GetString(reader, StringTable.Lookup(31046)));
-        _BuildDate = BuilderText.Clean(ColumnReader.GetString(reader, StringTable.Lookup(31093)));
-        _Notice = BuilderText.Clean(ColumnReader.GetString(reader, StringTable.Lookup(31086)));
-        _ExtraInfo = BuilderText.Clean(ColumnReader.GetString(reader, StringTable.Lookup(31076)));
-        _VersionNumber = BuilderText.Clean(ColumnReader.GetString(reader, StringTable.Lookup(31158)));
+        _Desc = NullSafeText.Trim(ColumnReader.GetString(reader, StringTable.Lookup(31046)));
+        _BuildDate = NullSafeText.Trim(ColumnReader.GetString(reader, StringTable.Lookup(31093)));
+        _Notice = NullSafeText.Trim(ColumnReader.GetString(reader, StringTable.Lookup(31086)));
+        _ExtraInfo = NullSafeText.Trim(ColumnReader.GetString(reader, StringTable.Lookup(31076)));
+        _VersionNumber = NullSafeText.Trim(ColumnReader.GetString(reader, StringTable.Lookup(31158)));
       }
       catch
       {
