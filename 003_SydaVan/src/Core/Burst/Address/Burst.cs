@@ -86,7 +86,7 @@ namespace SydaVan.Core.Burst.Address
             {
                 // Splits the raw text into a paragraph using the shared split sets, starting from
                 // a fresh base country object.
-                para = BurstE.Process(txt, StringTable.Lookup(25462), Resources.Split, Resources.SplitKeep, Resources.SplitAttached,
+                para = AddressParser.ParseParagraph(txt, StringTable.Lookup(25462), Resources.Split, Resources.SplitKeep, Resources.SplitAttached,
                     Resources.SecondarySplit, ctryObject);
                 // Extra items must move into the country element bag before polishing, so the
                 // polish step can see them.

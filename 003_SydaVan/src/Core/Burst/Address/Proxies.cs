@@ -9,12 +9,12 @@ using SydaVan.Core.Burst.Address.UK_Culture.UK;
 
 namespace SydaVan.Core.Burst.Address
 {
-    internal static class BurstE
+    internal static class AddressParser
     {
         /// <summary>
         /// Splits the text into address lines and words, marks the hazards and picks the country.
         /// </summary>
-        public static Paragraph Process(string text, string lineSplit, Set split, Set keep, Set attached, Set secondarySplit, Country defaultCountry)
+        public static Paragraph ParseParagraph(string text, string lineSplit, Set split, Set keep, Set attached, Set secondarySplit, Country defaultCountry)
         {
             Paragraph paragraph = new Paragraph(text, lineSplit, secondarySplit, split, keep, attached, defaultCountry);
             paragraph.CountHazardousSentences();
