@@ -26,7 +26,7 @@ namespace SydaVan.Core.Burst
         public class BavException : Exception { public BavException(string message, Exception inner) : base(message, inner) { } }
     }
 
-    internal static class DatabaseRuleLoader
+    internal static class ResourceDictionaryLookup
     {
 
         /// <summary>

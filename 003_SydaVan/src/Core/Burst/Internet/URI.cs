@@ -157,13 +157,13 @@ namespace SydaVan.Core.Burst.Internet
             string tld = host.Substring(dotIndex);
             // A missing match leaves tldItem null, and TLD, TLDType and TLDStatus then return
             // null.
-            WordMatch match = DatabaseRuleLoader.FindMatch(TLDItem.Item.KeyProvider(), tld);
+            WordMatch match = ResourceDictionaryLookup.FindMatch(TLDItem.Item.KeyProvider(), tld);
             if (match != null)
                 this.tldItem = (TLDItem)match.DBItem;
 
             // The domain lookup uses the whole host, not the suffix, and runs even when no TLD
             // entry was found.
-            match = DatabaseRuleLoader.FindMatch(DomainInfoItem.Item.KeyProvider(), host);
+            match = ResourceDictionaryLookup.FindMatch(DomainInfoItem.Item.KeyProvider(), host);
             if (match != null)
                 this.domainInfoItem = (DomainInfoItem)match.DBItem;
         }

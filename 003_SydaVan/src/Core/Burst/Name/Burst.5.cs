@@ -65,12 +65,12 @@ namespace SydaVan.Core.Burst.Name
                             case GenderStatus.Male:
 
                                 //Now if there is a existing title for the male that has been found then prefer that.
-                                titleItemExists = DatabaseRuleLoader.ExactDictionaryItemExists(DictionaryType.Title, ai.MTitle);
+                                titleItemExists = ResourceDictionaryLookup.ExactDictionaryItemExists(DictionaryType.Title, ai.MTitle);
                                 // The existence check comes before GetItem, so an affix whose
                                 // title has no exact dictionary entry is skipped.
                                 if (titleItemExists)
                                 {
-                                    ti = (TitleItem)DatabaseRuleLoader.GetItem(DictionaryType.Title, ai.MTitle).DBItem;
+                                    ti = (TitleItem)ResourceDictionaryLookup.GetItem(DictionaryType.Title, ai.MTitle).DBItem;
                                 }
                                 if (ti != null && ti.Information != null)
                                 {
@@ -79,10 +79,10 @@ namespace SydaVan.Core.Burst.Name
                                 break;
                             case GenderStatus.Female:
                                 //Similarly we always prefer existing titles matching the names
-                                titleItemExists = DatabaseRuleLoader.ExactDictionaryItemExists(DictionaryType.Title, ai.FTitle);
+                                titleItemExists = ResourceDictionaryLookup.ExactDictionaryItemExists(DictionaryType.Title, ai.FTitle);
                                 if (titleItemExists)
                                 {
-                                    ti = (TitleItem)DatabaseRuleLoader.GetItem(DictionaryType.Title, ai.FTitle).DBItem;
+                                    ti = (TitleItem)ResourceDictionaryLookup.GetItem(DictionaryType.Title, ai.FTitle).DBItem;
                                 }
                                 if (ti != null && ti.Information != null)
                                 {
