@@ -1,7 +1,6 @@
-// Obfuscator helpers the Burst folders call: each member forwards to the framework or to an existing
-// member, worked out from the call site and its parallel line in the 002 copy.
+// Helpers the Burst folders share: a null-safe trim, the punctuation set, the exception a failed
+// word cast throws, lookups in the resource dictionaries and a two-ended trim of a StringBuilder.
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using SydaVan.Core.Burst.Base;
@@ -28,7 +27,6 @@ namespace SydaVan.Core.Burst
 
     internal static class ResourceDictionaryLookup
     {
-
         /// <summary>
         /// A dotted name (".com", "example.co.uk") looked up label by label, as the dictionary
         /// stores entries split on their dots.
@@ -56,7 +54,6 @@ namespace SydaVan.Core.Burst
 
     internal static class StringBuilderExtensions
     {
-
         /// <summary>
         /// Removes the given characters from both ends.
         /// </summary>
@@ -69,5 +66,4 @@ namespace SydaVan.Core.Burst
             builder.Remove(0, start);
         }
     }
-
 }

@@ -1,11 +1,7 @@
-// Obfuscator helpers the Address folders call: each member forwards to the framework or to an
-// existing member, worked out from the call site and its parallel line in the 002 copy.
-using System;
-using System.Linq;
-using System.Text;
+// Helpers the Address folders call: parsing text into an address paragraph, the casing extensions
+// that take the word's country, and the element an address word makes.
 using SydaVan.Core.Burst.Base;
 using SydaVan.Core.Burst.Resources;
-using SydaVan.Core.Burst.Address.UK_Culture.UK;
 
 namespace SydaVan.Core.Burst.Address
 {
@@ -21,8 +17,6 @@ namespace SydaVan.Core.Burst.Address
             paragraph.ResolveCountrySelection();
             return paragraph;
         }
-
-
     }
 
     internal static class AddressStringExtensions
