@@ -137,7 +137,7 @@ namespace SydaVan.Core.Burst.Address
 
             // Only CleansedUpper reaches here. A Casing value other than AsSupplied, CleansedUpper
             // or CleansedNatural skips the block above and returns the empty result passed through
-            // ConvertCase.
+            // ToUpper.
             return result.ToUpper();
         }
 

@@ -348,7 +348,7 @@ namespace SydaVan.Core.Burst.Resources
                     break;
 
                 case DictionaryType.UKAnd:
-                    // The two numbers passed in pick the fields StringMatchRuleItem reads. UKAnd
+                    // The two numbers passed in pick the fields the DictionaryDBItem reads. UKAnd
                     // and UKC4 pass 1 and 3, while UKLevel1 passes 1 and 2.
                     ret = new DictionaryDBItem(Fields, 1, 3, DictionaryType);
                     ret.addressToken = '⋅';
@@ -628,7 +628,7 @@ namespace SydaVan.Core.Burst.Resources
         void AddAlternateIndexEntries(WordMatch wm, int fieldNumberToSplitAndIndex)
         {
             // The field may hold several keys separated by commas. Each one becomes a further
-            // entry that points to the same item. An empty field, after NormalisedExpand, adds
+            // entry that points to the same item. An empty field, after Trim, adds
             // nothing.
             if (wm.DBItem != null && wm.DBItem.Fields[fieldNumberToSplitAndIndex].Trim().Length > 0)
             {
