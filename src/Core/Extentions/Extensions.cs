@@ -45,9 +45,7 @@ namespace SydaVan.Core.Extentions
         {
             // Throws ArgumentOutOfRangeException when length is negative or greater than
             // str.Length. With "abcdef" and 2 the start index is 4, which gives "ef".
-            string result = str.Substring(str.Length - length, length);
-
-            return result;
+            return str.Substring(str.Length - length, length);
         }
 
         /// <summary>
@@ -60,9 +58,7 @@ namespace SydaVan.Core.Extentions
         {
             // Throws when length is negative or exceeds the string length, and throws on a null
             // string.
-            string result = str.Substring(0, length);
-
-            return result;
+            return str.Substring(0, length);
         }
 
         /// <summary>
@@ -105,11 +101,9 @@ namespace SydaVan.Core.Extentions
         /// <returns>The input string with the chars removed</returns>
         public static string RemoveChars(this string input, char[] c)
         {
-            string result = input;
-
             // Splitting on every char in c and joining the pieces with nothing removes each of
             // those chars. For example "a-b.c" with '-' and '.' gives "abc".
-            return result = new string(String.Join(String.Empty, result.Split(c)).ToCharArray());
+            return String.Join(String.Empty, input.Split(c));
         }
 
         /// <summary>

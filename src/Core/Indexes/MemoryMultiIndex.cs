@@ -240,9 +240,7 @@ namespace SydaVan.Core.Indexes
                 throw new ArgumentOutOfRangeException("keys", "Usare metodo multi-key");
             }
 
-            bool containsKey = _Dict.ContainsKey(keys[0]);
-            bool contains = containsKey;
-            return contains;
+            return _Dict.ContainsKey(keys[0]);
         }
         public void Commit() { }
 
@@ -264,8 +262,7 @@ namespace SydaVan.Core.Indexes
             }
             public override string ToString()
             {
-                var joined = string.Join(",", Values.ToArray());
-                return joined;
+                return string.Join(",", Values.ToArray());
             }
 
         }

@@ -12,8 +12,7 @@ namespace SydaVan.Core.PAF
 		public static int GetUDPRN(int id)
 		{
 			UDPRNItem uPr = (UDPRNItem)Resources.Static.UDPRN.Get(id);
-			int num = uPr.UDPRN;
-			return num;
+			return uPr.UDPRN;
 		}
 
 		/// <summary>
@@ -21,8 +20,7 @@ namespace SydaVan.Core.PAF
 		/// </summary>
 		public static int GetUDPRN(FullAddress fa)
 		{
-			int num = UDPRN.GetUDPRN(fa.ID);
-			return num;
+			return UDPRN.GetUDPRN(fa.ID);
 		}
 	}
 }

@@ -155,8 +155,7 @@ namespace SydaVan.Core.PAF.Batch
         {
             get
             {
-                string result = null;
-                return result;
+                return null;
             }
         }
 
@@ -294,8 +293,7 @@ namespace SydaVan.Core.PAF.Batch
         {
             get
             {
-                string result = null;
-                return result;
+                return null;
             }
         }
 
@@ -371,11 +369,9 @@ namespace SydaVan.Core.PAF.Batch
                 {
                     num = null;
                 }
-                int? num2 = num;
                 // The fallback applies only when num is null. Any count the return address
                 // supplies, including 0, is passed through unchanged.
-                int num3 = (num2 != null) ? num2.GetValueOrDefault() : 1;
-                return num3;
+                return (num != null) ? num.GetValueOrDefault() : 1;
             }
         }
 
@@ -488,10 +484,8 @@ namespace SydaVan.Core.PAF.Batch
                 {
                     num = default(int?);
                 }
-                int? num3 = num;
                 // -1 is the "no score available" marker written to the output.
-                int num4 = (num3 != null) ? num3.GetValueOrDefault() : -1;
-                return num4;
+                return (num != null) ? num.GetValueOrDefault() : -1;
             }
         }
 
@@ -518,9 +512,7 @@ namespace SydaVan.Core.PAF.Batch
                 {
                     num = default(int?);
                 }
-                int? num3 = num;
-                int num4 = (num3 != null) ? num3.GetValueOrDefault() : -1;
-                return num4;
+                return (num != null) ? num.GetValueOrDefault() : -1;
             }
         }
 
@@ -547,9 +539,7 @@ namespace SydaVan.Core.PAF.Batch
                 {
                     num = default(int?);
                 }
-                int? num3 = num;
-                int num4 = (num3 != null) ? num3.GetValueOrDefault() : -1;
-                return num4;
+                return (num != null) ? num.GetValueOrDefault() : -1;
             }
         }
 
@@ -576,9 +566,7 @@ namespace SydaVan.Core.PAF.Batch
                 {
                     num = default(int?);
                 }
-                int? num3 = num;
-                int num4 = (num3 != null) ? num3.GetValueOrDefault() : -1;
-                return num4;
+                return (num != null) ? num.GetValueOrDefault() : -1;
             }
         }
 
@@ -605,9 +593,7 @@ namespace SydaVan.Core.PAF.Batch
                 {
                     num = default(int?);
                 }
-                int? num3 = num;
-                int num4 = (num3 != null) ? num3.GetValueOrDefault() : -1;
-                return num4;
+                return (num != null) ? num.GetValueOrDefault() : -1;
             }
         }
 
@@ -634,9 +620,7 @@ namespace SydaVan.Core.PAF.Batch
                 {
                     num = default(int?);
                 }
-                int? num3 = num;
-                int num4 = (num3 != null) ? num3.GetValueOrDefault() : -1;
-                return num4;
+                return (num != null) ? num.GetValueOrDefault() : -1;
             }
         }
 
@@ -663,9 +647,7 @@ namespace SydaVan.Core.PAF.Batch
                 {
                     num = default(int?);
                 }
-                int? num3 = num;
-                int num4 = (num3 != null) ? num3.GetValueOrDefault() : -1;
-                return num4;
+                return (num != null) ? num.GetValueOrDefault() : -1;
             }
         }
 
@@ -695,9 +677,7 @@ namespace SydaVan.Core.PAF.Batch
                 {
                     num = default(int?);
                 }
-                int? num3 = num;
-                int num4 = (num3 != null) ? num3.GetValueOrDefault() : -1;
-                return num4;
+                return (num != null) ? num.GetValueOrDefault() : -1;
             }
         }
 
@@ -727,9 +707,7 @@ namespace SydaVan.Core.PAF.Batch
                 {
                     num = default(int?);
                 }
-                int? num3 = num;
-                int num4 = (num3 != null) ? num3.GetValueOrDefault() : -1;
-                return num4;
+                return (num != null) ? num.GetValueOrDefault() : -1;
             }
         }
 

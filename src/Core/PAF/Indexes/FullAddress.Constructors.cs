@@ -102,8 +102,7 @@ namespace SydaVan.Core.PAF.Indexes
                 // Joins outcode and incode with one space. If either is null, string.Format leaves
                 // its place empty, so the result is a leading or trailing space rather than an
                 // exception.
-                string Value = string.Format("{0} {1}", this.Outcode, this.Incode);
-                return Value;
+                return string.Format("{0} {1}", this.Outcode, this.Incode);
             }
 
         }
@@ -113,24 +112,21 @@ namespace SydaVan.Core.PAF.Indexes
             {
                 // Throws if m_addressItem is null. Once set, the value is never null, even though
                 // the type allows it.
-                int? Value = (int)m_addressItem.PostcodeHouseholdCount;
-                return Value;
+                return m_addressItem.PostcodeHouseholdCount;
             }
         }
         public string PostCodeType
         {
             get
             {
-                string Value = m_addressItem.PostcodeType;
-                return Value;
+                return m_addressItem.PostcodeType;
             }
         }
 
         public string ConcatenationType
         {
             get {
-                string Value = m_addressItem.ConcatenationType;
-                return Value;
+                return m_addressItem.ConcatenationType;
             }
 
         }
@@ -138,8 +134,7 @@ namespace SydaVan.Core.PAF.Indexes
         {
             get
             {
-                string Value = m_addressItem.DeliveryPointSuffix;
-                return Value;
+                return m_addressItem.DeliveryPointSuffix;
             }
 
         }
@@ -147,8 +142,7 @@ namespace SydaVan.Core.PAF.Indexes
         {
             get
             {
-                string Value = m_addressItem.SmallUserOrganisationIndicator;
-                return Value;
+                return m_addressItem.SmallUserOrganisationIndicator;
             }
 
         }
@@ -158,8 +152,7 @@ namespace SydaVan.Core.PAF.Indexes
         /// </summary>
         public bool LooseMatch()
         {
-            bool Value = LooseMatch(50, -1);
-            return Value;
+            return LooseMatch(50, -1);
         }
         /// <summary>
         /// Decides whether a loose match is allowed. The limit checks apply only when m_Score is
@@ -173,21 +166,21 @@ namespace SydaVan.Core.PAF.Indexes
             {
                 // An address item whose outcode and incode are both -1 always passes, whatever the
                 // household and organisation counts.
-                if ((((IAddressItem)this.m_addressItem).Outcode == -1)
-                    && (((IAddressItem)this.m_addressItem).Incode == -1))
+                if ((this.m_addressItem.Outcode == -1)
+                    && (this.m_addressItem.Incode == -1))
                 {
                     withinLimits = true;
                 }
                 else if ((buildingLimit != -1)
-                    && (((IAddressItem)this.m_addressItem).PCHSCount != -1)
-                    && (((IAddressItem)this.m_addressItem).PCHSCount < buildingLimit))
+                    && (this.m_addressItem.PCHSCount != -1)
+                    && (this.m_addressItem.PCHSCount < buildingLimit))
                 {
                     withinLimits = true;
                 }
                 else if ((orgLimit != -1)
-                    && (((IAddressItem)this.m_addressItem).PCOrgCount != -1))
+                    && (this.m_addressItem.PCOrgCount != -1))
                 {
-                    withinLimits = ((IAddressItem)this.m_addressItem).PCOrgCount < orgLimit;
+                    withinLimits = this.m_addressItem.PCOrgCount < orgLimit;
                 }
                 else
                 {
@@ -199,7 +192,7 @@ namespace SydaVan.Core.PAF.Indexes
                 return false;
             }
             // Any organisation text holding '¬' refuses the match, even when the limits passed.
-            if (((IAddressItem)this.m_addressItem).Organisation.Contains('¬') == true)
+            if (this.m_addressItem.Organisation.Contains('¬') == true)
             {
                 return false;
             }

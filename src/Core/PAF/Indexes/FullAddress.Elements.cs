@@ -37,9 +37,7 @@ namespace SydaVan.Core.PAF.Indexes
                 {
                     this.m_SubBuildingName = this.m_addressItem.AddressStrings.SubBuildingName(this.m_addressItem.LocalityType);
                 }
-                string subBuildingName;
-                subBuildingName = this.m_SubBuildingName;
-                return subBuildingName;
+                return this.m_SubBuildingName;
             }
         }
         public string BuildingName
@@ -52,9 +50,7 @@ namespace SydaVan.Core.PAF.Indexes
                 {
                     this.m_BuildingName = this.m_addressItem.AddressStrings.BuildingName(this.m_addressItem.BuildingNameType);
                 }
-                string buildingName;
-                buildingName = this.m_BuildingName;
-                return buildingName;
+                return this.m_BuildingName;
             }
         }
         public string BuildingNumber
@@ -87,9 +83,7 @@ namespace SydaVan.Core.PAF.Indexes
                 {
                     this.m_DependantThroughfare = this.m_addressItem.PAFHeaderSection.DependantThroughfare(this.m_addressItem.DependentThoroughfareOrDependant);
                 }
-                string dependantThroughfare;
-                dependantThroughfare = this.m_DependantThroughfare;
-                return dependantThroughfare;
+                return this.m_DependantThroughfare;
             }
         }
         public string DependantThroughfareDescriptor
@@ -102,9 +96,7 @@ namespace SydaVan.Core.PAF.Indexes
                 {
                     this.m_DependantThroughfareDescriptor = this.m_addressItem.AddressStrings.ThroughfareDescriptor(this.m_addressItem.DependentDescriptorOrDoubleDependentLocalityID);
                 }
-                string dependantThroughfareDescriptor;
-                dependantThroughfareDescriptor = this.m_DependantThroughfareDescriptor;
-                return dependantThroughfareDescriptor;
+                return this.m_DependantThroughfareDescriptor;
             }
         }
         public string Throughfare
@@ -117,9 +109,7 @@ namespace SydaVan.Core.PAF.Indexes
                     // table as the dependent one, indexed by the major-name code.
                     this.m_Throughfare = this.m_addressItem.PAFHeaderSection.DependantThroughfare(this.m_addressItem.ThoroughfareOrMajorName);
                 }
-                string throughfare;
-                throughfare = this.m_Throughfare;
-                return throughfare;
+                return this.m_Throughfare;
             }
         }
         public string ThroughfareDescriptor
@@ -130,9 +120,7 @@ namespace SydaVan.Core.PAF.Indexes
                 {
                     this.m_ThroughfareDescriptor = this.m_addressItem.AddressStrings.ThroughfareDescriptor(this.m_addressItem.ThorofareDescriptorOrMajorNameDescriptor);
                 }
-                string throughfareDescriptor;
-                throughfareDescriptor = this.m_ThroughfareDescriptor;
-                return throughfareDescriptor;
+                return this.m_ThroughfareDescriptor;
             }
         }
         public IEnumerable<string> ThroughfareAlias
@@ -208,7 +196,7 @@ namespace SydaVan.Core.PAF.Indexes
                 string result;
                 // A zero locality ID makes this, DependantLocality and PostTown all return null,
                 // even though the post town comes from a different table.
-                if ((int)this.m_addressItem.DoubleDependentLocalityID == 0)
+                if (this.m_addressItem.DoubleDependentLocalityID == 0)
                 {
                     result = null;
                 }
@@ -221,7 +209,7 @@ namespace SydaVan.Core.PAF.Indexes
                     {
                         this.m_localityItem = Static.LocalityLUP.GetFirst(new int[]
                         {
-                            (int)this.m_addressItem.DoubleDependentLocalityID
+                            this.m_addressItem.DoubleDependentLocalityID
                         });
                     }
                     result = this.m_localityItem.DoubleDependantLocality;
@@ -234,7 +222,7 @@ namespace SydaVan.Core.PAF.Indexes
             get
             {
                 string result;
-                if ((int)this.m_addressItem.DoubleDependentLocalityID == 0)
+                if (this.m_addressItem.DoubleDependentLocalityID == 0)
                 {
                     result = null;
                 }
@@ -244,7 +232,7 @@ namespace SydaVan.Core.PAF.Indexes
                     {
                         this.m_localityItem = Static.LocalityLUP.GetFirst(new int[]
                         {
-                            (int)this.m_addressItem.DoubleDependentLocalityID
+                            this.m_addressItem.DoubleDependentLocalityID
                         });
                     }
                     // The dependent locality is looked up only when the locality record points to
@@ -266,7 +254,7 @@ namespace SydaVan.Core.PAF.Indexes
             get
             {
                 string result;
-                if ((int)this.m_addressItem.DoubleDependentLocalityID == 0)
+                if (this.m_addressItem.DoubleDependentLocalityID == 0)
                 {
                     result = null;
                 }
@@ -276,7 +264,7 @@ namespace SydaVan.Core.PAF.Indexes
                     {
                         this.m_localityItem = Static.LocalityLUP.GetFirst(new int[]
                         {
-                            (int)this.m_addressItem.DoubleDependentLocalityID
+                            this.m_addressItem.DoubleDependentLocalityID
                         });
                     }
                     // The post town is cached separately from the locality record, so the sift

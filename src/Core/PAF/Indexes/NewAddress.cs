@@ -315,9 +315,7 @@ namespace SydaVan.Core.PAF.Indexes
 
         internal Buffer.BufferItem GetBufferItem(int index)
         {
-            Buffer.BufferItem Out = BuildingBuffer.Get(index);
-
-            return Out;
+            return BuildingBuffer.Get(index);
         }
 
         /// <summary>
@@ -349,9 +347,7 @@ namespace SydaVan.Core.PAF.Indexes
         #region IAddress Members
         public IAddressItem Get(int key)
         {
-            IAddressItem Out = new NewAddressItem(this, key, lite, null, null);
-
-            return Out;
+            return new NewAddressItem(this, key, lite, null, null);
         }
 
         /// <summary>
@@ -372,9 +368,7 @@ namespace SydaVan.Core.PAF.Indexes
 
         public bool Contains(int key)
         {
-            bool Out = Get(key) != null;
-
-            return Out;
+            return Get(key) != null;
         }
         #endregion
 

@@ -11,6 +11,7 @@ using System.IO;
 using System.Threading;
 using SydaVan.Engine.Dps;
 using SydaVan.Engine.Dps.Params;
+using SydaVan.LL.UpdateHelper;
 
 namespace SydaVan.Winforms.Designer.UpdateControls
 {
@@ -57,13 +58,13 @@ namespace SydaVan.Winforms.Designer.UpdateControls
                     catch (Exception e)
                     {
                         MessageBox.Show(string.Format(StringTable.Lookup(125811), sSettingsFile, e.Message));
-                        Environment.Exit(-1);
+                        Environment.Exit((int)ResourceUpdateResult.Failed);
                     }
                 }
                 else
                 {
                     MessageBox.Show(string.Concat(StringTable.Lookup(125828), ProductTitle));
-                    Environment.Exit(-1);
+                    Environment.Exit((int)ResourceUpdateResult.Failed);
                 }
 
                 // The grid is initialised before the tables are read, and the tables are read only
@@ -113,7 +114,7 @@ namespace SydaVan.Winforms.Designer.UpdateControls
             catch (Exception ex)
             {
                 MessageBox.Show(string.Format(StringTable.Lookup(126130), ex.Message));
-                Environment.Exit(-1);
+                Environment.Exit((int)ResourceUpdateResult.Failed);
             }
         }
 
@@ -165,8 +166,7 @@ namespace SydaVan.Winforms.Designer.UpdateControls
 
         private string SerializeSettings()
         {
-            string sUpdateSettingsXmlContent = settings.ToString();
-            return sUpdateSettingsXmlContent;
+            return settings.ToString();
         }
 
         private DataGridViewRow FindRowByGuid(Guid guid, DataGridView dgv)
@@ -297,7 +297,7 @@ namespace SydaVan.Winforms.Designer.UpdateControls
                     {
                         // When downloads run unattended, a failed copy ends the whole process with
                         // -1, and later transfers are not awaited.
-                        Environment.Exit(-1);
+                        Environment.Exit((int)ResourceUpdateResult.Failed);
                     }
                 }
                 else
@@ -332,7 +332,7 @@ namespace SydaVan.Winforms.Designer.UpdateControls
                 if (autoDownload)
                 {
                     WriteLog(string.Concat(UpdateErrorFormat, ex.Message));
-                    Environment.Exit(-1);
+                    Environment.Exit((int)ResourceUpdateResult.Failed);
                 }
                 else
                 {

@@ -39,7 +39,7 @@ namespace SydaVan.Core.PAF.Indexes.File {
 			AddressBytes[6] = (byte)(SubBuildingID & 0xFF);
 			AddressBytes[7] = (byte)((SubBuildingID & 0xFF00) >> 8);
 
-			AddressBytes[8] = (byte)DPSID;
+			AddressBytes[8] = DPSID;
 
 			AddressBytes[9] = (byte)(AddressKey >> 24);
 			// These fields never share bits, so adding them here gives the same result as OR.
@@ -104,29 +104,25 @@ namespace SydaVan.Core.PAF.Indexes.File {
 		public int DPSID {
 			get 
             {
-                int rtn = AddressBytes[8]; 
-				return rtn;
+                return AddressBytes[8];
 			}
 		}
 		public bool PCType {
 			get
             {
-                bool rtn = ((AddressBytes[10] & 0x20) == 0x20);
-                return rtn;
+                return (AddressBytes[10] & 0x20) == 0x20;
             }
 		}
 		public bool SmallUser {
 			get
             {
-                bool rtn = ((AddressBytes[10] & 0x40) == 0x40);
-                return rtn;
+                return (AddressBytes[10] & 0x40) == 0x40;
             }
 		}
 		public bool Concat {
 			get
             {
-                bool rtn = ((AddressBytes[10] & 0x80) == 0x80);
-                return rtn;
+                return (AddressBytes[10] & 0x80) == 0x80;
             }
 		}
   }

@@ -29,8 +29,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
             {
                 niter = BuildingNumber;
             }
-            int res = GetPremiseElemetRule(bniter, sbniter, niter);
-            return res;
+            return GetPremiseElemetRule(bniter, sbniter, niter);
         }
         /// <summary>
         /// A null chunk counts as an absent part; otherwise only its Core text is tested, with no
@@ -38,8 +37,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
         /// </summary>
         public int GetPremiseElemetRule(AddressChunk BN, AddressChunk SBN, AddressChunk BNum)
         {
-            int res = GetPremiseElemetRule(BN == null ? null : BN.Value, SBN == null ? null : SBN.Value, BNum == null ? null : BNum.Value);
-            return res;
+            return GetPremiseElemetRule(BN == null ? null : BN.Value, SBN == null ? null : SBN.Value, BNum == null ? null : BNum.Value);
         }
         /// <summary>
         /// Classifies a premise by which of building name (BN), sub-building name (SBN) and
@@ -499,8 +497,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
         {
             get
             {
-                string of = ReturnRule();
-                return of;
+                return ReturnRule();
             }
         }
     }
