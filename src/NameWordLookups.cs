@@ -27,7 +27,7 @@ internal static class NameWordLookups {
 	}
 	internal static int LookupAffix(Word word) {
 		DictionaryDBItem dictionaryItem = default(DictionaryDBItem);
-		int result = word.Sentence.GetMatch(word, TitleCriteriaFactory.Create(), ref dictionaryItem, SydaVan.Core.Burst.Name.Resources.Punctuations, SydaVan.Core.Burst.Base.Functions.DoNothing);
+		int result = word.Sentence.GetMatch(word, SydaVan.Core.Burst.Name.Resources.Affix, ref dictionaryItem, SydaVan.Core.Burst.Name.Resources.Punctuations, SydaVan.Core.Burst.Base.Functions.DoNothing);
 		word.Sentence.ApplyDictionaryEntry(word, DictionaryType.Affix, dictionaryItem, result);
 		return result;
 	}

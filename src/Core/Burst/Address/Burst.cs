@@ -76,7 +76,7 @@ namespace SydaVan.Core.Burst.Address
                     ctryObject = UKCountry.GetBaseCountry();
                     break;
                 case Country.Countrys.France:
-                    ctryObject = FranceCountry.GetBaseCountry();
+                    ctryObject = new Western_Europe_Culture.France();
                     break;
                 default:
                     throw new CountryException(StringTable.Lookup(25429), defaultCountry.ToString(), this);
@@ -86,16 +86,16 @@ namespace SydaVan.Core.Burst.Address
             {
                 // Splits the raw text into a paragraph using the shared split sets, starting from
                 // a fresh base country object.
-                para = BurstE.Process(txt, StringTable.Lookup(25462), Resources.Split, Resources.SplitKeep, Resources.SplitAttached,
+                para = AddressParser.ParseParagraph(txt, StringTable.Lookup(25462), Resources.Split, Resources.SplitKeep, Resources.SplitAttached,
                     Resources.SecondarySplit, ctryObject);
                 // Extra items must move into the country element bag before polishing, so the
                 // polish step can see them.
                 para.TransferAdditionalItemsToCountryElementBag();
-                BurstE.PolishAddressElements(para.CountryObject, para, forcedRule);
+                para.CountryObject.FindDBMatches(para, forcedRule);
                 // Style is applied after polishing and before post-processing so the final address
                 // lines use it.
                 para.CountryObject.Style = m_Style;
-                BurstE.PostProcessAddressLines(this, para);
+                this.Address = para;
                 m_CountryObject = para.CountryObject;
             }
             catch (Exception ex)
@@ -125,7 +125,7 @@ namespace SydaVan.Core.Burst.Address
             baseCountry = UKCountry.GetBaseCountry();
             baseCountry.Style = style;
 
-            UKAddressBuilder.PopulateBurstCountry(baseCountry, PAFaddress);
+            baseCountry.FindDBMatches(PAFaddress);
 
             m_CountryObject = baseCountry;
         }

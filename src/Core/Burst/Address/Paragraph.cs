@@ -85,7 +85,7 @@ namespace SydaVan.Core.Burst.Address
 				{
 					if(n.Length > minLength && pred(n))
 					{
-						int i = n.GetMatch().End(true);
+						int i = n.GetMatch().BaseDBItem.Value.Length;
 						n.Split<Word>(i);
 						count++;
 					}
@@ -145,7 +145,7 @@ namespace SydaVan.Core.Burst.Address
 					// Trace items carry a country number, not a country. The number is normalised
 					// and looked up in the English country list.
 					if(c.DictionaryType == DictionaryType.UKCountryTraceElement || c.DictionaryType == DictionaryType.UKCountryTracePostcode)
-						return (CountryItem)Resources.Country[StringNormalizer.Normalize(((CountryTraceElementItem)item).CountryNumber)];
+						return (CountryItem)Resources.Country[((CountryTraceElementItem)item).CountryNumber.ToUpper()];
 					return (CountryItem)item;
 				}
 			}
@@ -266,15 +266,15 @@ namespace SydaVan.Core.Burst.Address
 			Country r;
 			if(n == StringTable.Lookup(25544))
 			{
-				r = CountryFactory.CreateUnitedKingdom();
+				r = UK_Culture.UK.UKCountry.GetBaseCountry();
 			}
 			else if(n == StringTable.Lookup(25547))
 			{
-				r = CountryFactory.CreateNorthenIreland();
+				r = UK_Culture.UK.UKCountry.GetBaseCountry();
 			}
 			else
 			{
-				r = CountryFactory.CreateInternational();
+				r = new Default_Culture.Country();
 			}
 			return r;
 		}
@@ -313,7 +313,7 @@ namespace SydaVan.Core.Burst.Address
 				foreach(Word w in s)
 				{
 					// Single-character words are kept even when they are pure punctuation.
-					if(w.Length > 1 && CharSetRemover.Remove(w.Text, Resources.PunctuationsSet, null) == "")
+					if(w.Length > 1 && Functions.DropChars(w.Text, Resources.PunctuationsSet, null) == "")
 					{
 						w.Remove();
 					}

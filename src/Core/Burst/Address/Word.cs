@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using SydaVan.Core.Burst.Base;
 
 namespace SydaVan.Core.Burst.Address {
     /// <summary>
@@ -167,7 +168,7 @@ namespace SydaVan.Core.Burst.Address {
 
             // Removes the space the last child's spacer may have left, so the styled value carries
             // no trailing blank.
-            StringBuilderExtensions.TrimEnd(ref m_Buff, ' ');
+            Case.TrimRightChars(ref m_Buff, ' ');
 
             string UpperBuffer;
 
@@ -234,7 +235,7 @@ namespace SydaVan.Core.Burst.Address {
                 Scanner = Scanner.Next;
             } while (Scanner != null && Scanner.Symbol == '=');
 
-            StringBuilderExtensions.TrimEnd(ref b, ' ');
+            Case.TrimRightChars(ref b, ' ');
 
             // Scanned is written only when the caller passed a non-null reference, so
             // GetTextUntilBreak, which passes null, never learns where the collection stopped.
@@ -250,7 +251,7 @@ namespace SydaVan.Core.Burst.Address {
                 return b.ToString().ToUpper();
             }
 
-            return b.ToString().ToNaturalCase();
+            return b.ToString().CamelCase();
         }
 
         internal string GetCasedText(Styling Styling) {
@@ -423,13 +424,13 @@ namespace SydaVan.Core.Burst.Address {
             switch (type) {
             case SydaVan.Core.Burst.Resources.DictionaryType.UKCompanyInfomation:
             case SydaVan.Core.Burst.Resources.DictionaryType.UKCompanyKnown:
-                CountryStr = this.GetTextUntilBreak().TitleCompany();
+                CountryStr = this.GetTextUntilBreak().CompanyCase();
                 break;
             case SydaVan.Core.Burst.Resources.DictionaryType.UKDepartmentInfomation:
-                CountryStr = this.GetTextUntilBreak().TitleDepartment();
+                CountryStr = this.GetTextUntilBreak().DeptCase();
                 break;
             case SydaVan.Core.Burst.Resources.DictionaryType.UKJobTitleDictionary:
-                CountryStr = this.GetTextUntilBreak().TitleJobTitle();
+                CountryStr = this.GetTextUntilBreak().JobCase();
                 break;
             case SydaVan.Core.Burst.Resources.DictionaryType.UKZIPFormatsDictionary:
                 string ZIPFormat = "";
@@ -440,7 +441,7 @@ namespace SydaVan.Core.Burst.Address {
                     ZIPFormat = ((SydaVan.Core.Burst.Resources.CountrySpecificInfomationItem)this.matches[(Int32)type - this.Sentence.DictionaryOffset].DictionaryItem).ZIPFormat;
                 }
 
-                CountryStr = this.GetTextUntilBreak().FormatZIP(ZIPFormat);
+                CountryStr = this.GetTextUntilBreak().FormatUKZIP(ZIPFormat);
                 break;
             case SydaVan.Core.Burst.Resources.DictionaryType.UKNumericFormats:
                 CountryStr = this.GetTextUntilBreak().ToUpper();

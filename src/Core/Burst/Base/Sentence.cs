@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text;
 using SydaVan.Core.Burst.Resources;
 
@@ -531,7 +532,7 @@ namespace SydaVan.Core.Burst.Base
                     }
                     origWord = origWord.Next;
                     //In flex mode punctuation does not count towards the length
-                    if (WordCounter == Length - 1 || (origWord != null && !BavUtils.IsPunctuation(origWord)) || !flexMode)
+                    if (WordCounter == Length - 1 || (origWord != null && !origWord.IsPunctuation) || !flexMode)
                     {
                         WordCounter++;
                     }
@@ -641,12 +642,12 @@ namespace SydaVan.Core.Burst.Base
             for (int index = 0; index < Length; index++)
             {
                 Word thisWord = this[index];
-                if (ResourceDictionaries.MissSpellings.ContainsKey(thisWord.Value))
+                if (Resources.Resources.MissSpell.ContainsKey(thisWord.Value))
                 {
-                    MissSpellItem missSpelling = (MissSpellItem)ResourceDictionaries.MissSpellings[thisWord.Value].DBItem;
+                    MissSpellItem missSpelling = (MissSpellItem)Resources.Resources.MissSpell[thisWord.Value].DBItem;
                     // The correction is split with the same sets as the input, so one misspelling
                     // can expand into several words.
-                    Sentence correction = new Sentence(missSpelling.CorrectedValue, ResourceSets.Split, ResourceSets.Keep, ResourceSets.Attached);
+                    Sentence correction = new Sentence(missSpelling.CorrectedValue, Name.Resources.Split, Name.Resources.SplitKeep, Name.Resources.SplitAttached);
                     int wordCount = 0;
                     foreach (Word correctedWord in correction)
                     {
@@ -712,7 +713,7 @@ namespace SydaVan.Core.Burst.Base
                     thisWord = wordEnum.Current;
                     // The status stays NotChecked until this method runs. Characters in the
                     // exclusion set are ignored when matching hazards.
-                    dictionaryMatchLength = MatchWordInSet(thisWord, BASE18n.Matching.English.Address.AddressResourceDictionary(), out dictionaryItem, Host.Application.English.Address.Exclusions());
+                    dictionaryMatchLength = MatchWordInSet(thisWord, Resources.Resources.Hazard, out dictionaryItem, Character.Punctuation);
                     if (dictionaryMatchLength > 0)
                     {
                         ApplyDictionaryEntry(thisWord, DictionaryType.Hazards, dictionaryItem, dictionaryMatchLength);
@@ -733,7 +734,7 @@ namespace SydaVan.Core.Burst.Base
                         // Exceptions are only searched when at least one hazard was found. Because
                         // hazard slots always overwrite, an exception match replaces the hazard
                         // match on those words.
-                        exceptionMatchLength = MatchWordInDictionary(thisWord, BASE18n.Matching.English.Address.AddressResourceDictionary().Exceptions, out dictionaryItem);
+                        exceptionMatchLength = MatchWordInDictionary(thisWord, Resources.Resources.Hazard.Exceptions, out dictionaryItem);
                         if (exceptionMatchLength > 0)
                         {
                             ApplyDictionaryEntry(thisWord, DictionaryType.Hazards, dictionaryItem, exceptionMatchLength);
@@ -789,7 +790,7 @@ namespace SydaVan.Core.Burst.Base
             {
                 // With SkipSmallPunctuationWords set, punctuation words are passed over but the
                 // chain is still followed through them.
-                if ((!this.SkipSmallPunctuationWords) || ((this.SkipSmallPunctuationWords) && !BavUtils.IsPunctuation(first)))
+                if ((!this.SkipSmallPunctuationWords) || ((this.SkipSmallPunctuationWords) && !first.IsPunctuation))
                     yield return first;
                 first = first.Next;
             }
@@ -804,7 +805,7 @@ namespace SydaVan.Core.Burst.Base
         /// <returns></returns>
         public override string ToString()
         {
-            return ListEngine.BavToString(this);
+            return string.Join(" ", this.Select(w => w.Value));
         }
     }
 }

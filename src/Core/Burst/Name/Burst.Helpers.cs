@@ -6,28 +6,28 @@ namespace SydaVan.Core.Burst.Name {
     public partial class Burst {
 
         private bool ContainsTitledWord(Sentence sentence) {
-            IEnumerator<Word> words = SentenceWordSource.sat(sentence);
+            IEnumerator<Word> words = sentence.GetEnumerator();
             try {
-                while (EnumeratorHelper.qni(words)) {
-                    Word word = WordCursor.sav(words);
-                    TitleItem title = TitleLookup.sax(word);
+                while (words.MoveNext()) {
+                    Word word = words.Current;
+                    TitleItem title = word.Title;
                     if (title == null) {
                         continue;
                     }
-                    string information = InformationLookup.rpd(title.Information);
-                    if (information == null || StringLength.qoq(information) <= 0) {
+                    string information = title.Information == null ? null : title.Information.Status;
+                    if (information == null || information.Length <= 0) {
                         continue;
                     }
                     // Only information whose first character is '2' or '3' counts as a titled
                     // word; empty or missing information is skipped.
-                    if (CharAccessor.qom(information, 0) == '2' || CharAccessor.qom(information, 0) == '3') {
+                    if (information[0] == '2' || information[0] == '3') {
                         return true;
                     }
                 }
             } finally {
                 // The enumerator is disposed even when the loop returns early.
                 if (words != null) {
-                    EnumeratorDisposer.qnk(words);
+                    words.Dispose();
                 }
             }
             return false;
@@ -35,21 +35,21 @@ namespace SydaVan.Core.Burst.Name {
 
         private void ProcessSentence(Sentence sentence, string text) {
             sentence.pattern = "";
-            SentenceFinalizer.saz(sentence);
-            SentenceReset.sbb(sentence);
-            SentenceMarker.sbd(sentence, null);
-            SentenceBuilder2.sbf(sentence);
-            SentenceInitializer.rvl(this, sentence, text);
+            sentence.FindNoise();
+            sentence.FindAnds();
+            sentence.FindHazards(null);
+            sentence.FindDBMatches();
+            this.Initialise(sentence, text);
         }
 
         private int CompareWords(Word first, Word second) {
-            int firstSpan = ElementSpanGetter.sbh(first);
+            int firstSpan = first.extent;
             // Words are ordered by span first and by word break only when the spans are equal.
-            int result = PointComparer.sbj(ref firstSpan, ElementSpanGetter.sbh(second));
+            int result = firstSpan.CompareTo(second.extent);
             if (result != 0) {
                 return result;
             }
-            return global::StringComparer.sbn(WordBreakGetter.sbl(first), WordBreakGetter.sbl(second));
+            return string.CompareOrdinal(first.Value, second.Value);
         }
 
         private int CompareAffixes(AffixItem first, AffixItem second) {
@@ -60,17 +60,17 @@ namespace SydaVan.Core.Burst.Name {
             if (second == null) {
                 return 1;
             }
-            return global::StringComparer.sbn(AffixKeyReader.sbp(first), AffixKeyReader.sbp(second));
+            return string.CompareOrdinal(first.Value, second.Value);
         }
 
         private int CompareTitles(Word first, Word second) {
             TitleInformationItem firstInformation = null;
             TitleInformationItem secondInformation = null;
-            if (TitleLookup.sax(first) != null && TitleLookup.sax(first).Information != null) {
-                firstInformation = TitleLookup.sax(first).Information;
+            if (first.Title != null && first.Title.Information != null) {
+                firstInformation = first.Title.Information;
             }
-            if (TitleLookup.sax(second) != null && TitleLookup.sax(second).Information != null) {
-                secondInformation = TitleLookup.sax(second).Information;
+            if (second.Title != null && second.Title.Information != null) {
+                secondInformation = second.Title.Information;
             }
             // Words without title information sort first.
             if (firstInformation == null) {
@@ -79,12 +79,12 @@ namespace SydaVan.Core.Burst.Name {
             if (secondInformation == null) {
                 return 1;
             }
-            return global::StringComparer.sbn(InformationLookup.rpd(firstInformation), InformationLookup.rpd(secondInformation));
+            return string.CompareOrdinal(firstInformation.Status, secondInformation.Status);
         }
 
         private void AppendText(string text, ref StringBuilder builder) {
-            BufferAppender.ryv(ref builder, text);
-            CharAppender.qve(builder, ' ');
+            builder.Append(text);
+            builder.Append(' ');
         }
 
         private void SetGender(char gender) {
@@ -92,11 +92,11 @@ namespace SydaVan.Core.Burst.Name {
             if (gender == ' ') {
                 return;
             }
-            if (GenderAccessor.run(GenderStatuses, PersonIndex) == GenderStatus.Unknown) {
+            if (GenderStatuses[PersonIndex] == GenderStatus.Unknown) {
                 // The character is cast straight to the enum; a failure while writing it is
                 // swallowed, so the status stays Unknown.
                 try {
-                    GenderStatusWriter.sbr(GenderStatuses, PersonIndex, (GenderStatus)gender);
+                    GenderStatuses[PersonIndex] = (GenderStatus)gender;
                 } catch {
                 }
                 return;
@@ -104,15 +104,15 @@ namespace SydaVan.Core.Burst.Name {
             // The stored status is compared to the raw character, so a known status only holds if
             // its enum value equals that character's code; any other gender marks the person as a
             // contradiction.
-            if ((int)GenderAccessor.run(GenderStatuses, PersonIndex) != gender) {
-                GenderStatusWriter.sbr(GenderStatuses, PersonIndex, GenderStatus.Contradiction);
+            if ((int)GenderStatuses[PersonIndex] != gender) {
+                GenderStatuses[PersonIndex] = GenderStatus.Contradiction;
             }
         }
 
         private void AddSocStat(SocStatItem item) {
             // When no entry exists yet at PersonIndex, the item is appended instead of compared.
-            if (PersonIndex >= CountHelper.ruf(SocialStatusItems) && item != null) {
-                SocStatAdder.sbt(SocialStatusItems, item);
+            if (PersonIndex >= SocialStatusItems.Count && item != null) {
+                SocialStatusItems.Add(item);
                 return;
             }
             if (item == null) {
@@ -120,9 +120,9 @@ namespace SydaVan.Core.Burst.Name {
             }
             // The new item replaces the current entry only when the current text sorts after the
             // new one, so the entry that sorts lowest is kept.
-            if (global::StringComparer.sbn(AffixTextReader.sbv(ItemAccessor.ruh(SocialStatusItems, PersonIndex)), AffixTextReader.sbv(item)) > 0) {
-                SocStatSorter.sbx(SocialStatusItems, PersonIndex);
-                SocStatAdder.sbt(SocialStatusItems, item);
+            if (string.CompareOrdinal(SocialStatusItems[PersonIndex].Value, item.Value) > 0) {
+                SocialStatusItems.RemoveAt(PersonIndex);
+                SocialStatusItems.Add(item);
             }
         }
     }

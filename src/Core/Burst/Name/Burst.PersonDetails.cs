@@ -68,17 +68,17 @@ namespace SydaVan.Core.Burst.Name
 		{
 			// Shallow copies of the shared token and flag sets are passed, so the sentence works
 			// on its own lists.
-			Sentence sentence = new Sentence(person, DelProportionalTokens.ShallowCopy(), Word.ShallowCopy(), EFlags.ShallowCopy());
+			Sentence sentence = new Sentence(person, Resources.Split, Word.ShallowCopy(), Resources.SplitAttached);
 			ProcessSentence(sentence, rule);
 		}
 
 		public Burst(string Title, string Forename, string Surname, string Affix, Styling style)
 			: this(style)
 		{
-			Title = SafeString.SafeTrim(Title);
-			Forename = SafeString.SafeTrim(Forename);
-			Surname = SafeString.SafeTrim(Surname);
-			Sentence s = new Sentence(Title, Forename, Surname, Affix, DelProportionalTokens.ShallowCopy(), Word.ShallowCopy(), EFlags.ShallowCopy());
+			Title = Title == null ? "" : Title.Trim();
+			Forename = Forename == null ? "" : Forename.Trim();
+			Surname = Surname == null ? "" : Surname.Trim();
+			Sentence s = new Sentence(Title, Forename, Surname, Affix, Resources.Split, Word.ShallowCopy(), Resources.SplitAttached);
 			s.useDictionary = true;
 			// Fall back to parsing without the dictionary when title and forename are both empty,
 			// the surname is empty, any forename or surname count is zero-valued, the proportion

@@ -13,34 +13,34 @@ namespace SydaVan.Core.Burst.Name
             // elements as built.
             if (style.Casing == Styling.CasingType.AsSupplied)
             {
-                return ElementBuilder.Build(this, AffixAccessor.Get(this));
+                return this.ExtractSegment(this.Affixes);
             }
-            // A cached result is reused when CanFormatName reports it is current for this style
+            // A cached result is reused when MatchesStyling reports it is current for this style
             // and PersonIndex; otherwise it is rebuilt, and stored at the end unless the parameter
             // asks to drop military affixes when the style does not.
             bool dropMilitary = style.DropMillitaryConnections || dropMilitaryConnections;
-            if (dropMilitary == style.DropMillitaryConnections && CanFormatName.IsCurrent(ref this.AffixFormatter, style, this.PersonIndex))
+            if (dropMilitary == style.DropMillitaryConnections && this.AffixFormatter.MatchesStyling(style, this.PersonIndex))
             {
                 return this.AffixFormatter.Text;
             }
 
             StringBuilder builder = new StringBuilder(20);
             List<AffixItem> affixes = new List<AffixItem>();
-            foreach (Element element in AffixAccessor.Get(this))
+            foreach (Element element in this.Affixes)
             {
                 // Elements already linked to a dictionary item are used as they are, with no text
                 // matching.
-                if (ElementItem.Get(element) != null)
+                if (element.MatchedResource != null)
                 {
-                    affixes.Add((AffixItem)ElementItem.Get(element));
+                    affixes.Add((AffixItem)element.MatchedResource);
                     continue;
                 }
                 // The element text is cleaned before matching; the raw text is still used for a
                 // fallback item below.
-                string text = AddressTextNormaliser.Replace(CharFromInt.GetText(element), StringTable.Lookup(25372), "");
-                if (AffixMatcher.IsMatch(TitleCriteriaFactory.Create(), text))
+                string text = element.BaseValue.Replace(StringTable.Lookup(25372), "");
+                if (Resources.Affix.ContainsItem(text))
                 {
-                    affixes.Add((AffixItem)DatabaseRuleLoader.Load(TitleCriteriaFactory.Create(), text).DBItem);
+                    affixes.Add((AffixItem)Resources.Affix[text].DBItem);
                     continue;
                 }
                 // An affix with no dictionary match still gets an item built from its own text, so
@@ -48,8 +48,8 @@ namespace SydaVan.Core.Burst.Name
                 string[] fields = new string[]
                 {
                     StringTable.Lookup(25383),
-                    CharFromInt.GetText(element),
-                    CharFromInt.GetText(element),
+                    element.BaseValue,
+                    element.BaseValue,
                     StringTable.Lookup(25377),
                     StringTable.Lookup(25389),
                     "",
@@ -57,7 +57,7 @@ namespace SydaVan.Core.Burst.Name
                     "",
                     StringTable.Lookup(25391)
                 };
-                affixes.Add(AffixItemFactory.Create(fields));
+                affixes.Add(new AffixItem(fields));
             }
 
             // Sorting happens before military affixes are dropped, so the kept affixes stay in
@@ -65,17 +65,17 @@ namespace SydaVan.Core.Burst.Name
             affixes.Sort(new System.Comparison<AffixItem>(this.CompareAffixes));
             foreach (AffixItem affix in affixes)
             {
-                if (dropMilitary && StringComparer2.Matches(AffixCategoryReader.GetCategory(affix), StringTable.Lookup(25799)))
+                if (dropMilitary && string.Equals(affix.Merit, StringTable.Lookup(25799)))
                 {
                     continue;
                 }
                 if (style.Casing == Styling.CasingType.CleansedNatural)
                 {
-                    builder.Append(ResourceTextSource.GetText(affix));
+                    builder.Append(affix.Tidied);
                 }
                 else
                 {
-                    builder.Append(StringNormalizer.Normalize(ResourceTextSource.GetText(affix)));
+                    builder.Append(affix.Tidied.ToUpper());
                 }
                 builder.Append(' ');
             }
@@ -95,9 +95,9 @@ namespace SydaVan.Core.Burst.Name
 
         public string GetGeneration(Styling style)
         {
-            if (GenerationAccessor.Get(this) != null)
+            if (this.Generation != null)
             {
-                return DictionaryLookup.FormName(GenerationAccessor.Get(this), DictionaryType.Surname, style);
+                return this.Generation.GetValue(DictionaryType.Surname, style);
             }
             return null;
         }
@@ -109,7 +109,7 @@ namespace SydaVan.Core.Burst.Name
             {
                 return null;
             }
-            return DictionaryLookup.FormName(this.AndOthers[this.PersonIndex], DictionaryType.None, style);
+            return this.AndOthers[this.PersonIndex].GetValue(DictionaryType.None, style);
         }
 
         public string GetSalutation(Styling style)
@@ -135,10 +135,10 @@ namespace SydaVan.Core.Burst.Name
                 // and null is returned.
                 if (title != null && style.Casing != Styling.CasingType.AsSupplied)
                 {
-                    if (!CanFormatName.IsCurrent(ref this.SalutationFormatter, style, this.PersonIndex))
+                    if (!this.SalutationFormatter.MatchesStyling(style, this.PersonIndex))
                     {
-                        string text = ItemTypeReader.GetSalutation(title);
-                        this.SalutationFormatter = new FormattedName(GenderResolver.Apply(this, text, style, ignoreGenderConflict), style, this.PersonIndex);
+                        string text = title.SalStyle;
+                        this.SalutationFormatter = new FormattedName(this.ApplyPattern(text, style, ignoreGenderConflict), style, this.PersonIndex);
                     }
                     return this.SalutationFormatter.Text;
                 }
@@ -146,8 +146,8 @@ namespace SydaVan.Core.Burst.Name
             }
 
             // The joint greeting is rebuilt on every call and is not cached.
-            string joint = JointGreetingBuilder.Build(this, style, false);
-            return GenderResolver.Apply(this, joint, style, ignoreGenderConflict);
+            string joint = this.BuildJointSalutation(style, false);
+            return this.ApplyPattern(joint, style, ignoreGenderConflict);
         }
 
         public string GetTalk(Styling style)
@@ -167,10 +167,10 @@ namespace SydaVan.Core.Burst.Name
                 }
                 if (title != null && style.Casing != Styling.CasingType.AsSupplied)
                 {
-                    if (!CanFormatName.IsCurrent(ref this.TalkFormatter, style, this.PersonIndex))
+                    if (!this.TalkFormatter.MatchesStyling(style, this.PersonIndex))
                     {
-                        string text = TitleTextReader2.GetTalk(title);
-                        this.TalkFormatter = new FormattedName(GenderResolver.Apply(this, text, style, ignoreGenderConflict), style, this.PersonIndex);
+                        string text = title.TalkStyle;
+                        this.TalkFormatter = new FormattedName(this.ApplyPattern(text, style, ignoreGenderConflict), style, this.PersonIndex);
                     }
                     return this.TalkFormatter.Text;
                 }
@@ -178,12 +178,12 @@ namespace SydaVan.Core.Burst.Name
             }
 
             // The true argument selects the informal greeting form; GetSalutation passes false.
-            string joint = JointGreetingBuilder.Build(this, style, true);
-            return GenderResolver.Apply(this, joint, style, ignoreGenderConflict);
+            string joint = this.BuildJointSalutation(style, true);
+            return this.ApplyPattern(joint, style, ignoreGenderConflict);
         }
 
         /// <summary>
-        /// New lists replace any earlier ones before BurstClearer runs, so older references no
+        /// New lists replace any earlier ones before ResetState runs, so older references no
         /// longer see later changes.
         /// </summary>
         private void CreateCollections()
@@ -200,7 +200,7 @@ namespace SydaVan.Core.Burst.Name
             this.Alternates = new List<Element>();
             this.GenderStatuses = new List<GenderStatus>();
             this.MaritalStatuses = new List<MaritalStatus>();
-            BurstClearer.Clear(this);
+            this.ResetState();
         }
 
         /// <summary>

@@ -245,22 +245,22 @@ namespace SydaVan.Core.Burst.Name
       Set forenameSet;
       // Vowels and phonetic vowels are built from the same lookup, so they start out as two
       // separate sets with the same content.
-      vowels = rv.rdw(StringTable.Lookup(24677));
-      phoneticVowels = rv.rdw(StringTable.Lookup(24677));
-      punctuations = rv.rdw(StringTable.Lookup(24767));
-      removePunctuations = rv.rdw(StringTable.Lookup(24823));
-      smallRomanNumerals = rv.rdw(StringTable.Lookup(24659));
-      split = rv.rdw(StringTable.Lookup(24682));
+      vowels = new Set(StringTable.Lookup(24677));
+      phoneticVowels = new Set(StringTable.Lookup(24677));
+      punctuations = new Set(StringTable.Lookup(24767));
+      removePunctuations = new Set(StringTable.Lookup(24823));
+      smallRomanNumerals = new Set(StringTable.Lookup(24659));
+      split = new Set(StringTable.Lookup(24682));
       // This set is passed only to the forename loader below and is not kept in a field after
       // construction.
-      forenameSet = rv.rdw(StringTable.Lookup(24657));
-      splitKeep = rv.rdw(StringTable.Lookup(24756));
-      splitAttached = rv.rdw(StringTable.Lookup(24666));
-      noSpaceWordBoundaries = rv.rdw(StringTable.Lookup(24693));
+      forenameSet = new Set(StringTable.Lookup(24657));
+      splitKeep = new Set(StringTable.Lookup(24756));
+      splitAttached = new Set(StringTable.Lookup(24666));
+      noSpaceWordBoundaries = new Set(StringTable.Lookup(24693));
       // Logged before the connection is created, so the entry is written even if opening the
       // database fails.
-      ErrorLogger.sgk(StringTable.Lookup(24653));
-      SQLiteConnection sQLiteConnection = ConnectionFactory3.rsf(zd.rsd(), true);
+      System.Diagnostics.Trace.WriteLine(StringTable.Lookup(24653));
+      SQLiteConnection sQLiteConnection = new SQLiteConnection(DB.GetDatasource(), true);
       try
       {
         try
@@ -269,36 +269,36 @@ namespace SydaVan.Core.Burst.Name
           // file without one.
           if (SydaVan.Core.Burst.Resources.DB.password != null)
           {
-            ConnectionPasswordSetter.rsh(sQLiteConnection, SydaVan.Core.Burst.Resources.DB.password);
+            sQLiteConnection.SetPassword(SydaVan.Core.Burst.Resources.DB.password);
           }
-          ConnectionOpener.rsj(sQLiteConnection);
+          sQLiteConnection.Open();
         }
         catch (Exception inner)
         {
           // The open failure is rethrown with the database path in the message; the original
           // exception is kept as the inner exception.
-          throw ExceptionWrapper.WrapException(MessageFormatter2.FormatMessage(StringTable.Lookup(24690), zd.rsd()), inner);
+          throw new Exception(string.Concat(StringTable.Lookup(24690), DB.GetDatasource()), inner);
         }
         // Every dictionary is read over this one open connection, so all loads must stay inside
         // this try block, ahead of the finally that releases it.
-        stylingDictionary = ResourceLoaderConnection.rox(sQLiteConnection, StringTable.Lookup(25026), DictionaryType.Styling);
-        socialStatusDictionary = ResourceLoaderConnection.rox(sQLiteConnection, StringTable.Lookup(24901), DictionaryType.SocStat);
+        stylingDictionary = new ResourceDictionary(sQLiteConnection, StringTable.Lookup(25026), DictionaryType.Styling);
+        socialStatusDictionary = new ResourceDictionary(sQLiteConnection, StringTable.Lookup(24901), DictionaryType.SocStat);
         // Forenames use a separate loader that also gets the forename set and the split-keep set,
         // so the character sets above must be built first.
-        forenameDictionary = agi.sgm(sQLiteConnection, StringTable.Lookup(25020), DictionaryType.Forename, forenameSet, splitKeep);
-        affixDictionary = ResourceLoaderConnection.rox(sQLiteConnection, StringTable.Lookup(24973), DictionaryType.Affix);
-        missSpellDictionary = ResourceLoaderConnection.rox(sQLiteConnection, StringTable.Lookup(25034), DictionaryType.MissSpell);
-        noiseDictionary = ResourceLoaderConnection.rox(sQLiteConnection, StringTable.Lookup(25079), DictionaryType.Noise);
-        andDictionary = ResourceLoaderConnection.rox(sQLiteConnection, StringTable.Lookup(25013), DictionaryType.And);
-        prepositionDictionary = ResourceLoaderConnection.rox(sQLiteConnection, StringTable.Lookup(25083), DictionaryType.Preposition);
-        contentiousDictionary = ResourceLoaderConnection.rox(sQLiteConnection, StringTable.Lookup(24993), DictionaryType.Contentious);
+        forenameDictionary = new ResourceDictionary(sQLiteConnection, StringTable.Lookup(25020), DictionaryType.Forename, forenameSet, splitKeep);
+        affixDictionary = new ResourceDictionary(sQLiteConnection, StringTable.Lookup(24973), DictionaryType.Affix);
+        missSpellDictionary = new ResourceDictionary(sQLiteConnection, StringTable.Lookup(25034), DictionaryType.MissSpell);
+        noiseDictionary = new ResourceDictionary(sQLiteConnection, StringTable.Lookup(25079), DictionaryType.Noise);
+        andDictionary = new ResourceDictionary(sQLiteConnection, StringTable.Lookup(25013), DictionaryType.And);
+        prepositionDictionary = new ResourceDictionary(sQLiteConnection, StringTable.Lookup(25083), DictionaryType.Preposition);
+        contentiousDictionary = new ResourceDictionary(sQLiteConnection, StringTable.Lookup(24993), DictionaryType.Contentious);
         // Titles are read from two lookups into a TitlesDictionary rather than through the generic
         // loader.
-        titleDictionary = agj.sgo(sQLiteConnection, StringTable.Lookup(24971), StringTable.Lookup(24978));
-        territoryDictionary = ResourceLoaderConnection.rox(sQLiteConnection, StringTable.Lookup(24960), DictionaryType.Territory);
-        surnameDictionary = ResourceLoaderConnection.rox(sQLiteConnection, StringTable.Lookup(25043), DictionaryType.Surname);
-        nameBaseDictionary = ResourceLoaderConnection.rox(sQLiteConnection, StringTable.Lookup(25070), DictionaryType.NameBase);
-        salutRulesDictionary = ResourceLoaderConnection.rox(sQLiteConnection, StringTable.Lookup(25051), DictionaryType.SalutRules);
+        titleDictionary = new TitlesDictionary(sQLiteConnection, StringTable.Lookup(24971), StringTable.Lookup(24978));
+        territoryDictionary = new ResourceDictionary(sQLiteConnection, StringTable.Lookup(24960), DictionaryType.Territory);
+        surnameDictionary = new ResourceDictionary(sQLiteConnection, StringTable.Lookup(25043), DictionaryType.Surname);
+        nameBaseDictionary = new ResourceDictionary(sQLiteConnection, StringTable.Lookup(25070), DictionaryType.NameBase);
+        salutRulesDictionary = new ResourceDictionary(sQLiteConnection, StringTable.Lookup(25051), DictionaryType.SalutRules);
       }
       finally
       {
@@ -306,7 +306,7 @@ namespace SydaVan.Core.Burst.Name
         // later dictionaries null.
         if (sQLiteConnection != null)
         {
-          EnumeratorDisposer.qnk(sQLiteConnection);
+          sQLiteConnection.Dispose();
         }
       }
       // Runs after the connection is released, because it reads only from the title dictionary
@@ -315,14 +315,14 @@ namespace SydaVan.Core.Burst.Name
       {
         // The lookup result is cast to TitleItem; an entry that is missing or of another type ends
         // up in the catch below.
-        titleInformation = ((TitleItem)DatabaseRuleLoader.rjk(titleDictionary, StringTable.Lookup(24909)).DBItem).Information;
-        alternateTitleInformation = ((TitleItem)DatabaseRuleLoader.rjk(titleDictionary, StringTable.Lookup(24918)).DBItem).Information;
+        titleInformation = ((TitleItem)titleDictionary[StringTable.Lookup(24909)].DBItem).Information;
+        alternateTitleInformation = ((TitleItem)titleDictionary[StringTable.Lookup(24918)].DBItem).Information;
       }
       catch (Exception innerException)
       {
         // Any failure to find either title entry is wrapped with its own message and stops type
         // initialisation.
-        throw ExceptionWrapper.WrapException(StringTable.Lookup(24913), innerException);
+        throw new Exception(StringTable.Lookup(24913), innerException);
       }
     }
   }

@@ -1,7 +1,9 @@
+using System;
 using System.Collections.Generic;
 using System.IO.Compression;
 using System.Linq;
 using static SydaVan.Core.Burst.Name.Word;
+using SydaVan.Core.Burst.Base;
 using SydaVan.Core.Burst.Resources;
 using SydaVan.Core.PAF.Indexes;
 
@@ -25,7 +27,7 @@ namespace SydaVan.Core.Burst.Resources
 			get	
 			{
 				// The ID is always taken from the first field, whatever the key position.
-				return CharCodeConverter.rly(Fields[0]);
+				return int.Parse(Fields[0]);
 			}
 		}
 
@@ -162,7 +164,7 @@ namespace SydaVan.Core.Burst.Resources
 		{
 			if( fields.Length != fieldsLength )
 			{
-				throw ExceptionFactory3.raw(StringTable.Lookup(28043));
+				throw new ArgumentException(StringTable.Lookup(28043));
 			}
 			
 			// Fields, type and key position must all be set here, because the cased-form calls
@@ -172,21 +174,21 @@ namespace SydaVan.Core.Burst.Resources
 			_FieldsLength = fieldsLength;
 			_KeyPosition = keyPosition;
 			// Runs before the cased forms are built, so it cannot depend on them.
-			NextItems = vn.rky(type);
+			NextItems = new ResourceDictionary(type);
 			
 			// Forename, Territory and Surname values go through the name normaliser; every other
 			// dictionary type goes through the word resolver.
 			if( type == DictionaryType.Forename || type == DictionaryType.Territory || type == DictionaryType.Surname)
 			{
-				ValueNaturalCased = NameNormalizer.rmc(ItemNameProvider.rma(this));
+				ValueNaturalCased = this.Value.NameCase();
 			}
 			else
 			{
-				ValueNaturalCased = WordNameResolver.rme(ItemNameProvider.rma(this));
+				ValueNaturalCased = this.Value.CamelCase();
 			}
 			// The upper-cased form is built for every dictionary type, whichever branch produced
 			// the natural-cased form.
-			ValueUpperCased = StringNormalizer.qxo(ItemNameProvider.rma(this));
+			ValueUpperCased = this.Value.ToUpper();
 
 		}
 		
@@ -214,7 +216,7 @@ namespace SydaVan.Core.Burst.Resources
 			// A null item converts to a null string instead of throwing.
 			if( item != null )
 			{
-				return BuilderText.qsw(item);
+				return item.Value;
 			}
 			return null;
 		}

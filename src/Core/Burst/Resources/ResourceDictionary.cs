@@ -348,9 +348,9 @@ namespace SydaVan.Core.Burst.Resources
                     break;
 
                 case DictionaryType.UKAnd:
-                    // The two numbers passed in pick the fields StringMatchRuleItem reads. UKAnd
+                    // The two numbers passed in pick the fields the DictionaryDBItem reads. UKAnd
                     // and UKC4 pass 1 and 3, while UKLevel1 passes 1 and 2.
-                    ret = StringMatchRuleItem.CreateFromSQLTable(Fields, 1, 3, DictionaryType);
+                    ret = new DictionaryDBItem(Fields, 1, 3, DictionaryType);
                     ret.addressToken = '⋅';
                     break;
 
@@ -363,7 +363,7 @@ namespace SydaVan.Core.Burst.Resources
                     break;
 
                 case DictionaryType.UKLevel1:
-                    ret = StringMatchRuleItem.CreateFromSQLTable(Fields, 1, 2, DictionaryType);
+                    ret = new DictionaryDBItem(Fields, 1, 2, DictionaryType);
                     break;
 
                 case DictionaryType.UKCountryTraceElement:
@@ -376,7 +376,7 @@ namespace SydaVan.Core.Burst.Resources
                     break;
 
                 case DictionaryType.UKC4:
-                    ret = StringMatchRuleItem.CreateFromSQLTable(Fields, 1, 3, DictionaryType);
+                    ret = new DictionaryDBItem(Fields, 1, 3, DictionaryType);
                     break;
 
                 case DictionaryType.UKCompanyKnown:
@@ -456,7 +456,7 @@ namespace SydaVan.Core.Burst.Resources
                     // A null filter loads every row. Otherwise a row is kept only when the field
                     // at fieldNumberToFilter equals the filter. A row with too few fields throws
                     // IndexOutOfRangeException.
-                    if ((filter == null) || Str.Equals(Fields[fieldNumberToFilter], filter))
+                    if ((filter == null) || string.Equals(Fields[fieldNumberToFilter], filter))
                     {
                         DictionaryDBItem dbItem = CreateDBItem(Fields);
 
@@ -628,9 +628,9 @@ namespace SydaVan.Core.Burst.Resources
         void AddAlternateIndexEntries(WordMatch wm, int fieldNumberToSplitAndIndex)
         {
             // The field may hold several keys separated by commas. Each one becomes a further
-            // entry that points to the same item. An empty field, after NormalisedExpand, adds
+            // entry that points to the same item. An empty field, after Trim, adds
             // nothing.
-            if (wm.DBItem != null && wm.DBItem.Fields[fieldNumberToSplitAndIndex].NormalisedExpand().Length > 0)
+            if (wm.DBItem != null && wm.DBItem.Fields[fieldNumberToSplitAndIndex].Trim().Length > 0)
             {
                 string[] keys = wm.DBItem.Fields[fieldNumberToSplitAndIndex].Split(new char[] { ',' });
 
@@ -692,7 +692,7 @@ namespace SydaVan.Core.Burst.Resources
 
         public bool ContainsItem(string Key)
         {
-            return this.GetItem(Key.NormalisedExpand()) != null;
+            return this.GetItem(Key.Trim()) != null;
         }
 
         public bool ContainsEntryAt(string phrase, int Index)

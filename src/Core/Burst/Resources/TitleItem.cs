@@ -1,5 +1,6 @@
 using System.Linq;
 using SydaVan.Core.Burst.Name;
+using SydaVan.Core.Burst.Base;
 
 namespace SydaVan.Core.Burst.Resources
 {
@@ -27,8 +28,8 @@ namespace SydaVan.Core.Burst.Resources
             base(fields, 1, 5, DictionaryType.Title)
         {
             // Both cased forms of the base are computed once here, not on each property read.
-            baseUpperCased = StringNormalizer.ToUpper(Base);
-            baseNaturalCased = NameNormalizer.Normalize(Base);
+            baseUpperCased = Base.ToUpper();
+            baseNaturalCased = Base.NameCase();
         }
 
         public override string ToString()

@@ -42,14 +42,14 @@ namespace SydaVan.Core.Burst.Resources
 			// end.
 			if(ValueUpperCased.Length!=2)
 			{
-				throw new Exception(ExceptionStrings.TooShort);			
+				throw new Exception("A split or join entry must have two characters.");			
 			}
 			else
 			{
 				if(splitFile	==false)
 				{
 					// Join entries swap the two characters, for example "AB" gives "BA".
-					replaceValue  = GlobalFunctions.Right(ValueUpperCased,1)+GlobalFunctions.Left(ValueUpperCased,1);
+					replaceValue  = ValueUpperCased.Substring(ValueUpperCased.Length - 1)+ValueUpperCased.Substring(0, 1);
 
 				}
 				else

@@ -182,7 +182,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
             db.SetPassword(DB.password);
           db.Open();
         }
-        catch (Exception) { throw ExceptionFactory3.Create(MessageFormatter2.FormatMessage(StringTable.Lookup(26103), DB.GetDatasource())); }
+        catch (Exception) { throw new ArgumentException(string.Concat(StringTable.Lookup(26103), DB.GetDatasource())); }
         // The basic info row is read first, so a database without it fails before the word lists
         // are loaded.
         LoadBasicResources(db);
@@ -301,7 +301,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
         // The connection is disposed on every path, including after a failed open, so a failed
         // load does not leave the database file held open.
         if (db != null)
-          EnumeratorDisposer.Dispose(db);
+          db.Dispose();
       }
       // The array holds seven sets, one for each index. Indexes 4, 5 and 6 are built from the same
       // string, so those positions accept the same characters.
@@ -333,17 +333,17 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
         // The result of Read is not checked. An empty result makes the column reads below throw,
         // and that lands in the catch.
         reader.Read();
-        // Every text value goes through BuilderText.Clean before it is stored, so the public
+        // Every text value goes through NullSafeText.Trim before it is stored, so the public
         // properties expose the cleaned text.
-        _Desc = BuilderText.Clean(reader[StringTable.Lookup(31046)].ToString());
-        _BuildDate = BuilderText.Clean(reader[StringTable.Lookup(31093)].ToString());
-        _Notice = BuilderText.Clean(reader[StringTable.Lookup(31086)].ToString());
-        _ExtraInfo = BuilderText.Clean(reader[StringTable.Lookup(31076)].ToString());
-        _VersionNumber = BuilderText.Clean(reader[StringTable.Lookup(31158)].ToString());
+        _Desc = NullSafeText.Trim(reader[StringTable.Lookup(31046)].ToString());
+        _BuildDate = NullSafeText.Trim(reader[StringTable.Lookup(31093)].ToString());
+        _Notice = NullSafeText.Trim(reader[StringTable.Lookup(31086)].ToString());
+        _ExtraInfo = NullSafeText.Trim(reader[StringTable.Lookup(31076)].ToString());
+        _VersionNumber = NullSafeText.Trim(reader[StringTable.Lookup(31158)].ToString());
       }
       catch
       {
-        throw ExceptionFactory3.Create(StringTable.Lookup(31103));
+        throw new ArgumentException(StringTable.Lookup(31103));
       }
     }
 

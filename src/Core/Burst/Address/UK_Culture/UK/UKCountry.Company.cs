@@ -90,14 +90,14 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 				for (int r = 0; r < allocations.Length; r++)
 				{
 					allocation = allocations[r];
-					ruleKey = MessageFormatter2.FormatMessage(StringTable.Lookup(19853), allocation);
+					ruleKey = string.Concat(StringTable.Lookup(19853), allocation);
 					// Lines are taken in order only while each line rule has an entry in the rule
 					// table; the first miss ends the role block.
 					if (!Resources.UKRule.Contains(ruleKey))
 					{
 						break;
 					}
-					ruleItem = (UKRuleItem)DatabaseRuleLoader.rjk(Resources.UKRule, ruleKey).DBItem;
+					ruleItem = (UKRuleItem)Resources.UKRule[ruleKey].DBItem;
 					roleLine++;
 					ruleBuilder.Append(ruleItem.Rule);
 					ruleBuilder.Append('/');
@@ -381,7 +381,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 							// An unknown rule letter throws with the letter and the whole rule, so
 							// every new letter in the rule tables needs a case here.
 							default:
-								throw ExceptionFactory3.raw(string.Concat(new string[] { StringTable.Lookup(20052), ch.ToString(), StringTable.Lookup(20071), CBrule, StringTable.Lookup(20074) }));
+								throw new ArgumentException(string.Concat(new string[] { StringTable.Lookup(20052), ch.ToString(), StringTable.Lookup(20071), CBrule, StringTable.Lookup(20074) }));
 					}
 					el_last = el;
 					// Line breaks use no word, so the word is only moved on for real rule letters.
