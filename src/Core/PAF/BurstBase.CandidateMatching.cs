@@ -122,7 +122,7 @@ namespace SydaVan.Core.PAF
             }
             else
             {
-                // Town search is used unless qno holds for both m_tFare and m_town.
+                // Town search is used unless both m_tFare and m_town are null or empty.
                 b = !(string.IsNullOrEmpty(this.m_tFare) && string.IsNullOrEmpty(this.m_town));
             }
 
@@ -132,7 +132,7 @@ namespace SydaVan.Core.PAF
 
         private bool AddressPartsEqual(string a, string b, string c, string e)
         {
-            // When qno holds for both a and b, the parts count as equal without comparing c or e.
+            // When a and b are both null or empty, the parts count as equal without comparing c or e.
             // Otherwise both pairs must match, ignoring case under the current culture.
             bool f = (string.IsNullOrEmpty(a) && string.IsNullOrEmpty(b));
             bool g;
@@ -254,9 +254,9 @@ namespace SydaVan.Core.PAF
                         string p = null;
                         bool r = false;
 
-                        // A second lookup runs only when qno holds for m_tFare,
-                        // m_buildingNameWhole fails qno and passes the syg check, and
-                        // m_buildingNameIdentifier fails qno.
+                        // A second lookup runs only when m_tFare is null or empty,
+                        // m_buildingNameWhole is not and ends in a space, and
+                        // m_buildingNameIdentifier is not null or empty.
                         if (string.IsNullOrEmpty(this.m_tFare) && !string.IsNullOrEmpty(this.m_buildingNameWhole) && TextEnds.LastChar(this.m_buildingNameWhole) == ' ')
                         {
                             o = this.m_buildingNameIdentifier;

@@ -114,8 +114,8 @@ namespace SydaVan.Core.PAF
         {
             m_settings = settings;
             m_engine = Static.PAFEngine;
-            // PostCodeHelper.PostCodeFare receives this instance before m_tFare, m_town and the
-            // postcode fields below are assigned.
+            // m_poBox is read here, before m_tFare, m_town and the postcode fields below are
+            // assigned.
             m_matchableAddress = new MatchableAddress(Outcode, Incode, BuildingNumber, BuildingName, null, null, Organisation, this.m_poBox);
             m_tFare = TFare;
             m_tFareDesc = TFareDesc;

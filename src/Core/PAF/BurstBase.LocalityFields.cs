@@ -34,8 +34,8 @@ namespace SydaVan.Core.PAF
 				}
 				else
 				{
-					// On a cached read each field already in the list is handed to Pools.ReturnT
-					// with false before the list is returned again.
+					// On a cached read each field already in the list has Matched set to false
+					// before the list is returned again.
 					foreach (IField current in this.m_subBuildingFields)
 					{
 						current.Matched = false;

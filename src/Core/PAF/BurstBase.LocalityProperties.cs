@@ -88,8 +88,8 @@ namespace SydaVan.Core.PAF
         {
             get
             {
-                // A null result from qqa leaves the cache empty, so the concatenation runs again
-                // on the next read.
+                // A null result from PostcodeText.TrimToUpper leaves the cache empty, so the
+                // concatenation runs again on the next read.
                 if (m_postCode == null)
                 {
                     // Built once on first read and cached; later changes to m_outcode or m_incode

@@ -97,7 +97,7 @@ namespace SydaVan.Core.PAF
                         iaddr = burstIndexesArray[i];
                         add = new FullAddress(iaddr, true, m_lite);
                         // With tracking off every address is kept; with it on, only those
-                        // ShouldKeep accepts for this burst's filter key.
+                        // whose postcode equals this burst's, ignoring case.
                         if ((!Track) || (string.Equals(add.PostCode, PostCode, StringComparison.OrdinalIgnoreCase)))
                         {
                             filtered.Add(iaddr.Index(), add);

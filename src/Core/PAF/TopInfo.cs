@@ -224,8 +224,8 @@ namespace SydaVan.Core.PAF
 
             Paragraph paragraph = new Paragraph(compiled, StringTable.Lookup(17053), SydaVan.Core.Burst.Address.Resources.SecondarySplit, SydaVan.Core.Burst.Address.Resources.Split, SydaVan.Core.Burst.Address.Resources.SplitKeep, SydaVan.Core.Burst.Address.Resources.SplitAttached, theme);
 
-            // Load must come before Write and before any GetElementAsString call, because the
-            // element reads below depend on the paragraph being loaded into the theme.
+            // SetParagraph must come before FindDBMatches and before any GetElementData call, because
+            // the element reads below depend on the paragraph being loaded into the theme.
             theme.SetParagraph(paragraph);
             theme.FindDBMatches(paragraph, null, false);
 

@@ -76,7 +76,7 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
                 int limit = ((Settings)settings).MaxTFares;
                 limitClause = string.Concat(StringTable.Lookup(13159), limit.ToString());
             }
-            // The integer passed with each query is its parameter count, and every Execute call
+            // The integer passed with each query is its parameter count, and every Get call
             // must pass exactly that many keys. Queries 0 to 4 take 1, 2, 3, 4 and 5 keys. Queries
             // 5 to 7 take 2, 3 and 4 keys, as 1 to 4 do but without the descriptor key.
             this._query_1 = this.AddCommand(StringTable.Lookup(13167), StringTable.Lookup(13177) + limitClause, 2, StructuredSetType.IntervalTree);
@@ -426,8 +426,8 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
                 }
                 if (SubBuildingName != null)
                 {
-                    // Sub-buildings use their own normaliser here, whereas the five-argument Get
-                    // uses the building one.
+                    // Sub-buildings are keyed with the building normaliser, as in the five-argument
+                    // Get.
                     subBuildingSet = this.GetRaw(IndexKeys.NormaliseBuilding(SubBuildingName)?.Trim().ToUpperInvariant().Replace(" ", string.Empty), tFareKey, tFareDescKey);
                 }
 
