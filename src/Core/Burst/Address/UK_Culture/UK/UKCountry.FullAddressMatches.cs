@@ -85,7 +85,9 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
                         temp.RuleTypeCode = rules[meaningOffset].Separator;
                         temp.ChildWords = new List<Word>();
                         itemData = temp;
-                        while (itemData != null && itemData != wd1)
+                        // Compared as objects: the loop stops at the very word wd1 reached, not at an
+                        // earlier word with the same text (Word's == compares text).
+                        while (itemData != null && itemData != (object)wd1)
                         {
                             temp.ChildWords.Add(itemData.Next);
                             itemData = itemData.Next;
