@@ -51,7 +51,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
                     {
                         // The order of this chain is its priority. The first dictionary that
                         // accepts the word writes its code, and later ones are skipped.
-                        // CheckandSet takes the word by ref, so it may move it forward over
+                        // AddWordStatusToSB takes the word by ref, so it may move it forward over
                         // several tokens.
                         bool matched =
                             AddWordStatusToSB(ref word, ref pattern, DictionaryType.UKTokenClashDictionary, found) ||
