@@ -56,12 +56,12 @@ namespace SydaVan.Core.Burst.Address
                 switch (defaultCountry)
                 {
                     case Country.Countrys.UK:
-                        // UKResources.Country and France.Resources.Country are shared instances,
-                        // so style changes here affect every Burst using that country.
-                        country = UKResources.Country;
+                        // Each Burst gets its own country object, so one address's elements and
+                        // style never reach another Burst.
+                        country = new UKCountry();
                         break;
                     case Country.Countrys.France:
-                        country = France.Resources.Country;
+                        country = new Western_Europe_Culture.France();
                         break;
                     default:
                         throw new CountryException("Unknown country", defaultCountry.ToString(), this);
@@ -88,7 +88,7 @@ namespace SydaVan.Core.Burst.Address
             m_Style = style;
             // PAF records are always treated as UK; Address stays null on this path and only
             // CountryObject is set.
-            UKCountry country = UKResources.Country;
+            UKCountry country = new UKCountry();
             country.Style = style;
             country.ToElements(PAFaddress);
             m_CountryObject = country;
