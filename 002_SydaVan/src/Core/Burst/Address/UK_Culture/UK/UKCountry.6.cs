@@ -178,17 +178,14 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
                         break;
 
                     case 'C':
-                        // When DontMakeCountyProperCase is set, the county is left out of the
-                        // output entirely, not written in another case.
-                        if (!style.DontMakeCountyProperCase)
+                        // When DontMakeCountyProperCase is set, the county is written as
+                        // supplied instead of proper-cased.
+                        if (builder.Length > 0)
                         {
-                            if (builder.Length > 0)
-                            {
-                                FlushBuilder(builder, true);
-                            }
-                            
-                            AddFormattedLine(Element.WorldProperCase(style, false));
+                            FlushBuilder(builder, true);
                         }
+                        
+                        AddFormattedLine(style.DontMakeCountyProperCase ? Element.NaturalValue : Element.WorldProperCase(style, false));
                         break;
 
 
