@@ -30,11 +30,11 @@ namespace SydaVan.Core.Burst.Name
 		{
 			var returnString = (string)null;
 
-			// Only person values at or above SlashCount are processed; any smaller value returns
-			// null without touching CurrentIndex.
+			// Person values at or above SlashCount return null without touching CurrentIndex;
+			// -1 and any smaller index are processed.
 			var personIsNotFullName = person >= SlashCount;
 
-			if (personIsNotFullName)
+			if (!personIsNotFullName)
 			{
 				var parseZone = CurrentIndex;
 
@@ -120,7 +120,7 @@ namespace SydaVan.Core.Burst.Name
 
 			var personIsNotFullName = person >= SlashCount;
 
-			if (!personIsNotFullName)
+			if (personIsNotFullName)
 				return returnString;
 
 			var defParseZone = -1; // default parse zone
@@ -193,7 +193,7 @@ namespace SydaVan.Core.Burst.Name
 
 			var personIsNotFullName = person >= SlashCount;
 
-			if (!personIsNotFullName)
+			if (personIsNotFullName)
 				return returnString;
 
 			var defParseZone = 0; // default parse zone
@@ -260,7 +260,7 @@ namespace SydaVan.Core.Burst.Name
 
 			var personIsNotFullName = person >= SlashCount;
 
-			if (!personIsNotFullName)
+			if (personIsNotFullName)
 				return returnString;
 
 			var styleName = ExtractTMNames(style, person, KeyNames.ForenameInitial, GetFullForeNameInitial,
