@@ -357,13 +357,10 @@ namespace SydaVan.Core.Burst.Base
             if (s_Data.Trim() == "")
                 return "";
 
-            if (CryptKeyBytes == null) CryptKeyBytes = new PasswordDeriveBytes(s_Password, CryptSalt);
-            if (CryptAlgorithm == null)
-            {
-                CryptAlgorithm = new RijndaelManaged();
-                CryptAlgorithm.Key = CryptKeyBytes.GetBytes(32);
-                CryptAlgorithm.IV = CryptKeyBytes.GetBytes(16);
-            }
+            CryptKeyBytes = new PasswordDeriveBytes(s_Password, CryptSalt);
+            CryptAlgorithm = new RijndaelManaged();
+            CryptAlgorithm.Key = CryptKeyBytes.GetBytes(32);
+            CryptAlgorithm.IV = CryptKeyBytes.GetBytes(16);
             ICryptoTransform encryptor = (b_Encrypt) ? CryptAlgorithm.CreateEncryptor() : CryptAlgorithm.CreateDecryptor();
             byte[] data;
             if (b_Encrypt)
