@@ -16,7 +16,7 @@ namespace SydaVan.LL.SQLite
         private SQLiteConnection Conn;
         private List<SQLiteParameter> Parameters;
         private string CommandText;
-        private string VariableNames = "@ID,@Parent,@Level,@Name,@Address,@AddressLineD,@AddressLine,@AddressLineSF,@AddressLineS,@POBox,@ZIP7,@AreaCode,@AreaNumeric,@p_id,@NB,@OA01CD,@OA11CD,@PafChars,@PafDigits,@PT,@PTE,@DPSNumber,@DPSChecksum,@AuxBits1,@AuxDigits,@PA,@PA1,@PA2,@PA3,@PA4,@PA5,@PA6,@PA7,";
+        private string VariableNames = "Col";
         private int NumberOfVariables = 4;
         public const string PafPrefix = "Paf-";
         public const string DpsPrefix = "Dps-";
