@@ -349,9 +349,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 							case 'Z':
 							case 'z':
 								MatchElement(UKElement.ZIP, DictionaryType.UKZIPFormatsDictionary, ref el, el_last, ref word, ref correctRuleWord);
-								// Unlike most cases, zip and province tag the word after the
-								// match, not the word the rule letter started on.
-								word.m_RuleAllocatedActiveMatchSet = 133 - offset;
+								ruleWord.m_RuleAllocatedActiveMatchSet = 133 - offset;
 								noiseElement = UKElement.ZIPNoise;
 								break;
 							case 'C':
@@ -372,7 +370,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
 								break;
 							case 'V':
 								MatchElement(UKElement.Province, DictionaryType.UKProvinceDictionary, ref el, el_last, ref word, ref correctRuleWord);
-								word.m_RuleAllocatedActiveMatchSet = 122 - offset;
+								ruleWord.m_RuleAllocatedActiveMatchSet = 122 - offset;
 								noiseElement = UKElement.ProvinceNoise;
 								break;
 							case '/':

@@ -351,10 +351,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
                         case 'Z':
                         case 'z':
                             SearchForSpecificElementOnAddress(this, UKElement.ZIP, DictionaryType.UKZIPFormatsDictionary, ref lastUKWasType, tempUK, ref word, ref rolePhraseW);
-                            // These two cases write the index to word after the search, not to
-                            // ruleWord. If the search moves word on, the index lands on a later
-                            // word.
-                            word.m_RuleAllocatedActiveMatchSet = 133 - numberOfCompaniesInAddress;
+                            ruleWord.m_RuleAllocatedActiveMatchSet = 133 - numberOfCompaniesInAddress;
                             lastUkElement = UKElement.ZIPNoise;
                             break;
                         case 'C':
@@ -375,7 +372,7 @@ namespace SydaVan.Core.Burst.Address.UK_Culture.UK
                             break;
                         case 'V':
                             SearchForSpecificElementOnAddress(this, UKElement.Province, DictionaryType.UKProvinceDictionary, ref lastUKWasType, tempUK, ref word, ref rolePhraseW);
-                            word.m_RuleAllocatedActiveMatchSet = 122 - numberOfCompaniesInAddress;
+                            ruleWord.m_RuleAllocatedActiveMatchSet = 122 - numberOfCompaniesInAddress;
                             lastUkElement = UKElement.ProvinceNoise;
                             break;
                         case '/':
