@@ -435,9 +435,10 @@ namespace SydaVan.Core.Matching
             {
                 if ((Soundex.MapStrings(e1, e2) || Metaphone.MapStrings(e1, e2)))
                 {
-                    // The result is a cost, so a lower number means a closer match. A -1 grades
-                    // Hazardous here.
-                    int m_matchPercent = Guth(e1, e2);
+                    // Guth gives a cost, so a lower number means a closer match; it is turned
+                    // into a percentage of e1's length. A -1 scores over 100 and goes on to the
+                    // later tests.
+                    int m_matchPercent = 100 - Guth(e1, e2) * 100 / e1.Length;
                     if (m_matchPercent < 20) return MatchType.Hazardous;
                     if (m_matchPercent < 50) return MatchType.Dangerous;
                     if (m_matchPercent < 90) return MatchType.Blemished;
