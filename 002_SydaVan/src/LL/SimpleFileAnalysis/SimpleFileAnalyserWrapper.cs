@@ -129,10 +129,10 @@ namespace SydaVan.LL.SimpleFileAnalysis
                 // The encoding is detected before the analyser is built because the analyser is
                 // created with it. The detected BOM percentage is passed on to subscribers.
                 encoding = SydaVan.LL.Utilities.BufferChecker.GetEncoding(fullPathNameEx, out byteOrderMarkDetectedPercent);
-                SimpleFileAnalyser simpleFileAnalyser = SimpleFileAnalyser.CreateAndAnalyse(fullPathNameEx, encoding);
+                SimpleFileAnalyser simpleFileAnalyser = new SimpleFileAnalyser(fullPathNameEx, encoding);
                 // This must be set before Analyse runs, or the analyser's own default applies.
                 simpleFileAnalyser.CheckForUnicode = checkForUnicode;
-                SimpleFileAnalyser.Analyse(simpleFileAnalyser);
+                simpleFileAnalyser.Analyse();
                 nullRecord = simpleFileAnalyser.DataHeader;
                 arg = new SomeStruct (
                     id          ,
