@@ -73,6 +73,19 @@ namespace SydaVan.Tests
             Assert.Equal(2, reader.GetAsDataTable(2).Rows.Count);
         }
 
+        [Fact]
+        public void SqliteRecordsCarryTheDefinitionHeader()
+        {
+            string path = PeopleDatabase();
+            var definition = new FileDefinitionInput { format = "SQLite", filepath = path, table = "people", odbcExtractionType = (int)ODBCExtractionType.Table, fields = new FileDefinitionFieldCollection() };
+            definition.fields.Add(new FileDefinitionField { name = "Name", Length = 5 });
+            definition.fields.Add(new FileDefinitionField { name = "Town", Length = 18 });
+            var reader = new CysalinDataReader(path, definition);
+            // The records the database reader gives back are read against the reader's own header.
+            Assert.Equal(new[] { "Name", "Town" }, reader.First().HeaderRecord.Fields);
+            Assert.Equal(new[] { 5, 18 }, reader.ReadDataRecord().HeaderRecord.FieldLengths);
+        }
+
         [Theory]
         [InlineData("Delimited", ',')]
         [InlineData("PipeDelimited", '|')]

@@ -73,7 +73,6 @@ namespace SydaVan.LL.TSBdataReader
                     odbr = new ODBCreader(odbc, hr);
 
                     // work out data transformers for all DefinitionFields
-                    hr = new HeaderRecord();
                     // One entry is added per field in GetFileFields order, so FixedFieldLengths
                     // and IncludedFields stay index-aligned with the field list.
                     foreach (FileDefinitionField fdf in fileDefinition.fields)
