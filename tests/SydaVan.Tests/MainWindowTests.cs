@@ -485,6 +485,22 @@ namespace SydaVan.Tests
             Assert.Equal(OutputFileFormat.Delimited, output.OutputOptions.Format);
         }
 
+        /// <summary>Hiding the source field option while it is chosen moves the choice to the output fields.</summary>
+        [Fact]
+        public void FieldSelectorHidingTheChosenSourceOptionChoosesTheOther()
+        {
+            bool source = true, output = false;
+            OnUiThread(() =>
+            {
+                var selector = new DPSFieldSelector();
+                selector.ShowSourceFieldRadioButton = false;
+                source = Field<CheckBox>(selector, "rdoSourceField").Checked;
+                output = Field<CheckBox>(selector, "rdoDPSOutputField").Checked;
+            });
+            Assert.False(source);
+            Assert.True(output);
+        }
+
         [Fact]
         public void OutputTabKeepsALoadedCustomDelimiter()
         {

@@ -53,7 +53,7 @@ namespace SydaVan.Winforms.Designer.DPSOutputControls
             }
             set
             {
-                if (rdoDPSOutputField.Checked == true)
+                if (value == false && rdoSourceField.Checked == true)
                 {
                     rdoDPSOutputField.Checked = true;
                 }
