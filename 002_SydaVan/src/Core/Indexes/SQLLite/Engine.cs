@@ -193,7 +193,8 @@ namespace SydaVan.Core.Indexes.SQLLite
                 {
                     if (tables == null || Array.Exists(tables, (name) => string.Equals(name, table.Name)))
                     {
-                        sql = string.Format("SELECT * FROM {0}", table.Name);
+                        SQLite.NewCommand(table.SQL, memConn).ExecuteNonQuery();
+                        sql = string.Format("INSERT INTO {0} SELECT * FROM source.{0}", table.Name);
                         SQLiteCommand tableCommand = SQLite.NewCommand(sql, memConn);
 
                         WaitCallback done2 = new WaitCallback((p) =>
