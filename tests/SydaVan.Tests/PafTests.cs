@@ -121,6 +121,33 @@ namespace SydaVan.Tests
             finally { Directory.Delete(dir, true); }
         }
         [Fact]
+        public void AliasImportBindsEachInsertByTheNamesInItsValuesList()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "sydavan-paf-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            try
+            {
+                // Entry 5 is a people phonetic alias: the running count as its key, then its one field.
+                string map = Path.Combine(dir, "alias.xml"), file = Path.Combine(dir, "alias.txt"), db = Path.Combine(dir, "alias.sqlite");
+                File.WriteAllText(map, "<map><field ID=\"4\" Name=\"Phonetic\" StartPos=\"1\" EndPos=\"4\" /></map>");
+                File.WriteAllText(file, "5KNST\n5TNNK\n");
+                // The closing command is a hidden string, so the call ends with its error after the commit.
+                Assert.Throws<SQLiteException>(() => SQLiteManager.ImportAliasToSQLlite(file, map, db, null,
+                    "CREATE TABLE MetaData (Data_Created, Data_Source); CREATE TABLE PheAlias (PostCodeKey, PeoplePhonetic)", null));
+                using (var conn = new SQLiteConnection("data source=" + db))
+                {
+                    conn.Open();
+                    using (var cmd = new SQLiteCommand("SELECT group_concat(PostCodeKey || ':' || PeoplePhonetic) FROM PheAlias", conn))
+                        Assert.Equal("0:KNST,1:TNNK", cmd.ExecuteScalar());
+                }
+            }
+            finally
+            {
+                SQLiteConnection.ClearAllPools();
+                try { Directory.Delete(dir, true); } catch (IOException) { }
+            }
+        }
+        [Fact]
         public void IndexDatabaseKeepsItsVersionInfoAndMovesToMemory()
         {
             string dir = Path.Combine(Path.GetTempPath(), "sydavan-paf-" + Guid.NewGuid().ToString("N"));

@@ -364,13 +364,15 @@ namespace SydaVan.Core.PAF.Import
                         createCommand[i] = new SQLiteCommand(SQLInsert[i], sRetVal);
 
                         int numberOfParams = 0;
+                        string[] paramNames = null;
                         try
                         {
-                            // The parameter count is read from the text after " VALUES ". Any
+                            // The parameter names are read from the list after " VALUES ". Any
                             // parse failure is reported as a corrupt definition.
                             string[] fieldList = SQLInsert[i].Split(new string[] { " VALUES " }, StringSplitOptions.RemoveEmptyEntries);
 
-                            numberOfParams = Int32.Parse(fieldList[1]);
+                            paramNames = fieldList[1].Trim(' ', '(', ')').Split(',');
+                            numberOfParams = paramNames.Length;
                         }
                         catch
                         {
@@ -380,7 +382,7 @@ namespace SydaVan.Core.PAF.Import
                         SQLiteParameter[] Params = new SQLiteParameter[numberOfParams];
                         for (int j = 0; j < numberOfParams; j++)
                         {
-                            Params[j] = new SQLiteParameter("@Param" + j.ToString());
+                            Params[j] = new SQLiteParameter(paramNames[j].Trim());
                             createCommand[i].Parameters.Add(Params[j]);
                         }
                     }
@@ -410,8 +412,8 @@ namespace SydaVan.Core.PAF.Import
                             else
                             {
                                 // The first parameter takes the running record count. Data fields
-                                // then bind from @Param1 onwards.
-                                createCommand[cEntry].Parameters[StringTable.Lookup(63905)].Value = records;
+                                // then bind by position from the second onwards.
+                                createCommand[cEntry].Parameters[0].Value = records;
 
                                 int paramNo = 1;
                                 foreach (Field field in CurrentMultiLine)
@@ -420,7 +422,7 @@ namespace SydaVan.Core.PAF.Import
                                     // fields that are written.
                                     if (field.Name != StringTable.Lookup(63916) && field.Name != StringTable.Lookup(63927))
                                     {
-                                        createCommand[cEntry].Parameters["@Param" + paramNo.ToString()].Value = field.AsString;
+                                        createCommand[cEntry].Parameters[paramNo].Value = field.AsString;
                                         paramNo++;
                                     }
                                 }
@@ -447,7 +449,7 @@ namespace SydaVan.Core.PAF.Import
                                 // Entry 4 has no phonetic column, so nothing is bound after its
                                 // data fields.
                                 if (cEntry != 4)
-                                    createCommand[cEntry].Parameters["@Param" + paramNo.ToString()].Value = phonetic;
+                                    createCommand[cEntry].Parameters[paramNo].Value = phonetic;
 
                                 try
                                 {
