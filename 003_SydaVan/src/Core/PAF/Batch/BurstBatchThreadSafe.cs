@@ -822,7 +822,7 @@ namespace SydaVan.Core.PAF.Batch {
 				command.Parameters.AddWithValue( StringTable.Lookup( 47835 ), address.Score.KeyStrokeScore );
 				command.Parameters.AddWithValue( StringTable.Lookup( 47851 ), address.Score.WeightedScore );
 				command.Parameters.AddWithValue( StringTable.Lookup( 47805 ), address.Score.OrganisationScore );
-				command.Parameters.AddWithValue( StringTable.Lookup( 47730 ), address.Score.OrganisationScore );
+				command.Parameters.AddWithValue( StringTable.Lookup( 47730 ), address.Score.BuildingScore );
 				command.Parameters.AddWithValue( StringTable.Lookup( 47639 ), address.Score.ThoroughfareScore );
 				command.Parameters.AddWithValue( StringTable.Lookup( 47662 ), address.Score.TownScore );
 				command.Parameters.AddWithValue( StringTable.Lookup( 47665 ), address.Score.PostcodeScore );
