@@ -473,7 +473,9 @@ namespace SydaVan.Core.PAF.Import
             Exception importError = null;
             while (SQLreader.Read())
             {
-                if (!multiThread)
+                // Full-details rows are always written directly, as only SaveFullBurstAddress fills
+                // the full-details insert.
+                if (!multiThread || fullDetails)
                 {
                     BurstAddress burstAddress = new BurstAddress(SQLreader, styling);
 
