@@ -86,9 +86,9 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
 		/// <param name="filter"></param>
 		public void CreatePOBoxes(string sourceSQLFile, string SQLPassword, RecordNotificationHandler eventHandler, string filter = null)
 		{
-			// The connection, commands and readers are never closed here, so the source file stays
-			// open after indexing.
-			SQLiteConnection connection = new SQLiteConnection(string.Concat(StringTable.Lookup(12250), sourceSQLFile, StringTable.Lookup(12264)), true);
+			// The connection, commands and readers are disposed on the way out, also after an error,
+			// so the source file is released once indexing ends.
+			using SQLiteConnection connection = new SQLiteConnection(string.Concat(StringTable.Lookup(12250), sourceSQLFile, StringTable.Lookup(12264)), true);
 
 			if (!string.IsNullOrEmpty(SQLPassword))
 				connection.SetPassword(SQLPassword);
@@ -106,38 +106,39 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
 				command = new SQLiteCommand(PAFFramework.PAFIndexes.Indexes.SQLLite.Queries.SELECT_ROW_PAF + SQLQuery, connection);
 			else
 				command = new SQLiteCommand(PAFFramework.PAFIndexes.Indexes.SQLLite.Queries.SELECT_ROW_PAF_OBFUSCATED + SQLQuery, connection);
-			SQLiteDataReader reader = command.ExecuteReader();
-
-			// The handler is added on every call and never removed, so repeated calls raise
-			// notifications more than once per record.
-			base.recordNotificationHandler += eventHandler;
-
-			if (!m_useObfuscation)
+			using (command)
+			using (SQLiteDataReader reader = command.ExecuteReader())
 			{
-				this.BuildIndex(reader, StringTable.Lookup(8200),
-					new string[] { StringTable.Lookup(8641), StringTable.Lookup(8649), StringTable.Lookup(8247) });
+				// The handler is added on every call and never removed, so repeated calls raise
+				// notifications more than once per record.
+				base.recordNotificationHandler += eventHandler;
 
-				// The secondary index is created after the table is built, so it covers every row
-				// read above.
-				this.CreateIndex(StringTable.Lookup(8200), StringTable.Lookup(8251),
-					new string[] { StringTable.Lookup(8641), StringTable.Lookup(8247) });
-			}
-			else
-			{
-				this.BuildIndex(reader, StringTable.Lookup(8200),
-					new string[] { StringTable.Lookup(8228), StringTable.Lookup(8238), StringTable.Lookup(8247) });
+				if (!m_useObfuscation)
+				{
+					this.BuildIndex(reader, StringTable.Lookup(8200),
+						new string[] { StringTable.Lookup(8641), StringTable.Lookup(8649), StringTable.Lookup(8247) });
 
-				this.CreateIndex(StringTable.Lookup(8200), StringTable.Lookup(8251),
-					new string[] { StringTable.Lookup(8228), StringTable.Lookup(8247) });
+					// The secondary index is created after the table is built, so it covers every row
+					// read above.
+					this.CreateIndex(StringTable.Lookup(8200), StringTable.Lookup(8251),
+						new string[] { StringTable.Lookup(8641), StringTable.Lookup(8247) });
+				}
+				else
+				{
+					this.BuildIndex(reader, StringTable.Lookup(8200),
+						new string[] { StringTable.Lookup(8228), StringTable.Lookup(8238), StringTable.Lookup(8247) });
+
+					this.CreateIndex(StringTable.Lookup(8200), StringTable.Lookup(8251),
+						new string[] { StringTable.Lookup(8228), StringTable.Lookup(8247) });
+				}
 			}
 
 			// The second pass reads the same filtered rows into a separate table keyed for the
 			// town lookup.
-			command = new SQLiteCommand(string.Concat(StringTable.Lookup(8656), SQLQuery, StringTable.Lookup(8619)), connection);
-			reader = command.ExecuteReader();
-
-			this.BuildIndex(reader, StringTable.Lookup(8566),
-				new string[] { StringTable.Lookup(8462), StringTable.Lookup(8247) });
+			using (command = new SQLiteCommand(string.Concat(StringTable.Lookup(8656), SQLQuery, StringTable.Lookup(8619)), connection))
+			using (SQLiteDataReader reader = command.ExecuteReader())
+				this.BuildIndex(reader, StringTable.Lookup(8566),
+					new string[] { StringTable.Lookup(8462), StringTable.Lookup(8247) });
 		}
 
 		/// <summary>

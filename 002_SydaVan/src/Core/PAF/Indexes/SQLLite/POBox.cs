@@ -78,7 +78,9 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
         }
         public void CreatePOBoxes(string sourceSQLFile, string SQLPassword, RecordNotificationHandler eventHandler, string filter = null)
         {
-            SQLiteConnection con = new SQLiteConnection(
+            // The connection, commands and readers are disposed on the way out, also after an
+            // error, so the source file is released once indexing ends.
+            using SQLiteConnection con = new SQLiteConnection(
                                     "Data Source=" + sourceSQLFile + ";Version=3;", true);
 
             if (!String.IsNullOrEmpty(SQLPassword))
@@ -98,27 +100,28 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
             else
                 cr = new SQLiteCommand("SELECT * FROM XPOBOXES " + whereClause, con);
 
-            SQLiteDataReader reader = cr.ExecuteReader();
-
-            SetNotificationHandler(eventHandler);
-
-            if (m_useObfuscation)
+            using (cr)
+            using (SQLiteDataReader reader = cr.ExecuteReader())
             {
-                AddProcessableItemsWithRows(reader, "PAFIndexesPOBoxes", new string[] { "PostCode", "POBox", "RecordID" });
-                CreateIndex("PAFIndexesPOBoxes", "PAFIndexesPOBoxesIdx", new string[] { "PostCode", "RecordID" });
-            }
-            else
-            {
-                AddProcessableItemsWithRows(reader, "PAFIndexesPOBoxes", new string[] { "PostCode", "POBox", "RecordID" });
-                CreateIndex("PAFIndexesPOBoxes", "PAFIndexesPOBoxesIdx", new string[] { "PostCode", "RecordID" });
+                SetNotificationHandler(eventHandler);
+
+                if (m_useObfuscation)
+                {
+                    AddProcessableItemsWithRows(reader, "PAFIndexesPOBoxes", new string[] { "PostCode", "POBox", "RecordID" });
+                    CreateIndex("PAFIndexesPOBoxes", "PAFIndexesPOBoxesIdx", new string[] { "PostCode", "RecordID" });
+                }
+                else
+                {
+                    AddProcessableItemsWithRows(reader, "PAFIndexesPOBoxes", new string[] { "PostCode", "POBox", "RecordID" });
+                    CreateIndex("PAFIndexesPOBoxes", "PAFIndexesPOBoxesIdx", new string[] { "PostCode", "RecordID" });
+                }
             }
 
             // The count always reads the POBOXES table, even in obscured mode, where the rows came
             // from XPOBOXES.
-            cr = new SQLiteCommand("SELECT COUNT(*) FROM POBOXES " + whereClause + ";", con);
-            reader = cr.ExecuteReader();
-
-            AddProcessableItemsWithRows(reader, "PAFIndexesPOBoxesCount", new string[] { "Count", "RecordID" });
+            using (cr = new SQLiteCommand("SELECT COUNT(*) FROM POBOXES " + whereClause + ";", con))
+            using (SQLiteDataReader reader = cr.ExecuteReader())
+                AddProcessableItemsWithRows(reader, "PAFIndexesPOBoxesCount", new string[] { "Count", "RecordID" });
         }
         public IStructuredSet GetPC(string OutCode, string InCode, string POBox)
         {
