@@ -124,7 +124,9 @@ namespace SydaVan.Core.PAF.Resources
             Aliasmapsqlite.AttachDatabase(RoyalMailDatabaseFolder.Get() + RMDBDBFilename + "RMDB");
 
             // Add County index
-            ams.County = ams.GetIntervalTree(RMDBLIST.GetCounty(), Aliasmapsqlite, GetCountyInteval);
+            // The county tree starts from the alias database's own intervals, the rows the Tfare
+            // index reads below, and then takes the county and MOB rows of the attached RMDB.
+            ams.County = ams.GetIntervalTree(PNR.GetTFare(), Aliasmapsqlite, GetCountyInteval);
             ams.County = ams.GetIntervalTree(RMDBLIST.GetCounty(), Aliasmapsqlite, GetCountyInteval, ams.County);
             ams.County = ams.GetIntervalTree(RMDBLIST.GetMOB(), Aliasmapsqlite, GetCountyInteval, ams.County);
 
