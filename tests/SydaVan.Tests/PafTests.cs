@@ -51,6 +51,20 @@ namespace SydaVan.Tests
             Assert.Equal("LONDON", (string)ProtoBuf.Serializer.Deserialize<lstring>(ms));
         }
         [Fact]
+        public void SetsRemoveOneOfTwoNodesHoldingTheSameInterval()
+        {
+            // The rebalance moves the first [5,5] off the path a second Add of it takes, so the
+            // tree holds it twice; Remove takes one of the two.
+            var point = new Interval(5, 5);
+            var ids = new IntervalTreeSets();
+            ids.Add(point);
+            ids.Add(new Interval(5, 7));
+            ids.Add(new Interval(5, 9));
+            ids.Add(point);
+            Assert.True(ids.Remove(point));
+            Assert.Equal(3, ids.Count);
+        }
+        [Fact]
         public void ImportLoadsTheFixedLengthSampleIntoSqlite()
         {
             string bin = AppDomain.CurrentDomain.BaseDirectory;

@@ -83,7 +83,7 @@ namespace SydaVan.Core.Indexes.Sets
             }
             else
             {
-                nodeToRemove = nodes.SingleOrDefault(n => n.Data.Equals(item)) ?? nodes[0];
+                nodeToRemove = nodes.FirstOrDefault(n => n.Data.Equals(item)) ?? nodes[0];
             }
 
             // Parent and side are read before any links change, because the relinking below

@@ -70,7 +70,7 @@ namespace SydaVan.Core.Indexes.Sets
             {
                 // Several intervals can overlap the item, so an exact equal match is preferred. If
                 // there is none, the first match is removed.
-                toRemove = matches.SingleOrDefault(n => n.Interval.Equals(item));
+                toRemove = matches.FirstOrDefault(n => n.Interval.Equals(item));
                 if (toRemove == null) toRemove = matches[0];
             }
             var parent = toRemove.Parent;
