@@ -169,17 +169,17 @@ namespace SydaVan.Core.Indexes.Sets
 			IntervalTreeSets.IntervalNode pivot = node.right;
 			// The pivot's left subtree lies between node and pivot in order, so it becomes node's
 			// right child.
-			node.right = pivot.left;
-			pivot.left = node;
+			node.Right = pivot.left;
+			pivot.Left = node;
 			if (parent != null)
 			{
 				if (isLeftChild)
 				{
-					parent.left = pivot;
+					parent.Left = pivot;
 				}
 				else
 				{
-					parent.right = pivot;
+					parent.Right = pivot;
 				}
 			}
 			else
