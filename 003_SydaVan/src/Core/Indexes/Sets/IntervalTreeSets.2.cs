@@ -82,11 +82,11 @@ namespace SydaVan.Core.Indexes.Sets {
 			}
 			IntervalNode current = Root;
 			while (true) {
-				int key = intervalNode.Max;
-				int comparison = key.CompareTo(current.Max);
+				int key = intervalNode.Start;
+				int comparison = key.CompareTo(current.Start);
 				// Ties go left, so equal keys stay in insertion order along the left side.
 				if (comparison <= 0) {
-					// Only the same Interval instance counts as a duplicate, and only when its Max
+					// Only the same Interval instance counts as a duplicate, and only when its Start
 					// ties. An equal but separate Interval object is accepted and goes into the
 					// left subtree.
 					if (comparison == 0 && ReferenceEquals(current.Interval, intervalNode.Interval)) {
