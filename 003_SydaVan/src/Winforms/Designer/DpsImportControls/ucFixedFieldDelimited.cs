@@ -541,7 +541,7 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 
             // The loop takes data from the following fields until the data of this field reaches
             // the requested length or the list runs out. totallength is the number of characters
-            // still wanted and is not reduced after a whole field is taken.
+            // still wanted and is reduced by each field taken whole.
             for(index=rowIndex+1; index<FixedFieldDelimitedDataList.Count
                 && FixedFieldDelimitedDataList[rowIndex].FieldData.Length < length; index++)
             {
@@ -567,6 +567,8 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
                 FixedFieldDelimitedDataList[rowIndex].FieldData =
                     FixedFieldDelimitedDataList[rowIndex].FieldData +
                     FixedFieldDelimitedDataList[index].FieldData;
+                totallength =
+                    totallength-FixedFieldDelimitedDataList[index].FieldLength;
 
                 // A field whose data is taken whole is only recorded here; removing it now would
                 // shift the indexes the loop is still using.
