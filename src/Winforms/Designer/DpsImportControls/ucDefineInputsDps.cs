@@ -1696,7 +1696,7 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 			this.Path.HeaderText = StringTable.Lookup(118570);
 			this.Path.Name = StringTable.Lookup(118584);
 			this.Path.ReadOnly = true;
-			this.Path.SortMode = DataGridViewColumnSortMode.Automatic;
+			this.Path.SortMode = DataGridViewColumnSortMode.NotSortable;
 			this.Path.UseMnemonic = false;
 			this.Path.Width = 125;
 			// 
@@ -1707,7 +1707,7 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 			this.Length.HeaderText = StringTable.Lookup(114892);
 			this.Length.Name = StringTable.Lookup(114889);
 			this.Length.ReadOnly = true;
-			this.Length.SortMode = DataGridViewColumnSortMode.Automatic;
+			this.Length.SortMode = DataGridViewColumnSortMode.NotSortable;
 			this.Length.UseMnemonic = false;
 			this.Length.Width = 125;
 			// 
@@ -1751,7 +1751,7 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 			this.colStyle.HeaderText = StringTable.Lookup(114778);
 			this.colStyle.Name = StringTable.Lookup(114798);
 			this.colStyle.ReadOnly = true;
-			this.colStyle.SortMode = DataGridViewColumnSortMode.Automatic;
+			this.colStyle.SortMode = DataGridViewColumnSortMode.NotSortable;
 			// 
 			// ParameterForImport
 			// 
