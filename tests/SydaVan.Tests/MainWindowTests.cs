@@ -501,6 +501,24 @@ namespace SydaVan.Tests
             Assert.True(output);
         }
 
+        /// <summary>Turning merging off takes the input file fields out of the selection and offers them again.</summary>
+        [Fact]
+        public void FieldSelectorOffersTheFieldsTakenOutWhenMergingStops()
+        {
+            List<string> left = null, right = null;
+            OnUiThread(() =>
+            {
+                var selector = new DPSFieldSelector();
+                selector.InitialiseOutputAvailableFields(true, Inputs());
+                selector.ObjectToDisplay(new List<OutputField> { new OutputField("Street", 20, "$SourceField") });
+                selector.OnMergeOutputFilesChanged(false);
+                left = Field<ListView>(selector, "lstLeftList").Items.Cast<ListViewItem>().Select(i => i.Text).ToList();
+                right = Field<ListView>(selector, "lstRightList").Items.Cast<ListViewItem>().Select(i => i.Text).ToList();
+            });
+            Assert.Empty(right);
+            Assert.Contains("Street", left);
+        }
+
         [Fact]
         public void OutputTabKeepsALoadedCustomDelimiter()
         {

@@ -63,16 +63,17 @@ namespace SydaVan.Winforms.Designer.DPSOutputControls
 
         /// <summary>
         /// Rebuilds the available list, using the new value to choose alphabetical or input order.
-        /// When merging is turned off, input file fields are also taken out of the selection.
+        /// When merging is turned off, input file fields are first taken out of the selection, so
+        /// the rebuilt list offers them again.
         /// </summary>
         public void OnMergeOutputFilesChanged(bool value)
         {
-            InitialiseOutputAvailableFields(value);
-
             if (value == false)
             {
                 RemoveSourceFieldsFromSelection();
             }
+
+            InitialiseOutputAvailableFields(value);
         }
         #endregion
 
