@@ -292,6 +292,21 @@ namespace SydaVan.Tests
         }
 
         /// <summary>The delimited page before a file is assigned: a delimiter picked is kept, and no file is read.</summary>
+        /// <summary>The format wizard's encoding list refuses a code page the system does not have.</summary>
+        [Fact]
+        public void FileFormatWizardRefusesAnUnknownCodePage()
+        {
+            var choice = new DevComponents.AdvTree.AdvTreeNodeCancelEventArgs(new DevComponents.AdvTree.Node("99999"));
+            OnUiThread(() =>
+            {
+                var wizard = new frmFileFormatWizardDps();
+                var selector = Field<ucEncodingSelector>(wizard, "ucEncodingSelector1");
+                Call(selector, "node_BeforeSelect", selector, choice);
+                wizard.Dispose();
+            });
+            Assert.True(choice.Cancel);
+        }
+
         [Fact]
         public void DelimitedPageTakesADelimiterBeforeAFile()
         {

@@ -1268,7 +1268,7 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
             ApplyEncoding(encoding);
         }
 
-        public void CodingChanging(int newCodepage, bool cancel)
+        public void CodingChanging(int newCodepage, ref bool cancel)
         {
             try
             {

@@ -15,7 +15,7 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 	{
 		public delegate void CodingChanged(EncodingInfo newCoding);
 
-		public delegate void CodingChanging(int newCodepage, bool cancel);
+		public delegate void CodingChanging(int newCodepage, ref bool cancel);
 
 		private bool _showWindowsStandards = true;
 
@@ -158,9 +158,8 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 				// Conversion or handler errors are swallowed, leaving the node selection to
 				// proceed.
 				int newCodePageInfo = Convert.ToInt32(e.Node.Cells[0].Text);
-				// cancel is passed by value, so the handler cannot set it; e.Cancel is never set
-				// here.
-				Changing(newCodePageInfo, cancel);
+				// cancel is passed by reference, so the handler can veto the new code page.
+				Changing(newCodePageInfo, ref cancel);
 				if (cancel)
 				{
 					e.Cancel = true;

@@ -14,7 +14,7 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 	{
 		public delegate void CodingChanged(EncodingInfo newCoding);
 
-		public delegate void CodingChanging(int newCodepage, bool cancel);
+		public delegate void CodingChanging(int newCodepage, ref bool cancel);
 
 		private EncodingInfo[] availableCodings;
 
@@ -154,7 +154,7 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 				try
 				{
 					int newCodepage = int.Parse(e.Node.Cells[0].Text);
-					changing(newCodepage, cancel);
+					changing(newCodepage, ref cancel);
 					if (cancel)
 					{
 						e.Cancel = true;
