@@ -292,6 +292,21 @@ namespace SydaVan.Tests
         }
 
         /// <summary>The delimited page before a file is assigned: a delimiter picked is kept, and no file is read.</summary>
+        /// <summary>The format wizard's encoding list refuses a code page the system does not have.</summary>
+        [Fact]
+        public void FileFormatWizardRefusesAnUnknownCodePage()
+        {
+            var choice = new DevComponents.AdvTree.AdvTreeNodeCancelEventArgs(new DevComponents.AdvTree.Node("99999"));
+            OnUiThread(() =>
+            {
+                var wizard = new frmFileFormatWizardDps();
+                var selector = Field<ucEncodingSelector>(wizard, "ucEncodingSelector1");
+                Call(selector, "node_BeforeSelect", selector, choice);
+                wizard.Dispose();
+            });
+            Assert.True(choice.Cancel);
+        }
+
         [Fact]
         public void DelimitedPageTakesADelimiterBeforeAFile()
         {
@@ -499,6 +514,24 @@ namespace SydaVan.Tests
             });
             Assert.False(source);
             Assert.True(output);
+        }
+
+        /// <summary>Turning merging off takes the input file fields out of the selection and offers them again.</summary>
+        [Fact]
+        public void FieldSelectorOffersTheFieldsTakenOutWhenMergingStops()
+        {
+            List<string> left = null, right = null;
+            OnUiThread(() =>
+            {
+                var selector = new DPSFieldSelector();
+                selector.InitialiseOutputAvailableFields(true, Inputs());
+                selector.ObjectToDisplay(new List<OutputField> { new OutputField("Street", 20, "$SourceField") });
+                selector.OnMergeOutputFilesChanged(false);
+                left = Field<ListView>(selector, "lstLeftList").Items.Cast<ListViewItem>().Select(i => i.Text).ToList();
+                right = Field<ListView>(selector, "lstRightList").Items.Cast<ListViewItem>().Select(i => i.Text).ToList();
+            });
+            Assert.Empty(right);
+            Assert.Contains("Street", left);
         }
 
         [Fact]
