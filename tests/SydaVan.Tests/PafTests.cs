@@ -332,6 +332,29 @@ namespace SydaVan.Tests
         }
 
         [Fact]
+        public void OrganisationLookupReadsTheRowOfItsKey()
+        {
+            string db = Path.Combine(Path.GetTempPath(), "sydavan-orgs-" + Guid.NewGuid().ToString("N") + ".sqlite");
+            try
+            {
+                using (var conn = new SQLiteConnection("data source=" + db))
+                {
+                    conn.Open();
+                    new SQLiteCommand("CREATE TABLE Info (InfoName TEXT, InfoEdition TEXT, InfoCount INT);" +
+                        "CREATE TABLE Orgs (OrganisationHash INT, OrgKey INT, PostCodeType TEXT, OrganisationName TEXT, DepartmentName TEXT);" +
+                        "INSERT INTO Orgs VALUES (7, 7, 'L', 'ACME LTD', NULL), (8, 8, 'L', 'OTHER PLC', 'SALES')", conn).ExecuteNonQuery();
+                }
+                var item = new OrganisationLookups(db).Get(7, 0, "L");
+                Assert.Equal(new object[] { 7, 'L', "ACME LTD", null }, new object[] { item.Key, item.PostCodeType, item.Name, item.DepartmentName });
+            }
+            finally
+            {
+                SQLiteConnection.ClearAllPools();
+                File.Delete(db);
+            }
+        }
+
+        [Fact]
         public void LookupTriesItsIndexesInWeightOrderAndReachesTheBurst()
         {
             // The lookup tries the PO box indexes first, then the others by their weight, highest first.

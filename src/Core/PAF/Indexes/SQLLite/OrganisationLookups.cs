@@ -36,7 +36,8 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
 
 				this.cxn.Open();
 
-				this.cmd = new SQLiteCommand("Pragma temp_store=MEMORY", this.cxn);
+				new SQLiteCommand("Pragma temp_store=MEMORY", this.cxn).ExecuteNonQuery();
+				this.cmd = new SQLiteCommand("   select * from Orgs where Orgs.OrganisationHash = ? ", this.cxn);
 
 				this._ImportInfo = new ImportInfo(cxn);
 			}
