@@ -58,10 +58,11 @@ public struct DBInfo
                 throw new Exception($"{dbPath} not found." , e );
               }
 
-	        using (SQLiteDataReader myReader = new SQLiteCommand( "pragma user_version", connection ).ExecuteReader() )
+	        using (SQLiteDataReader myReader = new SQLiteCommand( "SELECT * FROM dps_information", connection ).ExecuteReader() )
 	        {
 	        	try
 	        	{
+			        myReader.Read();
 			        string Desc = myReader[StringTable.Lookup(37247)].ToString();
 			        string BuildDate = myReader[StringTable.Lookup(37147)].ToString();
 			        string Notice = myReader[StringTable.Lookup(37134)].ToString();
