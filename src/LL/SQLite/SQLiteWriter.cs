@@ -386,12 +386,13 @@ namespace SydaVan.LL.SQLite
                                     OnImportedRecord(this, new ProgressEventArgs(index));
                                 }
                             }
-                            catch
+                            catch (Exception e)
                             {
                                 if (_audit != null)
                                 {
                                     _audit.ToLog(string.Format("Record: {0}", record));
                                 }
+                                throw new Exception("Failed while importing a record", e);
                             }
 
 
@@ -401,8 +402,8 @@ namespace SydaVan.LL.SQLite
                             {
                                 if (finishedImporting != null)
                                 {
-                                    // Passes the count of lines read, which includes lines that
-                                    // failed to insert.
+                                    // Passes the count of lines read; a line that fails to insert
+                                    // throws above, so every counted line was inserted.
                                     finishedImporting(index);
                                 }
                             }

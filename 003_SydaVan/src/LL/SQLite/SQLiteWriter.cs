@@ -460,12 +460,13 @@ namespace SydaVan.LL.SQLite
 
                                 if ((i % 1024) == 0) OnImportedRecord(this, new ProgressEventArgs(i));
                             }
-                            catch
+                            catch (Exception e)
                             {
                                 if (_audit != null)
                                 {
                                     _audit.Write("Import to client fields failed:" + readerRecord);
                                 }
+                                throw new Exception("Error Importing Client Record: ", e);
                             }
 
                             readerRecord = tf.ReadLine();
