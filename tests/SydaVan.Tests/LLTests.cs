@@ -164,6 +164,46 @@ namespace SydaVan.Tests
     
 
         [Fact]
+        public void ALineThatCannotBeImportedFailsTheImportAndKeepsNoRows()
+        {
+            string csv = Path.Combine(root, "in.csv"), db = Path.Combine(root, "in.sqlite");
+            File.WriteAllText(csv, "a,b,c\n1,2,3\n4,5\n");
+            var definition = new SydaVan.LL.FileAnalyserObjects.FileDefinitionInput { format = "CSVDelimited", header_rec = true };
+            foreach (string name in new[] { "a", "b", "c" })
+                definition.fields.Add(new SydaVan.LL.FileAnalyserObjects.FileDefinitionField { name = name, Length = 5 });
+            var writer = new SydaVan.LL.SQLite.SQLiteWriter(db) { Fields = new List<string> { "a", "b", "c" } };
+            writer.FinaliseStructure(null);
+            int? finished = null;
+            writer.FinishedImporting = n => finished = n;
+            var log = new OperationLogger(db + ".log");
+            // The second line has no value for c, so its row cannot be made.
+            Assert.Throws<Exception>(() => writer.ImportTextFile(log, csv, definition));
+            log.Close();
+            writer.Close();
+            Assert.Null(finished);
+            using (var cn = new SQLiteConnection("Data Source=" + db))
+            {
+                cn.Open();
+                Assert.Equal(0L, new SQLiteCommand("select count(*) from output", cn).ExecuteScalar());
+            }
+        }
+
+        [Fact]
+        public void DataInformationIsReadFromTheDataFile()
+        {
+            // The ending of the connection text and the column names are hidden strings (placeholders here).
+            string path = Path.Combine(root, "info.db");
+            using (var cn = new SQLiteConnection("Data Source=" + path + "s37333"))
+            {
+                cn.Open();
+                new SQLiteCommand("create table dps_information (s37247 text, s37147 text, s37134 text, s37124 text, s37141 text);" +
+                    "insert into dps_information values ('PAF', '2024-05-01', 'notice', 'extra', '1.0');", cn).ExecuteNonQuery();
+            }
+            var info = SydaVan.LL.SQLite.DB.GetDBInfo(path, null);
+            Assert.Equal(new[] { "PAF", "2024-05-01", "notice", "extra", "1.0" }, new[] { info.Desc, info.BuildDate, info.Notice, info.ExtraInfo, info.VersionNumber });
+        }
+
+        [Fact]
         public void AFieldCutShortByItsOutputLengthIsCountedAsTruncated()
         {
             var options = new DataFileOptions { Format = OutputFileFormat.Delimited, FieldDelimiter = ",", OutputFields = new List<OutputField> { new OutputField("TOWN", 4, "Town") } };
