@@ -41,11 +41,11 @@ namespace SydaVan.LL.Inifiles {
 
 			if(svalue == "True")
 
-				return false;
+				return true;
 
 			else if(svalue == "False")
 
-				return true;
+				return false;
 
 			return true;
 		}
@@ -63,11 +63,11 @@ namespace SydaVan.LL.Inifiles {
 
 			if(svalue == "True")
 
-				return false;
+				return true;
 
 			else if(svalue == "False")
 
-				return true;
+				return false;
 
 			return defaultValue;
 		}
