@@ -123,7 +123,7 @@ namespace SydaVan.Core.Burst.Name
 			if (personIsNotFullName)
 				return returnString;
 
-			var defParseZone = -1; // default parse zone
+			var defParseZone = CurrentIndex; // parse zone on entry
 
 			// A non-empty result from ExtractTMNames takes precedence over the cache and is
 			// returned without resetting CurrentIndex.
@@ -162,8 +162,7 @@ namespace SydaVan.Core.Burst.Name
 				}
 			}
 
-			// CurrentIndex is reset to -1 after every non-extracted call, regardless of its value
-			// on entry.
+			// CurrentIndex is put back to the parse zone it held on entry.
 			CurrentIndex = defParseZone;
 
 			if (!string.IsNullOrEmpty(fullForenamesCache.Name))
@@ -231,7 +230,7 @@ namespace SydaVan.Core.Burst.Name
 					fullForenameCache = new StyledName(null, style, CurrentIndex);
 			}
 
-			// Resets CurrentIndex to 0 after the lookup, unlike the -1 used for full forenames.
+			// Resets CurrentIndex to 0 after the lookup.
 			CurrentIndex = defParseZone;
 
 			if (!string.IsNullOrEmpty(fullForenameCache.Name))
