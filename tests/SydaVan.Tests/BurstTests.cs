@@ -54,7 +54,9 @@ INSERT INTO s24978 VALUES (3, 'DR', '', '', '', 'N', 'N', 'Dr', 'Dear %T %K', '%
 INSERT INTO s24978 VALUES (2, 'MRS', '', 'F', 'M', 'N', 'N', 'Mrs', 'Dear %T %K', '%T %K');
 INSERT INTO s25043 VALUES (1, 'CLARK', 'Clark');
 INSERT INTO s25070 VALUES (1, 'tffs', 'tffs', 'Dr Peter Robin Clark', '');
-INSERT INTO s25070 VALUES (2, 'tfss', 'tfxs', 'Dr Peter (Bob) Clark', '');");
+INSERT INTO s25070 VALUES (2, 'tfss', 'tfxs', 'Dr Peter (Bob) Clark', '');
+INSERT INTO s25034 VALUES (1, 'XYZZY', '');
+INSERT INTO MissSpell VALUES (1, 'XYZZY', '');");
             }
             DB.SetPath(DbPath);
         }
@@ -88,6 +90,21 @@ INSERT INTO s25070 VALUES (2, 'tfss', 'tfxs', 'Dr Peter (Bob) Clark', '');");
             var burst = new NameBurst("Dr2Peter2(Bob)2Clark", style);
             Assert.Equal("Dr", burst.GetTitle(style));
             Assert.Equal("Peter", burst.GetForename(style));
+        }
+
+        [Fact]
+        public void AMisspellingCorrectedToNoWordsIsPassedOver()
+        {
+            // A correction that splits into no words places nothing; stepping past the placed
+            // words then moved back onto the misspelt word, which was looked up for ever.
+            var split = SydaVan.Core.Burst.Name.Resources.Split;
+            var keep = SydaVan.Core.Burst.Name.Resources.SplitKeep;
+            var attached = SydaVan.Core.Burst.Name.Resources.SplitAttached;
+            var name = new SydaVan.Core.Burst.Name.Sentence("Peter2Xyzzy2Clark", split, keep, attached);
+            var plain = new SydaVan.Core.Burst.Base.Sentence("Peter2Xyzzy2Clark", split, keep, attached);
+            Assert.True(System.Threading.Tasks.Task.Run(() => { name.CorrectMissSpellings(); plain.CorrectMissSpellings(); }).Wait(5000));
+            Assert.Equal(3, name.Count);
+            Assert.Equal(3, plain.Count);
         }
 
         [Fact]

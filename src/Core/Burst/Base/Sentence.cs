@@ -666,7 +666,7 @@ namespace SydaVan.Core.Burst.Base
                     }
                     // The loop skips past the inserted words so they are not looked up again.
                     // Length is read on every pass because the list grows.
-                    index += wordCount - 1;
+                    index += Math.Max(wordCount - 1, 0);
                 }
             }
         }

@@ -82,7 +82,7 @@ namespace SydaVan.Core.Burst.Name
                     // Skips the words just inserted so they are not checked for misspellings
                     // again. A correction of three words gives placement 3, so i moves on by 2 and
                     // the loop's own increment lands on the first word after the correction.
-                    i += (placement - 1);
+                    i += Math.Max(placement - 1, 0);
                 }
             }
         }

@@ -789,7 +789,7 @@ namespace SydaVan.Core.Burst.Base
                     }//*End foreach
                     // Steps past the inserted words. Example: a correction of 3 words at i=2 fills
                     // indexes 2 to 4, so i becomes 4 here and 5 after the increment.
-                    i += j - 1;
+                    i += Math.Max(j - 1, 0);
                 }//*End If
                 i++;
             }//*End while

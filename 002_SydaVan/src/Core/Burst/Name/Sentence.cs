@@ -76,9 +76,9 @@ namespace SydaVan.Core.Burst.Name
 
                     // Skips over the inserted words so they are not checked again; e.g. a
                     // three-word correction moves i on by 2, and the loop's own i++ lands on the
-                    // word after the correction. An empty correction gives pmWords 0 and moves i
-                    // back by one.
-                    i += pmWords - 1;
+                    // word after the correction. An empty correction gives pmWords 0 and leaves i
+                    // where it is, so the loop moves on past the uncorrected word.
+                    i += Math.Max(pmWords - 1, 0);
                 }
             }
         }
