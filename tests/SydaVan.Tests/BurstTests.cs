@@ -108,6 +108,13 @@ INSERT INTO MissSpell VALUES (1, 'XYZZY', '');");
         }
 
         [Fact]
+        public void AnEmptyStringHasNoInitials()
+        {
+            // The builder's capacity was one less than twice the length: -1 for an empty string.
+            Assert.Equal("", SydaVan.Core.Burst.Base.Case.AsInitials(""));
+        }
+
+        [Fact]
         public void BurstsAnEMailAndAWebAddress()
         {
             var mail = new SydaVan.Core.Burst.Internet.URI("john.smith@example.co.uk");

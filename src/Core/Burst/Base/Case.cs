@@ -256,9 +256,8 @@ namespace SydaVan.Core.Burst.Base {
 		}
 		public static string AsInitials(this string value) {
 			// Each character is followed by one space except the last, so a length of n needs
-			// 2n-1: "JS" becomes "J S". An empty input would make this capacity negative and
-			// throw.
-			StringBuilder sb = new StringBuilder(value.Length * 2 - 1);
+			// 2n-1: "JS" becomes "J S". The capacity is 2n, so an empty input gives 0, not -1.
+			StringBuilder sb = new StringBuilder(value.Length * 2);
 			for (int i = 0; i < value.Length; i++) {
 				sb.Append(value[i]);
 				if (i != value.Length - 1) {

@@ -332,12 +332,12 @@ namespace SydaVan.Core.Burst.Base
         }
         
         /// <summary>
-        /// Puts a space between characters, so "JS" becomes "J S". An empty string throws, because
-        /// the capacity comes out as -1.
+        /// Puts a space between characters, so "JS" becomes "J S". An empty string gives an empty
+        /// string.
         /// </summary>
         public static string AsInitials(this string value)
         {
-            var sb = new StringBuilder((value.Length * 2) - 1);
+            var sb = new StringBuilder(value.Length * 2);
             for (int i = 0; i < value.Length; i++)
             {
                 sb.Append(value[i]);
