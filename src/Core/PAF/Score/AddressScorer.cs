@@ -769,7 +769,7 @@ namespace SydaVan.Core.PAF.Score
             organisationScore = 0;
 
             // Sub-building, floor and block differences do not reject the match. They add to the
-            // scores, and any exact hit among them turns the result into Partial instead of
+            // scores, and unless all three agree (a hit each) the result is Partial instead of
             // Matched.
             var subBuildingHits = 0;
             ScoreSubBuilding(building.SubBuildingName, incoming.SubBuildingName(false), ref subBuildingHits);
@@ -779,7 +779,7 @@ namespace SydaVan.Core.PAF.Score
             }
             ScoreSubBuilding(building.Floor, incoming.m_Floor, ref subBuildingHits);
             ScoreSubBuilding(building.Block, incoming.m_Block, ref subBuildingHits);
-            if (subBuildingHits > 0)
+            if (subBuildingHits < 3)
             {
                 return MatchOutcome.Partial;
             }

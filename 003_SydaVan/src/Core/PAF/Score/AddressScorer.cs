@@ -929,8 +929,8 @@ namespace SydaVan.Core.PAF.Score
             organisationScore = 0;
 
             subBuildingMatches = 0;
-            // Sub-building, floor and block are scored, not required. Any match among them turns
-            // the result into Partial instead of Matched.
+            // Sub-building, floor and block are scored, not required. Unless all three match, the
+            // result is Partial instead of Matched.
             ScoreField(SingletonHolder233.wfb(building), Holder142.xqi(incoming, false), ref subBuildingMatches);
 
             if (!MatchField(SingletonHolder231.wex(building), incoming.m_buildingRange, ref topFieldMatchCount))
@@ -941,7 +941,7 @@ namespace SydaVan.Core.PAF.Score
             ScoreField(Holder190.xua(building), incoming.m_Floor, ref subBuildingMatches);
             ScoreField(Holder191.xuc(building), incoming.m_Block, ref subBuildingMatches);
 
-            if (subBuildingMatches > 0)
+            if (subBuildingMatches < 3)
             {
                 return MatchResult.Partial;
             }
