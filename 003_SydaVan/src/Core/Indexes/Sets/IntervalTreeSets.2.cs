@@ -69,10 +69,10 @@ namespace SydaVan.Core.Indexes.Sets {
 		}
 
 		public void Add(Interval item) {
-			TotalLength = TotalLength + item.Length;
 			if (item == null) {
 				throw ExceptionFactory.Create(StringTable.Lookup(30466));
 			}
+			TotalLength = TotalLength + item.Count;
 			IntervalNode intervalNode = new IntervalNode(item, item.Start, item.End);
 			if (Root == null) {
 				SetRoot(intervalNode);

@@ -195,7 +195,7 @@ namespace SydaVan.Core.Indexes.Sets
             toRemove.Parent = null;
             // Total interval count:
             Count--;
-            TotalLength -= toRemove.Interval.Length;
+            TotalLength -= toRemove.Interval.Count;
             ModificationCount++;
             deleted = true;
             return deleted;
