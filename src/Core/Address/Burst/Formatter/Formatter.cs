@@ -388,10 +388,9 @@ namespace SydaVan.Core.Address.Burst.Formatter
             if (!reshuffle)
                 return true;
 
-            // Each drop step passes only when the block already fits, so the tests run in a fixed
-            // order: country, county, double dependent locality, dependent locality, department,
-            // organisation, extras. Every test repeats the fit test already failed above, so none
-            // of them can pass here.
+            // Each allowed drop step removes its chunk (ContainsChunk removes the chunks of its type)
+            // and passes once the block fits, in a fixed order: country, county, double dependent
+            // locality, dependent locality, department, organisation, extras.
             if (settings.AllowCountryDrop
                 && block.ContainsChunk(AddressChunk.ChunkType.Country)
                 && block.GetSize() <= settings.LineLength && block.Count() <= settings.Lines)
