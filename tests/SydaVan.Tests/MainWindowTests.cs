@@ -534,6 +534,30 @@ namespace SydaVan.Tests
             Assert.Contains("Street", left);
         }
 
+        /// <summary>A loaded output field taken out of the selection, merging off, goes back to its place among the output fields.</summary>
+        [Fact]
+        public void FieldSelectorPutsARemovedLoadedFieldBackInPlace()
+        {
+            List<string> names = DPSOutputFieldNames.FieldNames(), left = null;
+            var closed = OnUiThread(() =>
+            {
+                var selector = new DPSFieldSelector();
+                var form = new Form();
+                form.Controls.Add(selector);
+                form.Show();
+                Field<CheckBox>(selector, "chkMergeFiles").Checked = false;
+                Field<CheckBox>(selector, "rdoDPSOutputField").Checked = true;
+                selector.InitialiseOutputAvailableFields(false, Inputs());
+                selector.ObjectToDisplay(new List<OutputField> { new OutputField(names[1], 0, names[1]) });
+                Field<ListView>(selector, "lstRightList").Items[0].Selected = true;
+                Click(selector, "btnRemoveSelected_Click");
+                left = Field<ListView>(selector, "lstLeftList").Items.Cast<ListViewItem>().Select(i => i.Text).ToList();
+                form.Close();
+            });
+            Assert.Empty(closed);
+            Assert.Equal(names, left);
+        }
+
         [Fact]
         public void OutputTabKeepsALoadedCustomDelimiter()
         {

@@ -107,6 +107,9 @@ namespace SydaVan.Winforms.Designer.DPSOutputControls
 
                 NewItem.SubItems.Add(ooField.Description);
 
+                // Its place in the standard list, as AddSelectedEvents gives it, so it sorts back there if removed.
+                NewItem.Tag = DPSOutputFieldNames.FieldNames().IndexOf(ooField.FieldName);
+
                 lstRightList.Items.Add(NewItem);
             }
 
