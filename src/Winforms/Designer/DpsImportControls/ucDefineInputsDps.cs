@@ -245,7 +245,7 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 
 		/// <summary>
 		/// Stores clones of the given inputs, then rebuilds the grid. If the inputs fail
-		/// validation, the grid stays empty while the inputs are still kept.
+		/// validation, the grid stays empty and the inputs are dropped with it.
 		/// </summary>
 		public void SetInputs(List<InputDataFile> inputs)
 		{
@@ -1162,6 +1162,7 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 			}
 			if (!InputsObjectIsValid())
 			{
+				inputs.Clear();
 				return;
 			}
 			try
