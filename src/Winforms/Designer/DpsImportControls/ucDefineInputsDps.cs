@@ -591,17 +591,20 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 		private void AddFile(string fileName)
 		{
 			Guid guid = Guid.NewGuid();
-			AddFileRow(fileName, guid);
-			StartFileAnalysis(fileName, guid);
+			if (AddFileRow(fileName, guid) != null)
+			{
+				StartFileAnalysis(fileName, guid);
+			}
 		}
 
 		private DataGridViewRow AddFileRow(string fileName, Guid guid)
 		{
-			// A missing file only produces a warning, and the row is still added.
+			// A missing file produces a warning, and no row is added.
 			bool exists = File.Exists(fileName);
 			if (!exists)
 			{
 				MessageBox.Show(StringTable.Lookup(126043) + fileName, StringTable.Lookup(126067), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+				return null;
 			}
 			FileInfo fileInfo = new FileInfo(fileName);
 			DataGridViewRow dataGridViewRow = CreateRow(fileInfo.Name, fileInfo.Length / 1024L, fileInfo.DirectoryName, fileInfo.LastWriteTime, inputFileStatus.AnalysisInProgress, guid);
