@@ -396,8 +396,8 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 		}
 
 		/// <summary>
-		/// Runs on the analysis thread. The row is looked up by Guid, so a result for a row removed
-		/// in the meantime is discarded. The work is marshalled to the UI thread through Invoke.
+		/// Runs on the analysis thread. The work is marshalled to the UI thread through Invoke, and
+		/// there the row is looked up by Guid, so a result for a row removed in the meantime is discarded.
 		/// </summary>
 		private void OnOdbcAnalysisFinished(SomeStruct analysisResult)
 		{
@@ -405,13 +405,17 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 			{
 				return;
 			}
-			DataGridViewRow row = FindRow(analysisResult.ID);
-			if (row == null || !dataGridViewX1.InvokeRequired)
+			if (!dataGridViewX1.InvokeRequired)
 			{
 				return;
 			}
 			Invoke(new MethodInvoker(delegate
 			{
+				DataGridViewRow row = FindRow(analysisResult.ID);
+				if (row == null)
+				{
+					return;
+				}
 				for (int i = 0; i < analysingObjects.Count; i++)
 				{
 					if (analysingObjects[i].Id == analysisResult.ID)
@@ -701,13 +705,17 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 			{
 				return;
 			}
-			DataGridViewRow row = FindRow(analysisResult.ID);
-			if (row == null || !dataGridViewX1.InvokeRequired)
+			if (!dataGridViewX1.InvokeRequired)
 			{
 				return;
 			}
 			Invoke(new MethodInvoker(delegate
 			{
+				DataGridViewRow row = FindRow(analysisResult.ID);
+				if (row == null)
+				{
+					return;
+				}
 				for (int i = 0; i < analysingObjects.Count; i++)
 				{
 					if (analysingObjects[i].Id == analysisResult.ID)
