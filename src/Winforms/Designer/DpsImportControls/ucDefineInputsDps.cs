@@ -876,7 +876,7 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 				InputsChanged();
 			}
 			SetRowStatus(dataGridViewX1.Rows[index], inputFileStatus.FullyDefined);
-			dataGridViewX1.Rows[index].Cells[9].Value = inputFileStatus.AnalysedOk.ToString();
+			dataGridViewX1.Rows[index].Cells[9].Value = inputFileStatus.FullyDefined.ToString();
 		}
 
 		/// <summary>
