@@ -425,7 +425,7 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 				}
 				InputDataFile inputDataFile = (InputDataFile)row.Tag;
 				// Any non-success result marks the row NotAnalysed and puts the reason in the
-				// status tooltip. A result kind not handled below raises an exception.
+				// status tooltip. A result kind not handled below is named there.
 				if (analysisResult.AnalysisResult != FileAnalysisResult.AnalysedOK)
 				{
 					SetRowStatus(row, inputFileStatus.NotAnalysed);
@@ -447,7 +447,8 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 						row.Cells[0].ToolTipText = StringTable.Lookup(116514);
 						return;
 					}
-					throw new Exception(StringTable.Lookup(121036) + analysisResult.AnalysisResult);
+					row.Cells[0].ToolTipText = StringTable.Lookup(121036) + analysisResult.AnalysisResult;
+					return;
 				}
 				// Success without field lengths counts as a failed analysis.
 				if (analysisResult.MaxLengths == null)
