@@ -245,7 +245,7 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 
 		/// <summary>
 		/// Stores clones of the given inputs, then rebuilds the grid. If the inputs fail
-		/// validation, the grid stays empty while the inputs are still kept.
+		/// validation, the grid stays empty and the inputs are dropped with it.
 		/// </summary>
 		public void SetInputs(List<InputDataFile> inputs)
 		{
@@ -396,8 +396,8 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 		}
 
 		/// <summary>
-		/// Runs on the analysis thread. The row is looked up by Guid, so a result for a row removed
-		/// in the meantime is discarded. The work is marshalled to the UI thread through Invoke.
+		/// Runs on the analysis thread. The work is marshalled to the UI thread through Invoke, and
+		/// there the row is looked up by Guid, so a result for a row removed in the meantime is discarded.
 		/// </summary>
 		private void OnOdbcAnalysisFinished(SomeStruct analysisResult)
 		{
@@ -405,13 +405,17 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 			{
 				return;
 			}
-			DataGridViewRow row = FindRow(analysisResult.ID);
-			if (row == null || !dataGridViewX1.InvokeRequired)
+			if (!dataGridViewX1.InvokeRequired)
 			{
 				return;
 			}
 			Invoke(new MethodInvoker(delegate
 			{
+				DataGridViewRow row = FindRow(analysisResult.ID);
+				if (row == null)
+				{
+					return;
+				}
 				for (int i = 0; i < analysingObjects.Count; i++)
 				{
 					if (analysingObjects[i].Id == analysisResult.ID)
@@ -421,7 +425,7 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 				}
 				InputDataFile inputDataFile = (InputDataFile)row.Tag;
 				// Any non-success result marks the row NotAnalysed and puts the reason in the
-				// status tooltip. A result kind not handled below raises an exception.
+				// status tooltip. A result kind not handled below is named there.
 				if (analysisResult.AnalysisResult != FileAnalysisResult.AnalysedOK)
 				{
 					SetRowStatus(row, inputFileStatus.NotAnalysed);
@@ -443,7 +447,8 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 						row.Cells[0].ToolTipText = StringTable.Lookup(116514);
 						return;
 					}
-					throw new Exception(StringTable.Lookup(121036) + analysisResult.AnalysisResult);
+					row.Cells[0].ToolTipText = StringTable.Lookup(121036) + analysisResult.AnalysisResult;
+					return;
 				}
 				// Success without field lengths counts as a failed analysis.
 				if (analysisResult.MaxLengths == null)
@@ -591,17 +596,20 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 		private void AddFile(string fileName)
 		{
 			Guid guid = Guid.NewGuid();
-			AddFileRow(fileName, guid);
-			StartFileAnalysis(fileName, guid);
+			if (AddFileRow(fileName, guid) != null)
+			{
+				StartFileAnalysis(fileName, guid);
+			}
 		}
 
 		private DataGridViewRow AddFileRow(string fileName, Guid guid)
 		{
-			// A missing file only produces a warning, and the row is still added.
+			// A missing file produces a warning, and no row is added.
 			bool exists = File.Exists(fileName);
 			if (!exists)
 			{
 				MessageBox.Show(StringTable.Lookup(126043) + fileName, StringTable.Lookup(126067), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+				return null;
 			}
 			FileInfo fileInfo = new FileInfo(fileName);
 			DataGridViewRow dataGridViewRow = CreateRow(fileInfo.Name, fileInfo.Length / 1024L, fileInfo.DirectoryName, fileInfo.LastWriteTime, inputFileStatus.AnalysisInProgress, guid);
@@ -698,13 +706,17 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 			{
 				return;
 			}
-			DataGridViewRow row = FindRow(analysisResult.ID);
-			if (row == null || !dataGridViewX1.InvokeRequired)
+			if (!dataGridViewX1.InvokeRequired)
 			{
 				return;
 			}
 			Invoke(new MethodInvoker(delegate
 			{
+				DataGridViewRow row = FindRow(analysisResult.ID);
+				if (row == null)
+				{
+					return;
+				}
 				for (int i = 0; i < analysingObjects.Count; i++)
 				{
 					if (analysingObjects[i].Id == analysisResult.ID)
@@ -865,7 +877,7 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 				InputsChanged();
 			}
 			SetRowStatus(dataGridViewX1.Rows[index], inputFileStatus.FullyDefined);
-			dataGridViewX1.Rows[index].Cells[9].Value = inputFileStatus.AnalysedOk.ToString();
+			dataGridViewX1.Rows[index].Cells[9].Value = inputFileStatus.FullyDefined.ToString();
 		}
 
 		/// <summary>
@@ -1162,6 +1174,7 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 			}
 			if (!InputsObjectIsValid())
 			{
+				inputs.Clear();
 				return;
 			}
 			try
