@@ -346,6 +346,44 @@ namespace SydaVan.Tests
         }
 
         [Fact]
+        public void AddressFileReadsPostcodeIdsFromItsMapAndHoldsOnlyItsRecords()
+        {
+            // Two 11-byte records and their extended records; the map file beside them gives ids
+            // 1 to 10 outcode 5 and incode 6, and its street and locality intervals are set in place.
+            string dir = Path.Combine(Path.GetTempPath(), "sydavan-newaddr-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            try
+            {
+                using (var conn = new SQLiteConnection("data source=" + Path.Combine(dir, "map.sqlite")))
+                {
+                    conn.Open();
+                    new SQLiteCommand("CREATE TABLE AddressMap (ID INT, FID INT, OutcodeID SMALLINT, IncodeID SMALLINT, LocalityKey INT, TFareID INT, TFareDescID SMALLINT, DepTFareID INT, DepTFareDescID SMALLINT);" +
+                        "INSERT INTO AddressMap VALUES (1, 10, 5, 6, 7, 100, 2, NULL, NULL)", conn).ExecuteNonQuery();
+                }
+                SydaVan.Core.PAF.Resources.MapLUPSSerializer.Serialise(Path.Combine(dir, "map.sqlite"), null, Path.Combine(dir, "dpslite.map"));
+                File.WriteAllBytes(Path.Combine(dir, "Address.dat"), new byte[22]);
+                File.WriteAllBytes(Path.Combine(dir, "AddressEx.dat"), new byte[22]);
+                SydaVan.Core.PAF.Resources.Database.SetPath(dir);
+                using (var address = new SydaVan.Core.PAF.Indexes.NewAddress(4096, false, Path.Combine(dir, "Address.dat"), Path.Combine(dir, "AddressEx.dat")))
+                {
+                    var map = typeof(SydaVan.Core.PAF.Indexes.NewAddress).GetField("MapSerializer", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(address);
+                    foreach (var list in new[] { "IncodeMap", "OutcodeMap" })
+                        map.GetType().GetField(list, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(map, new[] { new SydaVan.Core.PAF.Indexes.TwoValueMap<int, byte>(1, 10, 100, 2) });
+                    map.GetType().GetField("SingleValueMap", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(map, new[] { new SydaVan.Core.PAF.Indexes.OneValueMap<int>(1, 10, 7) });
+                    var item = (SydaVan.Core.PAF.Indexes.NewAddressItem)address.Get(2);
+                    Assert.Equal(new object[] { (ushort)5, (ushort)6, 100, 7, true, false },
+                        new object[] { item.OutcodeID, item.IncodeID, item.ThroughfareID, item.LocalityKey, address.Contains(2), address.Contains(3) });
+                }
+            }
+            finally
+            {
+                SydaVan.Core.PAF.Resources.Database.SetPath(null);
+                SQLiteConnection.ClearAllPools();
+                Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
         public void OrganisationLookupReadsTheRowOfItsKey()
         {
             string db = Path.Combine(Path.GetTempPath(), "sydavan-orgs-" + Guid.NewGuid().ToString("N") + ".sqlite");

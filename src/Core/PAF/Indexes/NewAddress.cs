@@ -224,8 +224,8 @@ namespace SydaVan.Core.PAF.Indexes
             if (!System.IO.File.Exists(targetFile))
                 throw new FileNotFoundException("File not Found:\nPlease remove dpslite.dat file and restart the program!\n" + targetFile);
 
-            _fpFile = System.IO.File.Open(targetFile, FileMode.Open, FileAccess.Read);
-            _fpEx = System.IO.File.Open(exTargetFile, FileMode.Open, FileAccess.Read);
+            _fpFile = System.IO.File.Open(targetFile, FileMode.Open, FileAccess.Read, FileShare.Read);
+            _fpEx = System.IO.File.Open(exTargetFile, FileMode.Open, FileAccess.Read, FileShare.Read);
 
             return true;
         }
@@ -366,9 +366,12 @@ namespace SydaVan.Core.PAF.Indexes
             return Out;
         }
 
+        /// <summary>
+        /// Keys are 1-based record numbers, so a key is held when its record lies within the file.
+        /// </summary>
         public bool Contains(int key)
         {
-            return Get(key) != null;
+            return key > 0 && key <= _fpFile.Length / _Size;
         }
         #endregion
 

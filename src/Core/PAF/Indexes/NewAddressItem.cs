@@ -309,6 +309,11 @@ namespace SydaVan.Core.PAF.Indexes
 
             if (m_addresses.MapSerializer != null)
             {
+                // The outcode and incode ids come from the address map entry that covers the id.
+                AddressMap map = m_addresses.MapSerializer.GetDataFromMap(m_id);
+                m_outcodeid = (ushort)map.OutcodeID;
+                m_incodeid = (ushort)map.IncodeID;
+
                 // The search is by address id. Ids with no entry get 0 for the street and
                 // descriptor, not the -2 "not loaded" value.
                 index = Array.BinarySearch(m_addresses.MapSerializer.m_throughfareList, m_id);
