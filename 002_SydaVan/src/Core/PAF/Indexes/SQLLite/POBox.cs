@@ -117,9 +117,8 @@ namespace SydaVan.Core.PAF.Indexes.SQLLite
                 }
             }
 
-            // The count always reads the POBOXES table, even in obscured mode, where the rows came
-            // from XPOBOXES.
-            using (cr = new SQLiteCommand("SELECT COUNT(*) FROM POBOXES " + whereClause + ";", con))
+            // The count reads the table the rows came from: XPOBOXES in obscured mode.
+            using (cr = new SQLiteCommand("SELECT COUNT(*) FROM " + (m_useObfuscation ? "XPOBOXES " : "POBOXES ") + whereClause + ";", con))
             using (SQLiteDataReader reader = cr.ExecuteReader())
                 AddProcessableItemsWithRows(reader, "PAFIndexesPOBoxesCount", new string[] { "Count", "RecordID" });
         }
