@@ -108,7 +108,7 @@ namespace SydaVan.Core.Indexes.Compression
             for (int i=0;i<length;i++)
             {
                 char c = ' ';
-                byte k = (byte)GetValueAt(i).bytes;
+                byte k = (byte)GetValueAt(i).bits;
                 if (bitLength == 6)
                 {
                     if (k == 0) break;
@@ -145,14 +145,14 @@ namespace SydaVan.Core.Indexes.Compression
             int overflowBits = bitLength - bitsShiftedAtEndOfArrayIndex0;
             compressedValues[arrayIndex0] <<= (8 - startPosition);
             compressedValues[arrayIndex0] >>= (8 - startPosition);
-            compressedValues[arrayIndex0] |= (byte)((byte)hb.bytes << startPosition);
+            compressedValues[arrayIndex0] |= (byte)((byte)hb.bits << startPosition);
             if (bitLength > bitsShiftedAtEndOfArrayIndex0)
             {
                 compressedValues[arrayIndex1] >>= overflowBits;
                 compressedValues[arrayIndex1] <<= overflowBits;
                 // The high bits that did not fit in the first byte become the low bits of the next
                 // one.
-                tempBits = (byte)((byte)hb.bytes >> (8 - startPosition));
+                tempBits = (byte)((byte)hb.bits >> (8 - startPosition));
                 compressedValues[arrayIndex1] |= tempBits;
             }
         }
