@@ -86,6 +86,22 @@ namespace SydaVan.Tests
             Assert.Equal(new[] { 5, 18 }, reader.ReadDataRecord().HeaderRecord.FieldLengths);
         }
 
+        [Fact]
+        public void SqliteRejectsKeepTheFieldsApart()
+        {
+            string path = PeopleDatabase();
+            using (var cn = new SQLiteConnection("Data Source=" + path))
+            using (var cmd = new SQLiteCommand("insert into people values ('Nowak', 'Łódź')", cn))
+            {
+                cn.Open();
+                cmd.ExecuteNonQuery();
+            }
+            var source = new ODBCDefinition { DataSourceType = ODBCDataType.SQLite, Filepath = path, ExtractType = ODBCExtractionType.Table, ExtractionCriteria = "people" };
+            string rejects = Path.Combine(root, "rejects.csv");
+            Assert.Equal(new List<int> { 4 }, new ODBCreader(source, new SydaVan.LL.kbCsv.HeaderRecord()).RejectUnicodeData(rejects));
+            Assert.Equal(new[] { "\"Nowak\",\"Łódź\"" }, File.ReadAllLines(rejects));
+        }
+
         [Theory]
         [InlineData("Delimited", ',')]
         [InlineData("PipeDelimited", '|')]

@@ -453,11 +453,11 @@ namespace SydaVan.LL.TSBdataReader
                     foreach (string field in tsbrec.Fields)
                     {
                         // Each field is quoted with its inner quotes doubled, as in CSV. The
-                        // quoted fields are then joined with no separator.
+                        // quoted fields are then joined with commas.
                         string escaped = field.Replace("\"", "\"\"");
                         fields.Add("\"" + escaped + "\"");
                     }
-                    string s = string.Join("", fields);
+                    string s = string.Join(",", fields);
                     unicodeRecords.Add(i);
                     // AppendText adds to the rejects file and creates it if needed, so rejects
                     // from earlier runs stay.
