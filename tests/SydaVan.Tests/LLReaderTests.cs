@@ -67,6 +67,7 @@ namespace SydaVan.Tests
             var definition = new FileDefinitionInput { format = "SQLite", filepath = path, table = "people", odbcExtractionType = (int)ODBCExtractionType.Table, fields = new FileDefinitionFieldCollection() };
             var reader = new CysalinDataReader(path, definition);
             Assert.Equal(new[] { "Smith", "Leeds" }, reader.First().Fields);
+            Assert.Equal(1, reader.Current());
             Assert.Equal("Kingston upon Hull", reader.ReadDataRecord()[1]);
             Assert.Equal(new List<string> { "Name", "Town" }, reader.GetFieldNames());
             Assert.Equal(3, reader.GetAsDataTable(10).Rows.Count);
@@ -145,6 +146,7 @@ namespace SydaVan.Tests
                 var definition = new FileDefinitionInput { format = "MySQL", table = source.ExtractionCriteria, odbcExtractionType = (int)ODBCExtractionType.SqlStatment, odbcConnectionString = source.ConnectionString, fields = new FileDefinitionFieldCollection() };
                 var reader = new CysalinDataReader("", definition);
                 Assert.Equal(new[] { "Smith", "Leeds" }, reader.First().Fields);
+                Assert.Equal(1, reader.Current());
                 Assert.Equal("Kingston upon Hull", reader.ReadDataRecord()[1]);
             }
             finally

@@ -542,9 +542,9 @@ namespace SydaVan.LL.TSBdataReader
         public DataRecord First()
         {
             m_SqlDataReader = GetDataReader();
-            // m_Current is set to 1 before the read, and ReadDataRecord then increments it. After
-            // First() it therefore holds 2 when a row was returned.
-            m_Current = 1;
+            // m_Current is set to 0 before the read, and ReadDataRecord then increments it. After
+            // First() it therefore holds 1 when a row was returned.
+            m_Current = 0;
 
             return ReadDataRecord();
         }

@@ -608,7 +608,7 @@ namespace SydaVan.LL.TSBdataReader
         public DataRecord First()
         {
             _dataReader = GetDataReader();
-            _Current = 1; // First record is 1 (not zero)
+            _Current = 0; // ReadDataRecord counts the first record as 1
             return ReadDataRecord();
         }
 

@@ -270,7 +270,7 @@ namespace SydaVan.LL.TSBdataReader
         public DataRecord First()
         {
             dataReader = GetDataReader();
-            this.Current = 1;
+            this.Current = 0;
             return ReadDataRecord();
         }
         public DataRecord Last()

@@ -428,12 +428,12 @@ namespace SydaVan.LL.TSBdataReader {
         }
 
         /// <summary>
-        /// Starts a new reader and sets Current to 1. ReadDataRecord then adds one more, so Current
-        /// is 2 after the first record.
+        /// Starts a new reader and sets Current to 0. ReadDataRecord then adds one, so Current
+        /// is 1 after the first record.
         /// </summary>
         public DataRecord First() {
             reader = GetDataReader();
-            Current = 1;
+            Current = 0;
             return ReadDataRecord();
         }
 

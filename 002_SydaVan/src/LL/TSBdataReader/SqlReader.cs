@@ -487,9 +487,8 @@ namespace SydaVan.LL.TSBdataReader
 			// osqlreader is this same instance, so this line sets this._reader.
 			SqlReader osqlreader = this;
 			osqlreader._reader = GetDataReader();
-			// Set to 1 before reading, and ReadDataRecord adds one more, so after First Current is
-			// 2, not 1.
-			_currentRecord = 1L;
+			// Set to 0 before reading, and ReadDataRecord adds one, so after First Current is 1.
+			_currentRecord = 0L;
 			return ReadDataRecord();
 		}
 

@@ -206,9 +206,9 @@ namespace SydaVan.LL.TSBdataReader
         public DataRecord First()
         {
             myDataReader = GetDataReader();
-            // The counter is set to 1 before reading, and ReadDataRecord adds one more on success,
-            // so Current is 2 after this call.
-            currentRowNumber = 1;
+            // The counter is set to 0 before reading, and ReadDataRecord adds one on success,
+            // so Current is 1 after this call.
+            currentRowNumber = 0;
             return ReadDataRecord();
         }
 
