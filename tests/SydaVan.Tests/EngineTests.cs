@@ -136,6 +136,7 @@ namespace SydaVan.Tests
             Assert.Equal(BaseExitCode.Success, steps.Combine(header, maps, input));
             steps.Close();
             Assert.Equal(new[] { "Name", "Company", "Address1", "Town", "Postcode" }, header.Values);
+            Assert.Equal(3, header.IndexOf("Town"));
             Assert.Equal(2, maps.Count);
         }
 

@@ -16,8 +16,8 @@ namespace SydaVan.LL.kbCsv {
     // Member variables
     private IList<int> _lengths = new List<int>();
     /// <summary>
-    /// Filled only by the constructor, so columns added later through Values are not found by
-    /// IndexOf or the indexer.
+    /// Filled by the constructor and AccomodateHeader, so only columns added straight through
+    /// Values are not found by IndexOf or the indexer.
     /// </summary>
     private readonly IDictionary<string,int> _columnToIndexMap;
     /// <summary>
@@ -116,6 +116,7 @@ namespace SydaVan.LL.kbCsv {
         if (fileIndex == -1) {
           // If the column doesn't exist, make it
           Values.Add(alternateHeader[index]);
+          _columnToIndexMap[alternateHeader[index]] = Values.Count - 1;
           Lengths.Add(alternateHeader.Lengths[index]);
         } else if (Lengths[fileIndex] < alternateHeader.Lengths[index]) {
           Lengths[fileIndex] = alternateHeader.Lengths[index]; // Store the greater of the horizontal lengths for the given column.
