@@ -71,10 +71,10 @@ namespace SydaVan.LL.FileAnalyserObjects
         {
             // The match ignores case and surrounding whitespace. The first match wins when names
             // repeat.
-            string loText = fieldName.ToTrimUpper();
+            string loText = fieldName.Trim().ToUpper();
             for (int index = 0; index < Count; index++)
             {
-                if (loText == this[index].FieldName.ToTrimUpper())
+                if (loText == this[index].name.Trim().ToUpper())
                 {
                     return index;
                 }
@@ -109,7 +109,7 @@ namespace SydaVan.LL.FileAnalyserObjects
             foreach (FileDefinitionField field in this.List)
             {
                 int length = field.Length;
-                toReturn.Append(field.FieldName.FixedLength(30, ' '));
+                toReturn.Append(field.name.PadRight(30, ' '));
                 toReturn.Append("\n");
                 toReturn.Append(start.ToString("000000"));
                 toReturn.Append("\n");
@@ -131,7 +131,7 @@ namespace SydaVan.LL.FileAnalyserObjects
             // happens.
             if (List.Count != lengthsToUse.Count)
             {
-                throw new FileSturctureException("New Lengths Count " + lengthsToUse.Count + " doesn't match old Lengths Count " + List.Count);
+                throw new ApplicationException("New Lengths Count " + lengthsToUse.Count + " doesn't match old Lengths Count " + List.Count);
             }
             for (int i = 0; i < List.Count; i++)
             {
@@ -149,7 +149,7 @@ namespace SydaVan.LL.FileAnalyserObjects
         {
             if (List.Count != lengthsToUse.Count)
             {
-                throw new FileSturctureException("New Lengths Count " + lengthsToUse.Count + " doesn't match old Lengths Count " + List.Count);
+                throw new ApplicationException("New Lengths Count " + lengthsToUse.Count + " doesn't match old Lengths Count " + List.Count);
             }
             for (int i = 0; i < List.Count; i++)
             {
@@ -184,12 +184,12 @@ namespace SydaVan.LL.FileAnalyserObjects
                 return "";
             }
             FileDefinitionField lastField = this.List[0] as FileDefinitionField;
-            string toReturn = "fileDefinitionFieldCollection\t" + lastField.FieldName + "\t" + lastField.Length + "\t";
+            string toReturn = "fileDefinitionFieldCollection\t" + lastField.name + "\t" + lastField.Length + "\t";
             int count = 1;
             while (count < this.Count)
             {
                 FileDefinitionField field = this.List[count] as FileDefinitionField;
-                toReturn = toReturn + "\ndetails\t" + field.FieldName + "\t" + field.Length;
+                toReturn = toReturn + "\ndetails\t" + field.name + "\t" + field.Length;
                 count++;
             }
             return toReturn;
