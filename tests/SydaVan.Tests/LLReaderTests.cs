@@ -67,6 +67,7 @@ namespace SydaVan.Tests
             var definition = new FileDefinitionInput { format = "SQLite", filepath = path, table = "people", odbcExtractionType = (int)ODBCExtractionType.Table, fields = new FileDefinitionFieldCollection() };
             var reader = new CysalinDataReader(path, definition);
             Assert.Equal(new[] { "Smith", "Leeds" }, reader.First().Fields);
+            Assert.Equal(1, reader.Current());
             Assert.Equal("Kingston upon Hull", reader.ReadDataRecord()[1]);
             Assert.Equal(new List<string> { "Name", "Town" }, reader.GetFieldNames());
             Assert.Equal(3, reader.GetAsDataTable(10).Rows.Count);
@@ -84,6 +85,22 @@ namespace SydaVan.Tests
             // The records the database reader gives back are read against the reader's own header.
             Assert.Equal(new[] { "Name", "Town" }, reader.First().HeaderRecord.Fields);
             Assert.Equal(new[] { 5, 18 }, reader.ReadDataRecord().HeaderRecord.FieldLengths);
+        }
+
+        [Fact]
+        public void SqliteRejectsKeepTheFieldsApart()
+        {
+            string path = PeopleDatabase();
+            using (var cn = new SQLiteConnection("Data Source=" + path))
+            using (var cmd = new SQLiteCommand("insert into people values ('Nowak', 'Łódź')", cn))
+            {
+                cn.Open();
+                cmd.ExecuteNonQuery();
+            }
+            var source = new ODBCDefinition { DataSourceType = ODBCDataType.SQLite, Filepath = path, ExtractType = ODBCExtractionType.Table, ExtractionCriteria = "people" };
+            string rejects = Path.Combine(root, "rejects.csv");
+            Assert.Equal(new List<int> { 4 }, new ODBCreader(source, new SydaVan.LL.kbCsv.HeaderRecord()).RejectUnicodeData(rejects));
+            Assert.Equal(new[] { "\"Nowak\",\"Łódź\"" }, File.ReadAllLines(rejects));
         }
 
         [Theory]
@@ -129,6 +146,7 @@ namespace SydaVan.Tests
                 var definition = new FileDefinitionInput { format = "MySQL", table = source.ExtractionCriteria, odbcExtractionType = (int)ODBCExtractionType.SqlStatment, odbcConnectionString = source.ConnectionString, fields = new FileDefinitionFieldCollection() };
                 var reader = new CysalinDataReader("", definition);
                 Assert.Equal(new[] { "Smith", "Leeds" }, reader.First().Fields);
+                Assert.Equal(1, reader.Current());
                 Assert.Equal("Kingston upon Hull", reader.ReadDataRecord()[1]);
             }
             finally
