@@ -655,6 +655,22 @@ namespace SydaVan.Tests
             Assert.Equal(root, DpsSystemSettings.Load(path).OutputFolder);
         }
 
+        /// <summary>The PAF settings' Save with a blank iteration box reports it and stops, as with a blank score box.</summary>
+        [Fact]
+        public void PafSettingsSaveReportsABlankIterationBox()
+        {
+            var closed = OnUiThread(() =>
+            {
+                var control = new SydaVan.Core.PAF.PAFSettings();
+                foreach (var box in control.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic).Where(f => f.FieldType == typeof(TextBox)))
+                    ((TextBox)box.GetValue(control)).Text = "1";
+                Field<TextBox>(control, "iterationMinorTextBox").Text = "";
+                Click(control, "FormToSettings");
+                control.Dispose();
+            });
+            Assert.Single(closed);
+        }
+
         [Fact]
         public void CipQuestionAnsweredNo()
         {

@@ -201,22 +201,22 @@ namespace SydaVan.Core.PAF
       try
       {
         settings = new Settings(Convert.ToByte(threshold1TextBox.Text), Convert.ToByte(threshold2TextBox.Text), Convert.ToByte(threshold3TextBox.Text), Convert.ToByte(threshold4TextBox.Text), Convert.ToByte(threshold5TextBox.Text), Convert.ToByte(threshold6TextBox.Text), threshold1CheckBox.Checked, threshold2CheckBox.Checked, threshold3CheckBox.Checked, threshold4CheckBox.Checked, threshold5CheckBox.Checked, threshold6CheckBox.Checked, Convert.ToByte(noMoveMinTextBox.Text), Convert.ToByte(segment9ScoreTextBox.Text), Convert.ToByte(limitedMajorMinTextBox.Text), Convert.ToByte(limitedMinorMinTextBox.Text), Convert.ToByte(limitedLowMajorMinTextBox.Text), Convert.ToByte(eSeriaMinTextBox.Text), Convert.ToInt32(offsetSegmentOneTextBox.Text), useSqlDbCheckBox.Checked, autoWriteSqlDbCheckBox.Checked, MatchBuildings.Exact, false, false, false, true, false, false, true, false, 2000);
+        settings.iteration_minor = Convert.ToInt32(iterationMinorTextBox.Text);
+        settings.iteration_created = Convert.ToInt32(iterationCreatedTextBox.Text);
+        settings.iteration_major = Convert.ToInt32(iterationMajorTextBox.Text);
+        settings.iteration_number = Convert.ToInt32(iterationNumberTextBox.Text);
+        settings.Option1 = option1CheckBox.Checked;
+        settings.Option2 = option2CheckBox.Checked;
+        settings.Option3 = option3CheckBox.Checked;
+        settings.Option4 = option4CheckBox.Checked;
+        settings.Option5 = option5CheckBox.Checked;
+        settings.AltERODMinMult = Convert.ToInt32(altERODMinMultTextBox.Text);
       }
       catch (Exception ex) when (ex is FormatException || ex is OverflowException)
       {
         MessageBox.Show(ex.Message);
         return;
       }
-      settings.iteration_minor = Convert.ToInt32(iterationMinorTextBox.Text);
-      settings.iteration_created = Convert.ToInt32(iterationCreatedTextBox.Text);
-      settings.iteration_major = Convert.ToInt32(iterationMajorTextBox.Text);
-      settings.iteration_number = Convert.ToInt32(iterationNumberTextBox.Text);
-      settings.Option1 = option1CheckBox.Checked;
-      settings.Option2 = option2CheckBox.Checked;
-      settings.Option3 = option3CheckBox.Checked;
-      settings.Option4 = option4CheckBox.Checked;
-      settings.Option5 = option5CheckBox.Checked;
-      settings.AltERODMinMult = Convert.ToInt32(altERODMinMultTextBox.Text);
       // With no selection, the constructor's Exact value is kept.
       if (compareBuildingsComboBox.SelectedItem != null)
         settings.CompareBuildings = (MatchBuildings) compareBuildingsComboBox.SelectedItem;

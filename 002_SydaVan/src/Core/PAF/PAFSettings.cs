@@ -285,24 +285,24 @@ namespace SydaVan.Core.PAF
 			try
 			{
 				settings = new Settings(Convert.ToByte(fieldScoreTextBox1.Text), Convert.ToByte(fieldScoreTextBox2.Text), Convert.ToByte(fieldScoreTextBox3.Text), Convert.ToByte(fieldScoreTextBox4.Text), Convert.ToByte(fieldScoreTextBox5.Text), Convert.ToByte(fieldScoreTextBox6.Text), fieldEnabledCheckBox1.Checked, fieldEnabledCheckBox2.Checked, fieldEnabledCheckBox3.Checked, fieldEnabledCheckBox4.Checked, fieldEnabledCheckBox5.Checked, fieldEnabledCheckBox6.Checked, Convert.ToByte(thresholdTextBox1.Text), Convert.ToByte(thresholdUpperTextBox1.Text), Convert.ToByte(thresholdTextBox2.Text), Convert.ToByte(thresholdTextBox3.Text), Convert.ToByte(thresholdTextBox4.Text), Convert.ToByte(thresholdTextBox5.Text), Convert.ToInt32(thresholdTextBox6.Text), parsedCheckBox.Checked, parsedOptionCheckBox.Checked, MatchBuildings.Exact, false, false, false, true, false, false, true, false, 2000);
+				// The literal values passed to the constructor for these fields are overwritten here
+				// from the controls. The 2000 is not overwritten.
+				settings.Limit1 = Convert.ToInt32(limitTextBox1.Text);
+				settings.Limit2 = Convert.ToInt32(limitTextBox2.Text);
+				settings.Limit3 = Convert.ToInt32(limitTextBox3.Text);
+				settings.Limit4 = Convert.ToInt32(limitTextBox4.Text);
+				settings.MatchOption1 = matchOptionCheckBox1.Checked;
+				settings.MatchOption2 = matchOptionCheckBox2.Checked;
+				settings.MatchOption3 = matchOptionCheckBox3.Checked;
+				settings.MatchOption4 = matchOptionCheckBox4.Checked;
+				settings.MatchOption5 = matchOptionCheckBox5.Checked;
+				settings.Limit6 = Convert.ToInt32(limitTextBox6.Text);
 			}
 			catch (Exception ex) when (ex is FormatException || ex is OverflowException)
 			{
 				MessageBox.Show(ex.Message);
 				return;
 			}
-			// The literal values passed to the constructor for these fields are overwritten here
-			// from the controls. The 2000 is not overwritten.
-			settings.Limit1 = Convert.ToInt32(limitTextBox1.Text);
-			settings.Limit2 = Convert.ToInt32(limitTextBox2.Text);
-			settings.Limit3 = Convert.ToInt32(limitTextBox3.Text);
-			settings.Limit4 = Convert.ToInt32(limitTextBox4.Text);
-			settings.MatchOption1 = matchOptionCheckBox1.Checked;
-			settings.MatchOption2 = matchOptionCheckBox2.Checked;
-			settings.MatchOption3 = matchOptionCheckBox3.Checked;
-			settings.MatchOption4 = matchOptionCheckBox4.Checked;
-			settings.MatchOption5 = matchOptionCheckBox5.Checked;
-			settings.Limit6 = Convert.ToInt32(limitTextBox6.Text);
 			// With no selection, MatchBuildings keeps the Exact value given to the constructor.
 			if (matchBuildingsComboBox.SelectedItem != null)
 				settings.MatchBuildings = (MatchBuildings)matchBuildingsComboBox.SelectedItem;
