@@ -363,6 +363,33 @@ namespace SydaVan.Tests
             Assert.Equal(new[] { "Bob", "Jones EF3 4GH" }, shown);
         }
 
+        /// <summary>A shorter length typed for a field whose value is shorter still cuts the field to that length.</summary>
+        [Fact]
+        public void FixedWidthPageShortensAFieldWithAShortValue()
+        {
+            string path = Path.Combine(root, "short.txt");
+            File.WriteAllText(path, "Ann       AB1 2CD \nBob Jones EF3 4GH \n");
+            var fields = new FileDefinitionFieldCollection();
+            fields.Add(new FileDefinitionField { name = "Name", Length = 10 });
+            fields.Add(new FileDefinitionField { name = "Postcode", Length = 8 });
+            var input = new FileDefinitionInput { Name = "short.txt", format = "FlatDelimited", filepath = path, fields = fields, Encoding = System.Text.Encoding.UTF8 };
+            FileDefinitionInput edited = null;
+            List<string> shown = null;
+            var closed = OnUiThread(() =>
+            {
+                var wizard = new frmFileFormatWizardDps();
+                var page = OpenFixedWidthPage(wizard, input);
+                page.SetFieldLength(0, 6);
+                Click(Field<Control>(page, "navigator"), "btnGoNext_Click");
+                shown = Shown(page);
+                edited = wizard.InputDefiniton;
+                wizard.Close();
+            });
+            Assert.Empty(closed);
+            Assert.Equal(new[] { 6, 12 }, edited.fields.Cast<FileDefinitionField>().Select(f => f.Length));
+            Assert.Equal(new[] { "Bob Jo", "nes EF3 4GH" }, shown);
+        }
+
         /// <summary>Decrease on the fixed-width page's only field, of one character, leaves it as it is.</summary>
         [Fact]
         public void FixedWidthPageKeepsItsOnlyOneCharacterField()

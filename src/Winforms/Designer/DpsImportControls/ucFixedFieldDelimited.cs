@@ -465,6 +465,14 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
         /// </summary>
         public void SetFieldLength(int rowIndex, int length)
         {
+            // A sample value can be shorter than its field (the reader trims it, or the record
+            // has none), so each is padded back to its field's length before the lengths are
+            // compared and characters move between fields.
+            foreach (FixedFieldDelimitedDataRow row in this.m_fieldsCollection)
+            {
+                row.Data = row.Data.PadRight(row.Length);
+            }
+
             if (length == 0)
             {
                 // The last row can't be removed while its cell is still being validated. Its data

@@ -488,6 +488,12 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
         ///<param name="length">New length of the field</param>
         public void SetFieldLength(int rowIndex, int length)
         {
+            // A sample value can be shorter than its field (the reader trims it, or the record
+            // has none), so each is padded back to its field's length before the lengths are
+            // compared and characters move between fields.
+            foreach(FixedFieldDelimitedDataRow fieldData in FixedFieldDelimitedDataList)
+                fieldData.FieldData = fieldData.FieldData.PadRight(fieldData.FieldLength);
+
             if(length == 0)
             {
                 if(IsLastColHeaderRow(rowIndex) && FixedFieldDelimitedDataList.Count > 1)
