@@ -390,6 +390,33 @@ namespace SydaVan.Tests
             Assert.Equal(new[] { "Bob Jo", "nes EF3 4GH" }, shown);
         }
 
+        /// <summary>Decrease and Increase move one character between a field with a short value and a blank one.</summary>
+        [Fact]
+        public void FixedWidthPageMovesACharacterNextToABlankField()
+        {
+            string path = Path.Combine(root, "blank.txt");
+            File.WriteAllText(path, "Ann               \nBob               \n");
+            var fields = new FileDefinitionFieldCollection();
+            fields.Add(new FileDefinitionField { name = "Name", Length = 10 });
+            fields.Add(new FileDefinitionField { name = "Postcode", Length = 8 });
+            var input = new FileDefinitionInput { Name = "blank.txt", format = "FlatDelimited", filepath = path, fields = fields, Encoding = System.Text.Encoding.UTF8 };
+            List<int> narrowed = null, widened = null;
+            var closed = OnUiThread(() =>
+            {
+                var wizard = new frmFileFormatWizardDps();
+                var page = OpenFixedWidthPage(wizard, input);
+                Click(page, "btnDecreaseWidth_Click");
+                narrowed = wizard.InputDefiniton.fields.Cast<FileDefinitionField>().Select(f => f.Length).ToList();
+                Click(Field<Control>(page, "navigator"), "btnGoNext_Click");
+                Click(page, "btnIncreaseWidth_Click");
+                widened = wizard.InputDefiniton.fields.Cast<FileDefinitionField>().Select(f => f.Length).ToList();
+                wizard.Close();
+            });
+            Assert.Empty(closed);
+            Assert.Equal(new[] { 9, 9 }, narrowed);
+            Assert.Equal(new[] { 10, 8 }, widened);
+        }
+
         /// <summary>Decrease on the fixed-width page's only field, of one character, leaves it as it is.</summary>
         [Fact]
         public void FixedWidthPageKeepsItsOnlyOneCharacterField()

@@ -255,8 +255,7 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
         }
 
         /// <summary>
-        /// Returns the last character. Empty data throws, which stops a narrow operation on a field
-        /// that has no data.
+        /// Returns the last character. Empty data throws.
         /// </summary>
         private string FieldChar(string field)
         {
@@ -380,6 +379,12 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 
         public void IncreaseFieldLength(int rowIndex)
         {
+            // As in SetFieldLength, each sample value is first padded back to its field's length.
+            foreach (FixedFieldDelimitedDataRow row in this.m_fieldsCollection)
+            {
+                row.Data = row.Data.PadRight(row.Length);
+            }
+
             if (this.LastElement(rowIndex))
             {
                 Console.Beep();
@@ -407,6 +412,12 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
 
         public void DecreaseFieldLength(int rowIndex)
         {
+            // As in SetFieldLength, each sample value is first padded back to its field's length.
+            foreach (FixedFieldDelimitedDataRow row in this.m_fieldsCollection)
+            {
+                row.Data = row.Data.PadRight(row.Length);
+            }
+
             // The beep only signals the case. A single field of one character has no character to
             // spare and no previous field to join, so the method returns without changing it.
             if (this.m_fieldsCollection.Count <= 1)

@@ -248,6 +248,10 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
         ///<param name="rowIndex">Row to have its length increased</param>
         public void IncreaseFieldLength(int rowIndex)
         {
+            // As in SetFieldLength, each sample value is first padded back to its field's length.
+            foreach(FixedFieldDelimitedDataRow fieldData in FixedFieldDelimitedDataList)
+                fieldData.FieldData = fieldData.FieldData.PadRight(fieldData.FieldLength);
+
             bool isLast = IsLastColHeaderRow(rowIndex);
 
             // The last field has no following field to take a character from.
@@ -256,8 +260,7 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
                 Console.Beep();
                 return;
             }
-            // Takes the first character of the following field; throws if that field's data is
-            // empty.
+            // Takes the first character of the following field.
             FixedFieldDelimitedDataList[rowIndex].FieldData = FixedFieldDelimitedDataList[rowIndex].FieldData + FixedFieldDelimitedDataList[rowIndex+1].FieldData.Substring(0, 1);
             FixedFieldDelimitedDataList[rowIndex].FieldLength = FixedFieldDelimitedDataList[rowIndex].FieldLength + 1;
             // A following field of one character is used up and removed.
@@ -323,6 +326,10 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
         ///<param name="rowIndex">Row to have its length decreased</param>
         public void DecreaseFieldLength(int rowIndex)
         {
+            // As in SetFieldLength, each sample value is first padded back to its field's length.
+            foreach(FixedFieldDelimitedDataRow fieldData in FixedFieldDelimitedDataList)
+                fieldData.FieldData = fieldData.FieldData.PadRight(fieldData.FieldLength);
+
             // Beeping does not stop the operation, but a single field of one character has no
             // character to spare and no previous field to join, so it is left as it is.
             if(FixedFieldDelimitedDataList.Count <= 1)
@@ -332,7 +339,7 @@ namespace SydaVan.Winforms.Designer.DpsImportControls
                     return;
             }
 
-            // Throws on empty data; this is the character that moves out of the field.
+            // This is the character that moves out of the field.
             string whatIsLeft = LastCharacter(FixedFieldDelimitedDataList[rowIndex].FieldData);
             FixedFieldDelimitedDataRow field;
             int startPos;
