@@ -129,8 +129,8 @@ namespace SydaVan.Winforms.Designer.UpdateControls
 
 			_httpArguments = (HttpDownloaderArgs)e.Argument;
 			_downloadAction = DownloadAction.DownloadActionDownload;
-			_filePath = _httpArguments.DownloadFilePath;
-			_uri = _httpArguments.DownloadUri;
+			_filePath = _httpArguments.DestTempFile;
+			_uri = _httpArguments.SourceUri;
                 
 			ReportProgress(0, status_ReadyForUpdate);
 
@@ -179,7 +179,7 @@ namespace SydaVan.Winforms.Designer.UpdateControls
 
 				if ((bool)e.Result)
 				{
-					var fileName = Path.GetFileName(_httpArguments.DownloadFilePath).ToLower();
+					var fileName = Path.GetFileName(_httpArguments.DestTempFile).ToLower();
 
 					if (fileName.EndsWith(scriptFileExtension) || fileName.EndsWith(dllFileExtension))
 					{
@@ -205,9 +205,9 @@ namespace SydaVan.Winforms.Designer.UpdateControls
 		{
 			WebProxy returnValue = null;
 			
-			if (_proxyArgs != null && !String.IsNullOrWhiteSpace(_proxyArgs.ProxyAddress))
+			if (_proxyArgs != null && !String.IsNullOrWhiteSpace(_proxyArgs.Server))
 			{
-				var proxy = new WebProxy(_proxyArgs.ProxyAddress);
+				var proxy = new WebProxy(_proxyArgs.Server);
 				
 				proxy.Credentials = CredentialCache.DefaultCredentials;
 				returnValue = proxy;
@@ -222,9 +222,9 @@ namespace SydaVan.Winforms.Designer.UpdateControls
 
 			ReportProgress(0, status_WaitingForMove);
 
-			var src = _httpArguments.DownloadFilePath;
+			var src = _httpArguments.DestTempFile;
 
-			var file = Path.Combine(_httpArguments.TargetPath, Path.GetFileName(src));
+			var file = Path.Combine(_httpArguments.DestFinalDir, Path.GetFileName(src));
 			
             if (File.Exists(file))
             {
@@ -236,15 +236,15 @@ namespace SydaVan.Winforms.Designer.UpdateControls
 
 		private void ExtractDownload()
 		{
-			_downloadAction = DownloadAction.DownloadActionExtract;
+			_downloadAction = DownloadAction.DownloadActionUnzip;
 
 			ReportProgress(0, status_WaitingForExtractor);
 			
-			var extractor = new SevenZip.SevenZipExtractor(_httpArguments.DownloadFilePath);
+			var extractor = new SevenZip.SevenZipExtractor(_httpArguments.DestTempFile);
 			
 			try
 			{
-				extractor.ExtractArchive(_httpArguments.TargetPath);
+				extractor.ExtractArchive(_httpArguments.DestFinalDir);
 			}
 			finally
 			{
@@ -254,7 +254,7 @@ namespace SydaVan.Winforms.Designer.UpdateControls
 				}
 			}
 
-			File.Delete(_httpArguments.DownloadFilePath);
+			File.Delete(_httpArguments.DestTempFile);
 		}
 
 		private void DownloadProgressHandler(object sender, DownloadProgressChangedEventArgs e)
