@@ -56,7 +56,7 @@ namespace SydaVan.IO.Columns
 
         String repName = null;
         // A column absent from the transfer list gives null and is handled like the no-list case.
-        Transfer t = transferList[c.ColumnName];
+        Transfer t = transferList.Transfer(c.ColumnName);
         if (t == null)
         {
           // no rename, so just transfer as is.
@@ -70,7 +70,7 @@ namespace SydaVan.IO.Columns
         }
         else
         {
-          repName = t.Source.Name;
+          repName = t.Source.Field;
           me.FieldIndex = IndexOfField(repField, repName);
           if (me.FieldIndex != -1)
           {
