@@ -363,6 +363,60 @@ namespace SydaVan.Tests
             Assert.Equal(new[] { "Bob", "Jones EF3 4GH" }, shown);
         }
 
+        /// <summary>A shorter length typed for a field whose value is shorter still cuts the field to that length.</summary>
+        [Fact]
+        public void FixedWidthPageShortensAFieldWithAShortValue()
+        {
+            string path = Path.Combine(root, "short.txt");
+            File.WriteAllText(path, "Ann       AB1 2CD \nBob Jones EF3 4GH \n");
+            var fields = new FileDefinitionFieldCollection();
+            fields.Add(new FileDefinitionField { name = "Name", Length = 10 });
+            fields.Add(new FileDefinitionField { name = "Postcode", Length = 8 });
+            var input = new FileDefinitionInput { Name = "short.txt", format = "FlatDelimited", filepath = path, fields = fields, Encoding = System.Text.Encoding.UTF8 };
+            FileDefinitionInput edited = null;
+            List<string> shown = null;
+            var closed = OnUiThread(() =>
+            {
+                var wizard = new frmFileFormatWizardDps();
+                var page = OpenFixedWidthPage(wizard, input);
+                page.SetFieldLength(0, 6);
+                Click(Field<Control>(page, "navigator"), "btnGoNext_Click");
+                shown = Shown(page);
+                edited = wizard.InputDefiniton;
+                wizard.Close();
+            });
+            Assert.Empty(closed);
+            Assert.Equal(new[] { 6, 12 }, edited.fields.Cast<FileDefinitionField>().Select(f => f.Length));
+            Assert.Equal(new[] { "Bob Jo", "nes EF3 4GH" }, shown);
+        }
+
+        /// <summary>Decrease and Increase move one character between a field with a short value and a blank one.</summary>
+        [Fact]
+        public void FixedWidthPageMovesACharacterNextToABlankField()
+        {
+            string path = Path.Combine(root, "blank.txt");
+            File.WriteAllText(path, "Ann               \nBob               \n");
+            var fields = new FileDefinitionFieldCollection();
+            fields.Add(new FileDefinitionField { name = "Name", Length = 10 });
+            fields.Add(new FileDefinitionField { name = "Postcode", Length = 8 });
+            var input = new FileDefinitionInput { Name = "blank.txt", format = "FlatDelimited", filepath = path, fields = fields, Encoding = System.Text.Encoding.UTF8 };
+            List<int> narrowed = null, widened = null;
+            var closed = OnUiThread(() =>
+            {
+                var wizard = new frmFileFormatWizardDps();
+                var page = OpenFixedWidthPage(wizard, input);
+                Click(page, "btnDecreaseWidth_Click");
+                narrowed = wizard.InputDefiniton.fields.Cast<FileDefinitionField>().Select(f => f.Length).ToList();
+                Click(Field<Control>(page, "navigator"), "btnGoNext_Click");
+                Click(page, "btnIncreaseWidth_Click");
+                widened = wizard.InputDefiniton.fields.Cast<FileDefinitionField>().Select(f => f.Length).ToList();
+                wizard.Close();
+            });
+            Assert.Empty(closed);
+            Assert.Equal(new[] { 9, 9 }, narrowed);
+            Assert.Equal(new[] { 10, 8 }, widened);
+        }
+
         /// <summary>Decrease on the fixed-width page's only field, of one character, leaves it as it is.</summary>
         [Fact]
         public void FixedWidthPageKeepsItsOnlyOneCharacterField()
@@ -677,6 +731,22 @@ namespace SydaVan.Tests
             Assert.DoesNotContain("LicenceFile", shown);
             settings.Save(path);
             Assert.Equal(root, DpsSystemSettings.Load(path).OutputFolder);
+        }
+
+        /// <summary>The PAF settings' Save with a blank iteration box reports it and stops, as with a blank score box.</summary>
+        [Fact]
+        public void PafSettingsSaveReportsABlankIterationBox()
+        {
+            var closed = OnUiThread(() =>
+            {
+                var control = new SydaVan.Core.PAF.PAFSettings();
+                foreach (var box in control.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic).Where(f => f.FieldType == typeof(TextBox)))
+                    ((TextBox)box.GetValue(control)).Text = "1";
+                Field<TextBox>(control, "iterationMinorTextBox").Text = "";
+                Click(control, "FormToSettings");
+                control.Dispose();
+            });
+            Assert.Single(closed);
         }
 
         [Fact]
