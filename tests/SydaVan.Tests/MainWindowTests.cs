@@ -335,59 +335,34 @@ namespace SydaVan.Tests
 
         /// <summary>
         /// The wizard's fixed-width page: a length changed as its grid's check does it shows no error, and the next
-        /// record is cut by the new lengths.
+        /// record is cut by the new lengths, also where the field's value is shorter than the new length.
         /// </summary>
-        [Fact]
-        public void FixedWidthPageFollowsALengthChange()
+        [Theory]
+        [InlineData("Ann Smith AB1 2CD ", 4, "Bob", "Jones EF3 4GH")]
+        [InlineData("Ann       AB1 2CD ", 6, "Bob Jo", "nes EF3 4GH")]
+        public void FixedWidthPageFollowsALengthChange(string firstRecord, int length, string name, string rest)
         {
-            string path = Path.Combine(root, "fixed.txt");
-            File.WriteAllText(path, "Ann Smith AB1 2CD \nBob Jones EF3 4GH \n");
+            string path = Path.Combine(root, "fixed" + length + ".txt");
+            File.WriteAllText(path, firstRecord + "\nBob Jones EF3 4GH \n");
             var fields = new FileDefinitionFieldCollection();
             fields.Add(new FileDefinitionField { name = "Name", Length = 10 });
             fields.Add(new FileDefinitionField { name = "Postcode", Length = 8 });
-            var input = new FileDefinitionInput { Name = "fixed.txt", format = "FlatDelimited", filepath = path, fields = fields, Encoding = System.Text.Encoding.UTF8 };
+            var input = new FileDefinitionInput { Name = Path.GetFileName(path), format = "FlatDelimited", filepath = path, fields = fields, Encoding = System.Text.Encoding.UTF8 };
             FileDefinitionInput edited = null;
             List<string> shown = null;
             var closed = OnUiThread(() =>
             {
                 var wizard = new frmFileFormatWizardDps();
                 var page = OpenFixedWidthPage(wizard, input);
-                page.SetFieldLength(0, 4);
+                page.SetFieldLength(0, length);
                 Click(Field<Control>(page, "navigator"), "btnGoNext_Click");
                 shown = Shown(page);
                 edited = wizard.InputDefiniton;
                 wizard.Close();
             });
             Assert.Empty(closed);
-            Assert.Equal(new[] { 4, 14 }, edited.fields.Cast<FileDefinitionField>().Select(f => f.Length));
-            Assert.Equal(new[] { "Bob", "Jones EF3 4GH" }, shown);
-        }
-
-        /// <summary>A shorter length typed for a field whose value is shorter still cuts the field to that length.</summary>
-        [Fact]
-        public void FixedWidthPageShortensAFieldWithAShortValue()
-        {
-            string path = Path.Combine(root, "short.txt");
-            File.WriteAllText(path, "Ann       AB1 2CD \nBob Jones EF3 4GH \n");
-            var fields = new FileDefinitionFieldCollection();
-            fields.Add(new FileDefinitionField { name = "Name", Length = 10 });
-            fields.Add(new FileDefinitionField { name = "Postcode", Length = 8 });
-            var input = new FileDefinitionInput { Name = "short.txt", format = "FlatDelimited", filepath = path, fields = fields, Encoding = System.Text.Encoding.UTF8 };
-            FileDefinitionInput edited = null;
-            List<string> shown = null;
-            var closed = OnUiThread(() =>
-            {
-                var wizard = new frmFileFormatWizardDps();
-                var page = OpenFixedWidthPage(wizard, input);
-                page.SetFieldLength(0, 6);
-                Click(Field<Control>(page, "navigator"), "btnGoNext_Click");
-                shown = Shown(page);
-                edited = wizard.InputDefiniton;
-                wizard.Close();
-            });
-            Assert.Empty(closed);
-            Assert.Equal(new[] { 6, 12 }, edited.fields.Cast<FileDefinitionField>().Select(f => f.Length));
-            Assert.Equal(new[] { "Bob Jo", "nes EF3 4GH" }, shown);
+            Assert.Equal(new[] { length, 18 - length }, edited.fields.Cast<FileDefinitionField>().Select(f => f.Length));
+            Assert.Equal(new[] { name, rest }, shown);
         }
 
         /// <summary>Decrease and Increase move one character between a field with a short value and a blank one.</summary>
