@@ -52,14 +52,14 @@ namespace SydaVan.LL.SimpleODBCAnalysis
                 
                 siof =  new SimpleOdbcAnalyser(eo);
                 siof.CheckForUnicode = checkForunicode;
-                // Start must run before Parameters, Progress, Status and Error are read for the
-                // result below.
-                siof.Start();
-                h = eo.getColumnNames();
+                // Analyse must run before the lengths, format, record count, record length and
+                // field names are read for the result below.
+                siof.Analyse();
+                h = new HeaderRecord(siof.FieldNames);
                 // Always 1 here; the value is passed through unchanged to the result.
                 multiplier = 1F;
 
-                s = new SomeStruct(ID, siof.Parameters, siof.Progress, siof.Status, ' ', false, ' ', siof.Error, h, defaultEncoding, multiplier);
+                s = new SomeStruct(ID, siof.MaximumFieldLengths, siof.FileFormat, siof.TotalRecords, ' ', false, ' ', siof.RecordLength, h, defaultEncoding, multiplier);
             }
             catch (MaximumFieldLengthExceededException maxex)
             {
