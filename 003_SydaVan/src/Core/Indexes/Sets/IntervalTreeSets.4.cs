@@ -80,9 +80,9 @@ namespace SydaVan.Core.Indexes.Sets
 			{
 				return;
 			}
-			if (node.left != null)
+			if (node.Left != null)
 			{
-				this.CollectPointMatches(node.left, key, intervals);
+				this.CollectPointMatches(node.Left, key, intervals);
 			}
 			if (this.ContainsPoint2(node.interval, key))
 			{
@@ -94,9 +94,9 @@ namespace SydaVan.Core.Indexes.Sets
 			{
 				return;
 			}
-			if (node.right != null)
+			if (node.Right != null)
 			{
-				this.CollectPointMatches(node.right, key, intervals);
+				this.CollectPointMatches(node.Right, key, intervals);
 			}
 		}
 
@@ -119,9 +119,9 @@ namespace SydaVan.Core.Indexes.Sets
 			{
 				return;
 			}
-			if (node.left != null)
+			if (node.Left != null)
 			{
-				this.CollectIntervalMatches(node.left, interval, intervals);
+				this.CollectIntervalMatches(node.Left, interval, intervals);
 			}
 			if (this.Overlaps(node.interval, interval))
 			{
@@ -133,9 +133,9 @@ namespace SydaVan.Core.Indexes.Sets
 			{
 				return;
 			}
-			if (node.right != null)
+			if (node.Right != null)
 			{
-				this.CollectIntervalMatches(node.right, interval, intervals);
+				this.CollectIntervalMatches(node.Right, interval, intervals);
 			}
 		}
 
@@ -143,18 +143,18 @@ namespace SydaVan.Core.Indexes.Sets
 		{
 			if (node.balance > 1)
 			{
-				if (node.left.balance < 0)
+				if (node.Left.balance < 0)
 				{
-					this.RemoveNode(node.left);
+					this.RemoveNode(node.Left);
 				}
 				this.RotateRight(node);
 				return;
 			}
 			if (node.balance < -1)
 			{
-				if (node.right.balance > 0)
+				if (node.Right.balance > 0)
 				{
-					this.RotateRight(node.right);
+					this.RotateRight(node.Right);
 				}
 				this.RemoveNode(node);
 			}
@@ -166,10 +166,10 @@ namespace SydaVan.Core.Indexes.Sets
 			// Read before the links are rewired, because which side the node hangs on depends on
 			// them.
 			bool isLeftChild = node.IsLeftChild;
-			IntervalTreeSets.IntervalNode pivot = node.right;
+			IntervalTreeSets.IntervalNode pivot = node.Right;
 			// The pivot's left subtree lies between node and pivot in order, so it becomes node's
 			// right child.
-			node.Right = pivot.left;
+			node.Right = pivot.Left;
 			pivot.Left = node;
 			if (parent != null)
 			{

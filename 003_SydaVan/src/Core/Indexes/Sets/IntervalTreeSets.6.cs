@@ -160,9 +160,9 @@ namespace SydaVan.Core.Indexes.Sets
                 }
 
                 // The in-order successor is the leftmost node of the right subtree.
-                if (!this.rewindPending && this.currentNode.right != null)
+                if (!this.rewindPending && this.currentNode.Right != null)
                 {
-                    this.currentNode = this.currentNode.right;
+                    this.currentNode = this.currentNode.Right;
                     this.MoveToSuccessor();
                     this.ignoreCurrent = true;
                     this.rewindPending = false;
@@ -203,9 +203,9 @@ namespace SydaVan.Core.Indexes.Sets
                     return null;
                 }
 
-                while (node.left != null)
+                while (node.Left != null)
                 {
-                    node = node.left;
+                    node = node.Left;
                 }
 
                 return node;
